@@ -1,0 +1,39 @@
+namespace ObveDex.Mobile.App
+{
+    using ObveDex.Mobile.Communications;
+    using ObveDex.Mobile.Common;
+
+    /// <summary>
+    /// Holds the control only. It builds no rows.
+    /// </summary>
+    public class UtilityJoystickView : BaseView
+    {
+        #region コンストラクタ
+
+        public UtilityJoystickView(TSControl tsControl)
+        {
+            TSControl = tsControl;
+        }
+
+        #endregion
+
+        #region プロパティ
+
+        private TSControl TSControl
+        {
+            get;
+            set;
+        }
+
+        #endregion
+
+        #region 関数
+
+        public override void OnInitialzeView()
+        {
+
+        }
+
+        #endregion
+    }
+}

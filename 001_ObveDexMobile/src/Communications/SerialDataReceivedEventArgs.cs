@@ -1,0 +1,15 @@
+using System;
+
+namespace ObveDex.Mobile.Communications
+{
+    /// <summary>
+    ///     受信処理開始を含む変更したイベント
+    /// </summary>
+    public class SerialDataReceivedEventArgs : EventArgs
+    {
+        /// <summary>
+        /// 処理開始イベント
+        /// </summary>
+        public SerialData EventType { get; }
+    }
+}

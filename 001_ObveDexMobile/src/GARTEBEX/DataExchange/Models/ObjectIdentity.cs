@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace GARTEBEX.DataExchange.Models
+{
+    public class ObjectIdentity
+    {
+        [JsonProperty(PropertyName = "id")]
+        public string Identifier { get; set; }
+    }
+}

@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.Cad;
+using ObveDex.Mobile.Common;
+
+namespace MelteRex.Droid
+{
+	/// <summary>
+	/// 断面測量データ確認.
+	/// </summary>
+	public abstract class BaseXSecRoadMapFragment : BaseSelectMapPrevNextFragment
+	{
+		#region CadControlインターフェイスメソッド.
+
+		/// <summary>
+		/// エンティティの選択イベント.
+		/// </summary>
+		/// <param name="entList">選択エンティティ.</param>
+		/// <param name="me">マウスイベントデータ.</param>
+		protected override void OnCadControlEntitySelected(List<CadEntity> entList, ObveDex.Mobile.Cad.MouseEventArgs me)
+
+		{
+			try {
+				base.OnCadControlEntitySelected(entList, me);					// 親クラスのイベントを呼ぶ.
+				// エンティティの着色設定.
+				var args = new ObveDex.Mobile.Cad.CadControl.SelectEntityEventArgs(entList, me);
+				// Unlike the width map, this path does not check that the cross-section CAD
+				// control exists before updating the view.
+				var view = Instance as BaseXSecRoadMapView;
+				if( view != null ) {
+					view.OnCadControlEntitySelected(entList, me, func);
+					view.SetCadControlEntitySelected(args);
+					view.ShowToastUpdate();
+				}
+
+			} catch( Exception ex ) {
+				ex.ShowUnexpected();
+			}
+		}
+
+		private void func(object sender, EventArgs e)
+		{
+			var view = PopView;
+			if( view != null ) {
+				// ポップアップメニューを表示する.	
+				CustomPopupMenu popMenu = new CustomPopupMenu(Activity, view);
+				popMenu.Show(SetPopupMenuClick(Instance.PopupMenu));	
+			}
+		}
+
+		/// <summary>
+		/// Cad変換処理終了時のイベント.
+		/// </summary>
+		/// <param name="sender">送信元オブジェクト.</param>
+		/// <param name="e">イベントデータ.</param>
+		protected override void OnCadControlTimer(object sender, EventArgs e)
+		{
+			try {
+				base.OnCadControlTimer(sender, e);								// 基底クラスの処理を呼ぶ.
+
+				// ズーム、画面位置のトースト表示を行う.
+				var view = Instance as BaseXSecRoadMapView;
+				if( view != null ) {
+					view.ShowToast();											// ズーム、画面位置のトースト表示.
+				}
+
+			} catch( Exception ex ) {
+				ex.ShowUnexpected();
+			}
+		}
+		#endregion
+
+		#region プロパティ.
+
+		// 拡大・縮小用の表示レンジ情報を取得及び設定する.
+		private Coordinate[] ZoomRange { 
+			get {
+				// This shares GlobalData.ZoomRangeXSection with the width map, so either map
+				// overwrites the range the other restores.
+				return GlobalData.ZoomRangeXSection;
+			} 
+
+			set {
+				GlobalData.ZoomRangeXSection = value;
+			}
+		}
+
+		#endregion
+				
+		#region Overrideメソッド.
+
+		/// <summary>
+		/// 表示レンジに応じて拡大・縮小処理を行う.
+		/// </summary>
+		protected void ZoomWindow()
+		{
+			var cadControl = GetCadControl(CadControlImageView, 
+				                 CadControl.Type.XSection);
+			if( cadControl != null && ZoomRange != null ) {
+				// Needs at least two saved corners; a null range skips the zoom entirely.
+				cadControl.ZoomWindow(ZoomRange[0], ZoomRange[1]);					// 表示レンジに応じて拡大・縮小.
+				Invalidate();														// 再描画.
+			}
+		}
+
+		/// <summary>
+		/// 表示レンジを保持する.
+		/// </summary>
+		protected void GetCurrentViewport()
+		{
+			var cadControl = GetCadControl(CadControlImageView, 
+				                 CadControl.Type.XSection);
+			if( cadControl != null ) {
+				// Call this before changing data so that ZoomWindow can restore the range
+				// afterwards.
+				ZoomRange = cadControl.GetCurrentViewport();						// 表示レンジを保持.
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,65 @@
+using System;
+using Fragment = Android.Support.V4.App.Fragment;
+
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.App;
+
+namespace MelteRex.Droid
+{
+	/// <summary>等分割点サブメニュー（円）フラグメント</summary>
+	public class StakeoutDivisionSubMenuCircleFragment : BaseFragment
+	{
+		/// <summary>指定したデータで目標情報を初期化する</summary>
+		/// <param name="dataCenter">データセンター</param>
+		/// <returns>作成したクラスのインスタンス</returns>
+		protected override BaseView OnCreateInstance(DataCenter dataCenter)
+		{
+			// The circle submenu uses the line submenu view and its menu items.
+			return new StakeoutDivisionSubMenuLineView();
+		}
+
+		/// <summary>メニューアイテムの選択時に呼び出される</summary>
+		/// <param name="sender">イベント発生元</param>
+		/// <param name="e">イベントの引数</param>
+		protected override void OnListView_ItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
+		{
+			try
+			{
+				ViewDetail item = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
+				StakeoutDivisionSubMenuLineView.MenuItem menuItem = new StakeoutDivisionSubMenuLineView.MenuItem();
+
+				//　メニュー項目取得
+				if (SelectItemData.GetMenuItem(item, out menuItem))
+				{
+					switch (menuItem)
+					{
+					case StakeoutDivisionSubMenuLineView.MenuItem.Wld:			// 世界座標
+						// Clear comes before setting the mode, so points from an earlier entry are
+						// dropped.
+						GlobalData.StakeoutDivisionLogic.Clear();
+						// WorldSetup makes isNormal false when a division point is picked.
+						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.WorldSetup;
+
+						StartFragmentEx(typeof(StakeoutDivisionCircleReferencePositionFragment));
+						break;
+
+					case StakeoutDivisionSubMenuLineView.MenuItem.Local:		// 線形座標
+						GlobalData.StakeoutDivisionLogic.Clear();
+						// NormalStation makes isNormal true when a division point is picked.
+						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.NormalStation;
+
+						StartFragmentEx(typeof(StakeoutDivisionCircleReferencePositionFragment));
+						break;
+
+					default:
+						break;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				MesBox.ShowUnexpected(ex);
+			}
+		}
+	}
+}

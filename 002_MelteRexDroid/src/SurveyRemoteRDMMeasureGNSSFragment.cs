@@ -1,0 +1,81 @@
+using System;
+
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.Support.V4.App;
+
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.Communications;
+using ObveDex.Brimeto.RtkConfig.Receiver;
+
+namespace MelteRex.Droid
+{
+	/// <summary>
+	/// Remote measurement by satellite receiver; the flow after OK is the same as with the total
+	/// station.
+	/// </summary>
+	public class SurveyRemoteRDMMeasureGNSSFragment : BaseMeasureGNSSFragment
+	{
+        protected override BaseView OnCreateInstance(DataCenter dataCenter)
+        {
+            return new SurveyRemoteRDMMeasureGNSSView(dataCenter, GlobalData.GNSSControl, GlobalData.RemoteData);
+        }
+
+        public override void OnResume()
+        {
+            try
+            {
+                base.OnResume();
+                SurveyRemoteRDMMeasureGNSSView view = Instance as SurveyRemoteRDMMeasureGNSSView;
+                if (view != null)
+                {
+                    view.UpdatePointName();
+                    ReinitializeTopView(view);
+                }
+            }
+            catch (Exception e)
+            {
+                MesBox.ShowUnexpected(e);
+            }
+        }
+
+        protected override void OnPositionChanged(GNSSRawData gnssRawData)
+        {
+            try
+            {
+                base.OnPositionChanged(gnssRawData);
+                // The cast is to SurveyRemoteRDMMeasureView while the instance is created as
+                // SurveyRemoteRDMMeasureGNSSView, so the top view is refreshed here only when that
+                // cast succeeds.
+                SurveyRemoteRDMMeasureView view = Instance as SurveyRemoteRDMMeasureView;
+                if (view != null)
+                {
+                    ReinitializeTopView(view);
+                }
+            }
+            catch (Exception e)
+            {
+                MesBox.ShowUnexpected(e);
+            }
+        }
+
+        protected override void OnButtonOKClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                base.OnButtonOKClicked(sender, e);
+                StartFragmentEx(typeof(SurveyRemoteRDMResultTabFragment));
+            }
+            catch (Exception exception)
+            {
+                MesBox.ShowUnexpected(exception);
+            }
+        } 
+	}
+}

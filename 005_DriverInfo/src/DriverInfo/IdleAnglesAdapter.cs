@@ -1,0 +1,37 @@
+using Brimeto.Ssi;
+using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation;
+using Brimeto.Ssi.Driver.MockBase;
+using Brimeto.Ssi.Driver.MockTotalStation;
+
+namespace DriverInfo
+{
+    /// <summary>
+    /// Provides means to obtain the host's idle angles
+    /// </summary>
+    internal class IdleAnglesAdapter : SynchronizedSsiIdleAnglesBase
+    {
+        private readonly MockSensor _sensor;
+        
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public IdleAnglesAdapter(MockSensor sensor)
+        {
+            this._sensor = sensor;
+        }
+
+        /// <summary>
+        /// Gets the current idle angles of the instrument
+        /// </summary>
+        /// <returns>The idle angles in spherical format</returns>
+        protected override SphericalAngles GetIdleAnglesSynchronized()
+        {
+            // Errors are raised before the delay so a faulted sensor fails at once instead of
+            // after waiting.
+            _sensor.ThrowSensorErrors();
+            // Simulates the instrument settling; every idle-angle read takes at least 500 ms.
+            MockSimulatorBase.WaitTimeOut(500);
+            return _sensor.Simulator.IdleAngles;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Brimeto.Ssi.DriverCommon.Interfaces.Calibration;
+using Brimeto.Ssi.Driver.MockTotalStation;
+using Brimeto.Ssi.Driver.MockTotalStation.Features;
+using Brimeto.Ssi.Interfaces.Calibration;
+
+// ReSharper disable once CheckNamespace
+namespace DriverInfo
+{
+	internal class MockCalibrationProvider : SsiCalibrationBase
+	{
+		readonly MockSensor _sensor;
+		AutolockCalibration _autolockCalibration;
+
+		public MockCalibrationProvider(MockSensor sensor)
+		{
+			_sensor = sensor;
+			// Passing this provider lets the calibration set and clear ActiveCalibrationType on it
+			// while running.
+			_autolockCalibration = new AutolockCalibration(sensor, this);
+		}
+
+		protected override IEnumerable<CalibrationContainer> Calibrations
+		{
+			get
+			{
+				// The autolock calibration is the only one this provider exposes.
+				yield return _autolockCalibration;
+			}
+		}
+	}
+}

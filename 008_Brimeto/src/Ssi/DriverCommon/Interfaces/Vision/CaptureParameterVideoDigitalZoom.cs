@@ -1,0 +1,38 @@
+using Brimeto.Ssi.Interfaces.Vision.CaptureParameter;
+
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision
+{
+   /// <summary>
+   /// Zoom steps are 1-based; step n maps to magnifications[n - 1].
+   /// </summary>
+   public class CaptureParameterVideoDigitalZoom : ICaptureParameterVideoDigitalZoom
+   {
+      private readonly double[] magnifications;
+      private int zoomStep;
+
+      public CaptureParameterVideoDigitalZoom(double[] magnifications, int zoomStep)
+      {
+         this.magnifications = magnifications;
+         ZoomStep = zoomStep;
+      }
+
+      public CaptureParameterType Type => CaptureParameterType.VideoDigitalZoom;
+
+      public int NumberOfSteps => magnifications.Length;
+
+      public int ZoomStep
+      {
+         get => zoomStep;
+         set => zoomStep = value;
+      }
+
+      /// <summary>
+      /// A step of 0 or above NumberOfSteps throws IndexOutOfRangeException; ZoomStep is stored
+      /// unchecked.
+      /// </summary>
+      public double GetMagnification(int zoomStep)
+      {
+         return magnifications[zoomStep - 1];
+      }
+   }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.InteropServices;
+using Calibration;
+
+namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
+
+/// <summary>
+/// Keeps its own pointer for this type and passes the upcast pointer to ILongServiceInfo.
+/// </summary>
+public class IRuntimeInfoProxy : ILongServiceInfo {
+  private HandleRef swigCPtr;
+
+  internal IRuntimeInfoProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IRuntimeInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+    swigCPtr = new HandleRef(this, cPtr);
+  }
+
+  internal static HandleRef GetCPtr(IRuntimeInfoProxy obj) {
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~IRuntimeInfoProxy() {
+    Dispose();
+  }
+
+  public override void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != IntPtr.Zero) {
+        // Deleting through this type's pointer and then clearing ownership leaves base.Dispose
+        // only to zero its handle, so the native object is deleted once.
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          NativeBindings.delete_IRuntimeInfoProxy(swigCPtr);
+        }
+        swigCPtr = new HandleRef(null, IntPtr.Zero);
+      }
+      GC.SuppressFinalize(this);
+      base.Dispose();
+    }
+  }
+
+  public override bool Equals(object obj) {
+    if (null == obj || !(obj is IRuntimeInfoProxy)) {
+      return false;
+    }
+    return ((IRuntimeInfoProxy)obj).swigCPtr.Handle.ToInt64() == swigCPtr.Handle.ToInt64();
+  }
+
+  public override int GetHashCode() {
+    return (int)swigCPtr.Handle.ToInt64();
+  }
+
+}
+
+}

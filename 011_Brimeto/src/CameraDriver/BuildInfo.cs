@@ -1,0 +1,25 @@
+using System.Reflection;
+
+[assembly: AssemblyCompany(CameraDriver.BuildInfo.Company)]
+[assembly: AssemblyProduct(CameraDriver.BuildInfo.Product)]
+[assembly: AssemblyCopyright(CameraDriver.BuildInfo.Copyright)]
+[assembly: AssemblyVersion(CameraDriver.BuildInfo.ProductVersion)]
+[assembly: AssemblyFileVersion(CameraDriver.BuildInfo.FileVersion)]
+
+namespace CameraDriver
+{
+    /// <summary>
+    /// These are constants because assembly attribute arguments must be compile-time constants.
+    /// </summary>
+    internal static class BuildInfo
+    { 
+        internal const string Company = "Brimeto Inc.";
+	    internal const string Product = "Brimeto Precision SDK";
+        internal const string Copyright = "Copyright (c) 2020, Brimeto Inc.";
+        /// <summary>
+        /// Each part of an assembly version must stay within 0 to 65534, so 21248 is valid here.
+        /// </summary>
+        internal const string ProductVersion = "2020.2.70.21248";
+        internal const string FileVersion = "2020.2.70.21248";
+    }
+}

@@ -1,0 +1,36 @@
+using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
+using Brimeto.Ssi.DriverProxy.Common.Bridge;
+using Brimeto.Ssi.DriverCommon.Interfaces.Vision.Image;
+using Brimeto.Ssi.DriverCommon;
+using Brimeto.Ssi.Interfaces.Vision.Image;
+
+namespace CameraDriver
+{
+    /// <summary>
+    /// The format type is fixed at construction from the proxy value, and UpdateFromProxy does
+    /// nothing, so later changes on the proxy are not seen here.
+    /// </summary>
+    class ImageFormatWrapper : ImageFormatBasic, IProxyObjectHolder<IImageFormatProxy>
+    {
+        private readonly IImageFormatProxy _imageFormatProxy;
+
+        public ImageFormatWrapper(IImageFormatProxy imageFormatProxy)
+            : base(ImageFormatTypeMap.Map.MapValueToKey(imageFormatProxy.getFormatType()))
+        {
+            _imageFormatProxy = imageFormatProxy;
+        }
+
+        public IImageFormatProxy ProxyObject
+        {
+            get { return _imageFormatProxy; }
+        }
+
+        public void UpdateFromProxy()
+        {
+        }
+
+        public class ImageFormatTypeMap : MappingTable<ImageFormatTypeMap, ImageFormatType, ImageFormatTypeProxy>
+        {
+        }
+    }
+}
