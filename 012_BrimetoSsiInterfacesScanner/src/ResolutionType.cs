@@ -38,6 +38,13 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         /// <summary>
         /// Scan-resolution defined by measurement frequency preset and scanning vertical speed.
         /// </summary>
-        PresetSpeed
+        PresetSpeed,
+
+        /// <summary>
+        /// Other names of the preset resolutions, as their callers write them.
+        /// </summary>
+        AngularPreset = PresetAngles,
+        Preset = PresetAngles,
+        SpeedPreset = PresetSpeed
     }
 }

@@ -13,6 +13,11 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         /// <summary>
         /// Scan manage type defined as instrument external storage.
         /// </summary>
-        ExternalStorage
+        ExternalStorage,
+
+        /// <summary>
+        /// Other name of the internal storage, which keeps one file per scan.
+        /// </summary>
+        InternalStorageFilePerScan = InternalStorage
     }
 }

@@ -43,6 +43,21 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         /// <summary>
         /// Scanner has gotten a stop command and is stopping.
         /// </summary>
-        Stopping
+        Stopping,
+
+        /// <summary>
+        /// Scanner is scanning and no point has come in yet.
+        /// </summary>
+        Scanning,
+
+        /// <summary>
+        /// Scanner is scanning and points are coming in.
+        /// </summary>
+        Measuring,
+
+        /// <summary>
+        /// Scanner has stopped on a stop command and all results have been fired.
+        /// </summary>
+        Completed
     }
 }

@@ -20,7 +20,14 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         /// <summary>
         /// Has most intense response
         /// </summary>
-        Always
+        Always,
+
+        /// <summary>
+        /// No id check, an id check, and an id check that waits for the target to be found again.
+        /// </summary>
+        DisableCheck,
+        PerformCheck,
+        PerformCheckAndWaitMigration
     }
 
     /// <summary>

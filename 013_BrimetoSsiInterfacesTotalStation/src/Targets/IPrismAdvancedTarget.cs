@@ -20,7 +20,21 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         /// <summary>
         /// Enables the so called autolock mode. Known as AutoTrack.
         /// </summary>
-        Autolock
+        Autolock,
+
+        /// <summary>
+        /// Fine lock without tracking, tracking without autolock, and no mode chosen yet.
+        /// </summary>
+        FineLock,
+        Tracking,
+        NotSpecified,
+
+        /// <summary>
+        /// Other names of the working modes above, as their callers write them.
+        /// </summary>
+        AutoLock = Autolock,
+        Fine = FineLock,
+        Searching = Searchlock
     }
 
     /// <summary>
@@ -36,7 +50,21 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         /// <summary>
         /// The target is not locked.
         /// </summary>
-        Unlocked
+        Unlocked,
+
+        /// <summary>
+        /// A new target whose state is not known yet, an unknown state, and a lock that is kept while the
+        /// target is out of sight.
+        /// </summary>
+        New,
+        Unknown,
+        LockedOutOfTarget,
+
+        /// <summary>
+        /// Other names of the locked state, as their callers write them.
+        /// </summary>
+        LockedOnTarget = Locked,
+        LockingStable = Locked
     }
 
     /// <summary>

@@ -206,7 +206,35 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         /// <summary>
         /// Target type is Brimeto laser pointer advanced.
         /// </summary>
-        LaserPointerAdvanced
+        LaserPointerAdvanced,
+
+        /// <summary>
+        /// Target types the instrument reports besides the ones above: no target, kinds of round and mini prisms,
+        /// other 360 degree prisms and the error states of the 360 degree and rover targets.
+        /// </summary>
+        Unknown,
+        PrismRound,
+        PrismMini,
+        PrismRoundDirectError,
+        Bellerio360,
+        Bellerio360Error,
+        Brimeto360Error,
+        Rover360Error,
+        Other360,
+        InvalidDevice,
+        Custom,
+
+        /// <summary>
+        /// Other names of the target types above, as their callers write them.
+        /// </summary>
+        ActiveTarget = BrimetoActiveTrack360,
+        BrimetoMultiTrackTarget = BrimetoMultiTrack,
+        BrimetoMultiTrackPassiveTarget = BrimetoMultiTrackPassive,
+        BrimetoMultiTrackMachineControlTarget = BrimetoMultiTrackMachineControl,
+        Cateye360DegreeTarget = Cateye360Degree,
+        DirectReflexAdvancedTarget = DirectReflexAdvanced,
+        DirectReflexHighPowerLaserTarget = DirectReflexHighPowerLaser,
+        PrismFinelockLongrange = PrismFinelockLongRange
     }
 
     /// <summary>

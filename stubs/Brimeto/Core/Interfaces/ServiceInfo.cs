@@ -1,0 +1,29 @@
+// Stand-in for the Brimeto SDK core (Brimeto.Ssi.Interfaces.ServiceInfo), which can't be had: written from
+// the callers in parts 003-014 and 001, with only the members they use.
+namespace Brimeto.Ssi.Interfaces.ServiceInfo
+{
+    /// <summary>A kind of service information an instrument gives (runtimes, service dates...).</summary>
+    public class ServiceInfoType : NamedType
+    {
+        protected ServiceInfoType(string name) : base(name)
+        {
+        }
+    }
+
+    public class ServiceInfoType<TServiceInfo> : ServiceInfoType where TServiceInfo : IServiceInfo
+    {
+        public ServiceInfoType(string name) : base(name)
+        {
+        }
+    }
+
+    public interface IServiceInfo
+    {
+        ServiceInfoType ServiceInfoType { get; }
+    }
+
+    public interface IServiceInfo<T> : IServiceInfo
+    {
+        T Value { get; }
+    }
+}
