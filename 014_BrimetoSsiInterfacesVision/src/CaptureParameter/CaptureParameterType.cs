@@ -25,5 +25,16 @@ namespace Brimeto.Ssi.Interfaces.Vision.CaptureParameter
         VideoQuality,
         FrameRateMaximum,
         PanoramaExposureMode,
+
+        /// <summary>
+        /// Other names of the parameter types above, as their callers write them.
+        /// </summary>
+        CaptureParameterBrightness = Brightness,
+        CaptureParameterFrame = Frame,
+        PanoramicFrameInfo = Frame,
+        CT_ImageResolution = ImageResolution,
+        CT_WhiteBalance = WhiteBalance,
+        DigitalZoomVideo = VideoDigitalZoom,
+        MaximumFrameRate = FrameRateMaximum,
     }
 }

@@ -9,6 +9,11 @@ namespace Brimeto.Ssi.Interfaces.Vision.Image
         /// ImageProperty captures carry properties and metadata but not the raw image stream.
         /// </summary>
         Image,
-        ImageProperty        
+        ImageProperty,
+
+        /// <summary>
+        /// Other name of <see cref="ImageProperty"/>, as its callers write it.
+        /// </summary>
+        PropertiesOnly = ImageProperty
     }
 }

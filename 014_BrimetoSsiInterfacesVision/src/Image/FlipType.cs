@@ -15,5 +15,10 @@ namespace Brimeto.Ssi.Interfaces.Vision.Image
         /// It means the camera is mounted upside down.
         /// </summary>
         HorizontalAndVertical,
+
+        /// <summary>
+        /// Other name of <see cref="NotFlipped"/>, as its callers write it.
+        /// </summary>
+        None = NotFlipped,
     }
 }

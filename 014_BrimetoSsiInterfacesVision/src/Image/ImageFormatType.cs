@@ -34,5 +34,21 @@ namespace Brimeto.Ssi.Interfaces.Vision.Image
         /// The H264 image format.
         /// </summary>
         H264,
+
+        /// <summary>
+        /// Raw values as integers from millimetres, and as floating-point numbers.
+        /// </summary>
+        IntFromMm,
+        Float,
+
+        /// <summary>
+        /// Other names of the formats above, as their callers write them.
+        /// </summary>
+        IFT_Jpeg = Jpeg,
+        IFT_Bmp = Bmp,
+        IFT_RgbaPixels32NoHeader = RgbaPixels32NoHeader,
+        IFT_RGB_Tiff = RGB_Tiff,
+        IFT_Raw = Raw,
+        IFT_H264 = H264,
     }
 }

@@ -15,5 +15,12 @@ namespace Brimeto.Ssi.Interfaces.Vision.Video
         Fps15 = 15,
         Fps20 = 20,
         Fps25 = 25,
+
+        /// <summary>
+        /// Other names of the frame rates above, as their callers write them.
+        /// </summary>
+        Fps01 = Fps1,
+        Fps03 = Fps3,
+        Fps05 = Fps5,
     }
 }

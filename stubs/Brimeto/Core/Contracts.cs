@@ -1,0 +1,13 @@
+// Stand-in for the Brimeto SDK core (Brimeto.Contracts.SpatialImaging), which can't be had: written from the
+// callers in parts 008 and 011. The members are those of part 008's Brimeto.Vce.Geometry.OpticLens.LensType,
+// which stands above this layer and so can't be named here.
+namespace Brimeto.Contracts.SpatialImaging
+{
+    /// <summary>The projection of a camera's lens.</summary>
+    public enum LensType
+    {
+        Unknown = 0,
+        Rectilinear = 1,
+        FTheta = 2,
+    }
+}
