@@ -99,6 +99,26 @@ namespace Brimeto.Ssi
         void Disconnect(DisconnectMode disconnectMode);
     }
 
+    /// <summary>What a driver tells about itself.</summary>
+    public interface IDriverInformation
+    {
+        Guid UniqueId { get; }
+
+        string DisplayName { get; }
+
+        string Version { get; }
+
+        string Copyright { get; }
+
+        /// <summary>The name of the licence the driver needs.</summary>
+        string LicenseName { get; }
+    }
+
+    /// <summary>The application's licence, handed to each driver it loads.</summary>
+    public interface IApplicationLicense
+    {
+    }
+
     /// <summary>A horizontal and a vertical angle, in radians.</summary>
     public class SphericalAngles : IComparable<SphericalAngles>, IEquatable<SphericalAngles>
     {
@@ -192,6 +212,24 @@ namespace Brimeto.Ssi
 
     public class OperationTimeoutException : SsiException
     {
+    }
+
+    public class SensorBusyException : SsiException
+    {
+        public SensorBusyException() : base("The sensor is busy.")
+        {
+        }
+
+        public SensorBusyException(string message) : base(message)
+        {
+        }
+    }
+
+    public class NotSupportedModeException : SsiException
+    {
+        public NotSupportedModeException(string message) : base(message)
+        {
+        }
     }
 
     public class OperationNotSupportedException : SsiException

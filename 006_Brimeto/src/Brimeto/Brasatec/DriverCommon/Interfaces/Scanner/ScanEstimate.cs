@@ -1,11 +1,11 @@
-using Brimeto.Brasatec.Interfaces.Utilities.Time;
+using Brimeto.Ssi.Interfaces.Utilities.Time;
 
-namespace Brimeto.Brasatec.DriverCommon.Interfaces.Scanner
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Scanner
 {
 	/// <summary> 
 	///     Estimation of scan time. 
 	/// </summary>
-	public class ScanEstimate : Brimeto.Brasatec.Interfaces.Scanner.IScanEstimate
+	public class ScanEstimate : Brimeto.Ssi.Interfaces.Scanner.IScanEstimate
 	{
 		/// <summary>
 		/// Backing field for TimeEstimate; it is assigned only through the private setter, so after

@@ -1,6 +1,6 @@
 using System.Reflection;
 
-namespace Brimeto.Brasatec.DriverCommon.Interfaces.Vision.Android
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Android
 {
     /// <summary>
     /// Internal constants, so only code inside this assembly can read these values.
