@@ -26,6 +26,14 @@ namespace Brimeto.Ssi.Interfaces.Vision.CaptureParameter
     }
 }
 
+namespace Brimeto.Ssi.Interfaces.Vision.Image
+{
+    /// <summary>An exposure the camera chooses by itself.</summary>
+    public interface IExposureAutomatic : IExposure
+    {
+    }
+}
+
 namespace Brimeto.Ssi.Interfaces.Vision.Property
 {
     /// <summary>The camera's interior orientation, in pixels.</summary>

@@ -123,6 +123,35 @@ namespace Brimeto.Geodetic.Math
         }
 
         /// <summary>
+        /// Vector * scalar operator.
+        /// </summary>
+        public static Vector operator *(Vector v, double d)
+        {
+            return ToVector((Matrix)v * d);
+        }
+
+        /// <summary>
+        /// Sum of two vectors of the same dimension.
+        /// </summary>
+        public static Vector operator +(Vector v1, Vector v2)
+        {
+            return ToVector((Matrix)v1 + v2);
+        }
+
+        /// <summary>
+        /// Copies the single-column matrix that a matrix operation gives into a new Vector.
+        /// </summary>
+        private static Vector ToVector(Matrix m)
+        {
+            Vector v = new Vector(m.Rows);
+            for (int i = 0; i < m.Rows; i++)
+            {
+                v[i] = m.Get(i, 0);
+            }
+            return v;
+        }
+
+        /// <summary>
         /// Matrix * vector operator.
         /// </summary>
         /// <param name="m">Matrix</param>

@@ -9,6 +9,7 @@ namespace Brimeto.Vce.Geometry
         /// and extra elements are ignored.
         /// </summary>
         public BiVector3D(double[] values) : this(values[0], values[1], values[2]) { }
+        public BiVector3D(double f, double g, double h) { this.f = f; this.g = g; this.h = h; }
         public BiVector3D Clone() { return new BiVector3D(f, g, h); }
         public bool IsValid { get { return Vector3D.Valid(this); } }
         public static BiVector3D Zero { get { return new BiVector3D(0, 0, 0); } }

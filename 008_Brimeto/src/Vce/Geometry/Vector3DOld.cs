@@ -20,6 +20,13 @@ namespace Brimeto.Vce.Geometry
         /// </summary>
         public Vector3D(double[] values): this(values[0], values[1], values[2]) {}
 
+        public Vector3D(double f, double g, double h)
+        {
+            this.f = f;
+            this.g = g;
+            this.h = h;
+        }
+
         public double X
         {
             get { return f; }

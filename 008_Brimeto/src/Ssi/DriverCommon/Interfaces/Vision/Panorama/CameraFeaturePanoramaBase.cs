@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Brimeto.Ssi.Core;
 using Brimeto.Ssi.Interfaces.Vision.CaptureParameter;
 using Brimeto.Ssi.Interfaces.Vision.Camera;
 using Brimeto.Ssi.Interfaces.Vision.Panorama;

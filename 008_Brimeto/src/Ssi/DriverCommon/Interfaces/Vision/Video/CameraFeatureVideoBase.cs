@@ -10,7 +10,6 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Video
     using Brimeto.Ssi.Interfaces.Vision.CaptureParameter;
     using Brimeto.Ssi.Interfaces.Vision.Video;
 
-    using Brimeto.Ssi.DriverCommon.Interfaces.Vision.CaptureParameter;
 
     /// <summary>
     /// Abstract base class for video capabilities.
