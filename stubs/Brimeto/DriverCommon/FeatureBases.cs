@@ -1,6 +1,6 @@
 // Stand-in for the Brimeto SDK core (the Ssi*Base classes of Brimeto.Ssi.DriverCommon.Interfaces for the common
-// features: tilt, pressure, temperature, ppm correction, power, sensor properties, status light, calibration),
-// which can't be had: written from the callers in parts 003-011 and 001, with only the members they use.
+// features: tilt, pressure, temperature, ppm correction, power, sensor properties, status light, calibration,
+// display), which can't be had: written from the callers in parts 003-011 and 001, with only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -272,5 +272,40 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Calibration
             return Calibrations.FirstOrDefault(calibration => calibration.Type == calibrationType)
                 ?? throw new ArgumentException("Calibration type " + calibrationType + " is not supported.", nameof(calibrationType));
         }
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Display
+{
+    using Brimeto.Ssi.Interfaces.Display;
+
+    /// <summary>The base of a display feature: it keeps the button listener the instrument starts with.</summary>
+    public abstract class SsiDisplayBase : ISsiDisplayBeta
+    {
+        protected SsiDisplayBase(IButtonListener defaultButtonListener)
+        {
+            DefaultButtonListener = defaultButtonListener;
+        }
+
+        public Brimeto.Ssi.InterfaceType InterfaceType => Brimeto.Ssi.Interfaces.InterfaceType.Display;
+
+        /// <summary>The listener the instrument uses while no other is set.</summary>
+        public IButtonListener DefaultButtonListener { get; }
+
+        public abstract IEnumerable<DisplayElementType> ListSupportedElementTypes();
+
+        public abstract IEnumerable<ButtonType> ListSupportedButtonTypes();
+
+        public abstract void SetButtonListener(IButtonListener listener);
+
+        public abstract IDisplayElement CreateDisplayElement(DisplayElementType type);
+
+        public abstract void UpdateDisplay(IEnumerable<IDisplayElement> displayElements);
+
+        public abstract void ClearDisplay();
+
+        public abstract bool GetIllumination();
+
+        public abstract void SetIllumination(bool on);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Brimeto SDK core (the common feature interfaces of Brimeto.Ssi.Interfaces: tilt, pressure,
+// Stand-in for the Brimeto SDK core (the common feature interfaces of Brimeto.Ssi.Interfaces and their interface types: tilt, pressure,
 // temperature, ppm correction, power, sensor properties, status light), which can't be had: written from the
 // callers in parts 003-011 and 001, with only the members they use.
 using System;
@@ -19,6 +19,7 @@ namespace Brimeto.Ssi.Interfaces
         public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.SensorProperties.ISsiSensorProperties> SensorProperties = new InterfaceType<global::Brimeto.Ssi.Interfaces.SensorProperties.ISsiSensorProperties>("SensorProperties");
         public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.Servo.ISsiServo> Servo = new InterfaceType<global::Brimeto.Ssi.Interfaces.Servo.ISsiServo>("Servo");
         public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.Joystick.ISsiJoystick> Joystick = new InterfaceType<global::Brimeto.Ssi.Interfaces.Joystick.ISsiJoystick>("Joystick");
+        public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.Display.ISsiDisplayBeta> Display = new InterfaceType<global::Brimeto.Ssi.Interfaces.Display.ISsiDisplayBeta>("Display");
         public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.StatusLight.ISsiStatusLight> StatusLight = new InterfaceType<global::Brimeto.Ssi.Interfaces.StatusLight.ISsiStatusLight>("StatusLight");
 
         protected InterfaceType(string name) : base(name)
