@@ -48,7 +48,10 @@ namespace ObveDex.Mobile.Common.Calculation
             //頂点順ではありません
             ErrorInvalidObservedPt = 12,
             //視準点が存在しません
-            ErrorHearPin = 13 //ヘアーピン
+            ErrorHearPin = 13, //ヘアーピン
+            Normal = General,
+            Success = General,
+            SUCCESS = General
         }
 
         public enum Az_Zone
