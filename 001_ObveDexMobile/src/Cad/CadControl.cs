@@ -266,7 +266,12 @@ namespace ObveDex.Mobile.Cad
             /// <summary>Vertical</summary>
             Vertical,
             /// <summary>Expand</summary>
-            Expand
+            Expand,
+            GNSSMap,
+            CENTER_LINE,
+            PLAN = Road,
+            XSECTION = XSection,
+            VERTICAL = Vertical
         }
 
         /// <summary>CadControlコンストラクタ</summary>

@@ -8,7 +8,7 @@ namespace ObveDex.Mobile.Cad
 {
     public abstract class CadEntity
     {
-        public enum LineStyle { LayerDependence = 0, SOLID, BORDER, CENTER, DASHDOT, DASHED, DIVIDE, DOT, HIDDEN, PHANTOM };
+        public enum LineStyle { LayerDependence = 0, SOLID, BORDER, CENTER, DASHDOT, DASHED, DIVIDE, DOT, HIDDEN, PHANTOM, BYLAYER = LayerDependence };
         public enum EntityType { Point, Line, Polyline, Vertex, Circle, Clothoid, Text, Icon };
         public enum SearchBound { BasePoint, OffsetPoint };
 

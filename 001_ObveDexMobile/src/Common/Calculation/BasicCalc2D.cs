@@ -57,7 +57,9 @@ namespace ObveDex.Mobile.Common.Calculation
         public enum Az_Zone
         {
             AZ_NORTH,
-            AZ_SOUTH
+            AZ_SOUTH,
+            AzZone_360 = AZ_NORTH,
+            AzZone_360PLUS = AZ_SOUTH
         }
 
         /// <summary>

@@ -1,9 +1,6 @@
 using System;
 
-using ObveDex.Mobile.Common.TokeiData;
-
 using CalcDef = ObveDex.Mobile.App.SurveyCalcSetIO_Item.Calc_Definition;
-using static ObveDex.Mobile.Common.Calculation.CalcCommon;
 
 namespace ObveDex.Mobile.Common.Calculation
 {
