@@ -13,6 +13,8 @@ namespace ObveDex.Mobile.Common
 		//---< 無効な値：TotalStationのコンポーネント定数「InvalidData_Angle」と同じ値にしないこと >---//
 		public static readonly Angle DataEmpty = 1E-37;
 
+		public static readonly Angle Zero = 0.0;
+
 		private double AngleValue;	// ラジアン値
 
 		public Angle(double angle)
@@ -223,6 +225,14 @@ namespace ObveDex.Mobile.Common
 
 		// 値チェック
 		public bool HasValue { get { return ((Angle)AngleValue != Angle.DataEmpty); } }
+
+		/// <summary>
+		/// The value in radians, with an empty angle read as 0.
+		/// </summary>
+		public double ToNotNull()
+		{
+			return HasValue ? AngleValue : 0.0;
+		}
 		public double ToDms()
 		{
 			return RadianToDms(AngleValue);

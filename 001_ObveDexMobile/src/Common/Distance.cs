@@ -724,5 +724,15 @@ namespace ObveDex.Mobile.Common
         /// 測定した後の値が仮に「0.0」にでもなっても、値は存在する.<br/>
         /// </summary>
         public readonly static Distance DataEmpty = (Distance)1e-37;
+
+        public readonly static Distance Zero = (Distance)0.0;
+
+        /// <summary>
+        /// The value in metres.
+        /// </summary>
+        public double Value
+        {
+            get { return DistanceValue; }
+        }
     }
 }

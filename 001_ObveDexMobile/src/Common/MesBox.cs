@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Android.Graphics;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.App;
+using Properties = ObveDex.Mobile.App.Properties;
 using System.Threading;
 using System.IO;
 

@@ -1520,7 +1520,7 @@ namespace ObveDex.Mobile.Common.Calculation
             // The offset length divided by the signed radius is the turn in radians from the
             // centre-to-start direction.
             Distance angle = offsetLength/radius;
-            Angle azimuth = (Angle)((double) azToP1 + angle);
+            Angle azimuth = (Angle)((double) azToP1 + (double) angle);
             Distance coordPtN = (Distance)Math.Abs(radius) * (Distance)Math.Cos(azimuth) + coordP0.N;
             Distance coordPtE = (Distance)Math.Abs(radius) * (Distance)Math.Sin(azimuth) + coordP0.E;
             Distance coordPtZ = Distance.DataEmpty;

@@ -1,0 +1,65 @@
+using System;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.Common.Calculation;
+using Xunit;
+
+namespace ObveDex.Tests.Common
+{
+    [Collection("RawData settings")]
+    public class StationPositionTests
+    {
+        private static Angle Deg(double d) => RawDataSettingsCollection.Deg(d);
+
+        // Station mark at (1000, 1000, 50), instrument and targets 1.5 m high, horizontal circle
+        // zero at azimuth 30°. Known points 100 m north, east and south at heights 55, 45 and 50:
+        // the sights rise 5 m, fall 5 m and stay level.
+        private static PointInfo Known(double n, double e, double z, double ha, double vd)
+        {
+            var info = new PointInfo { coordinate = new Coordinate(n, e, z) };
+            info.rawDataInfo.ha = Deg(ha);
+            info.rawDataInfo.va = Math.PI / 2 - Math.Atan2(vd, 100);
+            info.rawDataInfo.sd = Math.Sqrt(100 * 100 + vd * vd);
+            info.rawDataInfo.th = 1.5;
+            return info;
+        }
+
+        private static PointInfo[] Observations() => new[]
+        {
+            Known(1100, 1000, 55, 330, 5),
+            Known(1000, 1100, 45, 60, -5),
+            Known(900, 1000, 50, 150, 0),
+        };
+
+        [Fact]
+        public void Resection_FindsTheStationAndTheCircleOrientation()
+        {
+            RawDataSettingsCollection.Set(false, false, false);
+            PointInfo[] points = Observations();
+            ResectionResult result = StationPosition.CalcResection(points, 1.5);
+
+            Assert.Equal(1000.0, result.tsPos.N, 4);
+            Assert.Equal(1000.0, result.tsPos.E, 4);
+            // Each point gives the instrument axis at 51.5, less the instrument height.
+            Assert.Equal(50.0, result.tsPos.Z, 4);
+            Assert.Equal(30.0, result.deltaHA * 180 / Math.PI, 4);
+            Assert.Equal(0.0, result.stdDeviation.Z, 4);
+            foreach (PointInfo point in points)
+            {
+                Assert.Equal(0.0, point.resectionRegidual.haGap, 6);
+            }
+        }
+
+        [Fact]
+        public void KnownLine_PlacesTheStationFromTwoPointsAndTheirBaseline()
+        {
+            RawDataSettingsCollection.Set(false, false, false);
+            PointInfo[] points = Observations();
+            KnownLineResult result = StationPosition.CalcKnownLine(new[] { points[0], points[1] }, Angle.DataEmpty, 1.5);
+
+            Assert.Equal(1000.0, result.tsPos.N, 4);
+            Assert.Equal(1000.0, result.tsPos.E, 4);
+            Assert.Equal(50.0, result.tsPos.Z, 4);
+            Assert.Equal(30.0, result.deltaHA * 180 / Math.PI, 4);
+        }
+    }
+}
