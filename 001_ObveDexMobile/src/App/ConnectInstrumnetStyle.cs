@@ -1,0 +1,11 @@
+namespace ObveDex.Mobile.App
+{
+    /// <summary>
+    /// Kind of the connected instrument.
+    /// </summary>
+    public enum ConnectInstrumnetStyle
+    {
+        TS,
+        GNSS,
+    }
+}

@@ -1,0 +1,13 @@
+namespace ObveDex.Mobile.App
+{
+    /// <summary>
+    /// Kind of a horizontal alignment element.
+    /// </summary>
+    public enum LineType
+    {
+        Straight,
+        Curve,
+        ClothoidF,
+        ClothoidR,
+    }
+}
