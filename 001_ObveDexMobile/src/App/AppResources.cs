@@ -6,7 +6,7 @@ namespace ObveDex.Mobile.App
     /// <summary>
     /// アプリケーション共通リソース。
     /// </summary>
-    public partial class AppResources
+    public partial class AppResources : Properties.Resources
     {
         #region メソッド
         #region 文字列変換

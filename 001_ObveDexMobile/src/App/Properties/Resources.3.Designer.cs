@@ -2,7 +2,7 @@ namespace ObveDex.Mobile.App.Properties {
     using System;
     
     
-    internal partial class Resources {
+    public partial class Resources {
 
         /// <summary>
         ///   Looks up a localized string similar to BT Device Selection.

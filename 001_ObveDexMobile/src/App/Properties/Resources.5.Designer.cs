@@ -6,7 +6,7 @@ namespace ObveDex.Mobile.App.Properties {
     // または Visual Studio のようなツールを使用して自動生成されました。
     // メンバーを追加または削除するには、.ResX ファイルを編集して、/str オプションと共に
     // ResGen を実行し直すか、または VS プロジェクトをビルドし直します。
-    internal partial class Resources {
+    public partial class Resources {
 
         /// <summary>
         ///   ルート選択操作を続けるかを問い合わせます。

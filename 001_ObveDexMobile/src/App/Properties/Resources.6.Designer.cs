@@ -6,7 +6,7 @@ namespace ObveDex.Mobile.App.Properties {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    internal partial class Resources {
+    public partial class Resources {
 
         internal static string SettingsCorrection_Temperature {
             get {

@@ -1,5 +1,5 @@
 namespace ObveDex.Mobile.App.Properties {
-    internal partial class Resources {
+    public partial class Resources {
         
         internal static string SurveyFormCtrlMessage_SelectControledData {
             get {
