@@ -5,7 +5,7 @@ using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DatabaseManager;
 using ObveDex.Mobile.DBManager;
 
-using CoordinateControl = ObveDex.Mobile.DBManager.CoordinateControl;
+using CoordinateControl = ObveDex.Mobile.App.CoordinateControl;
 
 namespace ObveDex.Mobile.App
 {

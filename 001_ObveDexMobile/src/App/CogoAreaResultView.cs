@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Android.Graphics;
 using ObveDex.Mobile.Common;
-using OrthogonalTrans;
 
 namespace ObveDex.Mobile.App
 {

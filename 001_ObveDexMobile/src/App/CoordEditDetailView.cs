@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DatabaseManager;
-using CoordinateControl = ObveDex.Mobile.DBManager.CoordinateControl;
+using CoordinateControl = ObveDex.Mobile.App.CoordinateControl;
 
 namespace ObveDex.Mobile.App
 {

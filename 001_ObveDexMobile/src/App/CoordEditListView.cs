@@ -6,7 +6,7 @@ using ObveDex.Mobile.DatabaseManager;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Sqlite;
 
-using CoordinateControl = ObveDex.Mobile.DBManager.CoordinateControl;
+using CoordinateControl = ObveDex.Mobile.App.CoordinateControl;
 
 namespace ObveDex.Mobile.App
 {

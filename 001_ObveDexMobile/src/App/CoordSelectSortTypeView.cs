@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
-using CoordSelectModule;
+using static ObveDex.Mobile.App.CoordSelectModule;
 using ObveDex.Mobile.App.Properties;
 using ObveDex.Mobile.DBManager;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Common.TransCoord;
+using static ObveDex.Mobile.Common.TransCoord;
 using ObveDex.Mobile.DBManager;
 
 namespace ObveDex.Mobile.App

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Mobile.DataExchange.Context;
+using static ObveDex.Mobile.DataExchange.Context;
 
 namespace ObveDex.Mobile.App
 {

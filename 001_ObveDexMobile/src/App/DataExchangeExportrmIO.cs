@@ -1,6 +1,6 @@
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Mobile.DataExchange.Context;
+using static ObveDex.Mobile.DataExchange.Context;
 
 namespace ObveDex.Mobile.App
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Mobile.DataExchange.Context;
+using static ObveDex.Mobile.DataExchange.Context;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.App.Properties;
 

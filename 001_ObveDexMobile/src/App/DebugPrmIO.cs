@@ -1,5 +1,5 @@
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Communications.TSControl;
+using static ObveDex.Mobile.Communications.TSControl;
 
 namespace ObveDex.Mobile.App
 {

@@ -1,4 +1,4 @@
-using FormCtrlSetup;
+using static ObveDex.Mobile.App.FormCtrlSetup;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;

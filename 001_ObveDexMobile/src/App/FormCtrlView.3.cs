@@ -21,8 +21,8 @@ namespace ObveDex.Mobile.App
 			// The first row of each section is a bracketed header that shows Code together with
 			// CodeRef.
 			var item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.CommonRoad_Width);
-			item.TextData = this.AddString(this.Code, this.CodeRef);
+			item.TextMain = AddBrakets(Resources.CommonRoad_Width);
+			item.TextData = AddString(this.Code, this.CodeRef);
 			item.TextSub  = string.Empty;
 			listView.Add(item);
 
@@ -42,11 +42,11 @@ namespace ObveDex.Mobile.App
 			item.TextMain = Resources.DataEditFormCtrlView_DiffPlan;
 			// The difference row gets its text from the value and its companion string. It sets no
 			// TextSub, so that field keeps the ViewDetail default.
-			item.TextData = this.ToString(this.WidthDiffPlan, this.WidthDiffPlanStr);
+			item.TextData = ToString(this.WidthDiffPlan, this.WidthDiffPlanStr);
 			listView.Add(item);
 
             // データの色書き込み
-            this.CheckData(this.WidthDiffPlan, this.FormCtrlPrmIO.DiffWidthLo, this.FormCtrlPrmIO.DiffWidthHi, ref listView);
+            CheckData(this.WidthDiffPlan, this.FormCtrlPrmIO.DiffWidthLo, this.FormCtrlPrmIO.DiffWidthHi, ref listView);
 
 			// 空行追加
 			listView.Add(new BaseViewObject());
@@ -60,8 +60,8 @@ namespace ObveDex.Mobile.App
 		private void AddList_WidthInspect(ref List<BaseViewObject> listView, bool mode)
 		{
 			var item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.CommonRoad_Width);
-			item.TextData = this.AddString(this.Code, this.CodeRef);
+			item.TextMain = AddBrakets(Resources.CommonRoad_Width);
+			item.TextData = AddString(this.Code, this.CodeRef);
 			item.TextSub  = string.Empty;
 			listView.Add(item);
 
@@ -94,17 +94,17 @@ namespace ObveDex.Mobile.App
 			{
 				item = new ViewDetail();
 				item.TextMain = Resources.DataEditFormCtrlView_DiffRecord;
-				item.TextData = this.ToString(this.WidthDiffRecord, this.WidthDiffRecordStr);
+				item.TextData = ToString(this.WidthDiffRecord, this.WidthDiffRecordStr);
 				listView.Add(item);
 			}
 
 			item = new ViewDetail();
 			item.TextMain = Resources.DataEditFormCtrlView_DiffPlan;
-            item.TextData = this.ToString(this.WidthDiffPlan, this.WidthDiffPlanStr);
+            item.TextData = ToString(this.WidthDiffPlan, this.WidthDiffPlanStr);
 			listView.Add(item);
 
             // データの色書き込み
-            this.CheckData(this.WidthDiffPlan, this.FormCtrlPrmIO.DiffWidthLo, this.FormCtrlPrmIO.DiffWidthHi, ref listView);
+            CheckData(this.WidthDiffPlan, this.FormCtrlPrmIO.DiffWidthLo, this.FormCtrlPrmIO.DiffWidthHi, ref listView);
 
 			// 空行追加
 			listView.Add(new BaseViewObject());
@@ -120,8 +120,8 @@ namespace ObveDex.Mobile.App
 		private void AddList_Length(FormCtrlData data, ref List<BaseViewObject> listView)
 		{
 			var item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.CommonRoad_SlopeLength);
-			item.TextData = this.AddString(this.Code, this.CodeRef);
+			item.TextMain = AddBrakets(Resources.CommonRoad_SlopeLength);
+			item.TextData = AddString(this.Code, this.CodeRef);
 			item.TextSub  = string.Empty;
 			listView.Add(item);
 
@@ -139,11 +139,11 @@ namespace ObveDex.Mobile.App
 
 			item = new ViewDetail();
 			item.TextMain = Resources.DataEditFormCtrlView_DiffPlan;
-			item.TextData = this.ToString(this.LengthDiffPlan, this.LengthDiffPlanStr);
+			item.TextData = ToString(this.LengthDiffPlan, this.LengthDiffPlanStr);
 			listView.Add(item);
 
             // データの色書き込み
-           this.SetBackColor(this.CheckLengthDiff(data, this.FormCtrlPrmIO, true), ref listView);
+           SetBackColor(CheckLengthDiff(data, this.FormCtrlPrmIO, true), ref listView);
 
 			// 空行追加
 			listView.Add(new BaseViewObject());
@@ -158,8 +158,8 @@ namespace ObveDex.Mobile.App
 		private void AddList_LengthInspect(FormCtrlData data, ref List<BaseViewObject> listView, bool mode)
 		{
 			var item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.CommonRoad_SlopeLength);
-			item.TextData = this.AddString(this.Code, this.CodeRef);
+			item.TextMain = AddBrakets(Resources.CommonRoad_SlopeLength);
+			item.TextData = AddString(this.Code, this.CodeRef);
 			item.TextSub  = string.Empty;
 			listView.Add(item);
 
@@ -190,17 +190,17 @@ namespace ObveDex.Mobile.App
 			{
 				item = new ViewDetail();
 				item.TextMain = Resources.DataEditFormCtrlView_DiffRecord;
-				item.TextData = this.ToString(this.LengthDiffRecord, this.LengthDiffRecordStr);
+				item.TextData = ToString(this.LengthDiffRecord, this.LengthDiffRecordStr);
 				listView.Add(item);
 			}
 
 			item = new ViewDetail();
 			item.TextMain = Resources.DataEditFormCtrlView_DiffPlan;
-			item.TextData = this.ToString(this.LengthDiffPlan, this.LengthDiffPlanStr);
+			item.TextData = ToString(this.LengthDiffPlan, this.LengthDiffPlanStr);
 			listView.Add(item);
 
             // データの色書き込み
-            this.SetBackColor(this.CheckLengthDiff(data, this.FormCtrlPrmIO, true), ref listView);
+            SetBackColor(CheckLengthDiff(data, this.FormCtrlPrmIO, true), ref listView);
 
 			// 空行追加
 			listView.Add(new BaseViewObject());
@@ -220,8 +220,8 @@ namespace ObveDex.Mobile.App
 			if (this.ThicknessPlan.HasValue)
 			{
 				item = new ViewDetail();
-				item.TextMain = this.AddBrakets(Resources.DataEditFormCtrlList_Thickness);
-				item.TextData = this.AddString(this.Code, this.CodeRef);
+				item.TextMain = AddBrakets(Resources.DataEditFormCtrlList_Thickness);
+				item.TextData = AddString(this.Code, this.CodeRef);
 				item.TextSub  = string.Empty;
 				listView.Add(item);
 
@@ -241,16 +241,16 @@ namespace ObveDex.Mobile.App
 
 				item = new ViewDetail();
 				item.TextMain = Resources.DataEditFormCtrlView_DiffPlan;
-				item.TextData = this.ToString(this.ThicknessDiffPlan, this.ThicknessDiffPlanStr);
+				item.TextData = ToString(this.ThicknessDiffPlan, this.ThicknessDiffPlanStr);
 				listView.Add(item);
 
                 // データの色書き込み
-                this.CheckData(this.ThicknessDiffPlan, this.FormCtrlPrmIO.DiffThicknessLo, this.FormCtrlPrmIO.DiffThicknessHi, ref listView);
+                CheckData(this.ThicknessDiffPlan, this.FormCtrlPrmIO.DiffThicknessLo, this.FormCtrlPrmIO.DiffThicknessHi, ref listView);
 			}
 
 			// The DiffHD header shows Code alone, without CodeRef.
 			item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.DataEditFormCtrlList_DiffHD);
+			item.TextMain = AddBrakets(Resources.DataEditFormCtrlList_DiffHD);
 			item.TextData = this.Code;
 			item.TextSub  = string.Empty;
 			listView.Add(item);
@@ -267,7 +267,7 @@ namespace ObveDex.Mobile.App
             prmIo.Read();
 
             // データの色書き込み
-            this.CheckData_ZeroAccept(this.ThicknessDiffHDPlan, prmIo.DiffThicknessHD, ref listView);
+            CheckData_ZeroAccept(this.ThicknessDiffHDPlan, prmIo.DiffThicknessHD, ref listView);
 
 			// 空行追加
 			listView.Add(new BaseViewObject());
@@ -286,8 +286,8 @@ namespace ObveDex.Mobile.App
 			if (this.ThicknessPlan != Distance.DataEmpty)
 			{
 				item = new ViewDetail();
-				item.TextMain = this.AddBrakets(Resources.DataEditFormCtrlList_Thickness);
-				item.TextData = this.AddString(this.Code, this.CodeRef);
+				item.TextMain = AddBrakets(Resources.DataEditFormCtrlList_Thickness);
+				item.TextData = AddString(this.Code, this.CodeRef);
 				item.TextSub  = string.Empty;
 				listView.Add(item);
 
@@ -315,23 +315,23 @@ namespace ObveDex.Mobile.App
 
 				item = new ViewDetail();
 				item.TextMain = Resources.DataEditFormCtrlView_DiffRecord;
-				item.TextData = this.ToString(this.ThicknessDiffRecord, this.ThicknessDiffRecordStr);
+				item.TextData = ToString(this.ThicknessDiffRecord, this.ThicknessDiffRecordStr);
 				listView.Add(item);
 
 				item = new ViewDetail();
 				item.TextMain = Resources.DataEditFormCtrlView_DiffPlan;
-				item.TextData = this.ToString(this.ThicknessDiffPlan, this.ThicknessDiffPlanStr);
+				item.TextData = ToString(this.ThicknessDiffPlan, this.ThicknessDiffPlanStr);
 				listView.Add(item);
 
                 // データの色書き込み
-                this.CheckData(this.ThicknessDiffPlan, this.FormCtrlPrmIO.DiffThicknessLo, this.FormCtrlPrmIO.DiffThicknessHi, ref listView);
+                CheckData(this.ThicknessDiffPlan, this.FormCtrlPrmIO.DiffThicknessLo, this.FormCtrlPrmIO.DiffThicknessHi, ref listView);
 
                 // 空行追加
                 listView.Add(new BaseViewObject());
 			}
 
 			item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.DataEditFormCtrlList_DiffHD);
+			item.TextMain = AddBrakets(Resources.DataEditFormCtrlList_DiffHD);
 			item.TextData = this.Code;
 			item.TextSub  = string.Empty;
 			listView.Add(item);
@@ -362,7 +362,7 @@ namespace ObveDex.Mobile.App
             prmIo.Read();
 
             // データの色書き込み
-            this.CheckData_ZeroAccept(this.ThicknessDiffHDPlan, prmIo.DiffThicknessHD, ref listView);
+            CheckData_ZeroAccept(this.ThicknessDiffHDPlan, prmIo.DiffThicknessHD, ref listView);
 
             // 空行追加
 			listView.Add(new BaseViewObject());
@@ -379,8 +379,8 @@ namespace ObveDex.Mobile.App
 			var item = new ViewDetail();
 
 			item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.DataEditFormCtrlList_Depth);
-			item.TextData = this.AddString(this.Code, this.CodeRef);
+			item.TextMain = AddBrakets(Resources.DataEditFormCtrlList_Depth);
+			item.TextData = AddString(this.Code, this.CodeRef);
 			item.TextSub  = string.Empty;
 			listView.Add(item);
 
@@ -398,11 +398,11 @@ namespace ObveDex.Mobile.App
 
 			item = new ViewDetail();
 			item.TextMain = Resources.DataEditFormCtrlView_DiffPlan;
-			item.TextData = this.ToString(this.DepthDiffPlan, this.DepthDiffPlanStr);
+			item.TextData = ToString(this.DepthDiffPlan, this.DepthDiffPlanStr);
 			listView.Add(item);
 
             // データの色書き込み
-            this.CheckData(this.DepthDiffPlan, this.FormCtrlPrmIO.DiffDepthLo, this.FormCtrlPrmIO.DiffDepthHi, ref listView);
+            CheckData(this.DepthDiffPlan, this.FormCtrlPrmIO.DiffDepthLo, this.FormCtrlPrmIO.DiffDepthHi, ref listView);
 
 			// 空行追加
 			listView.Add(new BaseViewObject());
@@ -416,8 +416,8 @@ namespace ObveDex.Mobile.App
 		private void AddList_DepthInspect(ref List<BaseViewObject> listView, bool mode)
 		{
 			var item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.DataEditFormCtrlList_Depth);
-			item.TextData = this.AddString(this.Code, this.CodeRef);
+			item.TextMain = AddBrakets(Resources.DataEditFormCtrlList_Depth);
+			item.TextData = AddString(this.Code, this.CodeRef);
 			item.TextSub  = string.Empty;
 			listView.Add(item);
 
@@ -448,17 +448,17 @@ namespace ObveDex.Mobile.App
 			{
 				item = new ViewDetail();
 				item.TextMain = Resources.DataEditFormCtrlView_DiffRecord;
-				item.TextData = this.ToString(this.DepthDiffRecord, this.DepthDiffRecordStr);
+				item.TextData = ToString(this.DepthDiffRecord, this.DepthDiffRecordStr);
 				listView.Add(item);
 			}
 
 			item = new ViewDetail();
 			item.TextMain = Resources.DataEditFormCtrlView_DiffPlan;
-			item.TextData = this.ToString(this.DepthDiffPlan, this.DepthDiffPlanStr);
+			item.TextData = ToString(this.DepthDiffPlan, this.DepthDiffPlanStr);
 			listView.Add(item);
 
             // データの色書き込み
-            this.CheckData(this.DepthDiffPlan, this.FormCtrlPrmIO.DiffDepthLo, this.FormCtrlPrmIO.DiffDepthHi, ref listView);
+            CheckData(this.DepthDiffPlan, this.FormCtrlPrmIO.DiffDepthLo, this.FormCtrlPrmIO.DiffDepthHi, ref listView);
 
 			// 空行追加
 			listView.Add(new BaseViewObject());
@@ -475,7 +475,7 @@ namespace ObveDex.Mobile.App
 			var item = new ViewDetail();
 			// The area header carries no code text, unlike the other headers, which show Code and
 			// CodeRef.
-			item.TextMain = this.AddBrakets(Resources.DataEditFormCtrlList_XSectArea);
+			item.TextMain = AddBrakets(Resources.DataEditFormCtrlList_XSectArea);
 			item.TextData = string.Empty;
 			item.TextSub  = string.Empty;
 			listView.Add(item);
@@ -537,7 +537,7 @@ namespace ObveDex.Mobile.App
 		private void AddList_XSectAreaInspect(ref List<BaseViewObject> listView, bool mode)
 		{
 			var item = new ViewDetail();
-			item.TextMain = this.AddBrakets(Resources.DataEditFormCtrlList_XSectArea);
+			item.TextMain = AddBrakets(Resources.DataEditFormCtrlList_XSectArea);
 			item.TextData = string.Empty;
 			item.TextSub  = string.Empty;
 			listView.Add(item);

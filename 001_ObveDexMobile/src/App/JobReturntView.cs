@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Sound;
+using static ObveDex.Mobile.App.Sound;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.App.Properties;

@@ -1,7 +1,7 @@
 namespace ObveDex.Mobile.App
 {
     using ObveDex.Mobile.Common;
-    using ObveDex.Mobile.Communications.TSControl;
+    using static ObveDex.Mobile.Communications.TSControl;
     using System;
     using System.Collections.Generic;
     using ObveDex.Mobile.App.Properties;
