@@ -48,13 +48,18 @@ namespace ObveDex.Mobile.Common.Calculation
             //頂点順ではありません
             ErrorInvalidObservedPt = 12,
             //視準点が存在しません
-            ErrorHearPin = 13 //ヘアーピン
+            ErrorHearPin = 13, //ヘアーピン
+            Normal = General,
+            Success = General,
+            SUCCESS = General
         }
 
         public enum Az_Zone
         {
             AZ_NORTH,
-            AZ_SOUTH
+            AZ_SOUTH,
+            AzZone_360 = AZ_NORTH,
+            AzZone_360PLUS = AZ_SOUTH
         }
 
         /// <summary>
