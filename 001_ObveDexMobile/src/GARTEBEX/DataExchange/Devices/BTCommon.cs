@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using GARTEBEX.DataExchange.Exceptions;
+using static GARTEBEX.DataExchange.Devices.DeviceIdentification;
 using GARTEBEX.DataExchange.Utilities;
 using System.IO;
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -676,6 +677,43 @@ namespace GARTEBEX.DataExchange.Devices
 				}
 				// An empty string means the control call failed or returned no characters.
 				return productID;
+			}
+
+			/// <summary>
+			/// Sets a file's creation and last-write times; int.MaxValue means they were set, 0 that they were not.
+			/// </summary>
+			public static int SetFileTimes(string path, DateTime creationTime, DateTime lastWriteTime)
+			{
+				try
+				{
+					File.SetCreationTime(path, creationTime);
+					File.SetLastWriteTime(path, lastWriteTime);
+					return int.MaxValue;
+				}
+				catch (Exception)
+				{
+					return 0;
+				}
+			}
+
+			/// <summary>
+			/// Free space of the volume that holds the folder; false when it cannot be read.
+			/// </summary>
+			public static bool GetDiskFreeSpaceEx(string directoryName, out ulong freeBytesAvailable, out ulong totalNumberOfBytes, out ulong totalNumberOfFreeBytes)
+			{
+				try
+				{
+					DriveInfo drive = new DriveInfo(Path.GetFullPath(directoryName));
+					freeBytesAvailable = (ulong)drive.AvailableFreeSpace;
+					totalNumberOfBytes = (ulong)drive.TotalSize;
+					totalNumberOfFreeBytes = (ulong)drive.TotalFreeSpace;
+					return true;
+				}
+				catch (Exception)
+				{
+					freeBytesAvailable = totalNumberOfBytes = totalNumberOfFreeBytes = 0;
+					return false;
+				}
 			}
 		}
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using GARTEBEX.DataExchange.Models;
 using GARTEBEX.DataExchange.Utilities;
+using static GARTEBEX.DataExchange.Devices.DeviceIdentification;
 
 namespace GARTEBEX.DataExchange.Devices
 {
@@ -289,6 +290,10 @@ namespace GARTEBEX.DataExchange.Devices
 
         #region IDevice Members
 
+        public IEnumerable<SyncFileInfo> GetDirectories()
+        {
+            return BTHelper.GetLocalJobLists(_rootPath);
+        }
 
         public void Cancel()
         {

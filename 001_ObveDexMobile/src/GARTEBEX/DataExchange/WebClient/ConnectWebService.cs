@@ -257,7 +257,7 @@ namespace GARTEBEX.DataExchange.WebClient
             DownloadJsonAsync<List<FolderItem>>(url, callback, callbackOnMainThread, timeout);
         }
 
-        public WebClientResult<List<FolderItem>> GetFolderItems(string folderID, TimeSpan? timeout)
+        public WebClientResult<List<FolderItem>> GetFolderItems(string folderID, TimeSpan? timeout = null)
         {
             string url = LoginContext.Instance.BaseUrl + "/folders/" + folderID + "/items";
             return DownloadJson<List<FolderItem>>(url, timeout);
@@ -271,7 +271,7 @@ namespace GARTEBEX.DataExchange.WebClient
         /// </summary>
         /// <param name="folder"></param>
         /// <param name="timeout"></param>
-        public WebClientResult<UploadJsonResult<FolderItem>> CreateFolder(UploadFolder folder, TimeSpan? timeout)
+        public WebClientResult<UploadJsonResult<FolderItem>> CreateFolder(UploadFolder folder, TimeSpan? timeout = null)
         {
             string url = LoginContext.Instance.BaseUrl + "/folders";
             return UploadJson<FolderItem, UploadFolder>(url, folder, timeout);

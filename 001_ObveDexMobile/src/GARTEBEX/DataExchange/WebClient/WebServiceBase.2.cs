@@ -10,6 +10,7 @@ using GARTEBEX.DataExchange.Models;
 using GARTEBEX.DataExchange.Utilities;
 using System.Linq;
 using System.Collections.Specialized;
+using MimeTypes;
 
 namespace GARTEBEX.DataExchange.WebClient
 {
@@ -75,34 +76,34 @@ namespace GARTEBEX.DataExchange.WebClient
             // this class.
             if (!IsInitialized)
             {
-                ServicePointManager.CertificatePolicy = new CertificateValidationPolicy();
+                ServicePointManager.ServerCertificateValidationCallback = new CertificateValidationPolicy().CheckValidationResult;
                 // Turning off Expect100Continue makes a POST send its body at once instead of
                 // waiting for a 100 Continue reply first.
                 ServicePointManager.Expect100Continue = false;
             }
         }
-        private class CertificateValidationPolicy : System.Net.ICertificatePolicy
+        private class CertificateValidationPolicy
         {
             public CertificateValidationPolicy()
             { }
 
             /// <summary>
-            /// A problem value of zero means the platform found no certificate issue. Any other
+            /// A problem value of None means the platform found no certificate issue. Any other
             /// value is passed to HandleProblem to decide the outcome.
             /// </summary>
-            public bool CheckValidationResult(ServicePoint sp, System.Security.Cryptography.X509Certificates.X509Certificate cert, WebRequest req, int problem)
+            public bool CheckValidationResult(object sender, System.Security.Cryptography.X509Certificates.X509Certificate cert, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors problem)
             {
-                bool Result = problem == 0;
+                bool Result = problem == System.Net.Security.SslPolicyErrors.None;
 
                 if (!Result)
                 {
-                    Result = HandleProblem(sp, cert, req, problem);
+                    Result = HandleProblem(sender, cert, chain, problem);
                 }
 
                 return Result;
             }
 
-            protected bool HandleProblem(ServicePoint sp, System.Security.Cryptography.X509Certificates.X509Certificate cert, WebRequest req, int problem)
+            protected bool HandleProblem(object sender, System.Security.Cryptography.X509Certificates.X509Certificate cert, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors problem)
             {
                 bool Result = false;
 
@@ -267,7 +268,7 @@ namespace GARTEBEX.DataExchange.WebClient
         /// </summary>
         /// <typeparam name="T">Type of data to download as.</typeparam>
         /// <param name="queryPath">address to query</param>
-        public WebClientResult<T> DownloadJson<T>(string queryPath, TimeSpan? timeout)
+        public WebClientResult<T> DownloadJson<T>(string queryPath, TimeSpan? timeout = null)
         {
             TidyUp();
             if (timeout != null)
