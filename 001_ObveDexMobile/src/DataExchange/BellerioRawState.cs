@@ -34,6 +34,11 @@ namespace ObveDex.Mobile.DataExchange
         private const string ConstDistanceUnitIFeet = "Feet INTL";
         private const string ConstDistanceUnitFeetUS = "Feet US";
 
+        //angle (radian)
+        private const double Pai = Math.PI;
+        private const double AngleOf90Degrees = Math.PI / 2;
+        private const double AngleOf270Degrees = Math.PI * 3 / 2;
+
         //angle unit
         protected const string ConstAngleUnitDMS = "DDDMMSS";
         protected const string ConstAngleUnitGon = "Gons";
@@ -391,7 +396,7 @@ namespace ObveDex.Mobile.DataExchange
 
             ha0 = m_param.Settings.H0Direction == AngleH0Direction.North ? ConstH0DirectionAzimuth : ConstH0DirectionHAzerotoBS;
             cod = m_param.Settings.CoordinateOrder ? "NEZ" : "ENZ";
-            za0 = m_param.Job.CoordinateAzimuth == CoordinateAzimuthDirection.North ? "North" : "South";
+            za0 = m_param.Job.CoordinateAzimuth == CoordinatePrmIO.AzimuthDirection.North ? "North" : "South";
         }
 
         protected virtual int CreateHeaderRecordString(ref List<string> stringList, XmlReader reader)

@@ -32,7 +32,11 @@ namespace ObveDex.Mobile.DataExchange
         /// <summary>
         /// インポート
         /// </summary>
-        public abstract void Import(DataExchangeParam param, DataStream stream);
+        public virtual void Import(DataExchangeParam param, DataStream stream)
+        {
+            // 本コンテキストではファイルのインポートはサポートしない。
+            throw new Exception("The method or operation is not implemented.");
+        }
 
         /// <summary>
         /// エクスポート

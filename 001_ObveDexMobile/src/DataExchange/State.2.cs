@@ -111,7 +111,11 @@ namespace ObveDex.Mobile.DataExchange
         #endregion
         public State.StateType Type { get; set; }
 
-        public abstract State ImportExecute(Context context, DataExchangeParam param, string strLine);
+        public virtual State ImportExecute(Context context, DataExchangeParam param, string strLine)
+        {
+            // 本状態ではファイルのインポートはサポートしない。
+            throw new Exception("The method or operation is not implemented.");
+        }
         public virtual string GetPointName(string strLine, DataExchangeParam param)
         {
             return string.Empty;

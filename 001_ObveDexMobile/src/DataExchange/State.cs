@@ -9,6 +9,41 @@ namespace ObveDex.Mobile.DataExchange
 {
     public abstract class SIMARoadBaseState : State
     {
+        // SIMA record kinds and the group names of the patterns that read them
+        protected const string KIND_A00 = "A00";
+        protected const string KIND_A01 = "A01";
+        protected const string KIND_A99 = "A99";
+        protected const string KIND_B01 = "B01";
+        protected const string KIND_B03 = "B03";
+        protected const string KIND_B04 = "B04";
+        protected const string KIND_C00 = "C00";
+        protected const string KIND_C01 = "C01";
+        protected const string KIND_C02 = "C02";
+        protected const string KIND_C04 = "C04";
+        protected const string KIND_C99 = "C99";
+        protected const string KIND_F00 = "F00";
+        protected const string KIND_F99 = "F99";
+        protected const string KEY_KIND = "kind";
+        protected const string KEY_NO = "no";
+        protected const string KEY_NAME = "name";
+        protected const string KEY_ADD = "add";
+        protected const string KEY_OFFSET = "offset";
+        protected const string KEY_RADIUS = "radius";
+        protected const string KEY_GROUP_NO = "groupNo";
+        protected const string KEY_ROAD_NAME = "roadName";
+        protected const string KEY_ROAD_TYPE = "roadType";
+
+        // The SIMA road states run on the SIMARoadContext that SIMARoadContext hands them.
+        public override State ImportExecute(Context context, DataExchangeParam param, string strLine)
+        {
+            return ImportExecute((SIMARoadContext)context, param, strLine);
+        }
+
+        public override State ExportExecute(Context context, DataExchangeParam param, out List<string> stringList)
+        {
+            return ExportExecute((SIMARoadContext)context, param, out stringList);
+        }
+
         public abstract SIMARoadBaseState ImportExecute(SIMARoadContext context,
             DataExchangeParam param, String strLine);
 
