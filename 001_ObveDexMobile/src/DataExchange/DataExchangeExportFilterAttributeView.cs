@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.App.Properties;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DataMgr;
 
 namespace ObveDex.Mobile.DataExchange
 {

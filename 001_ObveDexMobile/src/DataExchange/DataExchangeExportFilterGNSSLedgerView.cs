@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
-using ObveDex.Mobile.Common.TokeiData;
 using Properties = ObveDex.Mobile.App.Properties;
 
 namespace ObveDex.Mobile.DataExchange

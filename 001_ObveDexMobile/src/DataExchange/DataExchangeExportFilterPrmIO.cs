@@ -5,7 +5,6 @@ using System;
 
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DataMgr;
 
 namespace ObveDex.Mobile.DataExchange
 {

@@ -13,7 +13,7 @@ namespace ObveDex.Mobile.DataExchange
     /// </summary>
     internal class ExportHandler
     {
-        public ExportHandler(StreamType streamType, string path, ExportFormat format, BaseBluetooth commObject)
+        public ExportHandler(StreamType streamType, string path, ExportFormat format, BaseBluetooth commObject = null)
         {
             this.ExportFormat = format;
 
@@ -161,8 +161,8 @@ namespace ObveDex.Mobile.DataExchange
         // コンテキスト実行メソッド
         // **********************
         public void Export(DataExchangeParam param,
-                           ProgressReportDelegate progressCallback,
-                           ProgressTimerEnableDelegate timerEnableCallback)
+                           ProgressReportDelegate progressCallback = null,
+                           ProgressTimerEnableDelegate timerEnableCallback = null)
         {
             try
             {

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.App.Properties;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DataMgr;
-using ObveDex.Mobile.Framework;
-using ObveDex.Mobile.Resource;
 
 namespace ObveDex.Mobile.DataExchange
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Mobile.LandXMLWrapper;
 
 namespace ObveDex.Mobile.DataExchange
 {

@@ -6,7 +6,6 @@ using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.App;
 using System.Text.RegularExpressions;
 using ObveDex.Mobile.App.Properties;
-using ObveDex.Mobile.DeviceControl;
 
 namespace ObveDex.Mobile.DataExchange
 {
