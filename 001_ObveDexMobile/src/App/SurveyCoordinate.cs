@@ -28,7 +28,10 @@ namespace ObveDex.Mobile.App
             Resection               = 6,
             Gnss                    = 7,    // GNSS観測
             GnssAlonePositioning    = 8,    // GNSS単点測位
-            GnssTransCoord          = 9     // GNSS座標系変換
+            GnssTransCoord          = 9,    // GNSS座標系変換
+            StakeoutGPS             = 10,
+            StakeoutTS              = 11,
+            Tp2ndStaCalc            = 12
         }
 
         /// <summary>

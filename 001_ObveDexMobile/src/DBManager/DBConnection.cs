@@ -1,6 +1,6 @@
 using Mono.Data.Sqlite;
 using ObveDex.Mobile.DBManager.Tables;
-using ObveDex.Mobile.SqlTool;
+using static ObveDex.Mobile.DBManager.SqlTool;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -6,7 +6,6 @@ using ObveDex.Mobile.Calculation;
 using System.Collections.Generic;
 using System.Xml.Schema;
 using System.Text.RegularExpressions;
-using ObveDex.Mobile.DBManager.DBSchema;
 
 namespace ObveDex.Mobile.DBManager
 {

@@ -5,7 +5,6 @@ using System.Resources;
 using System.Xml;
 using ObveDex.Mobile.Calculation;
 using ObveDex.Mobile.Common;
-using SQLiteEx = ObveDex.Mobile.DBManager.SQLiteEx;
 
 namespace ObveDex.Mobile.DBManager
 {

@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
-using System.Data.OleDb;
 using Mono.Data.Sqlite;
 
 namespace ObveDex.Mobile.DBManager.Tables

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
-using ObveDex.Mobile.FieldKey;
 using System.Data;
 
 namespace ObveDex.Mobile.DBManager.Tables

@@ -1,0 +1,18 @@
+using System;
+
+namespace ObveDex.Mobile.DBManager
+{
+    /// <summary>
+    /// Bits of a coordinate's point type that the form-control survey and the XML import set. Measured
+    /// and Invisible are the measure-point and invisible-point bits of SurveyCoordinate.PointType; the
+    /// other two take the next free bits.
+    /// </summary>
+    [Flags]
+    public enum CoordType
+    {
+        Measured = 32,
+        Invisible = 128,
+        NotValidCenter = 1 << 13,
+        NonConformingCRS = 1 << 14,
+    }
+}

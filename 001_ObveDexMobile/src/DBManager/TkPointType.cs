@@ -1,0 +1,11 @@
+namespace ObveDex.Mobile.DBManager
+{
+    /// <summary>
+    /// Role of a traverse direction point (stored as PointType).
+    /// </summary>
+    public enum TkPointType
+    {
+        Normal,
+        Check,
+    }
+}
