@@ -93,5 +93,29 @@ namespace ObveDex.Tests.Common
             Assert.Equal(500.0, RawData.CalcHorizontalDistance(raw.Sd, raw.Va), 3);
             Assert.Equal(20.0, RawData.CalcVerticalDistance(raw.Sd, raw.Va), 3);
         }
+
+        [Fact]
+        public void TapeOffset_ReducesWithRawDataAndReversesBack()
+        {
+            // With no tape offsets the offset survey must give the observation back: the forward
+            // reduction is RawData's, the way back MeasureOffset's own.
+            RawDataSettingsCollection.Set(true, false, true, 0.9999);
+            var observed = new RawDataInfoHaVaSdHt(Deg(30), Deg(80), 250.0, 1.5);
+            Assert.Equal(MeasureOffsetStatus.General, MeasureOffset.CalcOffsetTape(
+                observed, 1.5, 100.0, new TapeOffsetElements(0.0, 0.0, 0.0), out RawDataInfoHaVaSdHt same));
+            Assert.Equal(250.0, same.Sd, 3);
+            Assert.Equal(80.0, same.Va * 180 / Math.PI, 5);
+            Assert.Equal(30.0, same.Ha * 180 / Math.PI, 9);
+
+            // Level sight of 10 m, 1 m to the right and 0.5 m up: HD √101, direction atan 0.1 =
+            // 5.710593°, SD √101.25 = 10.062306, zenith 90° − asin(0.5/10.062306) = 87.151777°.
+            RawDataSettingsCollection.Set(false, false, false);
+            Assert.Equal(MeasureOffsetStatus.General, MeasureOffset.CalcOffsetTape(
+                new RawDataInfoHaVaSdHt(0.0, Deg(90), 10.0, 1.5), 1.5, 100.0,
+                new TapeOffsetElements(1.0, 0.0, 0.5), out RawDataInfoHaVaSdHt moved));
+            Assert.Equal(5.710593, moved.Ha * 180 / Math.PI, 6);
+            Assert.Equal(10.062306, moved.Sd, 6);
+            Assert.Equal(87.151777, moved.Va * 180 / Math.PI, 6);
+        }
     }
 }
