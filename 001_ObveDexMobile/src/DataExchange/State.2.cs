@@ -6,7 +6,6 @@ using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.App;
 using System.Text.RegularExpressions;
 using ObveDex.Mobile.App.Properties;
-using ObveDex.Mobile.DeviceControl;
 
 namespace ObveDex.Mobile.DataExchange
 {
@@ -111,7 +110,11 @@ namespace ObveDex.Mobile.DataExchange
         #endregion
         public State.StateType Type { get; set; }
 
-        public abstract State ImportExecute(Context context, DataExchangeParam param, string strLine);
+        public virtual State ImportExecute(Context context, DataExchangeParam param, string strLine)
+        {
+            // 本状態ではファイルのインポートはサポートしない。
+            throw new Exception("The method or operation is not implemented.");
+        }
         public virtual string GetPointName(string strLine, DataExchangeParam param)
         {
             return string.Empty;

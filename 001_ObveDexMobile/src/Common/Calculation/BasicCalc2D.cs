@@ -48,13 +48,18 @@ namespace ObveDex.Mobile.Common.Calculation
             //頂点順ではありません
             ErrorInvalidObservedPt = 12,
             //視準点が存在しません
-            ErrorHearPin = 13 //ヘアーピン
+            ErrorHearPin = 13, //ヘアーピン
+            Normal = General,
+            Success = General,
+            SUCCESS = General
         }
 
         public enum Az_Zone
         {
             AZ_NORTH,
-            AZ_SOUTH
+            AZ_SOUTH,
+            AzZone_360 = AZ_NORTH,
+            AzZone_360PLUS = AZ_SOUTH
         }
 
         /// <summary>
@@ -1515,7 +1520,7 @@ namespace ObveDex.Mobile.Common.Calculation
             // The offset length divided by the signed radius is the turn in radians from the
             // centre-to-start direction.
             Distance angle = offsetLength/radius;
-            Angle azimuth = (Angle)((double) azToP1 + angle);
+            Angle azimuth = (Angle)((double) azToP1 + (double) angle);
             Distance coordPtN = (Distance)Math.Abs(radius) * (Distance)Math.Cos(azimuth) + coordP0.N;
             Distance coordPtE = (Distance)Math.Abs(radius) * (Distance)Math.Sin(azimuth) + coordP0.E;
             Distance coordPtZ = Distance.DataEmpty;
