@@ -944,7 +944,7 @@ namespace ObveDex.Mobile.App
         /// <param name="data">今回のデータ</param>
         private static void Sort(SortItemData sortItem, CoordSelectModule.Type searchPointType, ref List<CoordinateAllList> data)
         {
-            if (sortItem.SortType == SortType.Distance)
+            if (sortItem.SortType == Sort_Type.Distance)
             {
                 // 追加データソート
                 if (searchPointType == CoordSelectModule.Type.AllPoint)
@@ -954,7 +954,7 @@ namespace ObveDex.Mobile.App
                     // end up depends on how Distance compares that value.
                     data.Sort((x, y) =>
                     {
-                        if (sortItem.SortOrder == SortOrderType.Asc)
+                        if (sortItem.SortOrder == Sort_Order.New)
                         {
                             return CompareDistance(x.CumulativeDist, y.CumulativeDist);
                         }
@@ -969,7 +969,7 @@ namespace ObveDex.Mobile.App
                     // データベースID順
                     data.Sort((x, y) =>
                     {
-                        if (sortItem.SortOrder == SortOrderType.Asc)
+                        if (sortItem.SortOrder == Sort_Order.New)
                         {
                             return y.CoordBase.CoordID.CompareTo(x.CoordBase.CoordID);
                         }
@@ -985,7 +985,7 @@ namespace ObveDex.Mobile.App
                 // 座標アルファベット順
                 data.Sort((x, y) =>
                 {
-                    if (sortItem.SortOrder == SortOrderType.Asc)
+                    if (sortItem.SortOrder == Sort_Order.New)
                     {
                         // String.CompareTo is culture-sensitive, so the name order follows the
                         // current culture.

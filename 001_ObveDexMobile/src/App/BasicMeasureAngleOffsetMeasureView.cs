@@ -94,7 +94,7 @@ namespace ObveDex.Mobile.App
                 {
                     // The reference sighting's values are kept in Offset so the original
                     // measurement can be recovered from the corrected record.
-                    rawData.Offset.OffsetType = OffsetTypes.Act;
+                    rawData.Offset.OffsetType = (int)BasicMeasureOffsetLogic.OffsetType.Angle;
                     rawData.Offset.AngleSD = tsRawDataRef.SlopeDistance;
                     rawData.Offset.AngleHA = tsRawDataRef.HorizontalAngle;
                     rawData.Offset.AngleVA = tsRawDataRef.VerticalAngle;

@@ -212,7 +212,7 @@ namespace ObveDex.Mobile.App
             {
                 foreach (CadEntity entity in entList)
                 {
-                    if (entity.Type == CadEntityType.Point)
+                    if (entity.Type == CadEntity.EntityType.Point)
                     {
                         CadPointEntity cpEntity = entity as CadPointEntity;
                         if (cpEntity != null)

@@ -128,7 +128,7 @@ namespace ObveDex.Mobile.App
                     if (coordStakeout.E.HasValue)
                     {
                         if (BasicCalc2D.GetAngleDistFromCoord(station.InstrumentCoordinate, coordStakeout, out AngleDist angleDist)
-                            != MeasureError.Normal)
+                            != BasicCalc2D.Status.Normal)
                         {
                             return Angle.DataEmpty;
                         }

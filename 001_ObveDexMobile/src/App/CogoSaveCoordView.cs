@@ -91,7 +91,7 @@ namespace ObveDex.Mobile.App
             if (dataCenter != null)
             {
                 var pointName = string.Empty;
-                var dbCoordList = DbCoordinate.SearchDbByType(dataCenter.DBConnection, TagPointType.CtrlPoint);
+                var dbCoordList = DbCoordinate.SearchDbByType(dataCenter.DBConnection, SurveyCoordinate.PointType.ControlPoint);
                 if (dbCoordList != null)
                 {
                     //第1は一番若い点名により、大きいのIDで
@@ -200,7 +200,7 @@ namespace ObveDex.Mobile.App
         {
             if (dataCenter != null)
             {
-                var dbCoordList = DbCoordinate.SearchDbByType(dataCenter.DBConnection, TagPointType.CtrlPoint);
+                var dbCoordList = DbCoordinate.SearchDbByType(dataCenter.DBConnection, SurveyCoordinate.PointType.ControlPoint);
                 if (dbCoordList != null)
                 {
                     var prm = new NamePrmIO();
@@ -569,7 +569,7 @@ namespace ObveDex.Mobile.App
             lg.LogOutAtrb(AtrNo.CogoDiv_Way, (int)data.DivisionWay);
             // Only the parameter that matches the division way is logged: the count for
             // Divisionnum, otherwise the pitch.
-            if (data.DivisionWay == AtrDivisionWay.Divisionnum)
+            if (data.DivisionWay == BaseStakeoutDivisionLogic.Division_Way.Division)
             {
                 lg.LogOutValue<int>(AtrNo.CogoDiv_Num, data.DivisionNum);
             }

@@ -96,7 +96,7 @@ namespace ObveDex.Mobile.App
                 {
                     // Only point entities are checked; the first one that resolves to an entry
                     // wins.
-                    if (ent.Type == CadEntityType.Point)
+                    if (ent.Type == CadEntity.EntityType.Point)
                     {
                         CadPointEntity ex = ent as CadPointEntity;
                         if (ex != null)

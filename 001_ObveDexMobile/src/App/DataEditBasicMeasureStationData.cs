@@ -53,12 +53,12 @@ namespace ObveDex.Mobile.App
             var dbConnection = dataCenter.DBConnection;
             List<DbStation> ret = null;
 
-            var cordnateList = DbCoordinate.SearchDbByCodeAndType(dbConnection, string.Empty, PointTypeEnum.TotalStnStore);
+            var cordnateList = DbCoordinate.SearchDbByCodeAndType(dbConnection, string.Empty, SurveyCoordinate.PointType.MeasurePoint);
             if (cordnateList != null)
             {
                 // Temporary points are a bit flag inside PointType, so any coordinate with that
                 // bit set is dropped regardless of its other bits.
-                cordnateList.RemoveAll(coordinate => ((coordinate.PointType & (int)PointTypeEnum.Temporary) != 0));
+                cordnateList.RemoveAll(coordinate => ((coordinate.PointType & SurveyCoordinate.PointType.InvisiblePoint) != 0));
             }
 
             var basicMeasurePntList = DbBasicMeasurePnt.SearchDB(dbConnection, null);

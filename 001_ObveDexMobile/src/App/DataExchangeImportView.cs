@@ -267,7 +267,7 @@ namespace ObveDex.Mobile.App
             {
                 XmlImport import = new XmlImport();
                 // A null control means the GTR import failed.
-                Control control = import.ImportGTR(dataCenter, xmlPath, schemaPath, intervalSub);
+                DBConnection control = import.ImportGTR(dataCenter, xmlPath, schemaPath, intervalSub);
                 return control != null ? true : false;
             }
             return false;

@@ -1144,8 +1144,8 @@ namespace ObveDex.Mobile.App
                     // The debug setting chooses how the warning behaves. In Continue mode the
                     // warning is shown and false stops recording. In any other mode the warning is
                     // shown and recording goes on.
-                    OverRangeXSection mode = prmSub.OverRangeXSection;
-                    if (mode == OverRangeXSection.Continue)
+                    DebugWay mode = prmSub.OverRangeXSection;
+                    if (mode == DebugWay.Continue)
                     {
                         MesBox.ShowWarning(Resources.SurveyFormCtrlMessage_DiffXSection);
                         return false;
@@ -1392,11 +1392,11 @@ namespace ObveDex.Mobile.App
         {
             DebugPrmIO prmSub = new DebugPrmIO();
             prmSub.Read();
-            OverRangeThickness mode = prmSub.OverRangeThickness;
+            DebugWay mode = prmSub.OverRangeThickness;
 
             // Continue mode returns false, which stops recording. Any other mode warns and lets
             // recording go on.
-            if (mode == OverRangeThickness.Continue)
+            if (mode == DebugWay.Continue)
             {
                 MesBox.ShowWarning(Resources.SurveyFormCtrlMessage_DiffThicknessHD);
                 return false;

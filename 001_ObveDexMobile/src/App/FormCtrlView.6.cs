@@ -660,7 +660,7 @@ namespace ObveDex.Mobile.App
       var coord = new Coordinate();
       // If no intersection exists (the result is not OK), the measured point is left unchanged and
       // false is returned.
-      if (BasicCalc2D.GetIntersectPT(line, data.FormControlMeasurePoint.SurveyCoordinate.Coordinate, ref coord) != RESULT.OK)
+      if (BasicCalc2D.GetIntersectPT(line, data.FormControlMeasurePoint.SurveyCoordinate.Coordinate, ref coord) != BasicCalc2D.Status.General)
       {
         MesBox.ShowWarning(ObveDex.Mobile.App.Properties.Resources.DataEditFormCtrlMessage_NoCalcIntersect);
         return false;

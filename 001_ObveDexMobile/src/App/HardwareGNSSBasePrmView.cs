@@ -129,7 +129,7 @@ namespace ObveDex.Mobile.App
 
 			// A point from standalone GNSS positioning is treated as typed input; any other source
 			// is treated as grid.
-			ViewBasePosition.InputType = coord.DataSource == Survey.SurveyCoordinate.DataSourceT.GnssAlonePositioning ? Common.CoordInputType.Input : Common.CoordInputType.Grid;
+			ViewBasePosition.InputType = coord.DataSource == SurveyCoordinate.DataSourceT.GnssAlonePositioning ? Common.CoordInputType.Input : Common.CoordInputType.Grid;
 			if (ViewBasePosition.InputType == Common.CoordInputType.Grid)
 			{
 				// For grid points with no height, Z is set to 0 while N and E are kept.

@@ -365,7 +365,7 @@ namespace ObveDex.Mobile.App
         {
             bool ret = false;
             if (dataCenter != null && xsecOld != null && xsecNew != null &&
-                dataCenter.JobInfo.JobType != DbJobInfo.SurveyType.SurveyTypeWork)
+                dataCenter.JobInfo.JobType != JobType.Norma)
             {
                 DbBuildForm bfNew = Util.Find(xsecNew.BuildForm, 0);
                 DbBuildForm bfOld = Util.Find(xsecOld.BuildForm, 0);

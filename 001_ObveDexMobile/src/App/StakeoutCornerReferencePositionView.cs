@@ -548,7 +548,7 @@ namespace ObveDex.Mobile.App
             // This pre-sized result is replaced by the out parameter of CalcCornerCutOffLine.
             InitializeCornerCutResult(2, out cornerCutOffLineResult);
 
-            if (BasicCalc2D.CalcCornerCutOffLine(lineStyle, distPrms, ptArray, out cornerCutOffLineResult) == ErrStatus.NoError)
+            if (BasicCalc2D.CalcCornerCutOffLine(lineStyle, distPrms, ptArray, out cornerCutOffLineResult) == BasicCalc2D.Status.General)
             {
                 list = new List<Coordinate>();
                 list.Add(cornerCutOffLineResult.CornerCutOffPtArray[0]);
@@ -562,7 +562,7 @@ namespace ObveDex.Mobile.App
         {
             CornerCutOffCurveResult cornerCutOffCurveResult = new CornerCutOffCurveResult();
 
-            if (BasicCalc2D.CalcCornerCutOffCurve(curveStyle, distanceCurve, divNum, ptArray, out cornerCutOffCurveResult) == ErrStatus.NoError)
+            if (BasicCalc2D.CalcCornerCutOffCurve(curveStyle, distanceCurve, divNum, ptArray, out cornerCutOffCurveResult) == BasicCalc2D.Status.General)
             {
                 list = new List<Coordinate>();
                 for (int i = 0; i < cornerCutOffCurveResult.CornerCutOffPtArray.Length; i++)
@@ -578,7 +578,7 @@ namespace ObveDex.Mobile.App
         {
             CornerCutOffCurveResult cornerCutOffCurveResult = new CornerCutOffCurveResult();
 
-            if (BasicCalc2D.CalcCornerCutOffCurve(curveStyle, distanceCurve, pitch, ptArray, out cornerCutOffCurveResult) == ErrStatus.NoError)
+            if (BasicCalc2D.CalcCornerCutOffCurve(curveStyle, distanceCurve, pitch, ptArray, out cornerCutOffCurveResult) == BasicCalc2D.Status.General)
             {
                 list = new List<Coordinate>();
                 for (int i = 0; i < cornerCutOffCurveResult.CornerCutOffPtArray.Length; i++)

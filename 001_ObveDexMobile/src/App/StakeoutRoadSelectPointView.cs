@@ -298,7 +298,7 @@ namespace ObveDex.Mobile.App
             {
                 foreach (var ent in entList)
                 {
-                    if (ent.Type == CadEntityType.Point)
+                    if (ent.Type == CadEntity.EntityType.Point)
                     {
                         CadPointEntity pointEnt = ent as CadPointEntity;
                         if (pointEnt != null)

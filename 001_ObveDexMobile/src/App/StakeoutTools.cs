@@ -137,7 +137,7 @@ namespace ObveDex.Mobile.App
             {
                 var surveyCoordinate = new SurveyCoordinate();
                 surveyCoordinate.DataSource = SurveyCoordinate.DataSourceT.Measure;
-                surveyCoordinate.Type = (int)CoordinateType.PLNPNTMsr;
+                surveyCoordinate.Type = SurveyCoordinate.PointType.StakeoutPoint;
                 // Road stakeout points are checked against the road stakeout function and all
                 // other types against plain stakeout, so the same name may exist once for each.
                 if (pointType == CoordinateControl.StakeoutType.StakeoutRoad_List || pointType == CoordinateControl.StakeoutType.StakeoutRoad_Point)

@@ -443,7 +443,7 @@ namespace ObveDex.Mobile.App
                         var prmIO = new DebugPrmIO();
                         //calcに保存したパラメータを呼び出し、その内容から選択
                         prmIO.Read();
-                        if (prmIO.OverRangeStationMsrMaxLength == OverRangeStationMsrMaxLength.DoNotMeasure)
+                        if (prmIO.OverRangeStationMsrMaxLength == DebugWay.DoNotMeasure)
                         {
                             await MesBox.ShowWarningAsync(Properties.Resources.StationMessage_OverSlopeDistance);
                             return false;

@@ -60,7 +60,7 @@ namespace ObveDex.Mobile.App
             tsRawData.Empty();
             // Debug data is synthesized only for base-site setup when both points have N/E.
             // Otherwise an emptied record is returned.
-            if (KnowPointData.StationSetupWay == StationSetupWayEnum.BaseSite &&
+            if (KnowPointData.StationSetupWay == StationSetupPrmIO.Station_SetupWay.Coordinate &&
                 KnowPointData.CoordInst.IsExist2D() && KnowPointData.CoordBS.IsExist2D())
                 return TSRawData.CalcTSRawData(
                     KnowPointData.CoordInst.Coordinate, KnowPointData.HeightInstrument,
@@ -176,7 +176,7 @@ namespace ObveDex.Mobile.App
                 //器械局の標定結果：
                 AddListCoordInst(data, coordResources, ref viewDatail);
 
-                if (data.StationSetupWay == StationSetupWayEnum.BaseSite)
+                if (data.StationSetupWay == StationSetupPrmIO.Station_SetupWay.Coordinate)
                 {
                     //基準点での計測偏角：
                     AddListKnownBSDiff(data, diffHD, diffVD, coordResources, ref viewDatail);
@@ -206,7 +206,7 @@ namespace ObveDex.Mobile.App
                 // The instrument is only adjusted from the backsight when there is a slope
                 // distance. Without one, there is no vertical or horizontal distance to work from,
                 // and the diffs stay empty.
-                if (data.StationSetupWay == StationSetupWayEnum.BaseSite &&
+                if (data.StationSetupWay == StationSetupPrmIO.Station_SetupWay.Coordinate &&
                     tsRawData.SlopeDistance != Distance.DataEmpty)
                 {
                     //基準点にて器械局を標定する
@@ -373,7 +373,7 @@ namespace ObveDex.Mobile.App
                 TSRawData calcRow = this.TSRawData;
                 // The observation is named after the backsight only for base-site setup. Otherwise
                 // the name is left blank.
-                calcRow.PointName = data.StationSetupWay == StationSetupWayEnum.BaseSite ? data.CoordBS.PointName : string.Empty;
+                calcRow.PointName = data.StationSetupWay == StationSetupPrmIO.Station_SetupWay.Coordinate ? data.CoordBS.PointName : string.Empty;
                 try
                 {
                     Station station = data.Station;
@@ -483,7 +483,7 @@ namespace ObveDex.Mobile.App
             logRecord.LogOutAtrb(AtrNo.StnData_BSDesignMethod, (int)data.StationSetupWay);
 
             //基準点
-            if (data.StationSetupWay == StationSetupWayEnum.BaseSite)
+            if (data.StationSetupWay == StationSetupPrmIO.Station_SetupWay.Coordinate)
             {
                 logRecord.LogOutCoord(data.CoordBS, true, AtrNo.StnData_BP, AtrNo.StnData_Nb, AtrNo.StnData_Eb, AtrNo.StnData_Zb);
             }
@@ -565,7 +565,7 @@ namespace ObveDex.Mobile.App
                         //基準点
                         StationKnownPointLogicData knownPointData = data as StationKnownPointLogicData;
                         if (knownPointData != null &&
-                            knownPointData.StationSetupWay == StationSetupWayEnum.BaseSite &&
+                            knownPointData.StationSetupWay == StationSetupPrmIO.Station_SetupWay.Coordinate &&
                             knownPointData.CoordBS != null && !string.IsNullOrEmpty(knownPointData.CoordBS.PointName))
                         {
                             Common.ListTool.AddList(ObveDex.Mobile.App.Properties.Resources.StationDetail_BSName, knownPointData.CoordBS.PointName, ref viewDetail);
@@ -584,7 +584,7 @@ namespace ObveDex.Mobile.App
                             Common.ListTool.AddListVertical2D(data.CoordInst, coordResources, ref viewDetail);
                             StationKnownPointLogicData knownPointData = data as StationKnownPointLogicData;
                             if (knownPointData != null &&
-                                knownPointData.StationSetupWay == StationSetupWayEnum.BaseSite &&
+                                knownPointData.StationSetupWay == StationSetupPrmIO.Station_SetupWay.Coordinate &&
                                 knownPointData.CoordBS != null && !string.IsNullOrEmpty(knownPointData.CoordBS.PointName))
                             {
                                 Common.ListTool.AddList(ObveDex.Mobile.App.Properties.Resources.StationDetail_BSName, knownPointData.CoordBS.PointName, ref viewDetail);
@@ -599,7 +599,7 @@ namespace ObveDex.Mobile.App
                             Common.ListTool.AddListVertical3D(data.CoordInst, coordResources, ref viewDetail);
                             StationKnownPointLogicData knownPointData = data as StationKnownPointLogicData;
                             if (knownPointData != null &&
-                                knownPointData.StationSetupWay == StationSetupWayEnum.BaseSite &&
+                                knownPointData.StationSetupWay == StationSetupPrmIO.Station_SetupWay.Coordinate &&
                                 knownPointData.CoordBS != null && !string.IsNullOrEmpty(knownPointData.CoordBS.PointName))
                             {
                                 Common.ListTool.AddList(ObveDex.Mobile.App.Properties.Resources.StationDetail_BSName, knownPointData.CoordBS.PointName, ref viewDetail);

@@ -59,7 +59,7 @@ namespace ObveDex.Mobile.App
                 // パラメタを読み込み
                 DebugPrmIO debug = new DebugPrmIO();
                 debug.Read();
-                if (debug.StationSetupWay == PrmStationSetupWayType.KnownPont && debug.CommWay == PrmStationSetupCommType.Normal)
+                if (debug.StationSetupWay == DebugWay.Release && debug.CommWay == DebugWay.Normal)
                 {
                     // A fixed half-second wait before talking to the instrument.
                     Thread.Sleep(500);
@@ -227,7 +227,7 @@ namespace ObveDex.Mobile.App
                 // パラメタを読み込み
                 DebugPrmIO debug = new DebugPrmIO();
                 debug.Read();
-                if (debug.StationSetupWay == PrmStationSetupWayType.KnownPont && debug.CommWay == PrmStationSetupCommType.Normal)
+                if (debug.StationSetupWay == DebugWay.Release && debug.CommWay == DebugWay.Normal)
                 {
                     isOK = RotateHAngleModule(tsControl, dHA, angleBS);
                 }

@@ -167,12 +167,12 @@ namespace ObveDex.Mobile.App
 					debugPrmIO.Read();
 					switch (debugPrmIO.StationSetupWay)
 					{
-						case HAngleSetup.HAngle:
+						case DebugWay.Release:
 							// The observation's own horizontal angle is used as the back-sight
 							// angle.
 							BasicMsrInputRawDumyStationTool.SetHAngleModule(tsControl, tsRawData, tsRawData.HorizontalAngle);
 							break;
-						case HAngleSetup.HAngleOffset:
+						case DebugWay.Debug:
 							//処理なし
 							break;
 					}
@@ -245,10 +245,10 @@ namespace ObveDex.Mobile.App
 			debugPrmIO.Read();
 			switch (debugPrmIO.StationSetupWay)
 			{
-				case HAngleSetup.HAngle:
+				case DebugWay.Release:
 					BasicMsrInputRawDumyStationTool.SetHAngleModule(tsControl, tsRawData, angleBS);
 					break;
-				case HAngleSetup.HAngleOffset:
+				case DebugWay.Debug:
 					//処理なし
 					break;
 			}

@@ -77,7 +77,7 @@ namespace ObveDex.Mobile.App
         // instrument and shot angles as they are.
         switch (iof.StationSetupWay)
         {
-          case ControlStationEx.StationSettingWay.AutoControl:
+          case DebugWay.Release:
             var ha = lastStation.BackSightAngle;
             // The normalized angle is stored on the shot, while the instrument gets the angle as
             // stored.

@@ -193,7 +193,7 @@ base(dataCenter, data, formCtrlData)
             debugPrmIO.Read();
             // The point-type and angle-offset checks run only in Normal mode. Any other mode
             // accepts any station that has been set up.
-            if (debugPrmIO.StationCoordType == DebugPrmIO.StationCoordTypeEnum.Normal)
+            if (debugPrmIO.StationCoordType == DebugWay.Normal)
             {
                 //通常モード										
                 if (!station.IsUseControlAndBMPoint)

@@ -324,12 +324,12 @@ namespace ObveDex.Mobile.App
                 //レイヤに線分を描画する。
                 Coordinate subCoord =
                     new Coordinate((double)centerMapCoord.N, (double)stakeoutMapCoord.E, (double)Distance.DataEmpty);
-                LineEntity lineEntCur
+                CadLineEntity lineEntCur
                     = cadDraw.DrawLine(centerMapCoord, subCoord, CadDraw.CadDrawColor.Blue,
                                        CadEntity.LineStyle.DOT);
                 // The first leg is drawn thicker than the second, which tells the two legs apart.
                 lineEntCur.LineWidth = 3;
-                LineEntity lineEntCur1
+                CadLineEntity lineEntCur1
                     = cadDraw.DrawLine(subCoord, stakeoutMapCoord, CadDraw.CadDrawColor.Blue,
                                        CadEntity.LineStyle.DOT);
                 lineEntCur1.LineWidth = 1;

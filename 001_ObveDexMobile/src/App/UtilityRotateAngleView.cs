@@ -113,8 +113,8 @@ namespace ObveDex.Mobile.App
                 }
 
                 // 指定視準
-                TSConnectionState state = this.TSControl.ConnectionState;
-                if (state == TSConnectionState.Normal)
+                TSControl.TConnectionState state = this.TSControl.ConnectionState;
+                if (state == TSControl.TConnectionState.Connected)
                 {
                     if ((tempHA != Angle.DataEmpty) && (tempVA != Angle.DataEmpty))
                     {

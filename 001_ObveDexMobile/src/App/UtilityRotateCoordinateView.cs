@@ -87,8 +87,8 @@ namespace ObveDex.Mobile.App
                 return (false);
             if (this.TSControl != null)
             {
-                TSConnectionState state = this.TSControl.ConnectionState;
-                if (state == TSConnectionState.Normal)
+                TSControl.TConnectionState state = this.TSControl.ConnectionState;
+                if (state == TSControl.TConnectionState.Connected)
                 {
                     var targetSet = TargetSetReg.ReadCurrent();
                     if(!await Task.Run(() =>

@@ -187,8 +187,8 @@ namespace ObveDex.Mobile.App
                 Errorcode = 2; // プリズム以外はエラー表示
                 return (false);
             }
-            TSConnectionState state = this.TSControl.ConnectionState;
-            if (state == TSConnectionState.Normal)
+            TSControl.TConnectionState state = this.TSControl.ConnectionState;
+            if (state == TSControl.TConnectionState.Connected)
             {
                 // Angle updates are turned on only while the search runs. They are turned off
                 // again on every return path after the search starts.
@@ -352,7 +352,7 @@ namespace ObveDex.Mobile.App
             if ((tsControl != null)
                 && (originalHA.HasValue)
                 && (originalVA.HasValue)
-                && (tsControl.ConnectionState == TSConnectionState.Normal))
+                && (tsControl.ConnectionState == TSControl.TConnectionState.Connected))
             {
                 tsControl.TurnTo(originalHA, originalVA);
             }
