@@ -882,12 +882,12 @@ namespace ObveDex.Mobile.App
 
                 // Points flagged as class point or benchmark have fixed N and E. Z stays editable
                 // only when the BenchMark flag is set.
-                if (CoordinateControl.CheckPointTypeT(coordInput.Type, SurveyCoordinate.TypeT.ClassPoint | SurveyCoordinate.TypeT.BenchMark))
+                if (CoordinateControl.CheckPointTypeT(coordInput.Type, SurveyCoordinate.PointType.ControlPoint | SurveyCoordinate.PointType.BenchMarkPoint))
                 {
                     viewCoordN.ReadOnly = true;
                     viewCoordE.ReadOnly = true;
                     //高さが入っていることを確認
-                    if (!CoordinateControl.CheckPointTypeT(coordInput.Type, SurveyCoordinate.TypeT.BenchMark))
+                    if (!CoordinateControl.CheckPointTypeT(coordInput.Type, SurveyCoordinate.PointType.BenchMarkPoint))
                     {
                         viewCoordZ.ReadOnly = true;
                     }

@@ -16,6 +16,9 @@ namespace ObveDex.Mobile.App
     {
         private List<MeasureDataTool> m_ListDspDataBuff = new List<MeasureDataTool>();
 
+        /// <summary>The measure prompt for a point; see BaseMeasure.MeasureMessage.</summary>
+        protected static string MeasureMessage(string value) => BaseMeasure.MeasureMessage(value);
+
         public BaseMeasureView(DataCenter dataCenter)
         {
             this.DataCenter = dataCenter;

@@ -63,7 +63,7 @@ namespace ObveDex.Mobile.App
             if ((null != dataCenter) && (null != coordInput))
             {
                 //コントロールの場合はDBから区分を検索
-                if (CoordinateControl.CheckPointTypeT(coordInput.Type, SurveyCoordinate.PointTypeT.Control))
+                if (CoordinateControl.CheckPointTypeT(coordInput.Type, SurveyCoordinate.PointType.ControlPoint))
                 {
                     // Control points keep their class in the control point table, so it is looked
                     // up by the same CoordID as the coordinate.
@@ -73,7 +73,7 @@ namespace ObveDex.Mobile.App
                     classType = View_Class.ToClassType(controlPoint.ClassName);
                 }
                 //ベンチマークの場合はDBから区分を検索
-                if (CoordinateControl.CheckPointTypeT(coordInput.Type, SurveyCoordinate.PointTypeT.BenchMark))
+                if (CoordinateControl.CheckPointTypeT(coordInput.Type, SurveyCoordinate.PointType.BenchMarkPoint))
                 {
                     // Benchmarks keep their class in the benchmark table; if the type matched both
                     // checks, this lookup runs last and its class wins.
@@ -209,12 +209,12 @@ namespace ObveDex.Mobile.App
         private bool Edit(SurveyCoordinate coord)
         {
             //編集データの入力区分
-            if (CoordinateControl.CheckPointTypeT(this.CoordInput.Type, SurveyCoordinate.PointTypeT.Control))
+            if (CoordinateControl.CheckPointTypeT(this.CoordInput.Type, SurveyCoordinate.PointType.ControlPoint))
             {
                 //コントロールからの編集に対応したメソッドを呼ぶ
                 return EditFromControl(this.DataCenter, coord, this.ViewClass.Item);
             }
-            else if (CoordinateControl.CheckPointTypeT(this.CoordInput.Type, SurveyCoordinate.PointTypeT.BenchMark))
+            else if (CoordinateControl.CheckPointTypeT(this.CoordInput.Type, SurveyCoordinate.PointType.BenchMarkPoint))
             {
                 //新BMからの編集に対応したメソッドを呼ぶ
                 return EditFromBenchMark(this.DataCenter, coord, this.ViewClass.Item);

@@ -54,12 +54,12 @@ namespace ObveDex.Mobile.App
                 prmNameData.Read();
                 // The list is reversed so that Find returns the newest plain point rather than the
                 // oldest.
-                var controlPointsAll = CoordinateControl.SearchCoordinateByType(dataCenter, SurveyCoordinate.PointTypeT.None);
+                var controlPointsAll = CoordinateControl.SearchCoordinateByType(dataCenter, SurveyCoordinate.PointType.Undefined);
                 if (controlPointsAll != null)
                 {
                     // Reverse works on the returned list in place.
                     controlPointsAll.Reverse();
-                    var item = Util.Find(controlPointsAll, SurveyCoordinate.PointTypeT.None);
+                    var item = Util.Find(controlPointsAll, SurveyCoordinate.PointType.Undefined);
 
                     //初回Edit以外は増加した点名で更新する
                     long intPointName;
@@ -180,7 +180,7 @@ namespace ObveDex.Mobile.App
             return new SurveyCoordinate
             {
                 DataSource = SurveyCoordinate.DataSourceT.ManuallyInput,
-                Type = SurveyCoordinate.PointTypeT.None,
+                Type = SurveyCoordinate.PointType.Undefined,
                 Coordinate = coord,
                 PointName = pointName,
                 PointCode = pointCode,

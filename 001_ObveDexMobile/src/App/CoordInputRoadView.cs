@@ -123,7 +123,7 @@ namespace ObveDex.Mobile.App
             coordinate.DataSource = SurveyCoordinate.DataSourceT.ManuallyInput;
             // Type and source are reset even on a reloaded record, so the result always counts as
             // a manually typed plain point.
-            coordinate.Type = SurveyCoordinate.PointTypeT.None;
+            coordinate.Type = SurveyCoordinate.PointType.Undefined;
             // Z is taken from its hidden field just as it stands; nothing here clears or sets it.
             coordinate.Coordinate = coord;
             coordinate.PointName = pointName;

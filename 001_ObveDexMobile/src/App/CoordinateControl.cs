@@ -9,6 +9,39 @@ namespace ObveDex.Mobile.App
 {
 	public class CoordinateControl
 	{
+		/// <summary>
+		/// The single point types that ConvertPointType gives (SurveyCoordinate.PointType bits).
+		/// </summary>
+		public static class PointType
+		{
+			public const int Undefined = SurveyCoordinate.PointType.Undefined;
+			public const int ControlPoint = SurveyCoordinate.PointType.ControlPoint;
+			public const int BenchMarkPoint = SurveyCoordinate.PointType.BenchMarkPoint;
+			public const int Element = SurveyCoordinate.PointType.ElementPoint;
+			public const int RoadIP = SurveyCoordinate.PointType.IntersectionPoint;
+			public const int ElementEdit = SurveyCoordinate.PointType.IntermediatePoint;
+			public const int MeasurePoint = SurveyCoordinate.PointType.MeasurePoint;
+			public const int StakeoutPoint = SurveyCoordinate.PointType.StakeoutPoint;
+			public const int CalculatedPoint = SurveyCoordinate.PointType.CalculatedPoint;
+		}
+
+		/// <summary>
+		/// Icon kinds of ConvertPointType(int): its results, with 8192 marking a point set by RTK.
+		/// </summary>
+		public enum POINT_TYPE
+		{
+			UNDEFINED = 0,
+			BASE = 1,
+			BM = 2,
+			PRIME = 4,
+			OBSERVE = 32,
+			S_O = 64,
+			CALC = 256,
+			STATION = 8192,
+			BASE_RTK = 8193,
+			PRIME_RTK = 8196,
+		}
+
 		public enum NotRemovableType : int
 		{
 			Enabled,

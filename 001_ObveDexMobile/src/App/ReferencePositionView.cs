@@ -281,7 +281,7 @@ namespace ObveDex.Mobile.App
             SurveyCoordinate sCoord = new SurveyCoordinate()
             {
                 DataSource = SurveyCoordinate.DataSourceT.Measure,
-                Type = SurveyCoordinate.TypeT.MeasuredData,
+                Type = SurveyCoordinate.PointType.MeasurePoint,
                 RecordedFunction = pointType,
                 Coordinate = coord,
                 PointName = pointName,

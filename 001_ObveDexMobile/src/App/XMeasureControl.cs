@@ -13,6 +13,17 @@ namespace ObveDex.Mobile.App
 	{
 		protected DataCenter m_Instance;
 
+		/// <summary>
+		/// PointType bits of a cross-section point: MP the centre (1), TP a turning point (16),
+		/// BM a benchmark (32).
+		/// </summary>
+		public enum PointType
+		{
+			MP = 1,
+			TP = 16,
+			BM = 32,
+		}
+
 		public XMeasureControl(DataCenter instance)
 		{
 			this.m_Instance = instance;

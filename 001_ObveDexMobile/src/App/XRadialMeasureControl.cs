@@ -154,7 +154,7 @@ namespace ObveDex.Mobile.App
 				instance.DBConnection.BeginTransaction();
 
 				//CoordinateをDBへ追加
-				coordinate.Type = (SurveyCoordinate.TypeIntegerEnum.XRadialMeasurePnt | SurveyCoordinate.TypeIntegerEnum.General);
+				coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
 				coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 				coordinate.DataSource = SurveyCoordinate.DataSourceT.Measure;
 				CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -207,7 +207,7 @@ namespace ObveDex.Mobile.App
 				instance.DBConnection.BeginTransaction();
 
 				//CoordinateをDBへ追加
-				coordinate.Type = (SurveyCoordinate.TypeIntegerEnum.XRadialMeasurePnt | SurveyCoordinate.TypeIntegerEnum.General);
+				coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
 				coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 				coordinate.DataSource = SurveyCoordinate.DataSourceT.Gnss;
 				CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -630,7 +630,7 @@ namespace ObveDex.Mobile.App
 		private static void AddToDBXRadialMeasurePoleTS(DataCenter instance, Station station, XRadialMeasurePole xmeasurePole, SurveyCoordinate coordinate, TSRawData rawData)
 		{
 			//CoordinateをDBへ追加
-			coordinate.Type = (SurveyCoordinate.TypeIntegerEnum.XRadialMeasurePnt | SurveyCoordinate.TypeIntegerEnum.General);
+			coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
 			coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 			coordinate.DataSource = SurveyCoordinate.DataSourceT.Measure;
 			CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -660,7 +660,7 @@ namespace ObveDex.Mobile.App
 		private static void AddToDBXRadialMeasurePoleGNSS(DataCenter instance, Station station, XRadialMeasurePole xmeasurePole, SurveyCoordinate coordinate, GNSSRawData rawData)
 		{
 			//CoordinateをDBへ追加
-			coordinate.Type = (SurveyCoordinate.TypeIntegerEnum.XRadialMeasurePnt | SurveyCoordinate.TypeIntegerEnum.General);
+			coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
 			coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 			coordinate.DataSource = SurveyCoordinate.DataSourceT.Gnss;
 			CoordinateControl.AddToDB_Coordinate(instance, coordinate);
