@@ -95,6 +95,9 @@ namespace ObveDex.Mobile.App
             /// <summary>調査計測タイプ</summary>
             Inspect,
             Regio,
+            Plan,
+            Work,
+            controlled = Control,
         }
 
         #endregion

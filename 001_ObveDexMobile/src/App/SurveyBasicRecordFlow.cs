@@ -23,6 +23,9 @@ namespace ObveDex.Mobile.App
     	SaveCoord,
     	RecordRaw,
 			SubMenu,
+			Header_Nont,
+			CoordinateInput = SaveCoord,
+			TeigiKent = RecordRaw,
     }
 		
 		
