@@ -94,6 +94,7 @@ namespace ObveDex.Mobile.App
             /// For System 12 rover,Brimeto R12i
             /// </summary>
             R12i = 610,
+            None = 0,
         }
 
         public Antenna_ID AntennaId

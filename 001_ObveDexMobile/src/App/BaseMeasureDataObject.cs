@@ -74,6 +74,8 @@ namespace ObveDex.Mobile.App
         SpotSelect,
         SpotOverlap,
         SectionUnselect,
-        SectionSelect
+        SectionSelect,
+        Arrow,
+        Colon,
     }
 }

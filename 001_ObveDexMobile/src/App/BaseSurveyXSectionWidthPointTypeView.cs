@@ -189,6 +189,7 @@ namespace ObveDex.Mobile.App
 			BSLeft,
 			InstrumentRight,
 			InstrumentLeft,
+			BackRight = BSRight,
 		}
 
 		#region View_PointType Class

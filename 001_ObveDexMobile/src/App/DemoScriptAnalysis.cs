@@ -18,7 +18,8 @@ namespace ObveDex.Mobile.App
             INVALID,
             TIMEWRONG,
             COMMNDINVALID,
-            LOOPINVALID
+            LOOPINVALID,
+            Succeeded = NONE,
         }
 
         #region STRUCT_ENUM

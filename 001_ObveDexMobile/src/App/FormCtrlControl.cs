@@ -77,6 +77,7 @@ namespace ObveDex.Mobile.App
             Same = 1,
             Another = 2,
             Other = 3,
+            Error = 4,
         }
 
         /// <summary>

@@ -37,7 +37,9 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// GPS+ is fully aligned and data produced at this alignment status should be accurate.
             /// </summary>
-            Fine
+            Fine,
+            None = NotAvailable,
+            Initializing = Unaligned,
         }
 
         /// <summary>

@@ -50,7 +50,9 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// ĮĮ3
             /// </summary>
-            PageAdd3
+            PageAdd3,
+            PageCommon,
+            PageDebug,
         }
 
         /// <summary>
@@ -158,7 +160,8 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// ĮĮČ„C£
             /// </summary>
-            Tsuikai_DistanceSD
+            Tsuikai_DistanceSD,
+            Empty = None,
 
         }
 

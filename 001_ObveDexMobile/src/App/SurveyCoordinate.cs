@@ -83,7 +83,8 @@ namespace ObveDex.Mobile.App
 			StationSetup,	//#SMV002
 			XRadialMeasure,
 			Other,
-            RemoteRDM
+            RemoteRDM,
+            UnKnown = Undefined,
 		}
         // SMV002 ADD End
 
