@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DatabaseManager;
 using ObveDex.Mobile.DBManager;
 
 using CoordinateControl = ObveDex.Mobile.App.CoordinateControl;

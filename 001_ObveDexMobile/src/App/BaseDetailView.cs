@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DatabaseManager;
 using CoordinateControl = ObveDex.Mobile.App.CoordinateControl;
 
 namespace ObveDex.Mobile.App

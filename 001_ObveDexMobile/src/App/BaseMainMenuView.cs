@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.Communications;
 using System.Threading.Tasks;
 using Android.Graphics.Drawables;
-using ObveDex.Mobile.Interface;
 using ObveDex.Mobile.DBManager;
 
 namespace ObveDex.Mobile.App

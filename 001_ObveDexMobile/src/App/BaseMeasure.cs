@@ -1,7 +1,5 @@
-using BrimetoSSI;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Controls;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.App.Properties;
 

@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using Android.Graphics;
 using Android.Media;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
-using ObveDex.Mobile.Drawing;
 
 namespace ObveDex.Mobile.App
 {

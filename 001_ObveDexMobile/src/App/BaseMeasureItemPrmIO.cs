@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DataList;
 
 namespace ObveDex.Mobile.App
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Driver;
 using ObveDex.Mobile.App.Properties;
 using Resources = ObveDex.Mobile.App.Properties.Resources;
 

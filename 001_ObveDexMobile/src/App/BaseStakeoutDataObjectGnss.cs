@@ -2,7 +2,6 @@ using Android.Hardware;
 using Android.OS;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Data;
 using static ObveDex.Mobile.App.MeasureDataTool;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using BrimetoSSI;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Controls;
 using ObveDex.Mobile.App.Properties;
 
 namespace ObveDex.Mobile.App

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Controls;
 
 namespace ObveDex.Mobile.App
 {

@@ -1,6 +1,5 @@
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Database;
 using ObveDex.Mobile.App.Properties;
 
 namespace ObveDex.Mobile.App

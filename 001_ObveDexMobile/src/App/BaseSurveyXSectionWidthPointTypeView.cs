@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Database;
 using ObveDex.Mobile.App.Properties;
 
 namespace ObveDex.Mobile.App

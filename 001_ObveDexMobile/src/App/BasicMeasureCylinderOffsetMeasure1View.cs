@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.CalcLib;
 using ObveDex.Mobile.Communications;
 
 namespace ObveDex.Mobile.App

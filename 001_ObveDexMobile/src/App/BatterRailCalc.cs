@@ -1,7 +1,6 @@
 using System;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
-using ObveDex.Mobile.LandXML.Road;
 
 namespace ObveDex.Mobile.App
 {

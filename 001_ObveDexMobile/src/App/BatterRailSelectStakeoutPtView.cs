@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.App.Properties;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.LandXML.Road;
 
 namespace ObveDex.Mobile.App
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Views;
 using Android.Widget;
-using ObveDex.Mobile.App.RoadControl;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;

@@ -1,7 +1,6 @@
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.Driver.IF;
 using ObveDex.Mobile.App.Properties;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DatabaseManager;
 using CoordinateControl = ObveDex.Mobile.App.CoordinateControl;
 
 namespace ObveDex.Mobile.App

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DatabaseManager;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.Sqlite;
 
 using CoordinateControl = ObveDex.Mobile.App.CoordinateControl;
 

@@ -1,7 +1,6 @@
 using System;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Common.Settings;
 using ObveDex.Mobile.DBManager;
 using System.Collections.Generic;
 using ObveDex.Mobile.Calculation;

@@ -3,7 +3,6 @@ using System.Threading;
 
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Communications.Parameters;
 
 namespace ObveDex.Mobile.App
 {

@@ -1,7 +1,5 @@
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Android;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Communications.Parameters;
 
 namespace ObveDex.Mobile.App
 {

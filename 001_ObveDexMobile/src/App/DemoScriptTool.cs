@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Communications._7LSeries;
 
 namespace ObveDex.Mobile.App
 {

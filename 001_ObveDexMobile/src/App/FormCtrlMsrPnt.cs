@@ -1,7 +1,5 @@
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.CommunicationCradle;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.Resources;
 using System.Collections.Generic;
 
 namespace ObveDex.Mobile.App

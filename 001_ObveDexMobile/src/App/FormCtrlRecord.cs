@@ -6,7 +6,6 @@ namespace ObveDex.Mobile.App
     using ObveDex.Mobile.App.Properties;
     using ObveDex.Mobile.Common;
     using ObveDex.Mobile.DBManager;
-    using SurveyCore;
     using FormCtrlPrmPosition = ObveDex.Mobile.App.FormCtrlPrmIO.Position;
 
     // ********************************************************************

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.UIDevice;
-using ObveDex.Mobile.CalcUtility;
-using ObveDex.Mobile.Calc;
 using ObveDex.Mobile.DBManager;
 using R = ObveDex.Mobile.App.Properties.Resources;
 namespace ObveDex.Mobile.App

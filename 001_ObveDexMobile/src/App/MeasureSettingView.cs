@@ -1,6 +1,5 @@
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.DA;
 
 namespace ObveDex.Mobile.App
 {

@@ -1,5 +1,4 @@
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Database;
 using ObveDex.Mobile.DBManager;
 
 /// <summary>

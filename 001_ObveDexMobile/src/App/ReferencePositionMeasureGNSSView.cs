@@ -1,7 +1,6 @@
 using System;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Driver;
 using ObveDex.Mobile.App.Properties;
 
 namespace ObveDex.Mobile.App

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
-using ObveDex.Mobile.BL;
 using ObveDex.Mobile.Cad;
 
 namespace ObveDex.Mobile.App

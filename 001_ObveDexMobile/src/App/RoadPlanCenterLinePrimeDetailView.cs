@@ -9,7 +9,6 @@ using Android.Support.Design.Widget;
 using Android.Views;
 
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Database;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Calculation;
 

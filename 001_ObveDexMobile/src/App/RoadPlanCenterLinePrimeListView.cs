@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Calculation;
-using ObveDex.Mobile.Database;
 
 namespace ObveDex.Mobile.App
 {

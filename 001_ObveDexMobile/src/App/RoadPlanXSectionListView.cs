@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Cad;
-using ObveDex.Mobile.DXF;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.CoordSys;
-using ObveDex.Mobile.Device;
 
 namespace ObveDex.Mobile.App
 {

@@ -5,8 +5,6 @@ using System.Linq;
 using Android.OS;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Device;
-using ObveDex.Mobile.DXF;
 
 namespace ObveDex.Mobile.App
 {

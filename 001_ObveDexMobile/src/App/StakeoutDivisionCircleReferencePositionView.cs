@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.App.Properties;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
-using ObveDex.Mobile.Common.ConvertData;
-using ObveDex.Mobile.GNSS;
 
 namespace ObveDex.Mobile.App
 {

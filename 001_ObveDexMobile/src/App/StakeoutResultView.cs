@@ -1,5 +1,4 @@
 using System;
-using ObveDex.Mobile.App.Database.TableCore;
 using ObveDex.Mobile.App.Properties;
 using ObveDex.Mobile.Common;
 

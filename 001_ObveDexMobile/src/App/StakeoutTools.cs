@@ -1,4 +1,3 @@
-using ObveDex.Mobile.App.Database.TableCore;
 using ObveDex.Mobile.Common;
 
 

@@ -1,10 +1,7 @@
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
-using ObveDex.Mobile.Common.Geometory;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Communications.Load.TotalStation.In;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.IO.ProgramParameter;
 using System;
 using System.Collections.Generic;
 using System.Linq;

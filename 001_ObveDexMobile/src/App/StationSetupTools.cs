@@ -1,11 +1,7 @@
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Communications.Load.GnssReceiver.In;
-using ObveDex.Mobile.Communications.Load.TotalStation.Out;
-using ObveDex.Mobile.Communications.Load.TotalStation.In;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.IO.ProgramParameter;
 using System.Threading;
 
 namespace ObveDex.Mobile.App

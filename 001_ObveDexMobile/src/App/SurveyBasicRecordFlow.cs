@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.CalcLib;
 
 namespace ObveDex.Mobile.App
 {

@@ -1,4 +1,3 @@
-using ObveDex.Mobile.BL;
 using ObveDex.Mobile.Common;
 
 namespace ObveDex.Mobile.App

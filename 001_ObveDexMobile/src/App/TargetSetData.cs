@@ -1,5 +1,4 @@
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Communications.EDM;
 
 namespace ObveDex.Mobile.App
 {

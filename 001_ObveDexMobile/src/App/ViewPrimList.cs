@@ -1,4 +1,3 @@
-using ObveDex.Mobile.Database;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Calculation;

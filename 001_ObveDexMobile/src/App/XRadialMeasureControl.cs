@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Utilities;
 using ObveDex.Mobile.DBManager;
 
 namespace ObveDex.Mobile.App
