@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.App.Properties;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.LandXML.Road;
 
 namespace ObveDex.Mobile.App
 {
@@ -212,7 +211,7 @@ namespace ObveDex.Mobile.App
             {
                 foreach (CadEntity entity in entList)
                 {
-                    if (entity.Type == CadEntityType.Point)
+                    if (entity.Type == CadEntity.EntityType.Point)
                     {
                         CadPointEntity cpEntity = entity as CadPointEntity;
                         if (cpEntity != null)

@@ -1,7 +1,6 @@
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.Driver.IF;
 using ObveDex.Mobile.App.Properties;
 using System;
 using System.Collections.Generic;
@@ -91,7 +90,7 @@ namespace ObveDex.Mobile.App
             if (dataCenter != null)
             {
                 var pointName = string.Empty;
-                var dbCoordList = DbCoordinate.SearchDbByType(dataCenter.DBConnection, TagPointType.CtrlPoint);
+                var dbCoordList = DbCoordinate.SearchDbByType(dataCenter.DBConnection, SurveyCoordinate.PointType.ControlPoint);
                 if (dbCoordList != null)
                 {
                     //第1は一番若い点名により、大きいのIDで
@@ -200,7 +199,7 @@ namespace ObveDex.Mobile.App
         {
             if (dataCenter != null)
             {
-                var dbCoordList = DbCoordinate.SearchDbByType(dataCenter.DBConnection, TagPointType.CtrlPoint);
+                var dbCoordList = DbCoordinate.SearchDbByType(dataCenter.DBConnection, SurveyCoordinate.PointType.ControlPoint);
                 if (dbCoordList != null)
                 {
                     var prm = new NamePrmIO();
@@ -569,7 +568,7 @@ namespace ObveDex.Mobile.App
             lg.LogOutAtrb(AtrNo.CogoDiv_Way, (int)data.DivisionWay);
             // Only the parameter that matches the division way is logged: the count for
             // Divisionnum, otherwise the pitch.
-            if (data.DivisionWay == AtrDivisionWay.Divisionnum)
+            if (data.DivisionWay == BaseStakeoutDivisionLogic.Division_Way.Division)
             {
                 lg.LogOutValue<int>(AtrNo.CogoDiv_Num, data.DivisionNum);
             }

@@ -1,11 +1,7 @@
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Communications.Load.GnssReceiver.In;
-using ObveDex.Mobile.Communications.Load.TotalStation.Out;
-using ObveDex.Mobile.Communications.Load.TotalStation.In;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.IO.ProgramParameter;
 using System.Threading;
 
 namespace ObveDex.Mobile.App
@@ -59,7 +55,7 @@ namespace ObveDex.Mobile.App
                 // パラメタを読み込み
                 DebugPrmIO debug = new DebugPrmIO();
                 debug.Read();
-                if (debug.StationSetupWay == PrmStationSetupWayType.KnownPont && debug.CommWay == PrmStationSetupCommType.Normal)
+                if (debug.StationSetupWay == DebugWay.Release && debug.CommWay == DebugWay.Normal)
                 {
                     // A fixed half-second wait before talking to the instrument.
                     Thread.Sleep(500);
@@ -227,7 +223,7 @@ namespace ObveDex.Mobile.App
                 // パラメタを読み込み
                 DebugPrmIO debug = new DebugPrmIO();
                 debug.Read();
-                if (debug.StationSetupWay == PrmStationSetupWayType.KnownPont && debug.CommWay == PrmStationSetupCommType.Normal)
+                if (debug.StationSetupWay == DebugWay.Release && debug.CommWay == DebugWay.Normal)
                 {
                     isOK = RotateHAngleModule(tsControl, dHA, angleBS);
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Utilities;
 using ObveDex.Mobile.DBManager;
 
 namespace ObveDex.Mobile.App
@@ -154,7 +153,7 @@ namespace ObveDex.Mobile.App
 				instance.DBConnection.BeginTransaction();
 
 				//CoordinateをDBへ追加
-				coordinate.Type = (SurveyCoordinate.TypeIntegerEnum.XRadialMeasurePnt | SurveyCoordinate.TypeIntegerEnum.General);
+				coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
 				coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 				coordinate.DataSource = SurveyCoordinate.DataSourceT.Measure;
 				CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -207,7 +206,7 @@ namespace ObveDex.Mobile.App
 				instance.DBConnection.BeginTransaction();
 
 				//CoordinateをDBへ追加
-				coordinate.Type = (SurveyCoordinate.TypeIntegerEnum.XRadialMeasurePnt | SurveyCoordinate.TypeIntegerEnum.General);
+				coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
 				coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 				coordinate.DataSource = SurveyCoordinate.DataSourceT.Gnss;
 				CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -630,7 +629,7 @@ namespace ObveDex.Mobile.App
 		private static void AddToDBXRadialMeasurePoleTS(DataCenter instance, Station station, XRadialMeasurePole xmeasurePole, SurveyCoordinate coordinate, TSRawData rawData)
 		{
 			//CoordinateをDBへ追加
-			coordinate.Type = (SurveyCoordinate.TypeIntegerEnum.XRadialMeasurePnt | SurveyCoordinate.TypeIntegerEnum.General);
+			coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
 			coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 			coordinate.DataSource = SurveyCoordinate.DataSourceT.Measure;
 			CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -660,7 +659,7 @@ namespace ObveDex.Mobile.App
 		private static void AddToDBXRadialMeasurePoleGNSS(DataCenter instance, Station station, XRadialMeasurePole xmeasurePole, SurveyCoordinate coordinate, GNSSRawData rawData)
 		{
 			//CoordinateをDBへ追加
-			coordinate.Type = (SurveyCoordinate.TypeIntegerEnum.XRadialMeasurePnt | SurveyCoordinate.TypeIntegerEnum.General);
+			coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
 			coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 			coordinate.DataSource = SurveyCoordinate.DataSourceT.Gnss;
 			CoordinateControl.AddToDB_Coordinate(instance, coordinate);
