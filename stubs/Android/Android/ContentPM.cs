@@ -174,20 +174,18 @@ namespace Android.Content.Res
     public sealed class Resources : Java.Lang.Object
     {
         internal static readonly Resources Instance = new Resources();
-        readonly DisplayMetrics m_DisplayMetrics = new DisplayMetrics();
-
         Resources()
         {
         }
 
         public DisplayMetrics DisplayMetrics
         {
-            get { return m_DisplayMetrics; }
+            get { return DisplayMetrics.Screen; }
         }
 
         public Drawable GetDrawable(int id)
         {
-            return new BitmapDrawable(Bitmap.CreateBlank());
+            return ResourceTable.LoadDrawable(id);
         }
     }
 

@@ -10,7 +10,7 @@ namespace Android.Graphics
         {
         }
 
-        public Color(int r, int g, int b, int a)
+        internal Color(int r, int g, int b, int a)
         {
             R = (byte)r;
             G = (byte)g;
@@ -51,7 +51,7 @@ namespace Android.Graphics
             return new Color(red, green, blue, alpha);
         }
 
-        public int ToArgb()
+        internal int ToArgb()
         {
             return (A << 24) | (R << 16) | (G << 8) | B;
         }
@@ -134,7 +134,7 @@ namespace Android.Graphics
             return Bottom - Top;
         }
 
-        public void Set(int left, int top, int right, int bottom)
+        internal void Set(int left, int top, int right, int bottom)
         {
             Left = left;
             Top = top;

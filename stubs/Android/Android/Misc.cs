@@ -183,7 +183,7 @@ namespace Android.Util
     {
         internal static readonly DisplayMetrics Screen = new DisplayMetrics();
 
-        public DisplayMetrics()
+        internal DisplayMetrics()
         {
             Density = 3.0f;
             ScaledDensity = 3.0f;

@@ -170,7 +170,7 @@ namespace Java.Lang
         {
         }
 
-        public Throwable(string message) : base(message)
+        internal Throwable(string message) : base(message)
         {
         }
 
@@ -195,7 +195,7 @@ namespace Java.Lang
         {
         }
 
-        public Exception(string message) : base(message)
+        internal Exception(string message) : base(message)
         {
         }
     }
@@ -206,7 +206,7 @@ namespace Java.Lang
         {
         }
 
-        public RuntimeException(string message) : base(message)
+        internal RuntimeException(string message) : base(message)
         {
         }
     }
@@ -217,7 +217,7 @@ namespace Java.Lang
         {
         }
 
-        public IllegalStateException(string message) : base(message)
+        internal IllegalStateException(string message) : base(message)
         {
         }
     }

@@ -31,7 +31,7 @@ namespace Java.IO
         {
         }
 
-        public IOException(string message) : base(message)
+        internal IOException(string message) : base(message)
         {
         }
     }

@@ -104,7 +104,7 @@ namespace Android.App
 
         public ScreenOrientation RequestedOrientation { get; set; }
 
-        public LayoutInflater LayoutInflater
+        internal LayoutInflater LayoutInflater
         {
             get { return new LayoutInflater(this); }
         }
@@ -114,12 +114,12 @@ namespace Android.App
             SetContentView(LayoutInflater.Inflate(layoutResID, (ViewGroup)Window.DecorView, false));
         }
 
-        public void SetContentView(View view)
+        internal void SetContentView(View view)
         {
             Window.SetContentView(view);
         }
 
-        public View FindViewById(int id)
+        internal View FindViewById(int id)
         {
             return Window.FindViewById(id);
         }
@@ -129,7 +129,7 @@ namespace Android.App
             return (T)Window.FindViewById(id);
         }
 
-        public void SetResult(Result resultCode)
+        internal void SetResult(Result resultCode)
         {
             SetResult(resultCode, null);
         }
@@ -240,16 +240,6 @@ namespace Android.App
             return true;
         }
 
-        public virtual bool OnCreateOptionsMenu(IMenu menu)
-        {
-            return true;
-        }
-
-        public virtual bool OnOptionsItemSelected(IMenuItem item)
-        {
-            return false;
-        }
-
         // the fragments of a fragment activity follow each step of its lifecycle
         internal virtual void DispatchCreate()
         {
@@ -286,12 +276,11 @@ namespace Android.App
 
         internal virtual void DispatchCreateOptionsMenu(IMenu menu)
         {
-            OnCreateOptionsMenu(menu);
         }
 
         internal virtual bool DispatchOptionsItemSelected(IMenuItem item)
         {
-            return OnOptionsItemSelected(item);
+            return false;
         }
     }
 

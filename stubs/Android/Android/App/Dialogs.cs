@@ -21,7 +21,7 @@ namespace Android.App
             Cancelable = true;
         }
 
-        public Context Context { get; private set; }
+        internal Context Context { get; private set; }
 
         public Window Window
         {

@@ -117,6 +117,13 @@ namespace Android.App
         /// </summary>
         public static void Start(Assembly app)
         {
+            Exit();
+            lock (s_Lock)
+            {
+                s_Toasts.Clear();
+                s_OutsideIntents.Clear();
+                s_Receivers.Clear();
+            }
             AppAssembly = app;
             AppDirectory = AppDirectory ?? Path.GetDirectoryName(app.Location);
             ResourcesDirectory = ResourcesDirectory ?? Path.Combine(AppDirectory, "Resources");

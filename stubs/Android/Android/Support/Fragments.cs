@@ -169,7 +169,7 @@ namespace Android.Support.V4.App
 
     public class FragmentManager : Java.Lang.Object
     {
-        public const int PopBackStackInclusive = 1;
+        internal const int PopBackStackInclusive = 1;
 
         readonly List<Fragment> m_Active = new List<Fragment>();
         readonly List<Fragment> m_Added = new List<Fragment>();
@@ -795,13 +795,12 @@ namespace Android.Support.V4.App
 
         internal override void DispatchCreateOptionsMenu(IMenu menu)
         {
-            base.DispatchCreateOptionsMenu(menu);
             SupportFragmentManager.DispatchCreateOptionsMenu(menu, new MenuInflater());
         }
 
         internal override bool DispatchOptionsItemSelected(IMenuItem item)
         {
-            return base.DispatchOptionsItemSelected(item) || SupportFragmentManager.DispatchOptionsItemSelected(item);
+            return SupportFragmentManager.DispatchOptionsItemSelected(item);
         }
     }
 }

@@ -177,7 +177,7 @@ namespace Android.Support.V4.App
             m_CurTransaction.Detach((Fragment)objectValue);
         }
 
-        public override void FinishUpdate(ViewGroup container)
+        internal override void FinishUpdate(ViewGroup container)
         {
             if (m_CurTransaction != null)
             {
@@ -198,8 +198,8 @@ namespace Android.Support.V4.View
 {
     public abstract class PagerAdapter : Java.Lang.Object
     {
-        public const int PositionUnchanged = -1;
-        public const int PositionNone = -2;
+        internal const int PositionUnchanged = -1;
+        internal const int PositionNone = -2;
 
         internal event Action DataSetChanged;
 
@@ -227,11 +227,11 @@ namespace Android.Support.V4.View
             return null;
         }
 
-        public virtual void StartUpdate(ViewGroup container)
+        internal virtual void StartUpdate(ViewGroup container)
         {
         }
 
-        public virtual void FinishUpdate(ViewGroup container)
+        internal virtual void FinishUpdate(ViewGroup container)
         {
         }
 

@@ -51,9 +51,9 @@ namespace Android.Views
 
             public int TopMargin { get; set; }
 
-            public int RightMargin { get; set; }
+            internal int RightMargin { get; set; }
 
-            public int BottomMargin { get; set; }
+            internal int BottomMargin { get; set; }
 
             public void SetMargins(int left, int top, int right, int bottom)
             {

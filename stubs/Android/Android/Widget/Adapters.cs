@@ -85,13 +85,10 @@ namespace Android.Widget
 
         public ArrayAdapter(Context context, int resource, IList<T> objects)
         {
-            Context = context;
             m_Resource = resource;
             m_Inflater = LayoutInflater.From(context);
             m_Objects = new List<T>(objects);
         }
-
-        public Context Context { get; private set; }
 
         public override int Count
         {
@@ -111,16 +108,6 @@ namespace Android.Widget
         public override long GetItemId(int position)
         {
             return position;
-        }
-
-        public void Add(T item)
-        {
-            (m_Original ?? m_Objects).Add(item);
-            if (m_Original != null)
-            {
-                m_Objects.Add(item);
-            }
-            NotifyDataSetChanged();
         }
 
         public void AddAll(ICollection<T> collection)
@@ -237,7 +224,7 @@ namespace Android.Widget
 
     public abstract class AdapterView : ViewGroup
     {
-        public const int InvalidPosition = -1;
+        internal const int InvalidPosition = -1;
         IListAdapter m_Adapter;
         bool m_RowsDirty;
         int m_Selected = InvalidPosition;
@@ -253,7 +240,7 @@ namespace Android.Widget
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            internal ItemClickEventArgs(AdapterView parent, View view, int position, long id)
             {
                 Parent = parent;
                 View = view;
@@ -272,7 +259,7 @@ namespace Android.Widget
 
         public class ItemSelectedEventArgs : EventArgs
         {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id)
+            internal ItemSelectedEventArgs(AdapterView parent, View view, int position, long id)
             {
                 Parent = parent;
                 View = view;

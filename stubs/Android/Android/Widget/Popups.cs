@@ -66,7 +66,7 @@ namespace Android.Widget
 
             public IMenuItem Item { get; private set; }
 
-            public bool Handled { get; set; }
+            internal bool Handled { get; set; }
         }
 
         public void Show()
