@@ -65,7 +65,6 @@ namespace Android.App
                     OnCreate();
                 }
                 IsShowing = true;
-                Window.SetFocus(true);
                 Host.AddDialog(this);
                 new Handler(Looper.MainLooper).Post(() => ShowEvent?.Invoke(this, EventArgs.Empty));
             });
@@ -79,7 +78,6 @@ namespace Android.App
                 if (IsShowing)
                 {
                     IsShowing = false;
-                    Window.SetFocus(false);
                     Host.RemoveDialog(this);
                 }
             });

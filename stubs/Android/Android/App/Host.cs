@@ -317,14 +317,31 @@ namespace Android.App
 
         // ---------------------------------------------------------------- user actions
 
-        /// <summary>A tap on a shown, enabled view: the app's Click handlers, else the view's own behaviour.</summary>
+        /// <summary>
+        /// A tap on a shown, enabled view. As on a screen, the tap goes to the view or, when the view
+        /// takes no clicks, to the nearest parent that does; a tap inside a list row taps the row.
+        /// </summary>
         public static bool Click(View view)
         {
             if (!CanTouch(view))
             {
                 return false;
             }
-            view.PerformClick();
+            View target = view;
+            while (target != null && !target.Clickable && target.DefaultClick == null)
+            {
+                var list = target.Parent as AdapterView;
+                if (list != null && !(list is Spinner))
+                {
+                    return PickItem(list, list.GetPositionForView(target));
+                }
+                target = target.Parent as View;
+            }
+            if (target == null)
+            {
+                return false;
+            }
+            target.PerformClick();
             LayoutWindows();
             return true;
         }
@@ -543,6 +560,7 @@ namespace Android.App
                 s_Dialogs.Remove(dialog);
                 s_Dialogs.Add(dialog);
             }
+            UpdateFocus();
         }
 
         internal static void RemoveDialog(Dialog dialog)
@@ -550,6 +568,22 @@ namespace Android.App
             lock (s_Lock)
             {
                 s_Dialogs.Remove(dialog);
+            }
+            dialog.Window.SetFocus(false);
+            UpdateFocus();
+        }
+
+        /// <summary>The window on top has the focus: the top dialog's, else the resumed activity's.</summary>
+        static void UpdateFocus()
+        {
+            Dialog top = Dialogs.LastOrDefault();
+            foreach (Dialog dialog in Dialogs)
+            {
+                dialog.Window.SetFocus(dialog == top);
+            }
+            foreach (Activity activity in s_Activities.ToArray())
+            {
+                activity.Window.SetFocus(top == null && activity.State == ActivityState.Resumed);
             }
         }
 
@@ -771,7 +805,7 @@ namespace Android.App
             activity.OnResume();
             activity.State = ActivityState.Resumed;
             activity.DispatchResume();
-            activity.Window.SetFocus(true);
+            UpdateFocus();
         }
 
         static void Pause(Activity activity)

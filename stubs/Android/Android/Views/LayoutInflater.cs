@@ -106,9 +106,14 @@ namespace Android.Views
                 {
                     continue;
                 }
+                XElement source = child.Name.LocalName == "include" ? ResourceTable.LoadLayout(ResourceTable.Reference("layout", (string)child.Attribute("layout"))) : child;
+                if (source.Name.LocalName == "merge")
+                {
+                    AddChildren(source, parent);
+                    continue;
+                }
                 View view = CreateView(child);
-                XElement paramsSource = child.Name.LocalName == "include" ? ResourceTable.LoadLayout(ResourceTable.Reference("layout", (string)child.Attribute("layout"))) : child;
-                view.LayoutParameters = LayoutParamsFor(paramsSource, parent);
+                view.LayoutParameters = LayoutParamsFor(source, parent);
                 parent.AddViewInternal(view, -1);
             }
         }

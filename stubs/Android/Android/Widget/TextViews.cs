@@ -140,14 +140,17 @@ namespace Android.Widget
     {
         public Button(Context context) : base(context)
         {
+            Clickable = true;
         }
 
         public Button(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            Clickable = true;
         }
 
         public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
+            Clickable = true;
         }
 
         internal Drawable[] CompoundDrawables { get; private set; }
