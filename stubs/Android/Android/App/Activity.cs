@@ -43,18 +43,16 @@ namespace Android.App
     /// <summary>The app's [Application] class; the host creates it before the first activity.</summary>
     public class Application : Context
     {
+        /// <summary>The object becomes Application.Context at once, so the app's constructor can use it.</summary>
         public Application(IntPtr javaReference, JniHandleOwnership transfer)
         {
+            Host.Application = this;
         }
 
         /// <summary>The running app's application object.</summary>
         public static Context Context
         {
             get { return Host.Application; }
-        }
-
-        public virtual void OnCreate()
-        {
         }
     }
 

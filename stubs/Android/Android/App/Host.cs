@@ -55,7 +55,7 @@ namespace Android.App
         public static Assembly AppAssembly { get; private set; }
 
         /// <summary>The app's [Application] object.</summary>
-        public static Application Application { get; private set; }
+        public static Application Application { get; internal set; }
 
         /// <summary>The [Activity(MainLauncher = true)] class.</summary>
         public static Type MainLauncher { get; private set; }
@@ -125,7 +125,7 @@ namespace Android.App
                 s_Receivers.Clear();
             }
             AppAssembly = app;
-            AppDirectory = AppDirectory ?? Path.GetDirectoryName(app.Location);
+            AppDirectory = AppDirectory ?? (string.IsNullOrEmpty(app.Location) ? AppContext.BaseDirectory : Path.GetDirectoryName(app.Location));
             ResourcesDirectory = ResourcesDirectory ?? Path.Combine(AppDirectory, "Resources");
             AssetsDirectory = AssetsDirectory ?? Path.Combine(AppDirectory, "Assets");
             ExternalStorageDirectory = ExternalStorageDirectory ?? Path.Combine(AppDirectory, "sdcard");
@@ -148,10 +148,21 @@ namespace Android.App
             s_Package = ReadManifest();
 
             Type applicationType = types.FirstOrDefault(t => t.GetCustomAttribute<ApplicationAttribute>() != null && typeof(Application).IsAssignableFrom(t));
-            Application = applicationType == null
-                ? new Application(IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer)
-                : (Application)Activator.CreateInstance(applicationType, IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer);
-            Application.OnCreate();
+            if (applicationType == null)
+            {
+                new Application(IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer);
+            }
+            else
+            {
+                try
+                {
+                    Activator.CreateInstance(applicationType, IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer);
+                }
+                catch (TargetInvocationException e)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+            }
 
             if (MainLauncher != null)
             {
