@@ -18,10 +18,6 @@ namespace Java.Lang
         {
         }
 
-        public Object(IntPtr handle, JniHandleOwnership transfer)
-        {
-        }
-
         /// <summary>Non-zero while the object is alive; zero once disposed.</summary>
         public IntPtr Handle
         {

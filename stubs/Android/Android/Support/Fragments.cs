@@ -257,20 +257,24 @@ namespace Android.Support.V4.App
             return m_Added.LastOrDefault(f => f.FragmentTag == tag) ?? m_Active.LastOrDefault(f => f.FragmentTag == tag);
         }
 
+        /// <summary>From any thread; the action runs on the UI thread.</summary>
         internal void Enqueue(Action action)
         {
-            m_Pending.Add(action);
-            if (!m_ExecScheduled)
+            lock (m_Pending)
             {
+                m_Pending.Add(action);
+                if (m_ExecScheduled)
+                {
+                    return;
+                }
                 m_ExecScheduled = true;
-                new Handler(Looper.MainLooper).Post(() => ExecPendingActions());
             }
+            new Handler(Looper.MainLooper).Post(() => ExecPendingActions());
         }
 
         /// <summary>Runs the committed transactions and pops; true when there were any.</summary>
         internal bool ExecPendingActions()
         {
-            m_ExecScheduled = false;
             if (m_Executing)
             {
                 return false;
@@ -279,10 +283,19 @@ namespace Android.Support.V4.App
             m_Executing = true;
             try
             {
-                while (m_Pending.Count > 0)
+                while (true)
                 {
-                    Action next = m_Pending[0];
-                    m_Pending.RemoveAt(0);
+                    Action next;
+                    lock (m_Pending)
+                    {
+                        m_ExecScheduled = false;
+                        if (m_Pending.Count == 0)
+                        {
+                            break;
+                        }
+                        next = m_Pending[0];
+                        m_Pending.RemoveAt(0);
+                    }
                     next();
                     any = true;
                 }
