@@ -55,7 +55,7 @@ namespace Android.App
         public static Assembly AppAssembly { get; private set; }
 
         /// <summary>The app's [Application] object.</summary>
-        public static Application Application { get; private set; }
+        public static Application Application { get; internal set; }
 
         /// <summary>The [Activity(MainLauncher = true)] class.</summary>
         public static Type MainLauncher { get; private set; }
@@ -117,8 +117,15 @@ namespace Android.App
         /// </summary>
         public static void Start(Assembly app)
         {
+            Exit();
+            lock (s_Lock)
+            {
+                s_Toasts.Clear();
+                s_OutsideIntents.Clear();
+                s_Receivers.Clear();
+            }
             AppAssembly = app;
-            AppDirectory = AppDirectory ?? Path.GetDirectoryName(app.Location);
+            AppDirectory = AppDirectory ?? (string.IsNullOrEmpty(app.Location) ? AppContext.BaseDirectory : Path.GetDirectoryName(app.Location));
             ResourcesDirectory = ResourcesDirectory ?? Path.Combine(AppDirectory, "Resources");
             AssetsDirectory = AssetsDirectory ?? Path.Combine(AppDirectory, "Assets");
             ExternalStorageDirectory = ExternalStorageDirectory ?? Path.Combine(AppDirectory, "sdcard");
@@ -141,10 +148,21 @@ namespace Android.App
             s_Package = ReadManifest();
 
             Type applicationType = types.FirstOrDefault(t => t.GetCustomAttribute<ApplicationAttribute>() != null && typeof(Application).IsAssignableFrom(t));
-            Application = applicationType == null
-                ? new Application(IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer)
-                : (Application)Activator.CreateInstance(applicationType, IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer);
-            Application.OnCreate();
+            if (applicationType == null)
+            {
+                new Application(IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer);
+            }
+            else
+            {
+                try
+                {
+                    Activator.CreateInstance(applicationType, IntPtr.Zero, Runtime.JniHandleOwnership.DoNotTransfer);
+                }
+                catch (TargetInvocationException e)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+            }
 
             if (MainLauncher != null)
             {
@@ -310,14 +328,31 @@ namespace Android.App
 
         // ---------------------------------------------------------------- user actions
 
-        /// <summary>A tap on a shown, enabled view: the app's Click handlers, else the view's own behaviour.</summary>
+        /// <summary>
+        /// A tap on a shown, enabled view. As on a screen, the tap goes to the view or, when the view
+        /// takes no clicks, to the nearest parent that does; a tap inside a list row taps the row.
+        /// </summary>
         public static bool Click(View view)
         {
             if (!CanTouch(view))
             {
                 return false;
             }
-            view.PerformClick();
+            View target = view;
+            while (target != null && !target.Clickable && target.DefaultClick == null)
+            {
+                var list = target.Parent as AdapterView;
+                if (list != null && !(list is Spinner))
+                {
+                    return PickItem(list, list.GetPositionForView(target));
+                }
+                target = target.Parent as View;
+            }
+            if (target == null)
+            {
+                return false;
+            }
+            target.PerformClick();
             LayoutWindows();
             return true;
         }
@@ -536,6 +571,7 @@ namespace Android.App
                 s_Dialogs.Remove(dialog);
                 s_Dialogs.Add(dialog);
             }
+            UpdateFocus();
         }
 
         internal static void RemoveDialog(Dialog dialog)
@@ -543,6 +579,22 @@ namespace Android.App
             lock (s_Lock)
             {
                 s_Dialogs.Remove(dialog);
+            }
+            dialog.Window.SetFocus(false);
+            UpdateFocus();
+        }
+
+        /// <summary>The window on top has the focus: the top dialog's, else the resumed activity's.</summary>
+        static void UpdateFocus()
+        {
+            Dialog top = Dialogs.LastOrDefault();
+            foreach (Dialog dialog in Dialogs)
+            {
+                dialog.Window.SetFocus(dialog == top);
+            }
+            foreach (Activity activity in s_Activities.ToArray())
+            {
+                activity.Window.SetFocus(top == null && activity.State == ActivityState.Resumed);
             }
         }
 
@@ -764,7 +816,7 @@ namespace Android.App
             activity.OnResume();
             activity.State = ActivityState.Resumed;
             activity.DispatchResume();
-            activity.Window.SetFocus(true);
+            UpdateFocus();
         }
 
         static void Pause(Activity activity)

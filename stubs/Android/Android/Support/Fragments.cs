@@ -169,7 +169,7 @@ namespace Android.Support.V4.App
 
     public class FragmentManager : Java.Lang.Object
     {
-        public const int PopBackStackInclusive = 1;
+        internal const int PopBackStackInclusive = 1;
 
         readonly List<Fragment> m_Active = new List<Fragment>();
         readonly List<Fragment> m_Added = new List<Fragment>();
@@ -257,20 +257,24 @@ namespace Android.Support.V4.App
             return m_Added.LastOrDefault(f => f.FragmentTag == tag) ?? m_Active.LastOrDefault(f => f.FragmentTag == tag);
         }
 
+        /// <summary>From any thread; the action runs on the UI thread.</summary>
         internal void Enqueue(Action action)
         {
-            m_Pending.Add(action);
-            if (!m_ExecScheduled)
+            lock (m_Pending)
             {
+                m_Pending.Add(action);
+                if (m_ExecScheduled)
+                {
+                    return;
+                }
                 m_ExecScheduled = true;
-                new Handler(Looper.MainLooper).Post(() => ExecPendingActions());
             }
+            new Handler(Looper.MainLooper).Post(() => ExecPendingActions());
         }
 
         /// <summary>Runs the committed transactions and pops; true when there were any.</summary>
         internal bool ExecPendingActions()
         {
-            m_ExecScheduled = false;
             if (m_Executing)
             {
                 return false;
@@ -279,10 +283,19 @@ namespace Android.Support.V4.App
             m_Executing = true;
             try
             {
-                while (m_Pending.Count > 0)
+                while (true)
                 {
-                    Action next = m_Pending[0];
-                    m_Pending.RemoveAt(0);
+                    Action next;
+                    lock (m_Pending)
+                    {
+                        m_ExecScheduled = false;
+                        if (m_Pending.Count == 0)
+                        {
+                            break;
+                        }
+                        next = m_Pending[0];
+                        m_Pending.RemoveAt(0);
+                    }
                     next();
                     any = true;
                 }
@@ -795,13 +808,12 @@ namespace Android.Support.V4.App
 
         internal override void DispatchCreateOptionsMenu(IMenu menu)
         {
-            base.DispatchCreateOptionsMenu(menu);
             SupportFragmentManager.DispatchCreateOptionsMenu(menu, new MenuInflater());
         }
 
         internal override bool DispatchOptionsItemSelected(IMenuItem item)
         {
-            return base.DispatchOptionsItemSelected(item) || SupportFragmentManager.DispatchOptionsItemSelected(item);
+            return SupportFragmentManager.DispatchOptionsItemSelected(item);
         }
     }
 }
