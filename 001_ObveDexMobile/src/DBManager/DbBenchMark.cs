@@ -618,7 +618,7 @@ namespace ObveDex.Mobile.DBManager
                {
                   // The BenchMark type value is passed so the shared coordinate code can clear
                   // that type before deciding whether to remove the coordinate.
-                  return DelCoordinate(dbConnection, param, autoCoordDelete, (int) DataSource.BenchMark);
+                  return DelCoordinate(dbConnection, param, autoCoordDelete, App.SurveyCoordinate.PointType.BenchMarkPoint);
                }
             }
          }
@@ -656,7 +656,7 @@ namespace ObveDex.Mobile.DBManager
       public override void AddToDB(DBConnection dbConnection)
       {
          //テーブルの属性を変更してデータベースに登録
-         AddCoordinate(dbConnection, (int) DataSource.BenchMark, tblBenchMarkField.BenchMarkID);
+         AddCoordinate(dbConnection, App.SurveyCoordinate.PointType.BenchMarkPoint, tblBenchMarkField.BenchMarkID);
          // This copy is what lets searches join BenchMark to Coordinate on CoordID.
          tblBenchMarkField.BenchMarkID = tblCoordinateField.CoordID;
          tblBenchMarkField.AddToDB(dbConnection);
@@ -700,7 +700,7 @@ namespace ObveDex.Mobile.DBManager
       public override void DeleteFromDB(DBConnection dbConnection)
       {
          DeleteFromDB(dbConnection, this.BenchMarkID);
-         tblCoordinateField.PointType &= ~((int) DataSource.BenchMark);
+         tblCoordinateField.PointType &= ~(App.SurveyCoordinate.PointType.BenchMarkPoint);
       }
    }
 }

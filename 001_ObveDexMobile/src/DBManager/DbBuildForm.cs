@@ -10,6 +10,20 @@ namespace ObveDex.Mobile.DBManager
     /// </summary>
     public class DbBuildForm
     {
+        /// <summary>Attributes bit of a build form whose cross-section shape changes there (BuildFormAttributes.Change).</summary>
+        public const int ATR_EDITED = (int)BuildFormAttributes.Change;
+
+        /// <summary>Bits and masks of a build form's Attributes.</summary>
+        public class BuildFormAttribute
+        {
+            /// <summary>Where a form starts, ends or changes in between: the bits the XML import sets.</summary>
+            public const int ChangingSection = (int)(BuildFormAttributes.Start | BuildFormAttributes.End | BuildFormAttributes.Intermediate);
+            /// <summary>Forms that the cross-section survey lists: those at a changing section.</summary>
+            public const int SurveyMask = ChangingSection;
+            /// <summary>A form that the drawings leave out; it takes the next free bit.</summary>
+            public const int Hidden = 0x80;
+        }
+
         private TblBuildForm tblBuildFormField;
         private DbBuildFormTemplate dbTemplateField;
 

@@ -550,7 +550,7 @@ namespace ObveDex.Mobile.DBManager
                     {
                         // The ControlPoint flag is passed so that DelCoordinate can clear this
                         // point type or delete the coordinate, as autoCoordDelete says.
-                        return DelCoordinate(dbConnection, param, autoCoordDelete, (int)PointType.ControlPoint);
+                        return DelCoordinate(dbConnection, param, autoCoordDelete, App.SurveyCoordinate.PointType.ControlPoint);
                     }
                 }
             }
@@ -602,7 +602,7 @@ namespace ObveDex.Mobile.DBManager
         public override void AddToDB(DBConnection dbConnection)
         {
             // 座標Modelに追加
-            AddCoordinate(dbConnection, (int)PointType.ControlPoint, this.tblControlPointField.ControlPointID);
+            AddCoordinate(dbConnection, App.SurveyCoordinate.PointType.ControlPoint, this.tblControlPointField.ControlPointID);
 
             // すべて追加したと思われる、修了したら、独自IDにセットして管理点に残す
             this.tblControlPointField.ControlPointID = this.tblCoordinateField.CoordID;
@@ -617,7 +617,7 @@ namespace ObveDex.Mobile.DBManager
         public void AddToDB(DBConnection dbConnection, int pointType)
         {
             // 座標Modelに追加
-            AddCoordinate(dbConnection, (int)PointType.ControlPoint | pointType, this.tblControlPointField.ControlPointID);
+            AddCoordinate(dbConnection, App.SurveyCoordinate.PointType.ControlPoint | pointType, this.tblControlPointField.ControlPointID);
 
             // すべて追加したと思われる、修了したら、独自IDにセットして管理点に残す
             this.tblControlPointField.ControlPointID = this.tblCoordinateField.CoordID;
@@ -674,7 +674,7 @@ namespace ObveDex.Mobile.DBManager
             DbControlPoint.DeleteFromDB(dbConnection, this.ControlPointID);
 
             // 基準点はなくなったので、座標Modelから基準点のポイントビットを削除する。
-            this.tblCoordinateField.PointType &= ~((int)PointType.ControlPoint);
+            this.tblCoordinateField.PointType &= ~(App.SurveyCoordinate.PointType.ControlPoint);
         }
 
         #endregion

@@ -731,7 +731,7 @@ namespace ObveDex.Mobile.DBManager
                     if (TblElementPnt.DeleteFromDB(dbConnection, dp.coordID))   //成果点テーブルから削除
                     {
                         /****＜座標テーブル＞***/
-                        return DelCoordinate(dbConnection, dp, autoCoordDelete, DataSource.ElementPnt);
+                        return DelCoordinate(dbConnection, dp, autoCoordDelete, App.SurveyCoordinate.PointType.ElementPoint);
                     }
                 }
             }
@@ -777,9 +777,9 @@ namespace ObveDex.Mobile.DBManager
         /// <param name="dbConnection">データベースへの接続</param>
         public override void AddToDB(DBConnection dbConnection)
         {
-            // Writes the coordinate (and its point name/type) first with DataSource.ElementPnt, so
+            // Writes the coordinate (and its point name/type) first with App.SurveyCoordinate.PointType.ElementPoint, so
             // that a CoordID exists for the next line to copy.
-            base.AddCoordinate(dbConnection, DataSource.ElementPnt, this.tblElementPntField.ElementPntID);
+            base.AddCoordinate(dbConnection, App.SurveyCoordinate.PointType.ElementPoint, this.tblElementPntField.ElementPntID);
             // The element-point row takes the CoordID just assigned by AddCoordinate as its own
             // key, so ElementPntID and CoordID are always equal for a stored point. Every join and
             // lookup in this class depends on that (Coordinate.CoordID = ElementPnt.ElementPntID).
@@ -829,7 +829,7 @@ namespace ObveDex.Mobile.DBManager
             // After the rows are removed, only this object's in-memory PointType loses the
             // element-point bit. Other type bits stay set, so the object still reflects any other
             // role the point has.
-            base.tblCoordinateField.PointType &= ~(int)Pt.POINTTYPE_ELEMENT;    //成果点の削除
+            base.tblCoordinateField.PointType &= ~App.SurveyCoordinate.PointType.ElementPoint;    //成果点の削除
         }
 
         #endregion

@@ -434,7 +434,7 @@ namespace ObveDex.Mobile.DBManager
                         // Returns after the first row whose delete succeeds, so the result
                         // reflects that row alone.
                         return DbCoordBase.DelCoordinate(dbConnection, deleteParam,
-                            autoCoordDelete, (int)TblCoordinate.PntType.IntermediatePnt);
+                            autoCoordDelete, App.SurveyCoordinate.PointType.IntermediatePoint);
                     }
                 }
             }
@@ -470,7 +470,7 @@ namespace ObveDex.Mobile.DBManager
         {
             // The coordinate must be written first, because its CoordID becomes the key of the
             // intermediate-point row.
-            AddCoordinate(dbConnection, (int)TblCoordinate.PntType.IntermediatePnt, tblIntermediatePntField.IntermediatePntID);
+            AddCoordinate(dbConnection, App.SurveyCoordinate.PointType.IntermediatePoint, tblIntermediatePntField.IntermediatePntID);
             tblIntermediatePntField.IntermediatePntID = tblCoordinateField.CoordID;
             tblIntermediatePntField.AddToDB(dbConnection);
         }
@@ -509,7 +509,7 @@ namespace ObveDex.Mobile.DBManager
             DeleteFromDB(dbConnection, IntermediatePntID);
             // Clears the IntermediatePnt type bit only on the in-memory coordinate, so this object
             // no longer reports that type after the delete.
-            tblCoordinateField.PointType &= ~(int)TblCoordinate.PntType.IntermediatePnt;
+            tblCoordinateField.PointType &= ~App.SurveyCoordinate.PointType.IntermediatePoint;
         }
     }
 }

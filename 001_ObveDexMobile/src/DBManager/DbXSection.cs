@@ -425,7 +425,7 @@ namespace ObveDex.Mobile.DBManager
         /// <param name="dbConnection"></param>
         /// <param name="searchCondition"></param>
         /// <returns></returns>
-        internal static List<DbXSection> SearchDB(DBConnection dbConnection, string searchCondition, bool sort)
+        internal static List<DbXSection> SearchDB(DBConnection dbConnection, string searchCondition, bool sort = false)
         {
             List<DbXSection> dbXSectionList = null;
             // Passing null as the sort column leaves the order up to the database.

@@ -946,7 +946,7 @@ namespace ObveDex.Mobile.DBManager
 							writer.WriteAttributeString("StartRadius", XmlWriteHelper.ToString(gmElement.R1));
 							writer.WriteAttributeString("EndRadius", XmlWriteHelper.ToString(gmElement.R2));
 							Debug.Assert(gmElement.A.HasValue);
-							writer.WriteAttributeString("A", XmlWriteHelper.ToString(gmElement.A.Value));
+							writer.WriteAttributeString("A", XmlWriteHelper.ToString((Distance)gmElement.A.Value));
 							if (gmElement.LengthExport)
 							{
 								if (gmElement.Length.HasValue)
@@ -2902,7 +2902,7 @@ namespace ObveDex.Mobile.DBManager
 								}
 								if (gpsRaw.RMS != null)
 								{
-									writer.WriteAttributeString("rms", XmlWriteHelper.ToString(gpsRaw.RMS.Value));
+									writer.WriteAttributeString("rms", XmlWriteHelper.ToString((Distance)gpsRaw.RMS.Value));
 								}
 								if (gpsRaw.EpocNum != null)
 								{
@@ -2918,7 +2918,7 @@ namespace ObveDex.Mobile.DBManager
 								}
 								if (impRaw.RMS != null)
 								{
-									writer.WriteAttributeString("rms", XmlWriteHelper.ToString(impRaw.RMS.Value));
+									writer.WriteAttributeString("rms", XmlWriteHelper.ToString((Distance)impRaw.RMS.Value));
 								}
 								if (impRaw.EpocNum != null)
 								{

@@ -4788,7 +4788,7 @@ namespace ObveDex.Mobile.DBManager
                                                      (double)Distance.Parse(stringArray[2]));       // 標高
 
                 // Without coordinate import, points are marked as not conforming to the CRS.
-                msrCoord.PointType = (importMsrCoordiante) ? (int)(CoordinatePointType.Measured) : (int)(CoordinatePointType.NonConformingCRS);
+                msrCoord.PointType = (importMsrCoordiante) ? (int)(CoordType.Measured) : (int)(CoordType.NonConformingCRS);
                 msrCoord.DataSource = DataSource.Measure;
                 msrCoord.RecordedFunction = RecordedFunction.FormControl;
 

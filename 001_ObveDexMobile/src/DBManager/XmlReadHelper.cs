@@ -173,7 +173,7 @@ namespace ObveDex.Mobile.DBManager
         /// <param name="input">XML属性名</param>
         /// <param name="defaultValue">デフォルト値</param>
         /// <returns>角度</returns>
-        public static Angle? GetAttrAngle(XmlNode xmlNode, string input, Angle? defaultValue)
+        public static Angle? GetAttrAngle(XmlNode xmlNode, string input, Angle? defaultValue = null)
         {
             if(xmlNode != null && xmlNode.Attributes != null && !String.IsNullOrEmpty(input))
             {

@@ -46,11 +46,11 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <summary>
         /// New instances start as Modified, so UpdateToDB will act on them until a save succeeds.
         /// </summary>
-        public BaseTables(string keyName, string keyNameID)
+        public BaseTables(string name, string keyName)
         {
             Modified = true;
-            KeyName = keyName;
-            KeyNameID = keyNameID;
+            KeyName = name;
+            KeyNameID = keyName;
         }
 
         #endregion コンストラクタ
@@ -301,7 +301,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <summary>DBからデータを取り出す（インデックスキー指定）</summary>
         /// <param name="id">取得したいインデックスキー</param>
         /// <returns>DBクラスを返す。</returns>
-        protected T ReadFromDB<T>(DBConnection dbConnection, int id) where T : BaseTables, new()
+        protected internal T ReadFromDB<T>(DBConnection dbConnection, int id) where T : BaseTables, new()
         {
             // Zero or negative IDs are rejected without a query and return null.
             if (dbConnection != null && id > 0)
@@ -325,7 +325,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <summary>DBからデータを取得</summary>
         /// <typeparam name="T">取り出し時のクラスタイプ</typeparam>
         /// <returns>先頭のデータ</returns>
-        protected T ReadFromDB<T>(DBConnection dbConnection) where T : BaseTables, new()
+        protected internal T ReadFromDB<T>(DBConnection dbConnection) where T : BaseTables, new()
         {
             if (dbConnection != null)
             {
@@ -340,7 +340,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <param name="searchCondition">SQLのWHERE句引数</param>
         /// <param name="orderCondition">SQLのORDER句引数</param>
         /// <returns>検索結果のリスト</returns>
-        protected List<T> SearchDB<T>(DBConnection dbConnection, string searchCondition, string orderCondition) where T : BaseTables, new()
+        protected internal List<T> SearchDB<T>(DBConnection dbConnection, string searchCondition, string orderCondition) where T : BaseTables, new()
         {
             // The WHERE and ORDER text is inserted into the SQL as given, not as parameters.
             string commandText = string.Format("SELECT * FROM {0}", KeyName);
@@ -429,7 +429,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <typeparam name="T">検索Type条件</typeparam>
         /// <param name="searchCondition">検索Wher句条件</param>
         /// <returns>件数。取得できない場合は0</returns>
-        protected int Count<T>(DBConnection dbConnection, string searchCondition) where T : BaseTables, new()
+        protected internal int Count<T>(DBConnection dbConnection, string searchCondition) where T : BaseTables, new()
         {
             string commandText = string.Format("SELECT COUNT(*) FROM {0}", KeyName);
             commandText = SqlTool.AddSearchCondition(commandText, searchCondition, null);
@@ -453,7 +453,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <summary>インデックスキーからデータベースを削除する</summary>
         /// <param name="id">インデックスキー</param>
         /// <returns>1件以上削除された場合にtrueを返します。</returns>
-        protected bool DeleteFromDB<T>(DBConnection dbConnection, int id) where T : BaseTables, new()
+        protected internal bool DeleteFromDB<T>(DBConnection dbConnection, int id) where T : BaseTables, new()
         {
             string commandText = string.Format("DELETE FROM {0} WHERE {1} = {2}", KeyName, KeyNameID, id.ToString());
             return DeleteFromDB(dbConnection, commandText) > 0;
@@ -463,14 +463,14 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <typeparam name="T">削除するクラス</typeparam>
         /// <param name="searchCondition">SQLのWHERE句引数</param>
         /// <returns>削除件数を返します。</returns>
-        protected int DeleteFromDB<T>(DBConnection dbConnection, string searchCondition) where T : BaseTables, new()
+        protected internal int DeleteFromDB<T>(DBConnection dbConnection, string searchCondition) where T : BaseTables, new()
         {
             string commandText = string.Format("DELETE FROM {0}", KeyName);
             commandText = SqlTool.AddSearchCondition(commandText, searchCondition, null);
             return DeleteFromDB(dbConnection, commandText);
         }
 
-        protected List<int> GetPrimarykeyList<T>(DBConnection dbConnection, string searchCondition, bool desc) where T : BaseTables, new()
+        protected internal List<int> GetPrimarykeyList<T>(DBConnection dbConnection, string searchCondition, bool desc) where T : BaseTables, new()
         {
             if (dbConnection != null)
             {
@@ -743,11 +743,11 @@ namespace ObveDex.Mobile.DBManager.Tables
 
                 if (dbConnection.DBType == DBConnection.DataBaseType.SQLight)
                 {
-                    cmd.CommandText = "SELECT @@IDENTITY";
+                    cmd.CommandText = "SELECT last_insert_rowid()";
                 }
                 else
                 {
-                    cmd.CommandText = "SELECT last_insert_rowid()";
+                    cmd.CommandText = "SELECT @@IDENTITY";
                 }
                 // Convert.ToInt32 turns a DBNull result into 0, and it throws for values above
                 // int.MaxValue.

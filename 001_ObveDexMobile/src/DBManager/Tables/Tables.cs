@@ -10,6 +10,11 @@ namespace ObveDex.Mobile.DBManager.Tables
     /// </summary>
     class TblXSections : BaseTables
     {
+        #region 列名
+        internal const string ALIGNMENT_ID = "AlignmentID";
+        internal const string VERTICAL_ID = "VerticalID";
+        #endregion
+
         /// <summary>
         /// Constructor
         /// </summary>
@@ -117,7 +122,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <param name="searchCondition">search condition</param>
         /// <param name="orderCondition">order condition</param>
         /// <returns>result</returns>
-        public static List<TblXSections> SearchDB(DBConnection dbConnection, string searchCondition, string orderCondition)
+        public static List<TblXSections> SearchDB(DBConnection dbConnection, string searchCondition, string orderCondition = null)
         {
             TblXSections item = new TblXSections();
             return ((BaseTables)item).SearchDB<TblXSections>(dbConnection, searchCondition, orderCondition);

@@ -12,6 +12,12 @@ namespace ObveDex.Mobile.DBManager.Tables
   /// </summary>
   internal class TblBenchMark : BaseTables
   {
+    #region 列名
+    internal const string TableName = "BenchMark";
+    internal const string BenchMarkIdFieldName = "BenchMarkID";
+    internal const string ClassNameFieldName = "ClassName";
+    #endregion
+
     int benchMarkIDField; //(type is Integer, primary key)
     string classNameField; //(type is Text)
 

@@ -7,6 +7,14 @@ namespace ObveDex.Mobile.DBManager.Tables {
     /// 標如図のテンプレートテーブルの行
     /// </summary>
     internal class TblBuildFormTemplate : BaseTables {
+        #region 列名
+        internal const string TableName = "BuildFormTemplate";
+        internal const string FieldName_TemplateID = "TemplateID";
+        internal const string FieldName_XSectionsID = "XSectionsID";
+        internal const string FieldName_Number = "Number";
+        internal const string FieldName_Name = "Name";
+        #endregion
+
         /// <summary>
         /// One row of BuildFormTemplate. Every setter raises Modified only when the value really
         /// changes, so assigning the same value never marks the row dirty.

@@ -213,7 +213,7 @@ namespace ObveDex.Mobile.DBManager.Tables {
             return dummy.DeleteFromDB<TblComposedPnt>(dbConnection, searchCondition);
         }
 
-        public static List<int> GetPrimarykeyList(DBConnection dbConnection, string searchCondition, bool desc) {
+        public static List<int> GetPrimarykeyList(DBConnection dbConnection, string searchCondition, bool desc = false) {
             TblComposedPnt dummy = new TblComposedPnt();
             return dummy.GetPrimarykeyList<TblComposedPnt>(dbConnection, searchCondition, desc);
         }

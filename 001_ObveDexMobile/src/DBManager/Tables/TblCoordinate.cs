@@ -13,6 +13,31 @@ namespace ObveDex.Mobile.DBManager.Tables
     /// </summary>
     internal class TblCoordinate : BaseTables
     {
+        #region 列名
+        internal const string TableName = "Coordinate";
+        internal const string CoordIDFieldName = "CoordID";
+        internal const string PointIDFieldName = "PointID";
+        internal const string NFieldName = "N";
+        internal const string EFieldName = "E";
+        internal const string ZFieldName = "Z";
+        internal const string PointTypeFieldName = "PointType";
+        internal const string DataSourceFieldName = "DataSource";
+        internal const string RecordedFunctionFieldName = "RecordedFunction";
+        internal const string NoteFieldName = "Note";
+        internal const string RecDateFieldName = "RecDate";
+        internal const string strTableName = TableName;
+        internal const string strCoordID = CoordIDFieldName;
+        internal const string strPointID = PointIDFieldName;
+        internal const string strN = NFieldName;
+        internal const string strE = EFieldName;
+        internal const string strZ = ZFieldName;
+        internal const string strPointType = PointTypeFieldName;
+        internal const string strDataSource = DataSourceFieldName;
+        internal const string strRecordedFunction = RecordedFunctionFieldName;
+        internal const string strNote = NoteFieldName;
+        internal const string strRecDate = RecDateFieldName;
+        #endregion
+
 
         /// <summary>
         /// Field values here are what the SQL parameters and create-table columns are built from; a

@@ -12,6 +12,12 @@ namespace ObveDex.Mobile.DBManager.Tables
 	/// </summary>
 	internal class TblElementPnt : BaseTables
 	{
+		#region 列名
+		internal const string strTableName = "ElementPnt";
+		internal const string strElementPntID = "ElementPntID";
+		internal const string strHorizontalID = "HorizontalID";
+		#endregion
+
 		private int elementPntIDField;
 
 		private int horizontalIDField;

@@ -8,6 +8,10 @@ namespace ObveDex.Mobile.DBManager.Tables
 {
     internal class TblFormControlMeasurePnt : BaseTables
     {
+        #region 列名
+        internal const string XSECTION_ID = "XSectionID";
+        #endregion
+
         #region 멤버변수
 
         private int fCMsrPntIDField;

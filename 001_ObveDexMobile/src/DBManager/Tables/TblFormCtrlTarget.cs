@@ -292,7 +292,7 @@ namespace ObveDex.Mobile.DBManager.Tables
 		/// <param name="orderCondition">順序文</param>
 		/// <returns>「FormCtrlTarget実行時における計測対象情報テーブル」リストデータ</returns>
 		public static List<TblFormCtrlTarget> SearchDB(DBConnection dbConnection, string searchCondition,
-													   string orderCondition)
+													   string orderCondition = null)
 		{
 			TblFormCtrlTarget item = new TblFormCtrlTarget();
 			return item.SearchDB<TblFormCtrlTarget>(dbConnection, searchCondition, orderCondition);

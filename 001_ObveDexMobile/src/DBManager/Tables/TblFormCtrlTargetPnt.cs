@@ -166,7 +166,7 @@ namespace ObveDex.Mobile.DBManager.Tables
 		/// <param name="orderCondition">順序文</param>
 		/// <returns>「FormCtrlTargetPnt実行時における計測対象点テーブル」リストデータ</returns>
 		public static List<TblFormCtrlTargetPnt> SearchDB(DBConnection dbConnection, string searchCondition,
-														  string orderCondition)
+														  string orderCondition = null)
 		{
 			TblFormCtrlTargetPnt item = new TblFormCtrlTargetPnt();
 			return item.SearchDB<TblFormCtrlTargetPnt>(dbConnection, searchCondition, orderCondition);

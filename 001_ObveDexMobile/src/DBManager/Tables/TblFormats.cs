@@ -526,6 +526,23 @@ namespace ObveDex.Mobile.DBManager.Tables
     /// </summary>
     internal class TblBuildForm : BaseTables
     {
+        #region 列名
+        internal const string TableName = "BuildForm";
+        internal const string FieldName_BuildFormID = "BuildFormID";
+        internal const string FieldName_XSectionID = "XSectionID";
+        internal const string FieldName_TemplateID = "TemplateID";
+        internal const string FieldName_Attributes = "Attributes";
+        internal const string FieldName_Status = "Status";
+        internal const string FieldName_XSectTypeID = "XSectTypeID";
+        internal const string TABLE_NAME = TableName;
+        internal const string XSECTION_ID = FieldName_XSectionID;
+        internal const string ATTRIBUTES = FieldName_Attributes;
+        /// <summary>Bits of Attributes; see DbBuildForm.BuildFormAttribute.</summary>
+        internal class BuildFormAttribute : DbBuildForm.BuildFormAttribute
+        {
+        }
+        #endregion
+
         private int buildFormIDField;
         private int xSectionIDField;
         private int templateIDField;

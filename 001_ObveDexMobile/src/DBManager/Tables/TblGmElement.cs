@@ -12,6 +12,13 @@ namespace ObveDex.Mobile.DBManager.Tables
     /// </summary>
     internal class TblGmElement : BaseTables
     {
+        #region 列名
+        internal const string strElementName = "ElementName";
+        internal const string strStartPntID = "StartPntID";
+        internal const string strEndPntID = "EndPntID";
+        internal const string strCumulativeDist = "CumulativeDist";
+        #endregion
+
         /// <summary>
         /// コンストラクタ
         /// </summary>

@@ -283,7 +283,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <param name="orderCondition">並び替えの条件 ただし'ORDER BY'は含まない</param>
         /// <returns>指定条件に合致した値 データで見つからない場合は0行のリストが帰る。エラー発生時はNulを返す</returns>
         public static List<TblImpRawData> SearchDB(DBConnection dbConnection, string searchCondition,
-            string orderCondition)
+            string orderCondition = null)
         {
             TblImpRawData instance = new TblImpRawData();
             return ((BaseTables)instance).SearchDB<TblImpRawData>(dbConnection, searchCondition, orderCondition);

@@ -188,7 +188,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// searchCondition and orderCondition are handed to the base class as raw SQL text, so
         /// callers must build them from the column names defined in GetCreateTable.
         /// </summary>
-        public static List<TblTransCoord> SearchDB(DBConnection dbConnection, string searchCondition, string orderCondition)
+        public static List<TblTransCoord> SearchDB(DBConnection dbConnection, string searchCondition, string orderCondition = null)
         {
             TblTransCoord w = new TblTransCoord();
             return w.SearchDB<TblTransCoord>(dbConnection, searchCondition, orderCondition);

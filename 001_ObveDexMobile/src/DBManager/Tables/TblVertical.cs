@@ -8,6 +8,11 @@ namespace ObveDex.Mobile.DBManager.Tables
     /// </summary>
     internal class TblVertical : BaseTables
     {
+        #region 列名
+        internal const string ALIGNMENT_ID = "AlignmentID";
+        internal const string NAME = "Name";
+        #endregion
+
         #region フィールド
         /// <summary>VerticlID</summary>
         private int verticalIDField;
@@ -225,7 +230,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <param name="searchCondition">検索条件</param>
         /// <param name="orderCondition">並び替え条件</param>
         /// <returns>条件に一致した縦断情報データベース行リスト</returns>
-        public static List<TblVertical> SearchDB(DBConnection dbConnection, string searchCondition, string orderCondition)
+        public static List<TblVertical> SearchDB(DBConnection dbConnection, string searchCondition, string orderCondition = null)
         {
             TblVertical table = new TblVertical();
             // searchCondition and orderCondition are passed through to the base class as given.

@@ -328,7 +328,7 @@ namespace ObveDex.Mobile.DBManager.Tables
             TblXMeasurePnt worker = new TblXMeasurePnt();
             // The key column is left out of the insert so the database assigns it; the column
             // order here must match the parameters set up in OnSetupParameters.
-            string commandText = "INSERT INTO " + worker.TableName + " (XMeasurePntsID, ParentID, TSRawID, GPSRawID, StakeLen, MsrState, BackSight, PointType, TPNumber, NoSortFlag, LeftSide) VALUES (@XMeasurePntsID, @ParentID, @TSRawID, @GPSRawID, @StakeLen, @MsrState, @BackSight, @PointType, @TPNumber, @NoSortFlag, @LeftSide)";
+            string commandText = "INSERT INTO " + worker.KeyName + " (XMeasurePntsID, ParentID, TSRawID, GPSRawID, StakeLen, MsrState, BackSight, PointType, TPNumber, NoSortFlag, LeftSide) VALUES (@XMeasurePntsID, @ParentID, @TSRawID, @GPSRawID, @StakeLen, @MsrState, @BackSight, @PointType, @TPNumber, @NoSortFlag, @LeftSide)";
             return worker.AddToDB<TblXMeasurePnt>(dbConnection, list, commandText);
         }
 
@@ -394,7 +394,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         {
             // The WHERE clause binds the key by name, which is why OnSetupParameters adds the key
             // parameter only when isUpdate is true.
-            string commandText = "UPDATE " + this.TableName + " SET XMeasurePntsID = @XMeasurePntsID, ParentID = @ParentID, TSRawID = @TSRawID, GPSRawID = @GPSRawID, StakeLen = @StakeLen, MsrState = @MsrState, BackSight = @BackSight, PointType = @PointType, TPNumber = @TPNumber, NoSortFlag = @NoSortFlag, LeftSide = @LeftSide WHERE " + this.KeyName + " = @" + this.KeyName;
+            string commandText = "UPDATE " + this.KeyName + " SET XMeasurePntsID = @XMeasurePntsID, ParentID = @ParentID, TSRawID = @TSRawID, GPSRawID = @GPSRawID, StakeLen = @StakeLen, MsrState = @MsrState, BackSight = @BackSight, PointType = @PointType, TPNumber = @TPNumber, NoSortFlag = @NoSortFlag, LeftSide = @LeftSide WHERE " + this.KeyNameID + " = @" + this.KeyNameID;
             return this.UpdateToDB(dbConnection, commandText);
         }
 
@@ -431,7 +431,7 @@ namespace ObveDex.Mobile.DBManager.Tables
             {
                 // The key parameter is declared only for updates, matching the WHERE clause built
                 // in UpdateToDB; the insert text has no key parameter.
-                SqlTool.SetParameters(dbConnection, ref sqlCommand, $"@{KeyName}", SqlTool.DBItemType.Int);
+                SqlTool.SetParameters(dbConnection, ref sqlCommand, $"@{KeyNameID}", SqlTool.DBItemType.Int);
             }
 
             SqlTool.SetParameters(dbConnection, ref sqlCommand, "@XMeasurePntsID", SqlTool.DBItemType.Int);

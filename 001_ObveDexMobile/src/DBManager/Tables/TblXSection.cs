@@ -10,6 +10,11 @@ namespace ObveDex.Mobile.DBManager.Tables
     /// </summary>
     internal class TblXSection : BaseTables
     {
+        #region 列名
+        internal const string XSECTIONS_ID = "XSectionsID";
+        internal const string CUMULATIVE_DIST = "CumulativeDist";
+        #endregion
+
         #region フィールド
         /// <summary>XSectionID</summary>
         private int xSectionIDField;
