@@ -858,7 +858,7 @@ namespace ObveDex.Mobile.App
 			return TSControl.SynchronizeSettings(dataCheck: false, mode);
 		}
 
-		private bool SynchronizeQuestion(TSControlDR.DoYouSetData data)
+		private bool SynchronizeQuestion(Communications.TSControlDR.DoYouSetData data)
 		{
 			return true;
 		}

@@ -1,4 +1,5 @@
 using ObveDex.Mobile.Common;
+using ObveDex.Mobile.Communications;
 
 namespace ObveDex.Mobile.App
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
 using static ObveDex.Mobile.DataExchange.Context;
+using ErrorInfo = ObveDex.Mobile.DataExchange.Context.ErrorInfo;
 
 namespace ObveDex.Mobile.App
 {

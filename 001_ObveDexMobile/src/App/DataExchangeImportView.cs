@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
 using static ObveDex.Mobile.DataExchange.Context;
+using ErrorInfo = ObveDex.Mobile.DataExchange.Context.ErrorInfo;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.App.Properties;
 

@@ -4,7 +4,6 @@ using System.Data;
 
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using Environment = ObveDex.Mobile.DBManager.Environment;
 
 namespace ObveDex.Mobile.App
 {

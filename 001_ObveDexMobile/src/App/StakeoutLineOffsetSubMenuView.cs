@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using Collections = System.Collections;
-using MyDatabase = ObveDex.Mobile.App.MyDatabase;
 using Res = ObveDex.Mobile.App.Properties.Resources;
 
 namespace ObveDex.Mobile.App

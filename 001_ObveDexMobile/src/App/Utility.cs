@@ -502,7 +502,7 @@ namespace ObveDex.Mobile.App
         /// 共同誘導観測のトータルステーション測距データとデータコレクタ測距データを比較して、
         /// 全て同じならtrue、異なっていればfalse
         /// </summary>
-        public static bool IsSameSyncData(TSControlDR.DoYouSetData SyncData)
+        public static bool IsSameSyncData(Communications.TSControlDR.DoYouSetData SyncData)
         {
             // A value counts as a mismatch only when both sides have it and they differ. A field
             // empty on either side is ignored, and null data counts as the same.

@@ -64,7 +64,7 @@ namespace ObveDex.Mobile.App
         /// </summary>
         /// <param name="list"></param>
         /// <param name="syncData"></param>
-        private static void AddList(TSControlDR.DoYouSetData syncData, ref List<BaseViewObject> viewList)
+        private static void AddList(Communications.TSControlDR.DoYouSetData syncData, ref List<BaseViewObject> viewList)
         {
             if (syncData != null && viewList != null)
             {
