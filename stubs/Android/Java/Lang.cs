@@ -18,10 +18,6 @@ namespace Java.Lang
         {
         }
 
-        public Object(IntPtr handle, JniHandleOwnership transfer)
-        {
-        }
-
         /// <summary>Non-zero while the object is alive; zero once disposed.</summary>
         public IntPtr Handle
         {
@@ -170,7 +166,7 @@ namespace Java.Lang
         {
         }
 
-        public Throwable(string message) : base(message)
+        internal Throwable(string message) : base(message)
         {
         }
 
@@ -195,7 +191,7 @@ namespace Java.Lang
         {
         }
 
-        public Exception(string message) : base(message)
+        internal Exception(string message) : base(message)
         {
         }
     }
@@ -206,7 +202,7 @@ namespace Java.Lang
         {
         }
 
-        public RuntimeException(string message) : base(message)
+        internal RuntimeException(string message) : base(message)
         {
         }
     }
@@ -217,7 +213,7 @@ namespace Java.Lang
         {
         }
 
-        public IllegalStateException(string message) : base(message)
+        internal IllegalStateException(string message) : base(message)
         {
         }
     }
