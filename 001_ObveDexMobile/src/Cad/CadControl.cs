@@ -182,7 +182,11 @@ namespace ObveDex.Mobile.Cad
             /// <summary>180°</summary>
             R180 = 2,
             /// <summary>270°</summary>
-            R270 = 3
+            R270 = 3,
+            FORWARD = R0,
+            RIGHT = R90,
+            REVERSED = R180,
+            LEFT = R270
         }
         /// <summary>整数変換レート(100mm)</summary>
         private const double DefaultIntRate = 10000;

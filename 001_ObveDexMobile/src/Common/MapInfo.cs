@@ -11,7 +11,17 @@ namespace ObveDex.Mobile.Common
             North,
             South,
             East,
-            West
+            West,
+            // The screen direction the north arrow points to, under the names the screens use.
+            Invisible = None,
+            NORTH = North,
+            SOUTH = South,
+            EAST = East,
+            WEST = West,
+            Up = North,
+            Down = South,
+            Right = East,
+            Left = West
         }
 
 	    public bool VisibleCadControl { get; set; }

@@ -247,7 +247,7 @@ namespace ObveDex.Mobile.Common
                 coordMatrixA.PushValue(new double[] { 1, 0, item.Obs.Coordinate.N, -item.Obs.Coordinate.E });
                 coordMatrixA.PushValue(new double[] { 0, 1, item.Obs.Coordinate.E, item.Obs.Coordinate.N });
 
-                coordMatrixB.PushValue(new[] { item.Kwn.Coordinate.N, item.Kwn.Coordinate.E });
+                coordMatrixB.PushValue(new double[] { item.Kwn.Coordinate.N, item.Kwn.Coordinate.E });
             }
 
             var transposeA = coordMatrixA.Transpose();
@@ -389,7 +389,7 @@ namespace ObveDex.Mobile.Common
                 coordMatrixA.PushValue(new double[] { 1, 0, item.Kwn.Coordinate.N, -item.Kwn.Coordinate.E});
                 coordMatrixA.PushValue(new double[] { 0, 1, item.Kwn.Coordinate.E, item.Kwn.Coordinate.N});
 
-                coordMatrixB.PushValue(new[] { item.Obs.Coordinate.N, item.Obs.Coordinate.E});
+                coordMatrixB.PushValue(new double[] { item.Obs.Coordinate.N, item.Obs.Coordinate.E});
             }
 
             var transposeA = coordMatrixA.Transpose();
@@ -435,7 +435,7 @@ namespace ObveDex.Mobile.Common
                 coordMatrixA.PushValue(new double[] { 1, 0, item.Kwn.Coordinate.N, -item.Kwn.Coordinate.E, 0, 0});
                 coordMatrixA.PushValue(new double[] { 0, 1, 0, 0, item.Kwn.Coordinate.N, item.Kwn.Coordinate.E});
 
-                coordMatrixB.PushValue(new[] { item.Obs.Coordinate.N, item.Obs.Coordinate.E});
+                coordMatrixB.PushValue(new double[] { item.Obs.Coordinate.N, item.Obs.Coordinate.E});
             }
 
             var transposeA = coordMatrixA.Transpose();
@@ -513,7 +513,7 @@ namespace ObveDex.Mobile.Common
                 coordMatrixA.PushValue(new double[] { 1, 0, item.Obs.Coordinate.N, -item.Obs.Coordinate.E, 0, 0});
                 coordMatrixA.PushValue(new double[] { 0, 1, 0, 0, item.Obs.Coordinate.N, item.Obs.Coordinate.E});
 
-                coordMatrixB.PushValue(new[] { item.Kwn.Coordinate.N, item.Kwn.Coordinate.E});
+                coordMatrixB.PushValue(new double[] { item.Kwn.Coordinate.N, item.Kwn.Coordinate.E});
             }
 
             var transposeA = coordMatrixA.Transpose();
@@ -637,12 +637,12 @@ namespace ObveDex.Mobile.Common
                 // each group. The fit reduces to the mean correction per axis; for N corrections
                 // 0.10 and 0.20, m_MoveX is 0.15.
                 coordMatrixA.PushValue(new[] { 1.0, 0});
-                coordMatrixB.PushValue(new[] { item.Cmp.N});
+                coordMatrixB.PushValue(new double[] { item.Cmp.N});
             }
             foreach (var item in query)
             {
                 coordMatrixA.PushValue(new[] {0, 1.0});
-                coordMatrixB.PushValue(new[] { item.Cmp.E});
+                coordMatrixB.PushValue(new double[] { item.Cmp.E});
             }
 
             var transposeA = coordMatrixA.Transpose();
