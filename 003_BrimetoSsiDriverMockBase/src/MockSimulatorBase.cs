@@ -352,6 +352,14 @@ namespace Brimeto.Ssi.Driver.MockBase
 
 
         /// <summary>
+        /// Simulates the operator releasing the joystick: the slew stops.
+        /// </summary>
+        public virtual void StopJoystick()
+        {
+            this.StartJoystick(0d, 0d);
+        }
+
+        /// <summary>
         /// Sets the simulated adjustment to the horizontal angle.
         /// </summary>
         /// <param name="value">The simulated coordinate adjustment (in radians) to the horizontal angle</param>
