@@ -1,4 +1,6 @@
 using Brimeto.Ssi;
+using Brimeto.Ssi.Interfaces;
+using Brimeto.Ssi.Interfaces.TotalStation;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation;
 using Brimeto.Ssi.Driver.MockBase;
 using Brimeto.Ssi.Driver.MockTotalStation;
@@ -32,6 +34,28 @@ namespace DriverInfo
             // Simulates the instrument settling; every idle-angle read takes at least 500 ms.
             MockSimulatorBase.WaitTimeOut(500);
             return _sensor.Simulator.IdleAngles;
+        }
+
+        /// <summary>
+        /// Passes on the idle angles the simulator reports at each tick of its timer.
+        /// </summary>
+        protected override void StartStreamingIdleAnglesSynchronized()
+        {
+            _sensor.ThrowSensorErrors();
+            _sensor.Simulator.IdleAnglesChanged -= OnSimulatorIdleAnglesChanged;
+            _sensor.Simulator.IdleAnglesChanged += OnSimulatorIdleAnglesChanged;
+            CurrentStreamingState = StreamingState.Streaming;
+        }
+
+        protected override void StopStreamingIdleAnglesSynchronized()
+        {
+            _sensor.Simulator.IdleAnglesChanged -= OnSimulatorIdleAnglesChanged;
+            CurrentStreamingState = StreamingState.Stopped;
+        }
+
+        private void OnSimulatorIdleAnglesChanged(object sender, IdleAnglesEventArgs e)
+        {
+            OnIdleAnglesChanged(this, e);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Brimeto.Ssi.DriverCommon
     /// The base of a driver: it holds the application's licence and makes sensors and its own information through
     /// the members a driver implements.
     /// </summary>
-    public abstract class DriverBase
+    public abstract class DriverBase : IDriver
     {
         private IDriverInformation information;
 

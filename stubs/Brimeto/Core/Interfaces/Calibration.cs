@@ -122,6 +122,8 @@ namespace Brimeto.Ssi.Interfaces.Calibration
     public enum CalibrationState
     {
         Cancelled,
+        Running,
+        Completed,
     }
 
     public class CalibrationStateChangedEventArgs : EventArgs

@@ -18,6 +18,15 @@ namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 		readonly SsiCalibrationBase _controller;
 		readonly CalibrationRunner _runner;
 
+		public AutolockCalibration(MockSensor sensor, SsiCalibrationBase controller)
+		{
+			_sensor = sensor;
+			_controller = controller;
+			_runner = new CalibrationRunner();
+			Step3ChangeFace = _runner.AddAutomaticStep(ChangeFaceStep);
+			Step6Results = _runner.AddResultStep(GetCalibrationResult);
+		}
+
 		public override IEnumerable<CalibrationParameterType> ListSupportedParameterTypes()
 		{
 			yield break;
