@@ -33,6 +33,14 @@ namespace App.Gnss.Satellites
 			return this.sensor.Simulator.CreateRandomTiltValues();
 		}
 
+		public override void StartStreamingTiltValues()
+		{
+			this.sensor.ThrowSensorErrors();
+			base.StreamingState = Brimeto.Ssi.Interfaces.StreamingState.Starting;
+			this.sensor.Simulator.EnableTiltReporting();
+			base.StreamingState = Brimeto.Ssi.Interfaces.StreamingState.Streaming;
+		}
+
 		public override void StopStreamingTiltValues()
 		{
 			this.sensor.ThrowSensorErrors();

@@ -117,5 +117,17 @@ namespace App.Gnss.Satellites
             mockSensor.Simulator.StartPositioning();
             CurrentStreamingState = StreamingState.Started;
         }
+
+        /// <summary>
+        /// Ends the acquisition of positioning data.
+        /// </summary>
+        public override void StopPositioning()
+        {
+            mockSensor.ThrowSensorErrors();
+
+            CurrentStreamingState = StreamingState.Stopping;
+            mockSensor.Simulator.StopPositioning();
+            CurrentStreamingState = StreamingState.Stopped;
+        }
     }
 }

@@ -258,9 +258,9 @@ namespace App.Gnss.Satellites
         {
             _sensor.ThrowSensorErrors();
 
-            // If StopSurvey throws, the state stays Stopping rather than Stopped.
+            // If StopReferenceStation throws, the state stays Stopping rather than Stopped.
             SurveyState = SurveyState.Stopping;
-            _sensor.Simulator.StopSurvey();
+            _sensor.Simulator.StopReferenceStation();
             SurveyState = SurveyState.Stopped;
         }
 

@@ -408,12 +408,10 @@ namespace Brimeto.Ssi.Driver.MockGnss
 
         internal void StopReferenceStation()
         {
-            if (!m_ReferenceStationUpdateIsEnabled)
-            {
-                m_cancelStatusBar.Set();
-                m_ReferenceStationUpdateIsEnabled = false;
-                m_IsRtkSolution = false;
-            }
+            // Cancels a start still waiting, and ends a reference station that runs.
+            m_cancelStatusBar.Set();
+            m_ReferenceStationUpdateIsEnabled = false;
+            m_IsRtkSolution = false;
         }
 
         public event EventHandler<ReferenceStationUpdateEventArgs> NewReferenceStationUpdate;
@@ -429,6 +427,21 @@ namespace Brimeto.Ssi.Driver.MockGnss
             m_EnableGPS = trackGPS;
             m_EnableBEIDOU = trackQZSS;
             m_EnableQZSS = trackQZSS;
+        }
+
+        /// <summary>
+        /// Gets the satellite mask: the lowest elevation in degrees, the same in radians (as the satellites are
+        /// filtered), and which systems are tracked.
+        /// </summary>
+        internal void GetSatelliteType(out double elevation, out double elevationRadians, out bool trackGPS, out bool trackGlonass, out bool trackGalieo, out bool trackBeiDou, out bool trackQZSS)
+        {
+            elevation = elevationAngle;
+            elevationRadians = elevationAngle * Math.PI / 180.0;
+            trackGPS = m_EnableGPS;
+            trackGlonass = m_EnableGLONASS;
+            trackGalieo = m_EnableGalieo;
+            trackBeiDou = m_EnableBEIDOU;
+            trackQZSS = m_EnableQZSS;
         }
 
         internal void ResumeSatellites()
