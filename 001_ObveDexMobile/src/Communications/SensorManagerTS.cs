@@ -150,7 +150,7 @@ namespace ObveDex.Mobile.Communications
                     driverManager.RegisterDriverAssembly(Assembly.Load("Brimeto.Ssi.Driver.CarpoBased.Driver.Focus30.Android"));
                     // Assembly.Load takes an assembly name; if it fails, the catch below shows the
                     // message and the method returns null.
-                    driverManager.RegisterDriverAssembly(Assembly.Load("Brimeto.Ssi.Driver.MockTotalStation.Android.dll"));
+                    driverManager.RegisterDriverAssembly(Assembly.Load("Brimeto.Ssi.Driver.MockTotalStation.Android"));
 
                     // With includeGNSS the receiver drivers are also loaded here. Their sensors
                     // are sent on to SensorManagerGNSS by the NewDriver handler.
