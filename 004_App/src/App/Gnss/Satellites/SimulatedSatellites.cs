@@ -167,7 +167,7 @@ namespace App.Gnss.Satellites
                         break;
                 }
             }
-            this.sensor.Simulator.ConfigureSatelliteTracking(minElevation, trackGPS, trackGlonass, trackGalileo, trackQZSS);
+            this.sensor.Simulator.ConfigureSatelliteTracking(minElevation, trackGPS, trackGlonass, trackGalileo, trackBei, trackQZSS);
         }
 
         public override void StartSatelliteStreaming()

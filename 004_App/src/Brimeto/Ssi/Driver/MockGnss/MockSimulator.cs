@@ -418,14 +418,14 @@ namespace Brimeto.Ssi.Driver.MockGnss
 
         public event EventHandler<SatelliteUpdateEventArgs> NewSatelliteValues;
 
-        internal void ConfigureSatelliteTracking(double elevation, bool trackGPS, bool trackGlonass, bool trackGalieo, bool trackQZSS)
+        internal void ConfigureSatelliteTracking(double elevation, bool trackGPS, bool trackGlonass, bool trackGalieo, bool trackBeiDou, bool trackQZSS)
         {
             // elevation is in degrees and is converted to radians when satellites are filtered.
             elevationAngle = elevation;
             m_EnableGLONASS = trackGlonass;
             m_EnableGalieo = trackGalieo;
             m_EnableGPS = trackGPS;
-            m_EnableBEIDOU = trackQZSS;
+            m_EnableBEIDOU = trackBeiDou;
             m_EnableQZSS = trackQZSS;
         }
 
