@@ -6,10 +6,13 @@ namespace Mono.Data.Sqlite
 {
     /// <summary>
     /// A parameter of a given DbType. As in Mono.Data.Sqlite, a value is converted to that type,
-    /// so a value type that converts itself (IConvertible) can be bound.
+    /// so a value type that converts itself (IConvertible) can be bound, and the size is kept
+    /// without cutting a longer text.
     /// </summary>
     public class SqliteParameter : Microsoft.Data.Sqlite.SqliteParameter
     {
+        private int size;
+
         public SqliteParameter(string parameterName, DbType dbType)
         {
             ParameterName = parameterName;
@@ -20,6 +23,12 @@ namespace Mono.Data.Sqlite
             : this(parameterName, dbType)
         {
             Size = size;
+        }
+
+        public override int Size
+        {
+            get { return size; }
+            set { size = value; }
         }
 
         public override object Value

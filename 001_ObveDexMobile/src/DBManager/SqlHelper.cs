@@ -64,7 +64,9 @@ namespace ObveDex.Mobile.DBManager
                     }
                     else
                     {
-                        result =  " LIKE '" + text + "'";
+                        // LIKE makes the match ignore case; '%', '_' and '\' are escaped so that
+                        // no other text matches.
+                        result = " LIKE '" + text.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_") + "' ESCAPE '\\'";
                     }
                 }
                 // '*' | '?' が入っていたら LIKE 'xxx%xxx' または 'xxx_xxx'
