@@ -289,6 +289,17 @@ namespace ObveDex.Mobile.DBManager
     #region DbCoordinate
     public class DbCoordinate : DbCoordBase
     {
+        /// <summary>
+        /// Point-type bits as the GNSS ledger export names them, taken from SurveyCoordinate.PointType:
+        /// a known control point, a point measured on it, and a stakeout point.
+        /// </summary>
+        public enum ePointType
+        {
+            CONTROL_KNOWN_TARGET = App.SurveyCoordinate.PointType.ControlPoint,
+            CONTROL_TARGET = App.SurveyCoordinate.PointType.MeasurePoint,
+            STAKEOUT = App.SurveyCoordinate.PointType.StakeoutPoint,
+        }
+
         #region ####  <<<Constructors>>>  ####
         public DbCoordinate(): base()
         {}
