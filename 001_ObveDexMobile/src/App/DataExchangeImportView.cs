@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
 using static ObveDex.Mobile.DataExchange.Context;
+using ErrorInfo = ObveDex.Mobile.DataExchange.Context.ErrorInfo;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.App.Properties;
 
@@ -267,7 +268,7 @@ namespace ObveDex.Mobile.App
             {
                 XmlImport import = new XmlImport();
                 // A null control means the GTR import failed.
-                Control control = import.ImportGTR(dataCenter, xmlPath, schemaPath, intervalSub);
+                DBConnection control = import.ImportGTR(dataCenter, xmlPath, schemaPath, intervalSub);
                 return control != null ? true : false;
             }
             return false;
