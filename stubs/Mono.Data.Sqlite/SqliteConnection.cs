@@ -3,10 +3,14 @@ using System.Data;
 
 namespace Mono.Data.Sqlite
 {
-    /// <summary>A Microsoft.Data.Sqlite connection whose commands and transactions are this package's.</summary>
+    /// <summary>
+    /// A Microsoft.Data.Sqlite connection whose commands and transactions are this package's. As in
+    /// Mono.Data.Sqlite, connections are not pooled, so closing one releases its file.
+    /// </summary>
     public class SqliteConnection : Microsoft.Data.Sqlite.SqliteConnection
     {
-        public SqliteConnection(string connectionString) : base(connectionString)
+        public SqliteConnection(string connectionString)
+            : base(new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(connectionString) { Pooling = false }.ToString())
         {
         }
 

@@ -88,6 +88,17 @@ namespace ObveDex.Tests.DBManager
         }
 
         [Fact]
+        public void AJobWhoseFileWasDeleted_IsCreatedAgainEmpty()
+        {
+            AddCoordinate("P1");
+            job.Close();
+            File.Delete(path);
+
+            Assert.True(job.Create(path, DBConnection.DataBaseType.SQLight));
+            Assert.Equal(0, DbCoordinate.Count(job));
+        }
+
+        [Fact]
         public void PointNameSearch_FindsTheSameNameIgnoringCase_WithOnlyStarAndQuestionAsWildcards()
         {
             AddCoordinate("P_1");
