@@ -11,6 +11,11 @@ namespace ObveDex.Mobile.DBManager
     /// </summary>
     public class DbIntermediatePnt : DbCoordBase
     {
+        /// <summary>Attributes bit of a point worked out on the centre line (AttributeData.CL).</summary>
+        public const int ATR_USE_CENTERLINE = (int)App.AttributeData.CL;
+        /// <summary>Attributes bit of a plus point, one between the numbered stations (AttributeData.PlusStake).</summary>
+        public const int ATR_NO_NUMBER = (int)App.AttributeData.PlusStake;
+
         private TblIntermediatePnt tblIntermediatePntField;
 
         public DbIntermediatePnt()
