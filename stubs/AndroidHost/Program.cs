@@ -58,6 +58,10 @@ namespace AndroidHost
             {
                 // This thread becomes the UI thread; the app runs on it only while the host lets it.
                 Host.Start(Assembly.Load(new AssemblyName("MelteRex.Droid")));
+                if (Host.MainLauncher == null)
+                {
+                    Console.WriteLine("MelteRex.Droid has no activity with MainLauncher = true.");
+                }
                 session.Settle(0, true);
                 string line;
                 while (!Host.HasExited && (line = Console.ReadLine()) != null)
