@@ -102,6 +102,11 @@ namespace Android.Support.V4.App
             TargetRequestCode = requestCode;
         }
 
+        public void StartActivity(Intent intent)
+        {
+            Host.StartActivity(HostActivity, intent, -1, null);
+        }
+
         /// <summary>The result comes back to this fragment's OnActivityResult.</summary>
         public void StartActivityForResult(Intent intent, int requestCode)
         {
