@@ -4,7 +4,6 @@ using Android.Widget;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 using System;
-using ObveDex.Mobile.Data;
 
 namespace MelteRex.Droid
 {

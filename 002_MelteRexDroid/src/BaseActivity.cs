@@ -11,6 +11,7 @@ using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.DBManager;
 using System;
 using static ObveDex.Mobile.App.JobSelectView;
+using Type = System.Type;
 
 namespace MelteRex.Droid
 {

@@ -9,7 +9,6 @@ using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.DataExchange;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.License;
 using System.Xml.Serialization;
 using Android.Locations;
 using Android.Graphics;

@@ -23,6 +23,7 @@ using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Communications;
+using Matrix = Android.Graphics.Matrix;
 
 namespace MelteRex.Droid
 {
@@ -330,7 +331,7 @@ namespace MelteRex.Droid
             }
         }
 
-        protected List<SelectItemData> GetOptionMenuDatas(List<SelectItemData> inputList)
+        protected List<SelectItemData> GetOptionMenuDatas(List<SelectItemData> inputList = null)
         {
             string strAppCloseString = AppResources.CommonMenu_Application;
             if (this.Activity != null)

@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ObveDex.Mobile.WidgetView;
 using static ObveDex.Mobile.App.MeasureDataTool;
 
 namespace MelteRex.Droid
@@ -38,7 +37,7 @@ namespace MelteRex.Droid
                 {
                     ((Activity)Activity).RunOnUiThread(() =>
                     {
-                        SetViewEnabled(Resource.Id.ButtonMsr, value);
+                        SetViewEnabled(Resource.Id.btMainMSR, value);
                     });
                 }
             }
@@ -55,7 +54,7 @@ namespace MelteRex.Droid
                 {
                     ((Activity)Activity).RunOnUiThread(() =>
                     {
-                        SetButtonCaption(Resource.Id.ButtonMsr, value);
+                        SetButtonCaption(Resource.Id.btMainMSR, value);
                     });
                 }
 

@@ -9,7 +9,6 @@ using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.Common;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ObveDex.Mobile.App.BusinessLogic;
 
 namespace MelteRex.Droid
 {

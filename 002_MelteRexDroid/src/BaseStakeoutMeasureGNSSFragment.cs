@@ -3,10 +3,10 @@ using Android.OS;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 using System;
-using ObveDex.Mobile.WidgetView;
 using static ObveDex.Mobile.App.BaseStakeoutMeasureGNSSView;
 using static ObveDex.Mobile.App.MeasureDataTool;
 using static ObveDex.Mobile.App.BaseMeasureGNSSView;
+using OptionMenuItem = ObveDex.Mobile.App.BaseStakeoutMeasureGNSSView.OptionMenuItem;
 
 namespace MelteRex.Droid
 {

@@ -130,7 +130,7 @@ namespace MelteRex.Droid
                     tabHost.TabChanged += (sender, e) => { ScrollToCurrentTab(); };
                 }
 
-                InitializeListViewTop(view);
+                InitializeListViewTop(view, null, System.Drawing.Color.Empty, null);
 
                 // Runs after both modes are built, so the saved index is applied to the control
                 // that actually exists.

@@ -35,7 +35,7 @@ namespace MelteRex.Droid
         {
             try
             {
-                ViewObject data = this.CustomFragmentAdapter.GetItem(sender, e) as ViewObject;
+                ViewObject data = CustomFragmentAdapter.GetItem(sender, e) as ViewObject;
                 // The selected coordinate is kept in a field because the rename dialog handler
                 // reads it later.
                 this.Coord = this.GetSurveyCoordinate(data);

@@ -1,10 +1,8 @@
 using System;
 using System.Threading.Tasks;
-using CustomControls;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Common.TransCoord;
-using ObveDex.Mobile.DBManager.Table;
+using static ObveDex.Mobile.Common.TransCoord;
 
 namespace MelteRex.Droid
 {
@@ -129,7 +127,7 @@ namespace MelteRex.Droid
 
 		protected override void OnListView_ItemMenuClick(object sender, EventArgs e) {
 			try {
-				this.Data = this.CustomFragmentAdapter.GetItem(this.ListView, sender) as ViewObject;
+				this.Data = CustomFragmentAdapter.GetItem(this.ListView, sender) as ViewObject;
 				var popupMenu = new CustomPopupMenu(this.Activity, sender);
 				popupMenu.Show(this.SetPopupMenuClick(this.Instance.PopupMenu));
 			} catch (Exception ex) {

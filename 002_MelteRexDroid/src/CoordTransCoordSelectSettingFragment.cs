@@ -1,7 +1,6 @@
 using System;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using Resource = ObveDex.Mobile.App.Resources;
 
 namespace MelteRex.Droid
 {

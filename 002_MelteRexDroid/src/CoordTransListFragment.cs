@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using CustomControls;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Common.TransCoord;
-using ObveDex.Mobile.DBManager.Table;
+using static ObveDex.Mobile.Common.TransCoord;
 
 namespace MelteRex.Droid
 {
@@ -89,8 +87,8 @@ namespace MelteRex.Droid
 		/// </summary>
 		protected override void OnListView_ItemMenuClick(object sender, EventArgs e) {
 			try {
-				this.Data = this.CustomFragmentAdapter.GetItem(this.ListView, sender) as ViewObject;
-				var index = this.CustomFragmentAdapter.GetItemIndex(this.ListView, sender);
+				this.Data = CustomFragmentAdapter.GetItem(this.ListView, sender) as ViewObject;
+				var index = CustomFragmentAdapter.GetItemIndex(this.ListView, sender);
 				var popupMenu = new CustomPopupMenu(this.Activity, sender);
 				var item = this.Instance as CoordTransPointListView;
 				if( item != null )
@@ -184,7 +182,7 @@ namespace MelteRex.Droid
 		protected override void OnListView_ItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e) {
 			try {
 				var control = this.Instance as CoordTransPointListView;
-				var item = this.CustomFragmentAdapter.GetItem(sender, e) as ViewObject;
+				var item = CustomFragmentAdapter.GetItem(sender, e) as ViewObject;
 				if (item != null && control != null) {
 					// Tapping a row toggles whether that point is used, so the result is
 					// recalculated and OK is re-evaluated.

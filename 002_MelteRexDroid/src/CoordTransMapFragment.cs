@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using CustomControls;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DBManager.Table;
 
 namespace MelteRex.Droid
 {

@@ -1,7 +1,6 @@
 using Android.OS;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using Resource = ObveDex.Mobile.App.Resources;
 using System;
 
 namespace MelteRex.Droid

@@ -1,11 +1,9 @@
 using Android.App;
-using CustomControls;
 using System;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Common.TransCoord;
-using ObveDex.Mobile.DBManager.Table;
+using static ObveDex.Mobile.Common.TransCoord;
 
 namespace MelteRex.Droid
 {

@@ -3,7 +3,6 @@ using Android.Widget;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ColorResorce = ObveDex.Mobile.App.Resources.Color;
 using System.Collections.Generic;
 using Common = ObveDex.Mobile.Common;
 

@@ -1,9 +1,7 @@
 using System;
-using CustomControls;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DBManager.Table;
 
 namespace MelteRex.Droid
 {

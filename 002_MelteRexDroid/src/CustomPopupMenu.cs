@@ -7,6 +7,7 @@ using Android.Graphics.Drawables;
 using Android.Widget;
 using Android.Views;
 using System.Collections.Generic;
+using Context = Android.Content.Context;
 namespace MelteRex.Droid
 {
     /// <summary>

@@ -11,7 +11,6 @@ using ObveDex.Mobile.Cad;
 using System;
 using System.Collections.Generic;
 
-using ObveDex.Graphics;
 
 namespace MelteRex.Droid
 {

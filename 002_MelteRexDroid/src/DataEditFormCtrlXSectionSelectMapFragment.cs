@@ -9,7 +9,6 @@ using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 
 using System;
-using ObveDex.Graphics;
 
 namespace MelteRex.Droid
 {

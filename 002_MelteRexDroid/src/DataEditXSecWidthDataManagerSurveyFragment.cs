@@ -20,7 +20,7 @@ namespace MelteRex.Droid
                 if (view != null)
                 {
                     // The tapped row is kept so the popup actions that follow work on that row.
-                    this.SelectData = this.CustomFragmentAdapter.GetItem(this.ListView, sender) as ViewObject;
+                    this.SelectData = CustomFragmentAdapter.GetItem(this.ListView, sender) as ViewObject;
                     var popupMenu = new CustomPopupMenu(this.Activity, sender);
                     popupMenu.Show(SetPopupMenuClick(view.PopupMenu));
                 }
@@ -71,7 +71,7 @@ namespace MelteRex.Droid
                 var view = Instance as DataEditXSecWidthDataManagerSurveyView;
                 // The list and display are rebuilt only when the opened screen reports OK; a
                 // cancel leaves them as they are.
-                if (view != null && data.Result == Result.Ok)
+                if (view != null && data.Result == Android.App.Result.Ok)
                 {
                     view.ReInitializeListView();
                     UpdateDisplay();

@@ -5,9 +5,6 @@ using Android.Widget;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using Android.Views;
-using ObveDex.Mobile.Communications.External.Brimeto;
-using ObveDex.Mobile.Communications.External.DortatorBellerio;
-using LANDRiV;
 
 #pragma warning disable 1591
 namespace MelteRex.Droid

@@ -4,7 +4,6 @@ using Android.Widget;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using Android.Views;
-using ObveDex.Mobile.Communications.External;
 using static Android.Graphics.Drawables.Drawable;
 using static Java.Util.Jar.Attributes;
 

@@ -8,9 +8,6 @@ using Android.Views;
 using Orientation = Android.Content.Res.Orientation;
 using Android.Content;
 using Android.Graphics;
-using Symbology.Marks;
-using Symbology;
-using ClassLibrary3.Plot;
 using Android.Support.V7.App;
 using Android.Database;
 using Android.Provider;
@@ -22,7 +19,6 @@ using Uri = Android.Net.Uri;
 using Android.Support.V4.App;
 using Java.Lang;
 using Exception = System.Exception;
-using LANDRiV;
 using AndroidAppIntent = Android.Content.Intent;
 
 #pragma warning disable 1591

@@ -3,7 +3,6 @@ using Android.OS;
 using Android.App;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using LANDRiV;
 
 #pragma warning disable CS0618, 1591
 namespace MelteRex.Droid

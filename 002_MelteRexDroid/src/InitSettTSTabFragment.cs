@@ -2,7 +2,6 @@ using System;
 using Android.OS;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using LANDRiV;
 
 #pragma warning disable CS0108, CS0114, 1591
 namespace MelteRex.Droid

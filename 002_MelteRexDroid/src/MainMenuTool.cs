@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using ObveDex.Mobile.App;
-using ObveDex.Mobile.App.Data;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.DBManager;

@@ -1005,6 +1005,108 @@ namespace MelteRex.Droid {
 			
 			public const int TS = 2131231224;
 			
+			public const int btn_minus = 2131231225;
+			
+			public const int btn_plus = 2131231226;
+			
+			public const int bubblecircle_TiltAdjust_NG = 2131231227;
+			
+			public const int bubblecircle_TiltAdjust_NG1 = 2131231228;
+			
+			public const int calibrationstep1 = 2131231229;
+			
+			public const int calibrationstep2 = 2131231230;
+			
+			public const int calibrationstep3 = 2131231231;
+			
+			public const int calibrationstep5 = 2131231232;
+			
+			public const int calibrationstep8 = 2131231233;
+			
+			public const int calibrationstep9 = 2131231234;
+			
+			public const int color_tabhost = 2131231235;
+			
+			public const int compass_circle = 2131231236;
+			
+			public const int ic_menu_stop = 2131231237;
+			
+			public const int ic_msr_traking_prism_white = 2131231238;
+			
+			public const int ic_msr_traking_reflectorless_white = 2131231239;
+			
+			public const int icon_blank = 2131231240;
+			
+			public const int icon_status_activeSarch_lock = 2131231241;
+			
+			public const int icon_status_activeSarch_move = 2131231242;
+			
+			public const int icon_status_activeSarch_off = 2131231243;
+			
+			public const int icon_status_bluetooth = 2131231244;
+			
+			public const int icon_status_connectOnline = 2131231245;
+			
+			public const int icon_status_laser_off = 2131231246;
+			
+			public const int icon_status_laser_on = 2131231247;
+			
+			public const int icon_status_power_0 = 2131231248;
+			
+			public const int icon_status_power_1 = 2131231249;
+			
+			public const int icon_status_power_2 = 2131231250;
+			
+			public const int icon_status_power_3 = 2131231251;
+			
+			public const int icon_status_power_4 = 2131231252;
+			
+			public const int icon_status_power_5 = 2131231253;
+			
+			public const int icon_status_power_ac = 2131231254;
+			
+			public const int icon_status_tilt_mix = 2131231255;
+			
+			public const int icon_status_tilt_movestop = 2131231256;
+			
+			public const int icon_status_tilt_off = 2131231257;
+			
+			public const int icon_status_tilt_on = 2131231258;
+			
+			public const int icon_status_trackLight_off = 2131231259;
+			
+			public const int icon_status_trackLight_on = 2131231260;
+			
+			public const int navi_arrow = 2131231261;
+			
+			public const int navi_arrow_north = 2131231262;
+			
+			public const int navi_center_circle = 2131231263;
+			
+			public const int navi_center_cross = 2131231264;
+			
+			public const int navi_center_diff = 2131231265;
+			
+			public const int navi_coordinate = 2131231266;
+			
+			public const int normal_green_line = 2131231267;
+			
+			public const int pic_gnss_bubble_board = 2131231268;
+			
+			public const int pic_gnss_bubble_board_red = 2131231269;
+			
+			public const int pic_gnss_bubble_stakeout_board = 2131231270;
+			
+			public const int pic_gnss_bubble_stakeout_board_red = 2131231271;
+			
+			public const int RTK_Correction = 2131231272;
+			
+			public const int StationMap_DirectionArrow = 2131231273;
+			
+			public const int verticalcalibrationsight = 2131231274;
+			
+			public const int warning_red_line = 2131231275;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

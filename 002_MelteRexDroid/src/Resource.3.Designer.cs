@@ -665,11 +665,405 @@ namespace MelteRex.Droid {
 			
 			public const int wrap_content = 2131296584;
 			
+			public const int Base_ButtonOk = 2131296585;
+			
+			public const int BaseSlidingTabLayout = 2131296586;
+			
+			public const int BaseViewPager = 2131296587;
+			
+			public const int btMainMSR = 2131296588;
+			
+			public const int btMainOK = 2131296589;
+			
+			public const int btn_license = 2131296590;
+			
+			public const int btn_update = 2131296591;
+			
+			public const int btnUtilityMiddle = 2131296592;
+			
+			public const int btnUtilityRange = 2131296593;
+			
+			public const int button_Ok = 2131296594;
+			
+			public const int ButtonCancel = 2131296595;
+			
+			public const int ButtonChange = 2131296596;
+			
+			public const int buttonOk = 2131296598;
+			
+			public const int ButtonOK = 2131296599;
+			
+			public const int buttonX = 2131296600;
+			
+			public const int buttonY = 2131296601;
+			
+			public const int editHT = 2131296602;
+			
+			public const int editPointName = 2131296603;
+			
+			public const int editPrism = 2131296604;
+			
+			public const int Frag_BaseDependOS_Button_Center = 2131296605;
+			
+			public const int Frag_BaseDependOS_Button_Left = 2131296606;
+			
+			public const int Frag_BaseDependOS_Button_OK = 2131296607;
+			
+			public const int Frag_BaseDependOS_CadControl = 2131296608;
+			
+			public const int Frag_BaseDependOS_Divider = 2131296609;
+			
+			public const int Frag_BaseDependOS_ListView = 2131296610;
+			
+			public const int Frag_BaseDependOS_ListViewTop = 2131296611;
+			
+			public const int Frag_BaseDependOS_MAP_DirectionImageView_Direction = 2131296612;
+			
+			public const int Frag_BaseDependOS_MAP_ImageView_MapProperty = 2131296613;
+			
+			public const int Frag_BaseDependOS_MAP_ImageView_Scale = 2131296614;
+			
+			public const int Frag_BaseDependOS_MAP_TextView_Scale = 2131296615;
+			
+			public const int Frag_BaseDependOS_View_PopMenu = 2131296616;
+			
+			public const int FrameLayout = 2131296617;
+			
+			public const int gridLayout2 = 2131296618;
+			
+			public const int ImageBubbleX = 2131296619;
+			
+			public const int ImageBubbleXY = 2131296620;
+			
+			public const int ImageBubbleY = 2131296621;
+			
+			public const int imageGALILEO = 2131296622;
+			
+			public const int imageIconHT = 2131296623;
+			
+			public const int imageIconPrism = 2131296624;
+			
+			public const int ImageRtkStatus = 2131296625;
+			
+			public const int imageSkyplot = 2131296626;
+			
+			public const int ImageSVs = 2131296627;
+			
+			public const int imageUtilityTiltCalibrationBubbleXY = 2131296628;
+			
+			public const int imageview_center = 2131296629;
+			
+			public const int imageview_left = 2131296630;
+			
+			public const int imageview_right = 2131296631;
+			
+			public const int ImageViewBubble = 2131296632;
+			
+			public const int ImageViewBubbleXY = 2131296633;
+			
+			public const int ImageViewMechanicalMisalignmentArrow = 2131296634;
+			
+			public const int ImageViewMechanicalMisalignmentCalibration = 2131296635;
+			
+			public const int imgAntennaHeight = 2131296636;
+			
+			public const int imgBubbleStatusXYMeasure = 2131296637;
+			
+			public const int imgBubbleStatusXYStakeout = 2131296638;
+			
+			public const int joystickTouch = 2131296639;
+			
+			public const int labelUtilityTiltCalibrationState = 2131296640;
+			
+			public const int layout_LockAndGo_Image = 2131296641;
+			
+			public const int layout_statusbar_batteryIv = 2131296642;
+			
+			public const int layout_statusbar_deviceconnectIv = 2131296643;
+			
+			public const int layout_statusbar_laserpointerIv = 2131296644;
+			
+			public const int layout_statusbar_targetIv = 2131296645;
+			
+			public const int layout_statusbar_tiltIv = 2131296646;
+			
+			public const int layout_statusbar_trackLightIv = 2131296647;
+			
+			public const int layout_webview_Webview = 2131296648;
+			
+			public const int layoutMeasureSetting = 2131296649;
+			
+			public const int lblBibbleStatusY = 2131296650;
+			
+			public const int lblBubbleStatusX = 2131296651;
+			
+			public const int lblCailbStateMeasure = 2131296652;
+			
+			public const int lblCailbStateStakeout = 2131296653;
+			
+			public const int lblGALILEO = 2131296654;
+			
+			public const int lblGLONASS = 2131296655;
+			
+			public const int lblGPS = 2131296656;
+			
+			public const int lblMaskAngle = 2131296657;
+			
+			public const int lblQZSS = 2131296658;
+			
+			public const int lblStagOutDx = 2131296659;
+			
+			public const int lblStagOutDy = 2131296660;
+			
+			public const int lblStagOutDz = 2131296661;
+			
+			public const int linear_layout_eventborder = 2131296662;
+			
+			public const int linear_layout_eventborder_limit = 2131296663;
+			
+			public const int linear_layout_info_stakeout = 2131296664;
+			
+			public const int Main_content = 2131296665;
+			
+			public const int Measure_Button_MSR = 2131296666;
+			
+			public const int Measure_Button_OK = 2131296667;
+			
+			public const int Measure_EditText_PointName = 2131296668;
+			
+			public const int Measure_GridLayout_MeasureSetting = 2131296669;
+			
+			public const int Measure_ImageView_Antenna = 2131296670;
+			
+			public const int Measure_ImageView_GNSS = 2131296671;
+			
+			public const int Measure_ImageView_SVs = 2131296672;
+			
+			public const int Measure_TextView_AntennaHeight = 2131296673;
+			
+			public const int Measure_TextView_GNSS_Info = 2131296674;
+			
+			public const int Measure_TextView_GNSS_RTKStatus = 2131296675;
+			
+			public const int Measure_TextView_PDOP = 2131296676;
+			
+			public const int Measure_TextView_PrecisionHorizontal = 2131296677;
+			
+			public const int Measure_TextView_PrecisionVertical = 2131296678;
+			
+			public const int Measure_TextView_SVs = 2131296679;
+			
+			public const int Measure_ViewPager_Notch = 2131296680;
+			
+			public const int Module_Content_Fragment = 2131296681;
+			
+			public const int pbMeasureTitle = 2131296682;
+			
+			public const int poseHA = 2131296683;
+			
+			public const int poseVA = 2131296684;
+			
+			public const int ProgressBar = 2131296685;
+			
+			public const int progressBar1 = 2131296686;
+			
+			public const int quitButton = 2131296687;
+			
+			public const int RealTabContent = 2131296688;
+			
+			public const int realtabcontent = 2131296689;
+			
+			public const int SelectImageSymbol = 2131296690;
+			
+			public const int SelectItemText = 2131296691;
+			
+			public const int sidePagerIcon = 2131296692;
+			
+			public const int sidePagerLabel = 2131296693;
+			
+			public const int stakeoutNaviCenterCircle = 2131296694;
+			
+			public const int stakeoutNaviCenterObserver = 2131296695;
+			
+			public const int stakeoutNaviDir = 2131296696;
+			
+			public const int stakeoutNaviDir_n = 2131296697;
+			
+			public const int stakeoutNaviImage = 2131296698;
+			
+			public const int stakeoutScaleMinus = 2131296699;
+			
+			public const int stakeoutScalePlus = 2131296700;
+			
+			public const int statusbar = 2131296701;
+			
+			public const int surveyImageTiltSensorCalibrationBubble = 2131296702;
+			
+			public const int switchTilt = 2131296703;
+			
+			public const int text_build = 2131296704;
+			
+			public const int text_pakage = 2131296705;
+			
+			public const int text_version = 2131296706;
+			
+			public const int textBubbleX = 2131296707;
+			
+			public const int textBubbleY = 2131296708;
+			
+			public const int textPointName = 2131296709;
+			
+			public const int textState = 2131296710;
+			
+			public const int textUtilityTiltCalibrationStepInfo = 2131296711;
+			
+			public const int textView1 = 2131296712;
+			
+			public const int textView3 = 2131296713;
+			
+			public const int textView4 = 2131296714;
+			
+			public const int textview_data = 2131296715;
+			
+			public const int textView_limit = 2131296716;
+			
+			public const int textview_main = 2131296717;
+			
+			public const int textview_sub = 2131296718;
+			
+			public const int TextViewBubbleLimit = 2131296719;
+			
+			public const int textViewDiffCoordE_p = 2131296720;
+			
+			public const int textViewDiffCoordETitle_p = 2131296721;
+			
+			public const int textViewDiffCoordN_p = 2131296722;
+			
+			public const int textViewDiffCoordNTitle_p = 2131296723;
+			
+			public const int textViewDiffCoordZ_p = 2131296724;
+			
+			public const int textViewDiffCoordZTitle_p = 2131296725;
+			
+			public const int textViewHorDistance_p = 2131296726;
+			
+			public const int TextViewIMU = 2131296727;
+			
+			public const int TextViewInfo = 2131296728;
+			
+			public const int textViewItemInfo = 2131296729;
+			
+			public const int textViewItemValue1 = 2131296730;
+			
+			public const int textViewItemValue2 = 2131296731;
+			
+			public const int TextViewState = 2131296732;
+			
+			public const int textViewStep = 2131296733;
+			
+			public const int TextViewStep = 2131296734;
+			
+			public const int TextViewX = 2131296735;
+			
+			public const int TextViewY = 2131296736;
+			
+			public const int textX = 2131296737;
+			
+			public const int textY = 2131296738;
+			
+			public const int Title_Measure_TextView_Label_PointName = 2131296739;
+			
+			public const int Title_Measure_TextView_OldTerminalTitle = 2131296740;
+			
+			public const int TitleMessage = 2131296741;
+			
+			public const int txtAntennaHeight = 2131296742;
+			
+			public const int txtBubbleSolutionMeasureTitle = 2131296743;
+			
+			public const int txtBubbleSolutionStakeoutTitle = 2131296744;
+			
+			public const int txtIMUState = 2131296745;
+			
+			public const int txtPDOP = 2131296746;
+			
+			public const int txtPointName = 2131296747;
+			
+			public const int txtPrecisionHorizontal = 2131296748;
+			
+			public const int txtPrecisionVertical = 2131296749;
+			
+			public const int txtRtkInfo = 2131296750;
+			
+			public const int txtRtkStatus = 2131296751;
+			
+			public const int txtStagOutDx = 2131296752;
+			
+			public const int txtStagOutDy = 2131296753;
+			
+			public const int txtStagOutDz = 2131296754;
+			
+			public const int txtSVs = 2131296755;
+			
+			public const int txtUtilityGeneralCurrentValue_Alignment = 2131296756;
+			
+			public const int txtUtilityGeneralCurrentValue_BubbleLimit = 2131296757;
+			
+			public const int txtUtilityGeneralCurrentValue_X = 2131296758;
+			
+			public const int txtUtilityGeneralCurrentValue_Y = 2131296759;
+			
+			public const int Utility_Compass_Field = 2131296760;
+			
+			public const int Utility_Compass_NorthAngle = 2131296761;
+			
+			public const int viewPager = 2131296762;
+			
+			public const int viewpager_measurement = 2131296763;
+			
+			public const int web_view = 2131296764;
+			
+			public const int widget_spinner = 2131296765;
+			
+			public const int widget_switch = 2131296766;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private Id() {
+			}
+		}
+		
+		public partial class Color {
+			
+			public const int color_item_txt = 2130968576;
+			
+			public const int textview_color = 2130968577;
+			
+			private Color() {
+			}
+		}
+		
+		public partial class Mipmap {
+			
+			public const int HIcon2_Off_L2C = 2131623936;
+			
+			public const int HIcon2_On_Galileo = 2131623937;
+			
+			public const int HIcon2_On_Glonass = 2131623938;
+			
+			public const int HIcon2_On_L2C = 2131623939;
+			
+			public const int HIcon2_On_QZSS = 2131623940;
+			
+			public const int SkyPlot2D_Map_00 = 2131623941;
+			
+			public const int SkyPlot2D_Map_15 = 2131623942;
+			
+			public const int SkyPlot2D_Map_30 = 2131623943;
+			
+			private Mipmap() {
 			}
 		}
 		
@@ -918,6 +1312,96 @@ namespace MelteRex.Droid {
 			public const int tooltip = 2131427433;
 			
 			public const int WebViewLayout = 2131427434;
+			
+			public const int About = 2131427435;
+			
+			public const int activity_utility_compass = 2131427436;
+			
+			public const int activity_utility_lock_and_go = 2131427437;
+			
+			public const int BaseDependOSFragment = 2131427438;
+			
+			public const int BaseTabHost = 2131427439;
+			
+			public const int BaseTabViewPager = 2131427440;
+			
+			public const int cell_checkbox = 2131427441;
+			
+			public const int cell_horizontal = 2131427442;
+			
+			public const int cell_imagelist = 2131427443;
+			
+			public const int cell_item_cad = 2131427444;
+			
+			public const int cell_item_select = 2131427445;
+			
+			public const int cell_item_select_vertical = 2131427446;
+			
+			public const int cell_item_spinner = 2131427447;
+			
+			public const int cell_item_spinner_vertical = 2131427448;
+			
+			public const int cell_item_string = 2131427449;
+			
+			public const int cell_item_string_image = 2131427450;
+			
+			public const int cell_item_string_spinner = 2131427451;
+			
+			public const int cell_item_string_spinner_vertical = 2131427452;
+			
+			public const int cell_item_switch = 2131427453;
+			
+			public const int cell_item_switch_triple = 2131427454;
+			
+			public const int cell_vertical = 2131427455;
+			
+			public const int cell_webview = 2131427456;
+			
+			public const int cellitem_topflabel = 2131427457;
+			
+			public const int control_layout_statusbar = 2131427458;
+			
+			public const int control_measure_data_item = 2131427459;
+			
+			public const int control_measure_data_item_stakeout_gnss = 2131427460;
+			
+			public const int control_side_tab = 2131427461;
+			
+			public const int fragment_joystick = 2131427462;
+			
+			public const int fragment_utility_calibration_imu = 2131427463;
+			
+			public const int fragment_utility_calibration_v23 = 2131427464;
+			
+			public const int HardwareControlGNSSSkyPlotMapView = 2131427465;
+			
+			public const int layout_webview = 2131427466;
+			
+			public const int list_dropdown_item = 2131427467;
+			
+			public const int list_dropdown_item_s = 2131427468;
+			
+			public const int list_spinner_dropdown_item = 2131427469;
+			
+			public const int MainLayout = 2131427470;
+			
+			public const int MainMenu_TabSheet = 2131427471;
+			
+			public const int Measure_RTKBaseGNSSView = 2131427472;
+			
+			public const int MeasurementGNSS = 2131427473;
+			
+			public const int MeasureTsLayout = 2131427474;
+			
+			public const int mechanicalmisalignmentcalibration = 2131427475;
+			
+			public const int select_list_item = 2131427476;
+			
+			public const int UtilitBubbleLayout = 2131427477;
+			
+			public const int UtilityBiasCalibration = 2131427478;
+			
+			public const int UtilityIMUTiltSensorCalibrationMainLayout = 2131427479;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

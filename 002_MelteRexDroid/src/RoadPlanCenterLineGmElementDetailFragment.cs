@@ -1,4 +1,5 @@
 using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
 
 namespace MelteRex.Droid
 {

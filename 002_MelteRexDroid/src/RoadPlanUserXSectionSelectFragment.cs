@@ -7,9 +7,6 @@ using Android.Content;
 using Android.Widget;
 using Android.Views;
 using Android.Graphics;
-using ObveDex.Mobile.Droid;
-using static ObveDex.Mobile.App.SystemConfigResult;
-using ObveDex.Mobile.Droid.DBManager;
 
 namespace MelteRex.Droid
 {

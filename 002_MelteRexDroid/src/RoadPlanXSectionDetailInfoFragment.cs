@@ -4,7 +4,6 @@ using Android.Widget;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.Droid;
 
 namespace MelteRex.Droid
 {

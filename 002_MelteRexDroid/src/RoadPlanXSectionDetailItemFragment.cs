@@ -3,7 +3,6 @@ using Android.OS;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.Droid;
 using static ObveDex.Mobile.App.RoadPlanXSectionDetailItemView;
 
 namespace MelteRex.Droid

@@ -2,13 +2,11 @@ using System;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Mobile.Droid;
 using static ObveDex.Mobile.App.RoadSelectNewView;
 using static ObveDex.Mobile.App.RoadSelectView;
 using Android.Widget;
 using Android.Views;
 using Android.Content;
-using static ObveDex.Mobile.UI.Dialog.ProgressDialog;
 
 namespace MelteRex.Droid
 {

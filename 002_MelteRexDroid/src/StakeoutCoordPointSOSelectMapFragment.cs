@@ -11,7 +11,6 @@ using Android.Widget;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.DataInterface;
 
 namespace MelteRex.Droid
 {

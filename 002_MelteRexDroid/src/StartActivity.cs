@@ -5,8 +5,7 @@ using Android.Views;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Communications.GNSSControl;
-using ObveDex.Mobile.Communications.GNSSControl.TSCommunication;
+using static ObveDex.Mobile.Communications.GNSSControl;
 
 namespace MelteRex.Droid
 {

@@ -12,7 +12,6 @@ using Android.Support.V4.App;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Communications.CrdReadWrite;
 
 namespace MelteRex.Droid
 {

@@ -8,7 +8,6 @@ using Android.Support.V7.App;
 using Android.Support.V4.App;
 using Android.Views;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Common.UI;
 using ObveDex.Mobile.App;
 
 namespace MelteRex.Droid

@@ -1,6 +1,5 @@
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Device.TBC;
 using System;
 
 namespace MelteRex.Droid

@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Widget;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using Brimeto.Ssi.MobileCommon.Common;
 
 namespace MelteRex.Droid
 {

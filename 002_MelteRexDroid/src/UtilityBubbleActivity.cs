@@ -18,6 +18,7 @@ using Android.Support.V7.Widget;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
+using Environment = System.Environment;
 
 namespace MelteRex.Droid
 {

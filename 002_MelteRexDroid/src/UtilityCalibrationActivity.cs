@@ -1,6 +1,5 @@
 using System;
 using Android.App;
-using CustomControls;
 using ObveDex.Mobile.Common;
 
 namespace MelteRex.Droid

@@ -1,7 +1,7 @@
 using Android.OS;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.Communications.TSControl;
+using static ObveDex.Mobile.Communications.TSControl;
 using System;
 
 namespace MelteRex.Droid

@@ -9,7 +9,7 @@ using Android.Views;
 using Android.Widget;
 using ObveDex.Mobile.Communications;
 using static Android.Content.ClipData;
-using ObveDex.Mobile.Communications.External;
+using Matrix = Android.Graphics.Matrix;
 
 #pragma warning disable 1591
 namespace MelteRex.Droid

@@ -4,7 +4,6 @@ using Android.Views;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 
-using ObveDex.Mobile.Platform.Droid;
 
 namespace MelteRex.Droid
 {

@@ -6,7 +6,7 @@ using Android.Views;
 using Android.Widget;
 using Android.Support.V7.App;
 using ObveDex.Mobile.App;
-using ObveDex.Mobile.App.GNSSRawData;
+using static ObveDex.Mobile.App.GNSSRawData;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 

@@ -13,7 +13,6 @@ using Android.Widget;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Mobile.Platform.Droid;
 
 using Point = System.Drawing.Point;
 

@@ -6,7 +6,7 @@ using Android.Support.V7.App;
 using Android.Views;
 using Android.Widget;
 using ObveDex.Mobile.App;
-using ObveDex.Mobile.App.GNSSRawData;
+using static ObveDex.Mobile.App.GNSSRawData;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 using System;
@@ -15,6 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using static ObveDex.Mobile.Common.SelectItemData;
 using static ObveDex.Mobile.Communications.GNSSControl;
+using Matrix = Android.Graphics.Matrix;
 
 
 namespace MelteRex.Droid

@@ -10,6 +10,13 @@ namespace MelteRex.Droid
 	{
 		private bool _isFirst = true;
 
+		/// <summary>The tabs, in the order OnCreate adds them.</summary>
+		private enum TabName
+		{
+			Search,
+			Joystick,
+		}
+
 
 		public override void OnCreate(Android.OS.Bundle savedInstanceState)
 		{

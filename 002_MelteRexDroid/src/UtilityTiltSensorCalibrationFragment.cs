@@ -15,18 +15,12 @@ namespace MelteRex.Droid {
     using static ObveDex.Mobile.Communications.GNSSControl;
     using static System.String;
     using static ObveDex.Mobile.App.BubbleUtility;
-    using ObveDex.Mobile.Hardware;
-    using ObveDex.Mobile.File;
-    using static ObveDex.Mobile.App.AppCommon;
     using Android.Support.V4.App;
     using Android.Hardware;
     using Android.Content;
-    using ObveDex.Mobile.Database;
-    using ObveDex.Mobile.UI.Controls;
     using global::Android.Views.Animations;
-    using ObveDex.Mobile.Communications.RF30F.CalSensor;
     using Java.Lang;
-    using ObveDex.Mobile.App.Sound;
+    using static ObveDex.Mobile.App.Sound;
 
     /// <summary>
     /// Stepwise IMU tilt calibration screen: OK starts it, each Confirm is confirmed at once, and

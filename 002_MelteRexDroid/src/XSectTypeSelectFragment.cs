@@ -2,7 +2,6 @@ using System;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.DBManager;
-using static ObveDex.Mobile.App.SystemConfigResult;
 using Android.Widget;
 
 namespace MelteRex.Droid

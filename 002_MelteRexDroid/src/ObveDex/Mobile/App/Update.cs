@@ -19,6 +19,7 @@ using File = System.IO.File;
 using Path = System.IO.Path;
 using Stream = System.IO.Stream;
 using MemoryStream = System.IO.MemoryStream;
+using Activity = Android.App.Activity;
 
 namespace ObveDex.Mobile.App
 {

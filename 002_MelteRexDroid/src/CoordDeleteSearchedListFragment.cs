@@ -1,0 +1,14 @@
+namespace MelteRex.Droid
+{
+    /// <summary>
+    /// The list of searched points to delete. Its callers name only the kinds of list it opens
+    /// with, which they hand on in ParcelableData.Int.
+    /// </summary>
+    public class CoordDeleteSearchedListFragment
+    {
+        public enum DeleteType
+        {
+            Control_List,
+        }
+    }
+}
