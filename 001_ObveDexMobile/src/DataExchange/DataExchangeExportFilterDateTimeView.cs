@@ -145,12 +145,12 @@ namespace ObveDex.Mobile.DataExchange
             {
                 // Only observed points are listed. An empty string is passed as the code, and
                 // virtual points are dropped just below.
-                var coordList = DbCoordinate.SearchDbByCodeAndType(dbConnection, String.Empty, (int)PointType.PointTypeCode.OBS);
+                var coordList = DbCoordinate.SearchDbByCodeAndType(dbConnection, String.Empty, SurveyCoordinate.PointType.MeasurePoint);
                 if (coordList != null)
                 {
                     // 仮想点を取り除く
                     coordList.RemoveAll(coordinate => {
-                        return (coordinate.PointType & (int)PointType.PointTypeAttribute.VIRTUAL) != 0;
+                        return (coordinate.PointType & SurveyCoordinate.PointType.InvisiblePoint) != 0;
                     });
 
                     foreach (var coordinate in coordList)

@@ -143,12 +143,12 @@ namespace ObveDex.Mobile.DataExchange
 
             if (dbConnection != null)
             {
-                var coordList = DbCoordinate.SearchDbByCodeAndType(dbConnection, String.Empty, (int)PointType.PointTypeCode.OBS);
+                var coordList = DbCoordinate.SearchDbByCodeAndType(dbConnection, String.Empty, SurveyCoordinate.PointType.MeasurePoint);
                 if (coordList != null)
                 {
                     // 仮想点を取り除く
                     coordList.RemoveAll(coordinate => {
-                        return (coordinate.PointType & (int)PointType.PointTypeAttribute.VIRTUAL) != 0;
+                        return (coordinate.PointType & SurveyCoordinate.PointType.InvisiblePoint) != 0;
                     });
                 }
 

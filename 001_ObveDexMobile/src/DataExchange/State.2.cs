@@ -140,7 +140,7 @@ namespace ObveDex.Mobile.DataExchange
             if (dbConection != null && context != null && coordinate != null)
             {
                 // 新規登録
-                if (!coordinate.Exists(dbConection, coordinate.PointCtrl.PointName, (int)DataType.Coordinate))
+                if (!coordinate.Exists(dbConection, coordinate.PointCtrl.PointName, SurveyCoordinate.PointType.Undefined))
                 {
                     // Only new points get a record date; the update path keeps the stored one.
                     coordinate.RecDate = System.DateTime.UtcNow;
@@ -149,7 +149,7 @@ namespace ObveDex.Mobile.DataExchange
                 }
 
                 // 点名が同じ物を取得
-                List<DbCoordinate> list = DbCoordinate.SearchDbByNameAndType(dbConection, coordinate.PointCtrl.PointName, (int)DataType.Coordinate);
+                List<DbCoordinate> list = DbCoordinate.SearchDbByNameAndType(dbConection, coordinate.PointCtrl.PointName, SurveyCoordinate.PointType.Undefined);
 
                 // 存在チェック
                 if (list != null)

@@ -10,6 +10,7 @@ namespace GARTEBEX.DataExchange.Devices
     {
         public enum Type
         {
+            DEFAULT = -1,   //コマンドなし
             GetDirectory,   //ディレクトリ構造転送要求
             GetFiles,       //ディレクトリ内ファイル要求(サブフォルダを含む)
             SendFile,       //ファイルの送信通知
