@@ -177,7 +177,7 @@ namespace MelteRex.Droid
                 {
                     // Blue marks a FIXED status and black any other. The colour is set again on
                     // every update, so it follows status changes.
-                    Color defaultColor = GNSSMeasureStatus == GNSSMsrStatus.FIXED ? Color.DeepSkyBlue : Color.Black;
+                    Color defaultColor = instance.GNSSMeasureStatus == GNSSMsrStatus.FIXED ? Color.DeepSkyBlue : Color.Black;
                     if (TextViewDx != null)
                     {
                         TextViewDx.SetTextColor(defaultColor);

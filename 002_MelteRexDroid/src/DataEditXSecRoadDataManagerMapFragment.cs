@@ -56,7 +56,7 @@ namespace MelteRex.Droid
 				var instance = Instance as DataEditXSecRoadDataManagerMapView;
 				if (instance != null)
 				{
-					var tempViewport = GetCurrentViewport();
+					GetCurrentViewport();
 
 					// SelectedData is read without a null check; a missing selection throws here
 					// and ends in the unexpected-error box.
