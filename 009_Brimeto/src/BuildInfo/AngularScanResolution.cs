@@ -33,14 +33,14 @@ namespace BuildInfo {
 
 		public override Brimeto.Ssi.SphericalAngles ResolutionMax {
 			get {
-				global::Brimeto.Ssi.DriverProxy.Scanner.Wrapper.IResolutionAngularProxy ret = this.ResolutionAngularProxy.getResolutionMax();
+				Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy ret = this.ResolutionAngularProxy.getResolutionMax();
 				return new Brimeto.Ssi.SphericalAngles(ret.getHorizontalAngle(), ret.getVerticalAngle());
 			}
 		}
 
 		public override Brimeto.Ssi.SphericalAngles ResolutionMin {
 			get {
-				global::Brimeto.Ssi.DriverProxy.Scanner.Wrapper.IResolutionAngularProxy ret = this.ResolutionAngularProxy.getResolutionMin();
+				Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy ret = this.ResolutionAngularProxy.getResolutionMin();
 				return new Brimeto.Ssi.SphericalAngles(ret.getHorizontalAngle(), ret.getVerticalAngle());
 			}
 		}

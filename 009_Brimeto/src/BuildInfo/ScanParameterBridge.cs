@@ -3,7 +3,6 @@ namespace BuildInfo {
     using System.Collections.Generic;
     using Brimeto.Ssi.DriverCommon;
     using Brimeto.Ssi.DriverCommon.Interfaces.Scanner;
-    using Brimeto.Ssi.DriverCommon.Interfaces.Scanner.Points;
     using Brimeto.Ssi.DriverProxy.Common.Bridge;
     using Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame;
     using Brimeto.Ssi.DriverProxy.Common.Wrapper;

@@ -138,6 +138,13 @@ namespace BuildInfo {
 		}
 
 		private class PresetTypeLookup : Brimeto.Ssi.DriverCommon.MappingTable<PresetTypeLookup, Brimeto.Ssi.Interfaces.Scanner.PresetType, Brimeto.Ssi.DriverProxy.Scanner.Wrapper.PresetTypeProxy> {
+			protected override void Fill()
+			{
+				Add(Brimeto.Ssi.Interfaces.Scanner.PresetType.Coarse, PresetTypeProxy.PresetType_Coarse);
+				Add(Brimeto.Ssi.Interfaces.Scanner.PresetType.Fine, PresetTypeProxy.PresetType_Fine);
+				Add(Brimeto.Ssi.Interfaces.Scanner.PresetType.Standard, PresetTypeProxy.PresetType_Standard);
+				Add(Brimeto.Ssi.Interfaces.Scanner.PresetType.SuperFine, PresetTypeProxy.PresetType_SuperFine);
+			}
 		}
 	}
 }

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace Brimeto.Ssi.Interfaces
 {
     /// <summary>The interface types of the features that every kind of instrument may have.</summary>
-    public class InterfaceType : Brimeto.Ssi.InterfaceType
+    public partial class InterfaceType : Brimeto.Ssi.InterfaceType
     {
         public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.Calibration.ISsiCalibration> Calibration = new InterfaceType<global::Brimeto.Ssi.Interfaces.Calibration.ISsiCalibration>("Calibration");
         public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.Tilt.ISsiTilt> Tilt = new InterfaceType<global::Brimeto.Ssi.Interfaces.Tilt.ISsiTilt>("Tilt");

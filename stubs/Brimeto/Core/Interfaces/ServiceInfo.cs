@@ -3,7 +3,7 @@
 namespace Brimeto.Ssi.Interfaces.ServiceInfo
 {
     /// <summary>A kind of service information an instrument gives (runtimes, service dates...).</summary>
-    public class ServiceInfoType : NamedType
+    public partial class ServiceInfoType : NamedType
     {
         protected ServiceInfoType(string name) : base(name)
         {

@@ -1,4 +1,4 @@
-namespace Brimeto.Brasatec.DriverProxy.Scanner.Wrapper {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
     using System;
     using System.Runtime.InteropServices;
     using System.Collections;

@@ -83,6 +83,10 @@ public partial class IScanDataListenerProxy : global::System.IDisposable {
     ScannerPInvoke.CSharpIScanDataListenerProxyDirectorConnect(swigCPtr, swigDelegate0);
   }
 
+  private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes) {
+    return Brimeto.Ssi.DriverProxy.Common.Wrapper.SwigDirector.DerivedClassHasMethod(this, typeof(IScanDataListenerProxy), methodName, methodTypes);
+  }
+
   private void swigDisconnect() {
     lock (_swigDirectorManager) {
       _swigDirectorManager.Remove(swigCPtr.Handle);

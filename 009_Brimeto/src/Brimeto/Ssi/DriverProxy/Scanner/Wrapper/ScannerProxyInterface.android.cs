@@ -2,9 +2,6 @@ using Brimeto.Ssi.DriverCommon.Core;
 using Brimeto.Ssi.DriverProxy.Common;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.Scanner.Wrapper;
-using Brimeto.Ssi.Interfaces.Portable;
-using Brimeto.Ssi.Scanner;
-using Brimeto.Ssi.Scanner.Object;
 
 namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 {

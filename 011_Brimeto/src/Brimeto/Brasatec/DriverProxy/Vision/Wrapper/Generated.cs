@@ -1,4 +1,4 @@
-namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper {
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
@@ -84,7 +84,7 @@ public class PanoramaStatusUpdateEventProxy : IDisposable {
 }
 
 }
-namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper {
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
@@ -159,7 +159,7 @@ public class PanoramaUpdateEventProxy : IDisposable {
 }
 
 }
-namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper {
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
@@ -316,7 +316,7 @@ public class ResolutionVector : IEnumerable<ResolutionProxy> {
 }
 
 }
-namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper {
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
@@ -452,7 +452,7 @@ public class StringVectorVision : IEnumerable<string> {
 }
 
 }
-namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper {
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;

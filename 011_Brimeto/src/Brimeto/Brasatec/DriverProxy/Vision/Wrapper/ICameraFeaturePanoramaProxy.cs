@@ -1,4 +1,4 @@
-namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper {
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
 {
 
     ///SWIG Wrapper class for Brimeto.DriverProxy.Vision.CaptureParameterVideoQuality.

@@ -126,7 +126,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan
                 if (eventInvoke == null)
                     return;
                 var estimate = ScanParameterBridge.MapScanEstimate(scanProgressUpdate.getEstimate());
-                int percentage = scanProgressUpdate.getPercentageDone();
+                double percentage = scanProgressUpdate.getPercentageDone();
                 eventInvoke.Enqueue(new ScanProgressEventArgs(estimate, percentage));
             }
 

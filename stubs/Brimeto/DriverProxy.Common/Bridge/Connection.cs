@@ -1,0 +1,69 @@
+// Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Bridge.Connection), which can't be had: written
+// from its callers in part 011, with only the members they use.
+using System;
+using Brimeto.Ssi.Connection;
+using Brimeto.Ssi.DriverProxy.Common.Wrapper;
+
+namespace Brimeto.Ssi.DriverProxy.Common.Bridge.Connection
+{
+    /// <summary>The bytes a communicator received.</summary>
+    public class MessageReceivedArgs : EventArgs
+    {
+        public MessageReceivedArgs(byte[] message, int length)
+        {
+            Message = message;
+            Length = length;
+        }
+
+        public byte[] Message { get; }
+
+        public int Length { get; }
+    }
+
+    /// <summary>A managed link (a socket...) over which a native driver talks to its instrument.</summary>
+    public interface ICommunicator
+    {
+        EventHandler<MessageReceivedArgs> MessageReceived { get; set; }
+
+        event EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChanged;
+
+        ConnectionState ConnectionState { get; }
+
+        bool Connect();
+
+        bool CancelConnect();
+
+        bool Disconnect();
+
+        void PushMessage(byte[] message);
+    }
+
+    /// <summary>
+    /// Lends a managed communicator to native code: the native driver's calls reach the communicator, and each
+    /// message the communicator receives is handed on to the native driver.
+    /// </summary>
+    public class CommunicatorProxy : ICommunicatorProxy
+    {
+        private readonly ICommunicator communicator;
+
+        public CommunicatorProxy(ICommunicator communicator)
+        {
+            this.communicator = communicator;
+            communicator.MessageReceived += (sender, args) =>
+            {
+                byte[] message = args.Message;
+                if (args.Length != message.Length)
+                    Array.Resize(ref message, args.Length);
+                messageReceived(message);
+            };
+        }
+
+        public override bool connect() => communicator.Connect();
+
+        public override bool cancelConnect() => communicator.CancelConnect();
+
+        public override bool disconnect() => communicator.Disconnect();
+
+        public override void pushMessage(byte[] message) => communicator.PushMessage(message);
+    }
+}

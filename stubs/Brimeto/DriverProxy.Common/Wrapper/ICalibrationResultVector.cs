@@ -1,0 +1,65 @@
+// Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Wrapper), which can't be had: a SWIG-style proxy over the native
+// library Brimeto.Ssi.CSWrapped.Common, written from its callers in parts 009-011; each call fails as it would on a machine without that library.
+using System;
+
+namespace Brimeto.Ssi.DriverProxy.Common.Wrapper {
+
+public class ICalibrationResultVector : global::System.IDisposable, global::System.Collections.Generic.IEnumerable<ICalibrationResultProxy> {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  public ICalibrationResultVector(global::System.IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  public static global::System.Runtime.InteropServices.HandleRef getCPtr(ICalibrationResultVector obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~ICalibrationResultVector() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          BrimetoSsiCommonPINVOKE.delete_ICalibrationResultVector(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+    }
+  }
+
+  public int Count {
+    get {
+      uint ret = BrimetoSsiCommonPINVOKE.ICalibrationResultVector_size(swigCPtr);
+      if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+      return (int)ret;
+    }
+  }
+
+  public ICalibrationResultProxy this[int index] {
+    get {
+      if (index < 0 || index >= Count)
+        throw new global::System.ArgumentOutOfRangeException("index");
+      ICalibrationResultProxy ret = new ICalibrationResultProxy(BrimetoSsiCommonPINVOKE.ICalibrationResultVector_getitem(swigCPtr, index), false);
+      if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+      return ret;
+    }
+  }
+
+  public global::System.Collections.Generic.IEnumerator<ICalibrationResultProxy> GetEnumerator() {
+    for (int i = 0; i < Count; i++)
+      yield return this[i];
+  }
+
+  global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
+    return GetEnumerator();
+  }
+}
+
+}

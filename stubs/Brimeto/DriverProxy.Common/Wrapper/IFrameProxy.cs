@@ -1,0 +1,52 @@
+// Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Wrapper), which can't be had: a SWIG-style proxy over the native
+// library Brimeto.Ssi.CSWrapped.Common, written from its callers in parts 009-011; each call fails as it would on a machine without that library.
+using System;
+
+namespace Brimeto.Ssi.DriverProxy.Common.Wrapper {
+
+public class IFrameProxy : global::System.IDisposable {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  public IFrameProxy(global::System.IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  public static global::System.Runtime.InteropServices.HandleRef getCPtr(IFrameProxy obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~IFrameProxy() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          BrimetoSsiCommonPINVOKE.delete_IFrameProxy(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+    }
+  }
+
+  public virtual IFrameProxy clone() {
+    global::System.IntPtr cPtr = BrimetoSsiCommonPINVOKE.IFrameProxy_clone(swigCPtr);
+    IFrameProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IFrameProxy(cPtr, true);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
+  public virtual FrameTypeProxy getFrameType() {
+    FrameTypeProxy ret = (FrameTypeProxy)BrimetoSsiCommonPINVOKE.IFrameProxy_getFrameType(swigCPtr);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
+}
+
+}

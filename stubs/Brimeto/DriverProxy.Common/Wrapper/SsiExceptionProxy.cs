@@ -1,0 +1,39 @@
+// Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Wrapper), which can't be had: a SWIG-style proxy over the native
+// library Brimeto.Ssi.CSWrapped.Common, written from its callers in parts 009-011; each call fails as it would on a machine without that library.
+using System;
+
+namespace Brimeto.Ssi.DriverProxy.Common.Wrapper {
+
+public class SsiExceptionProxy : global::System.IDisposable {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  public SsiExceptionProxy(global::System.IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  public static global::System.Runtime.InteropServices.HandleRef getCPtr(SsiExceptionProxy obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~SsiExceptionProxy() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          BrimetoSsiCommonPINVOKE.delete_SsiExceptionProxy(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+    }
+  }
+
+}
+
+}

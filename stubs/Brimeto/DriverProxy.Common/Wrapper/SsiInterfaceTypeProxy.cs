@@ -1,0 +1,61 @@
+// Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Wrapper), which can't be had: a SWIG-style proxy over the native
+// library Brimeto.Ssi.CSWrapped.Common, written from its callers in parts 009-011; each call fails as it would on a machine without that library.
+using System;
+
+namespace Brimeto.Ssi.DriverProxy.Common.Wrapper {
+
+public enum SsiInterfaceTypeProxy {
+  SIF_Calibration,
+  SIF_Tilt,
+  SIF_TiltCompensator,
+  SIF_Pressure,
+  SIF_PpmCorrectionParameter,
+  SIF_Servo,
+  SIF_Joystick,
+  SIF_ServiceInfo,
+  SIF_CorrectionValues,
+  SIF_Display,
+  SIF_StatusLight,
+  SIF_CommunicationQuality,
+  SIF_IdleAngles,
+  SIF_TPS_Face,
+  SIF_TPS_HzAngleAdjustment,
+  SIF_TPS_LaserPlummet,
+  SIF_TPS_MeasurePoints,
+  SIF_TPS_Measurement,
+  SIF_TPS_MultiTargetSearch,
+  SIF_TPS_RadioConfiguration,
+  SIF_TPS_Reticle,
+  SIF_TPS_Scan,
+  SIF_TPS_Search,
+  SIF_TPS_ServoFocus,
+  SIF_TPS_TargetAiming,
+  SIF_TPS_TargetIdScanning,
+  SIF_TPS_Targets,
+  SIF_TPS_TrackLight,
+  SIF_TPS_Tracking,
+  SIF_TPS_Vision,
+  Face = SIF_TPS_Face,
+  HorizontalAngleAdjustment = SIF_TPS_HzAngleAdjustment,
+  IdleAngles = SIF_IdleAngles,
+  LaserPlummet = SIF_TPS_LaserPlummet,
+  MeasurePoints = SIF_TPS_MeasurePoints,
+  Measurement = SIF_TPS_Measurement,
+  MultiTargetSearch = SIF_TPS_MultiTargetSearch,
+  RadioConfigurationTS = SIF_TPS_RadioConfiguration,
+  Reticle = SIF_TPS_Reticle,
+  Scanner = SIF_TPS_Scan,
+  Search = SIF_TPS_Search,
+  ServoFocus = SIF_TPS_ServoFocus,
+  TargetAiming = SIF_TPS_TargetAiming,
+  TargetIdScanning = SIF_TPS_TargetIdScanning,
+  Target = SIF_TPS_Targets,
+  TrackingLight = SIF_TPS_TrackLight,
+  Tracking = SIF_TPS_Tracking,
+  Vision = SIF_TPS_Vision,
+  Display = SIF_Display,
+  StatusLight = SIF_StatusLight,
+  CommunicationQualityTs = SIF_CommunicationQuality
+}
+
+}
