@@ -2,7 +2,6 @@ using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.RadioConfigurationTS;
 using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.Interfaces.TotalStation.RadioConfigurationTS;
-using Brimeto.Ssi.TraceLogging;
 
 namespace Calibration
 {

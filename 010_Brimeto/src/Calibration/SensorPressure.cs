@@ -2,7 +2,6 @@ using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverCommon.Interfaces;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
-using Brimeto.Ssi.TraceLogging;
 
 namespace Calibration
 {

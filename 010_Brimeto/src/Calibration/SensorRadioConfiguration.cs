@@ -9,7 +9,6 @@ using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.Interfaces.TotalStation.RadioConfigurationTS;
-using Brimeto.Ssi.TraceLogging;
 
 namespace Calibration
 {

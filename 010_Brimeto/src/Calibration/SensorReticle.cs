@@ -5,7 +5,6 @@ using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
-using Brimeto.Ssi.TraceLogging;
 
 namespace Calibration
 { 

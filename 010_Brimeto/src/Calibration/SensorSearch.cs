@@ -13,7 +13,6 @@ using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.Interfaces.TotalStation.Search;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
-using Brimeto.Ssi.TraceLogging;
 
 namespace Calibration
 {

@@ -104,7 +104,7 @@ namespace CameraDriver
 			// yields null rather than an exception, so callers of CaptureImage and of panorama
 			// image events must handle a null capture. The proxy is cloned before wrapping, so the
 			// returned ImageCapture holds its own copy rather than the proxy instance passed in.
-			return captureProxy.getCaptureType() != global::Brimeto.Ssi.DriverProxy.Vision.Wrapper.CaptureTypeProxy.CaptureType_Image ? null : new global::CameraDriver.ImageCapture(captureProxy.clone());
+			return captureProxy.getCaptureType() != global::Brimeto.Ssi.DriverProxy.Vision.Wrapper.CaptureTypeProxy.CT_Image ? null : new global::CameraDriver.ImageCapture(captureProxy.clone());
 		}
 
 		public global::System.IAsyncResult BeginCaptureImage(global::System.AsyncCallback callback, object state)
@@ -433,7 +433,7 @@ namespace CameraDriver
 			// Proxy times are in seconds and are turned into TimeSpans. For example, 12.5 s
 			// elapsed becomes 00:00:12.5000000; fractional seconds are kept at millisecond
 			// precision by TimeSpan.FromSeconds.
-			return new global::Brimeto.Ssi.DriverCommon.Interfaces.Vision.Panorama.PanoramaEstimate(panoramaEstimateProxy.getImagesCompleted(), panoramaEstimateProxy.getImagesTotal(), new global::Brimeto.Ssi.Interfaces.Utilities.Time.TimeEstimate(TimeSpan.FromSeconds(timeEstimate.getTimeElapsed()), TimeSpan.FromSeconds(timeEstimate.getTimeRemaining()), TimeSpan.FromSeconds(timeEstimate.getPredictedDuration())));
+			return new global::Brimeto.Ssi.DriverCommon.Interfaces.Vision.Panorama.PanoramaEstimate(panoramaEstimateProxy.getImagesCompleted(), panoramaEstimateProxy.getImagesTotal(), new global::Brimeto.Ssi.DriverCommon.TimeEstimate(TimeSpan.FromSeconds(timeEstimate.getTimeElapsed()), TimeSpan.FromSeconds(timeEstimate.getTimeRemaining()), TimeSpan.FromSeconds(timeEstimate.getPredictedDuration())));
 		}
 	}
 }

@@ -2,7 +2,6 @@ using Brimeto.ContractsProxy.Bridge;
 
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
 
-using Brimeto.Ssi.Core.Portable;
 using Brimeto.Ssi.Interfaces.Vision.Property;
 
 namespace CameraDriver
@@ -26,7 +25,7 @@ namespace CameraDriver
         {
             // This class does not override UpdateFromProxy, so only the base refresh runs and this
             // wrapper is never asked to refresh itself.
-            _exProperty = new ExtrinsicCameraRelativeToTelescopeProperty(proxy.getContractProperty());
+            _exProperty = new ExtrinsicCameraRelativeToTelescopeProperty(IImagePropertyExtrinsicCameraRelativeToTelescopeProxy.getContractProperty(proxy));
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using Brimeto.ContractsProxy.Bridge;
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
-using Brimeto.Ssi.Interfaces.Service;
 using Brimeto.Ssi.Interfaces.Vision.Property;
 
 namespace CameraDriver

@@ -39,7 +39,7 @@ namespace CameraDriver
         /// brightness is a non zero positive integer value defining the unit brightness on the device. A low value means low gain which gives poor brightness range.Higher values provide better brightness,but decrease the frame rate. The maximum value lets the device control the exposure halways.A fixed brightness is possible
         /// </remarks>
         /// </summary>
-        public int MinBrightness => _proxyCaptureParameter.getCaptureParameterBrightness().getMinBrightness();
+        public int MinBrightness => ICaptureParameterProxy.getCaptureParameterBrightness(_proxyCaptureParameter).getMinBrightness();
 
         /// <summary>
         /// Get the maximum possible brightness
@@ -47,7 +47,7 @@ namespace CameraDriver
         /// brightness is a non zero positive integer value defining the unit brightness on the device. A low value means low gain which gives poor brightness range.Higher values provide better brightness,but decrease the frame rate. The maximum value lets the device control the exposure halways.A fixed brightness is possible
         /// </remarks>
         /// </summary>
-        public int MaxBrightness => _proxyCaptureParameter.getCaptureParameterBrightness().getMaxBrightness();
+        public int MaxBrightness => ICaptureParameterProxy.getCaptureParameterBrightness(_proxyCaptureParameter).getMaxBrightness();
 
         /// <summary>
         /// Reads and writes go straight to the proxy; the range from MinBrightness to MaxBrightness
@@ -55,9 +55,9 @@ namespace CameraDriver
         /// </summary>
         public int Brightness
         {
-            get { return _proxyCaptureParameter.getCaptureParameterBrightness().getBrightness(); }
+            get { return ICaptureParameterProxy.getCaptureParameterBrightness(_proxyCaptureParameter).getBrightness(); }
             // The value is passed on unchanged; any clamping or rejection is left to the proxy.
-            set { _proxyCaptureParameter.getCaptureParameterBrightness().setBrightness(value); }
+            set { ICaptureParameterProxy.getCaptureParameterBrightness(_proxyCaptureParameter).setBrightness(value); }
         }
 
         /// <summary>

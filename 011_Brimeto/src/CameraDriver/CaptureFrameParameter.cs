@@ -71,7 +71,7 @@ namespace CameraDriver
         /// <summary>
         /// Proxy object as reflections of the type
         /// </summary>
-        private ICaptureParameterFrameProxy ProxyCaptureParameterFrame=>_proxyCaptureParameter.getCaptureParameterFrame();
+        private ICaptureParameterFrameProxy ProxyCaptureParameterFrame=>ICaptureParameterProxy.getCaptureParameterFrame(_proxyCaptureParameter);
 
         /// <summary>
         /// Frame representing the current coordinate system (IFrames) for Vision Instruments or Modules.

@@ -4,7 +4,6 @@ using Brimeto.ContractsProxy.Bridge;
 
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
 
-using Brimeto.Ssi.Core.Portable;
 
 using Brimeto.Ssi.Interfaces.Vision.Image;
 using Brimeto.Ssi.Interfaces.Vision.Property;
@@ -27,7 +26,7 @@ namespace CameraDriver
         /// </summary>
         public DistortionProperty(IImagePropertyIntrinsicDistortionProxy proxy) : base(proxy)
         {
-            _intrinsicProperty = new IntrinsicDistortionProperty(proxy.getContractProperty());
+            _intrinsicProperty = new IntrinsicDistortionProperty(IImagePropertyIntrinsicDistortionProxy.getContractProperty(proxy));
         }
 
         /// <summary>

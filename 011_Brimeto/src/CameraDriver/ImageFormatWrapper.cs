@@ -31,6 +31,15 @@ namespace CameraDriver
 
         public class ImageFormatTypeMap : MappingTable<ImageFormatTypeMap, ImageFormatType, ImageFormatTypeProxy>
         {
+            protected override void Fill()
+            {
+                Add(ImageFormatType.IFT_Bmp, ImageFormatTypeProxy.IFT_Bmp);
+                Add(ImageFormatType.IFT_H264, ImageFormatTypeProxy.IFT_H264);
+                Add(ImageFormatType.IFT_Jpeg, ImageFormatTypeProxy.IFT_Jpeg);
+                Add(ImageFormatType.IFT_Raw, ImageFormatTypeProxy.IFT_Raw);
+                Add(ImageFormatType.IFT_RgbaPixels32NoHeader, ImageFormatTypeProxy.IFT_RgbaPixels32NoHeader);
+                Add(ImageFormatType.IFT_RGB_Tiff, ImageFormatTypeProxy.IFT_RGB_Tiff);
+            }
         }
     }
 }

@@ -11,7 +11,34 @@ namespace CameraDriver
 		/// <summary>
 		/// Imaging Property Type Mapping Table
 		/// </summary>
-		internal class ImagingPropertyTypeMap : MappingTable<ImagingPropertyTypeMap, ImagingPropertyType, ImagingPropertyTypeProxy>{}
+		internal class ImagingPropertyTypeMap : MappingTable<ImagingPropertyTypeMap, ImagingPropertyType, ImagingPropertyTypeProxy>
+        {
+            protected override void Fill()
+            {
+                Add(ImagingPropertyType.SerialNumber, ImagingPropertyTypeProxy.IPT_SerialNumber);
+                Add(ImagingPropertyType.CameraID, ImagingPropertyTypeProxy.IPT_CameraID);
+                Add(ImagingPropertyType.Orientation, ImagingPropertyTypeProxy.IPT_Orientation);
+                Add(ImagingPropertyType.CalibrationDate, ImagingPropertyTypeProxy.IPT_CalibrationDate);
+                Add(ImagingPropertyType.Calibration, ImagingPropertyTypeProxy.IPT_Calibration);
+                Add(ImagingPropertyType.Lens, ImagingPropertyTypeProxy.IPT_Lens);
+                Add(ImagingPropertyType.JpegSettings, ImagingPropertyTypeProxy.IPT_JpegSettings);
+                Add(ImagingPropertyType.Aperture, ImagingPropertyTypeProxy.IPT_Aperture);
+                Add(ImagingPropertyType.Exposure, ImagingPropertyTypeProxy.IPT_Exposure);
+                Add(ImagingPropertyType.Flip, ImagingPropertyTypeProxy.IPT_Flip);
+                Add(ImagingPropertyType.WhiteBalance, ImagingPropertyTypeProxy.IPT_WhiteBalance);
+                Add(ImagingPropertyType.ExposureCompensation, ImagingPropertyTypeProxy.IPT_ExposureCompensation);
+                Add(ImagingPropertyType.Intrinsic, ImagingPropertyTypeProxy.IPT_Intrinsic);
+                Add(ImagingPropertyType.Distortion, ImagingPropertyTypeProxy.IPT_Distortion);
+                Add(ImagingPropertyType.IntrinsicImage, ImagingPropertyTypeProxy.IPT_IntrinsicImage);
+                Add(ImagingPropertyType.CameraSpecs, ImagingPropertyTypeProxy.IPT_CameraSpecs);
+                Add(ImagingPropertyType.CameraRelativeToTelescope, ImagingPropertyTypeProxy.IPT_CameraRelativeToTelescope);
+                Add(ImagingPropertyType.TelescopeRelativeToInstrument, ImagingPropertyTypeProxy.IPT_TelescopeRelativeToInstrument);
+                Add(ImagingPropertyType.EdmRelativeToTelescope, ImagingPropertyTypeProxy.IPT_EdmRelativeToTelescope);
+                Add(ImagingPropertyType.SlopeDistance, ImagingPropertyTypeProxy.IPT_SlopeDistance);
+                Add(ImagingPropertyType.DigitalZoomStep, ImagingPropertyTypeProxy.IPT_DigitalZoomStep);
+                Add(ImagingPropertyType.OpticalZoomStep, ImagingPropertyTypeProxy.IPT_OpticalZoomStep);
+            }
+        }
 
         /// <summary>
         /// The proxy is stored once and never replaced, because the setter is private and only the

@@ -21,7 +21,7 @@ namespace CameraDriver
         /// </summary>
         public IntrinsicImageProperty(IImagePropertyIntrinsicImageProxy proxy) : base(proxy)
         {
-            _imageProperty = new ImageProperty(proxy.getContractProperty());
+            _imageProperty = new ImageProperty(IImagePropertyIntrinsicImageProxy.getContractProperty(proxy));
         }
 
         /// <summary>

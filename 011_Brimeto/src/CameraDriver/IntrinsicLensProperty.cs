@@ -2,7 +2,6 @@ using Brimeto.ContractsProxy.Bridge;
 
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
 
-using Brimeto.Ssi.Core.Portable;
 
 using Brimeto.Ssi.Interfaces.Vision.Property;
 using Brimeto.Ssi.Interfaces.Vision.Image;
@@ -26,7 +25,7 @@ namespace CameraDriver
         /// </summary>
         public IntrinsicLensProperty(IImagePropertyIntrinsicProxy proxy) : base(proxy)
         {
-            _intrinsicProperty = new IntrinsicProperty(proxy.getContractProperty());
+            _intrinsicProperty = new IntrinsicProperty(IImagePropertyIntrinsicProxy.getContractProperty(proxy));
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using Brimeto.ContractsProxy.Bridge;
 
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
 
-using Brimeto.Ssi.Core.Portable;
 using Brimeto.Ssi.Interfaces.Vision.Property;
 
 namespace CameraDriver
@@ -29,7 +28,7 @@ namespace CameraDriver
         {
             // Unlike the lens, distortion and image classes, this one has no UpdateFromProxy
             // override, so this wrapper is not refreshed along with the base.
-            _exProperty = new ExtrinsicTelescopeRelativeToInstrumentProperty(proxy.getContractProperty());
+            _exProperty = new ExtrinsicTelescopeRelativeToInstrumentProperty(IImagePropertyExtrinsicTelescopeRelativeToInstrumentProxy.getContractProperty(proxy));
         }
 
         /// <summary>

@@ -74,6 +74,22 @@ namespace CameraDriver
         /// Mapping table between the public and driver resolution types; every Resolution used by
         /// this class must have an entry here for the translations to work.
         /// </summary>
-        private class ResolutionMapping : MappingTable<ResolutionMapping, Resolution, ResolutionProxy> { }
+        private class ResolutionMapping : MappingTable<ResolutionMapping, Resolution, ResolutionProxy>
+        {
+            protected override void Fill()
+            {
+                Add(Resolution.XGA1024x768, ResolutionProxy.R_XGA);
+                Add(Resolution.XGA4TH512x384, ResolutionProxy.R_XGA4TH);
+                Add(Resolution.WVGA752x480, ResolutionProxy.R_WVGA752x480);
+                Add(Resolution.QQVGA160x120, ResolutionProxy.R_QQVGA160x120);
+                Add(Resolution.FiveMP2592x1944, ResolutionProxy.R_FiveMP);
+                Add(Resolution.WVGA4TH376x240, ResolutionProxy.R_WVGA4TH376x240);
+                Add(Resolution.XGA16TH256x192, ResolutionProxy.R_XGA16TH);
+                Add(Resolution.WVGA16TH184x120, ResolutionProxy.R_WVGA16TH184x120);
+                Add(Resolution.QXGA2048x1536, ResolutionProxy.R_QXGA);
+                Add(Resolution.QVGA320x240, ResolutionProxy.R_QVGA320x240);
+                Add(Resolution.VGA640x480, ResolutionProxy.R_VGA);
+            }
+        }
     }
 }

@@ -9,7 +9,7 @@ using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
 /// its DllImport attribute rather than through the NativeLibrary constant, so renaming the library
 /// means changing each attribute as well.
 /// </summary>
-class VisionNative {
+partial class VisionNative {
 
   protected static ExceptionCallbacks ExceptionRegistry;
   protected static StringCallbacks StringRegistry;

@@ -1,4 +1,3 @@
-using Brimeto.Ssi.Core.Portable;
 
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
 
@@ -48,6 +47,15 @@ namespace CameraDriver
         /// </summary>
         private class WhiteBalanceTypeMap : Brimeto.ContractsProxy.Bridge.MappingTable<WhiteBalanceTypeMap, Brimeto.Ssi.Interfaces.Vision.Image.WhiteBalanceType, WhiteBalanceTypeProxy>
         {
+            protected override void Fill()
+            {
+                Add(Brimeto.Ssi.Interfaces.Vision.Image.WhiteBalanceType.Automatic, WhiteBalanceTypeProxy.WBT_Automatic);
+                Add(Brimeto.Ssi.Interfaces.Vision.Image.WhiteBalanceType.AutomaticSimple, WhiteBalanceTypeProxy.WBT_AutomaticSimple);
+                Add(Brimeto.Ssi.Interfaces.Vision.Image.WhiteBalanceType.Daylight, WhiteBalanceTypeProxy.WBT_Daylight);
+                Add(Brimeto.Ssi.Interfaces.Vision.Image.WhiteBalanceType.Cloudy, WhiteBalanceTypeProxy.WBT_Cloudy);
+                Add(Brimeto.Ssi.Interfaces.Vision.Image.WhiteBalanceType.LightBulb, WhiteBalanceTypeProxy.WBT_LightBulb);
+                Add(Brimeto.Ssi.Interfaces.Vision.Image.WhiteBalanceType.Neon, WhiteBalanceTypeProxy.WBT_Neon);
+            }
         }
     }
 }

@@ -265,6 +265,13 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
                 return moveOkay;
             }
 
+            public void Reset()
+            {
+                currentIndex = -1;
+                currentObject = null;
+                currentSize = collectionRef.Count;
+            }
+
             public void Dispose()
             {
                 // After Dispose the enumerator reads as not started again.

@@ -100,7 +100,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// Passing a null parameter vector sends a zero handle to native code.
     /// </summary>
     public virtual void startVideo(ICaptureParameterVector captureParameters) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_startVideo(swigCPtr, ICaptureParameterVector.getCPtr(captureParameters));
+      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_startVideo(swigCPtr, ICaptureParameterVector.GetHandle(captureParameters));
       if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
@@ -110,7 +110,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     }
 
     public virtual void changeVideo(ICaptureParameterVector captureParameters) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_changeVideo(swigCPtr, ICaptureParameterVector.getCPtr(captureParameters));
+      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_changeVideo(swigCPtr, ICaptureParameterVector.GetHandle(captureParameters));
       if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
     }
 

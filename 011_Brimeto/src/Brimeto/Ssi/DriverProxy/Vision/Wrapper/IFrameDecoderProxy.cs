@@ -85,6 +85,25 @@ public class IFrameDecoderProxy : IDisposable {
       throw PendingExceptionHelper.TakePendingException();
     }
   }
+
+  /// <summary>
+  /// Decodes one encoded frame into the output buffer; both arrays stay pinned for the native call. Returns the
+  /// number of bytes written.
+  /// </summary>
+  public virtual uint DecodeFrame(byte[] frame, byte[] output) {
+    GCHandle frameHandle = GCHandle.Alloc(frame, GCHandleType.Pinned);
+    GCHandle outputHandle = GCHandle.Alloc(output, GCHandleType.Pinned);
+    try {
+      uint ret = CSharp_IFrameDecoderProxy_DecodeFrame(swigCPtr, new ArrayHandle(frameHandle.AddrOfPinnedObject(), (uint)frame.Length), new ArrayHandle(outputHandle.AddrOfPinnedObject(), (uint)output.Length));
+      if (PendingExceptionHelper.HasPendingException) {
+        throw PendingExceptionHelper.TakePendingException();
+      }
+      return ret;
+    } finally {
+      frameHandle.Free();
+      outputHandle.Free();
+    }
+  }
 }
 
 }

@@ -74,6 +74,21 @@ public class IImageCaptureProxy : ICaptureProxy {
     return ret;
   }
 
+  /// <summary>
+  /// Copies the capture's stream into the buffer, which stays pinned for the native call, and returns the number of
+  /// bytes written.
+  /// </summary>
+  public virtual int getStream(byte[] buffer) {
+    System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.Alloc(buffer, System.Runtime.InteropServices.GCHandleType.Pinned);
+    try {
+      int ret = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getStream(swigCPtr, new CameraDriver.VisionNative.ArrayHandle(handle.AddrOfPinnedObject(), (uint)buffer.Length));
+      if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      return ret;
+    } finally {
+      handle.Free();
+    }
+  }
+
   public virtual uint getWidth() {
     uint ret = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getWidth(swigCPtr);
     if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();

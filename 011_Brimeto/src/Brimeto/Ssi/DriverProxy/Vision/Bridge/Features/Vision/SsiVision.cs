@@ -9,10 +9,8 @@ using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
-using Brimeto.Ssi.Interfaces.Portable.Features;
 using Brimeto.Ssi.Interfaces.Vision;
 using Brimeto.Ssi.Interfaces.Vision.Camera;
-using ISsiInterface = Brimeto.Ssi.Interfaces.Portable.Features.ISsiInterface;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Bridge.Features.Vision
 {
