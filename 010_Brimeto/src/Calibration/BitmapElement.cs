@@ -74,7 +74,20 @@ namespace Calibration
             {
                 return this.bitmap;
             }
+            set
+            {
+                // The picture is reduced to one bit a pixel, within the display's largest size,
+                // before it is handed to the element.
+                byte[] data = ConvertBitmap(value, MonochromeThreshold, MaxBitmapWidth, MaxBitmapHeight);
+                IDisplayElementProxy.getDisplayElementBitmap(this.ProxyObject).setBitmap(data ?? new byte[0]);
+                this.bitmap = value;
+            }
         }
+
+        /// <summary>
+        /// Pixels darker than this luminance (0 to 255) are set on the monochrome display.
+        /// </summary>
+        private const int MonochromeThreshold = 128;
 
         /// <summary>
         /// A null stream gives null instead of an exception; any other input is read and then

@@ -26,6 +26,12 @@ namespace Calibration
 
         private class ParameterTypeMap : MappingTable<ParameterTypeMap, TurnToParameterType, TurnToParameterTypeProxy>
         {
+            protected override void Fill()
+            {
+                Add(TurnToParameterType.Angle, TurnToParameterTypeProxy.TTPT_Angle);
+                Add(TurnToParameterType.HorizontalAngle, TurnToParameterTypeProxy.TTPT_HorizontalAngle);
+                Add(TurnToParameterType.VerticalAngle, TurnToParameterTypeProxy.TTPT_VerticalAngle);
+            }
         }
 
         private class FeatureTypeMap : MappingTable<FeatureTypeMap, TurnToFeatureType, TurnToFeatureTypeProxy>

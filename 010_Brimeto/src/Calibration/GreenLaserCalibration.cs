@@ -5,7 +5,6 @@ using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
-using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Calibration.TotalStation;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.Interfaces.Calibration;
 using Brimeto.Ssi.Interfaces.TotalStation.Calibration;
@@ -25,7 +24,6 @@ namespace Calibration {
 
   using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 
-  using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Calibration.TotalStation;
 
   using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 

@@ -21,7 +21,6 @@ using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.ServiceInfo;
 using Brimeto.Ssi.DriverCommon.Interfaces.ServiceInfo;
 
 
-using Brimeto.Ssi.DriverProxy.Common.Radian;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.Interfaces.Servo;

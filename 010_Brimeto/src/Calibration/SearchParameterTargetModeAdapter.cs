@@ -42,6 +42,12 @@ namespace Calibration
 
 		private class TargetModeMapping : MappingTable<TargetModeMapping, TargetMode, TargetModeProxy>
 		{
+		    protected override void Fill()
+		    {
+		        Add(TargetMode.Prism, TargetModeProxy.TM_Prism);
+		        Add(TargetMode.Cateye, TargetModeProxy.TM_Cateye);
+		        Add(TargetMode.Foil, TargetModeProxy.TM_Foil);
+		    }
 		}
 	}
 }

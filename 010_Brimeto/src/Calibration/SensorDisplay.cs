@@ -34,6 +34,14 @@ namespace Calibration
 
 		private class ButtonTypeMap : MappingTable<ButtonTypeMap, ButtonType, ButtonTypeProxy>
 		{
+		    protected override void Fill()
+		    {
+		        Add(ButtonType.Up, ButtonTypeProxy.BT_Up);
+		        Add(ButtonType.Down, ButtonTypeProxy.BT_Down);
+		        Add(ButtonType.Enter, ButtonTypeProxy.BT_Enter);
+		        Add(ButtonType.Side, ButtonTypeProxy.BT_Side);
+		        Add(ButtonType.Twist, ButtonTypeProxy.BT_Twist);
+		    }
 		}
 
         private readonly TotalStationSensor sensor;

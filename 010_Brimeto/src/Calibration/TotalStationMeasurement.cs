@@ -248,12 +248,14 @@ namespace Calibration
             }
         }
 
-        /// <summary>
-        /// This table has no Fill override, so every state lookup depends on what the base class
-        /// provides.
-        /// </summary>
         private class MeasurementStateMap : MappingTable<MeasurementStateMap, MeasurementState, MeasurementStateProxy>
         {
+            protected override void Fill()
+            {
+                Add(MeasurementState.Measuring, MeasurementStateProxy.MS_Measuring);
+                Add(MeasurementState.Idle, MeasurementStateProxy.MS_NotMeasuring);
+                Add(MeasurementState.Cancel, MeasurementStateProxy.MS_Cancelling);
+            }
         }
 
         private class MeasurementStateListener : IMeasurementStateChangedListenerProxy, IListenerBridge<MeasurementStateChangedEventArgs>

@@ -361,6 +361,9 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Search
     /// <summary>Which targets a search looks for.</summary>
     public enum TargetMode
     {
+        Prism,
+        Cateye,
+        Foil,
     }
 
     public interface ISearchParameter

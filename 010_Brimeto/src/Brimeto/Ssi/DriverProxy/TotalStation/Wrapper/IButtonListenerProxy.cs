@@ -112,6 +112,10 @@ if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.Exce
 		SwigDirectorConnect();
 	}
 
+	private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes) {
+	  return Brimeto.Ssi.DriverProxy.Common.Wrapper.SwigDirector.DerivedClassHasMethod(this, typeof(IButtonListenerProxy), methodName, methodTypes);
+	}
+
 	private void SwigDirectorConnect() {
 		// The GCHandle keeps this listener alive while native code holds its address, and maps
 		// that address back to it.

@@ -95,6 +95,19 @@ public class IDisplayElementBitmapProxy : IDisplayElementProxy {
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
   }
 
+  /// <summary>
+  /// Hands the element its one-bit page data; the array stays pinned for the native call.
+  /// </summary>
+  public virtual void setBitmap(byte[] bitmap) {
+    System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.Alloc(bitmap, System.Runtime.InteropServices.GCHandleType.Pinned);
+    try {
+      global::Calibration.NativeBindings.IDisplayElementBitmapProxy_setBitmap(swigCPtr, new global::Calibration.NativeBindings.NativeBuffer(handle.AddrOfPinnedObject(), (uint)bitmap.Length));
+      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    } finally {
+      handle.Free();
+    }
+  }
+
 }
 
 }

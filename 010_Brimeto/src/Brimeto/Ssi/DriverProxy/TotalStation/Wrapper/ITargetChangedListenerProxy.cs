@@ -67,6 +67,10 @@ public partial class ITargetChangedListenerProxy : IDisposable {
     SwigDirectorConnect();
   }
 
+  private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes) {
+    return Brimeto.Ssi.DriverProxy.Common.Wrapper.SwigDirector.DerivedClassHasMethod(this, typeof(ITargetChangedListenerProxy), methodName, methodTypes);
+  }
+
   private void SwigDirectorConnect() {
     swigDelegateTargetChangedListenerProxy_0 = GCHandle.Alloc(this, GCHandleType.Weak);
     // Registers only when a subclass overrides targetChanged; otherwise native events have no

@@ -77,6 +77,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
             SwigDirectorConnect();
         }
         
+        private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes) {
+          return Brimeto.Ssi.DriverProxy.Common.Wrapper.SwigDirector.DerivedClassHasMethod(this, typeof(ITiltChangedListenerProxy), methodName, methodTypes);
+        }
+
         private void SwigDirectorConnect() {
             // The GCHandle is allocated even when no override exists and the handle is never
             // stored in the lookup.

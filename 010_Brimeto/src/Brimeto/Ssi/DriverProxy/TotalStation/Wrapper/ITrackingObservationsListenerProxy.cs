@@ -91,6 +91,10 @@ public partial class ITrackingObservationsListenerProxy : global::System.IDispos
   }
 
 
+  private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes) {
+    return Brimeto.Ssi.DriverProxy.Common.Wrapper.SwigDirector.DerivedClassHasMethod(this, typeof(ITrackingObservationsListenerProxy), methodName, methodTypes);
+  }
+
   private void SwigDirectorConnect() {
     GCHandle gch = GCHandle.Alloc(this);
       swigGCHandle = gch;

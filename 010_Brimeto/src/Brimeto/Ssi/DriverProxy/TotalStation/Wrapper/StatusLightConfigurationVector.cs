@@ -204,6 +204,12 @@ public partial class StatusLightConfigurationVector : IDisposable, IEnumerable, 
       return moveOkay;
     }
 
+    public void Reset() {
+      currentIndex = -1;
+      currentObject = null;
+      currentSize = collectionRef.Count;
+    }
+
     public void Dispose() {
         currentIndex = -1;
         currentObject = null;

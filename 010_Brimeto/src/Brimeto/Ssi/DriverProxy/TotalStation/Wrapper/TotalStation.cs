@@ -350,6 +350,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
       /// process lifetime and is never collected while native code holds it as a function pointer.
       /// </summary>
       static readonly SwigDelegateIIdleAnglesChangedListenerProxy_0 onIdleAnglesChangedDelegate = new SwigDelegateIIdleAnglesChangedListenerProxy_0(SwigDirectorIIdleAnglesChangedListenerProxy_OnIdleAnglesChanged);
+      private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes) {
+        return Brimeto.Ssi.DriverProxy.Common.Wrapper.SwigDirector.DerivedClassHasMethod(this, typeof(IIdleAnglesChangedListenerProxy), methodName, methodTypes);
+      }
+
       void setupEventDelegates() {
         // The handle is weak, so the dictionary entry does not keep the listener alive; callers
         // must hold their own reference for as long as callbacks are expected.

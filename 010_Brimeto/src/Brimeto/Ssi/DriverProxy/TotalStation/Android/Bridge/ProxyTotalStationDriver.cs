@@ -1,6 +1,5 @@
 using Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
-using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Common.TotalStation;
 using Brimeto.Ssi.DriverProxy.Vision.Android.Bridge;
 using Brimeto.Ssi.Interfaces;
 using ProxyVisionDriver = Brimeto.Ssi.DriverProxy.Vision.Android.Bridge.ProxyVisionDriver;
@@ -9,11 +8,9 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Android.Bridge
 {
   using Brimeto.Ssi.DriverProxy.Common.Android.Bridge;
   using Brimeto.Ssi.DriverProxy.Common.Wrapper;
-  using Brimeto.Ssi.DriverProxy.TotalStation.Android.Wrapper;
   using Brimeto.Ssi.Interfaces;
 
   using System.Collections.Generic;
-  using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Common.TotalStation;
   using Brimeto.Ssi.DriverProxy.Vision.Android.Bridge;
   using ProxyVisionDriver = Brimeto.Ssi.DriverProxy.Vision.Android.Bridge.ProxyVisionDriver;
 

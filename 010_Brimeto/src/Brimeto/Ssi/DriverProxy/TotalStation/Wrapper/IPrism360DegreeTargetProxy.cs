@@ -1,0 +1,39 @@
+// Written in the style of this part's SWIG proxies, from their callers: the generated file is missing.
+namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
+
+public class IPrism360DegreeTargetProxy : ITargetProxy {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+
+  internal IPrism360DegreeTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IPrism360DegreeTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  internal static global::System.Runtime.InteropServices.HandleRef GetCPtr(IPrism360DegreeTargetProxy obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  internal static global::System.Runtime.InteropServices.HandleRef getCPtr(IPrism360DegreeTargetProxy obj) {
+    return GetCPtr(obj);
+  }
+
+  ~IPrism360DegreeTargetProxy() {
+    Dispose();
+  }
+
+  public override void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          global::Calibration.NativeBindings.delete_IPrism360DegreeTargetProxy(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+      base.Dispose();
+    }
+  }
+
+}
+
+}

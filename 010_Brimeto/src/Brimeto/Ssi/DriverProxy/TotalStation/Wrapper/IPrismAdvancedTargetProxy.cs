@@ -1,0 +1,39 @@
+// Written in the style of this part's SWIG proxies, from their callers: the generated file is missing.
+namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
+
+public class IPrismAdvancedTargetProxy : ITargetProxy {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+
+  internal IPrismAdvancedTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  internal static global::System.Runtime.InteropServices.HandleRef GetCPtr(IPrismAdvancedTargetProxy obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  internal static global::System.Runtime.InteropServices.HandleRef getCPtr(IPrismAdvancedTargetProxy obj) {
+    return GetCPtr(obj);
+  }
+
+  ~IPrismAdvancedTargetProxy() {
+    Dispose();
+  }
+
+  public override void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          global::Calibration.NativeBindings.delete_IPrismAdvancedTargetProxy(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+      base.Dispose();
+    }
+  }
+
+}
+
+}

@@ -1,0 +1,66 @@
+// Written in the style of this part's SWIG proxies, from their callers: the generated file is missing.
+namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
+
+public class TurnToParameterTypeVector : global::System.IDisposable, global::System.Collections.Generic.IEnumerable<TurnToParameterTypeProxy> {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  internal TurnToParameterTypeVector(global::System.IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  internal static global::System.Runtime.InteropServices.HandleRef GetCPtr(TurnToParameterTypeVector obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  internal static global::System.Runtime.InteropServices.HandleRef getCPtr(TurnToParameterTypeVector obj) {
+    return GetCPtr(obj);
+  }
+
+  ~TurnToParameterTypeVector() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          global::Calibration.NativeBindings.delete_TurnToParameterTypeVector(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+    }
+  }
+
+  public int Count {
+    get {
+      uint ret = global::Calibration.NativeBindings.TurnToParameterTypeVector_size(swigCPtr);
+      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      return (int)ret;
+    }
+  }
+
+  public TurnToParameterTypeProxy this[int index] {
+    get {
+      if (index < 0 || index >= Count)
+        throw new global::System.ArgumentOutOfRangeException("index");
+      TurnToParameterTypeProxy ret = (TurnToParameterTypeProxy)global::Calibration.NativeBindings.TurnToParameterTypeVector_getitem(swigCPtr, index);
+      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      return ret;
+    }
+  }
+
+  public global::System.Collections.Generic.IEnumerator<TurnToParameterTypeProxy> GetEnumerator() {
+    for (int i = 0; i < Count; i++)
+      yield return this[i];
+  }
+
+  global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
+    return GetEnumerator();
+  }
+}
+
+}
