@@ -56,7 +56,7 @@ namespace Calibration
         {
             // Static form of the supported working mode query that takes the proxy as a parameter
             // instead of using the instance.
-            return proxyObject.getPrismAdvancedTarget().listSupportedWorkingModes().Select(supportedWorkingMode => WorkingModeMap.Map.MapValueToKey(supportedWorkingMode));
+            return ITargetProxy.getPrismAdvancedTarget(proxyObject).listSupportedWorkingModes().Select(supportedWorkingMode => WorkingModeMap.Map.MapValueToKey(supportedWorkingMode));
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Calibration
         /// </summary>
         public WorkingMode WorkingMode
         {
-            get { return WorkingModeMap.Map.MapValueToKey(ProxyObject.getPrismAdvancedTarget().getWorkingMode()); }
+            get { return WorkingModeMap.Map.MapValueToKey(ITargetProxy.getPrismAdvancedTarget(ProxyObject).getWorkingMode()); }
 
             set 
             {
@@ -88,7 +88,7 @@ namespace Calibration
                 // end in ArgumentException with no call to the device.
                 if (IsSupported(value))
                 {
-                    ProxyObject.getPrismAdvancedTarget().setWorkingMode(WorkingModeMap.Map.MapKeyToValue(value));
+                    ITargetProxy.getPrismAdvancedTarget(ProxyObject).setWorkingMode(WorkingModeMap.Map.MapKeyToValue(value));
                 }
                 else
                 {
@@ -102,7 +102,7 @@ namespace Calibration
         /// </summary>
         public TargetState State
         {
-            get { return TargetStateMap.Map.MapValueToKey(ProxyObject.getPrismAdvancedTarget().getState()); }
+            get { return TargetStateMap.Map.MapValueToKey(ITargetProxy.getPrismAdvancedTarget(ProxyObject).getState()); }
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace Calibration
         /// </summary>
         public IEnumerable<WorkingMode> ListSupportedWorkingModes() 
         {
-            return ProxyObject.getPrismAdvancedTarget().listSupportedWorkingModes().Select(supportedWorkingMode => WorkingModeMap.Map.MapValueToKey(supportedWorkingMode));
+            return ITargetProxy.getPrismAdvancedTarget(ProxyObject).listSupportedWorkingModes().Select(supportedWorkingMode => WorkingModeMap.Map.MapValueToKey(supportedWorkingMode));
         }
 
         /// <summary>

@@ -23,13 +23,13 @@ namespace Calibration
       {
         // Every read goes to the proxy, so the value reflects the instrument's current setting
         // rather than a cached one.
-        return CheckIdModeMap.Map.MapValueToKey( ProxyObject.getBrimeto360Target()
+        return CheckIdModeMap.Map.MapValueToKey( ITargetProxy.getBrimeto360Target(ProxyObject)
                                                             .getCheckIdMode() );
       }
 
       set
       {
-        ProxyObject.getBrimeto360Target()
+        ITargetProxy.getBrimeto360Target(ProxyObject)
                    .setCheckIdMode( CheckIdModeMap.Map.MapKeyToValue( value ) );
       }
     }
@@ -41,7 +41,7 @@ namespace Calibration
     /// </summary>
     public IEnumerable<Brimeto360CheckIdMode> ListSupportedCheckIdModes()
     {
-      return from supportedCheckIdMode in ProxyObject.getBrimeto360Target()
+      return from supportedCheckIdMode in ITargetProxy.getBrimeto360Target(ProxyObject)
                                                      .listSupportedCheckIdModes()
              select CheckIdModeMap.Map.MapValueToKey( supportedCheckIdMode );
     }

@@ -67,23 +67,23 @@ namespace Calibration
         {
             // The mode is read from the device on every get and nothing is cached, so two reads
             // can differ if the device changes mode.
-            get { return GreenHighPowerLaserModeMap.Map.MapValueToKey(ProxyObject.getGreenHighPowerLaserTarget().getLaserMode()); }
+            get { return GreenHighPowerLaserModeMap.Map.MapValueToKey(ITargetProxy.getGreenHighPowerLaserTarget(ProxyObject).getLaserMode()); }
             // Unlike the prism targets, this setter does not check support first; any managed mode
             // found in the table is passed to the device.
-            set { ProxyObject.getGreenHighPowerLaserTarget().setLaserMode(GreenHighPowerLaserModeMap.Map.MapKeyToValue(value)); }
+            set { ITargetProxy.getGreenHighPowerLaserTarget(ProxyObject).setLaserMode(GreenHighPowerLaserModeMap.Map.MapKeyToValue(value)); }
         }
 
         public double Distance
         {
             // The distance is passed through in both directions unconverted, so its unit is the
             // one the proxy uses.
-            get { return ProxyObject.getGreenHighPowerLaserTarget().getDistance(); }
-            set { ProxyObject.getGreenHighPowerLaserTarget().setDistance(value); }
+            get { return ITargetProxy.getGreenHighPowerLaserTarget(ProxyObject).getDistance(); }
+            set { ITargetProxy.getGreenHighPowerLaserTarget(ProxyObject).setDistance(value); }
         }
 
         public GreenHighPowerLaserState State
         {
-            get { return GreenHighPowerLaserStateMap.Map.MapValueToKey(ProxyObject.getGreenHighPowerLaserTarget().getState()); }
+            get { return GreenHighPowerLaserStateMap.Map.MapValueToKey(ITargetProxy.getGreenHighPowerLaserTarget(ProxyObject).getState()); }
             // The private setter ignores its value, so callers can only read the state that the
             // device reports.
             private set

@@ -38,7 +38,7 @@ namespace Calibration
         {
             get
             {
-                return ProxyObject.getLaserPointerAdvancedTarget();
+                return ITargetProxy.getLaserPointerAdvancedTarget(ProxyObject);
             }
         }
 
@@ -68,7 +68,7 @@ namespace Calibration
         {
             get
             {
-                return LaserPointerOperationModeMap.Map.MapValueToKey(ProxyObject.getLaserPointerAdvancedTarget().getLaserPointerAdvancedOperationMode());
+                return LaserPointerOperationModeMap.Map.MapValueToKey(ITargetProxy.getLaserPointerAdvancedTarget(ProxyObject).getLaserPointerAdvancedOperationMode());
             }
 
             // The assigned value is never used; the setter only reads the current mode, so setting
@@ -76,7 +76,7 @@ namespace Calibration
             set
             {
                 //In API 1.20 there was no implementation of OperationMode in C++.
-                ProxyObject.getLaserPointerAdvancedTarget().getLaserPointerAdvancedOperationMode();
+                ITargetProxy.getLaserPointerAdvancedTarget(ProxyObject).getLaserPointerAdvancedOperationMode();
             }
         }
 

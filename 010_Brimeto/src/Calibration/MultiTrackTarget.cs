@@ -20,13 +20,13 @@ namespace Calibration
       {
         // Every read goes to the proxy, so the value reflects the instrument's current setting
         // rather than a cached one.
-        return MultiTrackCheckIdModeMap.Map.MapValueToKey( ProxyObject.getBrimetoMultiTrackTarget()
+        return MultiTrackCheckIdModeMap.Map.MapValueToKey( ITargetProxy.getBrimetoMultiTrackTarget(ProxyObject)
                                                                       .getCheckIdMode() );
       }
 
       set
       {
-        ProxyObject.getBrimetoMultiTrackTarget()
+        ITargetProxy.getBrimetoMultiTrackTarget(ProxyObject)
                    .setCheckIdMode( MultiTrackCheckIdModeMap.Map.MapKeyToValue( value ) );
       }
     }
@@ -38,7 +38,7 @@ namespace Calibration
     /// </summary>
     public IEnumerable<BrimetoMultiTrackCheckIdMode> ListSupportedCheckIdModes()
     {
-      return from supportedCheckIdMode in ProxyObject.getBrimetoMultiTrackTarget()
+      return from supportedCheckIdMode in ITargetProxy.getBrimetoMultiTrackTarget(ProxyObject)
                                                      .listSupportedCheckIdModes()
              select MultiTrackCheckIdModeMap.Map.MapValueToKey( supportedCheckIdMode );
     }

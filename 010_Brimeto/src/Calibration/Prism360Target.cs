@@ -47,7 +47,7 @@ namespace Calibration
         #region API implementation
         public Prism360DegreeTargetLockMode TargetLockMode
         {
-            get { return Prism360LockModeMap.Map.MapValueToKey(ProxyObject.getPrism360DegreeTarget().getTargetLockMode()); }
+            get { return Prism360LockModeMap.Map.MapValueToKey(ITargetProxy.getPrism360DegreeTarget(ProxyObject).getTargetLockMode()); }
 
             // The mode is checked against the device's list before it is sent, so an unsupported
             // mode raises ArgumentException and is never passed to the proxy.
@@ -55,7 +55,7 @@ namespace Calibration
             {
                 if (IsSupportedTargetLockMode(value))
                 {
-                    ProxyObject.getPrism360DegreeTarget().setTargetLockMode( 
+                    ITargetProxy.getPrism360DegreeTarget(ProxyObject).setTargetLockMode( 
                         Prism360LockModeMap.Map.MapKeyToValue(value));
                 }
                 else
@@ -71,7 +71,7 @@ namespace Calibration
         /// </summary>
         public IEnumerable<Prism360DegreeTargetLockMode> ListSupportedTargetLockModes()
         {
-            return ProxyObject.getPrism360DegreeTarget().listSupportedTargetLockModes().Select(
+            return ITargetProxy.getPrism360DegreeTarget(ProxyObject).listSupportedTargetLockModes().Select(
                 supportedTargetLockMode => Prism360LockModeMap.Map.MapValueToKey(supportedTargetLockMode));
         }
 

@@ -101,6 +101,15 @@ namespace Brimeto.Ssi.DriverProxy.Common.Bridge
             }
         }
 
+        /// <summary>The listener of the handler added last; null when none is registered.</summary>
+        public TListener GetListener()
+        {
+            lock (listeners)
+            {
+                return listeners.Count == 0 ? null : listeners[listeners.Count - 1];
+            }
+        }
+
         public void Remove(EventHandler<TEventArgs> handler)
         {
             TListener listener;

@@ -156,20 +156,99 @@ public partial class BrimetoSsiCommonPINVOKE {
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationContainerProxy")]
   public static extern void delete_ICalibrationContainerProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
 
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_getType")]
+  public static extern int ICalibrationContainerProxy_getType(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_getSteps")]
+  public static extern global::System.IntPtr ICalibrationContainerProxy_getSteps(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_listSupportedCalibrationRequirementTypes")]
+  public static extern global::System.IntPtr ICalibrationContainerProxy_listSupportedCalibrationRequirementTypes(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_getCalibrationRequirement")]
+  public static extern global::System.IntPtr ICalibrationContainerProxy_getCalibrationRequirement(global::System.Runtime.InteropServices.HandleRef jarg1, int jarg2);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_listSupportedCalibrationParameterTypes")]
+  public static extern global::System.IntPtr ICalibrationContainerProxy_listSupportedCalibrationParameterTypes(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_createParameter")]
+  public static extern global::System.IntPtr ICalibrationContainerProxy_createParameter(global::System.Runtime.InteropServices.HandleRef jarg1, int jarg2);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_runCalibrationBlocking")]
+  public static extern void ICalibrationContainerProxy_runCalibrationBlocking(global::System.Runtime.InteropServices.HandleRef jarg1, global::System.Runtime.InteropServices.HandleRef jarg2);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_addCalibrationStepChangedListener")]
+  public static extern void ICalibrationContainerProxy_addCalibrationStepChangedListener(global::System.Runtime.InteropServices.HandleRef jarg1, global::System.Runtime.InteropServices.HandleRef jarg2);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerProxy_removeCalibrationStepChangedListener")]
+  public static extern void ICalibrationContainerProxy_removeCalibrationStepChangedListener(global::System.Runtime.InteropServices.HandleRef jarg1, global::System.Runtime.InteropServices.HandleRef jarg2);
+
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationRequirementProxy")]
   public static extern void delete_ICalibrationRequirementProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationRequirementProxy_getType")]
+  public static extern int ICalibrationRequirementProxy_getType(global::System.Runtime.InteropServices.HandleRef jarg1);
 
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationResultProxy")]
   public static extern void delete_ICalibrationResultProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
 
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationResultProxy_getCalibrationResultType")]
+  public static extern int ICalibrationResultProxy_getCalibrationResultType(global::System.Runtime.InteropServices.HandleRef jarg1);
+
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationStepProxy")]
   public static extern void delete_ICalibrationStepProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationStepProxy_getType")]
+  public static extern int ICalibrationStepProxy_getType(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationStepProxy_getResults")]
+  public static extern global::System.IntPtr ICalibrationStepProxy_getResults(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationParameterProxy")]
+  public static extern void delete_ICalibrationParameterProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationParameterProxy_getType")]
+  public static extern int ICalibrationParameterProxy_getType(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ISsiCalibrationProxy_SWIGUpcast")]
+  public static extern global::System.IntPtr ISsiCalibrationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ISsiCalibrationProxy")]
+  public static extern void delete_ISsiCalibrationProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ISsiCalibrationProxy_getSsiCalibration")]
+  public static extern global::System.IntPtr ISsiCalibrationProxy_getSsiCalibration(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ISsiCalibrationProxy_listSupportedCalibrations")]
+  public static extern global::System.IntPtr ISsiCalibrationProxy_listSupportedCalibrations(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ISsiCalibrationProxy_getActiveCalibrationType")]
+  public static extern int ISsiCalibrationProxy_getActiveCalibrationType(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_new_ICalibrationStepChangedListenerProxy")]
+  public static extern IntPtr new_ICalibrationStepChangedListenerProxy();
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationStepChangedListenerProxy")]
+  public static extern void delete_ICalibrationStepChangedListenerProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationStepChangedListenerProxy_director_connect")]
+  public static extern void ICalibrationStepChangedListenerProxy_director_connect(global::System.Runtime.InteropServices.HandleRef jarg1, ICalibrationStepChangedListenerProxy.SwigDelegateICalibrationStepChangedListenerProxy_0 delegate0);
 
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ISsiCorrectionValuesProxy_SWIGUpcast")]
   public static extern global::System.IntPtr ISsiCorrectionValuesProxy_SWIGUpcast(IntPtr jarg1);
 
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ISsiCorrectionValuesProxy")]
   public static extern void delete_ISsiCorrectionValuesProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ISsiCorrectionValuesProxy_getSsiCorrectionValues")]
+  public static extern global::System.IntPtr ISsiCorrectionValuesProxy_getSsiCorrectionValues(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ISsiCorrectionValuesProxy_isSupported")]
+  [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+  public static extern bool ISsiCorrectionValuesProxy_isSupported(global::System.Runtime.InteropServices.HandleRef jarg1, int jarg2);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ISsiCorrectionValuesProxy_getError")]
+  public static extern global::System.IntPtr ISsiCorrectionValuesProxy_getError(global::System.Runtime.InteropServices.HandleRef jarg1, int jarg2);
 
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_SsiExceptionProxy")]
   public static extern void delete_SsiExceptionProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
@@ -227,6 +306,39 @@ public partial class BrimetoSsiCommonPINVOKE {
 
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ConnectionTypeVector")]
   public static extern void delete_ConnectionTypeVector(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_CalibrationParameterTypeVector_size")]
+  public static extern uint CalibrationParameterTypeVector_size(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_CalibrationParameterTypeVector_getitem")]
+  public static extern int CalibrationParameterTypeVector_getitem(global::System.Runtime.InteropServices.HandleRef jarg1, int jarg2);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_CalibrationParameterTypeVector")]
+  public static extern void delete_CalibrationParameterTypeVector(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerVector_size")]
+  public static extern uint ICalibrationContainerVector_size(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationContainerVector_getitem")]
+  public static extern global::System.IntPtr ICalibrationContainerVector_getitem(global::System.Runtime.InteropServices.HandleRef jarg1, int jarg2);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationContainerVector")]
+  public static extern void delete_ICalibrationContainerVector(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationParameterVector_size")]
+  public static extern uint ICalibrationParameterVector_size(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationParameterVector_getitem")]
+  public static extern global::System.IntPtr ICalibrationParameterVector_getitem(global::System.Runtime.InteropServices.HandleRef jarg1, int jarg2);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationParameterVector")]
+  public static extern void delete_ICalibrationParameterVector(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_new_ICalibrationParameterVector")]
+  public static extern IntPtr new_ICalibrationParameterVector();
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationParameterVector_Add")]
+  public static extern void ICalibrationParameterVector_Add(global::System.Runtime.InteropServices.HandleRef jarg1, global::System.Runtime.InteropServices.HandleRef jarg2);
 }
 
 }

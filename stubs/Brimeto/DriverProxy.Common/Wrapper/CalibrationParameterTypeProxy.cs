@@ -5,7 +5,7 @@ using System;
 namespace Brimeto.Ssi.DriverProxy.Common.Wrapper {
 
 public enum CalibrationParameterTypeProxy {
-  CPT_Unknown
+  CPT_IgnoreWarning
 }
 
 }

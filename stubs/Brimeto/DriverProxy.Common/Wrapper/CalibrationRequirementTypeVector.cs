@@ -52,13 +52,39 @@ public class CalibrationRequirementTypeVector : global::System.IDisposable, glob
     }
   }
 
-  public global::System.Collections.Generic.IEnumerator<CalibrationRequirementTypeProxy> GetEnumerator() {
-    for (int i = 0; i < Count; i++)
-      yield return this[i];
+  public CalibrationRequirementTypeVectorEnumerator GetEnumerator() {
+    return new CalibrationRequirementTypeVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<CalibrationRequirementTypeProxy> global::System.Collections.Generic.IEnumerable<CalibrationRequirementTypeProxy>.GetEnumerator() {
+    return GetEnumerator();
   }
 
   global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
     return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class CalibrationRequirementTypeVectorEnumerator : global::System.Collections.Generic.IEnumerator<CalibrationRequirementTypeProxy> {
+    private readonly CalibrationRequirementTypeVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public CalibrationRequirementTypeVectorEnumerator(CalibrationRequirementTypeVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public CalibrationRequirementTypeProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
   }
 }
 

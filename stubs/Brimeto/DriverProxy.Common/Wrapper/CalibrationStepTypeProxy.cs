@@ -5,6 +5,8 @@ using System;
 namespace Brimeto.Ssi.DriverProxy.Common.Wrapper {
 
 public enum CalibrationStepTypeProxy {
+  Automatic,
+  Manual,
   TotalStationTrunnionAxisErrorProxy
 }
 

@@ -52,13 +52,39 @@ public class ConnectionTypeVector : global::System.IDisposable, global::System.C
     }
   }
 
-  public global::System.Collections.Generic.IEnumerator<int> GetEnumerator() {
-    for (int i = 0; i < Count; i++)
-      yield return this[i];
+  public ConnectionTypeVectorEnumerator GetEnumerator() {
+    return new ConnectionTypeVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<int> global::System.Collections.Generic.IEnumerable<int>.GetEnumerator() {
+    return GetEnumerator();
   }
 
   global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
     return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class ConnectionTypeVectorEnumerator : global::System.Collections.Generic.IEnumerator<int> {
+    private readonly ConnectionTypeVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public ConnectionTypeVectorEnumerator(ConnectionTypeVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public int Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
   }
 }
 

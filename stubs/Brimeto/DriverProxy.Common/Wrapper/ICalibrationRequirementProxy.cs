@@ -34,6 +34,12 @@ public class ICalibrationRequirementProxy : global::System.IDisposable {
     }
   }
 
+  public virtual CalibrationRequirementTypeProxy getType() {
+    CalibrationRequirementTypeProxy ret = (CalibrationRequirementTypeProxy)BrimetoSsiCommonPINVOKE.ICalibrationRequirementProxy_getType(swigCPtr);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
 }
 
 }

@@ -34,6 +34,12 @@ public class ICalibrationResultProxy : global::System.IDisposable {
     }
   }
 
+  public virtual CalibrationResultTypeProxy getCalibrationResultType() {
+    CalibrationResultTypeProxy ret = (CalibrationResultTypeProxy)BrimetoSsiCommonPINVOKE.ICalibrationResultProxy_getCalibrationResultType(swigCPtr);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
 }
 
 }

@@ -52,13 +52,39 @@ public class ICalibrationResultVector : global::System.IDisposable, global::Syst
     }
   }
 
-  public global::System.Collections.Generic.IEnumerator<ICalibrationResultProxy> GetEnumerator() {
-    for (int i = 0; i < Count; i++)
-      yield return this[i];
+  public ICalibrationResultVectorEnumerator GetEnumerator() {
+    return new ICalibrationResultVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<ICalibrationResultProxy> global::System.Collections.Generic.IEnumerable<ICalibrationResultProxy>.GetEnumerator() {
+    return GetEnumerator();
   }
 
   global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
     return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class ICalibrationResultVectorEnumerator : global::System.Collections.Generic.IEnumerator<ICalibrationResultProxy> {
+    private readonly ICalibrationResultVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public ICalibrationResultVectorEnumerator(ICalibrationResultVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public ICalibrationResultProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
   }
 }
 

@@ -34,6 +34,19 @@ public class ICalibrationStepProxy : global::System.IDisposable {
     }
   }
 
+  public virtual CalibrationStepTypeProxy getType() {
+    CalibrationStepTypeProxy ret = (CalibrationStepTypeProxy)BrimetoSsiCommonPINVOKE.ICalibrationStepProxy_getType(swigCPtr);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
+  public virtual ICalibrationResultVector getResults() {
+    global::System.IntPtr cPtr = BrimetoSsiCommonPINVOKE.ICalibrationStepProxy_getResults(swigCPtr);
+    ICalibrationResultVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICalibrationResultVector(cPtr, false);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
 }
 
 }

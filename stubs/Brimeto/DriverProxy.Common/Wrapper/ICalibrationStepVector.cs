@@ -52,13 +52,39 @@ public class ICalibrationStepVector : global::System.IDisposable, global::System
     }
   }
 
-  public global::System.Collections.Generic.IEnumerator<ICalibrationStepProxy> GetEnumerator() {
-    for (int i = 0; i < Count; i++)
-      yield return this[i];
+  public ICalibrationStepVectorEnumerator GetEnumerator() {
+    return new ICalibrationStepVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<ICalibrationStepProxy> global::System.Collections.Generic.IEnumerable<ICalibrationStepProxy>.GetEnumerator() {
+    return GetEnumerator();
   }
 
   global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
     return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class ICalibrationStepVectorEnumerator : global::System.Collections.Generic.IEnumerator<ICalibrationStepProxy> {
+    private readonly ICalibrationStepVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public ICalibrationStepVectorEnumerator(ICalibrationStepVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public ICalibrationStepProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
   }
 }
 

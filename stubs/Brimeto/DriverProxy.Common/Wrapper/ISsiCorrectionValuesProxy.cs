@@ -33,6 +33,26 @@ public class ISsiCorrectionValuesProxy : ISsiInterfaceProxy {
     }
   }
 
+  public static ISsiCorrectionValuesProxy getSsiCorrectionValues(ISsiInterfaceProxy iObj) {
+    global::System.IntPtr cPtr = BrimetoSsiCommonPINVOKE.ISsiCorrectionValuesProxy_getSsiCorrectionValues(ISsiInterfaceProxy.getCPtr(iObj));
+    ISsiCorrectionValuesProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiCorrectionValuesProxy(cPtr, false);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
+  public virtual bool isSupported(CorrectionValueTypeProxy type) {
+    bool ret = BrimetoSsiCommonPINVOKE.ISsiCorrectionValuesProxy_isSupported(swigCPtr, (int)type);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
+  public virtual IInstrumentErrorProxy getError(CorrectionValueTypeProxy type) {
+    global::System.IntPtr cPtr = BrimetoSsiCommonPINVOKE.ISsiCorrectionValuesProxy_getError(swigCPtr, (int)type);
+    IInstrumentErrorProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IInstrumentErrorProxy(cPtr, false);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+    return ret;
+  }
+
 }
 
 }

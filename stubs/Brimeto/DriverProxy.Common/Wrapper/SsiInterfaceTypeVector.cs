@@ -52,13 +52,39 @@ public class SsiInterfaceTypeVector : global::System.IDisposable, global::System
     }
   }
 
-  public global::System.Collections.Generic.IEnumerator<SsiInterfaceTypeProxy> GetEnumerator() {
-    for (int i = 0; i < Count; i++)
-      yield return this[i];
+  public SsiInterfaceTypeVectorEnumerator GetEnumerator() {
+    return new SsiInterfaceTypeVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<SsiInterfaceTypeProxy> global::System.Collections.Generic.IEnumerable<SsiInterfaceTypeProxy>.GetEnumerator() {
+    return GetEnumerator();
   }
 
   global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
     return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class SsiInterfaceTypeVectorEnumerator : global::System.Collections.Generic.IEnumerator<SsiInterfaceTypeProxy> {
+    private readonly SsiInterfaceTypeVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public SsiInterfaceTypeVectorEnumerator(SsiInterfaceTypeVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public SsiInterfaceTypeProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
   }
 }
 

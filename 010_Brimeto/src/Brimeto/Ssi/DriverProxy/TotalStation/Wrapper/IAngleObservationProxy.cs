@@ -34,6 +34,13 @@ public class IAngleObservationProxy : ITSObservationProxy {
     }
   }
 
+  public virtual Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy getAngles() {
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IAngleObservationProxy_getAngles(swigCPtr);
+    Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy(cPtr, false);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
 }
 
 }

@@ -34,6 +34,18 @@ public class IAnglePrecisionObservationProxy : ITSObservationProxy {
     }
   }
 
+  public virtual double getHorizontalAnglePrecision() {
+    double ret = global::Calibration.NativeBindings.IAnglePrecisionObservationProxy_getHorizontalAnglePrecision(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual double getVerticalAnglePrecision() {
+    double ret = global::Calibration.NativeBindings.IAnglePrecisionObservationProxy_getVerticalAnglePrecision(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
 }
 
 }

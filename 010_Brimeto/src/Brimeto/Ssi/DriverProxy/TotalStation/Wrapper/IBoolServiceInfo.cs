@@ -34,6 +34,12 @@ public class IBoolServiceInfo : IServiceInfoProxy {
     }
   }
 
+  public virtual bool getValue() {
+    bool ret = global::Calibration.NativeBindings.IBoolServiceInfo_getValue(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
 }
 
 }

@@ -35,6 +35,20 @@ public class IJoystickTurnProxy : global::System.IDisposable {
     }
   }
 
+  public static IJoystickTurnPresetDirectionProxy getJoystickTurnPresetDirection(IJoystickTurnProxy iObj) {
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IJoystickTurnProxy_getJoystickTurnPresetDirection(IJoystickTurnProxy.GetCPtr(iObj));
+    IJoystickTurnPresetDirectionProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IJoystickTurnPresetDirectionProxy(cPtr, false);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public static IJoystickTurnVariableDirectionProxy getJoystickTurnVariableDirection(IJoystickTurnProxy iObj) {
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IJoystickTurnProxy_getJoystickTurnVariableDirection(IJoystickTurnProxy.GetCPtr(iObj));
+    IJoystickTurnVariableDirectionProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IJoystickTurnVariableDirectionProxy(cPtr, false);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
 }
 
 }

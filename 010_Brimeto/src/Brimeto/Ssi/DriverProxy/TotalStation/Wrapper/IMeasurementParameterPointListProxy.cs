@@ -60,7 +60,7 @@ public class IMeasurementParameterPointListProxy : IMeasurementParameterProxy {
 
   public virtual void setPointList(Spherical3DPointVector pointList) {
     // A null pointList reaches the native side as a zero pointer.
-    NativeBindings.IMeasurementParameterPointListProxy_setPointList(swigCPtr, Spherical3DPointVector.getCPtr(pointList));
+    NativeBindings.IMeasurementParameterPointListProxy_setPointList(swigCPtr, Spherical3DPointVector.GetHandle(pointList));
     if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 

@@ -34,6 +34,24 @@ public class IPrismIdTargetProxy : ITargetProxy {
     }
   }
 
+  public virtual int getTargetId() {
+    int ret = global::Calibration.NativeBindings.IPrismIdTargetProxy_getTargetId(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setTargetId(int targetId) {
+    global::Calibration.NativeBindings.IPrismIdTargetProxy_setTargetId(swigCPtr, targetId);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
+  public virtual IntVector listSupportedTargetIds() {
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IPrismIdTargetProxy_listSupportedTargetIds(swigCPtr);
+    IntVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new IntVector(cPtr, true);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
 }
 
 }

@@ -34,6 +34,17 @@ public class IPrismWithSizeTargetProxy : ITargetProxy {
     }
   }
 
+  public virtual double getTargetSize() {
+    double ret = global::Calibration.NativeBindings.IPrismWithSizeTargetProxy_getTargetSize(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setTargetSize(double targetSize) {
+    global::Calibration.NativeBindings.IPrismWithSizeTargetProxy_setTargetSize(swigCPtr, targetSize);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
 }
 
 }

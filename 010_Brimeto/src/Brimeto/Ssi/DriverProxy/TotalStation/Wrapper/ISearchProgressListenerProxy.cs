@@ -68,7 +68,7 @@ public class ISearchProgressListenerProxy : IDisposable {
   public virtual void searchProgressChanged(SearchProgressEventProxy arg0) {
     // Calling the base implementation forwards to the native listener and does not reach a C#
     // override.
-    global::Calibration.NativeBindings.ISearchProgressListener_searchProgressChanged(swigCPtr, SearchProgressEventProxy.a(arg0));
+    global::Calibration.NativeBindings.ISearchProgressListener_searchProgressChanged(swigCPtr, SearchProgressEventProxy.GetHandle(arg0));
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
   }
 

@@ -67,7 +67,7 @@ public class ISearchStateChangedListenerProxy : IDisposable {
   public virtual void searchStateChanged(SearchStateChangedEventProxy arg0) {
     // Calling the base implementation forwards to the native listener and does not reach a C#
     // override.
-    global::Calibration.NativeBindings.ISearchStateChangedListener_searchStateChanged(swigCPtr, SearchStateChangedEventProxy.a(arg0));
+    global::Calibration.NativeBindings.ISearchStateChangedListener_searchStateChanged(swigCPtr, SearchStateChangedEventProxy.GetHandle(arg0));
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
   }
 

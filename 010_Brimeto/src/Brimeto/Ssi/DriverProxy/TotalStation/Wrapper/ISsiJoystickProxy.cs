@@ -116,7 +116,7 @@ public class ISsiJoystickProxy : ISsiInterfaceProxy {
   public virtual void startJoystick(IJoystickTurnProxy turn) {
     // The turn is passed by handle; the wrapper should stay alive while the native side may use
     // it.
-    NativeBindings.ISsiJoystickProxy_startJoystick(swigCPtr, IJoystickTurnProxy.GetJoystickTurnHandle(turn));
+    NativeBindings.ISsiJoystickProxy_startJoystick(swigCPtr, IJoystickTurnProxy.GetCPtr(turn));
     if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 

@@ -132,7 +132,7 @@ public class ISsiMultiTargetSearchProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper
   /// returns.
   /// </summary>
   public virtual void search(SearchParameterVector parameter) {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_search(swigCPtr, SearchParameterVector.getCPtr(parameter));
+    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_search(swigCPtr, SearchParameterVector.GetHandle(parameter));
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
   }
 

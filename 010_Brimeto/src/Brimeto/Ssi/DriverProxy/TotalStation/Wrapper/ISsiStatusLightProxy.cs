@@ -80,7 +80,7 @@ public virtual StatusLightTypeVector listSupportedStatusLightTypes() {
 
   public virtual void setStatusLightConfiguration(StatusLightConfigurationVector statusLightConfiguration) {
     // Passing null sends a zero pointer to the native side.
-    global::Calibration.NativeBindings.ISsiStatusLightProxy_setStatusLightConfiguration(swigCPtr, StatusLightConfigurationVector.GetCPtr(statusLightConfiguration));
+    global::Calibration.NativeBindings.ISsiStatusLightProxy_setStatusLightConfiguration(swigCPtr, StatusLightConfigurationVector.GetHandle(statusLightConfiguration));
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
   }
 

@@ -35,6 +35,15 @@ public class MeasurementParameterVector : global::System.IDisposable, global::Sy
     }
   }
 
+  public MeasurementParameterVector() : this(global::Calibration.NativeBindings.new_MeasurementParameterVector(), true) {
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
+  public void Add(IMeasurementParameterProxy item) {
+    global::Calibration.NativeBindings.MeasurementParameterVector_Add(swigCPtr, IMeasurementParameterProxy.GetCPtr(item));
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
   public int Count {
     get {
       uint ret = global::Calibration.NativeBindings.MeasurementParameterVector_size(swigCPtr);
@@ -53,13 +62,39 @@ public class MeasurementParameterVector : global::System.IDisposable, global::Sy
     }
   }
 
-  public global::System.Collections.Generic.IEnumerator<IMeasurementParameterProxy> GetEnumerator() {
-    for (int i = 0; i < Count; i++)
-      yield return this[i];
+  public MeasurementParameterVectorEnumerator GetEnumerator() {
+    return new MeasurementParameterVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<IMeasurementParameterProxy> global::System.Collections.Generic.IEnumerable<IMeasurementParameterProxy>.GetEnumerator() {
+    return GetEnumerator();
   }
 
   global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
     return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class MeasurementParameterVectorEnumerator : global::System.Collections.Generic.IEnumerator<IMeasurementParameterProxy> {
+    private readonly MeasurementParameterVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public MeasurementParameterVectorEnumerator(MeasurementParameterVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public IMeasurementParameterProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
   }
 }
 

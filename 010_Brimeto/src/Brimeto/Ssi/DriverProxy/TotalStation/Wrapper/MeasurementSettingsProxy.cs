@@ -35,6 +35,10 @@ public class MeasurementSettingsProxy : global::System.IDisposable {
     }
   }
 
+  public MeasurementSettingsProxy(MeasurementTypeProxy measurementType, MeasurementParameterVector parameters) : this(global::Calibration.NativeBindings.new_MeasurementSettingsProxy((int)measurementType, MeasurementParameterVector.GetCPtr(parameters)), true) {
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
 }
 
 }

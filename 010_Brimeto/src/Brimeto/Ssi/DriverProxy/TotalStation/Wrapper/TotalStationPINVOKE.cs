@@ -357,7 +357,7 @@ public class ISsiDisplayBetaProxy : ISsiInterfaceProxy {
   /// the driver handles that is up to the driver.
   /// </summary>
   public virtual void updateDisplay(DisplayElementVector displayElements) {
-    NativeBindings.ISsiDisplayBetaProxy_updateDisplay(swigCPtr, DisplayElementVector.GetCPtr(displayElements));
+    NativeBindings.ISsiDisplayBetaProxy_updateDisplay(swigCPtr, DisplayElementVector.GetNativeHandle(displayElements));
     if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 

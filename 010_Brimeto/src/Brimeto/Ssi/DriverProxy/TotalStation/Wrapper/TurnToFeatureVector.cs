@@ -1,7 +1,7 @@
 // Written in the style of this part's SWIG proxies, from their callers: the generated file is missing.
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
-public class TurnToFeatureVector : global::System.IDisposable, global::System.Collections.Generic.IEnumerable<TurnToFeatureTypeProxy> {
+public class TurnToFeatureVector : global::System.IDisposable, global::System.Collections.Generic.IEnumerable<ITurnToFeatureProxy> {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
   protected bool swigCMemOwn;
 
@@ -35,6 +35,15 @@ public class TurnToFeatureVector : global::System.IDisposable, global::System.Co
     }
   }
 
+  public TurnToFeatureVector() : this(global::Calibration.NativeBindings.new_TurnToFeatureVector(), true) {
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
+  public void Add(ITurnToFeatureProxy item) {
+    global::Calibration.NativeBindings.TurnToFeatureVector_Add(swigCPtr, ITurnToFeatureProxy.GetCPtr(item));
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
   public int Count {
     get {
       uint ret = global::Calibration.NativeBindings.TurnToFeatureVector_size(swigCPtr);
@@ -43,23 +52,49 @@ public class TurnToFeatureVector : global::System.IDisposable, global::System.Co
     }
   }
 
-  public TurnToFeatureTypeProxy this[int index] {
+  public ITurnToFeatureProxy this[int index] {
     get {
       if (index < 0 || index >= Count)
         throw new global::System.ArgumentOutOfRangeException("index");
-      TurnToFeatureTypeProxy ret = (TurnToFeatureTypeProxy)global::Calibration.NativeBindings.TurnToFeatureVector_getitem(swigCPtr, index);
+      ITurnToFeatureProxy ret = new ITurnToFeatureProxy(global::Calibration.NativeBindings.TurnToFeatureVector_getitem(swigCPtr, index), false);
       if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
       return ret;
     }
   }
 
-  public global::System.Collections.Generic.IEnumerator<TurnToFeatureTypeProxy> GetEnumerator() {
-    for (int i = 0; i < Count; i++)
-      yield return this[i];
+  public TurnToFeatureVectorEnumerator GetEnumerator() {
+    return new TurnToFeatureVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<ITurnToFeatureProxy> global::System.Collections.Generic.IEnumerable<ITurnToFeatureProxy>.GetEnumerator() {
+    return GetEnumerator();
   }
 
   global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
     return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class TurnToFeatureVectorEnumerator : global::System.Collections.Generic.IEnumerator<ITurnToFeatureProxy> {
+    private readonly TurnToFeatureVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public TurnToFeatureVectorEnumerator(TurnToFeatureVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public ITurnToFeatureProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
   }
 }
 

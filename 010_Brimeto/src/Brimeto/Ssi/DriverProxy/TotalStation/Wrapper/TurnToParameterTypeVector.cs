@@ -53,13 +53,39 @@ public class TurnToParameterTypeVector : global::System.IDisposable, global::Sys
     }
   }
 
-  public global::System.Collections.Generic.IEnumerator<TurnToParameterTypeProxy> GetEnumerator() {
-    for (int i = 0; i < Count; i++)
-      yield return this[i];
+  public TurnToParameterTypeVectorEnumerator GetEnumerator() {
+    return new TurnToParameterTypeVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<TurnToParameterTypeProxy> global::System.Collections.Generic.IEnumerable<TurnToParameterTypeProxy>.GetEnumerator() {
+    return GetEnumerator();
   }
 
   global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
     return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class TurnToParameterTypeVectorEnumerator : global::System.Collections.Generic.IEnumerator<TurnToParameterTypeProxy> {
+    private readonly TurnToParameterTypeVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public TurnToParameterTypeVectorEnumerator(TurnToParameterTypeVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public TurnToParameterTypeProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
   }
 }
 

@@ -1,0 +1,68 @@
+// Written in the style of this part's SWIG proxies, from their callers: the generated file is missing.
+namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
+
+public class IJoystickTurnPresetDirectionProxy : IJoystickTurnProxy {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+
+  internal IJoystickTurnPresetDirectionProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  internal static global::System.Runtime.InteropServices.HandleRef GetCPtr(IJoystickTurnPresetDirectionProxy obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  internal static global::System.Runtime.InteropServices.HandleRef getCPtr(IJoystickTurnPresetDirectionProxy obj) {
+    return GetCPtr(obj);
+  }
+
+  ~IJoystickTurnPresetDirectionProxy() {
+    Dispose();
+  }
+
+  public override void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          global::Calibration.NativeBindings.delete_IJoystickTurnPresetDirectionProxy(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+      base.Dispose();
+    }
+  }
+
+  public virtual double getMaximumSpeed() {
+    double ret = global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_getMaximumSpeed(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual double getSpeed() {
+    double ret = global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_getSpeed(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setSpeed(double speed) {
+    global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_setSpeed(swigCPtr, speed);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
+  public virtual DirectionPresetProxy getDirectionPreset() {
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_getDirectionPreset(swigCPtr);
+    DirectionPresetProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new DirectionPresetProxy(cPtr, false);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setDirectionPreset(DirectionPresetProxy directionPreset) {
+    global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_setDirectionPreset(swigCPtr, DirectionPresetProxy.GetCPtr(directionPreset));
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
+}
+
+}

@@ -1,0 +1,91 @@
+// Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Wrapper), which can't be had: a SWIG-style proxy over the native
+// library Brimeto.Ssi.CSWrapped.Common, written from its callers in parts 009-011; each call fails as it would on a machine without that library.
+using System;
+
+namespace Brimeto.Ssi.DriverProxy.Common.Wrapper {
+
+public class CalibrationParameterTypeVector : global::System.IDisposable, global::System.Collections.Generic.IEnumerable<CalibrationParameterTypeProxy> {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  public CalibrationParameterTypeVector(global::System.IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  public static global::System.Runtime.InteropServices.HandleRef getCPtr(CalibrationParameterTypeVector obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~CalibrationParameterTypeVector() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          BrimetoSsiCommonPINVOKE.delete_CalibrationParameterTypeVector(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+    }
+  }
+
+  public int Count {
+    get {
+      uint ret = BrimetoSsiCommonPINVOKE.CalibrationParameterTypeVector_size(swigCPtr);
+      if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+      return (int)ret;
+    }
+  }
+
+  public CalibrationParameterTypeProxy this[int index] {
+    get {
+      if (index < 0 || index >= Count)
+        throw new global::System.ArgumentOutOfRangeException("index");
+      CalibrationParameterTypeProxy ret = (CalibrationParameterTypeProxy)BrimetoSsiCommonPINVOKE.CalibrationParameterTypeVector_getitem(swigCPtr, index);
+      if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+      return ret;
+    }
+  }
+
+  public CalibrationParameterTypeVectorEnumerator GetEnumerator() {
+    return new CalibrationParameterTypeVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<CalibrationParameterTypeProxy> global::System.Collections.Generic.IEnumerable<CalibrationParameterTypeProxy>.GetEnumerator() {
+    return GetEnumerator();
+  }
+
+  global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
+    return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class CalibrationParameterTypeVectorEnumerator : global::System.Collections.Generic.IEnumerator<CalibrationParameterTypeProxy> {
+    private readonly CalibrationParameterTypeVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public CalibrationParameterTypeVectorEnumerator(CalibrationParameterTypeVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public CalibrationParameterTypeProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
+  }
+}
+
+}

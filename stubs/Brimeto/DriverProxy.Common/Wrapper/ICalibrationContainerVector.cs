@@ -1,0 +1,91 @@
+// Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Wrapper), which can't be had: a SWIG-style proxy over the native
+// library Brimeto.Ssi.CSWrapped.Common, written from its callers in parts 009-011; each call fails as it would on a machine without that library.
+using System;
+
+namespace Brimeto.Ssi.DriverProxy.Common.Wrapper {
+
+public class ICalibrationContainerVector : global::System.IDisposable, global::System.Collections.Generic.IEnumerable<ICalibrationContainerProxy> {
+  private global::System.Runtime.InteropServices.HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  public ICalibrationContainerVector(global::System.IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
+  }
+
+  public static global::System.Runtime.InteropServices.HandleRef getCPtr(ICalibrationContainerVector obj) {
+    return (obj == null) ? new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~ICalibrationContainerVector() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != global::System.IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          BrimetoSsiCommonPINVOKE.delete_ICalibrationContainerVector(swigCPtr);
+        }
+        swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
+      }
+      global::System.GC.SuppressFinalize(this);
+    }
+  }
+
+  public int Count {
+    get {
+      uint ret = BrimetoSsiCommonPINVOKE.ICalibrationContainerVector_size(swigCPtr);
+      if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+      return (int)ret;
+    }
+  }
+
+  public ICalibrationContainerProxy this[int index] {
+    get {
+      if (index < 0 || index >= Count)
+        throw new global::System.ArgumentOutOfRangeException("index");
+      ICalibrationContainerProxy ret = new ICalibrationContainerProxy(BrimetoSsiCommonPINVOKE.ICalibrationContainerVector_getitem(swigCPtr, index), false);
+      if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+      return ret;
+    }
+  }
+
+  public ICalibrationContainerVectorEnumerator GetEnumerator() {
+    return new ICalibrationContainerVectorEnumerator(this);
+  }
+
+  global::System.Collections.Generic.IEnumerator<ICalibrationContainerProxy> global::System.Collections.Generic.IEnumerable<ICalibrationContainerProxy>.GetEnumerator() {
+    return GetEnumerator();
+  }
+
+  global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() {
+    return GetEnumerator();
+  }
+
+  /// <summary>Reads the vector's items in order; the count is taken when the enumeration starts.</summary>
+  public sealed class ICalibrationContainerVectorEnumerator : global::System.Collections.Generic.IEnumerator<ICalibrationContainerProxy> {
+    private readonly ICalibrationContainerVector collection;
+    private readonly int count;
+    private int index = -1;
+
+    public ICalibrationContainerVectorEnumerator(ICalibrationContainerVector collection) {
+      this.collection = collection;
+      count = collection.Count;
+    }
+
+    public ICalibrationContainerProxy Current => collection[index];
+
+    object global::System.Collections.IEnumerator.Current => Current;
+
+    public bool MoveNext() => ++index < count;
+
+    public void Reset() => index = -1;
+
+    public void Dispose() {
+    }
+  }
+}
+
+}
