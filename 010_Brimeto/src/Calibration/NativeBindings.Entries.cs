@@ -219,17 +219,36 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAngleObservationProxy_SWIGUpcast")]
         public static extern IntPtr IAngleObservationProxy_SWIGUpcast(IntPtr jarg1);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAngleObservationProxy_getAngles")]
+        public static extern IntPtr IAngleObservationProxy_getAngles(HandleRef jarg1);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAnglePrecisionObservationProxy_SWIGUpcast")]
         public static extern IntPtr IAnglePrecisionObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAnglePrecisionObservationProxy_getHorizontalAnglePrecision")]
+        public static extern double IAnglePrecisionObservationProxy_getHorizontalAnglePrecision(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAnglePrecisionObservationProxy_getVerticalAnglePrecision")]
+        public static extern double IAnglePrecisionObservationProxy_getVerticalAnglePrecision(HandleRef jarg1);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAutolockAutomaticCalibrationProxy_SWIGUpcast")]
         public static extern IntPtr IAutolockAutomaticCalibrationProxy_SWIGUpcast(IntPtr jarg1);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAutolockAutomaticCalibrationProxy_getAutolockAutomaticCalibration")]
+        public static extern IntPtr IAutolockAutomaticCalibrationProxy_getAutolockAutomaticCalibration(HandleRef jarg1);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAutolockCalibrationProxy_SWIGUpcast")]
         public static extern IntPtr IAutolockCalibrationProxy_SWIGUpcast(IntPtr jarg1);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IAutolockCalibrationProxy_getAutolockCalibration")]
+        public static extern IntPtr IAutolockCalibrationProxy_getAutolockCalibration(HandleRef jarg1);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IBoolServiceInfo_SWIGUpcast")]
         public static extern IntPtr IBoolServiceInfo_SWIGUpcast(IntPtr jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IBoolServiceInfo_getValue")]
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static extern bool IBoolServiceInfo_getValue(HandleRef jarg1);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IBrimeto360MiniTargetProxy_SWIGUpcast")]
         public static extern IntPtr IBrimeto360MiniTargetProxy_SWIGUpcast(IntPtr jarg1);
@@ -493,6 +512,48 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IIdleAnglesChangedListenerProxy_onIdleAnglesChanged")]
         public static extern void IIdleAnglesChangedListenerProxy_onIdleAnglesChanged(HandleRef jarg1, HandleRef jarg2);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnPresetDirectionProxy_SWIGUpcast")]
+        public static extern IntPtr IJoystickTurnPresetDirectionProxy_SWIGUpcast(IntPtr jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnPresetDirectionProxy_getDirectionPreset")]
+        public static extern int IJoystickTurnPresetDirectionProxy_getDirectionPreset(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnPresetDirectionProxy_getMaximumSpeed")]
+        public static extern double IJoystickTurnPresetDirectionProxy_getMaximumSpeed(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnPresetDirectionProxy_getSpeed")]
+        public static extern double IJoystickTurnPresetDirectionProxy_getSpeed(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnPresetDirectionProxy_setDirectionPreset")]
+        public static extern void IJoystickTurnPresetDirectionProxy_setDirectionPreset(HandleRef jarg1, int jarg2);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnPresetDirectionProxy_setSpeed")]
+        public static extern void IJoystickTurnPresetDirectionProxy_setSpeed(HandleRef jarg1, double jarg2);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnProxy_getJoystickTurnPresetDirection")]
+        public static extern IntPtr IJoystickTurnProxy_getJoystickTurnPresetDirection(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnProxy_getJoystickTurnVariableDirection")]
+        public static extern IntPtr IJoystickTurnProxy_getJoystickTurnVariableDirection(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnVariableDirectionProxy_SWIGUpcast")]
+        public static extern IntPtr IJoystickTurnVariableDirectionProxy_SWIGUpcast(IntPtr jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnVariableDirectionProxy_getHorizontalSpeed")]
+        public static extern double IJoystickTurnVariableDirectionProxy_getHorizontalSpeed(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnVariableDirectionProxy_getMaximumSpeed")]
+        public static extern double IJoystickTurnVariableDirectionProxy_getMaximumSpeed(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnVariableDirectionProxy_getVerticalSpeed")]
+        public static extern double IJoystickTurnVariableDirectionProxy_getVerticalSpeed(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnVariableDirectionProxy_setHorizontalSpeed")]
+        public static extern void IJoystickTurnVariableDirectionProxy_setHorizontalSpeed(HandleRef jarg1, double jarg2);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IJoystickTurnVariableDirectionProxy_setVerticalSpeed")]
+        public static extern void IJoystickTurnVariableDirectionProxy_setVerticalSpeed(HandleRef jarg1, double jarg2);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_ILaserHighPowerRuntimeInfoProxy_SWIGUpcast")]
         public static extern IntPtr ILaserHighPowerRuntimeInfoProxy_SWIGUpcast(IntPtr jarg1);
 
@@ -504,6 +565,9 @@ namespace Calibration
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_ILaserPointerAdvancedTargetProxy_SWIGUpcast")]
         public static extern IntPtr ILaserPointerAdvancedTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_ILaserPointerAdvancedTargetProxy_getLaserPointerAdvancedOperationMode")]
+        public static extern int ILaserPointerAdvancedTargetProxy_getLaserPointerAdvancedOperationMode(HandleRef jarg1);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_ILinkQualityListenerProxy_director_connect")]
         public static extern void ILinkQualityListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ILinkQualityListenerProxy.SwigDelegateILinkQualityListenerProxy_0 jarg2);
@@ -611,8 +675,29 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrism360DegreeTargetProxy_SWIGUpcast")]
         public static extern IntPtr IPrism360DegreeTargetProxy_SWIGUpcast(IntPtr jarg1);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrism360DegreeTargetProxy_getTargetLockMode")]
+        public static extern int IPrism360DegreeTargetProxy_getTargetLockMode(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrism360DegreeTargetProxy_listSupportedTargetLockModes")]
+        public static extern IntPtr IPrism360DegreeTargetProxy_listSupportedTargetLockModes(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrism360DegreeTargetProxy_setTargetLockMode")]
+        public static extern void IPrism360DegreeTargetProxy_setTargetLockMode(HandleRef jarg1, int jarg2);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismAdvancedTargetProxy_SWIGUpcast")]
         public static extern IntPtr IPrismAdvancedTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismAdvancedTargetProxy_getState")]
+        public static extern int IPrismAdvancedTargetProxy_getState(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismAdvancedTargetProxy_getWorkingMode")]
+        public static extern int IPrismAdvancedTargetProxy_getWorkingMode(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismAdvancedTargetProxy_listSupportedWorkingModes")]
+        public static extern IntPtr IPrismAdvancedTargetProxy_listSupportedWorkingModes(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismAdvancedTargetProxy_setWorkingMode")]
+        public static extern void IPrismAdvancedTargetProxy_setWorkingMode(HandleRef jarg1, int jarg2);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismFinelockLongRangeTargetProxy_SWIGUpcast")]
         public static extern IntPtr IPrismFinelockLongRangeTargetProxy_SWIGUpcast(IntPtr jarg1);
@@ -623,6 +708,15 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismIdTargetProxy_SWIGUpcast")]
         public static extern IntPtr IPrismIdTargetProxy_SWIGUpcast(IntPtr jarg1);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismIdTargetProxy_getTargetId")]
+        public static extern int IPrismIdTargetProxy_getTargetId(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismIdTargetProxy_listSupportedTargetIds")]
+        public static extern IntPtr IPrismIdTargetProxy_listSupportedTargetIds(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismIdTargetProxy_setTargetId")]
+        public static extern void IPrismIdTargetProxy_setTargetId(HandleRef jarg1, int jarg2);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismLongRangeTargetProxy_SWIGUpcast")]
         public static extern IntPtr IPrismLongRangeTargetProxy_SWIGUpcast(IntPtr jarg1);
 
@@ -631,6 +725,12 @@ namespace Calibration
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismWithSizeTargetProxy_SWIGUpcast")]
         public static extern IntPtr IPrismWithSizeTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismWithSizeTargetProxy_getTargetSize")]
+        public static extern double IPrismWithSizeTargetProxy_getTargetSize(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IPrismWithSizeTargetProxy_setTargetSize")]
+        public static extern void IPrismWithSizeTargetProxy_setTargetSize(HandleRef jarg1, double jarg2);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IRadioConfigurationTSProxy_GetChannel")]
         public static extern int IRadioConfigurationTSProxy_GetChannel(HandleRef jarg1);
@@ -1861,6 +1961,12 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IntVectorTS_size")]
         public static extern uint IntVectorTS_size(HandleRef jarg1);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IntVector_getitem")]
+        public static extern int IntVector_getitem(HandleRef jarg1, int jarg2);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IntVector_size")]
+        public static extern uint IntVector_size(HandleRef jarg1);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_InvalidTrackingObservationsExceptionProxy_SWIGUpcast")]
         public static extern IntPtr InvalidTrackingObservationsExceptionProxy_SWIGUpcast(IntPtr jarg1);
 
@@ -1930,6 +2036,9 @@ namespace Calibration
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_MeasurementParameterTypeVector_size")]
         public static extern uint MeasurementParameterTypeVector_size(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_MeasurementParameterVector_Add")]
+        public static extern void MeasurementParameterVector_Add(HandleRef jarg1, HandleRef jarg2);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_MeasurementParameterVector_getitem")]
         public static extern IntPtr MeasurementParameterVector_getitem(HandleRef jarg1, int jarg2);
@@ -2315,8 +2424,11 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_TurnToFeatureTypeVector_size")]
         public static extern uint TurnToFeatureTypeVector_size(HandleRef jarg1);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_TurnToFeatureVector_Add")]
+        public static extern void TurnToFeatureVector_Add(HandleRef jarg1, HandleRef jarg2);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_TurnToFeatureVector_getitem")]
-        public static extern int TurnToFeatureVector_getitem(HandleRef jarg1, int jarg2);
+        public static extern IntPtr TurnToFeatureVector_getitem(HandleRef jarg1, int jarg2);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_TurnToFeatureVector_size")]
         public static extern uint TurnToFeatureVector_size(HandleRef jarg1);
@@ -2492,8 +2604,14 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_delete_IIdleAnglesChangedListenerProxy")]
         public static extern void delete_IIdleAnglesChangedListenerProxy(HandleRef jarg1);
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_delete_IJoystickTurnPresetDirectionProxy")]
+        public static extern void delete_IJoystickTurnPresetDirectionProxy(HandleRef jarg1);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_delete_IJoystickTurnProxy")]
         public static extern void delete_IJoystickTurnProxy(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_delete_IJoystickTurnVariableDirectionProxy")]
+        public static extern void delete_IJoystickTurnVariableDirectionProxy(HandleRef jarg1);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_delete_ILaserHighPowerRuntimeInfoProxy")]
         public static extern void delete_ILaserHighPowerRuntimeInfoProxy(HandleRef jarg1);
@@ -2764,6 +2882,9 @@ namespace Calibration
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_delete_InstrumentFaceVector")]
         public static extern void delete_InstrumentFaceVector(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_delete_IntVector")]
+        public static extern void delete_IntVector(HandleRef jarg1);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_delete_IntVectorTS")]
         public static extern void delete_IntVectorTS(HandleRef jarg1);
@@ -3059,6 +3180,12 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_new_MeasurementParameterTypeVector")]
         public static extern IntPtr new_MeasurementParameterTypeVector();
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_new_MeasurementParameterVector")]
+        public static extern IntPtr new_MeasurementParameterVector();
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_new_MeasurementSettingsProxy")]
+        public static extern IntPtr new_MeasurementSettingsProxy(int jarg1, HandleRef jarg2);
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_new_MeasurementStateChangedEventProxy")]
         public static extern IntPtr new_MeasurementStateChangedEventProxy(int jarg1);
 
@@ -3167,6 +3294,9 @@ namespace Calibration
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_new_TurnToFeatureTypeVector")]
         public static extern IntPtr new_TurnToFeatureTypeVector();
 
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_new_TurnToFeatureVector")]
+        public static extern IntPtr new_TurnToFeatureVector();
+
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_new_TurnToSettingsProxy__SWIG_0")]
         public static extern IntPtr new_TurnToSettingsProxy__SWIG_0(HandleRef jarg1);
 
@@ -3214,6 +3344,9 @@ namespace Calibration
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_yh")]
         public static extern void yh(HandleRef jarg1);
+
+        [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_new_InvalidTrackingObservationsExceptionProxy__SWIG_1")]
+        public static extern IntPtr new_InvalidTrackingObservationsExceptionProxy(HandleRef jarg1);
     }
 }
 

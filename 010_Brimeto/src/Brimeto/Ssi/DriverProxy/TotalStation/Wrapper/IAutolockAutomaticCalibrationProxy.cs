@@ -35,7 +35,7 @@ public class IAutolockAutomaticCalibrationProxy : Brimeto.Ssi.DriverProxy.Common
   }
 
   public static IAutolockAutomaticCalibrationProxy getAutolockAutomaticCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IAutolockAutomaticCalibrationProxy_getAutolockAutomaticCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IAutolockAutomaticCalibrationProxy_getAutolockAutomaticCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
     IAutolockAutomaticCalibrationProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IAutolockAutomaticCalibrationProxy(cPtr, false);
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
     return ret;

@@ -35,7 +35,7 @@ public class IAutolockCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.
   }
 
   public static IAutolockCalibrationProxy getAutolockCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IAutolockCalibrationProxy_getAutolockCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IAutolockCalibrationProxy_getAutolockCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
     IAutolockCalibrationProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IAutolockCalibrationProxy(cPtr, false);
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
     return ret;

@@ -52,14 +52,13 @@ public class IJoystickTurnPresetDirectionProxy : IJoystickTurnProxy {
   }
 
   public virtual DirectionPresetProxy getDirectionPreset() {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_getDirectionPreset(swigCPtr);
-    DirectionPresetProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new DirectionPresetProxy(cPtr, false);
+    DirectionPresetProxy ret = (DirectionPresetProxy)global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_getDirectionPreset(swigCPtr);
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setDirectionPreset(DirectionPresetProxy directionPreset) {
-    global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_setDirectionPreset(swigCPtr, DirectionPresetProxy.GetCPtr(directionPreset));
+    global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_setDirectionPreset(swigCPtr, (int)directionPreset);
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
   }
 

@@ -34,6 +34,12 @@ public class ILaserPointerAdvancedTargetProxy : ITargetProxy {
     }
   }
 
+  public virtual LaserPointerOperationModeProxy getLaserPointerAdvancedOperationMode() {
+    LaserPointerOperationModeProxy ret = (LaserPointerOperationModeProxy)global::Calibration.NativeBindings.ILaserPointerAdvancedTargetProxy_getLaserPointerAdvancedOperationMode(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
 }
 
 }

@@ -34,6 +34,24 @@ public class IPrism360DegreeTargetProxy : ITargetProxy {
     }
   }
 
+  public virtual Prism360DegreeTargetLockModeProxy getTargetLockMode() {
+    Prism360DegreeTargetLockModeProxy ret = (Prism360DegreeTargetLockModeProxy)global::Calibration.NativeBindings.IPrism360DegreeTargetProxy_getTargetLockMode(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setTargetLockMode(Prism360DegreeTargetLockModeProxy targetLockMode) {
+    global::Calibration.NativeBindings.IPrism360DegreeTargetProxy_setTargetLockMode(swigCPtr, (int)targetLockMode);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
+  public virtual Prism360DegreeTargetLockModeVector listSupportedTargetLockModes() {
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IPrism360DegreeTargetProxy_listSupportedTargetLockModes(swigCPtr);
+    Prism360DegreeTargetLockModeVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new Prism360DegreeTargetLockModeVector(cPtr, true);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
 }
 
 }

@@ -34,6 +34,30 @@ public class IPrismAdvancedTargetProxy : ITargetProxy {
     }
   }
 
+  public virtual TargetStateProxy getState() {
+    TargetStateProxy ret = (TargetStateProxy)global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_getState(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual WorkingModeVector listSupportedWorkingModes() {
+    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_listSupportedWorkingModes(swigCPtr);
+    WorkingModeVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new WorkingModeVector(cPtr, true);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual WorkingModeProxy getWorkingMode() {
+    WorkingModeProxy ret = (WorkingModeProxy)global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_getWorkingMode(swigCPtr);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setWorkingMode(WorkingModeProxy workingMode) {
+    global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_setWorkingMode(swigCPtr, (int)workingMode);
+    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  }
+
 }
 
 }

@@ -40,7 +40,7 @@ public class MeasurementParameterVector : global::System.IDisposable, global::Sy
   }
 
   public void Add(IMeasurementParameterProxy item) {
-    global::Calibration.NativeBindings.MeasurementParameterVector_Add(swigCPtr, IMeasurementParameterProxy.GetCPtr(item));
+    global::Calibration.NativeBindings.MeasurementParameterVector_Add(swigCPtr, IMeasurementParameterProxy.getCPtr(item));
     if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
   }
 
