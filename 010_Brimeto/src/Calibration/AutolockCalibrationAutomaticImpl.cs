@@ -24,6 +24,12 @@ namespace Calibration
         private List<ICalibrationStep> _steps;
         private ICalibrationStepVector _nativeSteps;
 
+        public AutolockCalibration2(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, IAutolockAutomaticCalibrationProxy proxy)
+        {
+            _proxy = proxy;
+            _stepMapper = new CalibrationStepMapper(proxySensor);
+        }
+
         private readonly ListenerBridgeContainer<CalibrationStepChangedEventArgs,
             CalibrationStepChangedListener>
             _calibrationStepChangedListener;

@@ -34,6 +34,13 @@ namespace Calibration
 
         private ICalibrationStepVector _stepVector;
 
+        public AutolockCalibrationBridge(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, IAutolockCalibrationProxy proxy)
+        {
+            _autolockProxy = proxy;
+            _stepMapper = new CalibrationStepMapper(proxySensor);
+            _calibrationStepChanged = new Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor, proxy.addCalibrationStepChangedListener, proxy.removeCalibrationStepChangedListener);
+        }
+
         public sealed override IEnumerable<ICalibrationStep> Steps
         {
             get

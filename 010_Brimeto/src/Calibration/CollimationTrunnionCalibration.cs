@@ -103,6 +103,13 @@ class CollimationTrunnionCalibration : CollimationAndTrunnionAxisErrorCalibratio
   }
   private List<ICalibrationStep> d;
   private ICalibrationStepVector e;
+
+  public CollimationTrunnionCalibration(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, ICollimationAndTrunnionAxisErrorCalibrationProxy proxy)
+  {
+      bih = proxy;
+      b = new CalibrationStepMapper(proxySensor);
+      c = new Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor, proxy.addCalibrationStepChangedListener, proxy.removeCalibrationStepChangedListener);
+  }
   public override void EndRunCalibration(IAsyncResult asyncResult)
   {
     AsyncHelper.EndMethod(asyncResult);

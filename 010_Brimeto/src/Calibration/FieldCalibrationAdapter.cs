@@ -15,6 +15,13 @@ namespace Calibration
 
         readonly Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener> stepChangedListeners;
 
+        public FieldCalibrationAdapter(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IFieldCalibrationAutomaticProxy proxy)
+        {
+            nativeCalibration = proxy;
+            stepMapper = new CalibrationStepMapper(proxySensor);
+            stepChangedListeners = new Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor, proxy.addCalibrationStepChangedListener, proxy.removeCalibrationStepChangedListener);
+        }
+
         public sealed override System.Collections.Generic.IEnumerable<Brimeto.Ssi.Interfaces.Calibration.ICalibrationStep> Steps
         {
             get

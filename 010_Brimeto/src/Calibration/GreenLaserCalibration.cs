@@ -47,6 +47,13 @@ namespace Calibration {
     private readonly CalibrationStepMapper stepMapper;
     private ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener> stepChangedListeners;
 
+    public GreenLaserCalibration(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, IGreenHighPowerLaserCalibrationProxy proxy)
+    {
+        calibrationProxy = proxy;
+        stepMapper = new CalibrationStepMapper(proxySensor);
+        stepChangedListeners = new Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor, proxy.addCalibrationStepChangedListener, proxy.removeCalibrationStepChangedListener);
+    }
+
     public override event EventHandler<CalibrationStepChangedEventArgs> CalibrationStepChanged {
       add {
         // The mapper is handed to the shared listener on every add so that steps carried by change

@@ -262,7 +262,7 @@ namespace Calibration
             #region ISsiDisplayBeta
             if (typeof(T) == typeof(ISsiDisplayBeta))
             {
-              var iface = new SsiDisplayBetaAndroid(this, _sensorProxy.getInterface(SsiInterfaceTypeProxy.SIF_Display));
+              var iface = new SensorDisplay(this, _sensorProxy.getInterface(SsiInterfaceTypeProxy.SIF_Display));
               _interfaceDictionary.Add(typeof(ISsiDisplayBeta), iface);
               return (T)(object)iface;
             }

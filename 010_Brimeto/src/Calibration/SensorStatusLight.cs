@@ -55,7 +55,7 @@ namespace Calibration
             System.Collections.Generic.List<Brimeto.Ssi.Interfaces.StatusLight.StatusLightState> stateList = new System.Collections.Generic.List<Brimeto.Ssi.Interfaces.StatusLight.StatusLightState>();
 
             StatusLightStateVector stateVector = proxy.listSupportedStatusLightStates();
-            for(int i = 0; i<stateVector.size(); i++)
+            for(int i = 0; i<stateVector.NativeSize(); i++)
             {
                 stateList.Add(Brimeto.Ssi.DriverCommon.MappingTable<LightStateMap, Brimeto.Ssi.Interfaces.StatusLight.StatusLightState, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.StatusLightStateProxy>.Map.MapValueToKey(stateVector.getitem(i)));
             }

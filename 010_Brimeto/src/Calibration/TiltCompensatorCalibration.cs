@@ -22,6 +22,13 @@ namespace Calibration
         private List<ICalibrationStep> _steps;
         private ICalibrationStepVector _proxySteps;
 
+        public TiltCompensatorCalibration(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, ITiltCompensatorCalibrationProxy proxy)
+        {
+            _proxy = proxy;
+            _stepMap = new CalibrationStepMapper(proxySensor);
+            _bridgeListener = new Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor, proxy.addCalibrationStepChangedListener, proxy.removeCalibrationStepChangedListener);
+        }
+
         public override sealed IEnumerable<ICalibrationStep> Steps
         {
             get

@@ -238,7 +238,7 @@ namespace Calibration
             }
         }
 
-        private class MeasurementParameterTypeMap : MappingTable<MeasurementParameterTypeMap, MeasurementParameterType, MeasurementParameterTypeProxy>
+        internal class MeasurementParameterTypeMap : MappingTable<MeasurementParameterTypeMap, MeasurementParameterType, MeasurementParameterTypeProxy>
         {
             protected override void Fill()
             {
@@ -248,7 +248,7 @@ namespace Calibration
             }
         }
 
-        private class MeasurementStateMap : MappingTable<MeasurementStateMap, MeasurementState, MeasurementStateProxy>
+        internal class MeasurementStateMap : MappingTable<MeasurementStateMap, MeasurementState, MeasurementStateProxy>
         {
             protected override void Fill()
             {
@@ -258,7 +258,7 @@ namespace Calibration
             }
         }
 
-        private class MeasurementStateListener : IMeasurementStateChangedListenerProxy, IListenerBridge<MeasurementStateChangedEventArgs>
+        internal class MeasurementStateListener : IMeasurementStateChangedListenerProxy, IListenerBridge<MeasurementStateChangedEventArgs>
         {
             public IEventInvokeQueue<MeasurementStateChangedEventArgs> EventInvokeQueue { get; set; }
             

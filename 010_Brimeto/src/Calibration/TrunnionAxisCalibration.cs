@@ -42,6 +42,13 @@ namespace Calibration {
     private List<ICalibrationStep> steps;
     private ICalibrationStepVector stepVector;
 
+    public TrunnionAxisCalibration(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, ITrunnionAxisErrorCalibrationProxy proxy)
+    {
+        calibrationProxy = proxy;
+        stepMapper = new CalibrationStepMapper(proxySensor);
+        stepChangedListeners = new Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor, proxy.addCalibrationStepChangedListener, proxy.removeCalibrationStepChangedListener);
+    }
+
     /// <summary>
     /// Steps are fetched and mapped once in native order and cached; an empty native vector gives a
     /// cached empty list.

@@ -259,6 +259,10 @@ namespace Brimeto.Ssi.Interfaces.StatusLight
         Laser,
         User,
         System,
+        RedLED,
+        BlueLEDOnSpeakerHead,
+        WhiteLEDOnCamera,
+        GreenLEDOnMotorUnit,
     }
 
     /// <summary>How a status light shines.</summary>
@@ -268,6 +272,9 @@ namespace Brimeto.Ssi.Interfaces.StatusLight
         On,
         Slow,
         Fast,
+        FastIfLocked,
+        OnIfLocked,
+        OnIfUnLocked,
     }
 
     /// <summary>The setting of one status light: its state and brightness, among the states it supports.</summary>
