@@ -238,7 +238,7 @@ namespace Calibration
             }
         }
 
-        private class MeasurementParameterTypeMap : MappingTable<MeasurementParameterTypeMap, MeasurementParameterType, MeasurementParameterTypeProxy>
+        internal class MeasurementParameterTypeMap : MappingTable<MeasurementParameterTypeMap, MeasurementParameterType, MeasurementParameterTypeProxy>
         {
             protected override void Fill()
             {
@@ -248,15 +248,17 @@ namespace Calibration
             }
         }
 
-        /// <summary>
-        /// This table has no Fill override, so every state lookup depends on what the base class
-        /// provides.
-        /// </summary>
-        private class MeasurementStateMap : MappingTable<MeasurementStateMap, MeasurementState, MeasurementStateProxy>
+        internal class MeasurementStateMap : MappingTable<MeasurementStateMap, MeasurementState, MeasurementStateProxy>
         {
+            protected override void Fill()
+            {
+                Add(MeasurementState.Measuring, MeasurementStateProxy.MS_Measuring);
+                Add(MeasurementState.Idle, MeasurementStateProxy.MS_NotMeasuring);
+                Add(MeasurementState.Cancel, MeasurementStateProxy.MS_Cancelling);
+            }
         }
 
-        private class MeasurementStateListener : IMeasurementStateChangedListenerProxy, IListenerBridge<MeasurementStateChangedEventArgs>
+        internal class MeasurementStateListener : IMeasurementStateChangedListenerProxy, IListenerBridge<MeasurementStateChangedEventArgs>
         {
             public IEventInvokeQueue<MeasurementStateChangedEventArgs> EventInvokeQueue { get; set; }
             

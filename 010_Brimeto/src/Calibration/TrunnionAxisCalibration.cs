@@ -5,8 +5,6 @@ using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
-using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Calibration;
-using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Calibration.TotalStation;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.Interfaces.Calibration;
 using Brimeto.Ssi.Interfaces.TotalStation.Calibration;
@@ -26,9 +24,7 @@ namespace Calibration {
 
   using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 
-  using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Calibration;
 
-  using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Calibration.TotalStation;
 
   using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 
@@ -45,6 +41,13 @@ namespace Calibration {
     private readonly ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener> stepChangedListeners;
     private List<ICalibrationStep> steps;
     private ICalibrationStepVector stepVector;
+
+    public TrunnionAxisCalibration(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, ITrunnionAxisErrorCalibrationProxy proxy)
+    {
+        calibrationProxy = proxy;
+        stepMapper = new CalibrationStepMapper(proxySensor);
+        stepChangedListeners = new Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor, proxy.addCalibrationStepChangedListener, proxy.removeCalibrationStepChangedListener);
+    }
 
     /// <summary>
     /// Steps are fetched and mapped once in native order and cached; an empty native vector gives a

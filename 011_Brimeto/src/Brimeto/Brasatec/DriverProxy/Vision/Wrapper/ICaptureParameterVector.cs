@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
 {
 
     /// <summary>
@@ -263,6 +263,13 @@ namespace Brimeto.Brasatec.DriverProxy.Vision.Wrapper
                     currentObject = null;
                 }
                 return moveOkay;
+            }
+
+            public void Reset()
+            {
+                currentIndex = -1;
+                currentObject = null;
+                currentSize = collectionRef.Count;
             }
 
             public void Dispose()
