@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Threading.Tasks;
+using System.IO.Ports;
 
 namespace ObveDex.Mobile.Communications
 {

@@ -16,7 +16,7 @@ namespace ObveDex.Mobile.Communications
     /// <summary>
     ///     「ブルートゥース」通信クラス
     /// </summary>
-    public class BaseBluetoothCommunicator : IDisposable
+    public class BaseBluetoothCommunicator : IDisposable, Brimeto.Ssi.Connection.ICommunicator
     {
         private readonly BluetoothAdapter _bluetoothAdapter = BluetoothAdapter.DefaultAdapter;
 

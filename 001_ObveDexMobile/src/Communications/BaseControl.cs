@@ -27,7 +27,7 @@ namespace ObveDex.Mobile.Communications
         /// Posts to the UI thread and returns, though RunOnUiThread runs the delegate at once when
         /// already on that thread. Nothing runs when Activity is null.
         /// </summary>
-        public void Invoke(Delegate method, object[] @params)
+        public void Invoke(Delegate method, params object[] @params)
         {
             if (Activity != null)
                 Activity.RunOnUiThread(() => { if (method != null) method.DynamicInvoke(@params); });
@@ -36,7 +36,7 @@ namespace ObveDex.Mobile.Communications
         /// Goes through the thread pool before posting, so the delegate never runs inline. Any
         /// exception it throws is swallowed.
         /// </summary>
-        public void BeginInvoke(Delegate method, object[] @params)
+        public void BeginInvoke(Delegate method, params object[] @params)
         {
             if (this.Activity != null)
                 ThreadPool.QueueUserWorkItem(a => this.Activity.RunOnUiThread(() => { try { if (method != null)

@@ -9,6 +9,7 @@ using Android.Content;
 using Android.Hardware.Usb;
 using Android.Util;
 using Java.Lang;
+using System.IO.Ports;
 
 namespace ObveDex.Mobile.Communications
 {

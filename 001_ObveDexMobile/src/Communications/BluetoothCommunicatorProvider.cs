@@ -3,6 +3,7 @@ using System;
 using Brimeto.Ssi;
 using Android.Bluetooth;
 using Android.Content;
+using BluetoothCommunicator = ObveDex.Mobile.Communications.BaseBluetoothCommunicator;
 
 namespace ObveDex.Mobile.Communications
 {

@@ -1220,7 +1220,12 @@ namespace ObveDex.Mobile.Communications
             /// <summary>接続失敗</summary>
             Fail,
             /// <summary>電池残量低下</summary>
-            BatteryLow
+            BatteryLow,
+            /// <summary>エラー無し(None)</summary>
+            NONE = None,
+            noError = None,
+            /// <summary>接続失敗(Fail)</summary>
+            connectionError = Fail
         }
 
         /// <summary>キャリブレーション失敗で送出するイベント</summary>

@@ -7,6 +7,7 @@ using Brimeto.Vce.Common;
 using Brimeto.Vce.Common.Event;
 using Brimeto.Vce.Common.Extension;
 using Brimeto.Vce.Common.Language;
+using TPSDKCalibrationState = Brimeto.Ssi.Interfaces.Calibration.CalibrationState;
 
 namespace ObveDex.Mobile.Communications
 {

@@ -18,6 +18,7 @@ using Brimeto.Ssi.Interfaces.TotalStation.TargetAiming;
 using Brimeto.Ssi.Interfaces.Display;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
+using BluetoothCommunicator = ObveDex.Mobile.Communications.BaseBluetoothCommunicator;
 
 namespace ObveDex.Mobile.Communications
 {
@@ -381,7 +382,7 @@ namespace ObveDex.Mobile.Communications
                     var xobs = observations.GetObservation<IDistanceObservation>();
                     if (null != xobs)
                     {
-                        return xobs.SlopeDistance.HasValue;
+                        return !double.IsNaN(xobs.SlopeDistance);
                     }
                 }
             }

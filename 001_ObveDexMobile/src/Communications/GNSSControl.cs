@@ -531,7 +531,21 @@ namespace ObveDex.Mobile.Communications
             /// <summary>
             /// 電源も切断されない通信切断
             /// </summary>
-            RestartCommunication = 3
+            RestartCommunication = 3,
+            /// <summary>
+            /// 電源を切る切断(ShutDown)
+            /// </summary>
+            Shutdown = ShutDown,
+            PowerOff = ShutDown,
+            /// <summary>
+            /// 受信機を動かしたままの通常の切断(KeepRunning)
+            /// </summary>
+            LowPower = KeepRunning,
+            NoDisconnect = KeepRunning,
+            MotorDisconnect = KeepRunning,
+            FinishComm = KeepRunning,
+            Normal = KeepRunning,
+            General = KeepRunning
         }
 
         /// <inheritdoc />

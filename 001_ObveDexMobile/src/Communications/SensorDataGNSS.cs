@@ -15,6 +15,7 @@ using Brimeto.Ssi.Interfaces.Gnss.Satellites;
 using Brimeto.Ssi.Interfaces.Gnss.InertialNavigation;
 using Brimeto.Ssi.Interfaces.Calibration;
 using Brimeto.Ssi.Interfaces.Power;
+using DisconnectMode = ObveDex.Mobile.Communications.GNSSControl.DisconnectMode;
 
 namespace ObveDex.Mobile.Communications
 {

@@ -2,7 +2,7 @@ using ObveDex.Mobile.Common;
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using TSControl;
+using static ObveDex.Mobile.Communications.TSControl;
 using System.Threading.Tasks;
 
 namespace ObveDex.Mobile.Communications
@@ -73,9 +73,9 @@ namespace ObveDex.Mobile.Communications
                 {
                     if (m_MsrMode == (MsrMode)(-1))
                     {
-                        // When no mode has been set, accuracy mode 0 chooses accurate measurement
+                        // When no mode has been set, the accurate setting chooses accurate measurement
                         // and any other value chooses normal.
-                        if (App.TargetSetReg.ReadCurrent().Accuracy == (App.TargetSet.AccuracyMode)0)
+                        if (App.TargetSetReg.ReadCurrent().Accuracy == App.MeasureAccuracy.Accurate)
                             m_MsrMode = MsrMode.MSR_ACCURATE;
                         else
                             m_MsrMode = MsrMode.MSR_NORMAL;
@@ -383,7 +383,7 @@ namespace ObveDex.Mobile.Communications
                     if (mode)
                     {
                         power.CurrentPowerSourceChanged += power_CurrentPowerSourceChanged;
-                        UpdateBattery(true);
+                        UpdateBattery(true, null);
                     }
                     else
                     {

@@ -1,4 +1,5 @@
 using System;
+using System.IO.Ports;
 
 namespace ObveDex.Mobile.Communications
 {

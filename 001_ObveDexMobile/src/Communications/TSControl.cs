@@ -147,7 +147,10 @@ namespace ObveDex.Mobile.Communications
             /// TR_MOCK = 0x0800FF. SetTotalStationID routes it through SensorData rather than the
             /// data-recorder link, the same as the real Brimeto IDs.
             /// </summary>
-            TR_MOCK = ObveDex.Mobile.Communications.TSControl.BR_BRIMETOMOCK | ObveDex.Mobile.Communications.TSControl.MODEL_ETC
+            TR_MOCK = ObveDex.Mobile.Communications.TSControl.BR_BRIMETOMOCK | ObveDex.Mobile.Communications.TSControl.MODEL_ETC,
+
+            /// <summary>The Bellerio brand byte alone, compared with an ID masked by BRAND_MASK.</summary>
+            Bellerio_Nivo = ObveDex.Mobile.Communications.TSControl.BR_BELLERIO
         }
         /// <summary>プロトコル種別定義</summary>
         public enum TSProtocolType
@@ -244,7 +247,13 @@ namespace ObveDex.Mobile.Communications
             /// <summary>停止</summary>
             MSR_STABLE = 0,
             /// <summary>回転中</summary>
-            MSR_MOVING
+            MSR_MOVING,
+            /// <summary>角度取得済み(停止)</summary>
+            ANGLE_OK = MSR_STABLE,
+            /// <summary>状態を返さない機器の角度(停止として扱う)</summary>
+            COORD0 = MSR_STABLE,
+            Stabled = MSR_STABLE,
+            Moving = MSR_MOVING
         }
         /// <summary>対物鏡位置状態</summary>
         public enum AngleFace
@@ -279,7 +288,11 @@ namespace ObveDex.Mobile.Communications
             /// <summary>測距中</summary>
             ON,
             /// <summary>オートフォーカス中</summary>
-            OnFocus
+            OnFocus,
+            /// <summary>測距中(ON)</summary>
+            MEASURING = ON,
+            /// <summary>待機(OFF)</summary>
+            STOP = OFF
         }
         /// <summary>測距値有無状態</summary>
         public enum DistDataType
@@ -287,7 +300,11 @@ namespace ObveDex.Mobile.Communications
             /// <summary>測距値なし</summary>
             DIST_NONE,
             /// <summary>測距値有り</summary>
-            DIST_EXIST
+            DIST_EXIST,
+            /// <summary>測距値有り(DIST_EXIST)</summary>
+            HAVE = DIST_EXIST,
+            /// <summary>測距値なし(DIST_NONE)</summary>
+            UNKNOWN = DIST_NONE
         }
         /// <summary>測距モード</summary>
         /// <remarks>
@@ -303,7 +320,9 @@ namespace ObveDex.Mobile.Communications
             /// <summary>追従測距</summary>
             MSR_TRACKING,
             /// <summary>オートフォーカス測距</summary>
-            MSR_AUTOFOCUS
+            MSR_AUTOFOCUS,
+            /// <summary>標準測距(MSR_NORMAL)</summary>
+            STANDORD = MSR_NORMAL
         }
         /// <summary>測距ターゲット</summary>
         public enum MsrTarget
@@ -313,7 +332,11 @@ namespace ObveDex.Mobile.Communications
             /// <summary>ノンプリズムターゲット</summary>
             TARGET_DR,
             /// <summary>反射フィルムターゲット</summary>
-            TARGET_RS
+            TARGET_RS,
+            /// <summary>ガラス(キューブプリズム)ターゲット</summary>
+            CUBE_GLASS = TARGET_PR,
+            /// <summary>プリズムなし(ノンプリズム)</summary>
+            P_OFF = TARGET_DR
         }
         /// <summary>モードパターン</summary>
         /// <remarks>
@@ -360,6 +383,8 @@ namespace ObveDex.Mobile.Communications
             TILT_ONRANGE = 0,
             /// <summary>設定値範囲外</summary>
             TILT_OVERRANGE,
+            /// <summary>設定値以内(TILT_ONRANGE)</summary>
+            TILT_OK = TILT_ONRANGE,
         }
 
         //----------------------
@@ -374,7 +399,9 @@ namespace ObveDex.Mobile.Communications
             /// </summary>
             OFF,
             TCR_SINGLE,
-            TCR_DUAL
+            TCR_DUAL,
+            /// <summary>傾斜補正あり: the instruments that only switch it on or off compensate both axes.</summary>
+            ON = TCR_DUAL
         }
         /// <summary>スイッチ状態</summary>
         public enum CorrectionValue
@@ -488,6 +515,8 @@ namespace ObveDex.Mobile.Communications
             public Mobile.Common.Angle HA;
             /// <summary>VA角</summary>
             public Mobile.Common.Angle VA;
+            /// <summary>平均SD距離 (the data-recorder links' average of several readings)</summary>
+            public Mobile.Common.Distance aveSD;
         }
 
         /// <summary>電池情報構造体</summary>
@@ -510,7 +539,18 @@ namespace ObveDex.Mobile.Communications
             /// <summary>ハンドルバッテリー</summary>
             BATTERY_RIGHT,
             /// <summary>外部バッテリー</summary>
-            EXBATTERY
+            EXBATTERY,
+            /// <summary>本体(TS)からの給電</summary>
+            MAIN_TS,
+            /// <summary>内蔵バッテリー(BATTERY_LEFT)</summary>
+            BATTERY = BATTERY_LEFT,
+            Int = BATTERY_LEFT,
+            Internal = BATTERY_LEFT,
+            /// <summary>外部電源(EXBATTERY)</summary>
+            Int_And_Ext = EXBATTERY,
+            External = EXBATTERY,
+            /// <summary>USB給電: its level is reported in BatteryRight</summary>
+            USB = BATTERY_RIGHT
         }
 
         /// <summary>機種別補正仕様情報</summary>
@@ -623,7 +663,15 @@ namespace ObveDex.Mobile.Communications
             /// <summary>ロスト状態</summary>
             Lost,
             /// <summary>切続済み</summary>
-            Disconnected
+            Disconnected,
+            /// <summary>接続処理中</summary>
+            Connecting,
+            /// <summary>接続中(Connected)</summary>
+            Connect = Connected,
+            STAT_ONLINE = Connected,
+            TS_CONNECT = Connected,
+            /// <summary>ロスト状態(Lost)</summary>
+            ConnectionLost = Lost
         }
         /// <summary>Timble Access コネクション種別</summary>
         public enum TConnectionType

@@ -20,7 +20,9 @@ namespace ObveDex.Mobile.Communications
             None = 0,
             Class1,
             Class2,
-            Class3
+            Class3,
+            /// <summary>最上位の等級(Class3)</summary>
+            C1F = Class3
         }
 
         /// <summary>プリズム種別</summary>

@@ -2,7 +2,6 @@ using Brimeto.Ssi;
 using Brimeto.Ssi.Interfaces.Joystick;
 using Brimeto.Ssi.Trace;
 using ObveDex.Mobile.Common;
-using Convert = Brimeto.Vce.Common.Convert;
 
 namespace ObveDex.Mobile.Communications
 {

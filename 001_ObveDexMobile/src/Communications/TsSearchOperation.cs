@@ -2,7 +2,6 @@ using System.Threading;
 
 using Brimeto.Ssi;
 using Brimeto.Ssi.Interfaces.TotalStation.Search;
-using Convert = Brimeto.Vce.Common.Convert;
 
 namespace ObveDex.Mobile.Communications
 {

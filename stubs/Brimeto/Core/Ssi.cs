@@ -58,15 +58,13 @@ namespace Brimeto.Ssi
     }
 
     /// <summary>An instrument: its connection and its feature interfaces.</summary>
-    public interface ISensor : IDisposable
+    public interface ISensor : IDisposable, ISsiInterfaceProvider
     {
         event EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChanged;
 
         ConnectionState ConnectionState { get; }
 
         ConnectionSettings ConnectionSettings { get; }
-
-        T GetInterface<T>() where T : class;
 
         T GetInterface<T>(InterfaceType<T> interfaceType) where T : class, ISsiInterface;
 

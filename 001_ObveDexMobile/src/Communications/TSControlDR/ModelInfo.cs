@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using TSControl;
-using SensorManagerTS;
+using static ObveDex.Mobile.Communications.TSControl;
+using static ObveDex.Mobile.Communications.SensorManagerTS;
 
 namespace ObveDex.Mobile.Communications.TSControlDR
 {

@@ -3,6 +3,9 @@ using System.Threading.Tasks;
 
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
+using TsAngleData = ObveDex.Mobile.Communications.TSControl.TMeasureAngleData;
+using TsTiltCorrType = ObveDex.Mobile.Communications.TSControl.CorrectionTiltValue;
+using TsLumiguideSwitch = ObveDex.Mobile.Communications.TSControl.LumiguideSwitch;
 
 namespace ObveDex.Mobile.Communications.TSControlDR
 {

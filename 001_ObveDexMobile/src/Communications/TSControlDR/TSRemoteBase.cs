@@ -3,6 +3,10 @@ using System.Threading;
 using System.Diagnostics;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
+using TsAngleData = ObveDex.Mobile.Communications.TSControl.TMeasureAngleData;
+using TsMeasureDistData = ObveDex.Mobile.Communications.TSControl.TMeasureDistData;
+using TsTiltCorrType = ObveDex.Mobile.Communications.TSControl.CorrectionTiltValue;
+using TsLumiguideSwitch = ObveDex.Mobile.Communications.TSControl.LumiguideSwitch;
 
 namespace ObveDex.Mobile.Communications.TSControlDR
 {

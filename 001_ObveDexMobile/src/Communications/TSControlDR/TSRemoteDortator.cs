@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
-using IO.Ports;
+using System.IO.Ports;
 using ObveDex.Mobile.Common;
 using Brimeto.Ssi.StdCommon;
 using Brimeto.Ssi.Recorder.Interface;

@@ -283,7 +283,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 
         private void NormalMeasureStart()
         {
-            string command = (TargetType == CommonPr.TargetType.Prism) ? TSRemoteLeica.MeasureNormalCmd : TSRemoteLeica.MeasureAccurateCmdNP;
+            string command = (TargetType == TsMsrTargetType.TARGET_PR) ? TSRemoteLeica.MeasureNormalCmd : TSRemoteLeica.MeasureAccurateCmdNP;
             int timeoutForData = TimeoutForCmdReceived;
 
             OnMsrDistChanged(MsrDistEventType.StartNormalMsr);
@@ -293,7 +293,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 
         private void AccurateMeasureStart()
         {
-            string command = (TargetType == CommonPr.TargetType.Prism) ? TSRemoteLeica.MeasureAccurateCmd : TSRemoteLeica.MeasureAccurateCmdNP;
+            string command = (TargetType == TsMsrTargetType.TARGET_PR) ? TSRemoteLeica.MeasureAccurateCmd : TSRemoteLeica.MeasureAccurateCmdNP;
             int timeoutForData = TimeoutForCmdReceived;
 
             OnMsrDistChanged(MsrDistEventType.StartAccMsr);

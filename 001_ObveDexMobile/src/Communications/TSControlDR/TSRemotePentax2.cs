@@ -2,6 +2,7 @@ using ObveDex.Mobile.Common;
 using System;
 using System.IO.Ports;
 using System.Text.RegularExpressions;
+using TsMeasureDistData = ObveDex.Mobile.Communications.TSControl.TMeasureDistData;
 
 namespace ObveDex.Mobile.Communications.TSControlDR
 {

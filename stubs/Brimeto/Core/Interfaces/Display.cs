@@ -21,6 +21,10 @@ namespace Brimeto.Ssi.Interfaces.Display
         Enter,
         Side,
         Twist,
+        Backlight,
+        Power,
+        Wifi,
+        Laser,
     }
 
     /// <summary>A point on the display, in pixels.</summary>

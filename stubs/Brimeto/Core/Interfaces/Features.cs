@@ -95,10 +95,10 @@ namespace Brimeto.Ssi.Interfaces.Tilt
     {
         public TiltStateChangedEventArgs(TiltState state)
         {
-            State = state;
+            TiltState = state;
         }
 
-        public TiltState State { get; }
+        public TiltState TiltState { get; }
     }
 
     public interface ISsiTilt : ISsiInterface
