@@ -67,12 +67,12 @@ namespace ObveDex.Mobile.App
     /// </summary>
     public static async Task<bool> SetHA0(DataCenter dataCenter, TSControl tsControl)
     {
-      return (await IsSetHAngle(dataCenter)) && (SetHAngle(dataCenter, tsControl, 0.0.ToRadian()));
+      return (await IsSetHAngle(dataCenter)) && (SetHAngle(dataCenter, tsControl, 0.0.ToAngle()));
     }
 
     public async Task<bool> SetHA0()
     {
-      return (await IsSetHAngle(this.DataCenter)) && (SetHAngle(this.DataCenter, this.TSControl, 0.0.ToRadian()));
+      return (await IsSetHAngle(this.DataCenter)) && (SetHAngle(this.DataCenter, this.TSControl, 0.0.ToAngle()));
     }
 
     public async Task<bool> SetHAInput()

@@ -648,6 +648,13 @@ namespace ObveDex.Mobile.App
             /// and the all-enabled defaults.
             /// </summary>
             NoSearch,           //OKボタンの表示を変更するためだけに利用
+            // The names below are those the station setup views and the Android screens select by;
+            // none has a registry key or enable rule of its own.
+            Station, ControlAll, ControlSelectCode, SearchTargetPoint, SearchTargetPointFormCtrl,
+            BMPoint, ControlPoint, KnownPoint, TemporaryPoint, CalcPoint, DataFilePoint,
+            CenterLine, CenterLineSurveyPoint, CenterLine_Orientation, Boundary, GridBaseCorners,
+            Pillar, SurveyPoint, SurveyPointHeight, TopoPoint, Coord, Survey, XSection,
+            NONE, NAME, NW, BL, XYH, AEN, INPUT, OFFSETED, INTERSECTION,
         }
     }
     #endregion

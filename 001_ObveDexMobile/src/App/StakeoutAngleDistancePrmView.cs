@@ -261,7 +261,7 @@ namespace ObveDex.Mobile.App
                 ha = BasicCalc2D.TurnHAngle( ha );
                 var resultCode = BasicCalc2D.GetCoordFromOffset( stnCoord, ha, length, (Distance)0.0, height, out result );
 
-                if( result_code.SUCCESS == resultCode )
+                if( BasicCalc2D.Status.General == resultCode )
                 {
                     var coord = new SurveyCoordinate( result );
                     string pointName = ( false == string.IsNullOrEmpty( data.DefaultPointName ) ) ? data.DefaultPointName : Resources.CommonCoordType_SO;

@@ -126,7 +126,7 @@ namespace ObveDex.Mobile.App
                 Common.Coordinate intersectCoordinate = new Common.Coordinate();
                 // If no intersection is returned as Success, no boundary lines are drawn, but the
                 // four points and the stakeout points still are.
-                if (Common.Calculation.BasicCalc2D.GetIntersect2L(boudaryLine1, boudaryLine2, ref intersectCoordinate) == Common.CommonResult.Success)
+                if (Common.Calculation.BasicCalc2D.GetIntersect2L(boudaryLine1, boudaryLine2, ref intersectCoordinate) == Common.Calculation.BasicCalc2D.Status.General)
                 {
                     cadDraw.LineColorNumber = CadDraw.CadDrawColor.BlackOrWhite;
                     // Each boundary is drawn from the computed corner out to its defining point.

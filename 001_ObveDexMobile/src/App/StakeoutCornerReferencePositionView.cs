@@ -359,7 +359,7 @@ namespace ObveDex.Mobile.App
         {
             bool? calcResult = false;
             List<Coordinate> list = null;
-            if (Data.CornerType == StakeoutCornerLogic.CornerTypes.Line)
+            if (Data.CornerType == StakeoutCornerLogic.CornerStyle.Line)
             {
                 calcResult = CalcLine(ref list);
             }
@@ -429,7 +429,7 @@ namespace ObveDex.Mobile.App
                     break;
             }
 
-            if (Data.DivisionWay == StakeoutCornerLogic.DivisionWayType.Division)
+            if (Data.DivisionWay == BaseStakeoutDivisionLogic.Division_Way.Division)
             {
                 return CalcCornerCurveDivisionMain(Data.CurveStyle, distanceCurve, Data.CircleDivisionNum, ptArray, ref list);
             }

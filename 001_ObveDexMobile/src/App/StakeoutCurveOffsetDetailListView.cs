@@ -72,7 +72,7 @@ namespace ObveDex.Mobile.App
                     ListTool.AddList(string.Empty, string.Empty, ref viewList);
 
                     ListTool.AddList(Resources.CommonRoad_Radius, dataCurve.Radius, ref viewList);
-                    ListTool.AddList(Resources.RoadManagerRoad_CurveLength, dataCurve.CurveOffsetResult.ArcLength, ref viewList);
+                    ListTool.AddList(Resources.RoadManagerRoad_CurveLength, (Distance)dataCurve.CurveOffsetResult.ArcLength, ref viewList);
                     break;
                 // End point and both HA values are given, so radius and arc length come from the
                 // result.
@@ -93,8 +93,8 @@ namespace ObveDex.Mobile.App
                     ListTool.AddList(string.Format(Resources.StakeoutOffset_HA_X, "P2"), dataCurve.HA2, ref viewList);
                     ListTool.AddList(string.Empty, string.Empty, ref viewList);
 
-                    ListTool.AddList(Resources.CommonRoad_Radius, dataCurve.CurveOffsetResult.Radius, ref viewList);
-                    ListTool.AddList(Resources.RoadManagerRoad_CurveLength, dataCurve.CurveOffsetResult.ArcLength, ref viewList);
+                    ListTool.AddList(Resources.CommonRoad_Radius, (Distance)dataCurve.CurveOffsetResult.Radius, ref viewList);
+                    ListTool.AddList(Resources.RoadManagerRoad_CurveLength, (Distance)dataCurve.CurveOffsetResult.ArcLength, ref viewList);
                     break;
                 // The end point is never entered here, so it is always shown as calculated.
                 case CurvePrmWay.Radius_HA:
@@ -108,7 +108,7 @@ namespace ObveDex.Mobile.App
                     ListTool.AddList(string.Empty, string.Empty, ref viewList);
 
                     ListTool.AddList(Resources.CommonRoad_Radius, dataCurve.Radius, ref viewList);
-                    ListTool.AddList(Resources.RoadManagerRoad_CurveLength, dataCurve.CurveOffsetResult.ArcLength, ref viewList);
+                    ListTool.AddList(Resources.RoadManagerRoad_CurveLength, (Distance)dataCurve.CurveOffsetResult.ArcLength, ref viewList);
                     break;
                 // Radius and length are given, so P2's HA is taken from the result rather than
                 // from the input.

@@ -360,7 +360,7 @@ namespace ObveDex.Mobile.App
 		private static bool CalcDivisionLineMain(Common.Coordinate coordP1, Common.Coordinate coordP2, int divNum, bool outsidePoint, ref List<Common.Coordinate> list)
 		{
 			DivisionResult divisionResult = new DivisionResult();
-			if (Common.Calculation.BasicCalc2D.CalcDivision(coordP1, coordP2, divNum, out divisionResult) == Common.Calculation.DefResult.OK)
+			if (Common.Calculation.BasicCalc2D.CalcDivision(coordP1, coordP2, divNum, out divisionResult) == Common.Calculation.BasicCalc2D.Status.General)
 			{
 				//計算結果をリストに設定
 				GetDivisionResults(divNum, divisionResult, outsidePoint, ref list);
@@ -384,7 +384,7 @@ namespace ObveDex.Mobile.App
 		private static bool CalcDivisionLinePitchMain(Common.Coordinate coordP1, Common.Coordinate coordP2, Common.Distance pitch, bool outsidePoint, ref List<Common.Coordinate> list)
 		{
 			DivisionResult divisionResult = new DivisionResult();
-			if (Common.Calculation.BasicCalc2D.CalcDivision(coordP1, coordP2, pitch, out divisionResult) == Common.Calculation.DefResult.OK)
+			if (Common.Calculation.BasicCalc2D.CalcDivision(coordP1, coordP2, pitch, out divisionResult) == Common.Calculation.BasicCalc2D.Status.General)
 			{
 				//計算結果をリストに設定
 				GetDivisionResults((int)((double)coordP1.CalcHorizontalDistance(coordP2) / (double)pitch), divisionResult, outsidePoint, ref list);

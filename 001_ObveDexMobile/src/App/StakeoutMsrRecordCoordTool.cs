@@ -310,9 +310,9 @@ namespace ObveDex.Mobile.App
 
 			//　記録開始
 			log.LogChildStkCoord(
-					target: stakeoutInfo.TargetCoordinate,
+					coord: stakeoutInfo.TargetCoordinate,
 					rawData: stakeoutInfo.RawData,
-					measure: stakeoutInfo.MeasureCoordinate,
+					measureCoord: stakeoutInfo.MeasureCoordinate,
 					dataCenter: dataCenter
 				);
 		}
@@ -334,9 +334,9 @@ namespace ObveDex.Mobile.App
 			log.LogEnd();
 
 			log.LogChildStkRoad(
-					target: stakeoutInfo.TargetCoordinate,
+					coord: stakeoutInfo.TargetCoordinate,
 					rawData: stakeoutInfo.RawData,
-					measure: stakeoutInfo.MeasureCoordinate,
+					measureCoord: stakeoutInfo.MeasureCoordinate,
 					dataCenter: dataCenter
 				);
 		}
@@ -384,11 +384,11 @@ namespace ObveDex.Mobile.App
 			Coordinate calcYt = RoundCalc.Subtract(stakeoutInfo.MeasureCoordinate.Coordinate, basePosition.Coordinate);
 			bool endPoint = OffsetLogicData.ReferencePositionType == ReferencePositionType.EndPoint ? true : false;
 			log.LogChildStkOffset(
-					target: stakeoutInfo.TargetCoordinate,
+					coord: stakeoutInfo.TargetCoordinate,
 					rawData: stakeoutInfo.RawData,
-					measure: stakeoutInfo.MeasureCoordinate,
-					endPoint: endPoint,
-					zt: calcYt.Z,
+					measureCoord: stakeoutInfo.MeasureCoordinate,
+					selectWayRefPoint: endPoint,
+					diffH: calcYt.Z,
 					dataCenter: dataCenter
 				);
 		}
@@ -409,9 +409,9 @@ namespace ObveDex.Mobile.App
 
 			//　杭打ち記録
 			log.LogChildStkAngldstn(
-					target: stakeoutInfo.TargetCoordinate,
+					coord: stakeoutInfo.TargetCoordinate,
 					rawData: stakeoutInfo.RawData,
-					measure: stakeoutInfo.MeasureCoordinate,
+					measureCoord: stakeoutInfo.MeasureCoordinate,
 					dataCenter: dataCenter
 				);
 		}
@@ -445,9 +445,9 @@ namespace ObveDex.Mobile.App
 
 			//　杭打ち記録
 			log.LogChildStkCornerL(
-					target: stakeoutInfo.TargetCoordinate,
+					coord: stakeoutInfo.TargetCoordinate,
 					rawData: stakeoutInfo.RawData,
-					measure: stakeoutInfo.MeasureCoordinate,
+					measureCoord: stakeoutInfo.MeasureCoordinate,
 					dataCenter: dataCenter
 				);
 		}
@@ -462,9 +462,9 @@ namespace ObveDex.Mobile.App
 
 			//　杭打ち記録
 			log.LogChildStkCornerC(
-					target: stakeoutInfo.TargetCoordinate,
+					coord: stakeoutInfo.TargetCoordinate,
 					rawData: stakeoutInfo.RawData,
-					measure: stakeoutInfo.MeasureCoordinate,
+					measureCoord: stakeoutInfo.MeasureCoordinate,
 					dataCenter: dataCenter
 				);
 		}
@@ -485,9 +485,9 @@ namespace ObveDex.Mobile.App
 
 			//　杭打ち記録
 			log.LogChildStkDivision(
-					target: stakeoutInfo.TargetCoordinate,
+					coord: stakeoutInfo.TargetCoordinate,
 					rawData: stakeoutInfo.RawData,
-					measure: stakeoutInfo.MeasureCoordinate,
+					measureCoord: stakeoutInfo.MeasureCoordinate,
 					dataCenter: dataCenter
 				);
 		}

@@ -215,7 +215,7 @@ namespace ObveDex.Mobile.App
 			coordinatePrmIO.Read();
             // The azimuth zone is a static setting of BasicCalc2D and affects all later angle
             // calculations, not just this station.
-            BasicCalc2D.AzZone = (coordinatePrmIO.Azimuth == Mobile.Common.AzimuthType.Deg360_0) ? BasicCalc2D.Az_Zone.AzZone_360 : BasicCalc2D.Az_Zone.AzZone_360PLUS;
+            BasicCalc2D.AzZone = (coordinatePrmIO.Azimuth == CoordinatePrmIO.AzimuthDirection.North) ? BasicCalc2D.Az_Zone.AzZone_360 : BasicCalc2D.Az_Zone.AzZone_360PLUS;
 
 		
 			// SetSetupDone(false) sets the instrument coordinate to 0,0,0, so a new station has

@@ -72,7 +72,7 @@ namespace ObveDex.Mobile.App {
             debug.Read();
             // The angle is sent to the instrument only when the debug settings select the Brimeto
             // link; otherwise this returns true without changing anything.
-            if (debug.CommWay == DebugPrmIO.CommWay.Brimeto) {             //一応チェック
+            if (debug.CommWay == DebugWay.Normal) {             //一応チェック
                 try {
                     // The station is backed up and restored after DoEvents so that handlers run
                     // during event processing cannot leave it changed; only SetupDone is then set.

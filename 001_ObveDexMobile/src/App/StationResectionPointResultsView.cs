@@ -160,7 +160,7 @@ namespace ObveDex.Mobile.App
         /// </summary>
         public override void OnInitialzeView()
         {
-            if (Data.Prm.ResectionBSDefaultPoint == PrmResectionBSDefaultPoint.First)
+            if (Data.Prm.ResectionBSDefaultPoint == StationSetupPrmIO.ResectionBSDefaultPointType.FirstPoint)
             {
                 // With no checked row, FindIndex gives -1, which the Index setter keeps as -1;
                 // AddStack then falls back to row 0.
@@ -188,8 +188,9 @@ namespace ObveDex.Mobile.App
             if (resectionArray != null && viewBSSelect != null)
             {
                 viewBSSelect.StackList.Clear();
+                var stackList = viewBSSelect.StackList;
                 resectionArray.FindAll(list => list.Checked).ForEach(item  =>
-                    viewBSSelect.StackList.Add(new SelectItemData(item.Coord, item.Coord.PointName))
+                    stackList.Add(new SelectItemData(item.Coord, item.Coord.PointName))
                 ); //後視点のスタックを作成
 
                 // 結果が選択されてない場合はリストの先頭を設定する

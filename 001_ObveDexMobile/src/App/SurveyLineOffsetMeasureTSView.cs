@@ -116,7 +116,7 @@ namespace ObveDex.Mobile.App
             Coordinate p1, p2;
             // When the reference is the line end, P2 becomes the origin and P1 the direction
             // point.
-            if (data.ReferencePositionType == StakeoutLineOffsetLogic.Reference_Position.Line_Begin)
+            if (data.ReferencePositionType == ReferencePositionType.StartPoint)
             {
                 p1 = data.CoordP1.Coordinate;
                 p2 = data.CoordP2.Coordinate;
@@ -128,7 +128,7 @@ namespace ObveDex.Mobile.App
             }
             BasicCalc2D.Status status = BasicCalc2D.CalcLineOffset(p1, p2, data.CoordPT.Coordinate, out LineOffsetResult result);
             // 終点基準の場合の符号調整
-            if (data.ReferencePositionType != StakeoutLineOffsetLogic.Reference_Position.Line_Begin)
+            if (data.ReferencePositionType != ReferencePositionType.StartPoint)
             {
                 // This runs even when the status is a failure, so a DataEmpty sentinel is negated
                 // as well; the display shows values only on success.

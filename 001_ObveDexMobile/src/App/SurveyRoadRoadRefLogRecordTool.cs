@@ -1,3 +1,4 @@
+using ObveDex.Mobile.Common;
 namespace ObveDex.Mobile.App
 {
     /// <summary>

@@ -852,9 +852,9 @@ namespace ObveDex.Mobile.App
                 DbCoordinate work = dataCenter.CoordinateControlList.ListXSecRoad[index];
                 if (work != null)
                 {
-                    // Only entries whose point type has the CAD_STAKEOUT_EVENT bit set are
+                    // Only entries whose point type has the stakeout-point bit set are
                     // returned. Other entries and out-of-range indexes give null.
-                    if ((work.PointType & Coordinate.PointTypeEnum.CAD_STAKEOUT_EVENT) > 0)
+                    if ((work.PointType & SurveyCoordinate.PointType.StakeoutPoint) > 0)
                     {
                         return CoordinateControl.ConvertToSurveyCoordinate(work);
                     }

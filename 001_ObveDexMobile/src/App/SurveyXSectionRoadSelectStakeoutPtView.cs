@@ -349,7 +349,7 @@ namespace ObveDex.Mobile.App
                 foreach (CadEntity ent in entList)
                 {
                     //点のみ
-                    if (ent.Type == CadEntity.EntType.POINT)
+                    if (ent.Type == CadEntity.EntityType.Point)
                     {
                         CadPointEntity ptEnt = ent as CadPointEntity;
                         if (ptEnt != null)

@@ -280,7 +280,7 @@ namespace ObveDex.Mobile.App
             xSecData.AddToDBLocalStation();
             xSecData.TSRawDataBM.CoordID = xSecData.CoordHeightRefPoint.CoordID;
             xSecData.AddToDB(xSecData.XMeasurePntBM, xSecData.TSRawDataBM);
-            if (xSecData.XSectionBSPoint == XSecWidthCalc.BS
+            if (xSecData.XSectionBSPoint == XSectionBSPoint.Center
                 && xSecData.XSectionHeightRefPoint == XSectionHeightRefPoint.Benchmark)
             {
                 // Center height is the benchmark Z plus the benchmark to backsight height

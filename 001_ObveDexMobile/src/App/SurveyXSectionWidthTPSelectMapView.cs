@@ -77,7 +77,7 @@ namespace ObveDex.Mobile.App
             {
                 if (item != null)
                 {
-                    if (item.Type == CadEntity.TypeOfCad.Point)
+                    if (item.Type == CadEntity.EntityType.Point)
                     {
                         // The first point entity that maps to a turning point wins; the rest are
                         // ignored.

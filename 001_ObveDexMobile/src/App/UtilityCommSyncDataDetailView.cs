@@ -88,7 +88,7 @@ namespace ObveDex.Mobile.App
                 //反射プリズム定数
                 if (syncData.PrismConstDR != Distance.DataEmpty)
                 {
-                    vtd = new ViewDetail(Resources.TargetSet_PrismConst, AppResources.ToString_PrismConst(syncData.PrismConstDR));
+                    vtd = new ViewDetail(Resources.TargetSet_PrismConst, AppResources.ToString_PrismConst(syncData.PrismConstDR, 1.0));
                     viewList.Add(vtd);
                 }
                 //ターゲット
@@ -133,7 +133,7 @@ namespace ObveDex.Mobile.App
                 //反射プリズム定数
                 if (syncData.PrismConstTS != Distance.DataEmpty)
                 {
-                    vtd = new ViewDetail(Resources.TargetSet_PrismConst, AppResources.ToString_PrismConst(syncData.PrismConstTS));
+                    vtd = new ViewDetail(Resources.TargetSet_PrismConst, AppResources.ToString_PrismConst(syncData.PrismConstTS, 1.0));
                     viewList.Add(vtd);
                 }
                 //ターゲット

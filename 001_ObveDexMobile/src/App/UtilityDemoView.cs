@@ -134,7 +134,7 @@ namespace ObveDex.Mobile.App
             }
             scriptList = new List<string>();
             int lineNum = 0;
-            DemoScriptAnalysis.ErrType result = scriptUtility.AnalysisList(DemoList, ref scriptList, out lineNum);
+            DemoScriptAnalysis.ErrType result = scriptUtility.AnalysisList(DemoList, ref scriptList, ref lineNum);
             if (result != DemoScriptAnalysis.ErrType.Succeeded)
             {
                 MesBox.ShowError("Error:" + result.ToString());
@@ -284,7 +284,7 @@ namespace ObveDex.Mobile.App
 
         private void stopLight()
         {
-            if (TSControl.ConnectionState == TSControl.TsConnectionState.CONNECT_COMPLETION)
+            if (TSControl.ConnectionState == TSControl.TConnectionState.Connected)
             {
                 TSControl.LaserPointer = TSControl.HardwareSwitch.OFF;
                 TSControl.Tracklight = TSControl.TracklightSwitch.OFF;

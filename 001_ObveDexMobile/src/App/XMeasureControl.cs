@@ -230,7 +230,7 @@ namespace ObveDex.Mobile.App
 
 		#endregion
 
-		public List<XMeasurePnt> SearchDbByParentID(int xMeasurePntsID, int? parentID)
+		public List<XMeasurePnt> SearchDbByParentID(int xMeasurePntsID, int? parentID = null)
 		{
 			return ConvertToListDc(DbXMeasurePnt.SearchDbByParentID(this.m_Instance.DBConnection, xMeasurePntsID, parentID));
 		}

@@ -570,10 +570,10 @@ namespace ObveDex.Mobile.App
 							CoordinateControl.RemoveFromGlobalList (instance, coordID.Value);
 							DbCoordinate.DeleteFromDB (instance.DBConnection, coordID.Value);
 						}
-						// Raw data from the current station is deleted with the plain overload.
+						// Raw data from the current station is deleted with delEmptyStation false.
 						// Data from any other station uses the overload that takes true.
 						if (tsRawData.StationID == instance.CurrentStation.StationID) {
-							tsRawData.DeleteFromDB (instance.DBConnection);
+							tsRawData.DeleteFromDB (instance.DBConnection, false);
 						} else {
 							tsRawData.DeleteFromDB (instance.DBConnection,true);
 						}

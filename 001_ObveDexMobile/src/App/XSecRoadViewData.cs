@@ -89,7 +89,7 @@ namespace ObveDex.Mobile.App
             // The sign is dropped; a value of -1.25 is shown as 1.25, and the side or direction
             // has to come from subPrefix.
             double val = Math.Abs(input);
-            return string.Format("{0} {1}", AppResources.ToString(val), subPrefix);
+            return string.Format("{0} {1}", AppResources.ToString((Distance)val), subPrefix);
         }
         #endregion public
     }

@@ -37,6 +37,25 @@ namespace ObveDex.Mobile.App
             Normal_Left,
         }
 
+        /// <summary>
+        /// MsrState of a backsight: 0 when a prism was sighted off the section, 1 when the
+        /// instrument stands on the section and only angles were taken (as XSecWidthData.SetMsrState
+        /// stores them).
+        /// </summary>
+        public enum MeasuringState
+        {
+            Prism,
+            AngleHV,
+        }
+
+        /// <summary>
+        /// PointType of a benchmark sighting (XSectionBSPoint.BenchMark).
+        /// </summary>
+        public enum PntType
+        {
+            BenchMark = 32,
+        }
+
         public XSecWidthCalc(DataCenter dataCenter)
         {
             DataCenter = dataCenter;
@@ -228,7 +247,7 @@ namespace ObveDex.Mobile.App
 
                         // With only angles measured (AngleHV), the instrument height is taken off
                         // as well. If no station is found it subtracts DataEmpty.
-                        if (pntBS.MsrState == MeasureState.AngleHV)
+                        if (pntBS.MsrState == (int)MeasuringState.AngleHV)
                         {
                             height -= GetHeightInstrument(dataCenter, tsRawDataFS);
                         }
@@ -527,7 +546,7 @@ namespace ObveDex.Mobile.App
                         var HeightBMtoBS = CalcBMtoBS_dH(tsRawDataBS, tsRawDataFS);
                         Distance height = xMeasurePnts.HeightInput + HeightBMtoBS;
 
-                        if (pntBS.MsrState == MeasureState.AngleHV)
+                        if (pntBS.MsrState == (int)MeasuringState.AngleHV)
                         {
                             height -= GetHeightInstrument(dataCenter, tsRawDataFS);
                         }

@@ -536,12 +536,12 @@ namespace ObveDex.Mobile.App
             bool bRet = false;
             System.Collections.Generic.List<DbGmElement> list = instance.CoordinateControlList.ListGM;
             // Starts at 1 so each element can be compared with its predecessor. A bend means two
-            // consecutive Element entries meet at this distance with different tangent angles.
+            // consecutive straight elements meet at this distance with different tangent angles.
             for (int i = 1; i < list.Count; i++)
             {
                 if (RoundCalc.Subtract(list[i].CumulativeDist, cumulativeDist) == 0.0d &&
-                    list[i].LineType == CoordinateControlList.LineType.Element &&
-                    list[i - 1].LineType == CoordinateControlList.LineType.Element &&
+                    list[i].LineType == LineElementType.StraightLine &&
+                    list[i - 1].LineType == LineElementType.StraightLine &&
                     RoundCalc.Subtract(list[i].TangentAngle, list[i - 1].TangentAngle) != 0.0d)
                 {
                     bRet = true;
