@@ -12,6 +12,8 @@ namespace ObveDex.Mobile.App
     public enum MenuItem
     {
       HA0Set,
+      // Names the Android screens use.
+      SetHA0 = HA0Set,
     }
 
     public SetupHorizontalAngleView(DataCenter dataCenter)

@@ -26,7 +26,9 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             /// <summary>放HA0設定</summary>
-            HA0Set
+            HA0Set,
+            // Names the Android screens use.
+            CheckConnection = HA0Set,
         }
         private StakeoutAngleDistanceLogic Data { get; set; }
 

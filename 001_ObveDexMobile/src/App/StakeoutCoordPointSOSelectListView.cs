@@ -33,7 +33,10 @@ namespace ObveDex.Mobile.App
             CheckAllON = 10,
 
             /// <summary> CheckAll オフ </summary>
-            CheckAllOFF
+            CheckAllOFF,
+            // Names the Android screens use.
+            SelectAll = CheckAllON,
+            DeselectAll = CheckAllOFF,
         }
         #endregion
 

@@ -308,6 +308,9 @@ namespace ObveDex.Mobile.App
 			CheckAllON = 10,	// チェックオール表示にする
 			CheckAllOFF = 11,	// チェックオールを非表示にする
 			
+			// Names the Android screens use.
+			SelectAll = CheckAllON,
+			DeselectAll = CheckAllOFF,
 		}
 
 		public override List<Mobile.Common.SelectItemData> OptionMenuDatas

@@ -14,7 +14,9 @@ namespace ObveDex.Mobile.App
     {
         public enum OptionMenuItem
         {
-            StakeoutList = 10
+            StakeoutList = 10,
+            // Names the Android screens use.
+            SODetailSelction = StakeoutList,
         }
 
 

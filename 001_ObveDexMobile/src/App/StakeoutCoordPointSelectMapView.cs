@@ -15,7 +15,9 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             /// <summary> 杭出し Item </summary>
-            StakeoutList = 10
+            StakeoutList = 10,
+            // Names the Android screens use.
+            SODetailSelction = StakeoutList,
         }
 
         #endregion

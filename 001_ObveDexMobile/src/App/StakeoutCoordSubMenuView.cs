@@ -17,7 +17,10 @@ namespace ObveDex.Mobile.App
             /// <summary>単点入力</summary>
             CoordPoint,
             /// <summary>一覧入力</summary>
-            CoordList
+            CoordList,
+            // Names the Android screens use.
+            Current = CoordPoint,
+            Destination = CoordList,
         }
         /// <summary>
         /// Offers staking out coordinates either as a single entered point or chosen from a list.

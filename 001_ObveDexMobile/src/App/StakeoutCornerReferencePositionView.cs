@@ -654,6 +654,8 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Station,
+            // Names the Android screens use.
+            StationSetup = Station,
         }
 
         #endregion

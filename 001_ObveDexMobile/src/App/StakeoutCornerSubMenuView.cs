@@ -17,7 +17,10 @@ namespace ObveDex.Mobile.App
             /// <summary>登録済み点指定</summary>
             SelectFromDB,
             /// <summary>観測</summary>
-            Survey
+            Survey,
+            // Names the Android screens use.
+            Measure = Survey,
+            Stakeout = SelectFromDB,
         }
         public StakeoutCornerSubMenuView()
         {

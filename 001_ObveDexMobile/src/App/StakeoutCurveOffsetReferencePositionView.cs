@@ -395,6 +395,9 @@ namespace ObveDex.Mobile.App
             /// ステーション
             /// </summary>
             Station = 0,
+            // Names the Android screens use.
+            StationSetup = Station,
+            StationSetting = Station,
         }
 
         /// <summary>

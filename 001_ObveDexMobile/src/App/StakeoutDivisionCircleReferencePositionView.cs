@@ -389,7 +389,9 @@ namespace ObveDex.Mobile.App
 
         public enum OptionMenuItem
         {
-            Station
+            Station,
+            // Names the Android screens use.
+            StationSetup = Station,
         }
         public override List<SelectItemData> OptionMenuDatas
         {

@@ -751,7 +751,9 @@ namespace ObveDex.Mobile.App
 		#region オプションメニュー
 		public enum OptionMenuItem
 		{
-			Station
+			Station,
+			// Names the Android screens use.
+			StationSetup = Station,
 		}
 
 		public override List<Common.SelectItemData> OptionMenuDatas

@@ -53,7 +53,12 @@ namespace ObveDex.Mobile.App
 		public enum MenuItem
 		{
 			Msr = 0,        //	測定
-			Coord = 1       //	座標
+			Coord = 1,       //	座標
+			// Names the Android screens use.
+			Local = Msr,
+			Wld = Coord,
+			InitialPoint = Msr,
+			FinalPoint = Coord,
 		}
 
 	}

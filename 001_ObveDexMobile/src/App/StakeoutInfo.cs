@@ -18,7 +18,7 @@ namespace ObveDex.Mobile.App
         /// <param name="stakeoutType">放出点列挙</param>
         public StakeoutInfo(
             SurveyCoordinate stakeoutCoordinate,
-            CoordinateControl.StakeoutType stakeoutType) 
+            CoordinateControl.StakeoutType stakeoutType = CoordinateControl.StakeoutType.StakeoutCoord) 
         {
             TargetCoordinate = stakeoutCoordinate;
             // The measured point starts as a new empty coordinate rather than null, so Clear and

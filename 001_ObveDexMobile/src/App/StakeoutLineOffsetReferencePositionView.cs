@@ -279,6 +279,8 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Station,			// 測点設置
+            // Names the Android screens use.
+            StationSetup = Station,
         }
 
         #endregion

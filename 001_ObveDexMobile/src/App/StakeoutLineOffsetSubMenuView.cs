@@ -18,7 +18,12 @@ namespace ObveDex.Mobile.App
         public enum MenuItem
         {
             SelectFromDB = 0,
-            Survey
+            Survey,
+            // Names the Android screens use.
+            BaseLine = Survey,
+            BaseCoord = SelectFromDB,
+            GNSSRefPoint = Survey,
+            PointToSetting = SelectFromDB,
         }
 
         // *-*-* Constructor *-*-*

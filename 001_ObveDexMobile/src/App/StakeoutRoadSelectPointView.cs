@@ -1234,7 +1234,10 @@ namespace ObveDex.Mobile.App
         {
             Station,
             Prev,
-            Next
+            Next,
+            // Names the Android screens use.
+            StationSetup = Station,
+            Previous = Prev,
         }
         /// <summary>
         /// Converts a coordinate into a road position and then shifts the offset distance so it is

@@ -18,6 +18,9 @@ namespace ObveDex.Mobile.App
         {
             CoordPoint,
             CoordList,
+            // Names the Android screens use.
+            LineStakeout = CoordPoint,
+            CurveStakeout = CoordList,
         }
 
         /// <summary>

@@ -38,6 +38,10 @@ namespace ObveDex.Mobile.App
             BenchMark = 3,
             BSCheck = 4,
             StationInfo = 5,
+            // Names the Android screens use.
+            KnownPoint = KnowPoint,
+            Benchmark = BenchMark,
+            Infomation = StationInfo,
         };
 
         private DataCenter DataCenter

@@ -133,6 +133,9 @@ namespace ObveDex.Mobile.App
             /// 横断スパンの設定
             /// </summary>
             Span = 10,
+            // Names the Android screens use.
+            XsecitonSpanConfigutation = Span,
+            Setting,
         }
     }
 }

@@ -24,6 +24,9 @@ namespace ObveDex.Mobile.App
             /// 基準点
             /// </summary>
             RoadRef,
+            // Names the Android screens use.
+            StakeoutRoadPoint = WidthStake,
+            SurveyRoadReference = RoadRef,
         };
         #endregion
 

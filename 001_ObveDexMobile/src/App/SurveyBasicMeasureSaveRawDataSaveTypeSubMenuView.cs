@@ -24,6 +24,9 @@ namespace ObveDex.Mobile.App
 			RecordRawData,
 
 			StationSetup,
+			// Names the Android screens use.
+			CreateLastStation = RecordRawData,
+			SetUpStation = StationSetup,
 		}
 		#endregion
 

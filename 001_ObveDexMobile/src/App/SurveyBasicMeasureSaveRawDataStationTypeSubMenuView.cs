@@ -19,6 +19,9 @@ namespace ObveDex.Mobile.App
 			
 			/// <summary>ダミー局設置</summary>
 			InputDumyStation,
+			// Names the Android screens use.
+			LastStation = UseLastStation,
+			DummyStation = InputDumyStation,
 		}
 
 		#region Constructors

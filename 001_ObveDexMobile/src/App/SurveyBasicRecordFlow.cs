@@ -25,6 +25,15 @@ namespace ObveDex.Mobile.App
 			Header_Nont,
 			CoordinateInput = SaveCoord,
 			TeigiKent = RecordRaw,
+			// Names the Android screens use.
+			ManualMeasure,
+			UseSaveData = SaveCoord,
+			Code = SaveCoord,
+			ModuleCoordinate = SaveCoord,
+			RecordType = RecordRaw,
+			Raw = RecordRaw,
+			ModuleRawData = RecordRaw,
+			DataSaveMethods = Header_Nont,
     }
 		
 		

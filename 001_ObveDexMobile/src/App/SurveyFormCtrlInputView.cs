@@ -231,7 +231,11 @@ base(dataCenter, data, formCtrlData)
             Prev,
 
             /// <summary> 後断面 </summary>
-            Next
+            Next,
+            // Names the Android screens use.
+            StationSetup = Station,
+            PrevXc = Prev,
+            NextXc = Next,
         }
 
 

@@ -26,6 +26,10 @@ namespace ObveDex.Mobile.App
             /// ユーザデータ計測
             /// </summary>
             User,
+            // Names the Android screens use.
+            FormCtrlXSectionType_VariationCut,
+            FormCtrlXSectionType_FormBuriedPosition,
+            FormCtrlXSectionType_SubdeviationOfMovableBearings,
         }
 
         #region コンストラクタ

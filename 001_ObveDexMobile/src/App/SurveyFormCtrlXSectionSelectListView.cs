@@ -97,6 +97,12 @@ namespace ObveDex.Mobile.App
             /// 検測済み
             /// </summary>
             Measured,
+            // Names the Android screens use.
+            All,
+            RoadSelectMenu = RoadSelect,
+            XSectionSelect = RoadSelect,
+            MeasurementForword = UnMeasured,
+            MeasurementBackward = Measured,
         }
 
         public override List<SelectItemData> OptionMenuDatas
@@ -131,6 +137,9 @@ namespace ObveDex.Mobile.App
             /// 地図
             /// </summary>
             Map,
+            // Names the Android screens use.
+            DetailMenu = Detail,
+            MapMenu = Map,
         }
         public override List<SelectItemData> PopupMenu
         {

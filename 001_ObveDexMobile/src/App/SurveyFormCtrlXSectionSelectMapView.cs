@@ -19,6 +19,10 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             RoadSelect,
+            // Names the Android screens use.
+            All,
+            RoadSelectMenu = RoadSelect,
+            XSectionSelect = RoadSelect,
         }
         #endregion
 

@@ -30,6 +30,10 @@ namespace ObveDex.Mobile.App
             /// 参照点計測起動
             /// </summary>
             Survey,
+            // Names the Android screens use.
+            FromInputting = SelectFromDB,
+            PointToSetting = SelectFromDB,
+            GNSSRefPoint = Survey,
         }
 
         public override void OnInitialzeView()

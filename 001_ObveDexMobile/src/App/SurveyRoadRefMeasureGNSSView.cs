@@ -20,6 +20,10 @@ namespace ObveDex.Mobile.App
 			/// the span setting.
 			/// </summary>
 			Span = 10,
+			// Names the Android screens use.
+			XsecitonSpanConfigutation = Span,
+			XSECTION_SPAN = Span,
+			Setting,
 		}
 
 		/// <summary>Data</summary>

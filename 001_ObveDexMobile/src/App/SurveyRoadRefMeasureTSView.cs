@@ -22,7 +22,11 @@ namespace ObveDex.Mobile.App
 			/// <summary>
 			/// 橫断幅設定
 			/// </summary>
-			Span = 10
+			Span = 10,
+			// Names the Android screens use.
+			XsecitonSpanConfigutation = Span,
+			XSECTION_SPAN = Span,
+			Setting,
 		}
 
 		/// <summary>

@@ -490,7 +490,11 @@ namespace ObveDex.Mobile.App
             /// 無接点測定。
             /// </summary>
             /// <remarks></remarks>
-            REM
+            REM,
+            // Names the Android screens use.
+            RemoteRDM = RDM_Radial,
+            RemotePhotoGram = RDM_Continu,
+            RemoteREM = REM,
         }
 
         /// <summary>

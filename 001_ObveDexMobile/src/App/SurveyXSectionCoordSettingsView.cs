@@ -13,6 +13,8 @@ namespace ObveDex.Mobile.App
 		public enum OptionMenuItem
 		{
 			Station,
+			// Names the Android screens use.
+			StationSetup = Station,
 		}
 		#endregion
 

@@ -54,6 +54,19 @@ namespace ObveDex.Mobile.App
             /// 断面　最初の点パラメータタブ
             /// </summary>
             SurveyXSectionWidthFirstPrmTabFragment,
+            // Names the Android screens use.
+            Main,
+            View,
+            Normal,
+            Station,
+            XS_BS,
+            XS_BS_BM,
+            FS_WIDTH,
+            FS_2WIDTH,
+            SetInterval,
+            SettingHeight,
+            SettingCalibration,
+            XSectionManageListEdit,
         }
 
         #region プロパティ

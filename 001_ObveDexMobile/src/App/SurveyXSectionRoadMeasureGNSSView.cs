@@ -19,6 +19,9 @@ namespace ObveDex.Mobile.App
 		{
 			Next,
 			Pole,
+			// Names the Android screens use.
+			OffsetSetup = Next,
+			RestartPoint = Pole,
 		}
 		#endregion
 

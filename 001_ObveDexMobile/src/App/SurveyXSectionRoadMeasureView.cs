@@ -18,6 +18,9 @@ namespace ObveDex.Mobile.App
 			Next,
 			StationSetup,
 			Pole,
+			// Names the Android screens use.
+			OffsetSetup = Next,
+			RestartPoint = Pole,
 		}
 		#endregion
 

@@ -30,6 +30,11 @@ namespace ObveDex.Mobile.App
             Prev,
             Next,
             Pole,
+            // Names the Android screens use.
+            StationSetup = Station,
+            PrevXSection = Prev,
+            NextXSection = Next,
+            PoleRegist = Pole,
         }
 
         /// <summary>

@@ -168,6 +168,8 @@ namespace ObveDex.Mobile.App
             /// 器械点設置
             /// </summary>
             Station,
+            // Names the Android screens use.
+            StationSetup = Station,
         }
 
         #endregion

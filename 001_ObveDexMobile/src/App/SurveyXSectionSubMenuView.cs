@@ -26,6 +26,10 @@ namespace ObveDex.Mobile.App
             /// 測線オフセット（幅）
             /// </summary>
             XSEC_WL,
+            // Names the Android screens use.
+            COORD_SETTING = XSEC_CoordData,
+            LINE_ADD = XSEC_RoadData,
+            COORD_SHOW = XSEC_WL,
         }
 
         #region ビュー定義

@@ -17,7 +17,11 @@ namespace ObveDex.Mobile.App
         /// </summary>
         public enum OptionMenuItem
         {
-            Next = 0, StationSetup = 1, Pole = 2
+            Next = 0, StationSetup = 1, Pole = 2,
+            // Names the Android screens use.
+            NEXT = Next,
+            FINISH = StationSetup,
+            POLE = Pole,
         }
         #region コンストラクタ・初期化
         public SurveyXSectionWidthMeasureFSView(DataCenter dataCenter, TSControl tsControl, TargetSetData targetSet, 

@@ -55,7 +55,11 @@ namespace ObveDex.Mobile.App
         {
             Next,
             StationSetup,
-            Pole
+            Pole,
+            // Names the Android screens use.
+            NextXSection = Next,
+            StationReset = StationSetup,
+            ShowPoleManage = Pole,
         }
 
 

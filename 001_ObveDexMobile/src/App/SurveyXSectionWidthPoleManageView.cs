@@ -12,7 +12,11 @@ namespace ObveDex.Mobile.App
     {
         public enum OptionMenuItem
         {
-            Next = 0, StationSetup = 1, Pole = 2
+            Next = 0, StationSetup = 1, Pole = 2,
+            // Names the Android screens use.
+            NEXT = Next,
+            FINISH = StationSetup,
+            POLE = Pole,
         }
         #region コンストラクタ・初期化
         public SurveyXSectionWidthPoleManageView(DataCenter dataCenter, BaseLogicData data, bool flag, bool addOptionMenu)

@@ -758,7 +758,12 @@ namespace ObveDex.Mobile.App
             SelTP,
             MeasureBS,
             SelMsrType,
-            Error
+            Error,
+            // Names the Android screens use.
+            FormSetting = SelTP,
+            TPMeasure = MeasureBS,
+            NoHeight = SelMsrType,
+            Reset = Error,
         }
     }
 }

@@ -234,7 +234,10 @@ namespace ObveDex.Mobile.App
 
         public enum HeightPageResult
         {
-            Success, BenchMark, Error
+            Success, BenchMark, Error,
+            // Names the Android screens use.
+            PointHeightMeasure = BenchMark,
+            InReset,
         }
     }
 }

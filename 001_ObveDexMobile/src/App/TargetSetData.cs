@@ -50,7 +50,10 @@ namespace ObveDex.Mobile.App
       /// <summary> サーボ </summary>
       Servo,
       /// <summary>不正な設定</summary>
-      Unknown
+      Unknown,
+      // Names the Android screens use.
+      ONE_PRISM = Prism,
+      WIDE_PRISM = Target360,
     }
 
     /// <summary>
@@ -68,7 +71,9 @@ namespace ObveDex.Mobile.App
         /// <summary>設定で実行</summary>
         Check = 1,
         /// <summary>下の段から押下</summary>
-        Record
+        Record,
+        // Names the Android screens use.
+        Data = Record,
     }
 
     private TargetTypeDefinition m_TargetType;

@@ -32,7 +32,12 @@ namespace ObveDex.Mobile.App
             IMUBubble,
             MechanicalMisalignment,
             MechanicalMisalignmentReset,
-            Bias
+            Bias,
+            // Names the Android screens use.
+            TiltSensorCalibration = Bubble,
+            IMUTiltSensorCalibration = IMUBubble,
+            MechanicalMisalignmentAngleCalibration = MechanicalMisalignment,
+            BiasCalibration = Bias,
         }
 
 

@@ -31,7 +31,11 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// シリアル端子
             /// </summary>
-            Serial
+            Serial,
+            // Names the Android screens use.
+            HistoryConnect = History,
+            BluetoothSelect = Bluetooth,
+            SerialCommunications = Serial,
         }
 
         /// <summary>
@@ -42,7 +46,9 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// モック情報
             /// </summary>
-            Mock
+            Mock,
+            // Names the Android screens use.
+            MockConnect = Mock,
         }
 
         #region コンストラクタ

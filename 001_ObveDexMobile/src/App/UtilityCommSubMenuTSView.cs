@@ -29,6 +29,11 @@ namespace ObveDex.Mobile.App
             BluetoothRadio,
             /// <summary>Serial</summary>
             Serial,
+            // Names the Android screens use.
+            HistoryConnection = History,
+            BlutoothConnection = Bluetooth,
+            Set_Bluetooth_BTAddress = BluetoothRadio,
+            USBConnection = Serial,
         }
 
         public enum OptionMenuItem
@@ -37,6 +42,9 @@ namespace ObveDex.Mobile.App
             RadioConfig,
             /// <summary>モック測定</summary>
             Mock,
+            // Names the Android screens use.
+            Radio = RadioConfig,
+            Simulator = Mock,
         }
 
         #region Constructor

@@ -67,6 +67,8 @@ namespace ObveDex.Mobile.App
         {
             /// <summary> ジョイスティック </summary>
             Joystick = 0,
+            // Names the Android screens use.
+            JoyStick = Joystick,
         }
         #endregion
         #region constructor
