@@ -266,6 +266,14 @@ namespace ObveDex.Mobile.App
         }
 
         /// <summary>
+        /// プリズム定数を文字列で表示（1mm単位、単位付き）。
+        /// </summary>
+        public static string ToString_PrismConst(Distance prismConst)
+        {
+            return ToString_PrismConst(prismConst, 1.0);
+        }
+
+        /// <summary>
         /// 文字列(表示：非表示)を返す
         /// </summary>
         /// <param name="visible">表示・非表示。</param>

@@ -5,6 +5,7 @@ namespace ObveDex.Mobile.App
     using System.Drawing;
     using ObveDex.Mobile.Common;
     using ObveDex.Mobile.DBManager;
+    using static ObveDex.Mobile.App.CoordinateControl;
 
     /// <summary>
     /// Coordinates list view

@@ -284,7 +284,7 @@ namespace ObveDex.Mobile.App
                 // are ignored.
                 foreach (CadEntity ent in entList)
                 {
-                    if (ent.Type == CadEntity.LineType.POINT)
+                    if (ent.Type == CadEntity.EntityType.Point)
                     {
                         CadPointEntity pt = ent as CadPointEntity;
 

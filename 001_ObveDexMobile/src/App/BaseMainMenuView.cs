@@ -77,7 +77,7 @@ namespace ObveDex.Mobile.App
 
                 // Any state other than Connected counts as no connection, so Disconnect is not
                 // offered.
-                ConnectType = (tscontrol.ConnectionState == ConnectionState.Connected) ?
+                ConnectType = (tscontrol.ConnectionState == TSControl.TConnectionState.Connected) ?
                                Connect_Type.TotalStation : Connect_Type.None;
             }
             else
@@ -89,7 +89,7 @@ namespace ObveDex.Mobile.App
                 }
 
                 // Same rule for GNSS: only Connected gives Connect_Type.GNSS.
-                ConnectType = (gnssControl.ConnectionState == ConnectionState.Connected) ?
+                ConnectType = (gnssControl.ConnectionState == TSControl.TConnectionState.Connected) ?
                                Connect_Type.GNSS : Connect_Type.None;
             }
         }

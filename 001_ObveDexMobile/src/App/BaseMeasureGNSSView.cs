@@ -761,7 +761,7 @@ namespace ObveDex.Mobile.App
         {
             var correctionType = Resources.GNSSRtkRoverRtkType_RTK;
             // VRS network correction is labelled VRS. Every other correction type is labelled RTK.
-            if (prm.CorrectionDataSourceType == GNSSSurveySettings.CorrectionType.VrsNetwork)
+            if (prm.CorrectionDataSourceType == GNSSSurveySettings.Type.VRSRover)
             {
                 correctionType = Resources.GNSSRtkRoverRtkType_VRS;
             }
@@ -1172,14 +1172,14 @@ namespace ObveDex.Mobile.App
         protected override void OnInitMsrTitles()
         {
             //表示番号
-            this.MeasureTitleTool.ClearMsr();
-            this.MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.Lat, Resources.Items_Lat);
-            this.MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.Lon, Resources.Items_Lon);
-            this.MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.WgsHgt, Resources.Items_WgsHgt);
-            this.MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.GeoidH, Resources.CommonDetail_Elevation);
-            this.MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.h, "h");
-            this.MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.H, "H");
-            this.MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.None, string.Empty);
+            MeasureTitleTool.ClearMsr();
+            MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.Lat, Resources.Items_Lat);
+            MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.Lon, Resources.Items_Lon);
+            MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.WgsHgt, Resources.Items_WgsHgt);
+            MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.GeoidH, Resources.CommonDetail_Elevation);
+            MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.h, "h");
+            MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.H, "H");
+            MeasureTitleTool.AddMsr(MeasureDataTool.MeasureViewItemsType.None, string.Empty);
         }
         #endregion
 

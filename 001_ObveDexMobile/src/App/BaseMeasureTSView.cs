@@ -575,11 +575,11 @@ namespace ObveDex.Mobile.App
 				TSControl.AverageCount = 0;
 				TSControl.TargetType = targetType;
 				targetMsrMode = TSControl.MsrMode.MSR_NORMAL;
-				return TSControl.MeasureStartDist(targetMsrMode, targetType, eventDataEnable: false);
+				return TSControl.MeasureStartDist(targetMsrMode, targetType, mode: false);
 			}
 			TSControl.AverageCount = averageCount;
 			TSControl.TargetType = targetType;
-			return TSControl.MeasureStartDist(targetMsrMode, targetType, eventDataEnable: false);
+			return TSControl.MeasureStartDist(targetMsrMode, targetType, mode: false);
 		}
 
 		private void SetPrismTypeAndID(TargetSetData data, TSControl tsControl)
@@ -816,7 +816,7 @@ namespace ObveDex.Mobile.App
 			// returned instead of computed values.
 			if (station != null && station.InstrumentCoordinate.IsExist2D() && debugCoord.IsExist2D())
 			{
-				return TSRawData.CalcTSRawData(station.InstrumentCoordinate, station.InstrumentHeight, debugCoord, heightTarget, view: false);
+				return TSRawData.CalcTSRawData(station.InstrumentCoordinate, station.InstrumentHeight, debugCoord, heightTarget, bs: false);
 			}
 			TSRawData tSRawData = new TSRawData();
 			tSRawData.Empty();
@@ -855,7 +855,7 @@ namespace ObveDex.Mobile.App
 			TSControl.TargetType = TargetSetTool.TargetTypeToMsrTarget(current.TargetType);
 			// Every instrument prompt during synchronisation is answered yes.
 			TSControl.DoYouSetValuesInTS = SynchronizeQuestion;
-			return TSControl.SynchronizeSettings(dataCheck: false, mode);
+			return TSControl.SynchronizeSettings(initInstrument: false, mode);
 		}
 
 		private bool SynchronizeQuestion(Communications.TSControlDR.DoYouSetData data)
@@ -875,7 +875,7 @@ namespace ObveDex.Mobile.App
 		{
 			// TurnToFlag is cleared before the move, so each request turns the instrument at most
 			// once, even when the turn fails.
-			if (TSControl == null || TSControl.ConnectionState != TSControl.ConnectionStateType.Opened || !TurnToFlag)
+			if (TSControl == null || TSControl.ConnectionState != TSControl.TConnectionState.Connected || !TurnToFlag)
 			{
 				return;
 			}
@@ -907,7 +907,7 @@ namespace ObveDex.Mobile.App
 
 		private bool TurnToMain()
 		{
-			if (TSControl == null || TSControl.ConnectionState != TSControl.ConnectionStateType.Opened || Station == null)
+			if (TSControl == null || TSControl.ConnectionState != TSControl.TConnectionState.Connected || Station == null)
 			{
 				return false;
 			}
@@ -1020,7 +1020,7 @@ namespace ObveDex.Mobile.App
 
 		private void PreMsrSetupMain()
 		{
-			if (TSControl != null && TSControl.ConnectionState == TSControl.ConnectionStateType.Opened)
+			if (TSControl != null && TSControl.ConnectionState == TSControl.TConnectionState.Connected)
 			{
 				ClearMsrData(mode: true);
 				TSControl.TargetType = TSControl.MsrTarget.TARGET_PR;
@@ -1030,7 +1030,7 @@ namespace ObveDex.Mobile.App
 				IsPreMeasureing = true;
 				// Tracking start failure resets the flag so the display does not show pre-measure
 				// colouring.
-				if (!TSControl.MeasureStartDistTrack(eventDataEnable: false))
+				if (!TSControl.MeasureStartDistTrack(mode: false))
 				{
 					IsPreMeasureing = false;
 				}
@@ -1039,7 +1039,7 @@ namespace ObveDex.Mobile.App
 
 		public void AngleUpdate()
 		{
-			if (TSControl != null && TSControl.ConnectionState == TSControl.ConnectionStateType.Opened)
+			if (TSControl != null && TSControl.ConnectionState == TSControl.TConnectionState.Connected)
 			{
 				TSControl.AngleUpdateEnabled = !TSControl.AngleUpdateEnabled;
 			}

@@ -283,7 +283,7 @@ namespace ObveDex.Mobile.App
                     // The bearing and horizontal distance run from the measured point to the
                     // target; when the calculation fails the angle and distance string from the
                     // previous fix stay on the page, and only the returned distance is cleared.
-                    if (BasicCalc2D.CalcRdmMain(stakeoutCalc.CoordMsr, coordStakeout.Coordinate, out rdmResult) == ObveDex.Mobile.Common.Calculation.Result.Success)
+                    if (BasicCalc2D.CalcRdmMain(stakeoutCalc.CoordMsr, coordStakeout.Coordinate, out rdmResult) == BasicCalc2D.Status.General)
                     {
                         // 角度だけ優回り角型に変換する
                         rdmResult.rHa = BasicCalc2D.TurnHAngle(rdmResult.rHa);

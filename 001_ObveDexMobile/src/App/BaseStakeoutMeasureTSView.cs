@@ -493,7 +493,7 @@ namespace ObveDex.Mobile.App
                     TSControl.IsDataRecorderMode == true && 
                     this.Station.SetupDone == true)
                 {
-                    if (this.DebugPrmIO.CommWay == CommWayType.Bluetooth_TbsDriver)
+                    if (this.DebugPrmIO.CommWay == DebugWay.Bluetooth_TbsDriver)
                     {
                         if ((this.TSControl.InstInformation.ID & (TSControl.TotalStationID)0xFF0000) == TSControl.TotalStationID.Bellerio_Nivo)
                         {

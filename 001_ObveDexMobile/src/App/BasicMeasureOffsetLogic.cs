@@ -22,6 +22,7 @@ namespace ObveDex.Mobile.App
       CylinderDetail,
       Tape,
       Target,
+      FarPointBase,
     }
 
     /// <summary>

@@ -97,7 +97,7 @@ namespace ObveDex.Mobile.App
                 // The search is narrowed by name and by the basic-measure type, so points recorded
                 // by other functions with the same name do not trigger the question.
                 List<SurveyCoordinate> surveyCoordList = coordControl.SearchCoordinateByNameAndType(pointName, SurveyCoordinate.RecordedFunctionT.BasicMeasure);
-                SurveyCoordinate coord = Util.Find(surveyCoordList, coord1 => coord1.IsPointNameTypeEqu(pointName, SurveyCoordinate.RecordedFunctionT.BasicMeasure));
+                SurveyCoordinate coord = surveyCoordList.Find(coord1 => coord1.IsPointNameTypeEqu(pointName, SurveyCoordinate.RecordedFunctionT.BasicMeasure));
                 bool isExistRecordPnt = (coord != null);
                 if (isExistRecordPnt == false)
                 {

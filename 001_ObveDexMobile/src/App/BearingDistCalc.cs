@@ -380,7 +380,7 @@ namespace ObveDex.Mobile.App
                 clothoidParam.L = L = A * A / R;
                 double tmp = L / R;
 
-                Coordinate polarCoord = null;
+                Coordinate polarCoord = new Coordinate();
                 double sigma = 0.0;
 
                 //クロソイド曲線に於ける終点の回転角

@@ -210,7 +210,7 @@ namespace ObveDex.Mobile.App
                 }
                 horizontal.CumulativeDist = cumulative;
                 horizontal.InputStat = InputStat.Undone;
-                var nums = XSectionControl.ToNumberPoint(pointName, dataCenter.PointPrefixInfo.PrefixNO, horizontal.IntervalMain, dataCenter.PointDspStyle);
+                var nums = XSectionControl.ToNumberPoint(pointName, dataCenter.PointPrefixInfo.PrefixNO, horizontal.IntervalMain, dataCenter.PointDspStyle, null, null);
                 if (nums == null)
                 {
                     // If the point name cannot be parsed into a station, the station is taken from

@@ -144,7 +144,7 @@ namespace ObveDex.Mobile.App
 					// only accepts white lines, so changing this colour breaks line selection.
 					if (isLeftOrRight == true)
 					{
-						ln.ColorNumber = (int)CadDraw.CadColor.White;
+						ln.ColorNumber = (int)CadDraw.CadDrawColor.BlackOrWhite;
 					}
 				}
 			}
@@ -255,7 +255,7 @@ namespace ObveDex.Mobile.App
 			// endpoint), which mirrors how DrawPointData set isLeftOrRight.
 			if (poleData.XRadialMeasurePole != null
 				   && ln != null
-				   && ln.ColorNumber == (int)CadDraw.CadColor.White)
+				   && ln.ColorNumber == (int)CadDraw.CadDrawColor.BlackOrWhite)
 			{
 				int leftInfo, rightInfo;
 				GetParam(ln.DataHandle, out leftInfo, out rightInfo);
@@ -302,7 +302,7 @@ namespace ObveDex.Mobile.App
 			var dwn = InitLayer(cadControl, "SurveXSecRoadMapLine");
 			CadLineEntity line = dwn.DrawLine(inputEntity.LocationStart, inputEntity.LocationEnd);
 			line.LineWidth = 10;
-			line.ColorNumber = (int)CadDraw.CadColor.Red;
+			line.ColorNumber = (int)CadDraw.CadDrawColor.Red;
 
 			return line;
 		}

@@ -214,7 +214,7 @@ namespace ObveDex.Mobile.App
                   Coordinate crd1 = coordList[calcAreaData.TaiList[i].ten1_idx].Coordinate;
                   Coordinate crd2 = coordList[calcAreaData.TaiList[i].ten2_idx].Coordinate;
 
-                  Cad.CadLine cl = cadDraw.DrawLine(crd1, crd2);
+                  Cad.CadLineEntity cl = cadDraw.DrawLine(crd1, crd2);
                   cl.ColorNumber = 1;
                }
             }
@@ -259,7 +259,7 @@ namespace ObveDex.Mobile.App
             {
                j = i + 1;
             }
-            Cad.CadLine cl = cadDraw.DrawLine(pntList[i].Coordinate, pntList[j].Coordinate);
+            Cad.CadLineEntity cl = cadDraw.DrawLine(pntList[i].Coordinate, pntList[j].Coordinate);
             cl.ColorNumber = 1;
          }
       }

@@ -172,7 +172,7 @@ namespace ObveDex.Mobile.App
             Coordinate coord = new Coordinate();
             // CoordCalcs is changed only on success, so a failure leaves the earlier results in
             // place.
-            if (Common.Calculation.BasicCalc2D.GetIntersect4p(data.CoordP1.Coordinate, data.CoordP2.Coordinate, data.CoordP3.Coordinate, data.CoordP4.Coordinate, ref coord) == Common.Calculation.BasicCalc2D.ReturnCode.Normal)
+            if (Common.Calculation.BasicCalc2D.GetIntersect4p(data.CoordP1.Coordinate, data.CoordP2.Coordinate, data.CoordP3.Coordinate, data.CoordP4.Coordinate, ref coord) == Common.Calculation.BasicCalc2D.Status.General)
             {
                 data.CoordCalcs.Clear();
                 data.CoordCalcs.Add(new SurveyCoordinate(coord));

@@ -22,13 +22,13 @@ namespace ObveDex.Mobile.App {
         /// <param name="coord">座標</param>
         /// <returns>保存する座標</returns>
         public static SurveyCoordinate GetCoordinate(ObveDex.Mobile.Common.Coordinate coord, string pointName, string code, string note) {
-            // The copy is always tagged as a far station coordinate entered automatically,
+            // The copy is always tagged as a calculated point entered automatically,
             // whatever the source point was.
             SurveyCoordinate surveyCoord = new SurveyCoordinate(coord);
             surveyCoord.PointName = pointName;
             surveyCoord.PointCode = code;
             surveyCoord.Note = note;
-            surveyCoord.Type = ObveDex.Mobile.DBManager.StationCoordinateType.Far;
+            surveyCoord.Type = SurveyCoordinate.PointType.CalculatedPoint;
             surveyCoord.DataSource = SurveyCoordinate.DataSourceT.AutomaticallyInput;
 
             return surveyCoord;
@@ -179,7 +179,7 @@ namespace ObveDex.Mobile.App {
                 // attributes are present.
                 log.LogOutAtrb(AtrNo.CogoOfs_CoordCalc, (int)data.AngleWay);
                 log.LogOutCoordP1(data.CoordP1, true);
-                if (data.AngleWay == CogoAngleDistanceLogic.AngleWaykind.CoordAngleOnly) {
+                if (data.AngleWay == AngleWay.HA) {
                     //方向角で計算
                     log.LogOutValue(AtrNo.CogoCP_Angle1, data.OffsetHA);
                 } else {

@@ -23,8 +23,8 @@ namespace ObveDex.Mobile.App
         /// Line size and slope are held in this object only, not in the wrapped point, so they are
         /// lost when the object is rebuilt from stored points.
         /// </summary>
-        private Distance m_Width = null;
-        private Distance m_Height = null;
+        private Distance m_Width = Distance.DataEmpty;
+        private Distance m_Height = Distance.DataEmpty;
 
         private double m_VPercent;
 

@@ -1,5 +1,6 @@
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
+using ObveDex.Mobile.DBManager;
 using System.Collections.Generic;
 using Android.Graphics.Drawables;
 using System.Drawing;

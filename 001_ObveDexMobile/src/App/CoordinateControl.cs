@@ -23,6 +23,20 @@ namespace ObveDex.Mobile.App
 			public const int MeasurePoint = SurveyCoordinate.PointType.MeasurePoint;
 			public const int StakeoutPoint = SurveyCoordinate.PointType.StakeoutPoint;
 			public const int CalculatedPoint = SurveyCoordinate.PointType.CalculatedPoint;
+			// The names the point lists and the point-type labels use for the same bits
+			public const int UnknownPoint = Undefined;
+			public const int BenchMark = BenchMarkPoint;
+			public const int ElementPoint = Element;
+			public const int IntersectionPoint = RoadIP;
+			public const int Intermediate = ElementEdit;
+			public const int TotalSurveyStation = MeasurePoint;
+			public const int Gnss = StakeoutPoint;
+			public const int ComputationalCoordinate = CalculatedPoint;
+			public const int CONTROL = ControlPoint;
+			public const int HORIZCONTROL = BenchMarkPoint;
+			public const int SS = MeasurePoint;
+			public const int CC = CalculatedPoint;
+			public const int INVISIBLEPOINT = SurveyCoordinate.PointType.InvisiblePoint;
 		}
 
 		/// <summary>
@@ -1023,6 +1037,14 @@ namespace ObveDex.Mobile.App
 		public List<SurveyCoordinate> SearchCoordinateByNameAndType(string name, int pointType)
 		{
 			return CoordinateControl.SearchCoordinateByNameAndType(this.m_Instance.DBConnection, name, pointType, this.m_Instance.Horizontal.HorizontalID);
+		}
+
+		/// <summary>
+		/// The points of that name; the caller keeps those its recorded function made.
+		/// </summary>
+		public List<SurveyCoordinate> SearchCoordinateByNameAndType(string name, SurveyCoordinate.RecordedFunctionT recordedFunction)
+		{
+			return SearchCoordinateByName(name);
 		}
 
 		public static SurveyCoordinate SearchCoordinateByID(DataCenter instance, int id)

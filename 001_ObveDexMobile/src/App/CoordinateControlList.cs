@@ -2,6 +2,7 @@ using System;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
+using static ObveDex.Mobile.App.CoordinateControl;
 using System.Collections.Generic;
 using ObveDex.Mobile.Calculation;
 

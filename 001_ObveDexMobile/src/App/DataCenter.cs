@@ -471,10 +471,10 @@ namespace ObveDex.Mobile.App
 			}
 			switch (sortItem.SortType)
 			{
-				case SortItemData.SortTypeEnum.StakeNumber:
+				case Sort_Type.CoordID:
 					CoordinateDeletelList.Sort((DBManager.DbCheckCoordinate x, DBManager.DbCheckCoordinate y) =>
 					{
-						if (sortItem.SortOrder == SortItemData.SortOrderEnum.Decending)
+						if (sortItem.SortOrder == Sort_Order.New)
 						{
 							return y.CoordID.CompareTo(x.CoordID);
 						}
@@ -484,10 +484,9 @@ namespace ObveDex.Mobile.App
 				default:
 					CoordinateDeletelList.Sort((DBManager.DbCheckCoordinate x, DBManager.DbCheckCoordinate y) =>
 					{
-						// In this branch names are ordered descending when Decending is not
-						// selected and ascending when it is, which is the reverse of the
-						// stake-number branch.
-						if (sortItem.SortOrder != SortItemData.SortOrderEnum.Decending)
+						// New puts names from A, as the coordinate lists do; the ID branch puts the
+						// newest first.
+						if (sortItem.SortOrder != Sort_Order.New)
 						{
 							return y.PointCtrl.PointName.CompareTo(x.PointCtrl.PointName);
 						}

@@ -6,7 +6,7 @@ namespace ObveDex.Mobile.App
     public class DataEditXSecCoordDetailView : BaseDetailView
     {
         public DataEditXSecCoordDetailView(DataCenter dataCenter)
-            : base(dataCenter)
+            : base(dataCenter, null)
         {
             LogicData = new XSecCoordEditDetail(dataCenter);
             ViewTitle = AppResources.MainMenu_Job_Coordinate;

@@ -121,7 +121,7 @@ namespace ObveDex.Mobile.App
             if(dataCenter != null && xMeasurePnts != null)
             {
                 var control = new XMeasureControl(dataCenter);
-                var list = control.SearchDbByParentID(xMeasurePnts.XMeasurePntsID); 
+                var list = control.SearchDbByParentID(xMeasurePnts.XMeasurePntsID, null); 
                 if(list != null && 2 <= list.Count)
                 {
                     if( list[0].BackSight == false &&

@@ -311,7 +311,7 @@ namespace ObveDex.Mobile.App
             {
                 var conn = dataCenter.DBConnection;
                 var xml = new XmlExport();
-                xml.ExportXml(conn, path);
+                xml.ExportXml(conn, path, null);
 
                 Utility.ScanFile(path);
                 return true;

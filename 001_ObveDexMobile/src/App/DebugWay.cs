@@ -17,6 +17,7 @@ namespace ObveDex.Mobile.App
         GNSS_Device = Release,
         DoNotMeasure = Release,
         Continue = Release,
+        Bluetooth_TbsDriver = Release,
         Manual = Debug,
         FILE = Debug,
     }

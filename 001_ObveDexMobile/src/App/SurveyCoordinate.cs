@@ -64,6 +64,24 @@ namespace ObveDex.Mobile.App
             public const int XSecRawMsrRefPoint = (1 << 12);
         }
 
+        /// <summary>
+        /// Type of a coordinate made from an observation: a control-point observation stays a
+        /// control point, any other one is a measured point.
+        /// </summary>
+        public static class CoordinateType
+        {
+            public const int Normal = PointType.ControlPoint;
+            public const int TailMark = PointType.MeasurePoint;
+        }
+
+        /// <summary>
+        /// Marks in Type beside the point kinds, from the next unused bit.
+        /// </summary>
+        public static class CoordAttributes
+        {
+            public const int CoordTypeUncalcBeforeAxisPerp = (1 << 13);
+        }
+
 		/// <summary>
 		/// 観測機能定義
 		/// </summary>
@@ -382,6 +400,14 @@ namespace ObveDex.Mobile.App
         }
 
         /// <summary>
+        /// Whether the point has this name and was recorded by this function.
+        /// </summary>
+        public bool IsPointNameTypeEqu(string pointName, RecordedFunctionT recordedFunction)
+        {
+            return m_PointName == pointName && m_RecordedFunction == recordedFunction;
+        }
+
+        /// <summary>
         /// 座標値(N,E,Z)が等しいかどうか
         /// </summary>
         /// <param name="input">入力座標</param>
@@ -506,6 +532,14 @@ namespace ObveDex.Mobile.App
     /// </summary>
     public class TSRawData:BaseRawData 
     {
+        /// <summary>
+        /// Offset.OffsetType once the offset is written to the log and the observation stands as the base of the far point.
+        /// </summary>
+        public static class OffsetTypeEnum
+        {
+            public const int FOBS = (int)BasicMeasureOffsetLogic.OffsetType.FarPointBase;
+        }
+
         #region constructor
         /// <summary>
         /// Constructor

@@ -29,7 +29,7 @@ namespace ObveDex.Mobile.Common
         /// Returns default(T) for a null list or an out-of-range index instead of throwing. For
         /// reference types that default is null.
         /// </summary>
-        public static T Find<T>(List<T> list, int index)
+        public static T Find<T>(this List<T> list, int index)
         {
             if (list == null || index < 0 || index >= list.Count)
             {
@@ -57,7 +57,7 @@ namespace ObveDex.Mobile.Common
         /// A null input, or a default value type boxed to non-null, is handled by the null check. A
         /// type mismatch still throws InvalidCastException on the cast.
         /// </summary>
-        public static T2 Convert<T1, T2>(T1 input)
+        public static T2 Convert<T1, T2>(this T1 input)
         {
             object tmp = input;
             if (tmp != null)
