@@ -427,7 +427,7 @@ namespace ObveDex.Mobile.App
 
                     // Lines between two points that both use the FCtrlGreen icon are cyan and all
                     // other lines are yellow; a selected line is always red, whatever its icons.
-                    CadDraw.CadDrawColor lineColor = start.ImageID == Resource.Drawable.FCtrlGreen && end.ImageID == Resource.Drawable.FCtrlGreen ? CadDraw.CadDrawColor.Cyan : CadDraw.CadDrawColor.Yellow;
+                    CadDraw.CadDrawColor lineColor = start.ImageID == Resource.Drawable.FCtrlGreen && end.ImageID == Resource.Drawable.FCtrlGreen ? CadDraw.CadDrawColor.SkyBlue : CadDraw.CadDrawColor.Yellow;
                     if (selected)
                         lineColor = CadDraw.CadDrawColor.Red;
 

@@ -359,7 +359,7 @@ namespace ObveDex.Mobile.App
         private static Coordinate CoordRoundZ(Coordinate input)
         {
             // 高さのみを対象
-            double roudingRangeZ = ConstantData.DistanceUnit;  // 標準設定値
+            DistanceUnit roudingRangeZ = ConstantData.DistanceUnit;  // 標準設定値
 
             // Only Z is rounded, in steps of the standard distance unit, with 0.0001 passed as the
             // tolerance for the rounding; north and east pass through unchanged.
@@ -426,9 +426,9 @@ namespace ObveDex.Mobile.App
                 // 基本設計法　出来形管理
                 case FormCtrlSetup.FormCtrlXSectionType.Control:
                 case FormCtrlSetup.FormCtrlXSectionType.Regio:
-                    // Current surfaces always show the plan and measured layout; other surfaces
-                    // show the record layout only for points measured for form control.
-                    if (data.WorkerType == FormCtrlSetup.FormCtrlWorkerType.Current)
+                    // The controlling worker always sees the plan and measured layout; other workers
+                    // see the record layout only for points measured for form control.
+                    if (data.WorkerType == FormControlMeasurePoint.MeasureSectionType.Controled)
                     {
                         // 作業面、現地面
                         AddList_Control_Detail(data, ref listView_Detail);

@@ -468,7 +468,7 @@ namespace ObveDex.Mobile.App
 		{
 			if (data != null)
 			{
-				if (data.ItemUserType == ObveDex.Mobile.DBManager.ComposedPointItemType.ShortCoordinate)
+				if (data.ItemUserType == FormCtrlItemUserType.Height)
 				{
 					// 標高計算
 					Distance height = Distance.DataEmpty;

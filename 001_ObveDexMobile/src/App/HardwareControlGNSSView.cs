@@ -87,7 +87,7 @@ namespace ObveDex.Mobile.App
                 // navigation is currently not Off.
                 if (GNSSControl.InstInformation.AntennaID == 610) // R12i
                 {
-                    bool item = GNSSControl.GetInertialNavigationMode() != InertialNavigationMode.Off;
+                    bool item = GNSSControl.GetInertialNavigationMode() != GNSSControl.InertialNavigationMode.Off;
                     // A new ViewBool replaces the previous one on every rebuild, so handlers added
                     // by SetEvent stay on the old instance; call UnSetEvent before rebuilding and
                     // SetEvent after.

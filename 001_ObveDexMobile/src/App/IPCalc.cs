@@ -729,7 +729,7 @@ namespace ObveDex.Mobile.App
             {
                 // A tiny negative value that rounds to zero at 0.0001 m is accepted without asking
                 // the user.
-                if (RoundCalc.Round(Lb, OverlapDistRound) == 0)
+                if (RoundCalc.Round((Distance)Lb, OverlapDistRound) == 0)
                 {
                     retData.Result = true;
                     return retData;
@@ -879,7 +879,7 @@ namespace ObveDex.Mobile.App
                     dt = Lb;
                 }
                 // An overlap that rounds to zero at 0.0001 m passes without a question.
-                if (RoundCalc.Round(dt, OverlapDistRound) == 0)
+                if (RoundCalc.Round((Distance)dt, OverlapDistRound) == 0)
                 {
                     return retData;
                 }
@@ -1234,7 +1234,7 @@ namespace ObveDex.Mobile.App
             {
                 // A negative length that rounds to zero is accepted silently. Otherwise the user
                 // is asked before BC is placed behind the previous curve end.
-                if (RoundCalc.Round(Lb, OverlapDistRound) != 0)
+                if (RoundCalc.Round((Distance)Lb, OverlapDistRound) != 0)
                 {
                     if (!await CheckOverlapDist(dataCenter, ipList, prdIPAD, Lb,
                         Resources.MessageIPCalcOverlapErrorExit,

@@ -443,7 +443,7 @@ namespace ObveDex.Mobile.App
                 if (control.ListGM != null && control.ListGM.Count != 0)
                 {
                     // The offset is 0, so the point lies on the centre line.
-                    RoadPositionInfo roadPosition = RoadCalculator.CalcCoordinate(cumulativeDist, (Distance)0d, control.ListEM, control.ListGM, pviPntList, dataCenter.AlignmentValid);
+                    RoadPositionInfo roadPosition = RoadCalculator.CalcCoordinate(cumulativeDist, (Distance)0d, control.ListEM, control.ListGM, pviPntList, dataCenter.AlignmentValid, false);
                     if (roadPosition != null)
                     {
                         NumberPoint numberPoint = new NumberPoint(dataCenter.Horizontal, dataCenter.BrakeList);
@@ -682,7 +682,7 @@ namespace ObveDex.Mobile.App
 
             // The scale factor is rounded to 6 decimals in the fixed distance unit, independent of
             // the job unit.
-            string workScaleFactor = RoundEx.ToString((Distance)corrPrm.ScaleFactor,ConstantData.DistanceUnit, 6);
+            string workScaleFactor = RoundEx.ToString((Distance)corrPrm.ScaleFactor,ConstantData.DistanceUnit, 0.000001, false);
             this.LogOutValue(AtrNo.Job_ScaleFactor, workScaleFactor);
             // This inverts the flag: true is logged as 0 and false as 1.
             int workCorrectionCurvatureRefraction = (corrPrm.CorrectionCurvatureRefraction) ? 0 : 1;

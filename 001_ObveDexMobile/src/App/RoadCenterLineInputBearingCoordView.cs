@@ -234,16 +234,16 @@ namespace ObveDex.Mobile.App
       // DBに保存する型は座標表記順に関わらず NE 固定
       // なのでここではNEで取得。
       Coordinate value = new Coordinate(
-          View1: ViewCoordN.Item,
-          View2: ViewCoordE.Item,
-          View3: Distance.DataEmpty);
+          n: ViewCoordN.Item,
+          e: ViewCoordE.Item,
+          z: Distance.DataEmpty);
 
       // This copy assumes the fields were entered in NE order; it is swapped below when the
       // display uses YXZ labels.
       Coordinate coord = new Coordinate(
-        N: value.N,
-        E: value.E,
-        Z: value.Z);
+        n: value.N,
+        e: value.E,
+        z: value.Z);
 
       CoordinatePrmIO coordinatePrmIO = new CoordinatePrmIO();
       coordinatePrmIO.Read();
@@ -253,9 +253,9 @@ namespace ObveDex.Mobile.App
       if (coordinatePrmIO.DspLabel == CoordinatePrmIO.TypeLabel.YXZ)
       {
         coord = new Coordinate(
-          N: value.E,
-          E: value.N,
-          Z: value.Z);
+          n: value.E,
+          e: value.N,
+          z: value.Z);
       }
       return coord;
     }

@@ -222,7 +222,7 @@ namespace ObveDex.Mobile.App
                 // Alignment, horizontal and related rows are removed in one transaction so a
                 // failure leaves none of them half deleted.
                 dataCenter.DBConnection.BeginTransaction();
-                DbAlignment.DeleteRelatedDataFromDB( dataCenter.DBConnection, alignment.AlignmentID, isDeleteAlignment: true, isDeleteHorizontal: true );
+                DbAlignment.DeleteRelatedDataFromDB( dataCenter.DBConnection, alignment.AlignmentID, true, true );
                 dataCenter.DBConnection.CommitTransaction();
                 return true;
             }

@@ -84,7 +84,7 @@ namespace ObveDex.Mobile.App
                 Distance distSide = Distance.DataEmpty;
                 // BrakeTool computes the before and after texts used for display; distOffset is
                 // filled but not shown here.
-                BrakeTool.InitializeData(dataCenter, item, out distOffset, out before, out after, out distSide);
+                BrakeTool.InitializeData(dataCenter, item, ref distOffset, ref before, ref after, ref distSide);
 
                 string textMain = $"{Properties.Resources.CommonRoad_Cumulative}:{AppResources.ToString(item.CumulativeDist)}";
                 // The before and after values go on two lines of the sub-text, separated by CRLF.
@@ -130,7 +130,7 @@ namespace ObveDex.Mobile.App
             Distance distSide = Distance.DataEmpty;
             // The values are recomputed here rather than cached, so the detail view matches the
             // list view only if the data has not changed in between.
-            BrakeTool.InitializeData(dataCenter, item, out distOffset, out before, out after, out distSide);
+            BrakeTool.InitializeData(dataCenter, item, ref distOffset, ref before, ref after, ref distSide);
 
             ListTool.AddList(Properties.Resources.CommonRoad_Cumulative  , item.CumulativeDist, ref listViewDetail);
             ListTool.AddList(Properties.Resources.RoadManagerBrake_Before, before, ref listViewDetail);

@@ -129,7 +129,8 @@ namespace ObveDex.Mobile.App
                     dataCenter.CoordinateControlList.ListEM,
                     dataCenter.CoordinateControlList.ListGM,
                     dataCenter.PVIPntList,
-                    true);
+                    true,
+                    false);
 
                 // When the calculation fails, the point keeps its previous TangentAngle.
                 if (info != null)

@@ -189,7 +189,7 @@ namespace ObveDex.Mobile.App
             if (horizontal != null && cumulativeDist.HasValue)
             {
                 //測点計算
-                NumberPoint NumberCalcClass = new NumberPoint(horizontal, brakeList);
+                CalcRP.NumberPoint NumberCalcClass = new CalcRP.NumberPoint(horizontal, brakeList);
                 if (NumberCalcClass.CalcStationNo(cumulativeDist))
                 {
                     return ObveDex.Mobile.Common.RoadPointName.ToString(NumberCalcClass.StationNO,
