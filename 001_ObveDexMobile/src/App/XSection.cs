@@ -11,6 +11,9 @@ namespace ObveDex.Mobile.App
     /// </summary>
     public class XSection
     {
+        /// <summary>Attributes bit of a calibration section, which the road rebuild keeps and a new section does not replace.</summary>
+        public const int ATR_CALIBRATE = 0x100;
+
         private Boolean m_AlignmentFlag = true;
         private Distance m_AddDistance;
         private List<DbBuildForm> m_BuildForm;
@@ -318,6 +321,14 @@ namespace ObveDex.Mobile.App
     /// </summary>
     public class XSectionData
     {
+        /// <summary>Bits of a build form's Attributes that the cross-section screens set.</summary>
+        [Flags]
+        public enum XSectionAttribute
+        {
+            /// <summary>The section's shape is its own, not linked to the cross-section type (the shape-changed bit, DbBuildForm.CheckAttributesXSectChg).</summary>
+            FixedFlg = 16,
+        }
+
         internal XSectionData(XSection xSection, List<DbBuildForm> buildFom)
         {
             XSection = xSection;

@@ -8,6 +8,13 @@ namespace ObveDex.Mobile.App
 {
     public static class XSectionBuilder
     {
+        /// <summary>Attributes added to a section made at a centre-line element point or a cross-section change (AttributeData.CL).</summary>
+        public const int MODE_CENTERL = (int)AttributeData.CL;
+        /// <summary>Attributes added to a section made at a numbered station: none.</summary>
+        public const int MODE_INTERMED = 0;
+        /// <summary>Attributes added to a section made at a point without a station number; like a plus stake (bit 2) it is no control section.</summary>
+        public const int MODE_IP = 4;
+
         /// <summary>
         /// 断面図表構築データ作成
         /// </summary>
