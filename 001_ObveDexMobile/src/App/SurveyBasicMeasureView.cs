@@ -362,6 +362,16 @@ namespace ObveDex.Mobile.App
         }
 
         /// <summary>
+        /// Positions in the station list (newest first) whose last point name GetLastPointName
+        /// reads: the current station, whose point 0 is its instrument point, and the one before.
+        /// </summary>
+        private static class PointType
+        {
+            public const int PointId = 0;
+            public const int BC = 1;
+        }
+
+        /// <summary>
         /// 初期表示の測定点名を取得する
         /// </summary>
         /// <param name="dataCenter">データ管理</param>
@@ -375,8 +385,8 @@ namespace ObveDex.Mobile.App
                 // 計測点の名称の最後に登録した名称を取得する。
                 string lastPointName = BasicMeasureControl.GetLastMeasurePointName(dataCenter, false);
                 // When the station is neither set up nor purely un-set-up, and only the instrument
-                // point has been measured so far, the name is taken from that station's own points
-                // (PointId first, then BC), not from the global last name.
+                // point has been measured so far, the name is taken from the last point of that
+                // station (PointId), else of the station before it (BC), not from the global last name.
                 if (station.SetupDone == false && station.IsPureNotSetupDone == false)
                 {
                     //未設置だったら、機械点と既知点を測った時のみ、測定点の最後に登録した名称を取得する。計測点のDBを参照
