@@ -380,14 +380,14 @@ namespace ObveDex.Mobile.DataExchange
                 if (!bmPoint)
                 {
                     wkData = string.Format(format, wkPntType, null, null,
-                        ToStringOutput(station.Hi), ToStringOutput(xmeasurePnt.StakeLen),
+                        ToStringOutput(station.Hi), ToStringOutput((Distance)xmeasurePnt.StakeLen),
                         ToStringOutput(xmeasurePnts.Width), "1");
                 }
                 else
                 {
                     wkData = string.Format(format, wkPntType, wkPntName,
                         ToStringOutput(station.Zi), ToStringOutput(station.Hi),
-                        ToStringOutput(xmeasurePnt.StakeLen), ToStringOutput(xmeasurePnts.Width), "1");
+                        ToStringOutput((Distance)xmeasurePnt.StakeLen), ToStringOutput(xmeasurePnts.Width), "1");
                 }
 
                 first = false;
@@ -434,7 +434,7 @@ namespace ObveDex.Mobile.DataExchange
                 }
 
                 wkData = string.Format(format, wkPntType, wkPntName, null,
-                    ToStringOutput(station.Hi), ToStringOutput(xmeasurePnt.StakeLen),
+                    ToStringOutput(station.Hi), ToStringOutput((Distance)xmeasurePnt.StakeLen),
                     null, "1");
             }
 
@@ -496,14 +496,14 @@ namespace ObveDex.Mobile.DataExchange
                     wkData = string.Format(format, wkPntType, null, null,
                         ToStringOutput(tsRawData.SD), ToStringOutput(tsRawData.HA),
                         ToStringOutput(tsRawData.VA), ToStringOutput(tsRawData.Ht),
-                        ToStringOutput(xmeasurePnt.StakeLen), ToStringOutput(width), 1);
+                        ToStringOutput((Distance)xmeasurePnt.StakeLen), ToStringOutput(width), 1);
                 }
                 else
                 {
                     wkData = string.Format(format, wkPntType, wkPntName, ToStringOutput(heightRef),
                         ToStringOutput(tsRawData.SD), ToStringOutput(tsRawData.HA),
                         ToStringOutput(tsRawData.VA), ToStringOutput(tsRawData.Ht),
-                        ToStringOutput(xmeasurePnt.StakeLen), ToStringOutput(width), 1);
+                        ToStringOutput((Distance)xmeasurePnt.StakeLen), ToStringOutput(width), 1);
                 }
 
                 first = false;
@@ -549,7 +549,7 @@ namespace ObveDex.Mobile.DataExchange
                 wkData = string.Format(format, wkPntType, wkPntName, null,
                     ToStringOutput(tsRawData.SD), ToStringOutput(tsRawData.HA),
                     ToStringOutput(tsRawData.VA), ToStringOutput(tsRawData.Ht),
-                    ToStringOutput(xmeasurePnt.StakeLen), null, 1);
+                    ToStringOutput((Distance)xmeasurePnt.StakeLen), null, 1);
             }
 
             // リストに文を追加する
@@ -630,7 +630,7 @@ namespace ObveDex.Mobile.DataExchange
                 + "{4:s},{5:s},{6:s},{7:s},{8:s},{9:d},{10:d}"), wkPntType,
                 wkLS, ToStringOutput(tsRawData.SD), ToStringOutput(tsRawData.HA),
                 ToStringOutput(tsRawData.VA), ToStringOutput(tsRawData.Ht),
-                ToStringOutput(xmeasurePnt.StakeLen), null, null, sortKB, 1);
+                ToStringOutput((Distance)xmeasurePnt.StakeLen), null, null, sortKB, 1);
 
             stringList.Add(wkData);
         }
@@ -652,7 +652,7 @@ namespace ObveDex.Mobile.DataExchange
                     {
                         string wkData = string.Format(AddCRLF("L16,{0:d},{1:d},{2:s},"
                         + "{3:s},{4:s},{5:s},{6:d},{7:d}"), 4, 1,
-                        ToStringOutput(tapOffset.OffsetW), ToStringOutput(tapOffset.OffsetH),
+                        ToStringOutput((Distance)tapOffset.OffsetW), ToStringOutput((Distance)tapOffset.OffsetH),
                         null, null, 1, 1);
 
                         stringList.Add(wkData);

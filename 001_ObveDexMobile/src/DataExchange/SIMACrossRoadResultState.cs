@@ -448,7 +448,7 @@ namespace ObveDex.Mobile.DataExchange
                             foreach (DbXSecRoadData pole in poleDataList)
                             {
                                 // ポールのWをチェックし
-                                ret = RoundCalc.Compare(pole.DbXRadialMeasurePole.OffsetW, 0.0);
+                                ret = RoundCalc.Compare((Distance)pole.DbXRadialMeasurePole.OffsetW, 0.0);
 
                                 if (ret != 0)
                                 {
