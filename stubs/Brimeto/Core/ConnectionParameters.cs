@@ -25,9 +25,33 @@ namespace Brimeto.Ssi.Connection
         ICommunicator Communicator { get; set; }
     }
 
-    /// <summary>A link that the application opens and hands to a driver, which talks to its instrument over it.</summary>
+    /// <summary>The bytes a communicator received.</summary>
+    public class MessageReceivedArgs : System.EventArgs
+    {
+        public MessageReceivedArgs(byte[] message, int length)
+        {
+            Message = message;
+            Length = length;
+        }
+
+        public byte[] Message { get; }
+
+        public int Length { get; }
+    }
+
+    /// <summary>
+    /// A link that the application opens and hands to a driver, which talks to its instrument over it. The app's
+    /// Bluetooth communicator (001) implements the four methods only; the proxy layer's communicators (011) also
+    /// report what they receive and their state, which a communicator without them leaves empty.
+    /// </summary>
     public interface ICommunicator
     {
+        System.EventHandler<MessageReceivedArgs> MessageReceived { get => null; set { } }
+
+        event System.EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChanged { add { } remove { } }
+
+        ConnectionState ConnectionState => ConnectionState.Disconnected;
+
         bool Connect();
 
         bool CancelConnect();

@@ -6,38 +6,6 @@ using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 
 namespace Brimeto.Ssi.DriverProxy.Common.Bridge.Connection
 {
-    /// <summary>The bytes a communicator received.</summary>
-    public class MessageReceivedArgs : EventArgs
-    {
-        public MessageReceivedArgs(byte[] message, int length)
-        {
-            Message = message;
-            Length = length;
-        }
-
-        public byte[] Message { get; }
-
-        public int Length { get; }
-    }
-
-    /// <summary>A managed link (a socket...) over which a native driver talks to its instrument.</summary>
-    public interface ICommunicator
-    {
-        EventHandler<MessageReceivedArgs> MessageReceived { get; set; }
-
-        event EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChanged;
-
-        ConnectionState ConnectionState { get; }
-
-        bool Connect();
-
-        bool CancelConnect();
-
-        bool Disconnect();
-
-        void PushMessage(byte[] message);
-    }
-
     /// <summary>
     /// Lends a managed communicator to native code: the native driver's calls reach the communicator, and each
     /// message the communicator receives is handed on to the native driver.
