@@ -374,6 +374,39 @@ namespace ObveDex.Mobile.App
         }
 
         /// <summary>
+        /// 取得：メニュー項目：「コンパス」
+        /// </summary>
+        public static string MainMenu_Utility_Compass
+        {
+            get
+            {
+                return Properties.Resources.MainMenu_Utility_Compass;
+            }
+        }
+
+        /// <summary>
+        /// 取得：メニュー項目：「初期化」
+        /// </summary>
+        public static string MainMenu_Utility_Initialization
+        {
+            get
+            {
+                return Properties.Resources.MainMenu_Utility_Initialization;
+            }
+        }
+
+        /// <summary>
+        /// 取得：メニュー項目：「ジョイスティック」
+        /// </summary>
+        public static string MainMenu_Utility_Joystick
+        {
+            get
+            {
+                return Properties.Resources.MainMenu_Utility_Joystick;
+            }
+        }
+
+        /// <summary>
         /// 取得：メニュー項目：「ハードウェア設定(GNSS)」
         /// </summary>
         public static string MainMenu_Utility_HardSettGNSS

@@ -37,6 +37,8 @@ namespace ObveDex.Mobile.App
         {
             Dislay,
             Serial,
+            MeasureItemSet = Dislay,
+            MeasureOperation = Serial,
         }
 
         /// <summary>

@@ -45,6 +45,12 @@ namespace ObveDex.Mobile.App
             /// 基本観測
             /// </summary>
             BasicMeasure,
+            Measurement,
+            BasicMeasuring = BasicMeasure,
+            Crosssection = XSection,
+            Forecontrol = FormCtrl,
+            LockAndGoStakeout = LockAndGo,
+            Station = Install,
         }
 
         /// <summary>

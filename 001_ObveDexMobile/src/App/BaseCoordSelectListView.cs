@@ -159,6 +159,10 @@ namespace ObveDex.Mobile.App
             /// コントロールジョブの変更
             /// </summary>
             ControlJob,
+            Add = StationSetup,
+            Search = Settings,
+            Save = New,
+            Sort = Settings,
         }
 
         /// <summary>

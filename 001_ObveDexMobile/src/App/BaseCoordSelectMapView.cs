@@ -772,6 +772,10 @@ namespace ObveDex.Mobile.App
             Settings = 1,
             New = 2,
             Delete = 3,
+            StationSetting = StationSetup,
+            ManualInput = New,
+            List = Settings,
+            Sort = Settings,
         }
     }
 }

@@ -74,7 +74,8 @@ namespace ObveDex.Mobile.App
             Detail,
             Remeasure,
             Delete,
-            HeightConvert
+            HeightConvert,
+            HConvert = HeightConvert,
         }
 
         public void SetIndex(int index)

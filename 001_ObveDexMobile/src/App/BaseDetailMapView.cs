@@ -178,6 +178,13 @@ namespace ObveDex.Mobile.App
             Coord,
             MaxCircle,
             Detail,
+            None,
+            ScaleViewVisible = Scale,
+            PointNameVisible = PointName,
+            CoordinateVisible = Coord,
+            XSectionVisible = XSection,
+            DetailVisible = Detail,
+            MenuDetail = Detail,
         }
 
         /// <summary>

@@ -40,6 +40,8 @@ namespace ObveDex.Mobile.App
             Disconnect,
             Restart,
             Shutdown,
+            CommunicationLog = Version,
+            Information = ProgramInfo,
         }
 
         /// <summary>
@@ -180,6 +182,13 @@ namespace ObveDex.Mobile.App
             Job_DataIO,
             Job_Log,
             StationSetup,
+            JobManager = Job_Select,
+            RoadSelect = Job_RoadSelect,
+            CoordinateData = Job_CoordinateData,
+            DesignData = Job_DesignData,
+            ObservationData = Job_ObservationData,
+            DataExchange = Job_DataIO,
+            Log = Job_Log,
         }
 
         public MainMenuJobTSView()
@@ -221,6 +230,13 @@ namespace ObveDex.Mobile.App
             Survey_OffsetLine,
             Survey_AsBuilt,
             StationSetup,
+            BasicMeasure = Survey_BasicMeasure,
+            FormCtrl = Survey_FormCtrl,
+            XSection = Survey_XSection,
+            Tsuikai = Survey_Tsuikai,
+            Remote = Survey_Remote,
+            OffsetLine = Survey_OffsetLine,
+            AsBuilt = Survey_AsBuilt,
         }
 
         public MainMenuMeasureTSView()
@@ -257,6 +273,13 @@ namespace ObveDex.Mobile.App
             Stakeout_Offset,
             Stakeout_Corner,
             StationSetup,
+            BatterRail = Stakeout_BatterRail,
+            Road = Stakeout_Road,
+            Coord = Stakeout_Coord,
+            AngleDist = Stakeout_AngleDist,
+            Division = Stakeout_Division,
+            Offset = Stakeout_Offset,
+            Corner = Stakeout_Corner,
         }
 
         public MainMenuStakeoutTSView()
@@ -292,6 +315,12 @@ namespace ObveDex.Mobile.App
             Cogo_Division,         //区分計算
             Cogo_OffsetPoint,      //見通し計算
             Cogo_Area,             //面積計算
+            RoadCalc = Cogo_RoadCalc,
+            Intersection = Cogo_Intersection,
+            RawCoordExchange = Cogo_RawCoordExchange,
+            Division = Cogo_Division,
+            OffsetPoint = Cogo_OffsetPoint,
+            CalcArea = Cogo_Area,
         }
 
         public MainMenuCogoTSView()
@@ -326,6 +355,12 @@ namespace ObveDex.Mobile.App
             Utility_HardSettings,
             Utility_RegString,
             Utility_RegCode,
+            ChangeInstrument = Utility_ChangeInstrument,
+            CommSettings = Utility_CommSettings,
+            InitialSettings = Utility_InitialSettings,
+            AppSettings = Utility_AppSettings,
+            HardSettings = Utility_HardSettings,
+            RegCode = Utility_RegCode,
         }
 
         public MainMenuUtilityTSView()

@@ -110,6 +110,7 @@ namespace ObveDex.Mobile.App
             /// RS232C
             /// </summary>
             Serial,
+            BluetoothDevice = PreMeasure,
         }
 
         #endregion OptionMenuItems
@@ -240,7 +241,11 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// 完了
             /// </summary>
-            Compleated
+            Compleated,
+            Start = PreMeasureing,
+            StartingMeasure = Measureing,
+            Completed = Compleated,
+            FIXED = Compleated,
         }
 
         #endregion high interface

@@ -25,7 +25,15 @@ namespace ObveDex.Mobile.App
 			Offset,
 			Serial,
 			DiplayItem,
-			AngleUpdate
+			AngleUpdate,
+			NONE,
+			LocalStationSetUp = HA0Set,
+			Record = Offset,
+			Import = Serial,
+			AppSett_Stakeout = Setting,
+			MEASURE_ITEM_SET = DiplayItem,
+			RESET = PreMeasure,
+			RESET_ANGLE_2 = AngleUpdate,
 		}
 
 		private bool m_MsrAbortFlag;

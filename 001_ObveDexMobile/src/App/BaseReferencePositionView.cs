@@ -22,7 +22,11 @@ namespace ObveDex.Mobile.App
             CoordNew,                   //新規入力
             CoordSelect,                //選択
             AlonePositioning,           //単独測位
-            MeasureWidthStationSetup    //M杭接続
+            MeasureWidthStationSetup,    //M杭接続
+            CoordInput = CoordNew,
+            Select = CoordSelect,
+            GNSSAlonePositioning = AlonePositioning,
+            MeasurePPM = MeasureWidthStationSetup,
         }
         #endregion
 

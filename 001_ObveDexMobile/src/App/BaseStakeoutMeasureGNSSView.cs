@@ -16,6 +16,7 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Setting = 20,
+            AppSett = Setting,
         }
 
         #region イベント

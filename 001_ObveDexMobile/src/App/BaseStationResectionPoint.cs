@@ -305,6 +305,8 @@ namespace ObveDex.Mobile.App
             Settings,
             /// <summary>詳細</summary>
             Detail,
+            Help,
+            ChangeCoordinateInfo = Settings,
         }
 
         /// <summary>
@@ -343,6 +345,8 @@ namespace ObveDex.Mobile.App
             ReMeasure,
             /// <summary>詳細</summary>
             Detail,
+            Details = Detail,
+            Measure = ReMeasure,
         }
 
         /// <summary>

@@ -26,7 +26,9 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// 削除
             /// </summary>
-            Delete
+            Delete,
+            EditMenu = Edit,
+            DeleteMenu = Delete,
         }
 
         #endregion

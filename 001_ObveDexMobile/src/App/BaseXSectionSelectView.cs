@@ -167,6 +167,7 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             RoadSelect,
+            SELECT_ROAD = RoadSelect,
         }
 
         #endregion //BaseView

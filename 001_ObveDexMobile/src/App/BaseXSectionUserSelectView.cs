@@ -430,6 +430,7 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             RoadSelect,
+            SELECT_ROAD = RoadSelect,
         }
 
         /// <summary>
@@ -457,6 +458,8 @@ namespace ObveDex.Mobile.App
             /// </summary>
             Select,  // 座標選択        
             Measure, // 観測
+            SELECT = Select,
+            MEASURE = Measure,
         }
         #endregion BaseView
     }

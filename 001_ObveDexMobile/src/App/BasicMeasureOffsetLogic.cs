@@ -23,6 +23,9 @@ namespace ObveDex.Mobile.App
       Tape,
       Target,
       FarPointBase,
+      CylinderVertical = CylinderNormal,
+      CylinderRadius = CylinderDetail,
+      Cylinder_ReferencePoint_SD = CylinderDetail,
     }
 
     /// <summary>

@@ -62,6 +62,8 @@ namespace ObveDex.Mobile.App
             CylinderNormal = 1,
             /// <summary>円柱法：詳細設置</summary>
             CylinderDetail = 2,
+            VerticalTrans = CylinderNormal,
+            RadialTrans = CylinderDetail,
         }
     }
 }

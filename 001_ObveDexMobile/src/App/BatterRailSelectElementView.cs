@@ -11,7 +11,10 @@ namespace ObveDex.Mobile.App
         {
             Station,
             Prev,
-            Next
+            Next,
+            BackSight = Station,
+            BackSection = Prev,
+            NextSection = Next,
         }
         public BatterRailSelectElementView(DataCenter dataCenter, RoadPlanXSectionData data, BatterRailData batterRailData, BatterRailSelectData batterRailSelectData) : base(dataCenter, data)
         {

@@ -18,7 +18,8 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             /// <summary>設置点</summary>
-            Station
+            Station,
+            BackSight = Station,
         }
 
         /// <summary>図面上の測設点アイコン</summary>

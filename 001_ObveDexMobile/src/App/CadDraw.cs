@@ -39,7 +39,8 @@ namespace ObveDex.Mobile.App
             SkyBlue      = 4,
             Blue         = 5,
             Purple       = 6,
-            BlackOrWhite = 7
+            BlackOrWhite = 7,
+            Cyan = SkyBlue,
         };
 
         public CadControl CadControl { get; private set; }

@@ -17,6 +17,8 @@ namespace ObveDex.Mobile.App
             AngleDistance_Angle,
             /// <summary> 角度距离计算偏移量  </summary>
             AngleDistance_Coord,
+            Angle = AngleDistance_Angle,
+            Coordinate = AngleDistance_Coord,
         }
 
         /// <summary>

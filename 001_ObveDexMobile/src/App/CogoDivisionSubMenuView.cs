@@ -24,7 +24,10 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// 曲線上
             /// </summary>
-            Curve
+            Curve,
+            Division_Line = Line,
+            Division_Circle = Circle,
+            Division_Curve = Curve,
         }
 
         #region public instance constructor

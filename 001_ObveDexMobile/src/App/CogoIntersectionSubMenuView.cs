@@ -24,7 +24,11 @@ namespace ObveDex.Mobile.App
             INT_4P = 0,
             INT_CL,
             INT_2C,
-            INT_LP
+            INT_LP,
+            Ans4 = INT_4P,
+            CL = INT_CL,
+            C = INT_2C,
+            Intersection = INT_LP,
         }
 
         #region Overrider...

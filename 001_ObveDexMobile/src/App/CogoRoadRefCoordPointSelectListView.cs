@@ -38,7 +38,9 @@ namespace ObveDex.Mobile.App
             /// The value 10 sets this item apart from the base menu's own item values in the shared
             /// list.
             /// </summary>
-            Span = 10
+            Span = 10,
+            NULL,
+            XSectionSpan = Span,
         }
     }
 }

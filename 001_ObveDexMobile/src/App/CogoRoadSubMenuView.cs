@@ -39,6 +39,8 @@ namespace ObveDex.Mobile.App {
         public enum MenuItem {
             Cogo_WidthStake,
             Cogo_RoadRef,
+            RoadSidePoint = Cogo_WidthStake,
+            RefCoord = Cogo_RoadRef,
         }
     }
 }

@@ -29,6 +29,8 @@ namespace ObveDex.Mobile.App
         {
             Detail,
             Map,
+            XSectionDetail = Detail,
+            XSectionMainMap = Map,
         }
 
         #endregion Public Enumerations

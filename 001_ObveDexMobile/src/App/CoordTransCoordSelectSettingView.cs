@@ -19,6 +19,7 @@ namespace ObveDex.Mobile.App
             /// 変換パラメータコピー
             /// </summary>
             ControlJob,
+            CopyControlJob = ControlJob,
         }
 
         #endregion

@@ -74,7 +74,15 @@ namespace ObveDex.Mobile.App
 			StakeoutRoad_Point,
 			StakeoutRoad_List,
 			StakeoutCoord_List,
-			SurveyAsBuilt
+			SurveyAsBuilt,
+			ObservationRoad,
+			XSectionOffsetPoint,
+			LineOffset,
+			UserXSectionMeasure,
+			Road = StakeoutRoad_Point,
+			AsBuilt = SurveyAsBuilt,
+			ObservationRoadOffsetPoint = SurveyAsBuilt,
+			EndStationMeasureOffset = ObservationRoad,
 		}
 
 		protected DataCenter m_Instance;

@@ -120,6 +120,7 @@ namespace ObveDex.Mobile.App
             /// 2軸
             /// </summary>
             Two,
+            Auto = Two,
         }
         #endregion
 

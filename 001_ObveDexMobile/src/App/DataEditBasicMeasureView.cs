@@ -195,6 +195,9 @@ namespace ObveDex.Mobile.App
             DetailStation,
             DeleteStation,
             EditStation,
+            StationDetail = DetailStation,
+            StationEdit = EditStation,
+            StationDelete = DeleteStation,
         }
     }
 

@@ -27,6 +27,10 @@ namespace ObveDex.Mobile.App
             /// 区間延長設定
             /// </summary>
             RegionData,
+            UserRecord,
+            XSectionSurvey = ControlData,
+            XSectionUserRecord = UserData,
+            RegioMap = RegionData,
 
         }
 

@@ -75,6 +75,8 @@ namespace ObveDex.Mobile.App
             /// This value is not added by AddMenuItem here.
             /// </summary>
             Tsuikai, //トータルステーションのみ, 追加盛土調査
+            CogoPoint,
+            FormCtrl = FormControl,
         }
         #endregion
     }

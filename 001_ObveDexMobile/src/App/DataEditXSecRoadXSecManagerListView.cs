@@ -369,6 +369,7 @@ namespace ObveDex.Mobile.App
             /// 編集
             /// </summary>
             EditXSec,
+            Edit = EditXSec,
         }
     }
 }

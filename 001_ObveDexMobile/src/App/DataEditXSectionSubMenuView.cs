@@ -101,6 +101,9 @@ namespace ObveDex.Mobile.App
             /// 横断面図
             /// </summary>
             XSEC_WLData,
+            CrossSectionCoordinateList = XSEC_CoordData,
+            WidthDataList = XSEC_RoadData,
+            CrossSectionEdit = XSEC_WLData,
         }
     }
 }
