@@ -142,7 +142,7 @@ namespace ObveDex.Mobile.App
             if (StakeoutCalc != null)
             {
                 // The difference is skipped until the target has both N and E.
-                if (CoordStakeout.Coordinate.N != null && CoordStakeout.Coordinate.E != null)
+                if (CoordStakeout.Coordinate.N.HasValue && CoordStakeout.Coordinate.E.HasValue)
                 {
                     Angle diffHA = StakeoutCalc.CalcDiffHA(CoordStakeout.Coordinate, tsRawData);
 

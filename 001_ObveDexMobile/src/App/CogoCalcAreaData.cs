@@ -54,7 +54,7 @@ namespace ObveDex.Mobile.App
 
                 // If any vertex has no height, 3D area cannot be computed, so only the plan area
                 // and perimeter are set and Areas3D stays empty.
-                if (measurePointList.Exists(data => data.Coordinate.Z == null))
+                if (measurePointList.Exists(data => !data.Coordinate.Z.HasValue))
                 {
                     // --- XY座標（Z座標が無い場合）を使って計算する
                     this.Areas2D = BasicCalc2D.GetPolygonArea(polygonCoodinates);

@@ -361,7 +361,7 @@ namespace ObveDex.Mobile.App
 				{
 					// A total-station reading without a slope distance yields the empty coordinate
 					// and not an angle-only position.
-					if (tsRawData.SlopeDistance != null)
+					if (tsRawData.SlopeDistance.HasValue)
 					{
 						return curStation.GetTargetCoordinate(tsRawData);
 					}
