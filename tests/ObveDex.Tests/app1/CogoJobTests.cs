@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Microsoft.Data.Sqlite;
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.DBManager;
+using Xunit;
+
+namespace ObveDex.Tests.App1
+{
+    /// <summary>
+    /// The coordinate calculation jobs (Cogo tab) on points saved in a job database through the
+    /// app's own coordinate store, read back by name as the point-select screens read them, and
+    /// handed to the job's own screen or logic class.
+    /// </summary>
+    public class CogoJobTests : IDisposable
+    {
+        private static readonly object RegistryLock = new object();
+        private static bool registryStarted;
+
+        private readonly string folder;
+        private readonly DBConnection job;
+        private readonly DataCenter dataCenter;
+
+        public CogoJobTests()
+        {
+            folder = Path.Combine(Path.GetTempPath(), "ObveDexCogo" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            StartRegistry();
+
+            job = new DBConnection();
+            Assert.True(job.Create(Path.Combine(folder, "job.sqlite"), DBConnection.DataBaseType.SQLight));
+            dataCenter = new DataCenter();
+            dataCenter.DBConnection = job;
+        }
+
+        public void Dispose()
+        {
+            job.Close();
+            SqliteConnection.ClearAllPools();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// The settings registry the screens read their input history from; RegistryMgr keeps the
+        /// first connection it is given, so one file serves the whole run.
+        /// </summary>
+        private static void StartRegistry()
+        {
+            lock (RegistryLock)
+            {
+                if (registryStarted)
+                {
+                    return;
+                }
+                string registryFolder = Path.Combine(Path.GetTempPath(), "ObveDexCogoRegistry" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(registryFolder);
+                DBConnection registry = new DBConnection();
+                AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+                {
+                    registry.Close();
+                    Directory.Delete(registryFolder, true);
+                };
+                RegistryMgr.Initialize(registry, Path.Combine(registryFolder, "registry.sqlite"));
+                registryStarted = true;
+            }
+        }
+
+        private void Save(string name, double n, double e, double z)
+        {
+            SurveyCoordinate coordinate = new SurveyCoordinate(n, e, z, name);
+            coordinate.DataSource = SurveyCoordinate.DataSourceT.ManuallyInput;
+            CoordinateControl.AddToDB_Coordinate(dataCenter, coordinate);
+        }
+
+        private SurveyCoordinate Load(string name)
+        {
+            List<SurveyCoordinate> found = new CoordinateControl(dataCenter).SearchCoordinateByName(name);
+            Assert.Single(found);
+            return found[0];
+        }
+
+        private CogoIntersection4PView FourPointView(string p1, string p2, string p3, string p4)
+        {
+            CogoIntersection4PView view = new CogoIntersection4PView(new CogoIntersectionLogic(dataCenter));
+            view.ViewCoordP1.Item = Load(p1);
+            view.ViewCoordP2.Item = Load(p2);
+            view.ViewCoordP3.Item = Load(p3);
+            view.ViewCoordP4.Item = Load(p4);
+            return view;
+        }
+
+        [Fact]
+        public void TwoLineIntersection_GivesTheCrossingOfLineP1P2AndLineP3P4()
+        {
+            // P1-P2 runs N = E - 1000, P3-P4 runs N + E = 3100: they cross at N 1050, E 2050.
+            Save("P1", 1000.0, 2000.0, 10.0);
+            Save("P2", 1100.0, 2100.0, 10.0);
+            Save("P3", 1000.0, 2100.0, 10.0);
+            Save("P4", 1100.0, 2000.0, 10.0);
+
+            CogoIntersection4PView view = FourPointView("P1", "P2", "P3", "P4");
+
+            Assert.True(view.DoWork());
+            Assert.Equal(1050.0, (double)view.CoordCalc.Coordinate.N, 6);
+            Assert.Equal(2050.0, (double)view.CoordCalc.Coordinate.E, 6);
+        }
+
+        [Fact]
+        public void TwoLineIntersection_OfParallelLinesGivesNoPoint()
+        {
+            // Both lines run north-east, 100 m apart.
+            Save("P1", 1000.0, 2000.0, 10.0);
+            Save("P2", 1100.0, 2100.0, 10.0);
+            Save("P3", 1000.0, 2100.0, 10.0);
+            Save("P4", 1100.0, 2200.0, 10.0);
+
+            CogoIntersection4PView view = FourPointView("P1", "P2", "P3", "P4");
+
+            Assert.True(view.DoWork());
+            Assert.False(view.CoordCalc.IsExist2D());
+        }
+
+        [Fact]
+        public void Area_OfASlopedRectangleGivesPlanAreaSlopedAreaAndPerimeter()
+        {
+            // 40 m north by 30 m east; the height rises 30 m over the 40 m, so the sloped side is
+            // 50 m long: plan area 1200 m², sloped area 1500 m², perimeter 140 m.
+            Save("A1", 0.0, 0.0, 100.0);
+            Save("A2", 40.0, 0.0, 130.0);
+            Save("A3", 40.0, 30.0, 130.0);
+            Save("A4", 0.0, 30.0, 100.0);
+            List<SurveyCoordinate> corners = new List<SurveyCoordinate> { Load("A1"), Load("A2"), Load("A3"), Load("A4") };
+
+            CogoCalcAreaData area = new CogoCalcAreaData();
+
+            Assert.True(area.Calc(corners));
+            Assert.Equal(1200.0, (double)area.Areas2D, 6);
+            Assert.Equal(1500.0, (double)area.Areas3D, 6);
+            Assert.Equal(140.0, (double)area.Length, 6);
+        }
+
+        [Fact]
+        public void Area_WithAPointWithoutHeightGivesNoSlopedArea()
+        {
+            Save("A1", 0.0, 0.0, 100.0);
+            Save("A2", 40.0, 0.0, 130.0);
+            Save("A3", 40.0, 30.0, 130.0);
+            List<SurveyCoordinate> corners = new List<SurveyCoordinate> { Load("A1"), Load("A2"), Load("A3") };
+            corners.Add(new SurveyCoordinate(new Coordinate(0.0, 30.0)) { PointName = "A4" });
+
+            CogoCalcAreaData area = new CogoCalcAreaData();
+
+            Assert.True(area.Calc(corners));
+            Assert.Equal(1200.0, (double)area.Areas2D, 6);
+            Assert.False(area.Areas3D.HasValue);
+        }
+    }
+}
