@@ -122,6 +122,68 @@ namespace ObveDex.Tests.App1
             Assert.False(view.CoordCalc.IsExist2D());
         }
 
+        private static List<double> Eastings(List<SurveyCoordinate> points)
+        {
+            List<double> eastings = points.ConvertAll(p => Math.Round((double)p.Coordinate.E, 6));
+            eastings.Sort();
+            return eastings;
+        }
+
+        [Fact]
+        public void LineCircleIntersection_GivesBothCrossings()
+        {
+            // The line N = 1000 and the circle of radius 50 about N 1030, E 2050 meet where
+            // (E - 2050)² = 50² - 30², at E 2010 and E 2090.
+            Save("P1", 1000.0, 2000.0, 10.0);
+            Save("P2", 1000.0, 2100.0, 10.0);
+            Save("P3", 1030.0, 2050.0, 10.0);
+            CogoIntersectionCLView view = new CogoIntersectionCLView(new CogoIntersectionLogic(dataCenter));
+            view.ViewCoordP1.Item = Load("P1");
+            view.ViewCoordP2.Item = Load("P2");
+            view.ViewCoordP3.Item = Load("P3");
+            view.ViewRadius1.Item = (Distance)50.0;
+
+            Assert.True(view.DoWork());
+            Assert.Equal(2, view.CoordCalcs.Count);
+            Assert.All(view.CoordCalcs, p => Assert.Equal(1000.0, (double)p.Coordinate.N, 6));
+            Assert.Equal(new List<double> { 2010.0, 2090.0 }, Eastings(view.CoordCalcs));
+        }
+
+        [Fact]
+        public void CircleCircleIntersection_GivesBothCrossings()
+        {
+            // Centres 60 m apart with radii of 50 m: the crossings lie on N 1030, 40 m either side.
+            Save("P1", 1000.0, 2000.0, 10.0);
+            Save("P2", 1060.0, 2000.0, 10.0);
+            CogoIntersection2CView view = new CogoIntersection2CView(new CogoIntersectionLogic(dataCenter));
+            view.ViewCoordP1.Item = Load("P1");
+            view.ViewRadius1.Item = (Distance)50.0;
+            view.ViewCoordP2.Item = Load("P2");
+            view.ViewRadius2.Item = (Distance)50.0;
+
+            Assert.True(view.DoWork());
+            Assert.Equal(2, view.CoordCalcs.Count);
+            Assert.All(view.CoordCalcs, p => Assert.Equal(1030.0, (double)p.Coordinate.N, 6));
+            Assert.Equal(new List<double> { 1960.0, 2040.0 }, Eastings(view.CoordCalcs));
+        }
+
+        [Fact]
+        public void PerpendicularFoot_ProjectsThePointOntoTheLine()
+        {
+            // The foot of N 1000, E 2100 on the line N = E - 1000 is N 1050, E 2050.
+            Save("P1", 1000.0, 2000.0, 10.0);
+            Save("P2", 1100.0, 2100.0, 10.0);
+            Save("P3", 1000.0, 2100.0, 10.0);
+            CogoIntersectionLPView view = new CogoIntersectionLPView(new CogoIntersectionLogic(dataCenter));
+            view.ViewCoordP1.Item = Load("P1");
+            view.ViewCoordP2.Item = Load("P2");
+            view.ViewCoordP3.Item = Load("P3");
+
+            Assert.True(view.DoWork());
+            Assert.Equal(1050.0, (double)view.CoordCalc.Coordinate.N, 6);
+            Assert.Equal(2050.0, (double)view.CoordCalc.Coordinate.E, 6);
+        }
+
         [Fact]
         public void Area_OfASlopedRectangleGivesPlanAreaSlopedAreaAndPerimeter()
         {
