@@ -39,8 +39,7 @@ namespace ObveDex.Mobile.App
             SkyBlue      = 4,
             Blue         = 5,
             Purple       = 6,
-            BlackOrWhite = 7,
-            Cyan = SkyBlue,
+            BlackOrWhite = 7
         };
 
         public CadControl CadControl { get; private set; }
