@@ -97,7 +97,11 @@ namespace ObveDex.Mobile.App
             Regio,
             Plan,
             Work,
+            VariationCut,
+            BuriePosition,
+            PoleBase,
             controlled = Control,
+            Free = User,
         }
 
         #endregion

@@ -40,6 +40,8 @@ namespace ObveDex.Mobile.App
             Fine,
             None = NotAvailable,
             Initializing = Unaligned,
+            Disabled = NotAvailable,
+            Aligned = Fine,
         }
 
         /// <summary>

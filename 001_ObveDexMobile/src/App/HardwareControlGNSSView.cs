@@ -36,6 +36,10 @@ namespace ObveDex.Mobile.App
             /// GPSベース
             /// </summary>
             GNSSBasePrm,
+            Instrumen = Infomation,
+            Status = SkyPlot,
+            RoverPrm = GNSSRoverPrm,
+            BasePrm = GNSSBasePrm,
         }
 
         private void Initialize()

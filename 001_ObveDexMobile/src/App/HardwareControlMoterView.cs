@@ -32,7 +32,10 @@ namespace ObveDex.Mobile.App
             Demo,
             AutoLock,
             Battery,
-            LockAndGo
+            LockAndGo,
+            Level,
+            OnePoint,
+            TwoPoint,
         }
 
         #endregion

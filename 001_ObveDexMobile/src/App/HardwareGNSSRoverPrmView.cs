@@ -320,6 +320,7 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Serial,         // シリアル
+            Settings = Serial,
         }
 
         /// <summary>

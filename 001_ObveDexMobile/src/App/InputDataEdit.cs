@@ -34,8 +34,19 @@ namespace ObveDex.Mobile.App
             Pressure,
             /// <summary> int </summary>
             Int,
-            SurveyCoordinate
-
+            SurveyCoordinate,
+            Code,
+            Double,
+            Bool,
+            PASSWORD,
+            BOTH,
+            HEIGHT,
+            DISPLAY,
+            STRING = String,
+            DISTANCE = Distance,
+            ANGLE = Angle,
+            INTEGER = Int,
+            REAL = Double,
         };
 
 

@@ -384,7 +384,8 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// 設定を表示する
             /// </summary>
-            Settings = 0
+            Settings = 0,
+            OptionMenuItem_SurveyCondition = Settings,
         }
         #endregion
 

@@ -960,7 +960,13 @@ namespace ObveDex.Mobile.App
             JobRename,
             Delete,
             ReferenceJob,
-            Backup
+            Backup,
+            PopupMenuItem_New = New,
+            PopupMenuItem_Detail = Detail,
+            PopupMenuItem_Edit = JobRename,
+            PopupMenuItem_Delete = Delete,
+            PopupMenuItem_SelectJob = ReferenceJob,
+            PopupMenuItem_Backup = Backup,
         }
 
         //並び替えの順番
@@ -981,7 +987,9 @@ namespace ObveDex.Mobile.App
         public enum Type
         {
             CurrentJob,
-            ControlJob
+            ControlJob,
+            Type_SelectJob = CurrentJob,
+            Type_ControlJob = ControlJob,
         }
 
         private enum CurrentobType

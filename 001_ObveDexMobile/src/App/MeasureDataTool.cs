@@ -53,6 +53,16 @@ namespace ObveDex.Mobile.App
             PageAdd3,
             PageCommon,
             PageDebug,
+            Photo,
+            GNSSBubblePage = PageBubble,
+            Local3 = PageCoordinate,
+            Measure1 = PageRawData,
+            MEASURE = PageRawData,
+            Measurement = PageRawData,
+            Result = PageAdd0,
+            MT_NaviView = PageAdd1,
+            MT_PostureView = PageAdd2,
+            TSTracking = PageAdd1,
         }
 
         /// <summary>
@@ -435,6 +445,8 @@ namespace ObveDex.Mobile.App
             /// GNSSXv
             /// </summary>
             GNSSBubble,
+            GNSSStakeoutScale = GNSSStakeoutWide,
+            GNSSStakeoutCoordinate = GNSSStakeoutDetail,
         }
 
         /// <summary>

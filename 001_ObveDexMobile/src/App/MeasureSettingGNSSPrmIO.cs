@@ -213,6 +213,8 @@ public static readonly Bubble BubbleSense = Bubble.Sense40min;
             Normal,
             Bubble,
             IMU,
+            Static = IMU,
+            Dynamic = Bubble,
         }
 
         /// <summary>

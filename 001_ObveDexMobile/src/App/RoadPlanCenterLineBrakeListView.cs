@@ -20,6 +20,7 @@ namespace ObveDex.Mobile.App
             /// 地図表示
             /// </summary>
             Map,
+            ShowAll = Map,
         }
 
         /// <summary>

@@ -20,6 +20,7 @@ namespace ObveDex.Mobile.App
             /// 地図表示
             /// </summary>
             Map,
+            MapAll = Map,
         }
 
         /// <summary>
@@ -35,6 +36,7 @@ namespace ObveDex.Mobile.App
             /// 地図へ追加
             /// </summary>
             MapItem,
+            GmElemMap = MapItem,
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Map = 0,
+            MapAll = Map,
         }
 
         public enum PopupMenuItem

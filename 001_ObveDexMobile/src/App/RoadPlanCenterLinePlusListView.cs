@@ -24,6 +24,7 @@ namespace ObveDex.Mobile.App
             /// 地図表示
             /// </summary>
             Map,
+            MapAll = Map,
         }
 
         /// <summary>

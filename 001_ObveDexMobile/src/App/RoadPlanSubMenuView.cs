@@ -13,7 +13,10 @@ namespace ObveDex.Mobile.App
         {
             CenterLineData,
             VerticalData,
-            XSectionData
+            XSectionData,
+            CenterLine = CenterLineData,
+            Vertical = VerticalData,
+            XSection = XSectionData,
         }
 
         private RoadPlanSubMenuView() { }

@@ -40,6 +40,7 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Offset,
+            MoveDistance = Offset,
         }
 
         /// <summary>

@@ -33,7 +33,8 @@ namespace ObveDex.Mobile.App
         public enum PopupMenuItem
         {
             SelectCoord,
-            SelectXSection
+            SelectXSection,
+            Open = SelectCoord,
         }
         #endregion
 

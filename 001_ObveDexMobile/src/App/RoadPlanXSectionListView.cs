@@ -128,6 +128,7 @@ namespace ObveDex.Mobile.App
         {
             /// <summary>線形選択</summary>
             RoadSelect,
+            Select = RoadSelect,
         };
 
         #endregion オプションメニュー

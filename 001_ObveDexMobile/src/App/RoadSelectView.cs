@@ -167,6 +167,7 @@ namespace ObveDex.Mobile.App
             Edit,
             /// <summary>削除</summary>
             Delete,
+            ShowDetail = Detail,
         }
 
         /// <summary>ポップアップメニュー</summary>
