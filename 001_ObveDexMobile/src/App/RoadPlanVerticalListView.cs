@@ -6,7 +6,6 @@ using ObveDex.Mobile.App.Properties;
 using Android.Graphics;
 using ObveDex.Mobile.Calculation;
 using System.Threading.Tasks;
-using Brimeto.Ssi.Core.Portable.Models;
 
 namespace ObveDex.Mobile.App
 {

@@ -3,7 +3,6 @@ using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Communications;
-using Brimeto.Ssi.Positioning;
 
 namespace ObveDex.Mobile.App
 {

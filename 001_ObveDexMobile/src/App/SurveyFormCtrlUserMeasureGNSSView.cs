@@ -4,7 +4,6 @@ using ObveDex.Mobile.Cad ;
 using ObveDex.Mobile.Common ;
 using ObveDex.Mobile.Communications ;
 using ObveDex.Mobile.DBManager ;
-using Brimeto.Ssi.Positioning;
 
 namespace ObveDex.Mobile.App
 {

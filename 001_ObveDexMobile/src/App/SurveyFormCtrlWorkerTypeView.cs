@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using Brimeto.Ssi.Positioning;
 using System.Threading.Tasks;
 
 namespace ObveDex.Mobile.App

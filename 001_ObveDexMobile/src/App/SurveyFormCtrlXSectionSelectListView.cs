@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.DBManager;
-using Brimeto.Ssi.Positioning;
 
 namespace ObveDex.Mobile.App
 {

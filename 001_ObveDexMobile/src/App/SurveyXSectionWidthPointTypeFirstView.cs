@@ -1,5 +1,4 @@
 using ObveDex.Mobile.Common;
-using Brimeto.Ssi.DriverCommon.Core.Portable;
 
 namespace ObveDex.Mobile.App
 {

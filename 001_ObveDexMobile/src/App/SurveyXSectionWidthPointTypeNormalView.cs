@@ -1,10 +1,8 @@
 using System;
 using System.CodeDom;
 using System.Collections.Generic;
-using Brimeto.Ssi.DriverCommon.Core.Portable;
 using ObveDex.Mobile.Common;
 using System.Threading.Tasks;
-using Brimeto.Ssi.Interfaces.Gnss.Portable;
 using System.Timers;
 using ObveDex.Mobile.App.Properties;
 

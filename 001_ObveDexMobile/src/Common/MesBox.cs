@@ -479,7 +479,7 @@ namespace ObveDex.Mobile.Common
             prm.Read();
             if (prm.RecordGuide && TSControl != null)
             {
-                if ( (TSControl.ConnectionState == TSControl.ConnectionStateKind.CONNECT) 
+                if ( (TSControl.ConnectionState == TSControl.TConnectionState.Connected) 
                     && (TSControl.Tracklight == TSControl.TracklightSwitch.OFF))
                 {
                     TSControl.Tracklight = TSControl.TracklightSwitch.LOW;

@@ -17,23 +17,9 @@ using Java.Util;
 
 using Brimeto.Ssi;
 using Brimeto.Ssi.Connection;
-using Brimeto.Ssi.Connection.Bluetooth;
-using Brimeto.Ssi.Filter.Nmea0183;
-using Brimeto.Ssi.Geodetic;
-using Brimeto.Ssi.Interfaces.Domain;
-using Brimeto.Ssi.Interfaces.Geodetic;
-using Brimeto.Ssi.Interfaces.GroundControl;
-using Brimeto.Ssi.Interfaces.Ipc;
 using Brimeto.Ssi.Interfaces.Power;
-using Brimeto.Ssi.Interfaces.ProjectionServices;
-using Brimeto.Ssi.Interfaces.SensorMeasurements;
-using Brimeto.Ssi.Utility;
 using Brimeto.Ssi.DriverCommon;
-using Brimeto.Ssi.Connection.WiFi;
-using Brimeto.Ssi.Connection.Usb;
-using Brimeto.Ssi.Base;
 using Newtonsoft.Json;
-using Brimeto.Ssi.ExtendedDataObjects.TotalStation;
 
 namespace ObveDex.Mobile.Communications
 {

@@ -14,6 +14,16 @@ namespace ObveDex.Mobile.Communications
             Progress = progress;
         }
 
+        /// <summary>
+        /// Carries a state the SDK reports for a calibration step, as the screens name it.
+        /// </summary>
+        public CalibrationEventArgs(Brimeto.Ssi.Interfaces.Calibration.CalibrationState state, int progress)
+            : this(state == Brimeto.Ssi.Interfaces.Calibration.CalibrationState.Cancelled ? CalibrationState.Canceled
+                  : state == Brimeto.Ssi.Interfaces.Calibration.CalibrationState.Running ? CalibrationState.Running
+                  : CalibrationState.Complete, progress)
+        {
+        }
+
         public CalibrationState State { get; }
 
         public int Progress { get; }

@@ -68,8 +68,11 @@ namespace ObveDex.Mobile.Communications
             m_ThreadStop = true;
             if (m_Thread != null)
             {
-                // スレッド停止
-                m_Thread.Abort();
+                // スレッド停止: the runtime has no Thread.Abort, so the thread is woken to see the
+                // stop flag and given a moment to end before its event is closed.
+                Thread thread = m_Thread;
+                AutoResetEvent?.Set();
+                thread.Join(CommandItem.SetTimeOut);
                 m_Thread = null;
             }
 

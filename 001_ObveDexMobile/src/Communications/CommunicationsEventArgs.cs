@@ -1,12 +1,6 @@
 using System;
 using Brimeto.Ssi;
 using Brimeto.Ssi.Interfaces.Gnss;
-using Brimeto.Ssi.Trace;
-using ObveDex.Mobile.Gnss;
-using Brimeto.Vce.Common;
-using Brimeto.Vce.Common.Event;
-using Brimeto.Vce.Common.Extension;
-using Brimeto.Vce.Common.Language;
 using TPSDKCalibrationState = Brimeto.Ssi.Interfaces.Calibration.CalibrationState;
 
 namespace ObveDex.Mobile.Communications

@@ -501,6 +501,7 @@ namespace ObveDex.Mobile.Communications
             SP80 = 0,
             R12i = 1,
             Mock = 2,
+            MockGNSS = Mock,
         }
 
         /// <inheritdoc />
@@ -820,7 +821,12 @@ namespace ObveDex.Mobile.Communications
             /// <summary>
             /// オフロード車両使用状態
             /// </summary>
-            OffRoadVehicle = 2
+            OffRoadVehicle = 2,
+
+            /// <summary>
+            /// 慣性航法あり(測量ポール)
+            /// </summary>
+            On = SurveyPole
         }
 
         /// <inheritdoc />
@@ -855,7 +861,7 @@ namespace ObveDex.Mobile.Communications
         /// <inheritdoc />
         public static string IMUAnglesFormat(double val)
         {
-            // Formatting follows the app's current angle unit settings.
+            // Formatting is the SDK's angle format.
             return Units.Angles.Format(val);
         }
 
@@ -1004,6 +1010,10 @@ namespace ObveDex.Mobile.Communications
             Ok,
             NeedsCalibration,
             CalibrationExpired,
+            /// <summary>
+            /// 気泡管の状態を取得できない(未接続、または受信機が有効な値を持たない)
+            /// </summary>
+            NotAvailable,
         }
 
         public struct TiltData
@@ -1044,7 +1054,24 @@ namespace ObveDex.Mobile.Communications
             /// <summary>
             /// 完了完了確認後
             /// </summary>
-            Complete
+            Complete,
+
+            /// <summary>
+            /// The names the calibration screens give these states.
+            /// </summary>
+            Confirm = WaitForConfirm,
+            ConfirmRequired = WaitForConfirm,
+            Executing = WaitForConfirm,
+            Start = WaitForConfirm,
+            Doing = Running,
+            Progress = Running,
+            Processing = Running,
+            Calibrating = Running,
+            Completed = Complete,
+            Succeeded = Complete,
+            Failed = Canceled,
+            Exit,
+            End
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using ObveDex.Mobile.App;
+using Brimeto.Ssi.Interfaces.Gnss;
 
 namespace ObveDex.Mobile.Communications
 {

@@ -16,6 +16,7 @@ using Brimeto.Ssi.Interfaces.Gnss.InertialNavigation;
 using Brimeto.Ssi.Interfaces.Calibration;
 using Brimeto.Ssi.Interfaces.Power;
 using DisconnectMode = ObveDex.Mobile.Communications.GNSSControl.DisconnectMode;
+using InertialNavigationMode = ObveDex.Mobile.Communications.GNSSControl.InertialNavigationMode;
 
 namespace ObveDex.Mobile.Communications
 {
@@ -181,7 +182,7 @@ namespace ObveDex.Mobile.Communications
         /// <returns></returns>
         public async Task<bool> AutoConnect(TSControl.TInitializeOrionInfo orionInfo)
         {
-            if (Sensor.ConnectionState == ConnectionState.Connected)
+            if (Sensor.ConnectionState == Brimeto.Ssi.Connection.ConnectionState.Connected)
             {
                 this.Disconnect(DisconnectMode.LowPower);
             }
@@ -267,7 +268,7 @@ namespace ObveDex.Mobile.Communications
             {
                 switch (e.ConnectionState)
                 {
-                    case ConnectionState.Connected:
+                    case Brimeto.Ssi.Connection.ConnectionState.Connected:
                         // A Connected state with no sender is reported as a GNSS initialisation
                         // failure rather than a connection.
                         if (sender != null)
@@ -286,7 +287,7 @@ namespace ObveDex.Mobile.Communications
                         }
                         break;
 
-                    case ConnectionState.Disconnected:
+                    case Brimeto.Ssi.Connection.ConnectionState.Disconnected:
                         {
                             // On Disconnected the event handlers are unwired first, and listeners
                             // are told afterwards, so no sensor callbacks arrive once they have
@@ -298,7 +299,7 @@ namespace ObveDex.Mobile.Communications
                         }
                         break;
 
-                    case ConnectionState.ConnectionLost:
+                    case Brimeto.Ssi.Connection.ConnectionState.ConnectionLost:
                         if (this.Activity != null)
                         {
                             // A lost link is reported and the sensor disconnected on the UI
@@ -879,8 +880,9 @@ namespace ObveDex.Mobile.Communications
                     try
                     {
                         // The bubble state is stored even when there is no listener, so
-                        // LastTiltStat always follows the receiver.
-                        this.LastTiltStat = e.ElectronicBubbleState;
+                        // LastTiltStat always follows the receiver. A receiver whose bubble has no
+                        // valid reading reports Invalid; any other state is a usable bubble.
+                        this.LastTiltStat = e.ElectronicBubbleState == Brimeto.Ssi.Interfaces.Gnss.MotionSensorState.Invalid ? GNSSControl.BubbleState.NotAvailable : GNSSControl.BubbleState.Ok;
 
                         if (this.BubbleStateChanged != null)
                         {

@@ -63,9 +63,12 @@ namespace ObveDex.Mobile.Communications
                     case ConnectionState.Connecting:
                         sensor.Disconnect();
                         break;
+                    // A sensor that is already disconnected needs nothing.
+                    case ConnectionState.Disconnected:
+                        break;
                     default:
-                        // Any other connection state, including a plain disconnected one, throws
-                        // here, so callers reach this with the sensor still assigned.
+                        // Any other connection state throws here, so callers reach this with the
+                        // sensor still assigned.
                         throw new ArgumentOutOfRangeException();
                 }
             }

@@ -8,7 +8,6 @@ using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.Core.Portable;
 using Brimeto.Ssi.DriverCommon.Core.Android;
 using Brimeto.Ssi.DriverManagement;
-using Brimeto.Ssi.Gnss;
 
 
 namespace ObveDex.Mobile.Communications

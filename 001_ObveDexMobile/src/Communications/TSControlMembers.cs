@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Brimeto.Device.Position;
 
 namespace ObveDex.Mobile.Communications
 {

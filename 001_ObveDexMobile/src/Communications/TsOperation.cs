@@ -1,6 +1,5 @@
 using Brimeto.Ssi;
 using Brimeto.Ssi.Interfaces.Joystick;
-using Brimeto.Ssi.Trace;
 using ObveDex.Mobile.Common;
 
 namespace ObveDex.Mobile.Communications

@@ -55,6 +55,14 @@ namespace Brimeto.Ssi.Connection
     /// <summary>How a sensor is to be disconnected.</summary>
     public enum DisconnectMode
     {
+        /// <summary>The link is closed and the instrument keeps running.</summary>
+        KeepRunning,
+        /// <summary>The instrument restarts.</summary>
+        Restart,
+        /// <summary>The instrument switches off.</summary>
+        ShutDown,
+        /// <summary>The instrument restarts its communication only.</summary>
+        RestartCommunication,
     }
 
     /// <summary>A parameter of a connection, made by <see cref="ISensor.CreateConnectionParameter"/>.</summary>

@@ -6,9 +6,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.IO.Ports;
 using ObveDex.Mobile.Common;
-using Brimeto.Ssi.StdCommon;
-using Brimeto.Ssi.Recorder.Interface;
-using Brimeto.Ssi.Recorder.TSControlDR;
 using WriteLogDel = System.Action<string>;
 using DoYouSetDataDel = System.Func<ObveDex.Mobile.Communications.TSControlDR.DoYouSetData, bool>;
 

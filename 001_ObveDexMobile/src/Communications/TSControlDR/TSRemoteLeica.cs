@@ -1,8 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Threading;
-using Brimeto.Ssi.Interfaces.TotalStation.Portable;
-using Brimeto.Ssi.Interfaces.Portable;
 using ObveDex.Mobile.Common;
 
 

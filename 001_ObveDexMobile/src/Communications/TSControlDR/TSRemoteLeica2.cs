@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO.Ports;
 using System.Threading;
 
-using ObveDex.Mobile.Known;
 using ObveDex.Mobile;
 using ObveDex.Mobile.Common;
 

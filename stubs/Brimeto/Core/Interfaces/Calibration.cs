@@ -12,6 +12,9 @@ namespace Brimeto.Ssi.Interfaces.Calibration
         /// <summary>No calibration, as the active calibration type when none runs.</summary>
         public static readonly CalibrationType None = new CalibrationType("None");
 
+        /// <summary>The calibration of a receiver's tilt sensor.</summary>
+        public static readonly CalibrationType TiltSensorCalibration = new CalibrationType("Tilt Sensor");
+
         protected CalibrationType(string name) : base(name)
         {
             RequiredLibraries = Array.Empty<string>();
@@ -111,6 +114,11 @@ namespace Brimeto.Ssi.Interfaces.Calibration
     /// <summary>A step the user carries out (aiming, focusing...).</summary>
     public interface ICalibrationStepManual : ICalibrationStep
     {
+        /// <summary>Tells the instrument the user has done the step, so the calibration goes on.</summary>
+        void Confirm();
+
+        /// <summary>Stops the calibration at this step.</summary>
+        void Cancel();
     }
 
     /// <summary>The step that shows the results.</summary>

@@ -104,6 +104,21 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Positioning
     {
         Invalid,
         RTK,
+        Single,
+        AutonomousSingle,
+        DGPSSingleAdjusted,
+        AbsoluteSingleSolution,
+        TRMWPartialCarrierPhaseLSLocalCorr,
+        FloatFixed,
+        FixIonospherefree,
+        BrimetoRTX,
+        InstantanouusVBS,
+        DegradedVBSSingleSolution,
+        /// <summary>An RTK solution with its ambiguities fixed.</summary>
+        IntegerFixed = RTK,
+        FixL1 = RTK,
+        Fixed = RTK,
+        Float = FloatFixed,
     }
 
     public interface IObservation
@@ -147,6 +162,7 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Positioning
     public enum MotionState
     {
         Dynamic,
+        Static,
     }
 
     public interface IPositioningParameter
@@ -199,10 +215,16 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Satellites
         QZSS,
         Omnistar,
         All,
+        QZSS_L2,
+        QZSS_L5,
         Gps = GPS,
         Sbas = SBAS,
         Qzss = QZSS,
         Beidou = BeiDou,
+        GLONASS = Glonass,
+        GALILEO = Galileo,
+        BEIDOU = BeiDou,
+        QZSS_L1 = QZSS,
     }
 
     /// <summary>A satellite the receiver sees: its number and system, and its azimuth and elevation in radians.</summary>
@@ -244,6 +266,11 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Satellites
         TrackGalileo,
         TrackBeiDou,
         TrackQZSS,
+        GPS = TrackGPS,
+        GLONASS = TrackGlonass,
+        GALILEO = TrackGalileo,
+        BEIDOU = TrackBeiDou,
+        QZSS = TrackQZSS,
     }
 
     public interface ISatelliteMaskParameter
@@ -331,6 +358,7 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Antenna
     {
         InternalGnss,
         ExternalProtocol,
+        Internal = InternalGnss,
     }
 
     /// <summary>Where on the antenna its height is measured to.</summary>

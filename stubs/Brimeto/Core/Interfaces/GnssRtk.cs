@@ -48,6 +48,11 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
         CMRUnitCast,
         CRDUnitCast,
         RTCMAutonomousFallback,
+        Rtcm23,
+        Rtcm32,
+        Cmr = CMR,
+        CmrPlus = CMRPLUS,
+        Rtcm30 = RTCMV3,
     }
 
     /// <summary>The options of an RTK survey.</summary>
