@@ -198,6 +198,12 @@ public partial class BrimetoSsiCommonPINVOKE {
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_delete_ICalibrationStepProxy")]
   public static extern void delete_ICalibrationStepProxy(global::System.Runtime.InteropServices.HandleRef jarg1);
 
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationStepProxy_confirm")]
+  public static extern void ICalibrationStepProxy_confirm(global::System.Runtime.InteropServices.HandleRef jarg1);
+
+  [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationStepProxy_cancel")]
+  public static extern void ICalibrationStepProxy_cancel(global::System.Runtime.InteropServices.HandleRef jarg1);
+
   [global::System.Runtime.InteropServices.DllImport("Brimeto.Ssi.CSWrapped.Common", EntryPoint="CSharp_ICalibrationStepProxy_getType")]
   public static extern int ICalibrationStepProxy_getType(global::System.Runtime.InteropServices.HandleRef jarg1);
 

@@ -47,6 +47,16 @@ public class ICalibrationStepProxy : global::System.IDisposable {
     return ret;
   }
 
+  public virtual void confirm() {
+    BrimetoSsiCommonPINVOKE.ICalibrationStepProxy_confirm(swigCPtr);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+  }
+
+  public virtual void cancel() {
+    BrimetoSsiCommonPINVOKE.ICalibrationStepProxy_cancel(swigCPtr);
+    if (BrimetoSsiCommonPINVOKE.SWIGPendingException.Pending) throw BrimetoSsiCommonPINVOKE.SWIGPendingException.Retrieve();
+  }
+
 }
 
 }

@@ -89,6 +89,10 @@ namespace Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration
         public CalibrationStepManual(ProxySensor proxySensor, ICalibrationStepProxy proxyObject) : base(proxySensor, proxyObject)
         {
         }
+
+        public void Confirm() => ProxyObject.confirm();
+
+        public void Cancel() => ProxyObject.cancel();
     }
 
     /// <summary>A step that gives results; a driver maps the native results of its kinds in <see cref="MapResults"/>.</summary>
