@@ -102,9 +102,9 @@ namespace ObveDex.Mobile.App {
         /// <param name="stationCoordType"></param>
         /// <returns></returns>
         static async Task<bool> CheckControlOrBMPointMain(DataCenter dataCenter, SurveyCoordinate coord, bool stationCoordType) {
-            // Only TravarseSCL jobs can stop the flow here; every other job type passes straight
+            // Only TSForm2006 (form control) jobs can stop the flow here; every other job type passes straight
             // to the classification step.
-            if (dataCenter.JobInfo.JobType == JobInfo.JobTypes.TravarseSCL) {
+            if (dataCenter.JobInfo.JobType == DBManager.JobType.TSForm2006) {
                 if (IsControlOrBMPoint(coord.Type)) {
                     return true;
                 }
@@ -128,7 +128,7 @@ namespace ObveDex.Mobile.App {
             // classification ran, and the enum carries the result.
             if (dataCenter != null) {
                 if (coord != null) {
-                    if (dataCenter.JobInfo.JobType == JobInfo.JobTypes.TravarseSCL) {
+                    if (dataCenter.JobInfo.JobType == DBManager.JobType.TSForm2006) {
                         if (IsControlOrBMPoint(coord.Type)) {
                             isUseControlAndBMPoint = ControlAndBMPointType.True;
                             return true;

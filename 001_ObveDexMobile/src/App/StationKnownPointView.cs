@@ -421,9 +421,9 @@ namespace ObveDex.Mobile.App
         static async Task<bool> CheckSlopeDistanceToBSPoint(DataCenter dataCenter,
              SurveyCoordinate coordInst, CoordSelectModule.Type searchPointType, SurveyCoordinate coordBS)
         {
-            // The distance limit applies only to BS-type jobs. Every other job type passes without
+            // The distance limit applies only to TSForm2006 (form control) jobs. Every other job type passes without
             // a check.
-            if (dataCenter.JobInfo.JobType == JobInfo.Type.BS)
+            if (dataCenter.JobInfo.JobType == DBManager.JobType.TSForm2006)
             {
                 var range = Distance.DataEmpty;
                 // The limit is fixed at 150 m. The DataEmpty assignment just before it is always
