@@ -235,7 +235,7 @@ namespace ObveDex.Mobile.App
 
             // カスタム計画用の距離表示。
             if (VisibleCircleFromInstrument
-                && dataCenter.JobInfo.JobType == JobInfo.Type.Custom
+                && dataCenter.JobInfo.JobType == JobType.Muramasa
                 && SearchPointType == CoordSelectModule.Type.ControlAndBMPoint) // 座標一覧＜＜切替＞＞で コントロールポイント＆BM（文字列：Control Pt&BM）が選択されている状態のみ。
             {
                 // The circle goes on before stations are drawn, so the stations are drawn on top
