@@ -3,10 +3,10 @@ using Android.OS;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 using System;
-using ObveDex.Mobile.WidgetView;
 using static ObveDex.Mobile.App.BaseStakeoutMeasureGNSSView;
 using static ObveDex.Mobile.App.MeasureDataTool;
 using static ObveDex.Mobile.App.BaseMeasureGNSSView;
+using OptionMenuItem = ObveDex.Mobile.App.BaseStakeoutMeasureGNSSView.OptionMenuItem;
 
 namespace MelteRex.Droid
 {
@@ -177,7 +177,7 @@ namespace MelteRex.Droid
                 {
                     // Blue marks a FIXED status and black any other. The colour is set again on
                     // every update, so it follows status changes.
-                    Color defaultColor = GNSSMeasureStatus == GNSSMsrStatus.FIXED ? Color.DeepSkyBlue : Color.Black;
+                    Color defaultColor = instance.GNSSMeasureStatus == GNSSMsrStatus.FIXED ? Color.DeepSkyBlue : Color.Black;
                     if (TextViewDx != null)
                     {
                         TextViewDx.SetTextColor(defaultColor);

@@ -26,7 +26,9 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             /// <summary>放HA0設定</summary>
-            HA0Set
+            HA0Set,
+            // Names the Android screens use.
+            CheckConnection = HA0Set,
         }
         private StakeoutAngleDistanceLogic Data { get; set; }
 
@@ -261,7 +263,7 @@ namespace ObveDex.Mobile.App
                 ha = BasicCalc2D.TurnHAngle( ha );
                 var resultCode = BasicCalc2D.GetCoordFromOffset( stnCoord, ha, length, (Distance)0.0, height, out result );
 
-                if( result_code.SUCCESS == resultCode )
+                if( BasicCalc2D.Status.General == resultCode )
                 {
                     var coord = new SurveyCoordinate( result );
                     string pointName = ( false == string.IsNullOrEmpty( data.DefaultPointName ) ) ? data.DefaultPointName : Resources.CommonCoordType_SO;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.DBManager;
-using Brimeto.Ssi.Positioning;
 
 namespace ObveDex.Mobile.App
 {
@@ -97,6 +96,12 @@ namespace ObveDex.Mobile.App
             /// 検測済み
             /// </summary>
             Measured,
+            // Names the Android screens use.
+            All,
+            RoadSelectMenu = RoadSelect,
+            XSectionSelect = RoadSelect,
+            MeasurementForword = UnMeasured,
+            MeasurementBackward = Measured,
         }
 
         public override List<SelectItemData> OptionMenuDatas
@@ -131,6 +136,9 @@ namespace ObveDex.Mobile.App
             /// 地図
             /// </summary>
             Map,
+            // Names the Android screens use.
+            DetailMenu = Detail,
+            MapMenu = Map,
         }
         public override List<SelectItemData> PopupMenu
         {

@@ -168,6 +168,8 @@ namespace ObveDex.Mobile.App
             /// 器械点設置
             /// </summary>
             Station,
+            // Names the Android screens use.
+            StationSetup = Station,
         }
 
         #endregion
@@ -349,7 +351,7 @@ namespace ObveDex.Mobile.App
                 foreach (CadEntity ent in entList)
                 {
                     //点のみ
-                    if (ent.Type == CadEntity.EntType.POINT)
+                    if (ent.Type == CadEntity.EntityType.Point)
                     {
                         CadPointEntity ptEnt = ent as CadPointEntity;
                         if (ptEnt != null)
