@@ -545,27 +545,27 @@ namespace ObveDex.Mobile.Communications
 
         public static bool BeginStartTiltSensorCalibration(ISensor sensor) => BeginRunCalibration(sensor, TiltSensorCalibrationContainer);
 
-        public static bool ConfirmTiltSensorCalibration(ISensor sensor) => ConfirmCalibration(sensor, TiltSensorCalibrationSteps);
+        public static bool ConfirmTiltSensorCalibration(ISensor sensor) => ConfirmCalibration(sensor, TiltSensorCalibrationContainer);
 
-        public static bool CancelTiltSensorCalibration(ISensor sensor) => CancelCalibration(sensor, TiltSensorCalibrationSteps);
+        public static bool CancelTiltSensorCalibration(ISensor sensor) => CancelCalibration(sensor, TiltSensorCalibrationContainer);
 
         public static bool BeginStartMechanicalMisalignmentCalibration(ISensor sensor) => BeginRunCalibration(sensor, MechanicalMisalignmentCalibrationContainer);
 
-        public static bool ConfirmMechanicalMisalignmentCalibration(ISensor sensor) => ConfirmCalibration(sensor, MechanicalMisalignmentCalibrationSteps);
+        public static bool ConfirmMechanicalMisalignmentCalibration(ISensor sensor) => ConfirmCalibration(sensor, MechanicalMisalignmentCalibrationContainer);
 
-        public static bool CancelMechanicalMisalignmentCalibration(ISensor sensor) => CancelCalibration(sensor, MechanicalMisalignmentCalibrationSteps);
+        public static bool CancelMechanicalMisalignmentCalibration(ISensor sensor) => CancelCalibration(sensor, MechanicalMisalignmentCalibrationContainer);
 
         public static bool BeginStartMechanicalMisalignmentCalibrationReset(ISensor sensor) => BeginRunCalibration(sensor, MechanicalMisalignmentCalibrationResetContainer);
 
-        public static bool ConfirmMechanicalMisalignmentCalibrationReset(ISensor sensor) => ConfirmCalibration(sensor, MechanicalMisalignmentCalibrationResetSteps);
+        public static bool ConfirmMechanicalMisalignmentCalibrationReset(ISensor sensor) => ConfirmCalibration(sensor, MechanicalMisalignmentCalibrationResetContainer);
 
-        public static bool CancelMechanicalMisalignmentCalibrationReset(ISensor sensor) => CancelCalibration(sensor, MechanicalMisalignmentCalibrationResetSteps);
+        public static bool CancelMechanicalMisalignmentCalibrationReset(ISensor sensor) => CancelCalibration(sensor, MechanicalMisalignmentCalibrationResetContainer);
 
         public static bool BeginStartBiasCalibration(ISensor sensor) => BeginRunCalibration(sensor, BiasCalibrationContainer);
 
-        public static bool ConfirmBiasCalibration(ISensor sensor) => ConfirmCalibration(sensor, BiasCalibrationSteps);
+        public static bool ConfirmBiasCalibration(ISensor sensor) => ConfirmCalibration(sensor, BiasCalibrationContainer);
 
-        public static bool CancelBiasCalibration(ISensor sensor) => CancelCalibration(sensor, BiasCalibrationSteps);
+        public static bool CancelBiasCalibration(ISensor sensor) => CancelCalibration(sensor, BiasCalibrationContainer);
 
         /// <summary>
         /// Runs the calibration on the SDK's worker; its steps report their states through the
@@ -600,19 +600,19 @@ namespace ObveDex.Mobile.Communications
             }
         }
 
-        /// <summary>A calibration only waits at a step the user carries out, so confirming goes to those steps.</summary>
-        private static bool ConfirmCalibration(ISensor sensor, IEnumerable<ICalibrationStep> steps)
+        /// <summary>
+        /// The SDK runs a calibration's steps one after the other without waiting for the user, so
+        /// there is nothing to confirm: true while the calibration can be run.
+        /// </summary>
+        private static bool ConfirmCalibration(ISensor sensor, CalibrationContainer container)
         {
-            var manualSteps = CheckInstance(sensor) ? steps.OfType<ICalibrationStepManual>().ToList() : new List<ICalibrationStepManual>();
-            manualSteps.ForEach(step => step.Confirm());
-            return manualSteps.Count > 0;
+            return CheckInstance(sensor) && container != null;
         }
 
-        private static bool CancelCalibration(ISensor sensor, IEnumerable<ICalibrationStep> steps)
+        /// <summary>The SDK offers no way to stop a calibration that runs, so a cancel is refused.</summary>
+        private static bool CancelCalibration(ISensor sensor, CalibrationContainer container)
         {
-            var manualSteps = CheckInstance(sensor) ? steps.OfType<ICalibrationStepManual>().ToList() : new List<ICalibrationStepManual>();
-            manualSteps.ForEach(step => step.Cancel());
-            return manualSteps.Count > 0;
+            return false;
         }
 
         #endregion

@@ -3231,20 +3231,17 @@ namespace ObveDex.Mobile.Communications
         /// </summary>
         private static void TimeoutThreadAbort()
         {
+            // The runtime has no Thread.Abort: the stop flag is set before the thread is woken, so
+            // it ends at its next check, and its event stays for the next start.
+            m_ThreadStop = true;
             if (null != m_AutoResetEvent)
             {
                 m_AutoResetEvent.Set();
             }
-            m_ThreadStop = true;
             if (null != m_Thread)
             {
-                m_Thread.Abort();
+                m_Thread.Join(CommandItem.SetTimeOut);
                 m_Thread = null;
-            }
-            if (null != m_AutoResetEvent)
-            {
-                m_AutoResetEvent.Close();
-                m_AutoResetEvent = null;
             }
         }
         /// <summary>

@@ -1871,7 +1871,9 @@ namespace ObveDex.Mobile.Communications
             m_AutoFocusFinished = true;
             if (m_ThreadAutoFocus != null)
             {
-                m_ThreadAutoFocus.Abort();
+                // The runtime has no Thread.Abort: the thread is woken to see the stop flag.
+                m_ResetEventAutoFocusStart?.Set();
+                m_ThreadAutoFocus.Join(CommandItem.SetTimeOut);
             }
             if (m_ResetEventGetDist != null)
             {
@@ -1908,6 +1910,10 @@ namespace ObveDex.Mobile.Communications
                     m_AutoFocusFinished = true;
 
                     m_ResetEventAutoFocusStart.WaitOne();
+                    if (autoFocusThreadStopField)
+                    {
+                        break;
+                    }
 
                     // AutoFocusStart
                     m_ResetEventAutoFocusStart.Reset();

@@ -449,19 +449,15 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
         }
 
         /// <summary>
-        /// Signals the poller, then waits a little longer than ThreadAbortTime, and aborts the
-        /// thread if it still has not exited. The event is reset so the next poller starts
-        /// unsignalled.
+        /// Signals the poller, then waits a little longer than ThreadAbortTime for it to exit. The
+        /// event is reset so the next poller starts unsignalled.
         /// </summary>
         private void EndAngleThread() {
 
             if(anglePollingThreadField != null) {
 
                 releaseAngleThreadEventField.Set();
-                if(!anglePollingThreadField.Join(ThreadAbortTime + 200)) {
-
-                    anglePollingThreadField.Abort();
-                }
+                anglePollingThreadField.Join(ThreadAbortTime + 200);
                 anglePollingThreadField = null;
             }
             releaseAngleThreadEventField.Reset();

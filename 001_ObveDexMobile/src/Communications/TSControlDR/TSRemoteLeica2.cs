@@ -280,10 +280,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                 releaseAngleThreadEventField.Set();
                 // The angle thread gets slightly longer than the distance thread to finish,
                 // because a poll in progress may be waiting on a receive timeout.
-                if (!anglePollingThreadField.Join(ThreadAbortTime + 200))
-                {
-                    anglePollingThreadField.Abort();
-                }
+                anglePollingThreadField.Join(ThreadAbortTime + 200);
                 anglePollingThreadField = null;
             }
             // The event is reset even when no thread was running, so the next thread does not exit

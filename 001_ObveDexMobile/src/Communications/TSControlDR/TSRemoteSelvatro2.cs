@@ -204,15 +204,15 @@ namespace ObveDex.Mobile.Communications.TSControlDR
             this.releaseEventField.Set();
 
             // 測距スレッドの終了を待つ
-            if (this.measureThreadField != null && !this.measureThreadField.Join(UpdateAngInterval))
+            if (this.measureThreadField != null)
             {
-                this.measureThreadField.Abort();
+                this.measureThreadField.Join(UpdateAngInterval);
             }
 
             // 角度更新を切断できるまで、待つ
-            if (null != this.anglePollingThreadField && !this.anglePollingThreadField.Join(TimeoutForCmdReceived + UpdateAngInterval))
+            if (null != this.anglePollingThreadField)
             {
-                this.anglePollingThreadField.Abort();
+                this.anglePollingThreadField.Join(TimeoutForCmdReceived + UpdateAngInterval);
             }
 
             this.measureThreadField = null;

@@ -114,11 +114,6 @@ namespace Brimeto.Ssi.Interfaces.Calibration
     /// <summary>A step the user carries out (aiming, focusing...).</summary>
     public interface ICalibrationStepManual : ICalibrationStep
     {
-        /// <summary>Tells the instrument the user has done the step, so the calibration goes on.</summary>
-        void Confirm();
-
-        /// <summary>Stops the calibration at this step.</summary>
-        void Cancel();
     }
 
     /// <summary>The step that shows the results.</summary>
