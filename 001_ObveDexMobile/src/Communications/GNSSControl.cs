@@ -826,7 +826,19 @@ namespace ObveDex.Mobile.Communications
             /// <summary>
             /// 慣性航法あり(測量ポール)
             /// </summary>
-            On = SurveyPole
+            On = SurveyPole,
+
+            /// <summary>
+            /// The names the screens give these modes: the IMU in use, or not.
+            /// </summary>
+            Imu = SurveyPole,
+            Mode1 = SurveyPole,
+            Mode3DBasic = SurveyPole,
+            Recommended = SurveyPole,
+            LunchStandardError = SurveyPole,
+            Disable = Off,
+            Idle = Off,
+            ModeNormal = Off
         }
 
         /// <inheritdoc />

@@ -29,7 +29,12 @@ namespace ObveDex.Mobile.Communications
             /// <summary>
             /// RTK基地局
             /// </summary>
-            RTKBase
+            RTKBase,
+
+            VRS = VRSRover,
+            RoverVRS = VRSRover,
+            RTK = RTKRover,
+            RoverRTK = RTKRover
         }
 
         /// <summary>

@@ -178,7 +178,9 @@ namespace ObveDex.Mobile.Communications
             /// </summary>
             Brimeto,
             BrimetoSSeries,
-            BrimetoMock
+            BrimetoMock,
+            SMARTLINK,
+            STRINET
         }
 
         /// <summary>強制的にEDM測距を終了させるためのEventBit</summary>
@@ -292,7 +294,8 @@ namespace ObveDex.Mobile.Communications
             /// <summary>測距中(ON)</summary>
             MEASURING = ON,
             /// <summary>待機(OFF)</summary>
-            STOP = OFF
+            STOP = OFF,
+            Idle = OFF
         }
         /// <summary>測距値有無状態</summary>
         public enum DistDataType
@@ -401,7 +404,12 @@ namespace ObveDex.Mobile.Communications
             TCR_SINGLE,
             TCR_DUAL,
             /// <summary>傾斜補正あり: the instruments that only switch it on or off compensate both axes.</summary>
-            ON = TCR_DUAL
+            ON = TCR_DUAL,
+            Auto = TCR_DUAL,
+            /// <summary>1軸のみの補正</summary>
+            Mix = TCR_SINGLE,
+            /// <summary>補正なし</summary>
+            None = OFF
         }
         /// <summary>スイッチ状態</summary>
         public enum CorrectionValue
@@ -454,7 +462,11 @@ namespace ObveDex.Mobile.Communications
             /// </summary>
             OFF,
             LOW,
-            HIGH
+            HIGH,
+            /// <summary>点灯(HIGH)</summary>
+            ON = HIGH,
+            /// <summary>点滅(LOW)</summary>
+            Anti = LOW
         }
         /// <summary>求心レーザスイッチ状態</summary>
         public enum LaserPlummetSwitch
@@ -467,7 +479,8 @@ namespace ObveDex.Mobile.Communications
             ON1,
             ON2,
             ON3,
-            ON4
+            ON4,
+            Off = OFF
         }
         /// <summary>EDM[パワーセーブ設定</summary>
         public enum EDMPowerSaveType
