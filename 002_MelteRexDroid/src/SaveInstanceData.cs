@@ -28,6 +28,7 @@ namespace MelteRex.Droid
             Angle,
             Temperature,
             Pressure,
+            EMPTY = -1,
         }
 
         public DataType Type { get; set; }
