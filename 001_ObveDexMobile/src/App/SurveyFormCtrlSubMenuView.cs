@@ -3,7 +3,6 @@ using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.Communications;
-using Brimeto.Ssi.Positioning;
 
 namespace ObveDex.Mobile.App
 {
@@ -26,6 +25,10 @@ namespace ObveDex.Mobile.App
             /// ユーザデータ計測
             /// </summary>
             User,
+            // Names the Android screens use.
+            FormCtrlXSectionType_VariationCut,
+            FormCtrlXSectionType_FormBuriedPosition,
+            FormCtrlXSectionType_SubdeviationOfMovableBearings,
         }
 
         #region コンストラクタ

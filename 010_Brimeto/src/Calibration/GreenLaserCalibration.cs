@@ -5,7 +5,6 @@ using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
-using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Calibration.TotalStation;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.Interfaces.Calibration;
 using Brimeto.Ssi.Interfaces.TotalStation.Calibration;
@@ -25,7 +24,6 @@ namespace Calibration {
 
   using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 
-  using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features.Calibration.TotalStation;
 
   using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 
@@ -48,6 +46,13 @@ namespace Calibration {
     private ICalibrationStepVector stepVector;
     private readonly CalibrationStepMapper stepMapper;
     private ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener> stepChangedListeners;
+
+    public GreenLaserCalibration(Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, IGreenHighPowerLaserCalibrationProxy proxy)
+    {
+        calibrationProxy = proxy;
+        stepMapper = new CalibrationStepMapper(proxySensor);
+        stepChangedListeners = new Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor, proxy.addCalibrationStepChangedListener, proxy.removeCalibrationStepChangedListener);
+    }
 
     public override event EventHandler<CalibrationStepChangedEventArgs> CalibrationStepChanged {
       add {

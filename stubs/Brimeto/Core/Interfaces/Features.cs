@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace Brimeto.Ssi.Interfaces
 {
     /// <summary>The interface types of the features that every kind of instrument may have.</summary>
-    public class InterfaceType : Brimeto.Ssi.InterfaceType
+    public partial class InterfaceType : Brimeto.Ssi.InterfaceType
     {
         public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.Calibration.ISsiCalibration> Calibration = new InterfaceType<global::Brimeto.Ssi.Interfaces.Calibration.ISsiCalibration>("Calibration");
         public static readonly InterfaceType<global::Brimeto.Ssi.Interfaces.Tilt.ISsiTilt> Tilt = new InterfaceType<global::Brimeto.Ssi.Interfaces.Tilt.ISsiTilt>("Tilt");
@@ -259,6 +259,10 @@ namespace Brimeto.Ssi.Interfaces.StatusLight
         Laser,
         User,
         System,
+        RedLED,
+        BlueLEDOnSpeakerHead,
+        WhiteLEDOnCamera,
+        GreenLEDOnMotorUnit,
     }
 
     /// <summary>How a status light shines.</summary>
@@ -268,6 +272,9 @@ namespace Brimeto.Ssi.Interfaces.StatusLight
         On,
         Slow,
         Fast,
+        FastIfLocked,
+        OnIfLocked,
+        OnIfUnLocked,
     }
 
     /// <summary>The setting of one status light: its state and brightness, among the states it supports.</summary>
