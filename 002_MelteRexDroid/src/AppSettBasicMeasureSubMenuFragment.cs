@@ -26,7 +26,7 @@ namespace MelteRex.Droid
                 ViewDetail ViewDetail = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
 
                 AppSettBasicMeasureSubMenuView.MenuItem MenuID;
-                if (SelectItemData.GetMenuItem(ViewDetail, out MenuID))
+                if (ViewDetail.GetMenuItem(out MenuID))
                 {
                     switch (MenuID)
                     {

@@ -69,7 +69,7 @@ namespace MelteRex.Droid
                 // This initial value is only a placeholder for the ref argument. The switch runs
                 // only when GetMenuItem returns true, so a failed lookup never opens the
                 // BasicMeasuring page.
-                AppSettMainView.MenuItem type = AppSettMainView.MenuItem.BasicMeasuring;
+                AppSettMainView.MenuItem type = AppSettMainView.MenuItem.BasicMeasure;
                 if (SelectItemData.GetMenuItem<AppSettMainView.MenuItem>(item, ref type))
                 {
                     switch (type)
@@ -77,22 +77,22 @@ namespace MelteRex.Droid
                         case AppSettMainView.MenuItem.Stakeout:
                             StartFragment(typeof(AppSettStakeoutFragment));
                             break;
-                        case AppSettMainView.MenuItem.Forecontrol:
+                        case AppSettMainView.MenuItem.FormCtrl:
                             StartFragment(typeof(AppSettFormCtrlFragment));
                             break;
                         case AppSettMainView.MenuItem.Slope:
                             StartFragment(typeof(AppSettSlopeFragment));
                             break;
-                        case AppSettMainView.MenuItem.Crosssection:
+                        case AppSettMainView.MenuItem.XSection:
                             StartFragment(typeof(AppSettXSectionFragment));
                             break;
-                        case AppSettMainView.MenuItem.Station:
+                        case AppSettMainView.MenuItem.Install:
                             StartFragment(typeof(AppSettStationFragment));
                             break;
-                        case AppSettMainView.MenuItem.LockAndGoStakeout:
+                        case AppSettMainView.MenuItem.LockAndGo:
                             StartFragment(typeof(AppsettLockAndGoFragment));
                             break;
-                        case AppSettMainView.MenuItem.BasicMeasuring:
+                        case AppSettMainView.MenuItem.BasicMeasure:
                             StartFragment(typeof(AppSettBasicMeasureSubMenuFragment));
                             break;
                         // Measurement is accepted but opens nothing. Tapping it leaves the menu in

@@ -85,7 +85,7 @@ namespace MelteRex.Droid
                 // The starting value is only a placeholder; the switch runs only when GetMenuItem
                 // returns true.
                 BaseMainMenuView.OptionMenuItem item = 0;
-                if (SelectItemData.GetMenuItem(sender, out item))
+                if (sender.GetMenuItem(out item))
                 {
                     switch (item)
                     {
@@ -98,10 +98,10 @@ namespace MelteRex.Droid
                         case BaseMainMenuView.OptionMenuItem.Shutdown:
                             await DoShutdown();
                             break;
-                        case BaseMainMenuView.OptionMenuItem.CommunicationLog:
+                        case BaseMainMenuView.OptionMenuItem.Version:
                             ActivityParents.StartActivityModule(typeof(AboutActivity));
                             break;
-                        case BaseMainMenuView.OptionMenuItem.Information:
+                        case BaseMainMenuView.OptionMenuItem.ProgramInfo:
                             ActivityParents.StartActivityModule(typeof(ProgramInfoActivity));
                             break;
                         default:

@@ -222,17 +222,17 @@ namespace MelteRex.Droid
                     this.ItemMenuClick_Measure(this, EventArgs.Empty, true);
                     break;
 
-                case BaseReferencePositionView.PopupMenuItem.CoordInput:
+                case BaseReferencePositionView.PopupMenuItem.CoordNew:
                     this.Instance.OnGetViewData();
                     this.ItemMenuClick_CoordNew(this, EventArgs.Empty);
                     break;
 
-                case BaseReferencePositionView.PopupMenuItem.Select:
+                case BaseReferencePositionView.PopupMenuItem.CoordSelect:
                     this.Instance.OnGetViewData();
                     this.ItemMenuClick_CoordSelect(this, EventArgs.Empty);
                     break;
 
-                case BaseReferencePositionView.PopupMenuItem.GNSSAlonePositioning:
+                case BaseReferencePositionView.PopupMenuItem.AlonePositioning:
                     this.Instance.OnGetViewData();
                     this.ItemMenuClick_GNSSAlonePositioning(this, EventArgs.Empty);
                     break;

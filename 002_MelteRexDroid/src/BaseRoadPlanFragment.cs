@@ -82,7 +82,7 @@ namespace MelteRex.Droid
                 // when GetMenuItem succeeds.
                 DataEditBasicMeasureListTSView.PopupMenuItem menuItem = 0;
                 
-                if (SelectItemData.GetMenuItem(sender, out menuItem))
+                if (sender.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
@@ -290,7 +290,7 @@ namespace MelteRex.Droid
                 base.OnPopupMenu_ItemClick(sender, e);
 
                 DataEditBasicMeasureListGNSSView.PopupMenuItem menuItem = 0;
-                if (SelectItemData.GetMenuItem(sender, out menuItem))
+                if (sender.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
@@ -495,9 +495,9 @@ namespace MelteRex.Droid
 
                 // StationDetail is only a placeholder, overwritten by GetMenuItem.
                 DataEditBasicMeasureStationListView.PopupMenuItem menuItem =
-                    DataEditBasicMeasureStationListView.PopupMenuItem.StationDetail;
+                    DataEditBasicMeasureStationListView.PopupMenuItem.DetailStation;
 
-                if (SelectItemData.GetMenuItem(sender, out menuItem))
+                if (sender.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
@@ -505,15 +505,15 @@ namespace MelteRex.Droid
                             ItemMenuClick_ListMeasure(this, EventArgs.Empty);
                             break;
 
-                        case DataEditBasicMeasureStationListView.PopupMenuItem.StationDetail:
+                        case DataEditBasicMeasureStationListView.PopupMenuItem.DetailStation:
                             ItemMenuClick_DetailStation(this, EventArgs.Empty);
                             break;
 
-                        case DataEditBasicMeasureStationListView.PopupMenuItem.StationEdit:
+                        case DataEditBasicMeasureStationListView.PopupMenuItem.EditStation:
                             ItemMenuClick_Edit(this, EventArgs.Empty);
                             break;
 
-                        case DataEditBasicMeasureStationListView.PopupMenuItem.StationDelete:
+                        case DataEditBasicMeasureStationListView.PopupMenuItem.DeleteStation:
                             ItemMenuClick_Delete(this, EventArgs.Empty);
                             break;
                     }
@@ -1002,7 +1002,7 @@ namespace MelteRex.Droid
 
                 BaseCoordSelectListView.OptionMenuItem menuItem = BaseCoordSelectListView.OptionMenuItem.New;
 
-                if (SelectItemData.GetMenuItem(sender, out menuItem))
+                if (sender.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
@@ -1035,7 +1035,7 @@ namespace MelteRex.Droid
 
                 BaseCoordSelectListView.PopupMenuItem menuItem = BaseCoordSelectListView.PopupMenuItem.New;
 
-                if (SelectItemData.GetMenuItem(sender, out menuItem))
+                if (sender.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
@@ -1261,7 +1261,7 @@ namespace MelteRex.Droid
 
                 // 遷移先フラグメントの制御
                 DataEditSubMenuView.MenuItem selectMenuItem = DataEditSubMenuView.MenuItem.BasicMeasure;
-                if (SelectItemData.GetMenuItem(selectItem, out selectMenuItem))
+                if (selectItem.GetMenuItem(out selectMenuItem))
                 {
                     switch (selectMenuItem)
                     {
@@ -1287,7 +1287,7 @@ namespace MelteRex.Droid
                             StartFragment(typeof(DataEditXSectionSubMenuFragment));
                             break;
 
-                        case DataEditSubMenuView.MenuItem.FormCtrl:
+                        case DataEditSubMenuView.MenuItem.FormControl:
                             // 法線管理 -> termDataEditFormCtrlSubMenu_F
                             StartFragment(typeof(DataEditFormCtrlSubMenuFragment));
                             break;

@@ -355,27 +355,27 @@ namespace MelteRex.Droid
                                     break;
 
                                 //縮尺表示
-                                case BaseDetailMapView.PopupMenuMapItem.ScaleViewVisible:
+                                case BaseDetailMapView.PopupMenuMapItem.Scale:
                                     CadControl_VisibleScale(ref cadControlPrmIO);
                                     break;
 
                                 //点名表示
-                                case BaseDetailMapView.PopupMenuMapItem.PointNameVisible:
+                                case BaseDetailMapView.PopupMenuMapItem.PointName:
                                     CadControl_VisiblePointName(ref cadControl, ref cadControlPrmIO);
                                     break;
 
                                 //座標表示
-                                case BaseDetailMapView.PopupMenuMapItem.CoordinateVisible:
+                                case BaseDetailMapView.PopupMenuMapItem.Coord:
                                     CadControl_VisibleCoordinate(ref roadcad, ref cadControlPrmIO);
                                     break;
 
                                 //横断表示
-                                case BaseDetailMapView.PopupMenuMapItem.XSectionVisible:
+                                case BaseDetailMapView.PopupMenuMapItem.XSection:
                                     CadControl_VisibleXSection(ref roadcad, ref cadControlPrmIO);
                                     break;
 
                                 //図詳細表示
-                                case BaseDetailMapView.PopupMenuMapItem.DetailVisible:
+                                case BaseDetailMapView.PopupMenuMapItem.Detail:
                                     CadControl_VisibleDetail(ref cadControlPrmIO);
                                     break;
                             }

@@ -38,7 +38,7 @@ namespace MelteRex.Droid
 				}
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 
@@ -70,7 +70,7 @@ namespace MelteRex.Droid
 				}
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 		#endregion

@@ -69,9 +69,9 @@ namespace MelteRex.Droid {
 				base.OnOptionsItemSelected(sender, e);
 
 				// 道路IDを指定も含めた道路選択
-				BaseXSectionSelectView.OptionMenuItem item = BaseXSectionSelectView.OptionMenuItem.SELECT_ROAD;
+				BaseXSectionSelectView.OptionMenuItem item = BaseXSectionSelectView.OptionMenuItem.RoadSelect;
 				if (SelectItemData.GetMenuItem(sender, ref item) &&
-					BaseXSectionSelectView.OptionMenuItem.SELECT_ROAD == item) {
+					BaseXSectionSelectView.OptionMenuItem.RoadSelect == item) {
 					// 図面対応
 					ActivityParents.StartActivityModule(typeof(RoadSelectActivity));
 				}

@@ -108,11 +108,11 @@ namespace MelteRex.Droid {
 				base.OnOptionsItemSelected(sender, e);
 
 				// 道路IDを指定も含めた道路選択
-				BaseXSectionUserSelectView.OptionMenuItem item = BaseXSectionUserSelectView.OptionMenuItem.SELECT_ROAD;
+				BaseXSectionUserSelectView.OptionMenuItem item = BaseXSectionUserSelectView.OptionMenuItem.RoadSelect;
 				if(!SelectItemData.GetMenuItem(sender, ref item)) {
 					return;
 				}
-				if(BaseXSectionUserSelectView.OptionMenuItem.SELECT_ROAD == item) {
+				if(BaseXSectionUserSelectView.OptionMenuItem.RoadSelect == item) {
 					// 図面対応
 					ActivityParents.StartActivityModule(typeof(RoadSelectActivity));
 				}
@@ -127,13 +127,13 @@ namespace MelteRex.Droid {
 		protected override void OnPopupMenu_ItemClick(object sender, EventArgs e) {
 			try {
 				base.OnPopupMenu_ItemClick(sender, e);
-				BaseXSectionUserSelectView.PopupMenuItem item = BaseXSectionUserSelectView.PopupMenuItem.SELECT;
+				BaseXSectionUserSelectView.PopupMenuItem item = BaseXSectionUserSelectView.PopupMenuItem.Select;
 				if(SelectItemData.GetMenuItem(sender, ref item)) {
 					switch(item) {
-					case BaseXSectionUserSelectView.PopupMenuItem.SELECT:
+					case BaseXSectionUserSelectView.PopupMenuItem.Select:
 						ItemMenuClick_Select(sender, EventArgs.Empty);
 						break;
-					case BaseXSectionUserSelectView.PopupMenuItem.MEASURE:
+					case BaseXSectionUserSelectView.PopupMenuItem.Measure:
 						ItemMenuClick_Measure(sender, EventArgs.Empty);
 						break;
 					}

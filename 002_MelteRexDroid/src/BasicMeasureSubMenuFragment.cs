@@ -29,7 +29,7 @@ namespace MelteRex.Droid
 
                 MenuItem selectLevel = 0;
                 // A null or unknown item fails GetMenuItem and nothing happens.
-                if (SelectItemData.GetMenuItem(data, out selectLevel))
+                if (data.GetMenuItem(out selectLevel))
                 {
                     switch (selectLevel)
                     {

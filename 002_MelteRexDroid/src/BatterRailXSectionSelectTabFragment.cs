@@ -435,17 +435,17 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected(sender, e);
 
                 // オプションメニュー処理実行
-                BatterRailSelectElementView.OptionMenuItem optionMenuItem = BatterRailSelectElementView.OptionMenuItem.BackSight;
+                BatterRailSelectElementView.OptionMenuItem optionMenuItem = BatterRailSelectElementView.OptionMenuItem.Station;
 
                 if (SelectItemData.GetMenuItem(sender, ref optionMenuItem))
                 {
                     switch (optionMenuItem)
                     {
-                        case BatterRailSelectElementView.OptionMenuItem.BackSight:
+                        case BatterRailSelectElementView.OptionMenuItem.Station:
                             // 後視点設定
                             ActivityParents.StartActivityModule(typeof(StationSetupActivity));
                             break;
-                        case BatterRailSelectElementView.OptionMenuItem.BackSection:
+                        case BatterRailSelectElementView.OptionMenuItem.Prev:
                             // 前の杭に移動
                             if (batterRailSelectElementView.GetPrevData())
                             {
@@ -456,7 +456,7 @@ namespace MelteRex.Droid
                                 ReDrawXSection();
                             }
                             break;
-                        case BatterRailSelectElementView.OptionMenuItem.NextSection:
+                        case BatterRailSelectElementView.OptionMenuItem.Next:
                             // 先の杭に移動
                             if (batterRailSelectElementView.GetNextData())
                             {
@@ -696,13 +696,13 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected(sender, e);
 
                 // オプションメニュー処理実行
-                BatterRailSelectStakeoutPtView.OptionMenuItem optionMenuItem = BatterRailSelectStakeoutPtView.OptionMenuItem.BackSight;
+                BatterRailSelectStakeoutPtView.OptionMenuItem optionMenuItem = BatterRailSelectStakeoutPtView.OptionMenuItem.Station;
 
                 if (SelectItemData.GetMenuItem(sender, ref optionMenuItem))
                 {
                     switch (optionMenuItem)
                     {
-                        case BatterRailSelectStakeoutPtView.OptionMenuItem.BackSight:
+                        case BatterRailSelectStakeoutPtView.OptionMenuItem.Station:
                             // 後視点設定
                             ActivityParents.StartActivityModule(typeof(StationSetupActivity));
                             break;

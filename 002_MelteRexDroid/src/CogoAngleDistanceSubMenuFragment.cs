@@ -27,11 +27,11 @@ namespace MelteRex.Droid
                 //リストビュー選択時処理
                 var item = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
                 CogoAngleDistanceSubMenuView.MenuItem subMenu;
-                if (SelectItemData.GetMenuItem(item, out subMenu))
+                if (item.GetMenuItem(out subMenu))
                 {
                     switch (subMenu)
                     {
-                        case MenuItem.Angle:
+                        case MenuItem.AngleDistance_Angle:
                             {
                                 // Each choice creates fresh logic objects so values from an
                                 // earlier calculation never carry into the new one; both branches
@@ -41,7 +41,7 @@ namespace MelteRex.Droid
                                 StartFragmentEx(typeof(CogoAngleDistanceAngleFragment));
                                 break;
                             }
-                        case MenuItem.Coordinate:
+                        case MenuItem.AngleDistance_Coord:
                             {
                                 GlobalData.CogoAngleDistanceLogic = new CogoAngleDistanceLogic(GlobalData.DataCenter);
                                 GlobalData.CogoLogic = new CogoLogic();

@@ -25,13 +25,13 @@ namespace MelteRex.Droid
                 var viewDetail = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
                 // Division_Line is only the starting value that GetMenuItem overwrites through
                 // ref. It is used only when GetMenuItem returns true.
-                CogoDivisionSubMenuView.MenuItem menuItem = CogoDivisionSubMenuView.MenuItem.Division_Line;
+                CogoDivisionSubMenuView.MenuItem menuItem = CogoDivisionSubMenuView.MenuItem.Line;
 
                 if (SelectItemData.GetMenuItem(viewDetail, ref menuItem))
                 {
                     switch (menuItem)
                     {
-                        case CogoDivisionSubMenuView.MenuItem.Division_Line:
+                        case CogoDivisionSubMenuView.MenuItem.Line:
                             // A new logic object on every pick discards anything entered in an
                             // earlier division run.
                             GlobalData.StakeoutDivisionLogic = new StakeoutDivisionLineLogic(GlobalData.DataCenter);
@@ -43,14 +43,14 @@ namespace MelteRex.Droid
                             StartFragmentEx(typeof(CogoDivisionLineReferencePositionFragment));
                             break;
 
-                        case CogoDivisionSubMenuView.MenuItem.Division_Circle:
+                        case CogoDivisionSubMenuView.MenuItem.Circle:
                             GlobalData.StakeoutDivisionLogic = new StakeoutDivisionCircleLogic(GlobalData.DataCenter);
                             GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.MAP;
                             GlobalData.CogoLogic = new CogoLogic(); 
                             StartFragmentEx(typeof(CogoDivisionCircleReferencePositionFragment));
                             break;
 
-                        case CogoDivisionSubMenuView.MenuItem.Division_Curve:
+                        case CogoDivisionSubMenuView.MenuItem.Curve:
                             // The curve kind goes to the parameter screen first, not straight to
                             // reference positions as line and circle do.
                             GlobalData.StakeoutDivisionLogic = new StakeoutDivisionCurveLogic(GlobalData.DataCenter);

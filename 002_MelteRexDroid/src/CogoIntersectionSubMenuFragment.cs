@@ -32,7 +32,7 @@ namespace MelteRex.Droid
                 {
                     switch (menuItem)
                     {
-                        case CogoIntersectionSubMenuView.MenuItem.Ans4:
+                        case CogoIntersectionSubMenuView.MenuItem.INT_4P:
                             GlobalData.CogoIntersectionLogic = new CogoIntersectionLogic(GlobalData.DataCenter);
                             GlobalData.CogoLogic = new CogoLogic();
                             // Only the four-point entry uses StartFragmentEx; the other entries
@@ -40,19 +40,19 @@ namespace MelteRex.Droid
                             StartFragmentEx(typeof(CogoIntersection4PFragment));
                             break;
 
-                        case CogoIntersectionSubMenuView.MenuItem.CL:
+                        case CogoIntersectionSubMenuView.MenuItem.INT_CL:
                             GlobalData.CogoIntersectionLogic = new CogoIntersectionLogic(GlobalData.DataCenter);
                             GlobalData.CogoLogic = new CogoLogic();
                             StartFragment(typeof(CogoIntersectionCLFragment));
                             break;
 
-                        case CogoIntersectionSubMenuView.MenuItem.C:
+                        case CogoIntersectionSubMenuView.MenuItem.INT_2C:
                             GlobalData.CogoIntersectionLogic = new CogoIntersectionLogic(GlobalData.DataCenter);
                             GlobalData.CogoLogic = new CogoLogic();
                             StartFragment(typeof(CogoIntersection2CFragment));
                             break;
 
-                        case CogoIntersectionSubMenuView.MenuItem.Intersection:
+                        case CogoIntersectionSubMenuView.MenuItem.INT_LP:
                             GlobalData.CogoIntersectionLogic = new CogoIntersectionLogic(GlobalData.DataCenter);
                             GlobalData.CogoLogic = new CogoLogic();
                             StartFragment(typeof(CogoIntersectionLPFragment));

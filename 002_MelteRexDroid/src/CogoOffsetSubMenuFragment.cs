@@ -32,7 +32,7 @@ namespace MelteRex.Droid
                 // This is only a default needed for the out parameter. The switch acts only when
                 // GetMenuItem returns true.
                 var menu = CogoOffsetSubMenuView.MenuItem.LineOffset;
-                if (SelectItemData.GetMenuItem(item, out menu))
+                if (item.GetMenuItem(out menu))
                 {
                     var data = new ParcelableData();
                     switch (menu)

@@ -67,7 +67,7 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected( sender, e );
 
                 var item = CogoRoadRefCoordPointSelectMapView.OptionMenuItem.NULL;
-                if (SelectItemData.GetMenuItem(sender, out item))
+                if (sender.GetMenuItem(out item))
                 {
                     switch (item)
                     {

@@ -106,11 +106,11 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected( sender, e );
 
                 var item = CogoRoadRefCoordPointSelectListView.OptionMenuItem.NULL;
-                if (SelectItemData.GetMenuItem(sender, out item))
+                if (sender.GetMenuItem(out item))
                 {
                     switch (item)
                     {
-                        case CogoRoadRefCoordPointSelectListView.OptionMenuItem.XSectionSpan:
+                        case CogoRoadRefCoordPointSelectListView.OptionMenuItem.Span:
                             StartFragmentEx(typeof(XSectionSpanSelectFragment));
                             break;
                     }

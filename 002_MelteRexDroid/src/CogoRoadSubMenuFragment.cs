@@ -29,19 +29,19 @@ namespace MelteRex.Droid
             try
             {
                 var item = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
-                var menu = CogoRoadSubMenuView.MenuItem.RoadSidePoint;
-                if (SelectItemData.GetMenuItem(item, out menu))
+                var menu = CogoRoadSubMenuView.MenuItem.Cogo_WidthStake;
+                if (item.GetMenuItem(out menu))
                 {
                     switch (menu)
                     {
-                        case CogoRoadSubMenuView.MenuItem.RoadSidePoint:
+                        case CogoRoadSubMenuView.MenuItem.Cogo_WidthStake:
                             // The side-point entry uses EndStationMeasureOffset. The
                             // reference-coordinate entry below uses LineOffset.
                             GlobalData.StakeoutRoadPointLogic = new StakeoutRoadPointLogic(GlobalData.DataCenter, CoordinateControl.StakeoutType.EndStationMeasureOffset);
                             GlobalData.CogoLogic = new CogoLogic();
                             StartFragmentEx(typeof(StakeoutRoadXSectionSelectTabFragment));
                             break;
-                        case CogoRoadSubMenuView.MenuItem.RefCoord:
+                        case CogoRoadSubMenuView.MenuItem.Cogo_RoadRef:
                             GlobalData.StakeoutRoadPointLogic = new StakeoutRoadPointLogic(GlobalData.DataCenter, CoordinateControl.StakeoutType.LineOffset);
                             GlobalData.CogoLogic = new CogoLogic();
                             StartFragmentEx(typeof(CogoRoadRefCoordPointSelectTabFragment));

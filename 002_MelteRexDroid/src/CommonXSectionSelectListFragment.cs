@@ -74,16 +74,16 @@ namespace MelteRex.Droid {
 		protected override void OnPopupMenu_ItemClick(object sender, EventArgs e) {
 			try {
 				base.OnPopupMenu_ItemClick(sender, e);
-				CommonXSectionSelectListView.PopupMenuItem item = CommonXSectionSelectListView.PopupMenuItem.XSectionDetail;
+				CommonXSectionSelectListView.PopupMenuItem item = CommonXSectionSelectListView.PopupMenuItem.Detail;
 				if (SelectItemData.GetMenuItem(sender, ref item)) {
 					switch (item) {
 					// 内容表示
-					case CommonXSectionSelectListView.PopupMenuItem.XSectionDetail:
+					case CommonXSectionSelectListView.PopupMenuItem.Detail:
 						ItemMenuClick_Detail(this, EventArgs.Empty);
 						break;
 
 					// マップ表示
-					case CommonXSectionSelectListView.PopupMenuItem.XSectionMainMap:
+					case CommonXSectionSelectListView.PopupMenuItem.Map:
 						ItemMenuClick_Map(this, EventArgs.Empty);
 						break;
 					}

@@ -721,30 +721,30 @@ namespace MelteRex.Droid
 			try
 			{
 				var viewObject = CustomFragmentAdapter.GetItem(sender, e);
-				var menuItem = MainMenuJobGNSSView.MenuItem.Select;
+				var menuItem = MainMenuJobGNSSView.MenuItem.Job_Select;
 				if (SelectItemData.GetMenuItem(viewObject, ref menuItem))
 				{
 					switch (menuItem)
 					{
-						case MainMenuJobGNSSView.MenuItem.Select:               // 2:作業名選択
+						case MainMenuJobGNSSView.MenuItem.Job_Select:               // 2:作業名選択
 							Job_Select();
 							break;
-						case MainMenuJobGNSSView.MenuItem.RoadSelect:           // 3:路線選択
+						case MainMenuJobGNSSView.MenuItem.Job_RoadSelect:           // 3:路線選択
 							Job_RoadSelect();
 							break;
-						case MainMenuJobGNSSView.MenuItem.CoordinateData:       // 4:座標値データ
+						case MainMenuJobGNSSView.MenuItem.Job_CoordinateData:       // 4:座標値データ
 							Job_CoordinateData();
 							break;
-						case MainMenuJobGNSSView.MenuItem.DesignData:           // 5:設計データ
+						case MainMenuJobGNSSView.MenuItem.Job_DesignData:           // 5:設計データ
 							Job_DesignData();
 							break;
-						case MainMenuJobGNSSView.MenuItem.ObservationData:      // 6:観測データ
+						case MainMenuJobGNSSView.MenuItem.Job_ObservationData:      // 6:観測データ
 							Job_ObservationData();
 							break;
-						case MainMenuJobGNSSView.MenuItem.DateIO:               // 7:入出力
+						case MainMenuJobGNSSView.MenuItem.Job_DataIO:               // 7:入出力
 							Job_DataIO();
 							break;
-						case MainMenuJobGNSSView.MenuItem.Log:                  // 8:ログ表示
+						case MainMenuJobGNSSView.MenuItem.Job_Log:                  // 8:ログ表示
 							Job_Log();
 							break;
 					}
@@ -832,30 +832,30 @@ namespace MelteRex.Droid
 			try
 			{
 				var viewObject = CustomFragmentAdapter.GetItem(sender, e);
-				var menuItem = MainMenuMeasureGNSSView.MenuItem.BasicMSurvey;
+				var menuItem = MainMenuMeasureGNSSView.MenuItem.Survey_BasicMeasure;
 				if (SelectItemData.GetMenuItem(viewObject, ref menuItem))
 				{
 					switch (menuItem)
 					{
-						case MainMenuMeasureGNSSView.MenuItem.BasicMSurvey:        // 基本測量
+						case MainMenuMeasureGNSSView.MenuItem.Survey_BasicMeasure:        // 基本測量
 							Survey_BasicMeasure();
 							break;
-						case MainMenuMeasureGNSSView.MenuItem.FormCtrl:         // 形状管理測量
+						case MainMenuMeasureGNSSView.MenuItem.Survey_FormCtrl:         // 形状管理測量
 							Survey_FormCtrl();
 							break;
-						case MainMenuMeasureGNSSView.MenuItem.CrossSection:   // 横断測量
+						case MainMenuMeasureGNSSView.MenuItem.Survey_XSection:   // 横断測量
 							Survey_XSection();
 							break;
-						case MainMenuMeasureGNSSView.MenuItem.TSRailSurvey:       // TS連携測量
+						case MainMenuMeasureGNSSView.MenuItem.Survey_Tsuikai:       // TS連携測量
 							Survey_Tsuikai();
 							break;
-						case MainMenuMeasureGNSSView.MenuItem.RemoteControl:      // 遠隔制御測量
+						case MainMenuMeasureGNSSView.MenuItem.Survey_Remote:      // 遠隔制御測量
 							Survey_Remote();
 							break;
-						case MainMenuMeasureGNSSView.MenuItem.OffsetLine:     // 法線測量
+						case MainMenuMeasureGNSSView.MenuItem.Survey_OffsetLine:     // 法線測量
 							Survey_OffsetLine();
 							break;
-						case MainMenuMeasureGNSSView.MenuItem.AsBuilt:       // 完成図測量
+						case MainMenuMeasureGNSSView.MenuItem.Survey_AsBuilt:       // 完成図測量
 							Survey_AsBuilt();
 							break;
 					}
@@ -957,27 +957,27 @@ namespace MelteRex.Droid
 				var viewObject = CustomFragmentAdapter.GetItem(sender, e);
 				// The starting value only serves as the ref target; a row that does not map to an
 				// item leaves the menu unchanged.
-				var menuItem = MainMenuStakeoutGNSSView.MenuItem.Coord;
+				var menuItem = MainMenuStakeoutGNSSView.MenuItem.Stakeout_Coord;
 				if (SelectItemData.GetMenuItem(viewObject, ref menuItem))
 				{
 					switch (menuItem)
 					{
-						case MainMenuStakeoutGNSSView.MenuItem.BatterRail:             // 丁張：路線指定
+						case MainMenuStakeoutGNSSView.MenuItem.Stakeout_BatterRail:             // 丁張：路線指定
 							Stakeout_BatterRail();
 							break;
-						case MainMenuStakeoutGNSSView.MenuItem.RoadCenter:               // 路線道丁張
+						case MainMenuStakeoutGNSSView.MenuItem.Stakeout_Road:               // 路線道丁張
 							Stakeout_Road();
 							break;
-						case MainMenuStakeoutGNSSView.MenuItem.Coord:              // 座標丁張
+						case MainMenuStakeoutGNSSView.MenuItem.Stakeout_Coord:              // 座標丁張
 							Stakeout_Coord();
 							break;
-						case MainMenuStakeoutGNSSView.MenuItem.Division:            // 等分割丁張
+						case MainMenuStakeoutGNSSView.MenuItem.Stakeout_Division:            // 等分割丁張
 							Stakeout_Division();
 							break;
-						case MainMenuStakeoutGNSSView.MenuItem.Offset:              // オフセット丁張
+						case MainMenuStakeoutGNSSView.MenuItem.Stakeout_Offset:              // オフセット丁張
 							Stakeout_Offset();
 							break;
-						case MainMenuStakeoutGNSSView.MenuItem.Corner:                 // 出隅丁張
+						case MainMenuStakeoutGNSSView.MenuItem.Stakeout_Corner:                 // 出隅丁張
 							Stakeout_Corner();
 							break;
 					}

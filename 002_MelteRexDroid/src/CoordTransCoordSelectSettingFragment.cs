@@ -123,10 +123,10 @@ namespace MelteRex.Droid
             {
                 base.OnOptionsItemSelected(sender, e);
                 // 押されたのはコピー
-                CoordTransCoordSelectSettingView.OptionMenuItem item = CoordTransCoordSelectSettingView.OptionMenuItem.CopyControlJob;
+                CoordTransCoordSelectSettingView.OptionMenuItem item = CoordTransCoordSelectSettingView.OptionMenuItem.ControlJob;
                 if (SelectItemData.GetMenuItem<CoordTransCoordSelectSettingView.OptionMenuItem>(sender, ref item))
                 {
-                    if (item == CoordTransCoordSelectSettingView.OptionMenuItem.CopyControlJob)
+                    if (item == CoordTransCoordSelectSettingView.OptionMenuItem.ControlJob)
                     {
                         // 基準点現場が選択されていないか確認
                         if (!GlobalData.DataCenter.IsSettedControlJob)

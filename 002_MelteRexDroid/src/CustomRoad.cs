@@ -326,18 +326,18 @@ protected override void OnListView_ItemClick(object sender, AdapterView.ItemClic
         // An unrecognised row is ignored. The switch runs only when GetMenuItem can map the row to
         // a menu item.
         ViewDetail view = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
-        RoadPlanSubMenuView.MenuItem item = RoadPlanSubMenuView.MenuItem.CenterLine;
+        RoadPlanSubMenuView.MenuItem item = RoadPlanSubMenuView.MenuItem.CenterLineData;
         if (SelectItemData.GetMenuItem(view, ref item))
         {
             switch (item)
             {
-                case RoadPlanSubMenuView.MenuItem.CenterLine:
+                case RoadPlanSubMenuView.MenuItem.CenterLineData:
                     StartFragment(typeof(RoadCenterLineTabFragment));
                     break;
-                case RoadPlanSubMenuView.MenuItem.Vertical:
+                case RoadPlanSubMenuView.MenuItem.VerticalData:
                     StartFragment(typeof(RoadPlanVerticalListFragment));
                     break;
-                case RoadPlanSubMenuView.MenuItem.XSection:
+                case RoadPlanSubMenuView.MenuItem.XSectionData:
                     StartFragment(typeof(RoadPlanXsectionTabFragment));
                     break;
             }
@@ -874,12 +874,12 @@ protected override void OnOptionsItemSelected(object sender, EventArgs e)
     try
     {
         base.OnOptionsItemSelected(sender, e);
-        RoadPlanXSectionListView.OptionMenuItem item = RoadPlanXSectionListView.OptionMenuItem.Select;
+        RoadPlanXSectionListView.OptionMenuItem item = RoadPlanXSectionListView.OptionMenuItem.RoadSelect;
         if (SelectItemData.GetMenuItem(sender, ref item))
         {
             switch (item)
             {
-                case RoadPlanXSectionListView.OptionMenuItem.Select:
+                case RoadPlanXSectionListView.OptionMenuItem.RoadSelect:
                     ActivityParents.StartActivityModule(typeof(RoadSelectActivity));
                     break;
             }

@@ -132,7 +132,7 @@ namespace MelteRex.Droid
                 base.OnPopupMenu_ItemClick(sender, e);
 
                 var itemMenu = DataEditFormCtrlInputView.PopupMenuItem.Detail;
-                if (SelectItemData.GetMenuItem(sender, out itemMenu))
+                if (sender.GetMenuItem(out itemMenu))
                 {
                     switch (itemMenu)
                     {
@@ -296,7 +296,7 @@ namespace MelteRex.Droid
 
                 var view = Instance as DataEditFormCtrlInputView;
                 var itemMenu = DataEditFormCtrlInputView.OptionMenuItem.Prev;
-                if (SelectItemData.GetMenuItem(sender, out itemMenu))
+                if (sender.GetMenuItem(out itemMenu))
                 {
                     switch (itemMenu)
                     {

@@ -27,7 +27,7 @@ namespace MelteRex.Droid
                 // it.
                 var itemMenu = DataEditFormCtrlSubMenuView.MenuItem.UserRecord;
 
-                if (SelectItemData.GetMenuItem(view, out itemMenu))
+                if (view.GetMenuItem(out itemMenu))
                 {
                     // Only the three items below open a screen; any other menu item, including
                     // user record, does nothing here.

@@ -43,7 +43,7 @@ namespace MelteRex.Droid
                 // This is only a placeholder for the out parameter; the view is also required,
                 // since the filter items act on it.
                 var itemMenu = SurveyFormCtrlXSectionSelectListView.OptionMenuItem.All;
-                if(SelectItemData.GetMenuItem(sender, out itemMenu) &&
+                if(sender.GetMenuItem(out itemMenu) &&
                    view != null)
                 {
                     switch(itemMenu)
@@ -82,7 +82,7 @@ namespace MelteRex.Droid
 
                 // This value is only a placeholder for the out parameter.
                 var itemMenu = SurveyFormCtrlXSectionSelectListView.PopupMenuItem.Detail;
-                if (SelectItemData.GetMenuItem(sender, out itemMenu))
+                if (sender.GetMenuItem(out itemMenu))
                 {
                     switch (itemMenu)
                     {

@@ -63,7 +63,7 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected(sender, e);
 
                 var menuItem = SurveyFormCtrlXSectionSelectMapView.OptionMenuItem.All;
-                if (SelectItemData.GetMenuItem(sender, out menuItem) &&
+                if (sender.GetMenuItem(out menuItem) &&
                    menuItem == SurveyFormCtrlXSectionSelectMapView.OptionMenuItem.XSectionSelect)
                 {
                     var view = Instance as SurveyFormCtrlXSectionSelectMapView;

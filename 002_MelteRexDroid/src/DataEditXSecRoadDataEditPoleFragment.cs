@@ -42,7 +42,7 @@ namespace MelteRex.Droid
 				}
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 
@@ -56,7 +56,7 @@ namespace MelteRex.Droid
 				VisibleButtonOK = true;
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace MelteRex.Droid
 				}
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 		#endregion

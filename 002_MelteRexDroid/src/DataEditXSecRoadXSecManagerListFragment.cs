@@ -83,7 +83,7 @@ namespace MelteRex.Droid
                             this.ItemMenuClick_Delete(this, EventArgs.Empty);
                             break;
 
-                        case DataEditXSecRoadXSecManagerListView.PopupMenuItem.Edit:
+                        case DataEditXSecRoadXSecManagerListView.PopupMenuItem.EditXSec:
                             this.ItemMenuClick_EditXSec(this, EventArgs.Empty);
                             break;
                     }

@@ -42,7 +42,7 @@ namespace MelteRex.Droid
 				TabContentList.Add(infoProp);
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 

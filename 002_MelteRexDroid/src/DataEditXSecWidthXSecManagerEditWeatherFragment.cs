@@ -36,7 +36,7 @@ namespace MelteRex.Droid
 				}
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 				

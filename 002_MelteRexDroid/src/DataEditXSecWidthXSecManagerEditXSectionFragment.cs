@@ -35,7 +35,7 @@ namespace MelteRex.Droid
 				VisibleButtonOK = true;
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 
@@ -93,7 +93,7 @@ namespace MelteRex.Droid
 				}
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 

@@ -35,7 +35,7 @@ namespace MelteRex.Droid
 				OnVisibleButton();												// ボタンビジビリティ処理.
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 		
@@ -61,7 +61,7 @@ namespace MelteRex.Droid
 				}
 
 			} catch( Exception ex ) {
-				ex.ShowUnexpected();
+				MesBox.ShowUnexpected(ex);
 			}
 		}
 

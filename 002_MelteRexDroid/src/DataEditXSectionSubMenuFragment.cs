@@ -29,7 +29,7 @@ namespace MelteRex.Droid
 				var obj = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
 				// Starts at CrossSectionCoordinateList, but this is only used if GetMenuItem
 				// returns true and overwrites it.
-				var item = DataEditXSectionSubMenuView.MenuItem.CrossSectionCoordinateList;
+				var item = DataEditXSectionSubMenuView.MenuItem.XSEC_CoordData;
 				if (!SelectItemData.GetMenuItem(obj, ref item))
 				{
 					return;
@@ -37,13 +37,13 @@ namespace MelteRex.Droid
 
 				switch (item)
 				{
-					case DataEditXSectionSubMenuView.MenuItem.CrossSectionCoordinateList:
+					case DataEditXSectionSubMenuView.MenuItem.XSEC_CoordData:
 						StartFragmentEx(typeof(DataEditXSecCoordTabFragment));
 						break;
-					case DataEditXSectionSubMenuView.MenuItem.WidthDataList:
+					case DataEditXSectionSubMenuView.MenuItem.XSEC_RoadData:
 						StartFragmentEx(typeof(DataEditXSecRoadXSecManagerListFragment));
 						break;
-					case DataEditXSectionSubMenuView.MenuItem.CrossSectionEdit:
+					case DataEditXSectionSubMenuView.MenuItem.XSEC_WLData:
 						// Each time this item is opened a new edit logic replaces the global one,
 						// so no state from an earlier session carries over.
 						GlobalData.SurveyXSectionEditLogic = new SurveyXSectionEditLogic(GlobalData.DataCenter);

@@ -141,12 +141,12 @@ namespace MelteRex.Droid
 
                 base.OnOptionsItemSelected(sender, e);
 
-                var menuItemID = HardwareGNSSRoverPrmView.OptionMenuItem.Settings;
-                if (SelectItemData.GetMenuItem(sender, out menuItemID))
+                var menuItemID = HardwareGNSSRoverPrmView.OptionMenuItem.Serial;
+                if (sender.GetMenuItem(out menuItemID))
                 {
                     switch (menuItemID)
                     {
-                        case HardwareGNSSRoverPrmView.OptionMenuItem.Settings:
+                        case HardwareGNSSRoverPrmView.OptionMenuItem.Serial:
                             // データベース書き込み失敗のようなハード的な問題以外ここで書き込みが失敗することはないので、
                             // 返値は参照しない。
                             view.DoWork();

@@ -24,31 +24,31 @@ namespace MelteRex.Droid
                 var item = CustomFragmentAdapter.GetItem(sender, e);
                 // Intersection is only the starting value; the switch runs only when GetMenuItem
                 // returns true.
-                MainMenuCogoTSView.MenuItem menuItem = MainMenuCogoTSView.MenuItem.Intersection;
-                if (SelectItemData.GetMenuItem(item, out menuItem))
+                MainMenuCogoTSView.MenuItem menuItem = MainMenuCogoTSView.MenuItem.Cogo_Intersection;
+                if (item.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
-                        case MainMenuCogoTSView.MenuItem.RoadCalc:
+                        case MainMenuCogoTSView.MenuItem.Cogo_RoadCalc:
                             Cogo_RoadCalc();
                             break;
-                        case MainMenuCogoTSView.MenuItem.Intersection:
+                        case MainMenuCogoTSView.MenuItem.Cogo_Intersection:
                             Cogo_Intersection();
                             break;
 
-                        case MainMenuCogoTSView.MenuItem.RawCoordExchange:
+                        case MainMenuCogoTSView.MenuItem.Cogo_RawCoordExchange:
                             Cogo_RawCoordExchange();
                             break;
 
-                        case MainMenuCogoTSView.MenuItem.Division:
+                        case MainMenuCogoTSView.MenuItem.Cogo_Division:
                             Cogo_Division();
                             break;
 
-                        case MainMenuCogoTSView.MenuItem.OffsetPoint:
+                        case MainMenuCogoTSView.MenuItem.Cogo_OffsetPoint:
                             Cogo_OffsetPoint();
                             break;
 
-                        case MainMenuCogoTSView.MenuItem.CalcArea:
+                        case MainMenuCogoTSView.MenuItem.Cogo_Area:
                             Cogo_CalcArea();
                             break;
                         default:

@@ -27,28 +27,28 @@ namespace MelteRex.Droid
                 BaseViewObject item = CustomFragmentAdapter.GetItem(sender, e);
                 // Starting value only; it is used only when GetMenuItem returns true and sets the
                 // selected item.
-                MainMenuCogoGNSSView.MenuItem menuItem = MainMenuCogoGNSSView.MenuItem.CogoF1;
+                MainMenuCogoGNSSView.MenuItem menuItem = MainMenuCogoGNSSView.MenuItem.Cogo_RoadCalc;
                 // An item that does not map to a menu entry is ignored.
                 if (SelectItemData.GetMenuItem(item, ref menuItem))
                 {
                     switch (menuItem)
                     {
-                        case MainMenuCogoGNSSView.MenuItem.CogoF1:
+                        case MainMenuCogoGNSSView.MenuItem.Cogo_RoadCalc:
                             Cogo_RoadCalc();
                             break;
-                        case MainMenuCogoGNSSView.MenuItem.CogoF2:
+                        case MainMenuCogoGNSSView.MenuItem.Cogo_Intersection:
                             Cogo_Intersection();
                             break;
-                        case MainMenuCogoGNSSView.MenuItem.CogoF3:
+                        case MainMenuCogoGNSSView.MenuItem.Cogo_RawCoordExchange:
                             Cogo_RawCoordExchange();
                             break;
-                        case MainMenuCogoGNSSView.MenuItem.CogoF4:
+                        case MainMenuCogoGNSSView.MenuItem.Cogo_Division:
                             Cogo_Division();
                             break;
-                        case MainMenuCogoGNSSView.MenuItem.CogoF5:
+                        case MainMenuCogoGNSSView.MenuItem.Cogo_OffsetPoint:
                             Cogo_OffsetPoint();
                             break;
-                        case MainMenuCogoGNSSView.MenuItem.CogoF6:
+                        case MainMenuCogoGNSSView.MenuItem.Cogo_Area:
                             Cogo_CalcArea();
                             break;
                     }
@@ -112,34 +112,34 @@ namespace MelteRex.Droid
             try
             {
                 BaseViewObject item = CustomFragmentAdapter.GetItem(sender, e);
-                MainMenuUtilityGNSSView.MenuItem menuItem = MainMenuUtilityGNSSView.MenuItem.UtilityF1;
+                MainMenuUtilityGNSSView.MenuItem menuItem = MainMenuUtilityGNSSView.MenuItem.Utility_ChangeInstrument;
                 if (SelectItemData.GetMenuItem(item, ref menuItem))
                 {
                     switch (menuItem)
                     {
-                        case MainMenuUtilityGNSSView.MenuItem.UtilityF1:
+                        case MainMenuUtilityGNSSView.MenuItem.Utility_ChangeInstrument:
                             Utility_ChangeInstrument();
                             break;
-                        case MainMenuUtilityGNSSView.MenuItem.UtilityF2:
+                        case MainMenuUtilityGNSSView.MenuItem.Utility_CommSettings:
                             Utility_CommSettings();
                             break;
-                        case MainMenuUtilityGNSSView.MenuItem.UtilityF3:
+                        case MainMenuUtilityGNSSView.MenuItem.Utility_InitialSettings:
                             Utility_InitialSettings();
                             break;
-                        case MainMenuUtilityGNSSView.MenuItem.UtilityF4:
+                        case MainMenuUtilityGNSSView.MenuItem.Utility_AppSettings:
                             Utility_AppSettings();
                             break;
-                        case MainMenuUtilityGNSSView.MenuItem.UtilityF5:
+                        case MainMenuUtilityGNSSView.MenuItem.Utility_HardSettings:
                             Utility_HardSettings();
                             break;
-                        case MainMenuUtilityGNSSView.MenuItem.UtilityF6:
+                        case MainMenuUtilityGNSSView.MenuItem.Utility_CoordTrans:
                             Utility_CoordTrans();
                             break;
-                        case MainMenuUtilityGNSSView.MenuItem.UtilityF7:
+                        case MainMenuUtilityGNSSView.MenuItem.Utility_Calibration:
                             Utility_Calibration();
                             break;
-                        // UtilityF8 has no case here, so selecting it does nothing.
-                        case MainMenuUtilityGNSSView.MenuItem.UtilityF9:
+                        // Utility_RegString has no case here, so selecting it does nothing.
+                        case MainMenuUtilityGNSSView.MenuItem.Utility_RegCode:
                             Utility_RegCode();
                             break;
                     }

@@ -25,29 +25,29 @@ namespace MelteRex.Droid
                 // Clicks that do not map to a MenuItem fall through without action.
                 var item = CustomFragmentAdapter.GetItem(sender, e);
                 MainMenuJobTSView.MenuItem menuItem = 0;
-                if (SelectItemData.GetMenuItem(item, out menuItem))
+                if (item.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
-                        case MainMenuJobTSView.MenuItem.JobManager:
+                        case MainMenuJobTSView.MenuItem.Job_Select:
                             Job_Select();
                             break;
-                        case MainMenuJobTSView.MenuItem.RoadSelect:
+                        case MainMenuJobTSView.MenuItem.Job_RoadSelect:
                             Job_RoadSelect();
                             break;
-                        case MainMenuJobTSView.MenuItem.CoordinateData:
+                        case MainMenuJobTSView.MenuItem.Job_CoordinateData:
                             Job_CoordinateData();
                             break;
-                        case MainMenuJobTSView.MenuItem.DesignData:
+                        case MainMenuJobTSView.MenuItem.Job_DesignData:
                             Job_DesignData();
                             break;
-                        case MainMenuJobTSView.MenuItem.ObservationData:
+                        case MainMenuJobTSView.MenuItem.Job_ObservationData:
                             Job_ObservationData();
                             break;
-                        case MainMenuJobTSView.MenuItem.DataExchange:
+                        case MainMenuJobTSView.MenuItem.Job_DataIO:
                             Job_DataIO();
                             break;
-                        case MainMenuJobTSView.MenuItem.Log:
+                        case MainMenuJobTSView.MenuItem.Job_Log:
                             Job_Log();
                             break;
                         case MainMenuJobTSView.MenuItem.StationSetup:

@@ -26,29 +26,29 @@ namespace MelteRex.Droid
                 // StationSetup is only the starting value; only a successful GetMenuItem selects
                 // an action.
                 MainMenuStakeoutTSView.MenuItem menuItem = MainMenuStakeoutTSView.MenuItem.StationSetup;
-                if (SelectItemData.GetMenuItem(item, out menuItem))
+                if (item.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
-                        case MainMenuStakeoutTSView.MenuItem.BatterRail:
+                        case MainMenuStakeoutTSView.MenuItem.Stakeout_BatterRail:
                             Stakeout_BatterRail();
                             break;
-                        case MainMenuStakeoutTSView.MenuItem.Road:
+                        case MainMenuStakeoutTSView.MenuItem.Stakeout_Road:
                             Stakeout_Road();
                             break;
-                        case MainMenuStakeoutTSView.MenuItem.Coord:
+                        case MainMenuStakeoutTSView.MenuItem.Stakeout_Coord:
                             Stakeout_Coord();
                             break;
-                        case MainMenuStakeoutTSView.MenuItem.AngleDist:
+                        case MainMenuStakeoutTSView.MenuItem.Stakeout_AngleDist:
                             Stakeout_AngleDist();
                             break;
-                        case MainMenuStakeoutTSView.MenuItem.Division:
+                        case MainMenuStakeoutTSView.MenuItem.Stakeout_Division:
                             Stakeout_Division();
                             break;
-                        case MainMenuStakeoutTSView.MenuItem.Offset:
+                        case MainMenuStakeoutTSView.MenuItem.Stakeout_Offset:
                             Stakeout_Offset();
                             break;
-                        case MainMenuStakeoutTSView.MenuItem.Corner:
+                        case MainMenuStakeoutTSView.MenuItem.Stakeout_Corner:
                             Stakeout_Corner();
                             break;
                         case MainMenuStakeoutTSView.MenuItem.StationSetup:

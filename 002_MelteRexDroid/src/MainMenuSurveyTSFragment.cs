@@ -26,29 +26,29 @@ namespace MelteRex.Droid
                 // StationSetup is only the starting value; the switch uses the value returned by
                 // GetMenuItem.
                 MainMenuMeasureTSView.MenuItem menuItem = MainMenuMeasureTSView.MenuItem.StationSetup;
-                if (SelectItemData.GetMenuItem(item, out menuItem))
+                if (item.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
-                        case MainMenuMeasureTSView.MenuItem.BasicMeasure:
+                        case MainMenuMeasureTSView.MenuItem.Survey_BasicMeasure:
                             Survey_BasicMeasure();
                             break;
-                        case MainMenuMeasureTSView.MenuItem.FormCtrl:
+                        case MainMenuMeasureTSView.MenuItem.Survey_FormCtrl:
                             Survey_FormCtrl();
                             break;
-                        case MainMenuMeasureTSView.MenuItem.XSection:
+                        case MainMenuMeasureTSView.MenuItem.Survey_XSection:
                             Survey_XSection();
                             break;
-                        case MainMenuMeasureTSView.MenuItem.Tsuikai:
+                        case MainMenuMeasureTSView.MenuItem.Survey_Tsuikai:
                             Survey_Tsuikai();
                             break;
-                        case MainMenuMeasureTSView.MenuItem.Remote:
+                        case MainMenuMeasureTSView.MenuItem.Survey_Remote:
                             Survey_Remote();
                             break;
-                        case MainMenuMeasureTSView.MenuItem.OffsetLine:
+                        case MainMenuMeasureTSView.MenuItem.Survey_OffsetLine:
                             Survey_OffsetLine();
                             break;
-                        case MainMenuMeasureTSView.MenuItem.AsBuilt:
+                        case MainMenuMeasureTSView.MenuItem.Survey_AsBuilt:
                             Survey_AsBuilt();
                             break;
                         case MainMenuMeasureTSView.MenuItem.StationSetup:

@@ -24,31 +24,31 @@ namespace MelteRex.Droid
                 var item = CustomFragmentAdapter.GetItem(sender, e);
                 // ChangeInstrument is only the starting value; only a successful GetMenuItem
                 // selects an action.
-                MainMenuUtilityTSView.MenuItem menuItem = MainMenuUtilityTSView.MenuItem.ChangeInstrument;
-                if (SelectItemData.GetMenuItem(item, out menuItem))
+                MainMenuUtilityTSView.MenuItem menuItem = MainMenuUtilityTSView.MenuItem.Utility_ChangeInstrument;
+                if (item.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
-                        case MainMenuUtilityTSView.MenuItem.ChangeInstrument:
+                        case MainMenuUtilityTSView.MenuItem.Utility_ChangeInstrument:
                             Utility_ChangeInstrument();
                             break;
-                        case MainMenuUtilityTSView.MenuItem.CommSettings:
+                        case MainMenuUtilityTSView.MenuItem.Utility_CommSettings:
                             Utility_CommSettings();
                             break;
 
-                        case MainMenuUtilityTSView.MenuItem.InitialSettings:
+                        case MainMenuUtilityTSView.MenuItem.Utility_InitialSettings:
                             Utility_InitialSettings();
                             break;
 
-                        case MainMenuUtilityTSView.MenuItem.AppSettings:
+                        case MainMenuUtilityTSView.MenuItem.Utility_AppSettings:
                             Utility_AppSettings();
                             break;
 
-                        case MainMenuUtilityTSView.MenuItem.HardSettings:
+                        case MainMenuUtilityTSView.MenuItem.Utility_HardSettings:
                             Utility_HardSettings();
                             break;
 
-                        case MainMenuUtilityTSView.MenuItem.RegCode:
+                        case MainMenuUtilityTSView.MenuItem.Utility_RegCode:
                             Utility_RegCode();
                             break;
                         default:

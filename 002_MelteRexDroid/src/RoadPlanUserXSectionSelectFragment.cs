@@ -43,7 +43,7 @@ namespace MelteRex.Droid
                 // item when it returns true.
                 RoadPlanUserXSectionSelectView.PopupMenuItem menuItem = RoadPlanUserXSectionSelectView.PopupMenuItem.XSectionXSectionMap;
 
-                if (SelectItemData.GetMenuItem(sender, out menuItem))
+                if (sender.GetMenuItem(out menuItem))
                 {
                     // The chosen item is kept because OnDoWork runs later, from the progress
                     // dialog callback, and needs it to pick the screen to open.

@@ -36,8 +36,8 @@ namespace MelteRex.Droid
                     // A parcel with Bool true hides the back key; otherwise back finishes the
                     // application. With no parcel the mode is left unchanged.
                     this.BackKeyMode = (this.ParcelableData.Bool)
-                                            ? BaseDependOnOSFragment.BackKeyType.Hide
-                                            : BaseDependOnOSFragment.BackKeyType.FinishApplication;
+                                            ? BaseDependOnOSFragment.BackKeyType.None
+                                            : BaseDependOnOSFragment.BackKeyType.Finish;
                 }
             }
             catch (Exception ex)
@@ -191,7 +191,7 @@ namespace MelteRex.Droid
 
                 PopupMenuItem menuItem = PopupMenuItem.ShowDetail;
 
-                if (SelectItemData.GetMenuItem(sender, out menuItem))
+                if (sender.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {

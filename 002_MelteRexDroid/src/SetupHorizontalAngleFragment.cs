@@ -30,7 +30,7 @@ namespace MelteRex.Droid
             {
                 ViewDetail currentItem = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
                 SetupHorizontalAngleView.MenuItem menuID = SetupHorizontalAngleView.MenuItem.SetHA0;
-                if (currentItem != null && SelectItemData.GetMenuItem<SetupHorizontalAngleView.MenuItem>(currentItem, out menuID) == true)
+                if (currentItem != null && currentItem.GetMenuItem<SetupHorizontalAngleView.MenuItem>(out menuID) == true)
                 {
                     if (menuID == SetupHorizontalAngleView.MenuItem.SetHA0)
                     {

@@ -145,7 +145,7 @@ namespace MelteRex.Droid
 
 				// メニュー選択処理
 				StakeoutCornerReferencePositionView.OptionMenuItem item = new StakeoutCornerReferencePositionView.OptionMenuItem();
-				if (SelectItemData.GetMenuItem(sender, out item))
+				if (sender.GetMenuItem(out item))
 				{
 					switch(item)
 					{

@@ -145,7 +145,7 @@ namespace MelteRex.Droid
 
 				// メニュー選択処理
 				StakeoutDivisionCircleReferencePositionView.OptionMenuItem item = new StakeoutDivisionCircleReferencePositionView.OptionMenuItem();
-				if (SelectItemData.GetMenuItem(sender, out item))
+				if (sender.GetMenuItem(out item))
 				{
 					switch(item)
 					{

@@ -182,7 +182,7 @@ namespace MelteRex.Droid
 
 				// メニュー選択処理
 				StakeoutCurveOffsetReferencePositionView.OptionMenuItem item = new StakeoutCurveOffsetReferencePositionView.OptionMenuItem();
-				if (SelectItemData.GetMenuItem(sender, out item))
+				if (sender.GetMenuItem(out item))
 				{
 					switch(item)
 					{

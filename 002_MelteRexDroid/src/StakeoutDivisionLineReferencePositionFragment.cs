@@ -124,7 +124,7 @@ namespace MelteRex.Droid
 
 				// メニュー選択処理
 				StakeoutDivisionLineReferencePositionView.OptionMenuItem item = new StakeoutDivisionLineReferencePositionView.OptionMenuItem();
-				if (SelectItemData.GetMenuItem(sender, out item))
+				if (sender.GetMenuItem(out item))
 				{
 					switch(item)
 					{

@@ -42,7 +42,7 @@ namespace MelteRex.Droid
                 StakeoutDivisionCurveLogic logic = GlobalData.StakeoutDivisionLogic as StakeoutDivisionCurveLogic;
 
                 StakeoutDivisionSubMenuLineView.MenuItem menuItem;
-                if (SelectItemData.GetMenuItem(viewDetail, out menuItem))
+                if (viewDetail.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {

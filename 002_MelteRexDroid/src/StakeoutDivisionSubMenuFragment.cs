@@ -27,7 +27,7 @@ namespace MelteRex.Droid
 				StakeoutDivisionSubMenuView.MenuItem menuItem = new StakeoutDivisionSubMenuView.MenuItem();
 
 				// メニュー項目取得
-				if (SelectItemData.GetMenuItem(item, out menuItem))
+				if (item.GetMenuItem(out menuItem))
 				{
 					switch (menuItem)
 					{

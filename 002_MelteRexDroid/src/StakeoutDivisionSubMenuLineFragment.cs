@@ -29,7 +29,7 @@ namespace MelteRex.Droid
 				StakeoutDivisionSubMenuLineView.MenuItem menuItem = new StakeoutDivisionSubMenuLineView.MenuItem();
 
 				//　メニュー項目取得
-				if (SelectItemData.GetMenuItem(item, out menuItem))
+				if (item.GetMenuItem(out menuItem))
 				{
 					switch (menuItem)
 					{

@@ -65,7 +65,7 @@ namespace MelteRex.Droid
                 ViewDetail viewDetail = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
 
                 StakeoutOffsetSubMenuView.MenuItem menuItem;
-                if (SelectItemData.GetMenuItem(viewDetail, out menuItem))
+                if (viewDetail.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
@@ -128,7 +128,7 @@ namespace MelteRex.Droid
                 // This initial value only satisfies definite assignment. GetMenuItem overwrites it
                 // through out, and the switch runs only when it returns true.
                 StakeoutLineOffsetSubMenuView.MenuItem menuItem = StakeoutLineOffsetSubMenuView.MenuItem.BaseLine;
-                if (SelectItemData.GetMenuItem(viewDetail, out menuItem))
+                if (viewDetail.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
@@ -226,7 +226,7 @@ namespace MelteRex.Droid
 
                 StakeoutLineOffsetReferencePositionView.OptionMenuItem optionMenuItem =
                     StakeoutLineOffsetReferencePositionView.OptionMenuItem.StationSetup;
-                if (SelectItemData.GetMenuItem(sender, out optionMenuItem))
+                if (sender.GetMenuItem(out optionMenuItem))
                 {
                     switch (optionMenuItem)
                     {

@@ -78,7 +78,7 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected(sender, e);
 
                 StakeoutRoadSelectPointView.OptionMenuItem optionMenuItem = StakeoutRoadSelectPointView.OptionMenuItem.StationSetup;
-                if (SelectItemData.GetMenuItem(sender, out optionMenuItem))
+                if (sender.GetMenuItem(out optionMenuItem))
                 {
                     switch (optionMenuItem)
                     {
@@ -252,7 +252,7 @@ namespace MelteRex.Droid
                 ViewDetail viewDetail = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
 
                 StakeoutRoadSubMenuView.MenuItem menuItem;
-                if (SelectItemData.GetMenuItem(viewDetail, out menuItem))
+                if (viewDetail.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {

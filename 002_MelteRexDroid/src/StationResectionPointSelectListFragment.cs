@@ -108,7 +108,7 @@ namespace MelteRex.Droid
             {
                 base.OnOptionsItemSelected(sender, e);
                 BaseStationResectionPointView.OptionMenuItem selectType = 0;
-                if (SelectItemData.GetMenuItem(sender, out selectType))
+                if (sender.GetMenuItem(out selectType))
                 {
                     switch (selectType)
                     {
@@ -158,7 +158,7 @@ namespace MelteRex.Droid
             {
                 base.OnPopupMenu_ItemClick(sender, e);
                 BaseStationResectionPointView.PopupMenuItem selectMenu = 0;
-                if (SelectItemData.GetMenuItem(sender, out selectMenu))
+                if (sender.GetMenuItem(out selectMenu))
                 {
                     switch (selectMenu)
                     {

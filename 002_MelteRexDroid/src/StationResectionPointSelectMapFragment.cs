@@ -109,7 +109,7 @@ namespace MelteRex.Droid
             {
                 base.OnOptionsItemSelected(sender, e);
                 BaseStationResectionPointView.OptionMenuItem selectType = 0;
-                if (SelectItemData.GetMenuItem(sender, out selectType))
+                if (sender.GetMenuItem(out selectType))
                 {
                     switch (selectType)
                     {

@@ -42,7 +42,7 @@ namespace MelteRex.Droid
 
                 SurveyAsBuiltSubMenuView.MenuItem menuItem;
                 // Items that map to no known menu entry are ignored without a message.
-                if (!SelectItemData.GetMenuItem(item, out menuItem)) return;
+                if (!item.GetMenuItem(out menuItem)) return;
                 switch (menuItem)
                 {                 
                     case SurveyAsBuiltSubMenuView.MenuItem.StakeoutRoadPoint:

@@ -65,7 +65,7 @@ namespace MelteRex.Droid
 
                 // This is an initial value only; it is used only when GetMenuItem succeeds.
                 var optionMenuItem = SurveyAsBuiltMeasureGNSSView.OptionMenuItem.Setting;
-                if (!SelectItemData.GetMenuItem(sender, out optionMenuItem))
+                if (!sender.GetMenuItem(out optionMenuItem))
                 {
                     return;
                 }

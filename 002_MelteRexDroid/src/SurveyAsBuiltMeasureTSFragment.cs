@@ -67,7 +67,7 @@ namespace MelteRex.Droid
                 // This is only an initial value for the out parameter; if GetMenuItem fails the
                 // method returns before it is used.
                 var optionMenuItem = SurveyAsBuiltMeasureTSView.OptionMenuItem.Setting;
-                if (!SelectItemData.GetMenuItem(sender, out optionMenuItem))
+                if (!sender.GetMenuItem(out optionMenuItem))
                 {
                     return;
                 }

@@ -23,7 +23,7 @@ namespace MelteRex.Droid
 				SurveyBasicMeasureSaveRawDataSaveTypeSubMenuView currentView = Instance as SurveyBasicMeasureSaveRawDataSaveTypeSubMenuView;
 				ViewDetail currentItem = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
 				SurveyBasicMeasureSaveRawDataSaveTypeSubMenuView.MenuItem menuID = SurveyBasicMeasureSaveRawDataSaveTypeSubMenuView.MenuItem.CreateLastStation;        
-				if (currentItem != null && SelectItemData.GetMenuItem<SurveyBasicMeasureSaveRawDataSaveTypeSubMenuView.MenuItem>(currentItem, out menuID) == true)
+				if (currentItem != null && currentItem.GetMenuItem<SurveyBasicMeasureSaveRawDataSaveTypeSubMenuView.MenuItem>(out menuID) == true)
 				{
 					switch (menuID)
 					{

@@ -24,7 +24,7 @@ namespace MelteRex.Droid
 				// This initial value is overwritten by the out parameter and is used only when no
 				// item matches.
 				SurveyBasicMeasureSaveRawDataStationTypeSubMenuView.MenuItem menuID = SurveyBasicMeasureSaveRawDataStationTypeSubMenuView.MenuItem.DummyStation;            
-				if (currentItem != null && SelectItemData.GetMenuItem<SurveyBasicMeasureSaveRawDataStationTypeSubMenuView.MenuItem>(currentItem, out menuID) == true)
+				if (currentItem != null && currentItem.GetMenuItem<SurveyBasicMeasureSaveRawDataStationTypeSubMenuView.MenuItem>(out menuID) == true)
 				{
 					switch (menuID)
 					{

@@ -131,7 +131,7 @@ namespace MelteRex.Droid
 				// Zero is only a placeholder; the item is acted on only when GetMenuItem returns
 				// true.
 				StakeoutCurveOffsetReferencePositionView.OptionMenuItem itemId = 0;
-				if (SelectItemData.GetMenuItem(sender, out itemId))
+				if (sender.GetMenuItem(out itemId))
 				{
 					switch (itemId)
 					{

@@ -36,7 +36,7 @@ namespace MelteRex.Droid
                 if (item != null)
                 {
                     SurveyOffsetReferencePositionSubMenuView.MenuItem menuItem;
-                    if (SelectItemData.GetMenuItem(item, out menuItem))
+                    if (item.GetMenuItem(out menuItem))
                     {
                         // This object is created but not used afterwards.
                         ParcelableData parcelableData = new ParcelableData();

@@ -36,7 +36,7 @@ namespace MelteRex.Droid
                 if (item != null)
                 {
                     SurveyOffsetSubMenuView.MenuItem menuItem;
-                    if (SelectItemData.GetMenuItem(item, out menuItem))
+                    if (item.GetMenuItem(out menuItem))
                     {
                         switch (menuItem)
                         {

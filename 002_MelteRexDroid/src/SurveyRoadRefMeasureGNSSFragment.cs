@@ -66,7 +66,7 @@ namespace MelteRex.Droid
 
                 // This is only an initial value; if GetMenuItem fails the method returns early.
                 var optionMenuItem = SurveyRoadRefMeasureGNSSView.OptionMenuItem.Setting;
-                if (!SelectItemData.GetMenuItem(sender, out optionMenuItem))
+                if (!sender.GetMenuItem(out optionMenuItem))
                 {
                     return;
                 }

@@ -69,7 +69,7 @@ namespace MelteRex.Droid
                 // This is only a default for the out parameter; if GetMenuItem fails the method
                 // returns early.
                 var optionMenuItem = SurveyRoadRefMeasureTSView.OptionMenuItem.Setting;
-                if (!SelectItemData.GetMenuItem(sender, out optionMenuItem))
+                if (!sender.GetMenuItem(out optionMenuItem))
                 {
                     return;
                 }

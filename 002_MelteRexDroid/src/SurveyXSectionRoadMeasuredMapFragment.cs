@@ -79,7 +79,7 @@ namespace MelteRex.Droid
 				SurveyXSectionRoadMeasuredMapView view = Instance as SurveyXSectionRoadMeasuredMapView;
 
 				var itemId = SurveyXSectionRoadMeasuredMapView.OptionMenuItem.StationSetup;
-				if (SelectItemData.GetMenuItem(sender, out itemId))
+				if (sender.GetMenuItem(out itemId))
 				{
 					switch (itemId)
 					{

@@ -45,15 +45,15 @@ namespace MelteRex.Droid
             try
             {
                 base.OnPopupMenu_ItemClick(sender, e);
-                BaseXSecRoadMapView.PopupMenuItem menuItem = BaseXSecRoadMapView.PopupMenuItem.EditMenu;
+                BaseXSecRoadMapView.PopupMenuItem menuItem = BaseXSecRoadMapView.PopupMenuItem.Edit;
                 if (SelectItemData.GetMenuItem<BaseXSecRoadMapView.PopupMenuItem>(sender, ref menuItem))
                 {
                     switch (menuItem)
                     {
-                        case BaseXSecRoadMapView.PopupMenuItem.EditMenu:
+                        case BaseXSecRoadMapView.PopupMenuItem.Edit:
                             ItemMenuClick_Edit(this, EventArgs.Empty);
                             break;
-                        case BaseXSecRoadMapView.PopupMenuItem.DeleteMenu:
+                        case BaseXSecRoadMapView.PopupMenuItem.Delete:
                             ItemMenuClick_Delete(this, EventArgs.Empty);
                             break;
                     }

@@ -126,7 +126,7 @@ namespace MelteRex.Droid
 				var itemId = SurveyXSectionRoadSettingsView.OptionMenuItem.StationSetup;
 				// The initial StationSetup value is overwritten by GetMenuItem; the switch only
 				// runs when it returns true.
-				if (SelectItemData.GetMenuItem(sender, out itemId))
+				if (sender.GetMenuItem(out itemId))
 				{
 					switch (itemId)
 					{

@@ -86,7 +86,7 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected(sender, e);
                 SurveyXSectionWidthPointTypeNormalView.OptionMenuItem MenuID;
                 if (Instance is SurveyXSectionWidthPointTypeNormalView View &&
-                    SelectItemData.GetMenuItem(sender, out MenuID))
+                    sender.GetMenuItem(out MenuID))
                 {
                     switch (MenuID)
                     {

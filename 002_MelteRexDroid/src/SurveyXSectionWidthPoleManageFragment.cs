@@ -110,13 +110,13 @@ namespace MelteRex.Droid
                 {
                     switch (menuItem)
                     {
-                        case SurveyXSectionWidthPoleManageView.PopupMenuItem.EDIT:
+                        case SurveyXSectionWidthPoleManageView.PopupMenuItem.Edit:
                             // Edit and delete are called directly with this as sender rather than
                             // raised as events.
                             ItemMenuClick_Edit(this, EventArgs.Empty);
                             break;
 
-                        case SurveyXSectionWidthPoleManageView.PopupMenuItem.DELETE:
+                        case SurveyXSectionWidthPoleManageView.PopupMenuItem.Delete:
                             ItemMenuClick_Delete(this, EventArgs.Empty);
                             break;
                     }

@@ -44,7 +44,7 @@ namespace MelteRex.Droid
                 // The initial value is only a placeholder for the out parameter; the switch runs
                 // only when GetMenuItem returns true.
                 var menu = UtilityCalibrationSubMenuView.MenuItem.TiltSensorCalibration;
-                if (SelectItemData.GetMenuItem(detail, out menu))
+                if (detail.GetMenuItem(out menu))
                 {
                     switch (menu)
                     {

@@ -458,7 +458,7 @@ namespace MelteRex.Droid
             {
                 base.OnOptionsItemSelected(sender, e);
                 OptionMenuItem menu;
-                if (SelectItemData.GetMenuItem<OptionMenuItem>(sender, out menu))
+                if (sender.GetMenuItem<OptionMenuItem>(out menu))
                 {
                     switch (menu)
                     {
