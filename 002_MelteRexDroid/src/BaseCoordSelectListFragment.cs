@@ -251,7 +251,7 @@ namespace MelteRex.Droid
 
                 BaseCoordSelectListView view = Instance as BaseCoordSelectListView;
 
-                BaseCoordSelectListView.OptionMenuItem def = BaseCoordSelectListView.OptionMenuItem.Search;
+                BaseCoordSelectListView.OptionMenuItem def = BaseCoordSelectListView.OptionMenuItem.Settings;
                 // One data object serves the cases that pass parameters; Add and Save start their
                 // screens without it.
                 ParcelableData data = new ParcelableData();
@@ -260,12 +260,12 @@ namespace MelteRex.Droid
                     switch (def)
                     {
                         //追加
-                        case BaseCoordSelectListView.OptionMenuItem.Add:
+                        case BaseCoordSelectListView.OptionMenuItem.StationSetup:
                             this.ActivityParents.StartActivity(typeof(StationSetupActivity));
                             break;
 
                         //検索
-                        case BaseCoordSelectListView.OptionMenuItem.Search:
+                        case BaseCoordSelectListView.OptionMenuItem.Settings:
                             {
                                 // The search screen receives the current search type so it filters
                                 // the same kind of point.
@@ -275,7 +275,7 @@ namespace MelteRex.Droid
                             break;
 
                         //上書き
-                        case BaseCoordSelectListView.OptionMenuItem.Save:
+                        case BaseCoordSelectListView.OptionMenuItem.New:
                             StartFragmentEx(typeof(CoordInputManualFragment));
                             break;
 

@@ -18,7 +18,7 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected(sender, e);
 
                 BaseCoordSelectMapView view = Instance as BaseCoordSelectMapView;
-                BaseCoordSelectMapView.OptionMenuItem item = BaseCoordSelectMapView.OptionMenuItem.List;
+                BaseCoordSelectMapView.OptionMenuItem item = BaseCoordSelectMapView.OptionMenuItem.Settings;
                 if (!SelectItemData.GetMenuItem(sender, ref item))
                 {
                     return;
@@ -26,21 +26,21 @@ namespace MelteRex.Droid
 
                 switch (item)
                 {
-                    case BaseCoordSelectMapView.OptionMenuItem.StationSetting:
+                    case BaseCoordSelectMapView.OptionMenuItem.StationSetup:
                         if (view == null)
                         {
                             return;
                         }
                         ActivityParents.StartActivity(typeof(StationSetupActivity));
                         break;
-                    case BaseCoordSelectMapView.OptionMenuItem.ManualInput:
+                    case BaseCoordSelectMapView.OptionMenuItem.New:
                         if (view == null)
                         {
                             return;
                         }
                         StartFragmentEx(typeof(CoordInputManualFragment));
                         break;
-                    case BaseCoordSelectMapView.OptionMenuItem.List:
+                    case BaseCoordSelectMapView.OptionMenuItem.Settings:
                         if (view == null)
                         {
                             return;

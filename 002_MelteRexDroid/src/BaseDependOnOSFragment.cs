@@ -331,7 +331,7 @@ namespace MelteRex.Droid
             }
         }
 
-        protected List<SelectItemData> GetOptionMenuDatas(List<SelectItemData> inputList = null)
+        protected List<SelectItemData> GetOptionMenuDatas(IEnumerable<SelectItemData> inputList = null)
         {
             string strAppCloseString = AppResources.CommonMenu_Application;
             if (this.Activity != null)
@@ -348,7 +348,7 @@ namespace MelteRex.Droid
         /// Help is always first with data 1024, and exit is always last with data 1025.
         /// OnOptionsItemSelected dispatches on these two values, so caller items must not use them.
         /// </summary>
-        private static List<SelectItemData> GetOptionMenuDatas(string appCloseString, List<SelectItemData> inputList)
+        private static List<SelectItemData> GetOptionMenuDatas(string appCloseString, IEnumerable<SelectItemData> inputList)
         {
             List<SelectItemData> menuList = new List<SelectItemData>();
 

@@ -891,7 +891,7 @@ namespace MelteRex.Droid
                 {
                     switch (itemId)
                     {
-                        case BaseMeasureGNSSView.OptionMenuItem.BluetoothDevice:
+                        case BaseMeasureGNSSView.OptionMenuItem.PreMeasure:
                             view.PreMeasureSetup();
                             EnabledButtonOK = view.MeasureOK || view.InitialButtonOKEnabled;
                             InvalidateOptionsMenu();
@@ -964,16 +964,16 @@ namespace MelteRex.Droid
                                 // accepted the click.
                                 switch (input.GNSSMeasureStatus)
                                 {
-                                    case BaseMeasureGNSSView.GNSSMsrStatus.Start:
-                                        input.GNSSMeasureStatus = BaseMeasureGNSSView.GNSSMsrStatus.StartingMeasure;
+                                    case BaseMeasureGNSSView.GNSSMsrStatus.PreMeasureing:
+                                        input.GNSSMeasureStatus = BaseMeasureGNSSView.GNSSMsrStatus.Measureing;
                                         ButtonMsrCaption = AppResources.CommonCaption_Abort;
                                         break;
-                                    case BaseMeasureGNSSView.GNSSMsrStatus.StartingMeasure:
-                                        input.GNSSMeasureStatus = BaseMeasureGNSSView.GNSSMsrStatus.Start;
+                                    case BaseMeasureGNSSView.GNSSMsrStatus.Measureing:
+                                        input.GNSSMeasureStatus = BaseMeasureGNSSView.GNSSMsrStatus.PreMeasureing;
                                         ButtonMsrCaption = AppResources.CommonCaption_MeasureGNSS;
                                         break;
-                                    case BaseMeasureGNSSView.GNSSMsrStatus.Completed:
-                                        input.GNSSMeasureStatus = BaseMeasureGNSSView.GNSSMsrStatus.StartingMeasure;
+                                    case BaseMeasureGNSSView.GNSSMsrStatus.Compleated:
+                                        input.GNSSMeasureStatus = BaseMeasureGNSSView.GNSSMsrStatus.Measureing;
                                         ButtonMsrCaption = AppResources.CommonCaption_Abort;
                                         break;
                                 }

@@ -146,10 +146,10 @@ namespace MelteRex.Droid
 
                 // AppSett is only a starting value. GetMenuItem overwrites it, and its return
                 // value says whether the sender was a recognised menu item.
-                BaseStakeoutMeasureGNSSView.OptionMenuItem id = BaseStakeoutMeasureGNSSView.OptionMenuItem.AppSett;
+                BaseStakeoutMeasureGNSSView.OptionMenuItem id = BaseStakeoutMeasureGNSSView.OptionMenuItem.Setting;
                 if (SelectItemData.GetMenuItem(sender, ref id))
                 {
-                    if (id == OptionMenuItem.AppSett)
+                    if (id == OptionMenuItem.Setting)
                     {
                         StartFragment(typeof(AppSettStakeoutFragment));
                     }

@@ -75,7 +75,7 @@ namespace MelteRex.Droid
             prm.Read();
             // True only when the saved GNSS Bluetooth address resolves to a usable device, and dev
             // is set through the out argument.
-            if (Utility.GetBluetoothInfo(prm.BTAddressGNSS, out dev))
+            if (Utility.GetBluetoothInfo(prm.BTAddressGNSS, ref dev))
             {
                 //	メッセージを表示
                 message = string.Format(UtilityCommSubMenuTSView.Message_ConnectDeviceGNSS, prm.BTNameGNSS);

@@ -71,7 +71,7 @@ namespace MelteRex.Droid
                 {
                     switch (item)
                     {
-                        case CogoRoadRefCoordPointSelectMapView.OptionMenuItem.XSectionSpan:
+                        case CogoRoadRefCoordPointSelectMapView.OptionMenuItem.Span:
                             StartFragmentEx(typeof(XSectionSpanSelectFragment));
                             break;
                     }

@@ -111,7 +111,7 @@ namespace MelteRex.Droid
 						case BaseCoordTransPointView.PopupMenuItem.Detail: this.ItemMenuClick_Detail(this, EventArgs.Empty); break;
 						case BaseCoordTransPointView.PopupMenuItem.Remeasure : this.ItemMenuClick_Remeasure(this, EventArgs.Empty); break;
 						case BaseCoordTransPointView.PopupMenuItem.Delete : this.ItemMenuClick_Delete(this, EventArgs.Empty); break;
-						case BaseCoordTransPointView.PopupMenuItem.HConvert : this.ItemMenuClick_HConvert(this, EventArgs.Empty); break;
+						case BaseCoordTransPointView.PopupMenuItem.HeightConvert : this.ItemMenuClick_HConvert(this, EventArgs.Empty); break;
 					}
 				}
 			} catch (Exception ex) {

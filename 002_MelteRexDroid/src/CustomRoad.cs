@@ -65,18 +65,18 @@ protected override void OnOptionsItemSelected(object sender, EventArgs e)
         base.OnOptionsItemSelected(sender, e);
         // The option menu items reuse enum names that do not match what they do. ClearanceArea
         // toggles the element points and DisplaySetting toggles the intermediate points.
-        RoadPlanCenterLinePrimeListView.OptionMenuItem item = RoadPlanCenterLinePrimeListView.OptionMenuItem.MapAll;
+        RoadPlanCenterLinePrimeListView.OptionMenuItem item = RoadPlanCenterLinePrimeListView.OptionMenuItem.Map;
         if (SelectItemData.GetMenuItem(sender, ref item))
         {
             switch (item)
             {
-                case RoadPlanCenterLinePrimeListView.OptionMenuItem.MapAll:
+                case RoadPlanCenterLinePrimeListView.OptionMenuItem.Map:
                     ItemMenuClick_MapAll(this, EventArgs.Empty);
                     break;
-                case RoadPlanCenterLinePrimeListView.OptionMenuItem.ClearanceArea:
+                case RoadPlanCenterLinePrimeListView.OptionMenuItem.VisibleElementPnt:
                     ItemMenuClick_ElementPnt(this, EventArgs.Empty);
                     break;
-                case RoadPlanCenterLinePrimeListView.OptionMenuItem.DisplaySetting:
+                case RoadPlanCenterLinePrimeListView.OptionMenuItem.VisibleIntermediatePnt:
                     ItemMenuClick_IntermediatePnt(this, EventArgs.Empty);
                     break;
             }

@@ -77,7 +77,7 @@ namespace MelteRex.Droid
                 {
                     // Status is only a starting value; GetMenuItem overwrites it when the clicked
                     // row maps to a menu item.
-                    HardwareControlGNSSView.MenuItem item = HardwareControlGNSSView.MenuItem.Status;
+                    HardwareControlGNSSView.MenuItem item = HardwareControlGNSSView.MenuItem.SkyPlot;
                     if (SelectItemData.GetMenuItem(viewDetail, ref item))
                     {
                         switch (item)
@@ -85,19 +85,19 @@ namespace MelteRex.Droid
                             case HardwareControlGNSSView.MenuItem.Antenna:
                                 StartFragmentEx(typeof(HardwareControlAntennaGNSSFragment));
                                 break;
-                            case HardwareControlGNSSView.MenuItem.Instrumen:
+                            case HardwareControlGNSSView.MenuItem.Infomation:
                             // Any menu item not matched by another case opens the receiver
                             // information screen.
                             default:
                                 StartFragmentEx(typeof(HardwareControlInstrumentGNSSFragment));
                                 break;
-                            case HardwareControlGNSSView.MenuItem.Status:
+                            case HardwareControlGNSSView.MenuItem.SkyPlot:
                                 StartFragmentEx(typeof(HardwareControlSkyPlotTabFragment));
                                 break;
-                            case HardwareControlGNSSView.MenuItem.RoverPrm:
+                            case HardwareControlGNSSView.MenuItem.GNSSRoverPrm:
                                 this.StartFragment(typeof(HardwareControlGNSSRoverPrmFragment));
                                 break;
-                            case HardwareControlGNSSView.MenuItem.BasePrm:
+                            case HardwareControlGNSSView.MenuItem.GNSSBasePrm:
                                 if (await this.CheckJobSelect())
                                 {
                                     var dataCenter = GlobalData.DataCenter;

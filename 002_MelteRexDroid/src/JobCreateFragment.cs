@@ -137,7 +137,7 @@ namespace MelteRex.Droid
                 JobCreateView.OptionMenuItem item = 0;
                 if (SelectItemData.GetMenuItem(sender, ref item))
                 {
-                    if (item == JobCreateView.OptionMenuItem.OptionMenuItem_SurveyCondition)
+                    if (item == JobCreateView.OptionMenuItem.Settings)
                     {
                         StartFragment(typeof(JobCreatePrmTabFragment));
                     }

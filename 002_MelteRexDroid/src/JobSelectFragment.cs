@@ -86,7 +86,7 @@ namespace MelteRex.Droid
                 {
                     if (m_SelectedJob != null && view != null)
                     {
-                        bool result = await view.SelectJob(m_SelectedJob, JobSelectView.Type.Type_SelectJob);
+                        bool result = await view.SelectJob(m_SelectedJob, JobSelectView.Type.CurrentJob);
                         Progress.Dismiss();
                         if (result)
                         {
@@ -153,22 +153,22 @@ namespace MelteRex.Droid
                 {
                     switch (item)
                     {
-                        case PopupMenuItem.PopupMenuItem_New:
+                        case PopupMenuItem.New:
                             ItemMenuClick_New(this, EventArgs.Empty);
                             break;
-                        case PopupMenuItem.PopupMenuItem_Detail:
+                        case PopupMenuItem.Detail:
                             ItemMenuClick_Detail(this, EventArgs.Empty);
                             break;
-                        case PopupMenuItem.PopupMenuItem_Edit:
+                        case PopupMenuItem.JobRename:
                             ItemMenuClick_Edit(this, EventArgs.Empty);
                             break;
-                        case PopupMenuItem.PopupMenuItem_Delete:
+                        case PopupMenuItem.Delete:
                             ItemMenuClick_Delete(this, EventArgs.Empty);
                             break;
-                        case PopupMenuItem.PopupMenuItem_SelectJob:
+                        case PopupMenuItem.ReferenceJob:
                             ItemMenuClick_ControlJob(this, EventArgs.Empty);
                             break;
-                        case PopupMenuItem.PopupMenuItem_Backup:
+                        case PopupMenuItem.Backup:
                             ItemMenuClick_Backup(this, EventArgs.Empty);
                             break;
                         default:
@@ -291,7 +291,7 @@ namespace MelteRex.Droid
                 JobSelectView view = Instance as JobSelectView;
                 if (JobData != null && view != null)
                 {
-                    if (await view.SelectJob(JobData, JobSelectView.Type.Type_ControlJob))
+                    if (await view.SelectJob(JobData, JobSelectView.Type.ControlJob))
                     {
                         view.OnInitialzeView();
                         ReinitializeControls(view);

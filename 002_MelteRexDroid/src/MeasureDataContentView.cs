@@ -608,7 +608,7 @@ namespace MelteRex.Droid
                             var offset = new Point();
                             // h is the centre Y from the first rotated image, so it is 0 when no
                             // compass image exists.
-                            if (stakeData.CalcGraphicOffset(rotationValue, h, out offset))
+                            if (stakeData.CalcGraphicOffset(rotationValue, h, ref offset))
                             {
                                 // First undoes the previous offset, then applies the new one. X
                                 // and Y are swapped on purpose: X moves the view vertically and Y

@@ -92,7 +92,7 @@ namespace MelteRex.Droid
                 {
                     switch (menuItem)
                     {
-                        case RoadPlanCenterLineBrakeListView.OptionMenuItem.ShowAll:    // 一覧表示
+                        case RoadPlanCenterLineBrakeListView.OptionMenuItem.Map:    // 一覧表示
                             ItemMenuClick_MapAll(this, EventArgs.Empty);
                             break;
                     }

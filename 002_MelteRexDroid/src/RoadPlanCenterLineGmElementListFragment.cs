@@ -74,10 +74,10 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected(sender, e);
 
                 //マップ表示
-                var item = RoadPlanCenterLineGmElementListView.OptionMenuItem.MapAll;
+                var item = RoadPlanCenterLineGmElementListView.OptionMenuItem.Map;
                 // The item is preset to MapAll and is checked again after GetMenuItem, so a failed
                 // lookup or any other option item does not open the overview map.
-                if (SelectItemData.GetMenuItem(sender, ref item) && item == RoadPlanCenterLineGmElementListView.OptionMenuItem.MapAll)
+                if (SelectItemData.GetMenuItem(sender, ref item) && item == RoadPlanCenterLineGmElementListView.OptionMenuItem.Map)
                 {
                     this.ItemMenuClick_MapAll(this, EventArgs.Empty);
                 }
@@ -106,7 +106,7 @@ namespace MelteRex.Droid
                         case RoadPlanCenterLineGmElementListView.PopupMenuItem.Detail:
                             this.ItemMenuClick_Detail(this, EventArgs.Empty);
                             break;
-                        case RoadPlanCenterLineGmElementListView.PopupMenuItem.GmElemMap:
+                        case RoadPlanCenterLineGmElementListView.PopupMenuItem.MapItem:
                             this.ItemMenuClick_GmElemMap(this, EventArgs.Empty);
                             break;
                     }

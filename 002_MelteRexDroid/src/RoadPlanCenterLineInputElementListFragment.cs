@@ -94,8 +94,8 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected(sender, e);
 
                 //マップ表示
-                var item = RoadPlanCenterLineInputElementListView.OptionMenuItem.MapAll;
-                if (SelectItemData.GetMenuItem(sender, ref item) && item == RoadPlanCenterLineInputElementListView.OptionMenuItem.MapAll)
+                var item = RoadPlanCenterLineInputElementListView.OptionMenuItem.Map;
+                if (SelectItemData.GetMenuItem(sender, ref item) && item == RoadPlanCenterLineInputElementListView.OptionMenuItem.Map)
                 {
                     this.ItemMenuClick_MapAll(this, EventArgs.Empty);
                 }

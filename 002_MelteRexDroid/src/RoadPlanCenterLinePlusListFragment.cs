@@ -64,7 +64,7 @@ namespace MelteRex.Droid
                         case RoadPlanCenterLinePlusListView.PopupMenuItem.Detail:
                             this.ItemMenuClick_Detail(this, EventArgs.Empty);
                             break;
-                        case RoadPlanCenterLinePlusListView.PopupMenuItem.MapAll:
+                        case RoadPlanCenterLinePlusListView.PopupMenuItem.Map:
                             this.ItemMenuClick_MapAll(this, EventArgs.Empty);
                             break;
                     }

@@ -41,7 +41,7 @@ namespace MelteRex.Droid
 
                 // This starting value only fills the out argument; GetMenuItem supplies the real
                 // item when it returns true.
-                RoadPlanUserXSectionSelectView.PopupMenuItem menuItem = RoadPlanUserXSectionSelectView.PopupMenuItem.XSectionXSectionMap;
+                RoadPlanUserXSectionSelectView.PopupMenuItem menuItem = RoadPlanUserXSectionSelectView.PopupMenuItem.Map;
 
                 if (sender.GetMenuItem(out menuItem))
                 {
@@ -56,10 +56,10 @@ namespace MelteRex.Droid
 
                         // The detail and map items both compute the user cross section first. The
                         // screen to open is chosen afterwards in OnDoWork from m_MenuItem.
-                        case RoadPlanUserXSectionSelectView.PopupMenuItem.XSectionDetail:
+                        case RoadPlanUserXSectionSelectView.PopupMenuItem.Detail:
                             this.CalcUserXSection(); break;
 
-                        case RoadPlanUserXSectionSelectView.PopupMenuItem.XSectionXSectionMap:
+                        case RoadPlanUserXSectionSelectView.PopupMenuItem.Map:
                             this.CalcUserXSection(); break;
                     }
                 }
@@ -94,10 +94,10 @@ namespace MelteRex.Droid
                 // nothing.
                 switch (m_MenuItem)
                 {
-                    case RoadPlanUserXSectionSelectView.PopupMenuItem.XSectionDetail:
+                    case RoadPlanUserXSectionSelectView.PopupMenuItem.Detail:
                         this.StartFragmentEx(typeof(RoadPlanXSectionDetailTabFragment), this.ParcelableData); break;
 
-                    case RoadPlanUserXSectionSelectView.PopupMenuItem.XSectionXSectionMap:
+                    case RoadPlanUserXSectionSelectView.PopupMenuItem.Map:
                         this.StartFragmentEx(typeof(RoadPlanXSectionMapFragment), this.ParcelableData); break;
                 }
             }
@@ -112,6 +112,6 @@ namespace MelteRex.Droid
         /// <summary>
         /// ポップアップメニュー横断計算
         /// </summary>
-        private RoadPlanUserXSectionSelectView.PopupMenuItem m_MenuItem = RoadPlanUserXSectionSelectView.PopupMenuItem.XSectionXSectionMap;
+        private RoadPlanUserXSectionSelectView.PopupMenuItem m_MenuItem = RoadPlanUserXSectionSelectView.PopupMenuItem.Map;
     }
 }

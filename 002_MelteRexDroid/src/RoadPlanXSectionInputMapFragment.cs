@@ -164,7 +164,7 @@ namespace MelteRex.Droid
                 {
                     switch (menuItem)
                     {
-                        case RoadPlanXSectionInputMapView.OptionMenuItem.MoveDistance:      // 水平オフセット(2次座標移動)
+                        case RoadPlanXSectionInputMapView.OptionMenuItem.Offset:      // 水平オフセット(2次座標移動)
                             ItemMenuClick_Offset(this, EventArgs.Empty);
                             break;
                     }

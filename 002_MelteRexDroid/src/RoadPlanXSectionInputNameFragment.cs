@@ -86,13 +86,13 @@ namespace MelteRex.Droid
             try
             {
                 // Starts as Open, but the switch runs only when GetMenuItem reports success.
-                RoadPlanXSectionInputNameView.PopupMenuItem menuItem = RoadPlanXSectionInputNameView.PopupMenuItem.Open;
+                RoadPlanXSectionInputNameView.PopupMenuItem menuItem = RoadPlanXSectionInputNameView.PopupMenuItem.SelectCoord;
                 if (SelectItemData.GetMenuItem(sender, ref menuItem))
                 {
                     switch (menuItem)
                     {
                         // 断面を開く
-                        case RoadPlanXSectionInputNameView.PopupMenuItem.Open:
+                        case RoadPlanXSectionInputNameView.PopupMenuItem.SelectCoord:
                             ItemMenuClick_Select(this, System.EventArgs.Empty);
                             break;
 

@@ -189,13 +189,13 @@ namespace MelteRex.Droid
             {
                 base.OnPopupMenu_ItemClick(sender, e);
 
-                PopupMenuItem menuItem = PopupMenuItem.ShowDetail;
+                PopupMenuItem menuItem = PopupMenuItem.Detail;
 
                 if (sender.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
-                        case PopupMenuItem.ShowDetail:
+                        case PopupMenuItem.Detail:
                             this.ItemMenuClick_Detail(this, EventArgs.Empty); break;
 
                         case PopupMenuItem.Edit:

@@ -154,10 +154,10 @@ namespace MelteRex.Droid
                     }
                 }
 
-                BaseCoordSelectListView.OptionMenuItem id2 = BaseCoordSelectListView.OptionMenuItem.Sort;
+                BaseCoordSelectListView.OptionMenuItem id2 = BaseCoordSelectListView.OptionMenuItem.Settings;
                 if (SelectItemData.GetMenuItem(sender, ref id2))
                 {
-                    if (id2 == BaseCoordSelectListView.OptionMenuItem.Sort)
+                    if (id2 == BaseCoordSelectListView.OptionMenuItem.Settings)
                     {
                         ParcelableData parcelableData = new ParcelableData();
                         // The sort screen receives the current search point type, plus a flag that
@@ -271,10 +271,10 @@ namespace MelteRex.Droid
                     }
                 }
 
-                BaseCoordSelectMapView.OptionMenuItem id12 = BaseCoordSelectMapView.OptionMenuItem.Sort;
+                BaseCoordSelectMapView.OptionMenuItem id12 = BaseCoordSelectMapView.OptionMenuItem.Settings;
                 if (SelectItemData.GetMenuItem(sender, ref id12))
                 {
-                    if (id12 == BaseCoordSelectMapView.OptionMenuItem.Sort)
+                    if (id12 == BaseCoordSelectMapView.OptionMenuItem.Settings)
                     {
                         ParcelableData parcelableData = new ParcelableData();
                         parcelableData.Int = (int)instance.SearchPointType;

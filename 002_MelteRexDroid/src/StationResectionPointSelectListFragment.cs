@@ -162,13 +162,13 @@ namespace MelteRex.Droid
                 {
                     switch (selectMenu)
                     {
-                        case BaseStationResectionPointView.PopupMenuItem.Details:
+                        case BaseStationResectionPointView.PopupMenuItem.Detail:
                             ItemMenuClick_Detail(this, EventArgs.Empty);
                             break;
                         case BaseStationResectionPointView.PopupMenuItem.Delete:
                             ItemMenuClick_Delete(this, EventArgs.Empty);
                             break;
-                        case BaseStationResectionPointView.PopupMenuItem.Measure:
+                        case BaseStationResectionPointView.PopupMenuItem.ReMeasure:
                             ItemMenuClick_ReMeasure(this, EventArgs.Empty);
                             break;
 

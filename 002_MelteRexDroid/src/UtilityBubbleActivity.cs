@@ -511,7 +511,7 @@ namespace MelteRex.Droid
             if (TSControl != null)
             {
                 // The laser plummet is turned off only after the tilt has passed the range check.
-                TSControl.LaserPlummet = TSControl.LaserPlummetSwitch.Off;
+                TSControl.LaserPlummet = TSControl.LaserPlummetSwitch.OFF;
             }
 
             if (m_SwitchCorrption.Checked)
@@ -557,7 +557,7 @@ namespace MelteRex.Droid
             {
                 if (TSControl != null)
                 {
-                    TSControl.CorrectionTilt = TSControl.CorrectionTiltValue.None;
+                    TSControl.CorrectionTilt = TSControl.CorrectionTiltValue.OFF;
                 }
             }
             return true;
