@@ -67,11 +67,11 @@ namespace MelteRex.Droid
                 base.OnOptionsItemSelected( sender, e );
 
                 var item = CogoRoadRefCoordPointSelectMapView.OptionMenuItem.NULL;
-                if (SelectItemData.GetMenuItem(sender, out item))
+                if (sender.GetMenuItem(out item))
                 {
                     switch (item)
                     {
-                        case CogoRoadRefCoordPointSelectMapView.OptionMenuItem.XSectionSpan:
+                        case CogoRoadRefCoordPointSelectMapView.OptionMenuItem.Span:
                             StartFragmentEx(typeof(XSectionSpanSelectFragment));
                             break;
                     }

@@ -65,18 +65,18 @@ protected override void OnOptionsItemSelected(object sender, EventArgs e)
         base.OnOptionsItemSelected(sender, e);
         // The option menu items reuse enum names that do not match what they do. ClearanceArea
         // toggles the element points and DisplaySetting toggles the intermediate points.
-        RoadPlanCenterLinePrimeListView.OptionMenuItem item = RoadPlanCenterLinePrimeListView.OptionMenuItem.MapAll;
+        RoadPlanCenterLinePrimeListView.OptionMenuItem item = RoadPlanCenterLinePrimeListView.OptionMenuItem.Map;
         if (SelectItemData.GetMenuItem(sender, ref item))
         {
             switch (item)
             {
-                case RoadPlanCenterLinePrimeListView.OptionMenuItem.MapAll:
+                case RoadPlanCenterLinePrimeListView.OptionMenuItem.Map:
                     ItemMenuClick_MapAll(this, EventArgs.Empty);
                     break;
-                case RoadPlanCenterLinePrimeListView.OptionMenuItem.ClearanceArea:
+                case RoadPlanCenterLinePrimeListView.OptionMenuItem.VisibleElementPnt:
                     ItemMenuClick_ElementPnt(this, EventArgs.Empty);
                     break;
-                case RoadPlanCenterLinePrimeListView.OptionMenuItem.DisplaySetting:
+                case RoadPlanCenterLinePrimeListView.OptionMenuItem.VisibleIntermediatePnt:
                     ItemMenuClick_IntermediatePnt(this, EventArgs.Empty);
                     break;
             }
@@ -326,18 +326,18 @@ protected override void OnListView_ItemClick(object sender, AdapterView.ItemClic
         // An unrecognised row is ignored. The switch runs only when GetMenuItem can map the row to
         // a menu item.
         ViewDetail view = CustomFragmentAdapter.GetItem(sender, e) as ViewDetail;
-        RoadPlanSubMenuView.MenuItem item = RoadPlanSubMenuView.MenuItem.CenterLine;
+        RoadPlanSubMenuView.MenuItem item = RoadPlanSubMenuView.MenuItem.CenterLineData;
         if (SelectItemData.GetMenuItem(view, ref item))
         {
             switch (item)
             {
-                case RoadPlanSubMenuView.MenuItem.CenterLine:
+                case RoadPlanSubMenuView.MenuItem.CenterLineData:
                     StartFragment(typeof(RoadCenterLineTabFragment));
                     break;
-                case RoadPlanSubMenuView.MenuItem.Vertical:
+                case RoadPlanSubMenuView.MenuItem.VerticalData:
                     StartFragment(typeof(RoadPlanVerticalListFragment));
                     break;
-                case RoadPlanSubMenuView.MenuItem.XSection:
+                case RoadPlanSubMenuView.MenuItem.XSectionData:
                     StartFragment(typeof(RoadPlanXsectionTabFragment));
                     break;
             }
@@ -874,12 +874,12 @@ protected override void OnOptionsItemSelected(object sender, EventArgs e)
     try
     {
         base.OnOptionsItemSelected(sender, e);
-        RoadPlanXSectionListView.OptionMenuItem item = RoadPlanXSectionListView.OptionMenuItem.Select;
+        RoadPlanXSectionListView.OptionMenuItem item = RoadPlanXSectionListView.OptionMenuItem.RoadSelect;
         if (SelectItemData.GetMenuItem(sender, ref item))
         {
             switch (item)
             {
-                case RoadPlanXSectionListView.OptionMenuItem.Select:
+                case RoadPlanXSectionListView.OptionMenuItem.RoadSelect:
                     ActivityParents.StartActivityModule(typeof(RoadSelectActivity));
                     break;
             }

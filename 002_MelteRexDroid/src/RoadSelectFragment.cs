@@ -36,8 +36,8 @@ namespace MelteRex.Droid
                     // A parcel with Bool true hides the back key; otherwise back finishes the
                     // application. With no parcel the mode is left unchanged.
                     this.BackKeyMode = (this.ParcelableData.Bool)
-                                            ? BaseDependOnOSFragment.BackKeyType.Hide
-                                            : BaseDependOnOSFragment.BackKeyType.FinishApplication;
+                                            ? BaseDependOnOSFragment.BackKeyType.None
+                                            : BaseDependOnOSFragment.BackKeyType.Finish;
                 }
             }
             catch (Exception ex)
@@ -189,13 +189,13 @@ namespace MelteRex.Droid
             {
                 base.OnPopupMenu_ItemClick(sender, e);
 
-                PopupMenuItem menuItem = PopupMenuItem.ShowDetail;
+                PopupMenuItem menuItem = PopupMenuItem.Detail;
 
-                if (SelectItemData.GetMenuItem(sender, out menuItem))
+                if (sender.GetMenuItem(out menuItem))
                 {
                     switch (menuItem)
                     {
-                        case PopupMenuItem.ShowDetail:
+                        case PopupMenuItem.Detail:
                             this.ItemMenuClick_Detail(this, EventArgs.Empty); break;
 
                         case PopupMenuItem.Edit:

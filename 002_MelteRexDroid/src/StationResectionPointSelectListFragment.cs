@@ -108,7 +108,7 @@ namespace MelteRex.Droid
             {
                 base.OnOptionsItemSelected(sender, e);
                 BaseStationResectionPointView.OptionMenuItem selectType = 0;
-                if (SelectItemData.GetMenuItem(sender, out selectType))
+                if (sender.GetMenuItem(out selectType))
                 {
                     switch (selectType)
                     {
@@ -158,17 +158,17 @@ namespace MelteRex.Droid
             {
                 base.OnPopupMenu_ItemClick(sender, e);
                 BaseStationResectionPointView.PopupMenuItem selectMenu = 0;
-                if (SelectItemData.GetMenuItem(sender, out selectMenu))
+                if (sender.GetMenuItem(out selectMenu))
                 {
                     switch (selectMenu)
                     {
-                        case BaseStationResectionPointView.PopupMenuItem.Details:
+                        case BaseStationResectionPointView.PopupMenuItem.Detail:
                             ItemMenuClick_Detail(this, EventArgs.Empty);
                             break;
                         case BaseStationResectionPointView.PopupMenuItem.Delete:
                             ItemMenuClick_Delete(this, EventArgs.Empty);
                             break;
-                        case BaseStationResectionPointView.PopupMenuItem.Measure:
+                        case BaseStationResectionPointView.PopupMenuItem.ReMeasure:
                             ItemMenuClick_ReMeasure(this, EventArgs.Empty);
                             break;
 
