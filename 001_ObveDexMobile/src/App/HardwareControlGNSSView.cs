@@ -36,10 +36,6 @@ namespace ObveDex.Mobile.App
             /// GPSベース
             /// </summary>
             GNSSBasePrm,
-            Instrumen = Infomation,
-            Status = SkyPlot,
-            RoverPrm = GNSSRoverPrm,
-            BasePrm = GNSSBasePrm,
         }
 
         private void Initialize()

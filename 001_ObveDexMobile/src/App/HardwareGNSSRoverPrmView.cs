@@ -320,7 +320,6 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Serial,         // シリアル
-            Settings = Serial,
         }
 
         /// <summary>

@@ -384,8 +384,7 @@ namespace ObveDex.Mobile.App
             /// <summary>
             /// 設定を表示する
             /// </summary>
-            Settings = 0,
-            OptionMenuItem_SurveyCondition = Settings,
+            Settings = 0
         }
         #endregion
 

@@ -960,13 +960,7 @@ namespace ObveDex.Mobile.App
             JobRename,
             Delete,
             ReferenceJob,
-            Backup,
-            PopupMenuItem_New = New,
-            PopupMenuItem_Detail = Detail,
-            PopupMenuItem_Edit = JobRename,
-            PopupMenuItem_Delete = Delete,
-            PopupMenuItem_SelectJob = ReferenceJob,
-            PopupMenuItem_Backup = Backup,
+            Backup
         }
 
         //並び替えの順番
@@ -987,9 +981,7 @@ namespace ObveDex.Mobile.App
         public enum Type
         {
             CurrentJob,
-            ControlJob,
-            Type_SelectJob = CurrentJob,
-            Type_ControlJob = ControlJob,
+            ControlJob
         }
 
         private enum CurrentobType

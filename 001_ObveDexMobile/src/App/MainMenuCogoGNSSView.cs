@@ -28,13 +28,7 @@ namespace ObveDex.Mobile.App
 
             Cogo_OffsetPoint,
 
-            Cogo_Area,
-            CogoF1 = Cogo_RoadCalc,
-            CogoF2 = Cogo_Intersection,
-            CogoF3 = Cogo_RawCoordExchange,
-            CogoF4 = Cogo_Division,
-            CogoF5 = Cogo_OffsetPoint,
-            CogoF6 = Cogo_Area,
+            Cogo_Area
         }
         #endregion
 

@@ -30,14 +30,7 @@ namespace ObveDex.Mobile.App
             /// <summary>工事 データ入出力</summary>
             Job_DataIO,
             /// <summary>工事 ログ管理</summary>
-            Job_Log,
-            Select = Job_Select,
-            RoadSelect = Job_RoadSelect,
-            CoordinateData = Job_CoordinateData,
-            DesignData = Job_DesignData,
-            ObservationData = Job_ObservationData,
-            DateIO = Job_DataIO,
-            Log = Job_Log,
+            Job_Log
         }
         #endregion
 

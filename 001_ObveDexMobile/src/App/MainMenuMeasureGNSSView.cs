@@ -30,14 +30,7 @@ namespace ObveDex.Mobile.App
             /// <summary>測量メニュー オフセット値測量</summary>
             Survey_OffsetLine,
             /// <summary>測量メニュー 出来形測量</summary>
-            Survey_AsBuilt,
-            BasicMSurvey = Survey_BasicMeasure,
-            FormCtrl = Survey_FormCtrl,
-            CrossSection = Survey_XSection,
-            TSRailSurvey = Survey_Tsuikai,
-            RemoteControl = Survey_Remote,
-            OffsetLine = Survey_OffsetLine,
-            AsBuilt = Survey_AsBuilt,
+            Survey_AsBuilt
         }
         #endregion
 

@@ -28,13 +28,7 @@ namespace ObveDex.Mobile.App
             /// <summary>放出し オフセット値</summary>
             Stakeout_Offset,
 
-            Stakeout_Corner,
-            BatterRail = Stakeout_BatterRail,
-            RoadCenter = Stakeout_Road,
-            Coord = Stakeout_Coord,
-            Division = Stakeout_Division,
-            Offset = Stakeout_Offset,
-            Corner = Stakeout_Corner,
+            Stakeout_Corner
         }
         #endregion
 

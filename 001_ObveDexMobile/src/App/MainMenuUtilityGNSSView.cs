@@ -34,15 +34,7 @@ namespace ObveDex.Mobile.App
             /// <summary>ユーティリティ 認証コード発行文字列</summary>
             Utility_RegString,
             /// <summary>ユーティリティ 認証コード</summary>
-            Utility_RegCode,
-            UtilityF1 = Utility_ChangeInstrument,
-            UtilityF2 = Utility_CommSettings,
-            UtilityF3 = Utility_InitialSettings,
-            UtilityF4 = Utility_AppSettings,
-            UtilityF5 = Utility_HardSettings,
-            UtilityF6 = Utility_CoordTrans,
-            UtilityF7 = Utility_Calibration,
-            UtilityF9 = Utility_RegCode,
+            Utility_RegCode
         }
         #endregion
 

@@ -20,7 +20,6 @@ namespace ObveDex.Mobile.App
             /// 地図表示
             /// </summary>
             Map,
-            ShowAll = Map,
         }
 
         /// <summary>

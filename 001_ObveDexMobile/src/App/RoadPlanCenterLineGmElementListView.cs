@@ -20,7 +20,6 @@ namespace ObveDex.Mobile.App
             /// 地図表示
             /// </summary>
             Map,
-            MapAll = Map,
         }
 
         /// <summary>
@@ -36,7 +35,6 @@ namespace ObveDex.Mobile.App
             /// 地図へ追加
             /// </summary>
             MapItem,
-            GmElemMap = MapItem,
         }
 
         /// <summary>

@@ -11,7 +11,6 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Map = 0,
-            MapAll = Map,
         }
 
         public enum PopupMenuItem

@@ -24,7 +24,6 @@ namespace ObveDex.Mobile.App
             /// 地図表示
             /// </summary>
             Map,
-            MapAll = Map,
         }
 
         /// <summary>

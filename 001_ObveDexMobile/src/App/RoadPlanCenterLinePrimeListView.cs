@@ -28,9 +28,6 @@ namespace ObveDex.Mobile.App
             /// 座標法（中間点-基本点）の要素・中間点表示
             /// </summary>
             VisibleIntermediatePnt,
-            MapAll = Map,
-            ClearanceArea = VisibleElementPnt,
-            DisplaySetting = VisibleIntermediatePnt,
         }
 
         /// <summary>

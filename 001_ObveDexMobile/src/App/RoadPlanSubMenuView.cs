@@ -13,10 +13,7 @@ namespace ObveDex.Mobile.App
         {
             CenterLineData,
             VerticalData,
-            XSectionData,
-            CenterLine = CenterLineData,
-            Vertical = VerticalData,
-            XSection = XSectionData,
+            XSectionData
         }
 
         private RoadPlanSubMenuView() { }

@@ -40,7 +40,6 @@ namespace ObveDex.Mobile.App
         public enum OptionMenuItem
         {
             Offset,
-            MoveDistance = Offset,
         }
 
         /// <summary>

@@ -33,8 +33,7 @@ namespace ObveDex.Mobile.App
         public enum PopupMenuItem
         {
             SelectCoord,
-            SelectXSection,
-            Open = SelectCoord,
+            SelectXSection
         }
         #endregion
 

@@ -128,7 +128,6 @@ namespace ObveDex.Mobile.App
         {
             /// <summary>線形選択</summary>
             RoadSelect,
-            Select = RoadSelect,
         };
 
         #endregion オプションメニュー

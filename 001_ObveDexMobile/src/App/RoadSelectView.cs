@@ -167,7 +167,6 @@ namespace ObveDex.Mobile.App
             Edit,
             /// <summary>削除</summary>
             Delete,
-            ShowDetail = Detail,
         }
 
         /// <summary>ポップアップメニュー</summary>
