@@ -15,6 +15,9 @@ namespace ObveDex.Tests.App3
     /// </summary>
     internal static class AppTestHost
     {
+        /// <summary>The job tests share the app's settings and run one after another.</summary>
+        public const string Collection = "App3 jobs";
+
         private static readonly object Lock = new object();
         private static bool started;
 

@@ -12,6 +12,7 @@ namespace ObveDex.Tests.App3
     /// Job > Job manager > New: the job-create screen made by JobLogic, filled as the user fills
     /// it, and its DoWork, which makes the job database and its work log and opens the job.
     /// </summary>
+    [Collection(AppTestHost.Collection)]
     public class JobCreateTests : IDisposable
     {
         private readonly string folder;

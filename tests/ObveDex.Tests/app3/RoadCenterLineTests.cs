@@ -16,6 +16,7 @@ namespace ObveDex.Tests.App3
     /// The road runs north from BP (0,0) to IP1 (100,0), where a 50 m curve turns it through 90°
     /// to the east, and on to EP (100,100): tangent length 50 m, curve length 25π m.
     /// </summary>
+    [Collection(AppTestHost.Collection)]
     public class RoadCenterLineTests : IDisposable
     {
         private const double Arc = 25 * Math.PI;
