@@ -41,7 +41,7 @@ namespace DriverInfo
                 throw new System.ArgumentException("Target not supported", nameof(target));
             }
             // An advanced prism always starts unlocked when set, so a searching target has to wait
-            // out the tick delay before it reports a lock.
+            // out the tick delay (the simulator's 500 ms instrument tick) before it reports a lock.
             if (target is DefaultPrismAdvancedTarget)
             {
                 (target as DefaultPrismAdvancedTarget)?.SetState(TargetState.Unlocked);
@@ -49,7 +49,7 @@ namespace DriverInfo
             // Sensor errors are raised before the delay and the change, so a failing sensor leaves
             // the current target untouched.
             _sensor.ThrowSensorErrors();
-            MockSimulatorBase.WaitTimeOut(1000);
+            MockSimulatorBase.WaitTimeOut(500);
 
             OnTargetChanged(target);
         }
