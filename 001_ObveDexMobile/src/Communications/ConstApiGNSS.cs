@@ -322,6 +322,26 @@ namespace ObveDex.Mobile.Communications
             }
         }
 
+        /// <summary>衛星情報の配信を停止する</summary>
+        public static bool BeginStopSatelliteStreaming(ISensor sensor)
+        {
+            var satellites = GetInterface<ISsiSatellites>(sensor);
+            if (satellites == null)
+            {
+                return false;
+            }
+            try
+            {
+                satellites.StopSatelliteStreaming();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                MeasureErrorMessage = ex.Message;
+                return false;
+            }
+        }
+
         #endregion
 
         #region RTK観測

@@ -1186,7 +1186,7 @@ namespace ObveDex.Mobile.Communications
         /// </summary>
         public void StopSatelliteStreaming()
         {
-            ConstApiGNSS.BeginStartSatelliteStreaming(Sensor);
+            ConstApiGNSS.BeginStopSatelliteStreaming(Sensor);
         }
 
 
