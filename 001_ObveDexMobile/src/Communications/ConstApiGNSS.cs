@@ -322,6 +322,26 @@ namespace ObveDex.Mobile.Communications
             }
         }
 
+        /// <summary>衛星情報の配信を停止する</summary>
+        public static bool BeginStopSatelliteStreaming(ISensor sensor)
+        {
+            var satellites = GetInterface<ISsiSatellites>(sensor);
+            if (satellites == null)
+            {
+                return false;
+            }
+            try
+            {
+                satellites.StopSatelliteStreaming();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                MeasureErrorMessage = ex.Message;
+                return false;
+            }
+        }
+
         #endregion
 
         #region RTK観測
@@ -545,27 +565,27 @@ namespace ObveDex.Mobile.Communications
 
         public static bool BeginStartTiltSensorCalibration(ISensor sensor) => BeginRunCalibration(sensor, TiltSensorCalibrationContainer);
 
-        public static bool ConfirmTiltSensorCalibration(ISensor sensor) => ConfirmCalibration(sensor, TiltSensorCalibrationContainer);
+        public static bool ConfirmTiltSensorCalibration(ISensor sensor) => ConfirmCalibration(sensor, TiltSensorCalibrationSteps);
 
-        public static bool CancelTiltSensorCalibration(ISensor sensor) => CancelCalibration(sensor, TiltSensorCalibrationContainer);
+        public static bool CancelTiltSensorCalibration(ISensor sensor) => CancelCalibration(sensor, TiltSensorCalibrationSteps);
 
         public static bool BeginStartMechanicalMisalignmentCalibration(ISensor sensor) => BeginRunCalibration(sensor, MechanicalMisalignmentCalibrationContainer);
 
-        public static bool ConfirmMechanicalMisalignmentCalibration(ISensor sensor) => ConfirmCalibration(sensor, MechanicalMisalignmentCalibrationContainer);
+        public static bool ConfirmMechanicalMisalignmentCalibration(ISensor sensor) => ConfirmCalibration(sensor, MechanicalMisalignmentCalibrationSteps);
 
-        public static bool CancelMechanicalMisalignmentCalibration(ISensor sensor) => CancelCalibration(sensor, MechanicalMisalignmentCalibrationContainer);
+        public static bool CancelMechanicalMisalignmentCalibration(ISensor sensor) => CancelCalibration(sensor, MechanicalMisalignmentCalibrationSteps);
 
         public static bool BeginStartMechanicalMisalignmentCalibrationReset(ISensor sensor) => BeginRunCalibration(sensor, MechanicalMisalignmentCalibrationResetContainer);
 
-        public static bool ConfirmMechanicalMisalignmentCalibrationReset(ISensor sensor) => ConfirmCalibration(sensor, MechanicalMisalignmentCalibrationResetContainer);
+        public static bool ConfirmMechanicalMisalignmentCalibrationReset(ISensor sensor) => ConfirmCalibration(sensor, MechanicalMisalignmentCalibrationResetSteps);
 
-        public static bool CancelMechanicalMisalignmentCalibrationReset(ISensor sensor) => CancelCalibration(sensor, MechanicalMisalignmentCalibrationResetContainer);
+        public static bool CancelMechanicalMisalignmentCalibrationReset(ISensor sensor) => CancelCalibration(sensor, MechanicalMisalignmentCalibrationResetSteps);
 
         public static bool BeginStartBiasCalibration(ISensor sensor) => BeginRunCalibration(sensor, BiasCalibrationContainer);
 
-        public static bool ConfirmBiasCalibration(ISensor sensor) => ConfirmCalibration(sensor, BiasCalibrationContainer);
+        public static bool ConfirmBiasCalibration(ISensor sensor) => ConfirmCalibration(sensor, BiasCalibrationSteps);
 
-        public static bool CancelBiasCalibration(ISensor sensor) => CancelCalibration(sensor, BiasCalibrationContainer);
+        public static bool CancelBiasCalibration(ISensor sensor) => CancelCalibration(sensor, BiasCalibrationSteps);
 
         /// <summary>
         /// Runs the calibration on the SDK's worker; its steps report their states through the
@@ -600,19 +620,19 @@ namespace ObveDex.Mobile.Communications
             }
         }
 
-        /// <summary>
-        /// The SDK runs a calibration's steps one after the other without waiting for the user, so
-        /// there is nothing to confirm: true while the calibration can be run.
-        /// </summary>
-        private static bool ConfirmCalibration(ISensor sensor, CalibrationContainer container)
+        /// <summary>A calibration only waits at a step the user carries out, so confirming goes to those steps.</summary>
+        private static bool ConfirmCalibration(ISensor sensor, IEnumerable<ICalibrationStep> steps)
         {
-            return CheckInstance(sensor) && container != null;
+            var manualSteps = CheckInstance(sensor) ? steps.OfType<ICalibrationStepManual>().ToList() : new List<ICalibrationStepManual>();
+            manualSteps.ForEach(step => step.Confirm());
+            return manualSteps.Count > 0;
         }
 
-        /// <summary>The SDK offers no way to stop a calibration that runs, so a cancel is refused.</summary>
-        private static bool CancelCalibration(ISensor sensor, CalibrationContainer container)
+        private static bool CancelCalibration(ISensor sensor, IEnumerable<ICalibrationStep> steps)
         {
-            return false;
+            var manualSteps = CheckInstance(sensor) ? steps.OfType<ICalibrationStepManual>().ToList() : new List<ICalibrationStepManual>();
+            manualSteps.ForEach(step => step.Cancel());
+            return manualSteps.Count > 0;
         }
 
         #endregion
