@@ -29,22 +29,30 @@ namespace ObveDex.Tests.App1
             Directory.CreateDirectory(folder);
             StartRegistry();
 
-            job = new DBConnection();
-            Assert.True(job.Create(Path.Combine(folder, "job.sqlite"), DBConnection.DataBaseType.SQLight));
-            dataCenter = new DataCenter();
-            dataCenter.DBConnection = job;
+            // A new job file, opened as the app opens the last job on start.
+            string path = Path.Combine(folder, "job.sqlite");
+            DBConnection created = new DBConnection();
+            Assert.True(created.Create(path, DBConnection.DataBaseType.SQLight));
+            created.Close();
+            JobReturnPrmIO.Clear();
+            JobReturnPrmIO.WriteJobName(path);
+            JobLogic jobLogic = new JobLogic();
+            Assert.True(new JobReturntView(jobLogic.DataCenter, jobLogic).DoWork().Result);
+            dataCenter = jobLogic.DataCenter;
+            job = dataCenter.DBConnection;
         }
 
         public void Dispose()
         {
+            dataCenter.LogWriter?.Close();
             job.Close();
             SqliteConnection.ClearAllPools();
             Directory.Delete(folder, true);
         }
 
         /// <summary>
-        /// The settings registry the screens read their input history from; RegistryMgr keeps the
-        /// first connection it is given, so one file serves the whole run.
+        /// The settings registry the screens read their input history from (RegistryMgr keeps the
+        /// first connection it is given, so one file serves the whole run) and the app's storage.
         /// </summary>
         private static void StartRegistry()
         {
@@ -56,6 +64,8 @@ namespace ObveDex.Tests.App1
                 }
                 string registryFolder = Path.Combine(Path.GetTempPath(), "ObveDexCogoRegistry" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(registryFolder);
+                // The app's folders (message log, downloads) sit under the headless platform's storage.
+                Android.App.Host.ExternalStorageDirectory = Android.App.Host.ExternalStorageDirectory ?? registryFolder;
                 DBConnection registry = new DBConnection();
                 AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
                 {
