@@ -346,6 +346,16 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Satellites
         public double Elevation { get; set; }
 
         public bool Enabled { get; set; }
+
+        public bool Used { get; set; }
+
+        public double SNR1 { get; set; }
+
+        public double SNR2 { get; set; }
+
+        public double SNR2C { get; set; }
+
+        public double SNR5 { get; set; }
     }
 
     /// <summary>The lowest elevation of the satellites used, in degrees, within the bounds the receiver takes.</summary>

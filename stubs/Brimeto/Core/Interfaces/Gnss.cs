@@ -240,6 +240,18 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Satellites
 
         /// <summary>False when the receiver is told not to use the satellite.</summary>
         bool Enabled { get; }
+
+        /// <summary>True when the satellite is used in the position solution.</summary>
+        bool Used { get; }
+
+        /// <summary>Signal-to-noise ratio of the L1, L2, L2C and L5 signals in dB-Hz; 0 when not tracked.</summary>
+        double SNR1 { get; }
+
+        double SNR2 { get; }
+
+        double SNR2C { get; }
+
+        double SNR5 { get; }
     }
 
     public interface ISatelliteContainer
