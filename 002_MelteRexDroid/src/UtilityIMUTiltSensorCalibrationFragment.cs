@@ -251,7 +251,7 @@ namespace MelteRex.Droid
             {
                 try
                 {
-                    m_TextState.Text = GNSSControl.LastTiltStat.GetStrGNSSCailbState();
+                    m_TextState.Text = BubbleUtility.GetStrGNSSCailbState(GNSSControl.LastTiltStat);
                 }
                 catch (Exception ex)
                 {
@@ -276,11 +276,11 @@ namespace MelteRex.Droid
                 return;
             }
 
-            GNSSControl.TiltData tData = GNSSControl.LastTiltData.CalcTiltData();
-            int Xsec = tData.X.AngleToSec();
-            int Ysec = tData.Y.AngleToSec();
+            GNSSControl.TiltData tData = BubbleUtility.CalcTiltData(GNSSControl.LastTiltData);
+            int Xsec = BubbleUtility.AngleToSec(tData.X);
+            int Ysec = BubbleUtility.AngleToSec(tData.Y);
 
-            Point newRet = Xsec.MoveXY(Ysec, CenterTiltX, MaxTiltX, MinTiltX, MaxTiltY, MinTiltY, m_YOffset, m_PointXY);
+            Point newRet = BubbleUtility.MoveXY(Xsec, Ysec, CenterTiltX, MaxTiltX, MinTiltX, MaxTiltY, MinTiltY, m_YOffset, m_PointXY);
             if (newRet == null)
             {
                 return;
@@ -291,15 +291,15 @@ namespace MelteRex.Droid
             // passes.
             while (true)
             {
-                if (newRet.CheckMovePostion(m_PointXY, m_YOffset, CenterTiltX))
+                if (BubbleUtility.CheckMovePostion(newRet, m_PointXY, m_YOffset, CenterTiltX))
                 {
-                    m_TextX.Text = tData.X.TiltStringGNSS();
-                    m_TextY.Text = tData.Y.TiltStringGNSS();
+                    m_TextX.Text = BubbleUtility.TiltStringGNSS(tData.X);
+                    m_TextY.Text = BubbleUtility.TiltStringGNSS(tData.Y);
 
                     // The limit is stored in mm and the slope is compared in metres, for example
                     // 15 mm gives 0.015.
                     double bubbleLimit = m_BubbleLimit / 1000.0;
-                    var slope = tData.X.CalcBubbleSlope(tData.Y, m_AntennaTotalHeight);
+                    var slope = BubbleUtility.CalcBubbleSlope(tData.X, tData.Y, m_AntennaTotalHeight);
                     string strvalue = "---";
                     // A slope of 0.999 m or more shows "---"; otherwise it is shown in mm with no
                     // decimals, for example 0.0123 shows as " 12".
