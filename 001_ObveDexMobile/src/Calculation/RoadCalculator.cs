@@ -32,8 +32,8 @@ namespace ObveDex.Mobile.Calculation
                                         List<DbElementPnt> elementPntList,
                                         List<DbGmElement> gmElementList,
                                         List<DbPVIPnt> pviList,
-                                        bool? alignment,
-                                        bool xSectChg)
+                                        bool? alignment = null,
+                                        bool xSectChg = false)
         {
             if ((cumulativeDist == Distance.DataEmpty)
                 || (elementPntList == null) || (gmElementList == null))

@@ -524,6 +524,35 @@ namespace ObveDex.Mobile.DBManager
     }
     public class DbXMeasurePnt
     {
+        /// <summary>
+        /// PointType values as the SIMA cross-section export names them. Ground surface, tie point and
+        /// height BM are the cross-section screens' MP, TP and BM (XMeasureControl.PointType); the
+        /// screens record no under-surface, obstruction or instrument-height point, so those take the
+        /// next bits that no stored point uses.
+        /// </summary>
+        public const int TYPE_GROUND_SURFACE = (int)App.XMeasureControl.PointType.MP;
+        public const int TYPE_TIEPOINT = (int)App.XMeasureControl.PointType.TP;
+        public const int TYPE_HEIGHT_BM = (int)App.XMeasureControl.PointType.BM;
+        public const int TYPE_UNDER_SURFACE = (1 << 7);
+        public const int TYPE_OBSTRUCTION = (1 << 8);
+        public const int TYPE_DEVICE_HEIGHT = (1 << 9);
+
+        /// <summary>
+        /// MsrState: a prism sighted, or angles only (XSecWidthCalc.MeasuringState).
+        /// </summary>
+        public const int VALUE_MEASURE_NORMAL = (int)App.XSecWidthCalc.MeasuringState.Prism;
+        public const int VALUE_MEASURE_PRISM_LOST = (int)App.XSecWidthCalc.MeasuringState.AngleHV;
+
+        /// <summary>
+        /// LeftSide (XSecWidthCalc.RightLeft): a side worked out from the angles, the side the user
+        /// chose for the first point, and -1 for a backsight or benchmark sighting, which has none.
+        /// </summary>
+        public const int VALUE_LEFT = (int)App.XSecWidthCalc.RightLeft.Normal_Left;
+        public const int VALUE_RIGHT = (int)App.XSecWidthCalc.RightLeft.Normal_Right;
+        public const int VALUE_OUTRANGE = (int)App.XSecWidthCalc.RightLeft.First_Left;
+        public const int VALUE_OUTRANGE_RIGHT = (int)App.XSecWidthCalc.RightLeft.First_Right;
+        public const int VALUE_EMPTY = -1;
+
         TblXMeasurePnt tblXMeasurePntField;
         
         public DbXMeasurePnt() 

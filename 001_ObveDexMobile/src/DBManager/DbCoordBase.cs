@@ -300,6 +300,40 @@ namespace ObveDex.Mobile.DBManager
             STAKEOUT = App.SurveyCoordinate.PointType.StakeoutPoint,
         }
 
+        /// <summary>
+        /// Point-type bits as the coordinate export's filters name them. A control point is fixed in
+        /// plan and height, a benchmark in height; the road's element, intersection and intermediate
+        /// points are the plan-fixed, adjusted and offset points. GNSS ledger points (control points
+        /// measured for the ledger) and mark centres take the next bits that no other kind uses.
+        /// </summary>
+        [Flags]
+        public enum PointTypes
+        {
+            Control = App.SurveyCoordinate.PointType.ControlPoint,
+            FixedControlPoint = App.SurveyCoordinate.PointType.ControlPoint,
+            BMLink = App.SurveyCoordinate.PointType.BenchMarkPoint,
+            FixHeightPoint = App.SurveyCoordinate.PointType.BenchMarkPoint,
+            FixPlanPoint = App.SurveyCoordinate.PointType.ElementPoint,
+            Adjusted = App.SurveyCoordinate.PointType.IntersectionPoint,
+            PtOff = App.SurveyCoordinate.PointType.IntermediatePoint,
+            CalcResult = App.SurveyCoordinate.PointType.CalculatedPoint,
+            GnssLedger = (1 << 15),
+            MarkCenter = (1 << 16),
+        }
+
+        /// <summary>
+        /// Whole point types that the raw export tells apart: a control point, the two kinds of the
+        /// measured-point list (measured and stakeout), and an invisible point, which the point lists
+        /// leave out.
+        /// </summary>
+        public enum PointTypeSet
+        {
+            TypeCP = App.SurveyCoordinate.PointType.ControlPoint,
+            TypeSS = App.SurveyCoordinate.PointType.MeasurePoint,
+            TypeMC = App.SurveyCoordinate.PointType.StakeoutPoint,
+            TypeUP = App.SurveyCoordinate.PointType.InvisiblePoint,
+        }
+
         #region ####  <<<Constructors>>>  ####
         public DbCoordinate(): base()
         {}

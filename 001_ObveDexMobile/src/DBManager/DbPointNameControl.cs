@@ -9,6 +9,14 @@ namespace ObveDex.Mobile.DBManager
     public class DbPointNameControl
     {
         /// <summary>
+        /// Point type of a raw observation: a backsight is a shot on a known (control) point.
+        /// </summary>
+        public enum PointTypeSet
+        {
+            TypeBS = App.SurveyCoordinate.PointType.ControlPoint,
+        }
+
+        /// <summary>
         /// TBL_Point_Name_Controlへの参照
         /// </summary>
         private TblPointNameControl tblPointNameControlField;

@@ -1151,7 +1151,7 @@ namespace ObveDex.Mobile.DBManager
             XElement xUnit = new XElement("date", knownData.TimeStamp.ToShortDateString());
             xCoordExchange.Add(xUnit);
 
-            string unit = knownData.DataSourceType == Communications.eGNSSType.VRS ? "ＲＴＫ－ＧＮＳＳ（ＶＲＳ）" : "ＲＴＫ－ＧＰＳ";
+            string unit = knownData.DataSourceType == Communications.GNSSSurveySettings.Type.VRS ? "ＲＴＫ－ＧＮＳＳ（ＶＲＳ）" : "ＲＴＫ－ＧＰＳ";
             xUnit = new XElement("analysisSoftware", unit);
             xCoordExchange.Add(xUnit);
 
@@ -1168,7 +1168,7 @@ namespace ObveDex.Mobile.DBManager
             xCoordExchange.Add(xUnit);
 
 
-            unit = knownData.DataSourceType == Communications.eGNSSType.VRS ? "ネットワーク型RTK" : "RTK-OTF";
+            unit = knownData.DataSourceType == Communications.GNSSSurveySettings.Type.VRS ? "ネットワーク型RTK" : "RTK-OTF";
             xUnit = new XElement("gnssType", unit);
             xCoordExchange.Add(xUnit);
 
