@@ -1082,7 +1082,8 @@ namespace ObveDex.Mobile.Communications
             Completed = Complete,
             Succeeded = Complete,
             Failed = Canceled,
-            Exit,
+            // Exit and End are states of their own, after Complete, not the aliases' values.
+            Exit = Complete + 1,
             End
         }
     }
