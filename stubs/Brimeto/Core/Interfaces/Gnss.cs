@@ -1,6 +1,6 @@
 // Stand-in for the Brimeto SDK core (the GNSS feature interfaces of Brimeto.Ssi.Interfaces.Gnss: positioning,
 // satellites, antenna, electronic bubble, RTX quick start, NMEA output, option codes), which can't be had: written
-// from the callers in part 004, with only the members they use. The RTK survey is in GnssRtk.cs.
+// from the callers in part 004 and the app, with only the members they use. The RTK survey is in GnssRtk.cs.
 using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.Interfaces.Gnss.Antenna;
@@ -119,6 +119,26 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Positioning
         FixL1 = RTK,
         Fixed = RTK,
         Float = FloatFixed,
+    }
+
+    /// <summary>Why an RTK solution can't be had, as a receiver reports it; the last two are faults of its
+    /// inertial (tilt) sensor.</summary>
+    public enum RTKErrorStatus
+    {
+        RTKERROR_NONE,
+        LINK_DOWN,
+        NO_DATA_SYNCED,
+        PORT_INT,
+        RTK_CMR_Port_Fault,
+        TOO_FEW_SATELLITES,
+        SATELLITES_LESS_5,
+        LOCALSATS_LESS_4,
+        ROVER_SATS_LESS_4,
+        ROVER_SATS_LESS_1,
+        COMMON_SATS_LESS_1,
+        INSUFFICIENT_SECON_FRE,
+        ImuError,
+        ImuBias,
     }
 
     public interface IObservation

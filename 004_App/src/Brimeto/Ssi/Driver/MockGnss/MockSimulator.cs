@@ -167,6 +167,9 @@ namespace Brimeto.Ssi.Driver.MockGnss
                             sat.Enabled = true;
                         else
                             sat.Enabled = false;
+                        // Every satellite is in the simulated solution except those the receiver
+                        // is told not to use.
+                        sat.Used = sat.Enabled;
 
                         // Each refresh drifts the azimuth by less than 0.01 rad.
                         sat.Azimuth += Rnd.NextDouble() / 100.0;
@@ -522,6 +525,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
                     Azimuth = Rnd.Next(0, 618) / 100.0,
                     Number = Rnd.Next(1, 100),
                     Enabled = true,
+                    Used = true,
                     SatelliteType = type,
                     SatelliteTypeChar = cType
                 };
@@ -565,6 +569,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
                     Azimuth = Rnd.Next(0, 618) / 100.0,
                     Number = Rnd.Next(1, 100),
                     Enabled = true,
+                    Used = true,
                     SatelliteType = type,
                     SatelliteTypeChar = cType
                 };
