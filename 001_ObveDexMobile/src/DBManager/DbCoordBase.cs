@@ -303,8 +303,9 @@ namespace ObveDex.Mobile.DBManager
         /// <summary>
         /// Point-type bits as the coordinate export's filters name them. A control point is fixed in
         /// plan and height, a benchmark in height; the road's element, intersection and intermediate
-        /// points are the plan-fixed, adjusted and offset points. GNSS ledger points (control points
-        /// measured for the ledger) and mark centres take the next bits that no other kind uses.
+        /// points are the plan-fixed, adjusted and offset points. A GNSS ledger point is a control
+        /// point with bit 8192, as the GNSS control-point CSV import stores it (CoordinateControl
+        /// draws 8193 as an RTK control point); a mark centre takes the next bit that no kind uses.
         /// </summary>
         [Flags]
         public enum PointTypes
@@ -317,8 +318,8 @@ namespace ObveDex.Mobile.DBManager
             Adjusted = App.SurveyCoordinate.PointType.IntersectionPoint,
             PtOff = App.SurveyCoordinate.PointType.IntermediatePoint,
             CalcResult = App.SurveyCoordinate.PointType.CalculatedPoint,
-            GnssLedger = (1 << 15),
-            MarkCenter = (1 << 16),
+            GnssLedger = (1 << 13),
+            MarkCenter = (1 << 15),
         }
 
         /// <summary>

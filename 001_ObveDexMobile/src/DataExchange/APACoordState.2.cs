@@ -285,7 +285,8 @@ namespace ObveDex.Mobile.DataExchange
 		{
 			if (dbConnection != null)
 			{
-				int pointTypeT = (int)(DBManager.DataSource.Tp2ndStaCalc | DBManager.DataSource.Measure);
+				// Measured points are those with the measure-point bit; their data sources (TS or GNSS) are told apart below.
+				int pointTypeT = App.SurveyCoordinate.PointType.MeasurePoint;
 				List<DBManager.DbCoordinate> measureCoordList = DBManager.DbCoordinate.SearchDbByType(dbConnection, pointTypeT);
                 FilterMeasurePoints(filter, ref measureCoordList);
 

@@ -82,6 +82,16 @@ namespace ObveDex.Tests.DataExchange
                 .Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
         }
 
+        private string[] Export(ExportFormat format, DataExchangeParam.Export_Filter.Attrib attribs)
+        {
+            string path = Path.Combine(folder, "out." + format);
+            DataExchangeParam param = Param(path);
+            param.ExportFilter.Attribs = attribs;
+            new ExportHandler(StreamType.File, path, format).Export(param);
+            return Encoding.GetEncoding("shift_jis").GetString(File.ReadAllBytes(path))
+                .Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
         private static string Line(string block)
         {
             return block + State.CalcCkS(block) + ",\r\n";
@@ -170,6 +180,19 @@ namespace ObveDex.Tests.DataExchange
             Assert.Equal(new[] { 10.001, -20.002, 3.003 }, rows[0].Skip(1).Take(3).Select(Number));
             Assert.Equal(new[] { "KUI", "first" }, rows[0].Skip(4).Take(2));
             Assert.Equal(new[] { -0.5, 0.25 }, rows[1].Skip(1).Take(2).Select(Number));
+        }
+
+        [Fact]
+        public void ApaExport_TakesOnlyThePointKindsTheAttributeFilterChooses()
+        {
+            // a control point from the GNSS control-point CSV, an undefined point from the plain one
+            Import(ImportFormat.CSV_CoordGNSSControl, "C1,1,2,3,,\r\n");
+            Import(ImportFormat.CSV_Coord, "U1,4,5,6,,\r\n");
+
+            Func<string[], string[]> names = lines => lines.Where(l => l.StartsWith("G,")).Select(l => l.Split(',')[1]).ToArray();
+            Assert.Equal(new[] { "C1" }, names(Export(ExportFormat.APA_Coord, new DataExchangeParam.Export_Filter.Attrib { IsCP = true })));
+            Assert.Equal(new[] { "U1" }, names(Export(ExportFormat.APA_Coord, new DataExchangeParam.Export_Filter.Attrib { IsUDF = true })));
+            Assert.Equal(new[] { "C1", "U1" }, names(Export(ExportFormat.APA_Coord, null)).OrderBy(n => n));
         }
 
         [Fact]
