@@ -12,8 +12,10 @@ namespace ObveDex.Tests.App1
     /// <summary>
     /// The coordinate calculation jobs (Cogo tab) on points saved in a job database through the
     /// app's own coordinate store, read back by name as the point-select screens read them, and
-    /// handed to the job's own screen or logic class.
+    /// handed to the job's own screen or logic class. The app's settings are process-wide, so these
+    /// run in the collection that runs alone.
     /// </summary>
+    [Collection("RawData settings")]
     public class CogoJobTests : IDisposable
     {
         private static readonly object RegistryLock = new object();
