@@ -142,10 +142,11 @@ namespace ObveDex.Mobile.Common
             // XMLライタを初期化
             XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
             xmlWriterSettings.OmitXmlDeclaration = false;
-            // Document conformance with the declaration enabled is only valid because writes start
-            // with level 0 after truncation; a second top-level entry is written as another
-            // element in the same writer.
-            xmlWriterSettings.ConformanceLevel = ConformanceLevel.Document;
+            // Each top-level entry is written as another element in the same writer, after the
+            // root's end tag has been cut off: that is a fragment, not a document, and a fragment
+            // writes no XML declaration or byte-order mark into the middle of the file.
+            xmlWriterSettings.ConformanceLevel = ConformanceLevel.Fragment;
+            xmlWriterSettings.Encoding = new UTF8Encoding(false);
             xmlWriterSettings.Indent = true;
             xmlWriterSettings.NewLineChars = "\r\n";
             xmlWriterSettings.CloseOutput = true;
