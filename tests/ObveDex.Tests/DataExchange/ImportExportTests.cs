@@ -43,6 +43,8 @@ namespace ObveDex.Tests.DataExchange
                 }
             }
 
+            // Metres, as the unit settings screen sets them: the exchange files carry display-unit values.
+            ConstantData.DistanceUnit = DistanceUnit.Meter;
             folder = Path.Combine(Path.GetTempPath(), "ObveDexExchange" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             job = new DBConnection();
