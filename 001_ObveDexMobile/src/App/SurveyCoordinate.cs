@@ -75,11 +75,11 @@ namespace ObveDex.Mobile.App
         }
 
         /// <summary>
-        /// Marks in Type beside the point kinds, from the next unused bit.
+        /// Marks in Type beside the point kinds, on a bit no kind uses (8192 is the GNSS control-point bit).
         /// </summary>
         public static class CoordAttributes
         {
-            public const int CoordTypeUncalcBeforeAxisPerp = (1 << 13);
+            public const int CoordTypeUncalcBeforeAxisPerp = (1 << 16);
         }
 
 		/// <summary>
