@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
+using ObveDex.Mobile.DBManager;
 using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
 using Xunit;
@@ -126,6 +127,114 @@ namespace ObveDex.Tests.Tests2
             Assert.Equal(2000.0, (double)k2.Coordinate.E, 6);
             Assert.Equal(51.0, (double)k2.Coordinate.Z, 6);
             Assert.Equal("K3", measureView.PointName.Item);
+        }
+
+        [Fact]
+        public void RemoteDistance_FromTheFirstPointToTheNext_AndTheEndPointRecorded()
+        {
+            // Point 1: 30 m due north, Z 51.000; point 2: 40 m due east, 4.100 m above the axis,
+            // Z 54.000. From 1 to 2: HD 50.000, VD 3.000, SD sqrt(2509) = 50.090, at a bearing of
+            // 180° - atan(40/30) = 126°52'12".
+            DataCenter dataCenter = job.DataCenter;
+            var remote = new RemoteData(dataCenter) { RemoteSurvey = RemoteSurvey.RDM, RemoteWay = RemoteWay.Remote };
+            var measureView = new SurveyRemoteRDMMeasureView(dataCenter, null, Target(1.6), remote);
+            measureView.OnInitialzeView();
+            measureView.OnManualMeasureCompleted(AppJob.Shot(0.0, 30.0, 1.1, 1.6));
+            measureView.OnButtonOKClick(null, EventArgs.Empty);
+            measureView.UpdatePointName();
+            measureView.OnManualMeasureCompleted(AppJob.Shot(90.0, 40.0, 4.1, 1.6));
+            measureView.OnButtonOKClick(null, EventArgs.Empty);
+
+            var resultView = new SurveyRemoteRDMResultView(remote);
+            resultView.OnInitialzeView();
+            Assert.Equal(new[] { "50.090 m", "3.000 m", "50.000 m", "126°52'12\"" },
+                resultView.ViewList.Take(4).Select(row => row.TextData));
+            Assert.Equal(new[] { "1", "2" }, resultView.ViewList.Skip(6).Select(row => row.TextData));
+
+            var recordView = new SurveyRemoteRDMRecordView(dataCenter, remote);
+            recordView.OnInitialzeView();
+            recordView.ViewPointName.Item = "R2";
+            Assert.True(AppJob.Done(recordView.DoWork()));
+            Coordinate r2 = job.Load("R2").Coordinate;
+            Assert.Equal(1000.0, (double)r2.N, 6);
+            Assert.Equal(2040.0, (double)r2.E, 6);
+            Assert.Equal(54.0, (double)r2.Z, 6);
+        }
+
+        /// <summary>
+        /// Survey > Offset: the shot on the offset measuring screen, then OK: the result tab's
+        /// rows, and the measured point recorded under the given name.
+        /// </summary>
+        private string[] MeasureOffset(BaseStakeoutOffsetLogic logic, TSRawData shot, string name)
+        {
+            var measureView = new SurveyLineOffsetMeasureTSView(job.DataCenter, null, Target(1.6), logic);
+            measureView.OnInitialzeView();
+            measureView.OnManualMeasureCompleted(shot);
+            measureView.OnButtonOKClick(null, EventArgs.Empty);
+
+            var resultView = new SurveyOffsetResultView(logic);
+            resultView.OnInitialzeView();
+            var recordView = new SurveyOffsetRecordView(job.DataCenter, logic);
+            recordView.ViewPointName.Item = name;
+            Assert.True(AppJob.Done(recordView.DoWork()));
+            return resultView.ViewList.Select(row => row.TextData).ToArray();
+        }
+
+        [Fact]
+        public void LineOffset_GivesChainageOffsetAndHeightAgainstTheLine_AndRecordsThePoint()
+        {
+            // L1 (990, 1990, 49) to L2 (990, 2090, 59) runs due east, rising 1 in 10. The shot,
+            // 28.284 m at 45°, lands on (1020, 2020, 51.000): 30 m along, 30 m to the left
+            // (negative), 1.000 m below the line's 52.000 there.
+            job.Save("L1", 990.0, 1990.0, 49.0);
+            job.Save("L2", 990.0, 2090.0, 59.0);
+            var logic = new StakeoutLineOffsetLogic(job.DataCenter);
+            logic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
+            var referenceView = new StakeoutLineOffsetReferencePositionView(logic);
+            referenceView.OnInitialzeView();
+            referenceView.ViewStartPointCoord.Item = job.Load("L1");
+            referenceView.ViewEndPointCoord.Item = job.Load("L2");
+            Assert.True(referenceView.DoWork());
+
+            string[] rows = MeasureOffset(logic, AppJob.Shot(45.0, Math.Sqrt(800.0), 1.1, 1.6), "LO1");
+            Assert.Equal(new[] { "30.000 m", "-30.000 m", "-1.000 m" }, rows.Skip(1).Take(3));
+            Coordinate lo1 = job.Load("LO1").Coordinate;
+            Assert.Equal(1020.0, (double)lo1.N, 6);
+            Assert.Equal(2020.0, (double)lo1.E, 6);
+            Assert.Equal(51.0, (double)lo1.Z, 6);
+        }
+
+        [Fact]
+        public void CurveOffset_GivesArcLengthAndOffsetFromTheCurve_AndRecordsThePoint()
+        {
+            // A clockwise 50 m curve about (1000, 1950) from C1 (1050, 1950), north of the centre,
+            // to C2 (1000, 2000), east of it. The shot lands 60 m from the centre at 45°:
+            // (1042.426, 1992.426), 50π/4 = 39.270 m along the arc and 10 m outside it, to the
+            // left of the clockwise run (negative, as on a line). From the station that is 43.097 m at a bearing of 349°52'.
+            job.Save("C1", 1050.0, 1950.0, 50.0);
+            job.Save("C2", 1000.0, 2000.0, 50.0);
+            var logic = new StakeoutCurveOffsetLogic(job.DataCenter);
+            logic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
+            var curveView = new StakeoutCurveOffsetPrmView(logic);
+            curveView.OnInitialzeView();
+            curveView.ViewCurvePrmWay.Item = CurvePrmWay.StartFinish_Radius;
+            curveView.ViewCurveDirection.Item = DirectionType.CW;
+            curveView.ViewRadius.Item = (Distance)50.0;
+            Assert.True(AppJob.Done(curveView.DoWork()));
+            var referenceView = new StakeoutCurveOffsetReferencePositionView(logic);
+            referenceView.OnInitialzeView();
+            referenceView.ViewStartPointCoord.Item = job.Load("C1");
+            referenceView.ViewEndPointCoord.Item = job.Load("C2");
+            Assert.True(AppJob.Done(referenceView.DoWork()));
+
+            double n = 1000.0 + 60.0 * Math.Sqrt(0.5), e = 1950.0 + 60.0 * Math.Sqrt(0.5);
+            double bearing = Math.Atan2(e - 2000.0, n - 1000.0) * 180.0 / Math.PI + 360.0;
+            double distance = Math.Sqrt((n - 1000.0) * (n - 1000.0) + (e - 2000.0) * (e - 2000.0));
+            string[] rows = MeasureOffset(logic, AppJob.Shot(bearing, distance, 1.1, 1.6), "CO1");
+            Assert.Equal(new[] { "39.270 m", "-10.000 m" }, rows.Skip(1).Take(2));
+            Coordinate co1 = job.Load("CO1").Coordinate;
+            Assert.Equal(n, (double)co1.N, 6);
+            Assert.Equal(e, (double)co1.E, 6);
         }
     }
 }
