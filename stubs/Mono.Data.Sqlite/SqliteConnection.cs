@@ -5,12 +5,13 @@ namespace Mono.Data.Sqlite
 {
     /// <summary>
     /// A Microsoft.Data.Sqlite connection whose commands and transactions are this package's. As in
-    /// Mono.Data.Sqlite, connections are not pooled, so closing one releases its file.
+    /// Mono.Data.Sqlite, connections are not pooled, so closing one releases its file, and foreign keys
+    /// are not enforced (the SQLite build under Microsoft.Data.Sqlite turns them on by default).
     /// </summary>
     public class SqliteConnection : Microsoft.Data.Sqlite.SqliteConnection
     {
         public SqliteConnection(string connectionString)
-            : base(new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(connectionString) { Pooling = false }.ToString())
+            : base(new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(connectionString) { Pooling = false, ForeignKeys = false }.ToString())
         {
         }
 
