@@ -392,7 +392,7 @@ namespace MelteRex.Droid
                         if (res)
                         {
                             // 再接続成功した場合
-                            Sound.Play(Sound.CommonSound.Connected);//接続しました音発砲
+                            Sound.Play(Sound.CommonSound.TSC2_ConnectionCompleted);//接続しました音発砲
 
                             MesBox.ShowToast(AppResources.CommunicationsMsg_ReConnectSuccess);
                             if (!ConnectInstrumnetStylePrmIO.IsGNSS)

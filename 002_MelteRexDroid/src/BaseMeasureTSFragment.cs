@@ -849,7 +849,7 @@ namespace MelteRex.Droid
                 if (GlobalData.TSControl != null && GlobalData.TSControl.ConnectionState == TSControl.TConnectionState.TS_CONNECT)
                 {
                     // エラーを通知します
-                    Sound.Play(Sound.CommonSound.TILT_ERROR);
+                    Sound.Play(Sound.CommonSound.TiltError);
 
                     // 傾斜表示画面に遷移させます
                     ActivityParents.StartActivityModule(typeof(UtilityBubbleActivity));

@@ -266,7 +266,7 @@ namespace MelteRex.Droid
                     //'接続状態更新
                     control.BluetoothConnectionChanged += app.OnConnectionChanged;
                     //'成功ブザー
-                    Sound.Play(Sound.CommonSound.ConnectOK);
+                    Sound.Play(Sound.CommonSound.TSC2_ConnectionCompleted);
                     //'データ同期が一致している場合
                     if (Utility.IsSameSyncData(control.SyncData))
                     {
@@ -283,7 +283,7 @@ namespace MelteRex.Droid
                     //'接続状態更新
                     control.ConnectionChanged += app.OnConnectionChanged;
                     //'成功ブザー
-                    Sound.Play(Sound.CommonSound.ConnectOK);
+                    Sound.Play(Sound.CommonSound.TSC2_ConnectionCompleted);
                     Utility.SetParameter(control);
 
                     // Outside data recorder mode, parameters are sent to the instrument before the
@@ -396,7 +396,7 @@ namespace MelteRex.Droid
                     TSControl.TargetType = TSControl.MsrTarget.P_OFF;
 
                     //'接続成功ブザー
-                    Sound.Play(Sound.CommonSound.ConnectOK);
+                    Sound.Play(Sound.CommonSound.TSC2_ConnectionCompleted);
 
                     if (await MesBox.ShowQuestionAsync(AppResources.CommuicationsMsg_CheckMeasure))
                     {
@@ -503,7 +503,7 @@ namespace MelteRex.Droid
                                 SetButtonStatus(TestStatus);
 
                                 //'測定処理'
-                                Sound.Play(Sound.CommonSound.BeepMeasure);
+                                Sound.Play(Sound.CommonSound.Measure);
 
                                 MesBox.ShowToast(AppResources.CommunicationsMsg_MeasureSuccess);
 

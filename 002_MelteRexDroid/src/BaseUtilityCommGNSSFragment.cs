@@ -152,7 +152,7 @@ namespace MelteRex.Droid
                     GlobalData.GNSSControl = gnssControl;
 
                     // 成功音を再生する
-                    Sound.Play(Sound.CommonSound.Setting);
+                    Sound.Play(Sound.CommonSound.Decision);
 
                     // 機器名とシリアルNOを記憶し最後の設定入力欄に反映させる
                     InstrumentPrmIO prmInstrumentPrmIO = new InstrumentPrmIO();
@@ -211,7 +211,7 @@ namespace MelteRex.Droid
                         // 接続されたときの処理を行います
                         //-----------------------------
                         // 成功音を再生する
-                        Sound.Play(Sound.CommonSound.Setting);
+                        Sound.Play(Sound.CommonSound.Decision);
 
                         if (gnssControl != null)
                         {

@@ -83,7 +83,7 @@ namespace MelteRex.Droid
                 if (view != null && view.DoWork())
                 {
                     // Marks the calculation as Setout before the result tabs read it.
-                    GlobalData.CogoLogic.CogoLogicType = CogoType.Setout;
+                    GlobalData.CogoLogic.CogoLogicType = CogoType.AngleDistanceAngle;
                     StartFragmentEx(typeof(CogoAngleDistanceAngleResultTabFragment));
                 }
             }

@@ -135,7 +135,7 @@ namespace MelteRex.Droid
                 {
                     // The result is stored as OtpSetout before navigating, and BackPageType tells
                     // the result tabs which screen to return to.
-                    GlobalData.CogoLogic.SetCoordCalc(view.CoordCalc, CogoType.OtpSetout);
+                    GlobalData.CogoLogic.SetCoordCalc(view.CoordCalc, CogoType.AngleDistanceCoord);
                     GlobalData.CogoLogic.BackPageType = typeof(CogoAngleDistanceCoordFragment);
                     StartFragmentEx(typeof(CogoResultTabFragment));
                 }

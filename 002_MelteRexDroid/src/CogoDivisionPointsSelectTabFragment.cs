@@ -112,7 +112,7 @@ namespace MelteRex.Droid
                         // Stored as DivPoi. BackPageType sends the result tabs back to the
                         // reference screen of the current division style; any other style keeps
                         // the earlier back page.
-                        GlobalData.CogoLogic.SetCoordCalc(coordList, CogoType.DivPoi);
+                        GlobalData.CogoLogic.SetCoordCalc(coordList, CogoType.Division);
                         switch (GlobalData.StakeoutDivisionLogic.DisisionType)
                         {
                             case BaseStakeoutDivisionLogic.DivisionStyle.Line:
@@ -216,7 +216,7 @@ namespace MelteRex.Droid
                     var coordList = view.DoWork();
                     if (coordList != null)
                     {
-                        GlobalData.CogoLogic.SetCoordCalc(coordList, CogoType.DivPoi);
+                        GlobalData.CogoLogic.SetCoordCalc(coordList, CogoType.Division);
                         switch (GlobalData.StakeoutDivisionLogic.DisisionType)
                         {
                             case BaseStakeoutDivisionLogic.DivisionStyle.Line:

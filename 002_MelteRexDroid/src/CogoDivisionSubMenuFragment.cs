@@ -36,7 +36,7 @@ namespace MelteRex.Droid
                             // earlier division run.
                             GlobalData.StakeoutDivisionLogic = new StakeoutDivisionLineLogic(GlobalData.DataCenter);
                             // Each kind starts with the reference position chosen from the map.
-                            GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.MAP;
+                            GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                             // CogoLogic is reset as well, so a result screen never shows values
                             // from an earlier calculation.
                             GlobalData.CogoLogic = new CogoLogic(); 
@@ -45,7 +45,7 @@ namespace MelteRex.Droid
 
                         case CogoDivisionSubMenuView.MenuItem.Circle:
                             GlobalData.StakeoutDivisionLogic = new StakeoutDivisionCircleLogic(GlobalData.DataCenter);
-                            GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.MAP;
+                            GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                             GlobalData.CogoLogic = new CogoLogic(); 
                             StartFragmentEx(typeof(CogoDivisionCircleReferencePositionFragment));
                             break;
@@ -54,7 +54,7 @@ namespace MelteRex.Droid
                             // The curve kind goes to the parameter screen first, not straight to
                             // reference positions as line and circle do.
                             GlobalData.StakeoutDivisionLogic = new StakeoutDivisionCurveLogic(GlobalData.DataCenter);
-                            (GlobalData.StakeoutDivisionLogic as StakeoutDivisionCurveLogic).SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.MAP;
+                            (GlobalData.StakeoutDivisionLogic as StakeoutDivisionCurveLogic).SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                             GlobalData.CogoLogic = new CogoLogic(); 
                             StartFragmentEx(typeof(CogoDivisionCurvePrmFragment));
                             break;

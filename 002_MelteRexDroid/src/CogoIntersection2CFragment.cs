@@ -39,7 +39,7 @@ namespace MelteRex.Droid
                 {
                     // The results and the page to return to are stored globally before the shared
                     // result screen opens, because that screen reads both from there.
-                    GlobalData.CogoLogic.SetCoordCalc(instance.CoordCalcs, CogoLogic.CogoType.Intersection2C);
+                    GlobalData.CogoLogic.SetCoordCalc(instance.CoordCalcs, CogoLogic.CogoType.IntersectionCircleCircle);
                     GlobalData.CogoLogic.BackPageType = typeof(CogoIntersection2CFragment);
                     this.StartFragment(typeof(CogoResultTabFragment));
                 }

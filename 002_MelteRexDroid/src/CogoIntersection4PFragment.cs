@@ -39,7 +39,7 @@ namespace MelteRex.Droid
                 {
                     // The result screen needs the calculation and the page to go back to, so both
                     // are set before it starts.
-                    GlobalData.CogoLogic.SetCoordCalc(instance.CoordCalc, CogoLogic.CogoType.Intersection4P);
+                    GlobalData.CogoLogic.SetCoordCalc(instance.CoordCalc, CogoLogic.CogoType.Intersection4Point);
                     GlobalData.CogoLogic.BackPageType = typeof(CogoIntersection4PFragment);
                     this.StartFragment(typeof(CogoResultTabFragment));
                 }

@@ -38,7 +38,7 @@ namespace MelteRex.Droid
                 {
                     // Results are stored with the IntersectionCL type before navigating, so the
                     // result screen knows which calculation produced them.
-                    GlobalData.CogoLogic.SetCoordCalc(instance.CoordCalcs, CogoLogic.CogoType.IntersectionCL);
+                    GlobalData.CogoLogic.SetCoordCalc(instance.CoordCalcs, CogoLogic.CogoType.IntersectionLineCircle);
                     GlobalData.CogoLogic.BackPageType = typeof(CogoIntersectionCLFragment);
                     this.StartFragment(typeof(CogoResultTabFragment));
                 }

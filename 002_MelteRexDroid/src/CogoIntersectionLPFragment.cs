@@ -38,7 +38,7 @@ namespace MelteRex.Droid
                 {
                     // The back page is this fragment type, so leaving the result screen returns to
                     // this input screen.
-                    GlobalData.CogoLogic.SetCoordCalc(instance.CoordCalc, CogoLogic.CogoType.IntersectionLP);
+                    GlobalData.CogoLogic.SetCoordCalc(instance.CoordCalc, CogoLogic.CogoType.IntersectionLinePerpendicurars);
                     GlobalData.CogoLogic.BackPageType = typeof(CogoIntersectionLPFragment);
                     this.StartFragment(typeof(CogoResultTabFragment));
                 }

@@ -52,11 +52,11 @@ namespace MelteRex.Droid
                         }
                         else
                         {
-                            // A base center offset computes one point from the baseline center.
-                            // Any other data type computes an offset for each point.
-                            var pointType = (GlobalData.StakeoutOffsetLogic.DataType == BaseStakeoutOffsetLogic.Data_Type.BaseCenter)
-                                ? CogoLogic.CogoType.Cst_Offset //基線中心オフセット
-                                : CogoLogic.CogoType.Cst_OffsetALL; //各点オフセット
+                            // A line offset is logged as a line offset,
+                            // a curve offset as a curve offset.
+                            var pointType = (GlobalData.StakeoutOffsetLogic.DataType == BaseStakeoutOffsetLogic.Data_Type.Line)
+                                ? CogoLogic.CogoType.OffsetLine //直線オフセット
+                                : CogoLogic.CogoType.OffsetCurve; //曲線オフセット
 
                             GlobalData.CogoLogic.SetCoordCalc(view.StakeoutInfo.TargetCoordinate, pointType); 
                             // The back page is set so that the result screen returns here.

@@ -43,9 +43,9 @@ namespace MelteRex.Droid
                 {
                     if (view.DoWork(false))
                     {
-                        var pointType = (GlobalData.StakeoutOffsetLogic.DataType == BaseStakeoutOffsetLogic.Data_Type.BaseCenter)
-                            ? CogoLogic.CogoType.Cst_Offset //基線中心オフセット
-                            : CogoLogic.CogoType.Cst_OffsetALL; //各点オフセット
+                        var pointType = (GlobalData.StakeoutOffsetLogic.DataType == BaseStakeoutOffsetLogic.Data_Type.Line)
+                            ? CogoLogic.CogoType.OffsetLine //直線オフセット
+                            : CogoLogic.CogoType.OffsetCurve; //曲線オフセット
 
                         GlobalData.CogoLogic.SetCoordCalc(view.StakeoutInfo.TargetCoordinate, pointType);
                         // The back page is the planar parameter screen, not this one, so going

@@ -45,7 +45,7 @@ namespace MelteRex.Droid
                             GlobalData.StakeoutOffsetLogic = new StakeoutLineOffsetLogic(GlobalData.DataCenter);
                             // The reference point is taken from coordinates by default. The
                             // reference-position screen that opens next reads this setting.
-                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Coord;
+                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                             StartFragmentEx(typeof(CogoLineOffsetReferencePositionFragment));
                             break;
                         case CogoOffsetSubMenuView.MenuItem.CurveOffset:
@@ -54,7 +54,7 @@ namespace MelteRex.Droid
                             // GlobalData slot the line branch uses. Later screens cast it back to
                             // the type they expect.
                             GlobalData.StakeoutOffsetLogic = new StakeoutCurveOffsetLogic(GlobalData.DataCenter);
-                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Coord;
+                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                             StartFragmentEx(typeof(CogoCurvePrmFragment));
                             break;
                     }

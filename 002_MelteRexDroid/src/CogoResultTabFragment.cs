@@ -121,23 +121,23 @@ namespace MelteRex.Droid
                     // case here leave GlobalData as it was.
                     switch (GlobalData.CogoLogic.CogoLogicType)
                     {
-                        case CogoLogic.CogoType.AngleDistance:
+                        case CogoLogic.CogoType.AngleDistanceCoord:
                             GlobalData.CogoAngleDistanceLogic = view.AllData.CogoAngleDistanceLogic;
                             break;
 
-                        case CogoLogic.CogoType.LineOffset:
-                        case CogoLogic.CogoType.CurveOffsetSta:
+                        case CogoLogic.CogoType.OffsetLine:
+                        case CogoLogic.CogoType.OffsetCurve:
                             GlobalData.StakeoutOffsetLogic = view.AllData.StakeoutOffsetLogic;
                             break;
 
-                        case CogoLogic.CogoType.RoadSelectPoint:
+                        case CogoLogic.CogoType.RoadWidthStake:
                             GlobalData.StakeoutRoadPointLogic = view.AllData.StakeoutRoadPointLogic;
                             break;
 
-                        case CogoLogic.CogoType.SectionIntersection:
-                        case CogoLogic.CogoType.FromPoints:
-                        case CogoLogic.CogoType.Intersection:
-                        case CogoLogic.CogoType.IntersectionAngleDistance:
+                        case CogoLogic.CogoType.Intersection4Point:
+                        case CogoLogic.CogoType.IntersectionLineCircle:
+                        case CogoLogic.CogoType.IntersectionCircleCircle:
+                        case CogoLogic.CogoType.IntersectionLinePerpendicurars:
                             GlobalData.CogoIntersectionLogic = view.AllData.CogoIntersectionLogic;
                             break;
                     }

@@ -44,7 +44,7 @@ namespace MelteRex.Droid
                         {
                             // Registered as RoadSelectReference, the same as a list selection.
                             // CogoRoadRefResultFragment reads it back at index 0 of CoordCalcList.
-                            GlobalData.CogoLogic.SetCoordCalc(view.Coordinate, CogoLogic.CogoType.RoadSelectReference);
+                            GlobalData.CogoLogic.SetCoordCalc(view.Coordinate, CogoLogic.CogoType.RoadRefWidthStake);
 
                             StartFragmentEx(typeof(CogoRoadRefResultTabFragment));
                         }

@@ -84,7 +84,7 @@ namespace MelteRex.Droid
                     // nothing changes.
                     if (view.IsCalcOK(coordinate))
                     {
-                        GlobalData.CogoLogic.SetCoordCalc(coordinate, CogoLogic.CogoType.RoadSelectReference);
+                        GlobalData.CogoLogic.SetCoordCalc(coordinate, CogoLogic.CogoType.RoadRefWidthStake);
                         StartFragmentEx(typeof(CogoRoadRefResultTabFragment));
                     }
                 }

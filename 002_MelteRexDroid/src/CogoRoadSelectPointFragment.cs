@@ -60,7 +60,7 @@ namespace MelteRex.Droid
                     {
                         // The result is registered as a RoadSelectPoint, and BackPageType is set
                         // so that saving on the result tab returns to this screen.
-                        GlobalData.CogoLogic.SetCoordCalc(view.StakeoutRoadData.StakeoutInfo.TargetCoordinate, CogoLogic.CogoType.RoadSelectPoint);
+                        GlobalData.CogoLogic.SetCoordCalc(view.StakeoutRoadData.StakeoutInfo.TargetCoordinate, CogoLogic.CogoType.RoadWidthStake);
                         GlobalData.CogoLogic.BackPageType = typeof(CogoRoadSelectPointFragment);
 
                         StartFragmentEx(typeof(CogoResultTabFragment));

@@ -87,7 +87,7 @@ namespace MelteRex.Droid
 					control.AddToDB(transCoordControlData.CoordList[this.Index].Kwn);
 				}
 				control.CopyToDB();
-				MesBox.ShowToast("変換パラメータを設定しました。", Sound.CommonSound.ERR_Info1);
+				MesBox.ShowToast("変換パラメータを設定しました。", Sound.CommonSound.Fail);
 				this.Activity.Finish();
 			} catch (Exception ex) {
 				MesBox.ShowUnexpected(ex);

@@ -62,7 +62,7 @@ namespace MelteRex.Droid
 					result = await control.DoWork();
 
 				if (result) {
-					MesBox.ShowToast("変換パラメータを設定しました。", Sound.CommonSound.ERR_Info1);
+					MesBox.ShowToast("変換パラメータを設定しました。", Sound.CommonSound.Fail);
 					FinishModule();
 				}
 			} catch (Exception ex) {

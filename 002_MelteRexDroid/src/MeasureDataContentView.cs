@@ -48,9 +48,9 @@ namespace MelteRex.Droid
             {
                 imageView.Visibility = ViewStates.Visible;
                 imageView.SetImageDrawable(input.Image);
-                // Size-type icons are pinned to the top and forced to a fixed square instead of
+                // Arrow icons are pinned to the top and forced to a fixed square instead of
                 // sitting above the text.
-                if (input.ImageType == MeasureTitleImage.Size)
+                if (input.ImageType == MeasureTitleImage.Arrow)
                 {
                     ((RelativeLayout.LayoutParams)imageView.LayoutParameters).RemoveRule(LayoutRules.Above);
                     ((RelativeLayout.LayoutParams)imageView.LayoutParameters).AddRule(LayoutRules.AlignParentTop);
@@ -445,7 +445,7 @@ namespace MelteRex.Droid
                 {
                     StakeoutData.StakeoutGNSS.IsNorth = !StakeoutData.StakeoutGNSS.IsNorth;
                     image.SetImageDrawable(StakeoutData.StakeoutGNSS.IsNorth ? AppResources.GetImage(global::MelteRex.Droid.Resource.Drawable.navi_arrow_north) : AppResources.GetImage(global::MelteRex.Droid.Resource.Drawable.navi_arrow));
-                    Sound.Play(Sound.CommonSound.Completed);
+                    Sound.Play(Sound.CommonSound.Acceptation);
                 }
                 var stakeoutView = ViewStakeoutGNSS;
                 if (stakeoutView != null && StakeoutData != null)
@@ -476,11 +476,11 @@ namespace MelteRex.Droid
                 if (StakeoutData.StakeoutGNSS.SetScaleLangeMinus())
                 {
                     UpdateStakeoutScale(ViewStakeoutGNSS, StakeoutData);
-                    Sound.Play(Sound.CommonSound.Completed);
+                    Sound.Play(Sound.CommonSound.Acceptation);
                 }
                 else
                 {
-                    Sound.Play(Sound.CommonSound.Error);
+                    Sound.Play(Sound.CommonSound.Fail);
                 }
             }
             catch (Exception ex)
@@ -521,11 +521,11 @@ namespace MelteRex.Droid
                 if (StakeoutData.StakeoutGNSS.SetScaleLangePlus())
                 {
                     UpdateStakeoutScale(ViewStakeoutGNSS, StakeoutData);
-                    Sound.Play(Sound.CommonSound.Completed);
+                    Sound.Play(Sound.CommonSound.Acceptation);
                 }
                 else
                 {
-                    Sound.Play(Sound.CommonSound.Error);
+                    Sound.Play(Sound.CommonSound.Fail);
                 }
             }
             catch (Exception ex)

@@ -10,7 +10,7 @@ namespace MelteRex.Droid
         {
             // Page 0 is the angle/distance tab; whether it is editable depends on how the tab
             // screen was opened.
-            return new BaseMeasureItemSetView(0, GlobalData.IsMeasureEditable);
+            return new BaseMeasureItemSetView(0, GlobalData.IsMeasureEditable, BaseMeasureItemPrmIO.ModeType.Normal);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace MelteRex.Droid
         protected override BaseMeasureItemSetView OnSetInstanse()
         {
             // Page 1 is the distance/height difference tab, editable under the same rule as Tab1.
-            return new BaseMeasureItemSetView(1, GlobalData.IsMeasureEditable);
+            return new BaseMeasureItemSetView(1, GlobalData.IsMeasureEditable, BaseMeasureItemPrmIO.ModeType.Normal);
         }
     }
 }

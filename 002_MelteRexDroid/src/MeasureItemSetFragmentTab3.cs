@@ -9,7 +9,7 @@ namespace MelteRex.Droid
         protected override BaseMeasureItemSetView OnSetInstanse()
         {
             // Page 2 is the gradient tab, editable under the same rule as Tab1.
-            return new BaseMeasureItemSetView(2, GlobalData.IsMeasureEditable);
+            return new BaseMeasureItemSetView(2, GlobalData.IsMeasureEditable, BaseMeasureItemPrmIO.ModeType.Normal);
         }
     }
 }

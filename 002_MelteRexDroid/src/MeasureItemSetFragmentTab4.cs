@@ -9,7 +9,7 @@ namespace MelteRex.Droid
         protected override BaseMeasureItemSetView OnSetInstanse()
         {
             // Page 3 is the coordinate tab, editable under the same rule as Tab1.
-            return new BaseMeasureItemSetView(3, GlobalData.IsMeasureEditable);
+            return new BaseMeasureItemSetView(3, GlobalData.IsMeasureEditable, BaseMeasureItemPrmIO.ModeType.Normal);
         }
     }
 }

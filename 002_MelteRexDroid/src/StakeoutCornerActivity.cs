@@ -108,12 +108,12 @@ namespace MelteRex.Droid
                             // The chosen mode is stored in the corner logic before navigation,
                             // because the later selection screens read it to decide whether to
                             // measure continuously.
-                            GlobalData.StakeoutCornerLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Stakeout;
+                            GlobalData.StakeoutCornerLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                             this.StartFragmentEx(typeof(StakeoutCornerPrmFragment));
                             break;
 
                         case StakeoutCornerSubMenuView.MenuItem.Measure:
-                            GlobalData.StakeoutCornerLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Measure;
+                            GlobalData.StakeoutCornerLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Survey;
                             this.StartFragmentEx(typeof(StakeoutCornerPrmFragment));
                             break;
 

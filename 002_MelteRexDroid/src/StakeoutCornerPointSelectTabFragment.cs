@@ -105,7 +105,7 @@ namespace MelteRex.Droid
 
 						// Continuous measuring is only requested in Measure mode; in Stakeout mode
 						// the flag is false.
-						bool contineFlag = (GlobalData.StakeoutCornerLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.Measure);
+						bool contineFlag = (GlobalData.StakeoutCornerLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.Survey);
 
                         await this.StartFragmentMeaasureEx(typeof(StakeoutMeasureFragment), typeof(StakeoutMeasureGNSSFragment), contineFlag, false);
                     }
@@ -205,7 +205,7 @@ namespace MelteRex.Droid
 						// 次のページを作成する
 						GlobalData.StakeoutLogic.BackPageType = typeof(StakeoutCornerPointSelectTabFragment);
 
-						bool contineFlag = (GlobalData.StakeoutCornerLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.Measure);
+						bool contineFlag = (GlobalData.StakeoutCornerLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.Survey);
 
                         await this.StartFragmentMeaasureEx(typeof(StakeoutMeasureFragment), typeof(StakeoutMeasureGNSSFragment), contineFlag, false);
                     }

@@ -39,11 +39,11 @@ namespace MelteRex.Droid
                         // SelectWayCoord must be set before StakeoutCurvePrmFragment starts,
                         // because later screens read it to choose the measure screen.
                         case StakeoutLineOffsetSubMenuView.MenuItem.PointToSetting:
-                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Grid;
+                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                             StartFragmentEx(typeof(StakeoutCurvePrmFragment));
                             break;
                         case StakeoutLineOffsetSubMenuView.MenuItem.GNSSRefPoint:
-                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.GNSS;
+                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Survey;
                             StartFragmentEx(typeof(StakeoutCurvePrmFragment));
                             break;
                     }

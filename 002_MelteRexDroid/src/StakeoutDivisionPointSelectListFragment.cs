@@ -56,8 +56,8 @@ namespace MelteRex.Droid
 					GlobalData.StakeoutLogic.BackPageType = typeof(StakeoutDivisionPointSelectTabFragment);
 
 					// isNormal is true only when the submenu chose the local coordinate route
-					// (NormalStation).
-					bool isNormal = GlobalData.StakeoutDivisionLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.NormalStation;
+					// (Survey).
+					bool isNormal = GlobalData.StakeoutDivisionLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.Survey;
 
 					await StartFragmentMeaasureEx(typeof(StakeoutMeasureFragment), typeof(StakeoutMeasureGNSSFragment), isNormal, false);
 				}

@@ -85,7 +85,7 @@ namespace MelteRex.Droid
                     GlobalData.StakeoutLogic.BackPageType = typeof(StakeoutDivisionPointSelectTabFragment);
 
                     // isNormal is true only for the local coordinate route chosen in the submenu.
-                    bool isNormal = GlobalData.StakeoutDivisionLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.NormalStation;
+                    bool isNormal = GlobalData.StakeoutDivisionLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.Survey;
 
                     await StartFragmentMeaasureEx(typeof(StakeoutMeasureFragment), typeof(StakeoutMeasureGNSSFragment), isNormal, false);
 				}

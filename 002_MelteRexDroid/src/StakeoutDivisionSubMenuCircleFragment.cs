@@ -37,16 +37,16 @@ namespace MelteRex.Droid
 						// Clear comes before setting the mode, so points from an earlier entry are
 						// dropped.
 						GlobalData.StakeoutDivisionLogic.Clear();
-						// WorldSetup makes isNormal false when a division point is picked.
-						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.WorldSetup;
+						// SelectFromDB makes isNormal false when a division point is picked.
+						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
 
 						StartFragmentEx(typeof(StakeoutDivisionCircleReferencePositionFragment));
 						break;
 
 					case StakeoutDivisionSubMenuLineView.MenuItem.Local:		// 線形座標
 						GlobalData.StakeoutDivisionLogic.Clear();
-						// NormalStation makes isNormal true when a division point is picked.
-						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.NormalStation;
+						// Survey makes isNormal true when a division point is picked.
+						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Survey;
 
 						StartFragmentEx(typeof(StakeoutDivisionCircleReferencePositionFragment));
 						break;

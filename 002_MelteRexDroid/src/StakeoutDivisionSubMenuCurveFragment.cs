@@ -53,7 +53,7 @@ namespace MelteRex.Droid
                                 logic.Clear();
                                 // This is set after Clear so that Clear cannot reset the choice.
                                 // The initial point starts with the current-point option on.
-                                logic.SelectWayCoord = StakeoutDivisionCurveLogic.DefSelectWayCoord.UseCurrentPt;
+                                logic.SelectWayCoord = StakeoutDivisionCurveLogic.DefSelectWayCoord.Survey;
 
                                 StartFragmentEx(typeof(StakeoutDivisionCurvePrmFragment));
                             }
@@ -65,7 +65,7 @@ namespace MelteRex.Droid
                                 logic.Clear();
                                 // Unlike the initial point, the final point starts with the
                                 // current-point option off.
-                                logic.SelectWayCoord = StakeoutDivisionCurveLogic.DefSelectWayCoord.NoUseCurrentPt;
+                                logic.SelectWayCoord = StakeoutDivisionCurveLogic.DefSelectWayCoord.SelectFromDB;
 
                                 StartFragmentEx(typeof(StakeoutDivisionCurvePrmFragment));
                             }

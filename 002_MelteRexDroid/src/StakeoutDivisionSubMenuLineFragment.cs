@@ -37,15 +37,15 @@ namespace MelteRex.Droid
 						// Clear comes before setting the mode, so points from an earlier entry are
 						// dropped.
 						GlobalData.StakeoutDivisionLogic.Clear();
-						// WorldSetup makes isNormal false on the select screens.
-						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.WorldSetup;
+						// SelectFromDB makes isNormal false on the select screens.
+						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
 						StartFragmentEx(typeof(StakeoutDivisionLineReferencePositionFragment));
 						break;
 
 					case StakeoutDivisionSubMenuLineView.MenuItem.Local:		// 線形座標
 						GlobalData.StakeoutDivisionLogic.Clear();
-						// NormalStation makes isNormal true on the select screens.
-						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.NormalStation;
+						// Survey makes isNormal true on the select screens.
+						GlobalData.StakeoutDivisionLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Survey;
 
 						StartFragmentEx(typeof(StakeoutDivisionLineReferencePositionFragment));
 						break;

@@ -136,13 +136,13 @@ namespace MelteRex.Droid
                             // This relies on the offset menu having set
                             // GlobalData.StakeoutOffsetLogic first. If it is null, the catch below
                             // reports it.
-                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = StakeoutLineOffsetLogic.DefSelectWayCoord.UseLine;
+                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = StakeoutLineOffsetLogic.DefSelectWayCoord.Survey;
                             StartFragmentEx(typeof(StakeoutLineOffsetReferencePositionFragment));
 
                             break;
 
                         case StakeoutLineOffsetSubMenuView.MenuItem.BaseCoord:
-                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = StakeoutLineOffsetLogic.DefSelectWayCoord.UseCoordinate;
+                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = StakeoutLineOffsetLogic.DefSelectWayCoord.SelectFromDB;
 
                             StartFragmentEx(typeof(StakeoutLineOffsetReferencePositionFragment));
 

@@ -57,9 +57,9 @@ namespace MelteRex.Droid
                     // here.
                     GlobalData.StakeoutLogic.BackPageType = typeof(StakeoutOffsetPrmFragment);
 
-                    // Grid mode selects StakeoutMeasureFragment (total station). Otherwise GNSS
-                    // measurement is used.
-                    var isGridType = GlobalData.StakeoutOffsetLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.Grid;
+                    // Reference points picked from the coordinates (SelectFromDB) have the
+                    // station setup checked before a total station measurement.
+                    var isGridType = GlobalData.StakeoutOffsetLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
 					await this.StartFragmentMeaasureEx(typeof(StakeoutMeasureFragment),
 					                                   typeof(StakeoutMeasureGNSSFragment),
 					                                   isGridType, false);

@@ -49,7 +49,7 @@ namespace MelteRex.Droid
                     // The back page stays at StakeoutOffsetPrmFragment, not this VD screen.
                     GlobalData.StakeoutLogic.BackPageType = typeof(StakeoutOffsetPrmFragment);
 
-                    var isGridType = GlobalData.StakeoutOffsetLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.Grid;
+                    var isGridType = GlobalData.StakeoutOffsetLogic.SelectWayCoord == BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
 					await this.StartFragmentMeaasureEx(typeof(StakeoutMeasureFragment),
 					                                   typeof(StakeoutMeasureGNSSFragment),
 					                                   isGridType, true);

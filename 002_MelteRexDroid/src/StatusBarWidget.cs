@@ -1399,9 +1399,9 @@ namespace MelteRex.Droid
                         // the change that started it.
                         timer_TargetLock.Enabled = false;
                         if (TSControl.IsLockedOnPrismTarget())
-                            Sound.Play(Sound.CommonSound.AutolockSuccess);
+                            Sound.Play(Sound.CommonSound.TSC2_AutoLockON);
                         else
-                            Sound.Play(Sound.CommonSound.AutolockFailure);
+                            Sound.Play(Sound.CommonSound.TSC2_AutoLockOFF);
                     });
                 }
             }

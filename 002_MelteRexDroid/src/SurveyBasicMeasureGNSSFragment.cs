@@ -155,7 +155,7 @@ namespace MelteRex.Droid
                     }
 
                     instance.PointName.WriteStack();
-                    instance.ClearMsrData();
+                    instance.ClearMsrData(true);
                 }
             }
             catch (Exception ex)

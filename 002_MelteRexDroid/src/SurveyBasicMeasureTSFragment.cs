@@ -169,7 +169,7 @@ namespace MelteRex.Droid
                     // Pushes the point name onto its stack, then clears the measured data for the
                     // next shot.
                     instance.PointName.WriteStack();
-                    instance.ClearMsrData();
+                    instance.ClearMsrData(true);
 
                 }
             }

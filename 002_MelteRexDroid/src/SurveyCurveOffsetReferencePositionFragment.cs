@@ -65,11 +65,11 @@ namespace MelteRex.Droid
 					// the screen stays as it is.
 					if (await view.DoWork())
 					{
-						// A backsight coordinate choice passes true as the first measure flag;
+						// Reference points picked from the coordinates pass true as the first measure flag;
 						// every other choice passes false. The second flag is always false here.
 						switch (((BaseReferncePositionData)GlobalData.StakeoutOffsetLogic).SelectWayCoord)
 						{
-							case BaseReferncePositionData.DefSelectWayCoord.BackSight:
+							case BaseReferncePositionData.DefSelectWayCoord.SelectFromDB:
 								await StartFragmentMeaasureEx(typeof(SurveyOffsetMeasureTSFragment), typeof(SurveyOffsetMeasureGNSSFragment), true, false);
 								break;
 							default:

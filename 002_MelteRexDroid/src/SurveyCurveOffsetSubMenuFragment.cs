@@ -38,12 +38,12 @@ namespace MelteRex.Droid
                         switch (menu)
                         {
                             case SurveyOffsetReferencePositionSubMenuView.MenuItem.PointToSetting:
-                                GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Grid;
+                                GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                                 StartFragment(typeof(SurveyCurvePrmFragment));
                                 break;
                             case SurveyOffsetReferencePositionSubMenuView.MenuItem.GNSSRefPoint:
                             default:
-                                GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.GNSS;
+                                GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Survey;
                                 StartFragment(typeof(SurveyCurvePrmFragment));
                                 break;
                         }

@@ -40,17 +40,17 @@ namespace MelteRex.Droid
                     {
                         // This object is created but not used afterwards.
                         ParcelableData parcelableData = new ParcelableData();
-                        // Every entry except FromInputting means choosing from existing points.
+                        // Every entry except FromInputting means measuring the reference points.
                         if (menuItem != SurveyOffsetReferencePositionSubMenuView.MenuItem.FromInputting)
                         {
                             // Both branches open the same screen; the chosen mode reaches it only
                             // through SelectWayCoord, so it must be set first.
-                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.ExistingPoints;
+                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Survey;
                             StartFragment(typeof(SurveyLineOffsetReferencePositionFragment));
                         }
                         else
                         {
-                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.Inputting;
+                            GlobalData.StakeoutOffsetLogic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
                             StartFragment(typeof(SurveyLineOffsetReferencePositionFragment));
                         }
                     }

@@ -61,7 +61,7 @@ namespace MelteRex.Droid
                     // Pressure is used to carry the XMeasurePntsID group ID in both the add and
                     // edit paths.
                     ParcelableData.Pressure = view.XMeasurePntsID;
-                    ParcelableData.String = view.GetPointName();
+                    ParcelableData.String = view.GetPointName(ParcelableData.Int);
 
                     StartFragmentEx(typeof(DataEditXSecWidthDataEditPoleFragment), ParcelableData);
                 }

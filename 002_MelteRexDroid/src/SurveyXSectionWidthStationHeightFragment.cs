@@ -40,9 +40,8 @@ namespace MelteRex.Droid
                     {
                         case SurveyXSectionWidthStationHeightView.HeightPageResult.InReset:
                             break;
-                        // On Error the user goes back to the station and backsight tabs to redo
-                        // the setup rather than staying here.
-                        case SurveyXSectionWidthStationHeightView.HeightPageResult.Error:
+                        // Once the height is set, the station and backsight tabs follow.
+                        case SurveyXSectionWidthStationHeightView.HeightPageResult.Success:
                             StartFragmentEx(typeof(SurveyXSectionWidthStationBSTabFragment));
                             break;
                         // The height is taken by measuring a point, so the benchmark measurement

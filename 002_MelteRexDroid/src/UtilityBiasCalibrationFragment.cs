@@ -337,7 +337,7 @@ namespace MelteRex.Droid
                         if (this.m_BiasCalibrationNowStep == this.GNSSControl.BiasCalibrationStepCount)
                         {
                             InitDisplay();
-                            MesBox.ShowToast(AppResources.UtilityCalibration_Complete, Sound.CommonSound.PROCESSING);
+                            MesBox.ShowToast(AppResources.UtilityCalibration_Complete, Sound.CommonSound.Tap);
                         }
                         else
                         {

@@ -419,7 +419,7 @@ namespace MelteRex.Droid {
                     }
                     GNSSControl.TiltSensorCalibrationStateChanged -= CalibrationStateChanged;
                     MesBox.ShowToast("調整が完了しました。",
-                        CommonSound.OK);
+                        CommonSound.Acceptation);
                     break;
                 }
             }

@@ -140,7 +140,7 @@ namespace MelteRex.Droid
             if (ret)
             {
                 // 成功音を再生する
-                Sound.Play(Sound.CommonSound.Setting);
+                Sound.Play(Sound.CommonSound.Decision);
 
                 //-----------------------------
                 // コントロール情報を設定

@@ -216,7 +216,7 @@ namespace MelteRex.Droid
             if (await app.TSControl.AutoConnect(orionInfo))
             {
                 //'接続成功ブザー
-                Sound.Play(Sound.CommonSound.ConnectOK);
+                Sound.Play(Sound.CommonSound.TSC2_ConnectionCompleted);
 
                 //通常接続でない場合
                 if (!TSControl.IsDataRecorderMode)

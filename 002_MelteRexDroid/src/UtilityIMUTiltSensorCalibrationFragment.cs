@@ -586,7 +586,7 @@ namespace MelteRex.Droid
                     {
                         // 終了
                         InitDisplay();
-                        MesBox.ShowToast(AppResources.UtilityCalibration_Complete, Sound.CommonSound.OK);
+                        MesBox.ShowToast(AppResources.UtilityCalibration_Complete, Sound.CommonSound.Acceptation);
                     }
                     else
                     {

@@ -636,7 +636,7 @@ namespace MelteRex.Droid
 					if (m_MechanicalMisalignmentCalibrationNowStep == GNSSControl.MechanicalMisalignmentCalibrationStepCount)
 					{
 						InitDisplay();
-						MesBox.ShowToast(AppResources.UtilityCalibration_Complete, Sound.CommonSound.OK);
+						MesBox.ShowToast(AppResources.UtilityCalibration_Complete, Sound.CommonSound.Acceptation);
 					}
 					else
 					{
@@ -1015,7 +1015,7 @@ namespace MelteRex.Droid
 						Progress.Dismiss();
 					}
 					GNSSControl.MechanicalMisalignmentCalibrationResetStateChanged -= CalibrationResetStateChanged;
-					MesBox.ShowToast(AppResources.UtilityMechanicalMisalignmentCalibrationMessage_Reset, Sound.CommonSound.OK);
+					MesBox.ShowToast(AppResources.UtilityMechanicalMisalignmentCalibrationMessage_Reset, Sound.CommonSound.Acceptation);
 					break;
 
 				case CalibrationState.Progress:

@@ -391,7 +391,7 @@ namespace MelteRex.Droid {
                         await Task.Delay(100);
                         InitDisplay();
                         MesBox.ShowToast(AppResources.UtilityCalibration_Complete,
-                            CommonSound.OK);
+                            CommonSound.Acceptation);
                     }
                     else {
                         // An intermediate step: the receiver is expected to continue with the next

@@ -37,19 +37,6 @@ namespace ObveDex.Mobile.App
             Decision,
             TiltError,
             Coarse,
-            // Names the Android screens use.
-            OK = Acceptation,
-            Completed = Acceptation,
-            Setting = Decision,
-            Error = Fail,
-            ERR_Info1 = Fail,
-            ConnectOK = TSC2_ConnectionCompleted,
-            Connected = TSC2_ConnectionCompleted,
-            AutolockSuccess = TSC2_AutoLockON,
-            AutolockFailure = TSC2_AutoLockOFF,
-            BeepMeasure = Measure,
-            PROCESSING = Tap,
-            TILT_ERROR = TiltError,
         }
 
         /// <summary>

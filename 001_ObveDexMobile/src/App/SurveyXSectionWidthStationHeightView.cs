@@ -237,7 +237,7 @@ namespace ObveDex.Mobile.App
             Success, BenchMark, Error,
             // Names the Android screens use.
             PointHeightMeasure = BenchMark,
-            InReset,
+            InReset = Error,
         }
     }
 }
