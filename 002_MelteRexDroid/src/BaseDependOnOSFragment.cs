@@ -1526,7 +1526,7 @@ namespace MelteRex.Droid
                 BaseViewObject pFind = CoordSelectModuleFragment.Find(parcelableData, list);
                 if (pFind != null)
                 {
-                    if (pFind.ViewControlType == ViewControlType.SurveyCoordinate)
+                    if (pFind.ViewControlType == ViewControlType.Coordinate)
                     {
                         ViewSurveyCoordinate viewSurveyCoordinate = pFind as ViewSurveyCoordinate;
                         if (viewSurveyCoordinate != null)
@@ -1535,7 +1535,7 @@ namespace MelteRex.Droid
                             return true;
                         }
                     }
-                    else if (pFind.ViewControlType == ViewControlType.RawData)
+                    else if (pFind.ViewControlType == ViewControlType.Measure)
                     {
                         ViewRawData viewRawdata = pFind as ViewRawData;
                         if (viewRawdata != null)
@@ -1584,7 +1584,7 @@ namespace MelteRex.Droid
                         switch (data.ViewControlType)
                         {
                             case ViewControlType.Angle:
-                            case ViewControlType.String:
+                            case ViewControlType.Edit:
                                 {
                                     // Angle and String entries are saved by their data object, and
                                     // ListForString entries by their display text. The key is the
@@ -1595,7 +1595,7 @@ namespace MelteRex.Droid
                                     outState.PutParcelable(data.ID.ToString(), saveData1);
                                     break;
                                 }
-                            case ViewControlType.ListForString:
+                            case ViewControlType.Select:
                                 {
                                     SaveInstanceData saveData = new SaveInstanceData(data.SelectItemData.Text);
                                     outState.PutParcelable(data.ID.ToString(), saveData);
@@ -1632,7 +1632,7 @@ namespace MelteRex.Droid
                                 switch (viewList.ViewControlType)
                                 {
                                     case ViewControlType.Angle:
-                                    case ViewControlType.String:
+                                    case ViewControlType.Edit:
                                         {
                                             // The first matching view type decides the cast. The
                                             // saved Data must be of the type the view expects, or
@@ -1672,7 +1672,7 @@ namespace MelteRex.Droid
                                             }
                                             break;
                                         }
-                                    case ViewControlType.ListForString:
+                                    case ViewControlType.Select:
                                         {
                                             //------------------
                                             // テキストしか保持していないので、テキストで選択し直す

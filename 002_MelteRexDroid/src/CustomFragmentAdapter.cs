@@ -165,7 +165,7 @@ namespace MelteRex.Droid
             {
                 switch (itemData.ViewControlType)
                 {
-                    case ViewControlType.TextView:
+                    case ViewControlType.Title:
                         {
                             if (itemData.ViewControlSize == ViewControlSize.Double)
                             {
@@ -184,13 +184,14 @@ namespace MelteRex.Droid
                         } 
                         break;
 
-                    case ViewControlType.LabelI:
+                    case ViewControlType.Progress:
+                    case ViewControlType.Menu:
                         {
                             view = this.Inflater.Inflate(Resource.Layout.cellitem_topflabel, parent, false);
                         } 
                         break;
 
-                    case ViewControlType.TextViewSpinner:
+                    case ViewControlType.ListView:
                         {
                             if (itemData.ViewControlSize == ViewControlSize.Double)
                             {
@@ -203,7 +204,7 @@ namespace MelteRex.Droid
                         } 
                         break;
 
-                    case ViewControlType.TextViewButtonSelect:
+                    case ViewControlType.Detail:
                         {
                             if (itemData.ViewControlSize == ViewControlSize.Double)
                             {
@@ -216,7 +217,7 @@ namespace MelteRex.Droid
                         } 
                         break;
 
-                    case ViewControlType.Switch:
+                    case ViewControlType.Bool:
                         {
                             if (itemData.ViewControlSize == ViewControlSize.Triple)
                             {
@@ -229,8 +230,8 @@ namespace MelteRex.Droid
                         } 
                         break;
 
-                    case ViewControlType.Spinner:
-                    case ViewControlType.ReadOnlySpinner:
+                    case ViewControlType.Select:
+                    case ViewControlType.Coordinate:
                         {
                             if (itemData.ViewControlSize == ViewControlSize.Double)
                             {
@@ -243,8 +244,8 @@ namespace MelteRex.Droid
                         }  
                         break;
 
-                    case ViewControlType.String:
-                    case ViewControlType.EditText:
+                    case ViewControlType.Edit:
+                    case ViewControlType.Measure:
                         {
                             if (itemData.ViewControlSize == ViewControlSize.Double)
                             {
@@ -278,13 +279,14 @@ namespace MelteRex.Droid
 
                 switch (itemData.ViewControlType)
                 {
-                    case ViewControlType.TextView:    SetViewHolderInstance(ref view, ref viewHolder);        break;
+                    case ViewControlType.Title:    SetViewHolderInstance(ref view, ref viewHolder);        break;
                     case ViewControlType.CheckBox:    SetViewHolderInstance(ref view, ref viewHolder);        break;
-                    case ViewControlType.LabelI:      SetViewHolderInstance(ref view, ref viewHolder);        break;
-                    case ViewControlType.TextViewSpinner: SetViewHolderInstance(ref view, ref viewHolder);    break;
-                    case ViewControlType.TextViewButtonSelect: SetViewHolderInstance(ref view, ref viewHolder); break;
+                    case ViewControlType.Progress:
+                    case ViewControlType.Menu:      SetViewHolderInstance(ref view, ref viewHolder);        break;
+                    case ViewControlType.ListView: SetViewHolderInstance(ref view, ref viewHolder);    break;
+                    case ViewControlType.Detail: SetViewHolderInstance(ref view, ref viewHolder); break;
 
-                    case ViewControlType.Switch:
+                    case ViewControlType.Bool:
                     {
                         SetViewHolderInstance(ref view, ref viewHolder);
 
@@ -299,8 +301,8 @@ namespace MelteRex.Droid
                         view.Tag = viewHolder;
                     } break;
 
-                    case ViewControlType.ReadOnlySpinner: 
-                    case ViewControlType.Spinner:
+                    case ViewControlType.Coordinate: 
+                    case ViewControlType.Select:
                     {
                         SetViewHolderInstance(ref view, ref viewHolder);
 
@@ -331,8 +333,8 @@ namespace MelteRex.Droid
                         view.Tag = viewHolder;
                     } break;
 
-                    case ViewControlType.String:
-                    case ViewControlType.EditText:             SetViewHolderInstance(ref view, ref viewHolder); break;
+                    case ViewControlType.Edit:
+                    case ViewControlType.Measure:             SetViewHolderInstance(ref view, ref viewHolder); break;
                     case ViewControlType.TextViewImageList:    SetViewHolderInstance(ref view, ref viewHolder); break;
                     case ViewControlType.WebView:              SetViewHolderInstance(ref view, ref viewHolder); break;
                     case ViewControlType.Cad:                  SetViewHolderInstance(ref view, ref viewHolder); break;
@@ -343,7 +345,7 @@ namespace MelteRex.Droid
             {
                 switch (itemData.ViewControlType)
                 {
-                    case ViewControlType.TextView:
+                    case ViewControlType.Title:
                     {
                         SetViewControl(itemData, viewHolder);
                             SetBackColor(itemData, ref view);
@@ -354,8 +356,9 @@ namespace MelteRex.Droid
                         SetViewControl(itemData, viewHolder);
                         } break;
 
-                    case ViewControlType.TextViewSpinner:
-                    case ViewControlType.LabelI:
+                    case ViewControlType.ListView:
+                    case ViewControlType.Progress:
+                    case ViewControlType.Menu:
                     {
                         SetViewControl(itemData, viewHolder);
                         SetLeftImage(itemData, viewHolder);
@@ -363,21 +366,21 @@ namespace MelteRex.Droid
                         SetBackColor(itemData, ref view);
                         } break;
 
-                    case ViewControlType.TextViewButtonSelect:
+                    case ViewControlType.Detail:
                     {
                         SetViewControl(itemData, viewHolder);
                             SetBackColor(itemData, ref view);
                         } break;
 
-                    case ViewControlType.Switch:
+                    case ViewControlType.Bool:
                         {
                             SetViewControl(itemData, viewHolder);
                         SetLeftImage(itemData, viewHolder);
                             SetBackColor(itemData, ref view);
                         } break;
 
-                    case ViewControlType.Spinner:
-                    case ViewControlType.ReadOnlySpinner:
+                    case ViewControlType.Select:
+                    case ViewControlType.Coordinate:
                     {
                         SetViewControl(itemData, viewHolder);
                         SetSpinner(itemData as ViewObject, viewHolder);
@@ -385,8 +388,8 @@ namespace MelteRex.Droid
                             SetLeftImage(itemData, viewHolder);
                     } break;
 
-                    case ViewControlType.String:
-                    case ViewControlType.EditText:
+                    case ViewControlType.Edit:
+                    case ViewControlType.Measure:
                     {
                         SetViewControl(itemData, viewHolder);
                         SetImageItemMenu(itemData as ViewObject, viewHolder);
@@ -591,7 +594,7 @@ namespace MelteRex.Droid
 
                     // For ViewDetail select rows, visibility follows TripleColumn instead of
                     // whether the subtitle text is empty.
-                    if (viewObjext.ViewControlType == ViewControlType.TextViewButtonSelect && viewObjext is ViewDetail)
+                    if (viewObjext.ViewControlType == ViewControlType.Detail && viewObjext is ViewDetail)
                     {
                         textSub.Visibility = (viewObjext as ViewDetail).TripleColumn ? ViewStates.Visible : ViewStates.Gone;
                         textSub.Text = viewObjext.TextSub;
@@ -674,12 +677,12 @@ namespace MelteRex.Droid
             {
                 switch (viewObjext.ViewControlType)
                 {
-                    case ViewControlType.TextViewButtonSelect:
+                    case ViewControlType.Detail:
                         SetWeightMain(viewObjext, viewHolder);
                         break;
 
-                    case ViewControlType.String:
-                    case ViewControlType.Spinner:
+                    case ViewControlType.Edit:
+                    case ViewControlType.Select:
                         if (viewObjext.ViewControlSize == ViewControlSize.Double)
                         {
                             SetWeightMain(viewObjext, viewHolder);
@@ -993,7 +996,7 @@ namespace MelteRex.Droid
 
             BaseViewObject main = this.GetItemAtPosition(position);
 
-            if (main.ViewControlType == ViewControlType.TextView)
+            if (main.ViewControlType == ViewControlType.Title)
             {
                 return false;
             }
@@ -1097,7 +1100,7 @@ namespace MelteRex.Droid
 
                 if (itemData != null)
                 {
-                    if (itemData.ViewControlType == ViewControlType.String)
+                    if (itemData.ViewControlType == ViewControlType.Edit)
                     {
                         if (itemData.Editable == true)
                         {
@@ -1182,7 +1185,7 @@ namespace MelteRex.Droid
             {
                 switch (itemData.ViewControlType)
                 {
-                    case ViewControlType.ReadOnlySpinner:
+                    case ViewControlType.Coordinate:
                     {
                         if (this.Activity != null)
                         {
@@ -1197,7 +1200,7 @@ namespace MelteRex.Droid
                         break;
                     }
 
-                    case ViewControlType.Spinner:
+                    case ViewControlType.Select:
                     {
                         if (itemData.SelectedChanged != null)
                         {
@@ -1226,7 +1229,7 @@ namespace MelteRex.Droid
                         break;
                     }
 
-                    case ViewControlType.Switch:
+                    case ViewControlType.Bool:
                     {
                         if (itemData.SelectedChanged != null)
                         {

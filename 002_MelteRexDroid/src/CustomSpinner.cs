@@ -276,7 +276,7 @@ namespace MelteRex.Droid
 
             if ((viewObject != null) &&
                 (item != null) &&
-                (viewObject.ViewControlType == ObveDex.Mobile.Common.ViewControlType.SelectSurveyCoordinate))
+                (viewObject.ViewControlType == ObveDex.Mobile.Common.ViewControlType.Coordinate))
             {
                 viewSurveyCoordinate = viewObject as ViewSurveyCoordinate;
                 if (viewSurveyCoordinate != null)
