@@ -1323,9 +1323,8 @@ namespace ObveDex.Mobile.App
                     list.Add(data);
                 }
 
-                // Oldest CreateDate sorts first. The comparer never returns 0, so entries with
-                // equal dates keep no defined order and either one may be picked.
-                list.Sort((a, b) => (a.DateTime > b.DateTime) ? 1 : -1);
+                // Oldest CreateDate sorts first.
+                list.Sort((a, b) => a.DateTime.CompareTo(b.DateTime));
 
                 // Takes the first element after sorting, which is the slot with the earliest
                 // CreateDate; that slot is the one that gets reused.
