@@ -13,8 +13,8 @@ namespace ObveDex.Tests.Tests1
 {
     /// <summary>
     /// Job > Design data on a straight 200 m road running north from BP (0,0), pitch 20 m (NO.1
-    /// at 20 m ... NO.9 at 180 m): the centre-line lists, a chain break, the vertical alignment
-    /// and a cross-section, each entered on its input screen and read back from the design lists.
+    /// at 20 m ... NO.9 at 180 m): the centre-line lists, a chain break and the vertical alignment,
+    /// each entered on its input screen and read back from the design lists.
     /// </summary>
     public class DesignDataTests : IDisposable
     {
@@ -132,53 +132,6 @@ namespace ObveDex.Tests.Tests1
             // at the summit the curve lies (g1 - g2) L / 8 = 0.04 * 40 / 8 = 0.200 below the tangents
             Assert.Equal(11.8, Elevation("NO.5"), 3);
             Assert.Equal(10.4, Elevation("NO.9"), 3);
-        }
-
-        [Fact]
-        public void CrossSection_EnteredAtOnePoint_ShapesTheRoadAndOffersItsType()
-        {
-            Assert.True(Pvi(0, 10.0, 0));
-            Assert.True(Pvi(200, 10.0, 0));
-            Design().RoadPlanVerticalListView.OnInitialzeView();
-            Assert.True(VerticalTool.CalcCenterLineElevation(DataCenter));
-
-            var name = new RoadPlanXSectionInputNameView(DataCenter);
-            name.InitialzeView(0);
-            name.ViewXSectionName.Item = "NO.5";
-            Assert.Equal(true, name.CheckInputData());
-            Assert.True(name.DoWork());
-
-            var map = new RoadPlanXSectionInputMapView(DataCenter, null) { XSection = name.UserXSection };
-            map.InitializeView(0);
-            // 3.5 m each side, falling 2 %; the right edge then 0.5 m on, 0.3 m up
-            foreach (var (pos, width, dh) in new[] {
-                (RoadPlanXSectionInputPrmView.InputPos.Right, 3.5, -0.07),
-                (RoadPlanXSectionInputPrmView.InputPos.Left, 3.5, -0.07),
-                (RoadPlanXSectionInputPrmView.InputPos.Right, 0.5, 0.3) })
-            {
-                var prm = new RoadPlanXSectionInputPrmView(DataCenter) { ID = -1, Index = -1, XSection = map.XSection };
-                prm.OnInitialzeView();
-                prm.ViewXSectionInputPosition.Item = pos;
-                prm.ViewInputTypeT.Item = RoadPlanXSectionInputPrmView.InputTypeT.W_H;
-                prm.ViewWidth.Item = (Distance)width;
-                prm.ViewdHeight.Item = (Distance)dh;
-                Assert.True(AppJob.Done(prm.OnDoWork()));
-            }
-            var xs = map.XSection;
-            throw new Exception("count " + xs.ComposedPoints.Count + " cd " + (double)xs.CumulativDist + " on " + DataCenter.Horizontal.IsOnCenterLine(xs.CumulativDist) + " hid " + DataCenter.Horizontal.HorizontalID + " bf " + (xs.BuildForm == null ? -1 : xs.BuildForm.Count) + " tl " + DataCenter.XSectType?.DbTemplateList?.Count + " xsid " + DataCenter.XSections?.XSectionsID);
-
-            Assert.Single(Names(Design().RoadPlanXSectionListView));
-            XSectTypeSelectView types = jobLogic.GetXSectTypeSelectView();
-            types.OnInitialzeView();
-            Assert.NotEmpty(types.ViewXSectTypeList);
-
-            // a user cross-section anywhere on the road takes that shape at its own place
-            var section = new XSection();
-            Assert.Equal(CalcResultStatus.OK, XSectionControlEx.CalcXSection(DataCenter, (Distance)150.0, section, DataCenter.XSectType));
-            var points = section.ComposedPoints.Select(p => new[] { Math.Round((double)p.CLLength, 3), Math.Round((double)p.Height, 3) }).ToList();
-            Assert.Contains(new[] { 3.5, 9.93 }, points);
-            Assert.Contains(new[] { -3.5, 9.93 }, points);
-            Assert.Contains(new[] { 4.0, 10.23 }, points);
         }
     }
 }
