@@ -11,6 +11,14 @@ namespace Android.Content
     /// <summary>What the app reaches through any context; the app-wide parts come from the host's settings.</summary>
     public abstract class Context : Java.Lang.Object
     {
+        /// <summary>True for a context of an app run that Host.Exit ended; what it asks for is dropped.</summary>
+        internal bool IsStale
+        {
+            get { return m_Generation != Looper.MainLooper.Generation; }
+        }
+
+        readonly int m_Generation = Looper.MainLooper.Generation;
+
         public const string ActivityService = "activity";
         public const string InputMethodService = "input_method";
         public const string LayoutInflaterService = "layout_inflater";
@@ -59,6 +67,10 @@ namespace Android.Content
 
         public virtual void StartActivity(Intent intent)
         {
+            if (IsStale)
+            {
+                return;
+            }
             Host.StartActivity(null, intent, -1, null);
         }
 

@@ -53,6 +53,9 @@ namespace Android.OS
 
         internal System.Threading.Thread Thread { get; private set; }
 
+        /// <summary>Counts the app's runs: Host.Exit ends one as the process dying would, and what its threads post later is dropped.</summary>
+        internal int Generation { get; private set; }
+
         internal bool IsCurrentThread
         {
             get { return Thread == System.Threading.Thread.CurrentThread; }
@@ -93,6 +96,7 @@ namespace Android.OS
             lock (m_Lock)
             {
                 m_Queue.Clear();
+                Generation++;
             }
         }
 
@@ -143,14 +147,20 @@ namespace Android.OS
     sealed class LooperSynchronizationContext : SynchronizationContext
     {
         readonly Looper m_Looper;
+        readonly int m_Generation;
 
         public LooperSynchronizationContext(Looper looper)
         {
             m_Looper = looper;
+            m_Generation = looper.Generation;
         }
 
         public override void Post(SendOrPostCallback d, object state)
         {
+            if (m_Generation != m_Looper.Generation)
+            {
+                return;
+            }
             m_Looper.Enqueue(() => d(state), 0, null);
         }
 
@@ -177,6 +187,7 @@ namespace Android.OS
     public class Handler : Java.Lang.Object
     {
         readonly Looper m_Looper;
+        readonly int m_Generation;
 
         /// <summary>Binds to the calling thread's looper, or to the main looper on any other thread.</summary>
         public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper)
@@ -186,17 +197,20 @@ namespace Android.OS
         public Handler(Looper looper)
         {
             m_Looper = looper;
+            m_Generation = looper.Generation;
         }
 
         public bool Post(Action action)
         {
-            m_Looper.Enqueue(action, 0, this);
-            return true;
+            return PostDelayed(action, 0);
         }
 
         public bool PostDelayed(Action action, long delayMillis)
         {
-            m_Looper.Enqueue(action, delayMillis, this);
+            if (m_Generation == m_Looper.Generation)
+            {
+                m_Looper.Enqueue(action, delayMillis, this);
+            }
             return true;
         }
 

@@ -156,6 +156,10 @@ namespace Android.App
         /// <summary>At once on the UI thread, else posted to it.</summary>
         public void RunOnUiThread(Action action)
         {
+            if (IsStale)
+            {
+                return;
+            }
             if (Looper.MainLooper.IsCurrentThread)
             {
                 action();

@@ -684,6 +684,10 @@ namespace Android.App
             {
                 throw new ArgumentNullException("intent");
             }
+            if (caller != null && caller.IsStale)
+            {
+                return;
+            }
             if (intent.ComponentType == null)
             {
                 lock (s_Lock)
