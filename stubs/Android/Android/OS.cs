@@ -147,20 +147,14 @@ namespace Android.OS
     sealed class LooperSynchronizationContext : SynchronizationContext
     {
         readonly Looper m_Looper;
-        readonly int m_Generation;
 
         public LooperSynchronizationContext(Looper looper)
         {
             m_Looper = looper;
-            m_Generation = looper.Generation;
         }
 
         public override void Post(SendOrPostCallback d, object state)
         {
-            if (m_Generation != m_Looper.Generation)
-            {
-                return;
-            }
             m_Looper.Enqueue(() => d(state), 0, null);
         }
 
