@@ -53,7 +53,7 @@ namespace Android.OS
 
         internal System.Threading.Thread Thread { get; private set; }
 
-        /// <summary>Counts the app's runs: Host.Exit ends one as the process dying would, and what its threads post later is dropped.</summary>
+        /// <summary>Counts the app's runs: Host.Exit ends one as the process dying would, and what its contexts ask for later is dropped.</summary>
         internal int Generation { get; private set; }
 
         internal bool IsCurrentThread
@@ -181,7 +181,6 @@ namespace Android.OS
     public class Handler : Java.Lang.Object
     {
         readonly Looper m_Looper;
-        readonly int m_Generation;
 
         /// <summary>Binds to the calling thread's looper, or to the main looper on any other thread.</summary>
         public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper)
@@ -191,20 +190,17 @@ namespace Android.OS
         public Handler(Looper looper)
         {
             m_Looper = looper;
-            m_Generation = looper.Generation;
         }
 
         public bool Post(Action action)
         {
-            return PostDelayed(action, 0);
+            m_Looper.Enqueue(action, 0, this);
+            return true;
         }
 
         public bool PostDelayed(Action action, long delayMillis)
         {
-            if (m_Generation == m_Looper.Generation)
-            {
-                m_Looper.Enqueue(action, delayMillis, this);
-            }
+            m_Looper.Enqueue(action, delayMillis, this);
             return true;
         }
 
