@@ -215,6 +215,9 @@ namespace ObveDex.Mobile.Communications
                 _CommInfo = orionInfo;
                 ConnectError = 0;
 
+                // The command thread keeps the sensor it started with, so one left from an
+                // earlier connection (a GNSS receiver's) is stopped before this one begins.
+                CommandThread.Abort();
                 CommandThread.Start();
                 Sensor.ConnectionStateChanged += connection_StateChanged;
 
