@@ -15,7 +15,7 @@ namespace AndroidHost
         const string Usage =
             "usage: AndroidHost [--sdcard DIR] [--files DIR] [--assets DIR] < commands\n" +
             "  --sdcard DIR  external storage (default ./sdcard)\n" +
-            "  --files DIR   the app's own files folder, its HOME (default ./files)\n" +
+            "  --files DIR   the app's own files folder, SpecialFolder.Personal (default ./files)\n" +
             "  --assets DIR  the app's assets (default: the Assets folder built beside the app)\n" +
             Session.Commands;
 

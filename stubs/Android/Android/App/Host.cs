@@ -134,7 +134,16 @@ namespace Android.App
             if (FilesDirectory != null)
             {
                 Directory.CreateDirectory(FilesDirectory);
-                System.Environment.SetEnvironmentVariable("HOME", FilesDirectory);
+                // SpecialFolder.Personal is $HOME/Documents here (empty while that folder is
+                // missing); a link there makes it the files folder, as it is on Android.
+                string home = Path.Combine(FilesDirectory, ".home");
+                string documents = Path.Combine(home, "Documents");
+                if (!Directory.Exists(documents))
+                {
+                    Directory.CreateDirectory(home);
+                    Directory.CreateSymbolicLink(documents, Path.GetFullPath(FilesDirectory));
+                }
+                System.Environment.SetEnvironmentVariable("HOME", home);
             }
             ResourceTable.Reset();
             HasExited = false;
