@@ -37,6 +37,7 @@ namespace AndroidHost
 
         readonly Stopwatch m_Clock = Stopwatch.StartNew();
         string m_Printed = string.Empty;
+        readonly HashSet<Activity> m_ActivitiesSeen = new HashSet<Activity>();
         int m_IntentsSeen;
         bool m_Told;
         TextView m_Focus;
@@ -475,6 +476,11 @@ namespace AndroidHost
         /// <summary>Toasts shown and intents sent to other apps since the last look.</summary>
         void TellEvents()
         {
+            // an activity that another one covered before the screen was next looked at
+            foreach (Activity started in Host.Activities.Where(a => m_ActivitiesSeen.Add(a) && a != Host.CurrentActivity))
+            {
+                Tell("activity: " + started.GetType().Name + " (covered at once)");
+            }
             foreach (string toast in Host.Toasts)
             {
                 Tell("toast: \"" + toast.Replace("\n", "\\n") + "\"");
