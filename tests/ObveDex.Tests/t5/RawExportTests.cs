@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.DataExchange;
+using ObveDex.Tests.App2;
+using Xunit;
+
+namespace ObveDex.Tests.T5
+{
+    /// <summary>
+    /// Job > Data I/O > Export, type Survey: the raw observations of a station set up on P1
+    /// (N 1000, E 2000, ground 50.000, instrument height 1.500) and oriented on P2 due north, as
+    /// DataExchangeExportView writes them: DataExchangeParam filled by SetDataExchangeParam, then
+    /// ExportHandler.
+    /// </summary>
+    [Collection("RawData settings")]
+    public class RawExportTests : IDisposable
+    {
+        private readonly AppJob job;
+
+        public RawExportTests()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            job = AppJob.Create();
+            job.Save("P1", 1000.0, 2000.0, 50.0);
+            job.Save("P2", 1100.0, 2000.0, 50.0);
+            // backsight on P2: 100 m level, read at 0°, target height 1.600
+            StationSetupTests.SetUpOnKnownPoint(job, "P1", "P2", 1.5, AppJob.Shot(0.0, 100.0, 0.1, 1.6));
+        }
+
+        public void Dispose()
+        {
+            job.Dispose();
+        }
+
+        private string[] Export(ExportFormat format)
+        {
+            string path = Path.Combine(Path.GetDirectoryName(job.DataCenter.JobInfo.LogFilePath), "out." + format);
+            DataExchangeParam param = new DataExchangeParam(job.DataCenter, path);
+            DataExchangeExportView.SetDataExchangeParam(ref param);
+            new ExportHandler(StreamType.File, path, format).Export(param);
+            return Encoding.GetEncoding("shift_jis").GetString(File.ReadAllBytes(path))
+                .Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        [Fact]
+        public void ApaRaw_GivesTheStationAndItsBacksightShot()
+        {
+            string[] lines = Export(ExportFormat.APA_Raw);
+            string[][] blocks = lines.Select(l => l.Split(',')).ToArray();
+            Assert.Equal(new[] { "A", "B", "C", "D", "E", "F", "Z" }, blocks.Select(f => f[0]));
+            Assert.Equal("02", blocks[0][1]);
+            // the station: point and instrument height
+            string[] d = blocks.Single(f => f[0] == "D");
+            Assert.Equal(new[] { "P1", "", "1.500" }, d.Skip(1).Take(3));
+            // the backsight on P2, face one: target height 1.600, HA 0°, zenith angle
+            // atan2(100, 0.1) = 89.94270° = 89°56'34", slope distance sqrt(100² + 0.1²) = 100.00005
+            string[] f1 = blocks.Single(f => f[0] == "F");
+            Assert.Equal(new[] { "P2", "", "1.600", "r9001", "0.0000", "89.5634", "100.000" }, f1.Skip(1).Take(7));
+            // every block ends with the checksum of the text before it
+            foreach (string line in lines)
+            {
+                Assert.Equal(State.CalcCkS(line.Substring(0, line.Length - 2)) + ",", line.Substring(line.Length - 2));
+            }
+        }
+    }
+}
