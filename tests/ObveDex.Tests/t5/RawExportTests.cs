@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -64,6 +65,30 @@ namespace ObveDex.Tests.T5
             {
                 Assert.Equal(State.CalcCkS(line.Substring(0, line.Length - 2)) + ",", line.Substring(line.Length - 2));
             }
+        }
+        [Fact]
+        public void SimaCrossSectionCoordinates_TakeOnlyThePointsOfTheCrossSectionSurvey()
+        {
+            // Survey > Cross-section > by coordinates: shots 10 m due east and 10 m due south, each
+            // 1.100 m above the axis on a 1.600 m target: K1 N 1000, E 2010 and K2 N 990, E 2000,
+            // both Z 51.500 + 1.100 - 1.600 = 51.000
+            var settings = new SurveyXSectionCoordSettingsView();
+            settings.OnInitialzeView();
+            settings.ViewAddString.Item = "K";
+            settings.DoWork();
+            var measureView = new SurveyXSectionCoordMeasureTSView(job.DataCenter, null, Tests2.SurveyTests.Target(1.6));
+            measureView.OnInitialzeView();
+            foreach (double bearing in new[] { 90.0, 180.0 })
+            {
+                measureView.OnManualMeasureCompleted(AppJob.Shot(bearing, 10.0, 1.1, 1.6));
+                measureView.OnButtonOKClick(null, EventArgs.Empty);
+            }
+
+            // P1 and P2, typed in, are left out
+            string[][] a01 = Export(ExportFormat.SIMA_CoordXSecMeasure).Where(l => l.StartsWith("A01,")).Select(l => l.Split(',')).ToArray();
+            Assert.Equal(new[] { "K1", "K2" }, a01.Select(f => f[2]));
+            Assert.Equal(new[] { 1000.0, 2010.0, 51.0 }, a01[0].Skip(3).Take(3).Select(v => double.Parse(v, CultureInfo.InvariantCulture)));
+            Assert.Equal(new[] { 990.0, 2000.0, 51.0 }, a01[1].Skip(3).Take(3).Select(v => double.Parse(v, CultureInfo.InvariantCulture)));
         }
     }
 }
