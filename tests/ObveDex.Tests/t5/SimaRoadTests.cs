@@ -43,6 +43,39 @@ namespace ObveDex.Tests.T5
             Directory.Delete(folder, true);
         }
 
+        private bool Import(string file)
+        {
+            DataExchangeImportView view = new DataExchangeImportView(jobLogic.DataCenter);
+            view.OnInitialzeView();
+            view.ViewImportFormat.Item = ImportFormat.SIMA_Road;
+            view.ViewImportFileName.Item = Path.GetFileName(file);
+            bool done = AppJob.Done(Task.Run(() => view.DoWork()));
+            Assert.Empty(view.ErrorInfoList);
+            return done;
+        }
+
+        [Fact]
+        public void SimaRoad_OfAnIPLineAlone_IsRefused_AndNoRoadIsLeft()
+        {
+            // an IP line (type 1) with no centre or main line to measure chainage along
+            string file = Path.Combine(JobLogic.GetFolderPath(ConstantData.AppPath), "road" + Guid.NewGuid().ToString("N") + ".sim");
+            File.WriteAllBytes(file, Encoding.GetEncoding("shift_jis").GetBytes(
+                "A00,\r\nA01,1,BP,0,0,0,\r\nA01,2,EP,100,0,0,\r\nA99,\r\n" +
+                "F00,1,1,IPONLY,1,\r\nB01,1,BP,\r\nB01,2,EP,\r\nF99,\r\n"));
+            try
+            {
+                AggregateException error = Assert.Throws<AggregateException>(() => Import(file));
+                Assert.Equal(ObveDex.Mobile.App.Properties.Resources.DataExchangeMessage_ImportNoData, error.InnerException.Message);
+                RoadSelectView roads = jobLogic.CreateRoadSelectView();
+                roads.OnInitialzeView();
+                Assert.Empty(roads.ViewRoadList);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void SimaRoad_ImportedCentreLine_IsExportedWithAStakeEveryPitch()
         {
@@ -65,12 +98,7 @@ namespace ObveDex.Tests.T5
                 "F99,\r\n"));
             try
             {
-                DataExchangeImportView view = new DataExchangeImportView(jobLogic.DataCenter);
-                view.OnInitialzeView();
-                view.ViewImportFormat.Item = ImportFormat.SIMA_Road;
-                view.ViewImportFileName.Item = Path.GetFileName(file);
-                Assert.True(AppJob.Done(Task.Run(() => view.DoWork())));
-                Assert.Empty(view.ErrorInfoList);
+                Assert.True(Import(file));
 
                 // Job > Design data: the imported road is picked for the job
                 RoadSelectView roads = jobLogic.CreateRoadSelectView();
