@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
 using ObveDex.Tests.App2;
+using ObveDex.Tests.Communications;
 using Xunit;
 
 namespace ObveDex.Tests.T5
@@ -47,19 +49,35 @@ namespace ObveDex.Tests.T5
         }
 
         [Fact]
-        public void ApaRaw_GivesTheStationAndItsBacksightShot()
+        public void ApaRaw_GivesTheStationWithItsBacksightAndSurveyShots()
         {
+            // Survey > Basic: A1 shot at 90°, 40 m level and 1.100 m up, target 1.600, saved
+            var measureView = new SurveyBasicMeasureView(job.DataCenter, null, TargetSetReg.ReadCurrent());
+            measureView.OnInitialzeView();
+            measureView.PointName.Item = "A1";
+            measureView.HeightTarget.Item = (Distance)1.6;
+            measureView.OnManualMeasureCompleted(AppJob.Shot(90.0, 40.0, 1.1, 1.6));
+            Assert.Equal(SurveyBasicRecordFlow.NextPage.SaveCoord, MockInstruments.Pump(measureView.RecordModule()));
+            var saveView = new SurveyBasicSaveCoordDataView(job.DataCenter);
+            Assert.True(saveView.Initialize(measureView.TSRawDataMeasured));
+            saveView.ViewPointName.Item = "A1";
+            Assert.True(AppJob.Done(saveView.DoWork()));
+
             string[] lines = Export(ExportFormat.APA_Raw);
             string[][] blocks = lines.Select(l => l.Split(',')).ToArray();
-            Assert.Equal(new[] { "A", "B", "C", "D", "E", "F", "Z" }, blocks.Select(f => f[0]));
+            Assert.Equal(new[] { "A", "B", "C", "D", "E", "F", "F", "Z" }, blocks.Select(f => f[0]));
             Assert.Equal("02", blocks[0][1]);
             // the station: point and instrument height
             string[] d = blocks.Single(f => f[0] == "D");
             Assert.Equal(new[] { "P1", "", "1.500" }, d.Skip(1).Take(3));
             // the backsight on P2, face one: target height 1.600, HA 0°, zenith angle
             // atan2(100, 0.1) = 89.94270° = 89°56'34", slope distance sqrt(100² + 0.1²) = 100.00005
-            string[] f1 = blocks.Single(f => f[0] == "F");
-            Assert.Equal(new[] { "P2", "", "1.600", "r9001", "0.0000", "89.5634", "100.000" }, f1.Skip(1).Take(7));
+            string[][] f = blocks.Where(b => b[0] == "F").ToArray();
+            Assert.Equal(new[] { "P2", "", "1.600", "r9001", "0.0000", "89.5634", "100.000" }, f[0].Skip(1).Take(7));
+            // then A1: zenith atan2(40, 1.1) = 88.42476° = 88°25'29", slope distance
+            // sqrt(40² + 1.1²) = 40.0151
+            Assert.Equal(new[] { "A1", "", "1.600" }, f[1].Skip(1).Take(3));
+            Assert.Equal(new[] { "90.0000", "88.2529", "40.015" }, f[1].Skip(5).Take(3));
             // every block ends with the checksum of the text before it
             foreach (string line in lines)
             {
