@@ -1,6 +1,8 @@
 using System;
 using ObveDex.Mobile.App;
+using Android.App;
 using ObveDex.Mobile.Common;
+using ObveDex.Mobile.Communications;
 using ObveDex.Tests.App2;
 using ObveDex.Tests.Tests2;
 using Xunit;
@@ -8,15 +10,15 @@ using Xunit;
 namespace ObveDex.Tests.T3
 {
     /// <summary>
-    /// Basic measure > Offset, from a station on P1 (N 1000, E 2000, ground 50.000, instrument
+    /// Survey tab (TS) screens, from a station on P1 (N 1000, E 2000, ground 50.000, instrument
     /// height 1.500) oriented on P2 due north, so that the instrument reads bearings.
     /// </summary>
-    [Collection("RawData settings")]
-    public class SurveyOffsetTests : IDisposable
+    [Collection("Instruments")]
+    public class SurveyTabTests : IDisposable
     {
         private readonly AppJob job = AppJob.Create();
 
-        public SurveyOffsetTests()
+        public SurveyTabTests()
         {
             job.Save("P1", 1000.0, 2000.0, 50.0);
             job.Save("P2", 1100.0, 2000.0, 50.0);
@@ -63,6 +65,39 @@ namespace ObveDex.Tests.T3
             Assert.Equal(1000.0, (double)coordinate.N, 6);
             Assert.Equal(2020.0, (double)coordinate.E, 6);
             Assert.Equal(51.0, (double)coordinate.Z, 6);
+        }
+
+        [Fact]
+        public void RemoteElevation_GivesTheHeightOfTheSightedPointAboveTheGroundAtThePrism()
+        {
+            // Survey > Remote > REM with the mock total station. The prism (1.600 m target) is
+            // measured; the telescope is then raised to a zenith angle of 1.2 rad, and the
+            // streamed angle gives the height above the ground at the prism:
+            // tan(pi/2 - 1.2) * HD - VD + 1.600, HD and VD those of the prism shot.
+            TSControl ts = StationCheckTests.ConnectMockTS();
+            var view = new SurveyRemoteREMMeasureView(job.DataCenter, ts, SurveyTests.Target(1.6));
+            MsrDistEventHandler edm = view.OnEdmDataReceived;
+            ts.MsrDistChanged += edm;
+            try
+            {
+                view.OnInitialzeView();
+                Assert.True(view.OnButtonMsrClick(null, EventArgs.Empty));
+                Assert.True(Host.RunUntil(() => view.BackupTSRawData.SlopeDistance != Distance.DataEmpty, 20000));
+                double sd = (double)view.BackupTSRawData.SlopeDistance, va = (double)view.BackupTSRawData.VerticalAngle;
+
+                Assert.True(ts.TurnTo(ts.MeasureAngleData.HA, (Angle)1.2));
+                Assert.True(Host.RunUntil(() => Math.Abs((double)ts.MeasureAngleData.VA - 1.2) < 1e-5, 5000));
+                view.OnAngleChanged();
+                double height = Math.Tan(Math.PI / 2 - 1.2) * sd * Math.Sin(va) - sd * Math.Cos(va) + 1.6;
+                int page = view.GetPageIndexFromPageType(MeasureDataTool.MeasurePageIndexType.PageAdd0);
+                Assert.Equal(height.ToString("0.000") + " m", view.MeasurePageList[page].DataList[1].TextData);
+                Assert.True(view.ButtonOK.Enabled);
+            }
+            finally
+            {
+                ts.MsrDistChanged -= edm;
+                Assert.True(ts.Disconnect());
+            }
         }
     }
 }
