@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using ObveDex.Mobile.App;
 using Android.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
+using ObveDex.Mobile.DBManager;
 using ObveDex.Tests.App2;
 using ObveDex.Tests.Tests2;
 using Xunit;
@@ -98,6 +100,65 @@ namespace ObveDex.Tests.T3
                 ts.MsrDistChanged -= edm;
                 Assert.True(ts.Disconnect());
             }
+        }
+        /// <summary>
+        /// Job > Road select > New, centre line by IP coordinates from BP to EP, then the road
+        /// picked again on the road list, which loads what was entered (the list's job logic
+        /// takes the job's DataCenter, which the pick fills in place).
+        /// </summary>
+        private void NewRoad(params (string Name, double N, double E)[] points)
+        {
+            DataCenter dataCenter = job.DataCenter;
+            var road = new RoadSelectNewView();
+            road.OnInitialzeView();
+            road.ViewRoadName.Item = "R1";
+            road.ViewPitch.Item = (Distance)20.0;
+            road.ViewHorizontalMethod.Item = HorizontalMethod.IPCoord;
+            Assert.True(road.Create(dataCenter));
+            var start = new RoadCenterLineInputBPCoordView(dataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(points[0].N, points[0].E, 0.0, points[0].Name);
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            foreach (var point in points.Skip(1))
+            {
+                var ip = new RoadCenterLineInputIPCoordView(dataCenter) { ID = 0, Index = -1 };
+                ip.OnInitialzeView();
+                ip.ViewCoordIP.Item = new SurveyCoordinate(point.N, point.E, 0.0, point.Name);
+                ip.ViewRadius.Item = (Distance)0.0;
+                Assert.True(AppJob.Done(ip.OnDoWork()));
+            }
+            DbAlignment alignment = DbAlignment.SearchDB(dataCenter.DBConnection, dataCenter.Horizontal.HorizontalID);
+            Assert.True(new RoadSelectView(new JobLogic(), dataCenter).DoWork(alignment, dataCenter.Horizontal));
+        }
+
+        [Fact]
+        public void RoadReference_GivesTheChainageAndWidthOfAMeasuredPoint_AndSavesIt()
+        {
+            // The road runs due north from BP (1000, 2010) to EP (1100, 2010). The point shot at
+            // (1030, 2015, 51.000) - 33.541 m at a bearing of atan(15/30) - lies at chainage
+            // 30.000, 5.000 m to the right of the centre line.
+            NewRoad(("BP", 1000.0, 2010.0), ("EP", 1100.0, 2010.0));
+            DataCenter dataCenter = job.DataCenter;
+            var logic = new StakeoutRoadPointLogic(dataCenter, CoordinateControl.StakeoutType.AsBuilt);
+            var measureView = new SurveyRoadRefMeasureTSView(dataCenter, null, SurveyTests.Target(1.6), logic);
+            measureView.OnInitialzeView();
+            measureView.OnManualMeasureCompleted(AppJob.Shot(Math.Atan2(15.0, 30.0) * 180.0 / Math.PI, Math.Sqrt(1125.0), 1.1, 1.6));
+            Assert.True(measureView.DoWork());
+
+            var resultView = new SurveyRoadRefResultView(logic);
+            resultView.OnInitialzeView();
+            Assert.Equal(new[] { "5.000 m", "30.000 m" }, resultView.ViewList.Skip(2).Take(2).Select(row => row.TextData));
+
+            var saveView = new SurveyRoadRefSaveCoordView(dataCenter, logic);
+            saveView.OnInitialzeView();
+            Assert.True(saveView.Initialize(logic.StakeoutInfo));
+            saveView.ViewPointName.Item = "RR1";
+            Assert.True(AppJob.Done(saveView.DoWork()));
+            Coordinate rr1 = job.Load("RR1").Coordinate;
+            Assert.Equal(1030.0, (double)rr1.N, 6);
+            Assert.Equal(2015.0, (double)rr1.E, 6);
+            Assert.Equal(51.0, (double)rr1.Z, 6);
         }
     }
 }
