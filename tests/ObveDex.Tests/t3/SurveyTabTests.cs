@@ -101,6 +101,7 @@ namespace ObveDex.Tests.T3
                 Assert.True(ts.Disconnect());
             }
         }
+
         /// <summary>
         /// Job > Road select > New, centre line by IP coordinates from BP to EP, then the road
         /// picked again on the road list, which loads what was entered (the list's job logic
@@ -159,6 +160,39 @@ namespace ObveDex.Tests.T3
             Assert.Equal(1030.0, (double)rr1.N, 6);
             Assert.Equal(2015.0, (double)rr1.E, 6);
             Assert.Equal(51.0, (double)rr1.Z, 6);
+        }
+
+        [Fact]
+        public void RoadCrossSection_RecordsEachShotByItsDistanceFromTheCentreLineAndHeight()
+        {
+            // Survey > Cross-section > Road > Add: a new section at chainage 30 on a road due north
+            // from BP (1000, 2010), its centre (1030, 2010). The shot at (1030, 2015, 51.000)
+            // - 33.541 m at a bearing of atan(15/30) - is recorded 5.000 m from the centre
+            // line at a height of 51.000, with its coordinate.
+            NewRoad(("BP", 1000.0, 2010.0), ("EP", 1100.0, 2010.0));
+            DataCenter dataCenter = job.DataCenter;
+            var sectionView = new DataEditXSecRoadXSecManagerEditView(dataCenter) { XRadialMeasurePntsID = -1 };
+            sectionView.OnInitialzeView();
+            sectionView.ViewXSectionName.Item = "S30";
+            sectionView.ViewAddDist.Item = (Distance)30.0;
+            Assert.True(sectionView.DoWork());
+            var section = new XSecRoadData(dataCenter);
+            section.SetupUserXSection(sectionView.XSection);
+
+            var measureView = new SurveyXSectionRoadMeasureView(dataCenter, null, SurveyTests.Target(1.6), section);
+            measureView.OnInitialzeView();
+            measureView.OnManualMeasureCompleted(AppJob.Shot(Math.Atan2(15.0, 30.0) * 180.0 / Math.PI, Math.Sqrt(1125.0), 1.1, 1.6));
+            string name = measureView.PointName.Item;
+            measureView.OnButtonOKClick(null, EventArgs.Empty);
+
+            XRadialMeasurePnts sectionPoints = Assert.Single(XRadialMeasureControl.GetXRadialMeasurePntsListFromDB(dataCenter));
+            Assert.Equal(30.0, (double)sectionPoints.CumulativeDist, 6);
+            XRadialMeasurePnt point = Assert.Single(XRadialTool.GetXRadialMeasurePntList(dataCenter, sectionPoints.CumulativeDist));
+            Assert.Equal(5.0, point.CLLength, 6);
+            Assert.Equal(51.0, point.Height, 6);
+            Coordinate coordinate = job.Load(name).Coordinate;
+            Assert.Equal(1030.0, (double)coordinate.N, 6);
+            Assert.Equal(2015.0, (double)coordinate.E, 6);
         }
     }
 }
