@@ -194,5 +194,54 @@ namespace ObveDex.Tests.T3
             Assert.Equal(1030.0, (double)coordinate.N, 6);
             Assert.Equal(2015.0, (double)coordinate.E, 6);
         }
+
+        [Fact]
+        public void AsBuiltWidthStake_GivesTheMeasuredPointsDifferenceFromTheDesignPoint()
+        {
+            // Survey > As-built > Width stake on a section made at chainage 30 of a road due
+            // north from BP (1000, 2010): the design point 5.000 m right of the centre
+            // (1030, 2010), 1.000 m above a centre height of 50.000, is (1030, 2015, 51.000).
+            // The point measured at (1030, 2015.2, 51.000) is 0.200 m wider, level, on the section.
+            NewRoad(("BP", 1000.0, 2010.0), ("EP", 1100.0, 2010.0));
+            DataCenter dataCenter = job.DataCenter;
+            var logic = new StakeoutRoadPointLogic(dataCenter, CoordinateControl.StakeoutType.AsBuilt);
+            var sectionView = new BaseXSectionUserSelectView(dataCenter);
+            sectionView.OnInitialzeView();
+            Assert.NotNull(sectionView.GetXSectionUserFromCumulativeDist((Distance)30.0));
+            logic.SetupUserXSection(sectionView.UserXSection);
+
+            var saved = new StakeoutRoadPointPrmIO();
+            saved.Read();
+            try
+            {
+                var pointView = new StakeoutRoadSelectPointView(dataCenter, logic);
+                pointView.SetInitialIndex(0);
+                pointView.OnInitialzeView();
+                logic.XSection = pointView.XSection;
+                pointView.SetupData();
+                pointView.SetStakeoutPoint(pointView.XSection);
+                pointView.SetStakeoutType(logic.XSection);
+                pointView.ViewStakeoutType.Item = RoadPlanXSectionInputPrmView.InputTypeT.W_H;
+                pointView.ViewRightLeft.Item = RightLeft.Right;
+                pointView.ViewWidth.Item = (Distance)5.0;
+                pointView.ViewCenterHeight.Item = (Distance)50.0;
+                pointView.ViewDiffHeight.Item = (Distance)1.0;
+                Assert.True(pointView.DoWork());
+            }
+            finally
+            {
+                saved.Write();
+            }
+
+            var measureView = new SurveyAsBuiltMeasureTSView(dataCenter, null, SurveyTests.Target(1.6), logic);
+            measureView.OnInitialzeView();
+            measureView.OnManualMeasureCompleted(AppJob.Shot(Math.Atan2(15.2, 30.0) * 180.0 / Math.PI, Math.Sqrt(30.0 * 30.0 + 15.2 * 15.2), 1.1, 1.6));
+            Assert.True(measureView.DoWork());
+            var resultView = new SurveyAsBuiltResultView(logic);
+            resultView.OnInitialzeView();
+            // The result's first rows: height, width and chainage differences.
+            Assert.Equal(new[] { "0.000 m", "0.200 m Right", "0.000 m" },
+                resultView.ViewList.Skip(1).Take(3).Select(row => row.TextData.Trim()));
+        }
     }
 }
