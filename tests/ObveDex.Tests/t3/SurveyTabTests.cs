@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using ObveDex.Mobile.App;
 using Android.App;
+using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.DBManager;
