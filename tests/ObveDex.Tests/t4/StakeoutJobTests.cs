@@ -1,0 +1,125 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
+using ObveDex.Tests.App2;
+using Xunit;
+
+namespace ObveDex.Tests.T4
+{
+    /// <summary>
+    /// Stakeout jobs that make their targets from reference points (division, corner, curve
+    /// offset): the target list made by the job's own screens, one target picked as its list
+    /// picks it, and a shot on it typed in as the measuring screen's manual entry takes it, from a
+    /// station set up on P1 (N 1000, E 2000, ground 50.000, instrument height 1.500) oriented on
+    /// P2 due north, so that the instrument reads bearings.
+    /// </summary>
+    [Collection("RawData settings")]
+    public class StakeoutJobTests : IDisposable
+    {
+        private readonly AppJob job = AppJob.Create();
+
+        public StakeoutJobTests()
+        {
+            job.Save("P1", 1000.0, 2000.0, 50.0);
+            job.Save("P2", 1100.0, 2000.0, 50.0);
+            StationSetupTests.SetUpOnKnownPoint(job, "P1", "P2", 1.5, AppJob.Shot(0.0, 100.0, 0.1, 1.6));
+        }
+
+        public void Dispose()
+        {
+            job.Dispose();
+        }
+
+        /// <summary>
+        /// Stakeout measuring screen on the picked target: a shot 0.030 m north, 0.040 m east and
+        /// 0.020 m above it (target height 1.600 on a 51.500 instrument axis), OK pressed, and
+        /// the result recorded as the result screen records it. Returns the measured offset.
+        /// </summary>
+        private Coordinate StakeOut(StakeoutInfo target, StakeoutAllLogic allData)
+        {
+            Coordinate t = target.TargetCoordinate.Coordinate;
+            double dn = (double)t.N + 0.03 - 1000.0, de = (double)t.E + 0.04 - 2000.0;
+            TSRawData shot = AppJob.Shot(Math.Atan2(de, dn) * 180.0 / Math.PI, Math.Sqrt(dn * dn + de * de),
+                (double)t.Z + 0.02 - 51.5 + 1.6, 1.6);
+
+            DataCenter dataCenter = job.DataCenter;
+            var logic = new StakeoutLogic(dataCenter) { StakeoutInfo = target };
+            var measureView = new StakeoutMeasureView(dataCenter, null, TargetSetReg.ReadCurrent(), logic);
+            measureView.SetCoordinate(target.TargetCoordinate);
+            measureView.HeightTarget.Item = shot.TargetHeight;
+            measureView.OnManualMeasureCompleted(shot);
+            Assert.True(AppJob.Done(measureView.DoWork()));
+            var resultView = new StakeoutResultView(logic);
+            resultView.OnInitialzeView();
+            Assert.True(resultView.DoWork(allData));
+            return logic.StakeoutInfo.CalcDiffCoordinate();
+        }
+
+        /// <summary>
+        /// The staked record the result screen writes to the job's log under the job's tag: the
+        /// target, the measured point and the offset, in the display unit.
+        /// </summary>
+        private void AssertLogged(string tag, Coordinate diff, double n, double e, double z)
+        {
+            Assert.Equal(0.03, (double)diff.N, 6);
+            Assert.Equal(0.04, (double)diff.E, 6);
+            Assert.Equal(0.02, (double)diff.Z, 6);
+            XElement record = XDocument.Parse(Log()).Root.Elements(tag).Last();
+            Assert.Equal(n.ToString("F3", CultureInfo.InvariantCulture) + " m", (string)record.Attribute("N"));
+            Assert.Equal(e.ToString("F3", CultureInfo.InvariantCulture) + " m", (string)record.Attribute("E"));
+            Assert.Equal(z.ToString("F3", CultureInfo.InvariantCulture) + " m", (string)record.Attribute("Z"));
+            Assert.Equal((n + 0.03).ToString("F3", CultureInfo.InvariantCulture) + " m", (string)record.Attribute("ON"));
+            Assert.Equal((e + 0.04).ToString("F3", CultureInfo.InvariantCulture) + " m", (string)record.Attribute("OE"));
+            Assert.Equal((z + 0.02).ToString("F3", CultureInfo.InvariantCulture) + " m", (string)record.Attribute("OZ"));
+            Assert.Equal("0.030 m", (string)record.Attribute("dN"));
+            Assert.Equal("0.040 m", (string)record.Attribute("dE"));
+            Assert.Equal("0.020 m", (string)record.Attribute("dZ"));
+        }
+
+        /// <summary>The job's log as it stands, read beside the open writer.</summary>
+        private string Log()
+        {
+            string path = Path.ChangeExtension(job.DataCenter.DBConnection.DBPath, ".log");
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        [Fact]
+        public void Division_DividesTheLineIntoEqualPartsAndStakesAnInnerPoint()
+        {
+            // A (N 1040, E 2000, Z 50) to B (N 1040, E 2080, Z 54) in 4 parts: A, three inner
+            // points 20 m apart rising 1 m each, and B. The first inner point is N 1040, E 2020,
+            // Z 51.
+            job.Save("A", 1040.0, 2000.0, 50.0);
+            job.Save("B", 1040.0, 2080.0, 54.0);
+            var logic = new StakeoutDivisionLineLogic(job.DataCenter);
+            logic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
+            var view = new StakeoutDivisionLineReferencePositionView(logic);
+            view.OnInitialzeView();
+            view.ViewPoint1Coord.Item = job.Load("A");
+            view.ViewPoint2Coord.Item = job.Load("B");
+            view.ViewDivisionWay.Item = BaseStakeoutDivisionLogic.Division_Way.Division;
+            view.ViewDivisionNum.Item = 4;
+            view.ViewOutsidePoint.Item = false;
+
+            Assert.True(view.DoWork(true));
+            Assert.Equal(5, logic.StakeoutInfos.Count);
+            Assert.Equal("A", logic.StakeoutInfos[0].TargetCoordinate.PointName);
+            Assert.Equal("B", logic.StakeoutInfos[4].TargetCoordinate.PointName);
+            StakeoutInfo inner = logic.StakeoutInfos[1];
+            Assert.Equal(1040.0, (double)inner.TargetCoordinate.Coordinate.N, 6);
+            Assert.Equal(2020.0, (double)inner.TargetCoordinate.Coordinate.E, 6);
+            Assert.Equal(51.0, (double)inner.TargetCoordinate.Coordinate.Z, 6);
+
+            Coordinate diff = StakeOut(inner, new StakeoutAllLogic(null, null, logic, null, null));
+            AssertLogged("StkDivisionData", diff, 1040.0, 2020.0, 51.0);
+        }
+    }
+}
