@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
+using ObveDex.Mobile.Common.Calculation;
 using ObveDex.Tests.App2;
 using Xunit;
 
@@ -120,6 +121,51 @@ namespace ObveDex.Tests.T4
 
             Coordinate diff = StakeOut(inner, new StakeoutAllLogic(null, null, logic, null, null));
             AssertLogged("StkDivisionData", diff, 1040.0, 2020.0, 51.0);
+        }
+
+        [Fact]
+        public void Corner_RoundsTheCornerWithAnArcAndStakesItsMiddlePoint()
+        {
+            // Corner C (N 1040, E 2020, Z 50), legs north to A (N 1060, Z 52) and east to
+            // B (E 2060, Z 50). A radius of 10 m touches the legs 10 m from C, at
+            // N 1050 E 2020 Z 51 and N 1040 E 2030 Z 50, about the centre N 1050 E 2030; in two
+            // parts the middle point lies on the bisector 10 m from the centre,
+            // N/E = centre - 10/sqrt(2), halfway in height, Z 50.5.
+            job.Save("A", 1060.0, 2020.0, 52.0);
+            job.Save("B", 1040.0, 2060.0, 50.0);
+            job.Save("C", 1040.0, 2020.0, 50.0);
+            var logic = new StakeoutCornerLogic(job.DataCenter);
+            logic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
+            var prmView = new StakeoutCornerPrmView(logic);
+            prmView.OnInitialzeView();
+            prmView.ViewCornerType.Item = StakeoutCornerLogic.CornerStyle.Curve;
+            prmView.ViewCurveStyle.Item = CornerCutOffCurveType.Radius;
+            prmView.ViewRadius.Item = (Distance)10.0;
+            prmView.ViewDivisionWay.Item = BaseStakeoutDivisionLogic.Division_Way.Division;
+            prmView.ViewDivisionNum.Item = 2;
+            Assert.True(prmView.DoWork());
+
+            var view = new StakeoutCornerReferencePositionView(logic);
+            view.OnInitialzeView();
+            view.ViewPointDefinition.Item = StakeoutCornerLogic.PointNumDefinition.Point3Definition;
+            view.ViewPoint1Coord.Item = job.Load("A");
+            view.ViewPoint2Coord.Item = job.Load("B");
+            view.ViewPoint3Coord.Item = job.Load("C");
+
+            Assert.True(view.DoWork());
+            Assert.Equal(3, logic.StakeoutInfos.Count);
+            Coordinate start = logic.StakeoutInfos[0].TargetCoordinate.Coordinate;
+            Assert.Equal(1050.0, (double)start.N, 6);
+            Assert.Equal(2020.0, (double)start.E, 6);
+            Assert.Equal(51.0, (double)start.Z, 6);
+            double middle = 10.0 / Math.Sqrt(2.0);
+            StakeoutInfo target = logic.StakeoutInfos[1];
+            Assert.Equal(1050.0 - middle, (double)target.TargetCoordinate.Coordinate.N, 6);
+            Assert.Equal(2030.0 - middle, (double)target.TargetCoordinate.Coordinate.E, 6);
+            Assert.Equal(50.5, (double)target.TargetCoordinate.Coordinate.Z, 6);
+
+            Coordinate diff = StakeOut(target, new StakeoutAllLogic(null, logic, null, null, null));
+            AssertLogged("StkCnrCurvData", diff, 1050.0 - middle, 2030.0 - middle, 50.5);
         }
     }
 }
