@@ -6,6 +6,7 @@ using System.Xml.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
+using ObveDex.Mobile.DBManager;
 using ObveDex.Tests.App2;
 using Xunit;
 
@@ -166,6 +167,50 @@ namespace ObveDex.Tests.T4
 
             Coordinate diff = StakeOut(target, new StakeoutAllLogic(null, logic, null, null, null));
             AssertLogged("StkCnrCurvData", diff, 1050.0 - middle, 2030.0 - middle, 50.5);
+        }
+
+        [Fact]
+        public void CurveOffset_PlacesTheTargetAlongTheArcAndBesideItOnItsGrade()
+        {
+            // A quarter circle of radius 20 turning right (clockwise) from S (N 1040, E 2000,
+            // Z 50) to F (N 1060, E 2020, Z 50 + 2pi) about the centre N 1040 E 2020: 10pi m long,
+            // rising 0.2 m a metre. 10 m along it the arc has turned 0.5 rad; 5 m to the right
+            // (towards the centre) the point lies 15 m from the centre:
+            // N 1040 + 15 sin 0.5, E 2020 - 15 cos 0.5, Z 50 + 10 x 0.2 = 52.
+            job.Save("S", 1040.0, 2000.0, 50.0);
+            job.Save("F", 1060.0, 2020.0, 50.0 + 2.0 * Math.PI);
+            var logic = new StakeoutCurveOffsetLogic(job.DataCenter);
+            logic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
+            var prmView = new StakeoutCurveOffsetPrmView(logic);
+            prmView.OnInitialzeView();
+            prmView.ViewCurvePrmWay.Item = CurvePrmWay.StartFinish_Radius;
+            prmView.ViewCurveDirection.Item = DirectionType.CW;
+            prmView.ViewRadius.Item = (Distance)20.0;
+            Assert.True(AppJob.Done(prmView.DoWork()));
+
+            var referenceView = new StakeoutCurveOffsetReferencePositionView(logic);
+            referenceView.OnInitialzeView();
+            referenceView.ViewStartPointCoord.Item = job.Load("S");
+            referenceView.ViewEndPointCoord.Item = job.Load("F");
+            Assert.True(AppJob.Done(referenceView.DoWork()));
+
+            var offsetView = new StakeoutOffsetPrmView(logic);
+            offsetView.OnInitialzeView();
+            offsetView.ViewLength.Item = (Distance)10.0;
+            offsetView.ViewRightLeft.Item = RightLeft.R;
+            offsetView.ViewWidth.Item = (Distance)5.0;
+            offsetView.ViewDimention.Item = true;
+            offsetView.ViewP1HeightConst.Item = false;
+            Assert.True(offsetView.DoWork(true));
+
+            double n = 1040.0 + 15.0 * Math.Sin(0.5), e = 2020.0 - 15.0 * Math.Cos(0.5);
+            StakeoutInfo target = offsetView.StakeoutInfo;
+            Assert.Equal(n, (double)target.TargetCoordinate.Coordinate.N, 6);
+            Assert.Equal(e, (double)target.TargetCoordinate.Coordinate.E, 6);
+            Assert.Equal(52.0, (double)target.TargetCoordinate.Coordinate.Z, 6);
+
+            Coordinate diff = StakeOut(target, new StakeoutAllLogic(null, null, null, logic, null));
+            AssertLogged("StkOfsLineData", diff, n, e, 52.0);
         }
     }
 }
