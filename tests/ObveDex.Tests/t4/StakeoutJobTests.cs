@@ -212,5 +212,75 @@ namespace ObveDex.Tests.T4
             Coordinate diff = StakeOut(target, new StakeoutAllLogic(null, null, null, logic, null));
             AssertLogged("StkOfsLineData", diff, n, e, 52.0);
         }
+
+        /// <summary>
+        /// Job > Road select > New: a straight road 200 m due north from BP (N 1000, E 2000),
+        /// pitch 20 m, by IP coordinates, then picked on the road list, which loads it.
+        /// </summary>
+        internal static void StraightRoad(AppJob job)
+        {
+            DataCenter dataCenter = job.DataCenter;
+            var road = new RoadSelectNewView();
+            road.OnInitialzeView();
+            road.ViewRoadName.Item = "R1";
+            road.ViewPitch.Item = (Distance)20.0;
+            road.ViewHorizontalMethod.Item = HorizontalMethod.IPCoord;
+            Assert.True(road.Create(dataCenter));
+            var start = new RoadCenterLineInputBPCoordView(dataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(1000, 2000, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            var end = new RoadCenterLineInputIPCoordView(dataCenter) { ID = 0, Index = -1 };
+            end.OnInitialzeView();
+            end.ViewCoordIP.Item = new SurveyCoordinate(1200, 2000, 0, "EP");
+            end.ViewRadius.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(end.OnDoWork()));
+            var list = new RoadSelectView(new JobLogic(), dataCenter);
+            list.OnInitialzeView();
+            list.ViewRoadSelect = list.ViewRoadList.Single();
+            Assert.True(list.DoWork());
+        }
+
+        /// <summary>The section select map's name field: a section through a centre-line point.</summary>
+        internal static XSection Section(AppJob job, string name)
+        {
+            var select = new BaseXSectionUserSelectView(job.DataCenter);
+            select.OnInitialzeView();
+            select.ViewXSectionName.Item = name;
+            Assert.True(select.CheckInputData());
+            return select.UserXSection;
+        }
+
+        [Fact]
+        public void Road_PlacesTheTargetBesideTheCentreLineAtTheSection()
+        {
+            // Section NO.2 lies 40 m along the road, at N 1040, E 2000; 10 m to the right (east)
+            // and 1.5 m above the centre (height 0, the road has no vertical alignment):
+            // N 1040, E 2010, Z 1.5. The section is picked by name on the section select map.
+            StraightRoad(job);
+            var logic = new StakeoutRoadPointLogic(job.DataCenter, CoordinateControl.StakeoutType.Road);
+            logic.SetupUserXSection(Section(job, "NO.2"));
+            var view = new StakeoutRoadSelectPointView(job.DataCenter, logic);
+            view.SetInitialIndex(0);
+            view.OnInitialzeView();
+            logic.XSection = view.XSection;
+            view.SetupData();
+            view.SetStakeoutPoint(view.XSection);
+            view.SetStakeoutType(logic.XSection);
+            view.ViewStakeoutType.Item = RoadPlanXSectionInputPrmView.InputTypeT.W_H;
+            view.ViewRightLeft.Item = RightLeft.R;
+            view.ViewWidth.Item = (Distance)10.0;
+            view.ViewDiffHeight.Item = (Distance)1.5;
+
+            Assert.True(view.DoWork());
+            StakeoutInfo target = logic.StakeoutInfo;
+            Assert.Equal(1040.0, (double)target.TargetCoordinate.Coordinate.N, 6);
+            Assert.Equal(2010.0, (double)target.TargetCoordinate.Coordinate.E, 6);
+            Assert.Equal(1.5, (double)target.TargetCoordinate.Coordinate.Z, 6);
+
+            Coordinate diff = StakeOut(target, new StakeoutAllLogic(null, null, null, null, logic));
+            AssertLogged("StkRoadData", diff, 1040.0, 2010.0, 1.5);
+        }
     }
 }
