@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
+using ObveDex.Mobile.Common.Calculation;
+using ObveDex.Tests.App2;
+using Xunit;
+
+namespace ObveDex.Tests.T4
+{
+    /// <summary>
+    /// Cogo jobs on points typed into a job made the way Job manager > New makes it, run through
+    /// the job's own screens in the order the screens run them, the result saved by the result
+    /// screen's Save tab (or, for the inverse, recorded to the job's log).
+    /// </summary>
+    [Collection("RawData settings")]
+    public class CogoJobTests : IDisposable
+    {
+        private readonly AppJob job = AppJob.Create();
+
+        public void Dispose()
+        {
+            job.Dispose();
+        }
+
+        /// <summary>The job's log as it stands, read beside the open writer.</summary>
+        private XElement LastLogged(string tag)
+        {
+            string path = Path.ChangeExtension(job.DataCenter.DBConnection.DBPath, ".log");
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                return XDocument.Load(stream).Root.Elements(tag).Last();
+            }
+        }
+
+        /// <summary>The result screen's Save tab: the first computed point saved under a name.</summary>
+        private SurveyCoordinate SaveResult(CogoLogic cogoLogic, CogoAllLogic allLogic, string name)
+        {
+            var view = new CogoSaveCoordView(job.DataCenter);
+            Assert.True(view.Initialize(cogoLogic));
+            view.ViewPointName.Item = name;
+            Assert.True(AppJob.Done(view.DoWork(cogoLogic, allLogic)));
+            return job.Load(name);
+        }
+
+        [Fact]
+        public void Inverse_GivesBearingDistancesAndGrade_OrTheAngleBetweenTwoPoints()
+        {
+            // P1 (N 1000, E 2000, Z 50) to P2 (N 1030, E 2040, Z 52): 50 m at a bearing of
+            // atan(40/30) = 53.1301° (53°07'48"), 2 m up, 50.040 m on the slope, a 4 % (1:25)
+            // grade; the result screen records them to the log.
+            job.Save("P1", 1000.0, 2000.0, 50.0);
+            job.Save("P2", 1030.0, 2040.0, 52.0);
+            job.Save("P3", 1100.0, 2000.0, 50.0);
+            var logic = new CogoAngleDistanceLogic(job.DataCenter);
+            var view = new CogoAngleDistanceAngleView(logic);
+            view.OnInitialzeView();
+            view.ViewAngleWay.Item = AngleWay.HA;
+            view.ViewCoordP1.Item = job.Load("P1");
+            view.ViewCoordP2.Item = job.Load("P2");
+
+            Assert.True(view.DoWork());
+            RdmResult result = logic.AngleDistResult_Ha;
+            Assert.Equal(Math.Atan2(40.0, 30.0), (double)result.rHa, 9);
+            Assert.Equal(50.0, (double)result.rHd, 6);
+            Assert.Equal(2.0, (double)result.rVd, 6);
+            Assert.Equal(Math.Sqrt(2504.0), (double)result.rSd, 6);
+            var resultView = new CogoAngleDistanceAngleResultView(job.DataCenter, logic);
+            resultView.OnInitialzeView();
+            Assert.True(resultView.DoWork());
+            XElement logged = LastLogged("CogoCd2Rw");
+            Assert.Equal("50.000 m", (string)logged.Attribute("RHD"));
+            Assert.Equal("2.000 m", (string)logged.Attribute("RVD"));
+            Assert.Equal("50.040 m", (string)logged.Attribute("RSD"));
+            Assert.Equal("53-07-'48\"", (string)logged.Attribute("RAZ"));
+            Assert.Equal("4.00 %", (string)logged.Attribute("SE"));
+            Assert.Equal("1:25.00", (string)logged.Attribute("RGD"));
+
+            // The angle at P1 from P3 (due north, 100 m) round to P2: 53.1301°.
+            view.ViewAngleWay.Item = AngleWay.dHA;
+            view.ViewCoordP2.Item = job.Load("P3");
+            view.ViewCoordP3.Item = job.Load("P2");
+            Assert.True(view.DoWork());
+            Assert.Equal(Math.Atan2(40.0, 30.0), (double)logic.AngleDistResult_dHa.dHa, 9);
+            Assert.Equal(100.0, (double)logic.AngleDistResult_dHa.HdP1ToP2, 6);
+            Assert.Equal(50.0, (double)logic.AngleDistResult_dHa.HdP1ToP3, 6);
+        }
+
+        [Fact]
+        public void AngleDistanceCoordinate_TurnsFromTheLineAndSavesThePoint()
+        {
+            // From P1 (N 1000, E 2000, Z 50), 30° right of the line to P2 (due north), 50 m away
+            // and 2 m up: N 1000 + 50 cos 30° = 1043.301, E 2000 + 50 sin 30° = 2025, Z 52.
+            job.Save("P1", 1000.0, 2000.0, 50.0);
+            job.Save("P2", 1100.0, 2000.0, 50.0);
+            var logic = new CogoAngleDistanceLogic(job.DataCenter);
+            var view = new CogoAngleDistanceCoordView(logic);
+            view.OnInitialzeView();
+            view.ViewAngleWay.Item = AngleWay.dHA;
+            view.ViewCoordP1.Item = job.Load("P1");
+            view.ViewCoordP2.Item = job.Load("P2");
+            Assert.True(view.DoWork());
+
+            var offsetView = new CogoAngleDistanceCoordOffsetPrmView(logic);
+            offsetView.OnInitialzeView();
+            offsetView.ViewOffsetdHA.Item = AppJob.Deg(30.0);
+            offsetView.ViewOffsetLength.Item = (Distance)50.0;
+            offsetView.ViewOffsetdHeight.Item = (Distance)2.0;
+            Assert.True(offsetView.DoWork());
+            var cogoLogic = new CogoLogic();
+            cogoLogic.SetCoordCalc(offsetView.CoordCalc, CogoLogic.CogoType.AngleDistanceCoord);
+
+            SurveyCoordinate saved = SaveResult(cogoLogic, new CogoAllLogic(null, logic, null, null, null), "Q1");
+            Assert.Equal(1000.0 + 50.0 * Math.Cos(Math.PI / 6), (double)saved.Coordinate.N, 3);
+            Assert.Equal(2025.0, (double)saved.Coordinate.E, 3);
+            Assert.Equal(52.0, (double)saved.Coordinate.Z, 3);
+        }
+    }
+}
