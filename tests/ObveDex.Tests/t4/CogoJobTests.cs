@@ -117,5 +117,47 @@ namespace ObveDex.Tests.T4
             Assert.Equal(2025.0, (double)saved.Coordinate.E, 3);
             Assert.Equal(52.0, (double)saved.Coordinate.Z, 3);
         }
+
+        [Fact]
+        public void LineOffset_PlacesThePointBesideTheLineBelowItsGradeAndSavesIt()
+        {
+            // L1-L2 runs due east for 100 m and rises 10 m. 30 m along it and 5 m to the right
+            // (south): N 995, E 2030; the line's grade there is 10 + 30 x 0.1 = 13, and the
+            // height screen puts the point 1 m below it: Z 12.
+            job.Save("L1", 1000.0, 2000.0, 10.0);
+            job.Save("L2", 1000.0, 2100.0, 20.0);
+            var logic = new StakeoutLineOffsetLogic(job.DataCenter);
+            logic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
+            var referenceView = new CogoLineOffsetReferencePositionView(logic);
+            referenceView.OnInitialzeView();
+            referenceView.ViewStartPointCoord.Item = job.Load("L1");
+            referenceView.ViewEndPointCoord.Item = job.Load("L2");
+            Assert.True(referenceView.DoWork());
+
+            var offsetView = new StakeoutOffsetPrmView(logic);
+            offsetView.OnInitialzeView();
+            offsetView.ViewLength.Item = (Distance)30.0;
+            offsetView.ViewRightLeft.Item = RightLeft.R;
+            offsetView.ViewWidth.Item = (Distance)5.0;
+            offsetView.ViewDimention.Item = true;
+            offsetView.ViewP1HeightConst.Item = false;
+            Assert.True(offsetView.DoWork(false));
+            Assert.Equal(Dimention.Three_Dimentiaon, logic.Dimention);
+
+            var heightView = new StakeoutOffsetPrmVDView(logic);
+            heightView.OnInitialzeView();
+            heightView.ViewSelectWayHeight.Item = RoadPlanXSectionInputPrmView.InputTypeT.W_H;
+            heightView.ViewRightLeft.Item = RightLeft.R;
+            heightView.ViewWidth.Item = (Distance)5.0;
+            heightView.ViewDiffHeight.Item = (Distance)(-1.0);
+            Assert.True(heightView.DoWork(false));
+            var cogoLogic = new CogoLogic();
+            cogoLogic.SetCoordCalc(heightView.StakeoutInfo.TargetCoordinate, CogoLogic.CogoType.OffsetLine);
+
+            SurveyCoordinate saved = SaveResult(cogoLogic, new CogoAllLogic(null, null, logic, null, null), "Q1");
+            Assert.Equal(995.0, (double)saved.Coordinate.N, 3);
+            Assert.Equal(2030.0, (double)saved.Coordinate.E, 3);
+            Assert.Equal(12.0, (double)saved.Coordinate.Z, 3);
+        }
     }
 }
