@@ -159,5 +159,35 @@ namespace ObveDex.Tests.T4
             Assert.Equal(2030.0, (double)saved.Coordinate.E, 3);
             Assert.Equal(12.0, (double)saved.Coordinate.Z, 3);
         }
+
+        [Fact]
+        public void RoadWidthStake_PlacesThePointBesideTheCentreLineAndSavesIt()
+        {
+            // The straight road due north from N 1000, E 2000; section NO.3 lies 60 m along it,
+            // and 8 m to its left (west) is N 1060, E 1992. The section is picked by name on the
+            // section select map, the width typed on the point screen.
+            StakeoutJobTests.StraightRoad(job);
+            var logic = new StakeoutRoadPointLogic(job.DataCenter, CoordinateControl.StakeoutType.EndStationMeasureOffset);
+            logic.SetupUserXSection(StakeoutJobTests.Section(job, "NO.3"));
+            var view = new CogoRoadSelectPointView(job.DataCenter, logic);
+            view.SetInitialIndex(0);
+            view.OnInitialzeView();
+            logic.XSection = view.XSection;
+            view.SetupData();
+            view.SetStakeoutPoint(view.XSection);
+            view.SetStakeoutType(logic.XSection);
+            view.ViewStakeoutType.Item = RoadPlanXSectionInputPrmView.InputTypeT.W;
+            view.ViewRightLeft.Item = RightLeft.L;
+            view.ViewWidth.Item = (Distance)8.0;
+            Assert.True(view.DoWork());
+            var cogoLogic = new CogoLogic();
+            cogoLogic.SetCoordCalc(logic.StakeoutInfo.TargetCoordinate, CogoLogic.CogoType.RoadWidthStake);
+
+            SurveyCoordinate saved = SaveResult(cogoLogic, new CogoAllLogic(null, null, null, logic, null), "W1");
+            Assert.Equal(1060.0, (double)saved.Coordinate.N, 3);
+            Assert.Equal(1992.0, (double)saved.Coordinate.E, 3);
+            // No station is set up, so the job works in plan: the point has no height.
+            Assert.False(saved.Coordinate.Z.HasValue);
+        }
     }
 }
