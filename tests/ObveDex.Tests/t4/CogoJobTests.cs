@@ -189,5 +189,40 @@ namespace ObveDex.Tests.T4
             // No station is set up, so the job works in plan: the point has no height.
             Assert.False(saved.Coordinate.Z.HasValue);
         }
+
+        [Fact]
+        public void RoadPosition_GivesTheChainageAndWidthOfAPointAndLogsThem()
+        {
+            // The straight road due north from N 1000, E 2000: X1 (N 1050, E 2006) lies 50 m
+            // along it (10 m past NO.2) and 6 m to its right (east). The result screen shows them
+            // and records them to the log under the road's start and end.
+            StakeoutJobTests.StraightRoad(job);
+            SurveyCoordinate x1 = job.Save("X1", 1050.0, 2006.0, 3.0);
+            var logic = new StakeoutRoadPointLogic(job.DataCenter, CoordinateControl.StakeoutType.LineOffset);
+            var list = new CogoRoadRefCoordPointSelectListView(job.DataCenter);
+            list.OnInitialzeView();
+            Assert.True(list.IsCalcOK(x1));
+            var cogoLogic = new CogoLogic();
+            cogoLogic.SetCoordCalc(x1, CogoLogic.CogoType.RoadRefWidthStake);
+
+            var result = new CogoRoadRefResultView(logic, cogoLogic.CoordCalcList[0]);
+            result.OnInitialzeView();
+            Assert.Equal("NO.2+10.000", result.ViewList[1].TextData);
+            Assert.Equal("6.000 m", result.ViewList[2].TextData);
+            Assert.Equal("50.000 m", result.ViewList[3].TextData);
+
+            // Record, then back to the point list, which closes the road's record in the log.
+            Assert.True(result.DoWork());
+            CogoRoadRefLogRecordTool.LogEnd(logic);
+            XElement road = LastLogged("CogoRefPt");
+            Assert.Equal("NO.0", (string)road.Attribute("BP"));
+            Assert.Equal("NO.10", (string)road.Attribute("EP"));
+            XElement point = road.Element("RefPtData");
+            Assert.Equal("X1", (string)point.Attribute("PN"));
+            Assert.Equal("NO.2+10.000", (string)point.Attribute("CP"));
+            Assert.Equal("2000.000 m", (string)point.Attribute("CPE"));
+            Assert.Equal("6.000 m", (string)point.Attribute("W"));
+            Assert.Equal("50.000 m", (string)point.Attribute("AD"));
+        }
     }
 }
