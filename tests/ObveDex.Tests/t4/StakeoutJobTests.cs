@@ -13,9 +13,9 @@ using Xunit;
 namespace ObveDex.Tests.T4
 {
     /// <summary>
-    /// Stakeout jobs that make their targets from reference points (division, corner, curve
-    /// offset): the target list made by the job's own screens, one target picked as its list
-    /// picks it, and a shot on it typed in as the measuring screen's manual entry takes it, from a
+    /// Stakeout jobs that make their targets from reference points or a road (division, corner,
+    /// curve offset, road point): the target made by the job's own screens, one picked as its
+    /// list picks it, and a shot on it typed in as the measuring screen's manual entry takes it, from a
     /// station set up on P1 (N 1000, E 2000, ground 50.000, instrument height 1.500) oriented on
     /// P2 due north, so that the instrument reads bearings.
     /// </summary>
