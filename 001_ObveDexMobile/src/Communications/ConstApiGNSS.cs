@@ -182,6 +182,9 @@ namespace ObveDex.Mobile.Communications
                 // The receiver reports latitude and longitude in radians and the height in metres.
                 var coordinates = positions.GetObservation<ICoordinateObservation>(ObservationType.Coordinate).Coordinates;
                 gnssRawData.SetCoordinate(coordinates.Latitude, coordinates.Longitude, coordinates.Height);
+                // The receiver applies the antenna height that SetAntennaHeight gave it, so its
+                // coordinate is the ground mark's, which the app turns into site coordinates.
+                gnssRawData.SetGroundCoordinate(coordinates.Latitude, coordinates.Longitude, coordinates.Height);
             }
             if (positions.HasObservation<SatellitesObservation>(ObservationType.Satellites))
             {
