@@ -1,0 +1,70 @@
+using System;
+using System.Linq;
+using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
+using ObveDex.Tests.App2;
+using Xunit;
+
+namespace ObveDex.Tests.T6
+{
+    /// <summary>
+    /// Utility tab jobs that need no instrument. A test that needs a package begins behind the
+    /// passcode check: it stores the package as an accepted code does (AuthCheck.UpdateRegistry)
+    /// and puts the one it found back.
+    /// </summary>
+    [Collection("Instruments")]
+    public class UtilityTests : IDisposable
+    {
+        private readonly AppJob job = AppJob.Create();
+        private readonly uint package = AppPackageTool.Package;
+
+        public void Dispose()
+        {
+            AuthCheck.UpdateRegistry((int)package);
+            job.Dispose();
+        }
+
+        [Fact]
+        public void ChangeInstrument_OffersTheChoiceByPackage_AndSavesTheStyle()
+        {
+            var saved = new ConnectInstrumnetStylePrmIO();
+            saved.Read();
+            try
+            {
+                // TS alone: TS is the only choice and nothing is saved.
+                AuthCheck.UpdateRegistry((int)AppPackage.TSBasic);
+                var view = new UtilityChangeInstrumentView();
+                view.OnInitialzeView();
+                Assert.Equal(new object[] { ConnectInstrumnetStyle.TS }, view.ViewConnectInstrumnetStyle.StackList.Select(item => item.Data));
+                Assert.False(view.DoWork());
+
+                // GNSS alone: GNSS is the only choice.
+                AuthCheck.UpdateRegistry((int)AppPackage.GNSSBasic);
+                view = new UtilityChangeInstrumentView();
+                view.OnInitialzeView();
+                Assert.Equal(new object[] { ConnectInstrumnetStyle.GNSS }, view.ViewConnectInstrumnetStyle.StackList.Select(item => item.Data));
+
+                // Both: TS and GNSS; picking the other one saves it and reports a change, and the
+                // app's GNSS mode follows it.
+                AuthCheck.UpdateRegistry((int)(AppPackage.TSBasic | AppPackage.GNSSBasic));
+                new ConnectInstrumnetStylePrmIO(ConnectInstrumnetStyle.TS).Write();
+                view = new UtilityChangeInstrumentView();
+                view.OnInitialzeView();
+                Assert.Equal(new object[] { ConnectInstrumnetStyle.TS, ConnectInstrumnetStyle.GNSS }, view.ViewConnectInstrumnetStyle.StackList.Select(item => item.Data));
+                Assert.Equal(ConnectInstrumnetStyle.TS, view.ViewConnectInstrumnetStyle.Item);
+                view.ViewConnectInstrumnetStyle.Item = ConnectInstrumnetStyle.GNSS;
+                Assert.True(view.DoWork());
+                Assert.True(ConnectInstrumnetStylePrmIO.IsGNSS);
+                // The same pick again is no change.
+                view = new UtilityChangeInstrumentView();
+                view.OnInitialzeView();
+                Assert.Equal(ConnectInstrumnetStyle.GNSS, view.ViewConnectInstrumnetStyle.Item);
+                Assert.False(view.DoWork());
+            }
+            finally
+            {
+                saved.Write();
+            }
+        }
+    }
+}
