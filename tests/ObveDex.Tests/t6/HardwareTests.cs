@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
@@ -56,6 +59,75 @@ namespace ObveDex.Tests.T6
             byCoordinate.ViewCoordinate.Item = job.Load("P3");
             Assert.True(AppJob.Done(byCoordinate.Rotate()));
             StationCheckTests.WaitForHA(ts, Math.PI / 2);
+        }
+            [Fact]
+        public void Hardware_TogglesAreSentToTheInstrument_AndSaved()
+        {
+            // The saved setting had auto-focus off (ConnectMockTS); switching it on sends it and
+            // saves it, the other flags left as they were.
+            var view = new HardwareControlMoterView(ts);
+            view.SetEvent();
+            try
+            {
+                Assert.NotNull(view.ViewAutoFocus);
+                Assert.False(view.ViewAutoFocus.Item);
+                view.ViewAutoFocus.Item = true;
+                Assert.True(ts.AutoFocusEnable);
+            }
+            finally
+            {
+                view.UnSetEvent();
+            }
+            var saved = new HardwarePrmIO();
+            saved.Read();
+            Assert.True(saved.AutoFocus);
+            Assert.False(saved.AutoLock);
+            Assert.False(saved.TrackLight);
+        }
+
+        [Fact]
+        public void Demo_ExpandsTheScriptsLoops_AndTurnsTheInstrumentByIt()
+        {
+            // An absolute turn to 30°, then a loop of two relative 10° turns: 30 + 2 x 10 = 50°.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            string file = Path.Combine(Path.GetTempPath(), "t6demo" + Guid.NewGuid().ToString("N") + ".scp");
+            File.WriteAllLines(file, new[]
+            {
+                "REM two steps", "TURN HA=30.0000 VA=90.0000", "WAIT 500", "LOOP 2", "TURN HA=+10.0000 SPEED=NORMAL", "WAIT 500", "LOOP END",
+            });
+            var script = new DemoScriptAnalysis();
+            var lines = new List<string>();
+            try
+            {
+                Assert.True(script.ReadScriptFile(file, ref lines));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            var run = new List<string>();
+            int errorLine = 0;
+            Assert.Equal(DemoScriptAnalysis.ErrType.Succeeded, script.AnalysisList(lines, ref run, ref errorLine));
+            Assert.Equal(new[]
+            {
+                "TURN HA=30.0000 VA=90.0000", "WAIT 500",
+                "TURN HA=+10.0000 SPEED=NORMAL", "WAIT 500", "TURN HA=+10.0000 SPEED=NORMAL", "WAIT 500",
+            }, run);
+
+            // Each line as the demo screen hands it on, on a worker thread while the UI thread
+            // runs (a relative turn starts from the last streamed angle): the keyword, then the
+            // rest with its space.
+            var control = new DemoControl(ts, false);
+            Assert.True(AppJob.Done(System.Threading.Tasks.Task.Run(() =>
+            {
+                foreach (string line in run)
+                {
+                    int space = line.IndexOf(' ');
+                    DemoCommand.CmdTblDemoCommand[line.Substring(0, space)].Invoke(control, line.Substring(space));
+                }
+                return true;
+            })));
+            StationCheckTests.WaitForHA(ts, 50.0 * Math.PI / 180.0);
         }
     }
 }
