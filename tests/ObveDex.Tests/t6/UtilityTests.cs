@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
@@ -64,6 +65,31 @@ namespace ObveDex.Tests.T6
             finally
             {
                 saved.Write();
+            }
+        }
+            [Fact]
+        public void RegisteredCodes_ListTheCodeFilesCodesInOrder_AndThePickedRowCarriesItsCode()
+        {
+            // Groups are flattened in document order; each row reads "code remark".
+            string folder = Path.Combine(Path.GetTempPath(), "t6codes" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Codes.xml"),
+                "<codeList><group name=\"road\"><code remark=\"kerb\">30</code><group name=\"edge\"><code remark=\"fence\">12</code></group></group>"
+                + "<note>skipped</note><code remark=\"pole\">7</code></codeList>");
+            string stored = RegistryMgr.GetValue<string>(@"Settings\CodeList", "FullPath", string.Empty);
+            try
+            {
+                new CodeListPrmIO { Path = folder, FileName = "Codes.xml" }.Write();
+                var view = new UtilityRegCodeView();
+                view.OnInitialzeView();
+                Assert.Equal(new[] { "30 kerb", "12 fence", "7 pole" }, view.ViewList.Select(row => row.TextMain));
+                // The code screen hands back the picked row's code as text.
+                Assert.Equal("12", view.ViewList[1].SelectItemData.Data.ToString());
+            }
+            finally
+            {
+                RegistryMgr.SetValue<string>(@"Settings\CodeList", "FullPath", stored);
+                Directory.Delete(folder, true);
             }
         }
     }
