@@ -44,8 +44,12 @@ namespace ObveDex.Tests.T6
         [Fact]
         public void Rotate_TurnsToAnAngleFromTheBacksight_AndToACoordinate()
         {
-            // HA 0 on the backsight: 10° entered is 10° + 53.1301° = 63.1301° on the circle.
-            new AnglePrmIO { H0Direction = AngleH0Direction.BackSight }.Write();
+            // Initial settings > Angle: HA 0 on the backsight, so 10° entered is 10° + 53.1301°
+            // = 63.1301° on the circle.
+            var angleTab = new InitSettAngleTSView();
+            angleTab.OnInitialzeView();
+            angleTab.ViewHorizontal.SelectItemData.Data = AngleH0Direction.BackSight;
+            angleTab.DoWork();
             var byAngle = new UtilityRotateAngleView(job.DataCenter, ts);
             byAngle.OnInitialzeView();
             byAngle.ViewHA.Item = (Angle)(10.0 * Math.PI / 180.0);
