@@ -23,12 +23,32 @@ namespace ObveDex.Tests.T6
         }
 
         [Fact]
-        public void SkyPlot_ListsTheSatellitesAboveTheMask_AndMapsThemAll()
+        public void SkyPlot_ListsTheSatellitesAboveTheMaskSet_AndMapsThemAll()
+        {
+            var before = new MeasureSettingGNSSPrmIO();
+            before.Read();
+            try
+            {
+                SkyPlot();
+            }
+            finally
+            {
+                before.WriteLimit();
+            }
+        }
+
+        private static void SkyPlot()
         {
             MockInstruments.Offer(typeof(SensorManagerGNSS), typeof(Brimeto.Ssi.Driver.MockGnss.MockDriver));
             var gnss = new GNSSControl(GNSSControl.GNSSType.Mock);
             gnss.Activity = new Activity();
             Assert.True(MockInstruments.Pump(gnss.AutoConnect(new TSControl.TInitializeOrionInfo())));
+            // Measure settings > Limits: a 30° elevation mask.
+            var limits = new MeasureSettingGNSSLimitView();
+            limits.OnInitialzeView();
+            limits.ViewVerticalMask.Item = 30;
+            var saving = limits.DoWork();
+            Assert.True(Host.RunUntil(() => saving.IsCompleted, 10000));
             var list = new HardwareControlSkyPlotListView(gnss);
             list.OnInitialzeView();
             var map = new HardwareControlSkyPlotMapView(gnss);
@@ -56,11 +76,9 @@ namespace ObveDex.Tests.T6
                 Assert.True(gnss.Disconnect());
             }
 
-            // The list keeps those at or above the 15° elevation mask (the default), QZSS L1/L2 aside.
-            var mask = new MeasureSettingGNSSPrmIO();
-            mask.Read();
+            // The list keeps those at or above the mask, QZSS L1/L2 aside; the map keeps all.
             var listed = satellites.Where(s => s.SatelliteType != SatelliteType.QZSS_L1 && s.SatelliteType != SatelliteType.QZSS_L2
-                && s.Elevation >= mask.LimitVerticalMask * Math.PI / 180.0).ToList();
+                && s.Elevation >= 30.0 * Math.PI / 180.0).ToList();
             Assert.Equal(listed.Select(s => s.SatelliteType + " " + s.Number), list.ViewList.Select(row => row.TextMain));
             Assert.Equal(satellites.Count, map.SkyPlotDatas.Count);
         }
