@@ -8,8 +8,10 @@ namespace ObveDex.Mobile.App
     {
         Other = 0,
         Station = Other,
-        Outside = Other,
         XSection = 1,
         Left = XSection,
+        // The width/level measuring view's name for the instrument on the section: the backsight
+        // is its own foot, the instrument height is taken off, and the on-section side rule applies.
+        Outside = XSection,
     }
 }
