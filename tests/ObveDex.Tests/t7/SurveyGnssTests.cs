@@ -8,7 +8,7 @@ using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
 using Xunit;
 
-namespace ObveDex.Tests.T3
+namespace ObveDex.Tests.T7
 {
     /// <summary>GNSS Survey > Basic with the mock receiver, in a job made by the job-create screen.</summary>
     [Collection("Instruments")]
@@ -40,6 +40,7 @@ namespace ObveDex.Tests.T3
             try
             {
                 // The job-create screen gives a new job its (empty) coordinate transformation.
+                job.DataCenter.JobInfo.CoordinateSystemNo = 9;
                 job.DataCenter.TransCoordData = new TransCoordData();
                 job.DataCenter.TransCoordData.SetCalcParameter();
                 var view = new SurveyBasicMeasureGNSSView(job.DataCenter, gnss);
@@ -60,11 +61,19 @@ namespace ObveDex.Tests.T3
                 Assert.True(view.OnButtonMsrClick(null, EventArgs.Empty));
                 view.GNSSMeasureStatus = BaseMeasureGNSSView.GNSSMsrStatus.Measureing;
 
-                var coordinates = new CoordinateControl(job.DataCenter);
-                Assert.True(Host.RunUntil(() => coordinates.SearchCoordinateByName("G1").Count > 0, 20000));
-                Assert.Equal(BaseMeasureGNSSView.GNSSMsrStatus.Compleated, view.GNSSMeasureStatus);
+                // Once the record is stored the view tells the screen (MeasureAndRecord), which
+                // sets the next point name, and starts positioning for the next point.
+                GNSSRawData measured = null;
+                view.MeasureAndRecord += (sender, e) =>
+                {
+                    measured = new GNSSRawData();
+                    measured.Copy(view.GNSSRawDataMeasured);
+                    view.SetDefualtMeasurePointName();
+                };
+                Assert.True(Host.RunUntil(() => measured != null, 20000));
+                Assert.Equal(BaseMeasureGNSSView.GNSSMsrStatus.PreMeasureing, view.GNSSMeasureStatus);
+                Assert.Equal("G2", view.PointName.Item);
 
-                GNSSRawData measured = view.GNSSRawDataMeasured;
                 double? north = null, scale = null;
                 Assert.True(CoordinateManager.GetInstance().Examination_BLtoXY(job.DataCenter.JobInfo.CoordinateSystemNo,
                     (double)measured.PositionGroundLatitude, (double)measured.PositionGroundLongitude, out double n, out double e, ref north, ref scale));
