@@ -346,9 +346,9 @@ namespace MelteRex.Droid
             {
                 return;
             }
-            // Tilt is drawn only while ConnectionState is Connecting; any other state leaves the
+            // Tilt is drawn only while ConnectionState is Connected; any other state leaves the
             // display unchanged.
-            if (TSControl.ConnectionState == TSControl.TConnectionState.Connecting)
+            if (TSControl.ConnectionState == TSControl.TConnectionState.Connected)
             {
                 m_Option = m_SwitchCorrption.Checked ? String.Empty : "(OFF)";
 
