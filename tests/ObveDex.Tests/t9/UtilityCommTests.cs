@@ -70,6 +70,60 @@ namespace ObveDex.Tests.T9
             }
         }
 
+        [Fact]
+        public void GNSSCommSettings_MockConnectsTheReceiver()
+        {
+            StartApp();
+            try
+            {
+                MockInstruments.Offer(typeof(SensorManagerGNSS), typeof(Brimeto.Ssi.Driver.MockGnss.MockDriver));
+                PickMock(typeof(UtilityCommunicationGNSSActivity));
+                var app = (BaseApplication)Host.Application;
+                Assert.True(Host.RunUntil(() => app.GNSSControl != null, 20000));
+                Assert.Equal(TSControl.TConnectionState.Connected, app.GNSSControl.ConnectionState);
+            }
+            finally
+            {
+                StopApp();
+            }
+        }
+
+        /// <summary>
+        /// GNSS Utility > Calibration with the mock receiver: the menu offers the tilt sensor
+        /// calibration alone (the IMU one needs antenna 610), whose screen opens at its first step
+        /// with OK to start. The calibration itself can't run on the mock, which offers no
+        /// calibration feature: OK then waits for a Confirm step that never comes.
+        /// </summary>
+        [Fact]
+        public void GNSSCalibration_OpensTheTiltSensorCalibrationScreen()
+        {
+            StartApp();
+            try
+            {
+                MockInstruments.Offer(typeof(SensorManagerGNSS), typeof(Brimeto.Ssi.Driver.MockGnss.MockDriver));
+                PickMock(typeof(UtilityCommunicationGNSSActivity));
+                var app = (BaseApplication)Host.Application;
+                Assert.True(Host.RunUntil(() => app.GNSSControl != null, 20000));
+
+                var intent = new Intent(Host.Application, typeof(UtilityCalibrationSubMenuActivity));
+                intent.AddFlags(ActivityFlags.NewTask);
+                Host.Application.StartActivity(intent);
+                Assert.True(Host.RunUntil(() => Host.CurrentActivity is UtilityCalibrationSubMenuActivity && Host.Find("Frag_BaseDependOS_ListView") != null, 5000));
+                var menu = (ListView)Host.Find("Frag_BaseDependOS_ListView");
+                Assert.Equal(new[] { AppResources.UtilityTiltSensorCalibration_Title },
+                    Host.Views(menu).OfType<TextView>().Where(t => Host.IdName(t) == "textview_main").Select(t => t.Text));
+
+                Assert.True(Host.PickItem(menu, 0));
+                Assert.True(Host.RunUntil(() => Host.Find("buttonOK") != null, 5000));
+                Assert.True(Host.Find("buttonOK").Enabled);
+                Assert.False(Host.Find("buttonCancel").Enabled);
+            }
+            finally
+            {
+                StopApp();
+            }
+        }
+
         private static void SetField(object target, string name, object value)
         {
             typeof(MockSimulatorBase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
