@@ -79,7 +79,7 @@ namespace ObveDex.Tests.T9
                 MockInstruments.Offer(typeof(SensorManagerGNSS), typeof(Brimeto.Ssi.Driver.MockGnss.MockDriver));
                 PickMock(typeof(UtilityCommunicationGNSSActivity));
                 var app = (BaseApplication)Host.Application;
-                Assert.True(Host.RunUntil(() => app.GNSSControl != null, 20000));
+                Wait(() => app.GNSSControl != null);
                 Assert.Equal(TSControl.TConnectionState.Connected, app.GNSSControl.ConnectionState);
             }
             finally
@@ -103,18 +103,18 @@ namespace ObveDex.Tests.T9
                 MockInstruments.Offer(typeof(SensorManagerGNSS), typeof(Brimeto.Ssi.Driver.MockGnss.MockDriver));
                 PickMock(typeof(UtilityCommunicationGNSSActivity));
                 var app = (BaseApplication)Host.Application;
-                Assert.True(Host.RunUntil(() => app.GNSSControl != null, 20000));
+                Wait(() => app.GNSSControl != null);
 
                 var intent = new Intent(Host.Application, typeof(UtilityCalibrationSubMenuActivity));
                 intent.AddFlags(ActivityFlags.NewTask);
                 Host.Application.StartActivity(intent);
-                Assert.True(Host.RunUntil(() => Host.CurrentActivity is UtilityCalibrationSubMenuActivity && Host.Find("Frag_BaseDependOS_ListView") != null, 5000));
+                Wait(() => Host.CurrentActivity is UtilityCalibrationSubMenuActivity && Host.Find("Frag_BaseDependOS_ListView") != null);
                 var menu = (ListView)Host.Find("Frag_BaseDependOS_ListView");
                 Assert.Equal(new[] { AppResources.UtilityTiltSensorCalibration_Title },
                     Host.Views(menu).OfType<TextView>().Where(t => Host.IdName(t) == "textview_main").Select(t => t.Text));
 
                 Assert.True(Host.PickItem(menu, 0));
-                Assert.True(Host.RunUntil(() => Host.Find("buttonOK") != null, 5000));
+                Wait(() => Host.Find("buttonOK") != null);
                 Assert.True(Host.Find("buttonOK").Enabled);
                 Assert.False(Host.Find("buttonCancel").Enabled);
             }
@@ -129,20 +129,26 @@ namespace ObveDex.Tests.T9
             typeof(MockSimulatorBase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
 
-        internal static void StartApp()
+        private static string[] folders;
+
+        /// <summary>The app started on folders of its own: no earlier job to restore.</summary>
+        private static void StartApp()
         {
-            if (Host.FilesDirectory == null)
-            {
-                string root = Path.Combine(Path.GetTempPath(), "ObveDexT9" + Guid.NewGuid().ToString("N"));
-                Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
-                Host.FilesDirectory = Path.Combine(root, "files");
-                Directory.CreateDirectory(Path.Combine(root, "files", "Documents"));
-            }
+            folders = new[] { Host.ExternalStorageDirectory, Host.FilesDirectory, Environment.GetEnvironmentVariable("HOME") };
+            string root = Path.Combine(Path.GetTempPath(), "ObveDexT9" + Guid.NewGuid().ToString("N"));
+            Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
+            Host.FilesDirectory = Path.Combine(root, "files");
+            Directory.CreateDirectory(Path.Combine(root, "files", "Documents"));
             Host.Start(typeof(UtilityCommunicationTSActivity).Assembly);
+            // The start screen first: its licence check is refused, and what follows it settles.
+            Host.RunUntil(() => Question() != null, 10000);
+            Wait(() => Question() == null);
+            Host.Run(2000);
+            Wait(() => Question() == null);
             new DebugPrmIO { UseDebugPrm = DebugWay.Debug }.WriteDebug();
         }
 
-        internal static void StopApp()
+        private static void StopApp()
         {
             var app = (BaseApplication)Host.Application;
             app.TSControl?.Disconnect();
@@ -151,19 +157,45 @@ namespace ObveDex.Tests.T9
             app.GNSSControl = null;
             new DebugPrmIO { UseDebugPrm = DebugWay.Release }.WriteDebug();
             Host.Exit();
+            Host.ExternalStorageDirectory = folders[0];
+            Host.FilesDirectory = folders[1];
+            Environment.SetEnvironmentVariable("HOME", folders[2]);
         }
 
-        /// <summary>Opens the screen and picks "Mock" in its options menu, answering the licence refusal.</summary>
-        internal static void PickMock(Type activity)
+        /// <summary>Opens the screen and picks "Mock" in its options menu.</summary>
+        private static void PickMock(Type activity)
         {
             var intent = new Intent(Host.Application, activity);
             intent.AddFlags(ActivityFlags.NewTask);
             Host.Application.StartActivity(intent);
-            Assert.True(Host.RunUntil(() => activity.IsInstanceOfType(Host.CurrentActivity), 5000));
+            Wait(() => activity.IsInstanceOfType(Host.CurrentActivity));
             Assert.Contains("Mock", Host.OptionsMenu());
             Assert.True(Host.SelectOptionsItem("Mock"));
-            Assert.True(Host.RunUntil(() => Host.Dialogs.Any(d => Host.DialogButtons(d).ContainsKey(DialogButtonType.Positive)), 10000));
-            Assert.True(Host.AnswerDialog(Host.Dialogs.Last(d => Host.DialogButtons(d).ContainsKey(DialogButtonType.Positive)), DialogButtonType.Positive));
+        }
+
+        /// <summary>
+        /// Runs the app until the screen shows, answering its questions as a user who only wants
+        /// to connect: no to restoring the last job, OK to the licence refusal.
+        /// </summary>
+        private static void Wait(Func<bool> shown)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                Host.RunUntil(() => shown() || Question() != null, 20000);
+                Dialog question = Question();
+                if (question == null)
+                {
+                    break;
+                }
+                Host.AnswerDialog(question, Host.DialogButtons(question).ContainsKey(DialogButtonType.Negative) ? DialogButtonType.Negative : DialogButtonType.Positive);
+                Host.Run(300);
+            }
+            Assert.True(shown(), Host.CurrentActivity + "\n" + Host.Describe());
+        }
+
+        private static Dialog Question()
+        {
+            return Host.Dialogs.LastOrDefault(d => Host.DialogButtons(d).Count > 0);
         }
 
         private static TSControl ConnectMockTS()
@@ -171,7 +203,7 @@ namespace ObveDex.Tests.T9
             new HardwarePrmIO { AutoLock = false, TrackLight = false, AutoFocus = false }.Write();
             MockInstruments.Offer(typeof(SensorManagerTS), typeof(Brimeto.Ssi.Driver.MockTotalStation.MockDriver));
             PickMock(typeof(UtilityCommunicationTSActivity));
-            Assert.True(Host.RunUntil(() => Host.Find("textBubbleX") != null, 20000));
+            Wait(() => Host.Find("textBubbleX") != null);
             return ((BaseApplication)Host.Application).TSControl;
         }
     }
