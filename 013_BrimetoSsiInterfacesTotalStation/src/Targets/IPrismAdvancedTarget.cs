@@ -34,7 +34,7 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         /// </summary>
         AutoLock = Autolock,
         Fine = FineLock,
-        Searching = Searchlock
+        Searching = Autolock
     }
 
     /// <summary>

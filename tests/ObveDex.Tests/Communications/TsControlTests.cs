@@ -8,15 +8,10 @@ namespace ObveDex.Tests.Communications
     [Collection("Instruments")]
     public class TsControlTests
     {
-        /// <summary>
-        /// The simulated prism offers no autolock, so the hardware setting AutoLock is turned off
-        /// first, as a user of such an instrument does.
-        /// </summary>
         [Fact]
         public void TSControl_ConnectsToTheMockTotalStation_AndMeasuresADistance()
         {
             var activity = MockInstruments.Start();
-            new HardwarePrmIO { AutoLock = false, TrackLight = false, AutoFocus = false }.Write();
             MockInstruments.Offer(typeof(SensorManagerTS), typeof(Brimeto.Ssi.Driver.MockTotalStation.MockDriver));
 
             // As Utility.SetMockInstance makes it.

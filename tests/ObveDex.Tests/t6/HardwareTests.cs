@@ -67,16 +67,16 @@ namespace ObveDex.Tests.T6
             [Fact]
         public void Hardware_TogglesAreSentToTheInstrument_AndSaved()
         {
-            // The saved setting had auto-focus off (ConnectMockTS); switching it on sends it and
-            // saves it, the other flags left as they were.
+            // Switching auto-focus over sends it and saves it, the other flags left as they were.
             var view = new HardwareControlMoterView(ts);
             view.SetEvent();
+            bool focus;
             try
             {
                 Assert.NotNull(view.ViewAutoFocus);
-                Assert.False(view.ViewAutoFocus.Item);
-                view.ViewAutoFocus.Item = true;
-                Assert.True(ts.AutoFocusEnable);
+                focus = !view.ViewAutoFocus.Item;
+                view.ViewAutoFocus.Item = focus;
+                Assert.Equal(focus, ts.AutoFocusEnable);
             }
             finally
             {
@@ -84,9 +84,9 @@ namespace ObveDex.Tests.T6
             }
             var saved = new HardwarePrmIO();
             saved.Read();
-            Assert.True(saved.AutoFocus);
-            Assert.False(saved.AutoLock);
-            Assert.False(saved.TrackLight);
+            Assert.Equal(focus, saved.AutoFocus);
+            Assert.Equal(hardware.AutoLock, saved.AutoLock);
+            Assert.Equal(hardware.TrackLight, saved.TrackLight);
         }
 
         [Fact]

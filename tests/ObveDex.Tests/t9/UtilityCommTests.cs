@@ -200,7 +200,6 @@ namespace ObveDex.Tests.T9
 
         private static TSControl ConnectMockTS()
         {
-            new HardwarePrmIO { AutoLock = false, TrackLight = false, AutoFocus = false }.Write();
             MockInstruments.Offer(typeof(SensorManagerTS), typeof(Brimeto.Ssi.Driver.MockTotalStation.MockDriver));
             PickMock(typeof(UtilityCommunicationTSActivity));
             Wait(() => Host.Find("textBubbleX") != null);

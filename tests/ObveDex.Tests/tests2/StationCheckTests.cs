@@ -33,13 +33,11 @@ namespace ObveDex.Tests.Tests2
         }
 
         /// <summary>
-        /// The mock total station connected as the TS comm screen connects the simulator (no
-        /// autolock, track light or autofocus on the simulated prism), its angles streaming as
-        /// the measuring screens have them.
+        /// The mock total station connected as the TS comm screen connects the simulator, its
+        /// angles streaming as the measuring screens have them.
         /// </summary>
         internal static TSControl ConnectMockTS()
         {
-            new HardwarePrmIO { AutoLock = false, TrackLight = false, AutoFocus = false }.Write();
             MockInstruments.Offer(typeof(SensorManagerTS), typeof(Brimeto.Ssi.Driver.MockTotalStation.MockDriver));
             TSControl ts = Utility.SetMockInstance();
             ts.Activity = new Activity();
