@@ -129,6 +129,7 @@ namespace MelteRex.Droid
             // The mock type needs no physical device, which is why no Bluetooth device is supplied
             // in the connect info.
             GNSSControl gnssControl = new GNSSControl(GNSSControl.GNSSType.MockGNSS);
+            gnssControl.Activity = this.Activity;
             TSControl.TInitializeOrionInfo info = new TSControl.TInitializeOrionInfo();
             info.cBluetoothDevice = null;
 

@@ -132,7 +132,7 @@ namespace ObveDex.Tests.T9
         private static string[] folders;
 
         /// <summary>The app started on folders of its own: no earlier job to restore.</summary>
-        private static void StartApp()
+        internal static void StartApp()
         {
             folders = new[] { Host.ExternalStorageDirectory, Host.FilesDirectory, Environment.GetEnvironmentVariable("HOME") };
             string root = Path.Combine(Path.GetTempPath(), "ObveDexT9" + Guid.NewGuid().ToString("N"));
@@ -148,7 +148,7 @@ namespace ObveDex.Tests.T9
             new DebugPrmIO { UseDebugPrm = DebugWay.Debug }.WriteDebug();
         }
 
-        private static void StopApp()
+        internal static void StopApp()
         {
             var app = (BaseApplication)Host.Application;
             app.TSControl?.Disconnect();
@@ -163,7 +163,7 @@ namespace ObveDex.Tests.T9
         }
 
         /// <summary>Opens the screen and picks "Mock" in its options menu.</summary>
-        private static void PickMock(Type activity)
+        internal static void PickMock(Type activity)
         {
             var intent = new Intent(Host.Application, activity);
             intent.AddFlags(ActivityFlags.NewTask);
@@ -177,7 +177,7 @@ namespace ObveDex.Tests.T9
         /// Runs the app until the screen shows, answering its questions as a user who only wants
         /// to connect: no to restoring the last job, OK to the licence refusal.
         /// </summary>
-        private static void Wait(Func<bool> shown)
+        internal static void Wait(Func<bool> shown)
         {
             for (int i = 0; i < 10; i++)
             {
