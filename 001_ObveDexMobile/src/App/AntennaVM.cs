@@ -57,6 +57,7 @@ namespace ObveDex.Mobile.App
             new AntennaVM(Antenna_ID.SP80, "SP80", 0.0846,"CV"),
             new AntennaVM(Antenna_ID.SP85, "SP85", 0.0846,"CV"),
             new AntennaVM(Antenna_ID.R12i, "Brimeto R12i", 0.1293,"KI"),
+            new AntennaVM(Antenna_ID.Mock, "Mock", 0.0,""),
         };
 
         /// <summary>
@@ -95,6 +96,10 @@ namespace ObveDex.Mobile.App
             /// </summary>
             R12i = 610,
             None = 0,
+            /// <summary>
+            /// The built-in antenna of the SDK's simulated receiver (Comm settings > Mock)
+            /// </summary>
+            Mock = 90,
         }
 
         public Antenna_ID AntennaId

@@ -84,6 +84,29 @@ namespace ObveDex.Tests.T6
         }
 
         [Fact]
+        public void AntennaInfo_ShowsTheReceiversAntenna_AndItsTotalHeight()
+        {
+            // The mock reports its built-in antenna (type 90), which has no offset: the antenna
+            // screen offers it, and the total height is the height typed.
+            MockInstruments.Offer(typeof(SensorManagerGNSS), typeof(Brimeto.Ssi.Driver.MockGnss.MockDriver));
+            var gnss = new GNSSControl(GNSSControl.GNSSType.Mock) { Activity = new Activity() };
+            Assert.True(MockInstruments.Pump(gnss.AutoConnect(new TSControl.TInitializeOrionInfo())));
+            try
+            {
+                var view = new HardwareControlAntennaGNSSView(gnss, false);
+                view.OnInitialzeView();
+                Assert.Equal(new[] { "Mock" }, view.ViewAntennaType.StackList.Select(item => item.Text));
+                Assert.Equal("Mock", view.ViewAntennaType.Item.AntennaName);
+                view.ViewAntennaHeight.Item = 1.5;
+                Assert.Equal(1.5, (double)view.ViewAntennaTotalHeight.Item, 9);
+            }
+            finally
+            {
+                Assert.True(gnss.Disconnect());
+            }
+        }
+
+        [Fact]
         public void RoverSettings_SaveTheVRSProvidersLogin_AndShowItAgain()
         {
             var vrs = new CorrectionDataSourceVRSPrmIO();
