@@ -108,7 +108,7 @@ namespace ObveDex.Mobile.App
                 string.Empty, ref viewList);
 
             // A horizontal residual is shown only for points used in the XY transformation.
-            if (pt.Use == ConverType.XYConvert)
+            if (pt.Use == ConverType.XYHConvert)
             {
                 // 水平差
                 AddList(pt.SDDiff, prm.SDDiff, Properties.Resources.UtilityTransCoord_SDDiff/*水平差*/,

@@ -101,9 +101,9 @@ namespace ObveDex.Mobile.App
                 {
                     var obs = new SurveyCoordinate((double)retValue.N, (double)retValue.E, (double)retValue.Z, KnownCoord.PointName);
 
-                    // A known point with 2D coordinates is used for XY; otherwise it is used only
-                    // for height.
-                    TransCoord.ConverType t = (KnownCoord.Coordinate.IsExist2D() ? TransCoord.ConverType.XYConvert : TransCoord.ConverType.HConvert);
+                    // A known point with 2D coordinates is used for XY and height; otherwise it is
+                    // used only for height.
+                    TransCoord.ConverType t = (KnownCoord.Coordinate.IsExist2D() ? TransCoord.ConverType.XYHConvert : TransCoord.ConverType.HConvert);
 
                     var coord = new TransCoord.KnownCoord(obs, KnownCoord, t);
                     coord.GNSSRawData.Copy(this.GNSSRawData);
@@ -150,7 +150,7 @@ namespace ObveDex.Mobile.App
                 {
                     var obs = new SurveyCoordinate((double)retValue.N, (double)retValue.E, (double)retValue.Z, KnownCoord.PointName);
 
-                    TransCoord.ConverType t = (KnownCoord.Coordinate.IsExist2D() ? TransCoord.ConverType.XYConvert : TransCoord.ConverType.HConvert);
+                    TransCoord.ConverType t = (KnownCoord.Coordinate.IsExist2D() ? TransCoord.ConverType.XYHConvert : TransCoord.ConverType.HConvert);
 
                     var coord = new TransCoord.KnownCoord(obs, KnownCoord, t);
 

@@ -13,7 +13,7 @@ namespace ObveDex.Mobile.Common
         /// <summary>
         /// 各座標の変換方式
         /// </summary>
-        public enum ConverType { XYHConvert, XYConvert, HConvert, None, AFFIN = XYConvert, CULCBASE = HConvert };
+        public enum ConverType { XYHConvert, XYConvert, HConvert, None, AFFIN = XYHConvert, CULCBASE = HConvert };
         #endregion
 
         #region "定数"

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using ObveDex.Mobile.App;
+using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Tests.App2;
@@ -20,8 +21,9 @@ namespace ObveDex.Tests.T6
         }
 
         /// <summary>
-        /// GNSS Utility > Coordinate transform, point list > calculate. Four observed points on a
-        /// 20 m square about (100, 100), known 1000 m north and 2000 m east of them, 0.5 m higher;
+        /// GNSS Utility > Coordinate transform: each known point measured, then the list's OK.
+        /// Four observed points on a 20 m square about (100, 100), known 1000 m north and 2000 m
+        /// east of them, 0.5 m higher;
         /// A's known north is 8 mm off and D's known height 10 mm. The least-squares Helmert fit,
         /// in coordinates about the centre (A -10,-10; B -10,+10; C +10,+10; D +10,-10), takes
         /// the mean north error 8/4 = 2 mm as shift, scale term a = 1 + (-10 x 0.008)/800 =
@@ -44,20 +46,28 @@ namespace ObveDex.Tests.T6
             var data = new TransCoordData();
             data.SetCalcParameter();
             job.DataCenter.TransCoordData = data;
+            job.DataCenter.JobInfo.CoordinateSystemNo = 9;
             data.Is3DCalc = true;
             foreach (var (name, n, e, kn, ke, kz) in points)
             {
-                // An observation to a known point picked from the job, marked for plan and
-                // height: the list counts only such points (IsCalc).
-                SurveyCoordinate known = job.Save(name, kn, ke, kz);
-                data.CoordList.Add(new TransCoord.KnownCoord(new SurveyCoordinate(n, e, 10.0, name), known, TransCoord.ConverType.XYHConvert));
+                // A known point picked from the job and measured on the measure screen: a fix
+                // whose ground position projects to the observed point. The screen marks it by
+                // its known coordinate; the list calculates with such points only (IsCalc).
+                var measure = new CoordTransPointMeasureGNSSView(job.DataCenter, null, job.Save(name, kn, ke, kz));
+                double? north = null, scale = null;
+                Assert.True(CoordinateManager.GetInstance().Examination_XYtoBL(9, n, e, out double lat, out double lon, ref north, ref scale));
+                var fix = new GNSSRawData();
+                fix.SetCoordinate((Angle)lat, (Angle)lon, (Distance)10.0);
+                fix.SetGroundCoordinate((Angle)lat, (Angle)lon, (Distance)10.0);
+                measure.OnManualMeasureCompleted(fix);
+                Assert.True(measure.DoWork());
             }
 
+            // The list's OK: calculated and saved in the job.
             var view = new CoordTransPointListView(job.DataCenter);
             view.OnInitialzeView();
-            // The calculation the list's OK runs before it saves; the save itself stores each
-            // point's GNSS observation, which these typed-in points have none of.
-            Assert.True(view.DoCalc());
+            Assert.True(AppJob.Done(view.DoWork()));
+            Assert.True(data.SettingDone(job.DataCenter.DBConnection));
 
             Assert.Equal(new[] { 0.004, 0.003, 0.0, 0.003 }, data.CoordList.Select(p => Math.Round(p.SDDiff, 6)));
             Assert.Equal(new[] { 0.0, 0.0, 0.0, 0.010 }, data.CoordList.Select(p => Math.Round(p.HDiff, 6)));
