@@ -35,14 +35,17 @@ namespace ObveDex.Tests.T4
             }
         }
 
-        /// <summary>The result screen's Save tab: the first computed point saved under a name.</summary>
+        /// <summary>
+        /// The result screen's Save tab: the first computed point saved under a name, or with no
+        /// name under the one the tab suggests.
+        /// </summary>
         private SurveyCoordinate SaveResult(CogoLogic cogoLogic, CogoAllLogic allLogic, string name)
         {
             var view = new CogoSaveCoordView(job.DataCenter);
             Assert.True(view.Initialize(cogoLogic));
-            view.ViewPointName.Item = name;
+            view.ViewPointName.Item = name ?? view.ViewPointName.Item;
             Assert.True(AppJob.Done(view.DoWork(cogoLogic, allLogic)));
-            return job.Load(name);
+            return job.Load(view.ViewPointName.Item);
         }
 
         [Fact]
@@ -112,10 +115,41 @@ namespace ObveDex.Tests.T4
             var cogoLogic = new CogoLogic();
             cogoLogic.SetCoordCalc(offsetView.CoordCalc, CogoLogic.CogoType.AngleDistanceCoord);
 
-            SurveyCoordinate saved = SaveResult(cogoLogic, new CogoAllLogic(null, logic, null, null, null), "Q1");
+            // The job has no control point to count on from, so the tab suggests CC.
+            SurveyCoordinate saved = SaveResult(cogoLogic, new CogoAllLogic(null, logic, null, null, null), null);
+            Assert.Equal("CC", saved.PointName);
             Assert.Equal(1000.0 + 50.0 * Math.Cos(Math.PI / 6), (double)saved.Coordinate.N, 3);
             Assert.Equal(2025.0, (double)saved.Coordinate.E, 3);
             Assert.Equal(52.0, (double)saved.Coordinate.Z, 3);
+        }
+
+        [Fact]
+        public void Division_SavesTheInnerPointsUnderTheDivisionPrefixAndTheTextTyped()
+        {
+            // A (E 2000) to B (E 2080) in 4 parts: the three inner points, 20 m apart, are named
+            // by the division prefix and group 1; text typed on the Save tab takes the group's place.
+            job.Save("A", 1040.0, 2000.0, 50.0);
+            job.Save("B", 1040.0, 2080.0, 54.0);
+            var logic = new StakeoutDivisionLineLogic(job.DataCenter);
+            logic.SelectWayCoord = BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
+            var view = new CogoDivisionLineReferencePositionView(logic);
+            view.OnInitialzeView();
+            view.ViewPoint1Coord.Item = job.Load("A");
+            view.ViewPoint2Coord.Item = job.Load("B");
+            view.ViewDivisionWay.Item = BaseStakeoutDivisionLogic.Division_Way.Division;
+            view.ViewDivisionNum.Item = 4;
+            view.ViewOutsidePoint.Item = false;
+            Assert.True(view.DoWork(false));
+            var cogoLogic = new CogoLogic();
+            cogoLogic.SetCoordCalc(new CogoDivisionPointsSelectListView(logic).DoWork(), CogoLogic.CogoType.Division);
+
+            var save = new CogoSaveCoordView(job.DataCenter);
+            Assert.True(save.Initialize(cogoLogic));
+            Assert.Equal("Div:1", save.ViewAddString.Item);
+            save.ViewUserInput.Item = "W";
+            Assert.True(AppJob.Done(save.DoWork(cogoLogic, new CogoAllLogic(null, null, null, null, logic))));
+            Assert.Equal(2020.0, (double)job.Load("Div:W+1").Coordinate.E, 3);
+            Assert.Equal(2060.0, (double)job.Load("Div:W+3").Coordinate.E, 3);
         }
 
         [Fact]
