@@ -2,12 +2,14 @@
 // and the screen as text, printed whole or as the lines that changed.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Android.App;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
+using ObveDex.Mobile.Cad;
 using Stopwatch = System.Diagnostics.Stopwatch;
 
 namespace AndroidHost
@@ -16,12 +18,13 @@ namespace AndroidHost
     {
         public const string Commands =
             "commands, one a line:\n" +
-            "  show                      the whole screen\n" +
-            "  tap ID | tap \"text\"       click the view with this id name or text\n" +
-            "  item N [in ID]            pick row N (from 0) of a list, spinner or drop-down\n" +
-            "  type TEXT [in ID]         enter TEXT (plain or \"quoted\") into the focused or first text field\n" +
+            "  show                      the whole screen; under a map, each point it draws and its view pixel\n" +
+            "  tap ID [K] | tap \"text\"   click the view with this id name (the K-th shown, from 0) or text\n" +
+            "  item N [in ID [K]]        pick row N (from 0) of a list, spinner or drop-down\n" +
+            "  type TEXT [in ID [K]]     enter TEXT (plain or \"quoted\") into the focused or first text field\n" +
+            "  touch X Y in ID [K]       press and release a finger at view pixel X, Y of the view\n" +
             "  press positive|negative|neutral   answer the open dialog\n" +
-            "  menu TEXT                 choose an item of the popup menu, else of the options menu\n" +
+            "  menu TEXT                 choose an item of the popup menu, else of the options menu as it is now\n" +
             "  back                      the back key\n" +
             "  wait MS                   let the app run for MS milliseconds\n" +
             "  start ACTIVITY            start an activity of the app by its class name\n" +
@@ -72,6 +75,9 @@ namespace AndroidHost
                     break;
                 case "press":
                     Press(rest);
+                    break;
+                case "touch":
+                    Touch(rest);
                     break;
                 case "menu":
                     Menu(Unquote(rest));
@@ -143,7 +149,7 @@ namespace AndroidHost
 
         void Tap(string what)
         {
-            View view = what.StartsWith("\"", StringComparison.Ordinal) ? null : Host.Find(what);
+            View view = what.StartsWith("\"", StringComparison.Ordinal) ? null : Find(what);
             view = view ?? FindByText(Unquote(what));
             if (view == null)
             {
@@ -178,7 +184,7 @@ namespace AndroidHost
             }
             View list = id == null
                 ? (View)Shown().OfType<AutoCompleteTextView>().FirstOrDefault(a => a.IsPopupShowing) ?? Shown().OfType<AdapterView>().FirstOrDefault()
-                : Host.Find(id);
+                : Find(id);
             if (list == null)
             {
                 Tell(id == null ? "no list is shown" : "no view shown with the id name " + id);
@@ -212,7 +218,7 @@ namespace AndroidHost
             {
                 // "type TEXT in ID" when ID names a shown view; else all of it is the text
                 int at = args.LastIndexOf(" in ", StringComparison.Ordinal);
-                if (at >= 0 && Host.Find(args.Substring(at + 4).Trim()) != null)
+                if (at >= 0 && Find(args.Substring(at + 4).Trim()) != null)
                 {
                     field = FindField(args.Substring(at + 4).Trim());
                     if (field == null)
@@ -243,12 +249,40 @@ namespace AndroidHost
 
         TextView FindField(string id)
         {
-            var field = Host.Find(id) as TextView;
+            var field = Find(id) as TextView;
             if (field == null)
             {
                 Tell("no text field shown with the id name " + id);
             }
             return field;
+        }
+
+        /// <summary>A finger's press at view pixel X, Y of the view, held a moment, then its release.</summary>
+        void Touch(string args)
+        {
+            int at = args.IndexOf(" in ", StringComparison.Ordinal);
+            string[] xy = at < 0 ? new string[0] : args.Substring(0, at).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            float x = 0;
+            float y = 0;
+            if (xy.Length != 2 || !float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                || !float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+            {
+                Tell("touch takes view pixels and an id name, as in: touch 540 800 in ID [K]");
+                return;
+            }
+            View view = Find(args.Substring(at + 4).Trim());
+            if (view == null)
+            {
+                Tell("no view shown with the id name " + args.Substring(at + 4).Trim());
+                return;
+            }
+            if (!Host.Touch(view, MotionEventActions.Down, x, y))
+            {
+                Tell("the view does not take a touch (disabled or hidden)");
+                return;
+            }
+            Host.Run(100);
+            Host.Touch(view, MotionEventActions.Up, x, y);
         }
 
         void Press(string which)
@@ -305,10 +339,29 @@ namespace AndroidHost
             return Host.Views(Host.TopWindowView);
         }
 
-        /// <summary>The shown view whose text is this one: the same, else the same but for case and spaces, else one that holds it.</summary>
+        /// <summary>For "ID" or "ID K": the K-th shown view with the id name, from 0 in the order show prints them (the first without K).</summary>
+        static View Find(string what)
+        {
+            int index;
+            int space = what.LastIndexOf(' ');
+            if (space > 0 && int.TryParse(what.Substring(space + 1), out index))
+            {
+                what = what.Substring(0, space).Trim();
+            }
+            else
+            {
+                index = 0;
+            }
+            return Shown().Where(v => Host.IdName(v) == what).ElementAtOrDefault(index);
+        }
+
+        /// <summary>
+        /// The shown view whose text is this one: the same, else the same but for case and spaces, else
+        /// one that holds it; a button before another clickable view (a tab title), and that before the rest.
+        /// </summary>
         static View FindByText(string text)
         {
-            List<TextView> views = Shown().OfType<TextView>().ToList();
+            List<TextView> views = Shown().OfType<TextView>().OrderBy(v => v is Button ? 0 : v.Clickable ? 1 : 2).ToList();
             return views.FirstOrDefault(v => v.Text == text)
                 ?? views.FirstOrDefault(v => string.Equals(v.Text.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase))
                 ?? views.FirstOrDefault(v => text.Length > 0 && v.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
@@ -404,6 +457,20 @@ namespace AndroidHost
                     text.Append(" (disabled)");
                 }
                 text.Append('\n');
+                var map = view as CadControlImageView;
+                CadControl cad = map == null ? null : (CadControl)map.RoadCadControl ?? (CadControl)map.VerticalCadControl ?? map.XSectionCadControl;
+                if (cad != null && cad.Width > 0)
+                {
+                    // what a finger can pick on the map: each point drawn, by name and view pixel
+                    foreach (CadPointEntity point in (cad.GetEntities() ?? new List<CadEntity>()).OfType<CadPointEntity>())
+                    {
+                        System.Drawing.Point at = cad.CoordinateToDevice(point.Location);
+                        if (at.X >= 0 && at.Y >= 0 && at.X < cad.Width && at.Y < cad.Height)
+                        {
+                            text.Append(' ', depth * 2 + 2).Append("point \"").Append(point.Name).Append("\" at ").Append(at.X).Append(' ').Append(at.Y).Append('\n');
+                        }
+                    }
+                }
                 var autoComplete = view as AutoCompleteTextView;
                 if (autoComplete != null && autoComplete.IsPopupShowing && autoComplete.Adapter != null)
                 {

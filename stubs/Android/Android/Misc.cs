@@ -192,6 +192,16 @@ namespace Android.Util
         public float Density { get; private set; }
 
         public float ScaledDensity { get; private set; }
+
+        public int WidthPixels
+        {
+            get { return Android.Views.Display.ScreenWidth; }
+        }
+
+        public int HeightPixels
+        {
+            get { return Android.Views.Display.ScreenHeight; }
+        }
     }
 
     /// <summary>Log lines go to System.Diagnostics.Trace.</summary>

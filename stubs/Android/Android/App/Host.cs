@@ -522,7 +522,7 @@ namespace Android.App
             return s_OptionsMenu.Items.Select(i => i.Title).ToList();
         }
 
-        /// <summary>Selects the options menu item with this title.</summary>
+        /// <summary>Selects the item with this title of the options menu as the app builds it now.</summary>
         public static bool SelectOptionsItem(string title)
         {
             Activity activity = CurrentActivity;
@@ -530,10 +530,7 @@ namespace Android.App
             {
                 return false;
             }
-            if (s_OptionsMenu == null)
-            {
-                OptionsMenu();
-            }
+            OptionsMenu();
             MenuItem item = s_OptionsMenu.Items.FirstOrDefault(i => i.Title == title);
             if (item == null)
             {

@@ -213,10 +213,18 @@ namespace Android.Views
             base.DispatchDetachedFromWindow();
         }
 
+        internal override void LayoutPass()
+        {
+            base.LayoutPass();
+            m_Holder.Resize(Width, Height);
+        }
+
         sealed class SurfaceHolder : Java.Lang.Object, ISurfaceHolder
         {
             readonly List<ISurfaceHolderCallback> m_Callbacks = new List<ISurfaceHolderCallback>();
             volatile bool m_Valid;
+            volatile int m_Width;
+            volatile int m_Height;
 
             public void AddCallback(ISurfaceHolderCallback callback)
             {
@@ -225,7 +233,7 @@ namespace Android.Views
 
             public Canvas LockCanvas()
             {
-                return m_Valid ? new Canvas(Display.ScreenWidth, Display.ScreenHeight) : null;
+                return m_Valid && m_Width > 0 && m_Height > 0 ? new Canvas(m_Width, m_Height) : null;
             }
 
             public void UnlockCanvasAndPost(Canvas canvas)
@@ -238,7 +246,21 @@ namespace Android.Views
                 foreach (ISurfaceHolderCallback callback in m_Callbacks.ToArray())
                 {
                     callback.SurfaceCreated(this);
-                    callback.SurfaceChanged(this, Format.Rgba8888, Display.ScreenWidth, Display.ScreenHeight);
+                }
+            }
+
+            /// <summary>The surface takes the view's size from the layout; a new size is told as a phone tells it.</summary>
+            public void Resize(int width, int height)
+            {
+                if (!m_Valid || (width == m_Width && height == m_Height))
+                {
+                    return;
+                }
+                m_Width = width;
+                m_Height = height;
+                foreach (ISurfaceHolderCallback callback in m_Callbacks.ToArray())
+                {
+                    callback.SurfaceChanged(this, Format.Rgba8888, width, height);
                 }
             }
 
@@ -249,6 +271,8 @@ namespace Android.Views
                     callback.SurfaceDestroyed(this);
                 }
                 m_Valid = false;
+                m_Width = 0;
+                m_Height = 0;
             }
         }
     }

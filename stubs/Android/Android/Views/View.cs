@@ -1,6 +1,7 @@
 // Stands in for the Android platform (Mono.Android): Android.Views.View, headless. See README.
-// Views keep their state and raise their events; nothing is measured or drawn, so sizes and
-// positions stay as the app sets them.
+// Views keep their state and raise their events; nothing is drawn, and a window's layout pass gives
+// a view the size of its parent where the layout asks for it (match_parent, a weight), else sizes
+// and positions stay as the app sets them.
 using System;
 using System.Collections.Generic;
 using Android.App;

@@ -303,7 +303,7 @@ namespace Android.Views
             return m_Decor.FindViewTraversal(id);
         }
 
-        /// <summary>After a change: adapter views build their rows, then GlobalLayout is raised.</summary>
+        /// <summary>After a change: views take their sizes, adapter views build their rows, then GlobalLayout is raised.</summary>
         internal void PerformLayout()
         {
             int passes = 0;
@@ -315,8 +315,33 @@ namespace Android.Views
             }
         }
 
+        /// <summary>
+        /// The window fills the screen; a view as wide or high as match_parent takes its parent's width
+        /// or height, a weighted 0dp one of a linear layout its share of what the others leave (their
+        /// sizes given in the layout; wrap_content counts 0). Other sizes stay as the app sets them.
+        /// </summary>
         static void Layout(View view)
         {
+            var parent = view.Parent as ViewGroup;
+            ViewGroup.LayoutParams lp = view.LayoutParameters;
+            if (parent == null)
+            {
+                view.Right = view.Left + DisplayMetrics.Screen.WidthPixels;
+                view.Bottom = view.Top + DisplayMetrics.Screen.HeightPixels;
+            }
+            else if (lp != null)
+            {
+                var linear = parent as Android.Widget.LinearLayout;
+                bool vertical = linear != null && linear.Orientation == Android.Widget.Orientation.Vertical;
+                if (lp.Width == ViewGroup.LayoutParams.MatchParent || (linear != null && !vertical && lp.Width == 0))
+                {
+                    view.Right = view.Left + (lp.Width == 0 ? Share(linear, view, false) : parent.Width);
+                }
+                if (lp.Height == ViewGroup.LayoutParams.MatchParent || (vertical && lp.Height == 0))
+                {
+                    view.Bottom = view.Top + (lp.Height == 0 ? Share(linear, view, true) : parent.Height);
+                }
+            }
             view.LayoutPass();
             var group = view as ViewGroup;
             if (group != null)
@@ -326,6 +351,28 @@ namespace Android.Views
                     Layout(child);
                 }
             }
+        }
+
+        /// <summary>A weighted child's part of the length that the linear layout's other shown children leave.</summary>
+        static int Share(Android.Widget.LinearLayout parent, View child, bool vertical)
+        {
+            int rest = vertical ? parent.Height : parent.Width;
+            float weights = 0;
+            foreach (View sibling in parent.Children.Where(c => c.Visibility != ViewStates.Gone))
+            {
+                var lp = sibling.LayoutParameters as Android.Widget.LinearLayout.LayoutParams;
+                int length = sibling.LayoutParameters == null ? 0 : vertical ? sibling.LayoutParameters.Height : sibling.LayoutParameters.Width;
+                if (lp != null && lp.Weight > 0 && length == 0)
+                {
+                    weights += lp.Weight;
+                }
+                else
+                {
+                    rest -= Math.Max(length, 0);
+                }
+            }
+            var own = child.LayoutParameters as Android.Widget.LinearLayout.LayoutParams;
+            return own == null || own.Weight <= 0 ? 0 : (int)(Math.Max(rest, 0) * own.Weight / weights);
         }
     }
 
