@@ -673,8 +673,6 @@ namespace MelteRex.Droid {
 			
 			public const int btMainMSR = 2131296588;
 			
-			public const int btMainOK = 2131296589;
-			
 			public const int btn_license = 2131296590;
 			
 			public const int btn_update = 2131296591;
@@ -708,6 +706,9 @@ namespace MelteRex.Droid {
 			public const int Frag_BaseDependOS_Button_Left = 2131296606;
 			
 			public const int Frag_BaseDependOS_Button_OK = 2131296607;
+			
+			// The GNSS measuring screens set their OK up as btMainOK and switch it as Frag_BaseDependOS_Button_OK.
+			public const int btMainOK = Frag_BaseDependOS_Button_OK;
 			
 			public const int Frag_BaseDependOS_CadControl = 2131296608;
 			
