@@ -1053,6 +1053,9 @@ namespace ObveDex.Mobile.DBManager
             try
             {
                 XmlReaderSettings readerSetting = new XmlReaderSettings();
+                // A 4.x schema reaches its RoadGM part through xs:import, which .NET's schema set
+                // follows only with a resolver.
+                readerSetting.Schemas.XmlResolver = new XmlUrlResolver();
                 foreach (string schemaFile in schemaFiles)
                 {
                     // A null target namespace lets each schema take the namespace declared in its
