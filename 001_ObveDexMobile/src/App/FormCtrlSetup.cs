@@ -97,9 +97,10 @@ namespace ObveDex.Mobile.App
             Regio,
             Plan,
             Work,
-            VariationCut,
-            BuriePosition,
-            PoleBase,
+            // What the Android form-control menu sets for its three items (SurveyFormCtrlSubMenuView).
+            VariationCut = Control,
+            BuriePosition = Inspect,
+            PoleBase = User,
             controlled = Control,
             Free = User,
         }

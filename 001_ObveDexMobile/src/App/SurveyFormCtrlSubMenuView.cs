@@ -25,10 +25,10 @@ namespace ObveDex.Mobile.App
             /// ユーザデータ計測
             /// </summary>
             User,
-            // Names the Android screens use.
-            FormCtrlXSectionType_VariationCut,
-            FormCtrlXSectionType_FormBuriedPosition,
-            FormCtrlXSectionType_SubdeviationOfMovableBearings,
+            // Names the Android screens use, for the three items in their order.
+            FormCtrlXSectionType_VariationCut = Control,
+            FormCtrlXSectionType_FormBuriedPosition = Inspect,
+            FormCtrlXSectionType_SubdeviationOfMovableBearings = User,
         }
 
         #region コンストラクタ
