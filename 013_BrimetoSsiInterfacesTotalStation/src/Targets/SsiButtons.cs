@@ -209,13 +209,10 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         LaserPointerAdvanced,
 
         /// <summary>
-        /// Target types the instrument reports besides the ones above: no target, kinds of round and mini prisms,
+        /// Target types the instrument reports besides the ones above: no target,
         /// other 360 degree prisms and the error states of the 360 degree and rover targets.
         /// </summary>
         Unknown,
-        PrismRound,
-        PrismMini,
-        PrismRoundDirectError,
         Bellerio360,
         Bellerio360Error,
         Brimeto360Error,
@@ -234,7 +231,16 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         Cateye360DegreeTarget = Cateye360Degree,
         DirectReflexAdvancedTarget = DirectReflexAdvanced,
         DirectReflexHighPowerLaserTarget = DirectReflexHighPowerLaser,
-        PrismFinelockLongrange = PrismFinelockLongRange
+        PrismFinelockLongrange = PrismFinelockLongRange,
+
+        /// <summary>
+        /// The direct reflex kinds as the app names them: it asks IsSupported(PrismRound) for direct reflex,
+        /// and treats PrismRound and PrismMini targets as IDirectReflexTarget and PrismRoundDirectError ones
+        /// as IDirectReflexAdvancedTarget.
+        /// </summary>
+        PrismRound = DirectReflex,
+        PrismMini = DirectReflexHighPowerLaser,
+        PrismRoundDirectError = DirectReflexAdvanced
     }
 
     /// <summary>

@@ -90,6 +90,29 @@ namespace ObveDex.Tests.T6
         }
 
         [Fact]
+        public void Hardware_LaserPointer_TurnsOnAfterADirectReflexShot()
+        {
+            // A direct reflex shot turns the track light off, as the laser needs.
+            ts.TargetType = TSControl.MsrTarget.TARGET_DR;
+            bool measured = false;
+            ts.MsrDistChanged += (sender, e) => measured |= e.EventType == MsrDistEventType.GetDistData;
+            Assert.True(TSControl.MeasureStartDist(TSControl.MsrMode.MSR_ACCURATE, TSControl.MsrTarget.TARGET_DR, false));
+            Assert.True(Android.App.Host.RunUntil(() => measured, 10000));
+            var view = new HardwareControlMoterView(ts);
+            view.SetEvent();
+            try
+            {
+                view.ViewLaser.Item = true;
+                Assert.True(view.ViewLaser.Item);
+                Assert.Equal(TSControl.HardwareSwitch.ON, ts.LaserPointer);
+            }
+            finally
+            {
+                view.UnSetEvent();
+            }
+        }
+
+        [Fact]
         public void Demo_ExpandsTheScriptsLoops_AndTurnsTheInstrumentByIt()
         {
             // An absolute turn to 30°, then a loop of two relative 10° turns: 30 + 2 x 10 = 50°.
