@@ -7,8 +7,8 @@ namespace ObveDex.Mobile.DBManager
     /// </summary>
     public enum JobType
     {
-        Muramasa = 0,
-        TSForm2006 = 1,
+        TSForm2006 = 0,
+        Muramasa = 1,
         NFB = 2,
         ISTSOPT = 3,
         Road = Muramasa,

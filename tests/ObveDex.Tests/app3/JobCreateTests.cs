@@ -51,6 +51,8 @@ namespace ObveDex.Tests.App3
             Assert.NotNull(dataCenter.DBConnection);
             Assert.Equal(Path.GetFullPath(dbPath), Path.GetFullPath(dataCenter.DBConnection.DBPath));
             Assert.Equal(JobType.Muramasa, new JobInfo(dataCenter.DBConnection).JobType);
+            // the work log names its kind: a normal job is a general one, not a TS form-control job
+            Assert.Contains("JK=\"General\"", File.ReadAllText(Path.Combine(folder, "Site1.log")));
         }
 
         [Fact]
