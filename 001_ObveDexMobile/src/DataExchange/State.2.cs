@@ -105,7 +105,7 @@ namespace ObveDex.Mobile.DataExchange
         /// Accepts an empty string as well as a signed decimal, so a missing coordinate passes here
         /// and is caught later in CheckInputDistance.
         /// </summary>
-        protected const string RESTR_CMN_COORD = @"^-?([0-9]*(.[0-9]*)*)?$";
+        protected const string RESTR_CMN_COORD = @"^-?([0-9]*(\.[0-9]*)*)?$";
 
         #endregion
         public State.StateType Type { get; set; }

@@ -200,17 +200,20 @@ namespace ObveDex.Tests.DataExchange
         [Fact]
         public void ALineWithAnOverlongPointName_IsReportedWithItsLineNumber_AndTheOthersAreImported()
         {
+            // P4's X is no number: that line is left out (the list takes range and length errors)
             string longName = new string('N', 33);
             List<Context.ErrorInfo> errors = Import(ImportFormat.CSV_Coord,
                 "P1,1,2,3,,\r\n" +
                 longName + ",4,5,6,,\r\n" +
-                "P3,7,8,9,,\r\n");
+                "P3,7,8,9,,\r\n" +
+                "P4,abc,8,9,,\r\n" +
+                "P5,7,8,9,,\r\n");
 
             Context.ErrorInfo error = Assert.Single(errors);
             Assert.Equal(DataExchangeException.DeExceptionID.ERR_PTNAMELENGTH_OVER, error.id);
             Assert.Equal(2, error.LineNumber);
             Assert.Equal(longName, error.PointName);
-            Assert.Equal(new[] { "P1", "P3" }, Stored().Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "P1", "P3", "P5" }, Stored().Keys.OrderBy(k => k));
         }
     }
 }
