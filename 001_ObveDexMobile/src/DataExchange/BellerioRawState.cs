@@ -2937,8 +2937,9 @@ namespace ObveDex.Mobile.DataExchange
                 return Distance.DataEmpty;
             }
 
-            // Distances are read in the log's own unit, taken from the latest header.
-            Distance result = Distance.Parse(NumberDecimalSeparator.Replace(input), XMLDistanceUnit);
+            // Distances are read in the log's own unit, taken from the latest header; the log
+            // writes the unit after the number ("1.600 m"), which is dropped here.
+            Distance result = Distance.Parse(NumberDecimalSeparator.Replace(input.Split(' ')[0]), XMLDistanceUnit);
             return result;
         }
 
@@ -2971,6 +2972,8 @@ namespace ObveDex.Mobile.DataExchange
             {
                 return angle;
             }
+            // The log keeps the display marks of minutes and seconds ("89-56-'34\""); they are dropped.
+            angle = angle.Replace("'", string.Empty).Replace("\"", string.Empty);
             Regex reg = new Regex ("^(?<deg>[-]{0,1}\\d+)\\-(?<min>\\d+)\\-(?<sec>\\d+)$");
             Match match = reg.Match(angle);
 

@@ -85,6 +85,16 @@ namespace ObveDex.Tests.T5
             }
         }
         [Fact]
+        public void BellerioRaw_ReadsTheLogsDistancesAndAnglesWithTheirUnitMarks()
+        {
+            // the work log holds them as shown ("1.500 m", "89-56-'34\""): the station on P1, HI
+            // 1.500, backsight P2 at azimuth 0°, measured HA 0°, zenith 89°56'34", SD 100.000
+            string[] lines = Export(ExportFormat.Bellerio_Raw);
+            Assert.Contains("ST,P1,,P2,,1.500,0.0000,0.0000", lines);
+            Assert.Contains(lines, l => l.StartsWith("F1,P2,1.600,100.000,0.0000,89.5634,"));
+        }
+
+        [Fact]
         public void SimaCrossSectionCoordinates_TakeOnlyThePointsOfTheCrossSectionSurvey()
         {
             // Survey > Cross-section > by coordinates: shots 10 m due east and 10 m due south, each
