@@ -56,7 +56,7 @@ namespace ObveDex.Mobile.App
             this.SelectedChanged += new EventHandler(JobDetailView_SelectedChanged);
             // An empty path leaves the stored value unchanged, so no rebuild happens and the list
             // stays empty.
-            this.FullPathDB = jobLogic.FullPathDB;
+            this.FullPathDB = jobLogic.DetailPathDB;
             this.ViewTitle = Properties.Resources.JobManagerTitle_Detail;
             this.LayoutType = LayoutType.Setting;
         }

@@ -280,6 +280,11 @@ namespace ObveDex.Mobile.App
         /// </summary>
         public string FullPathDB { get; internal set; }
 
+        /// <summary>
+        /// The job whose detail is shown (JobSelectView.SetJobFullPath); the open job stays FullPathDB.
+        /// </summary>
+        public string DetailPathDB { get; internal set; }
+
         #region メソッド
         /// <summary>
         /// Clears the lists first, then rebuilds them, so every coordinate list shares the same

@@ -832,7 +832,7 @@ namespace ObveDex.Mobile.App
         {
             if (selectedJob != null && selectedJob.FileInfo != null)
             {
-                this.JobLogic.FullPathDB = GetFullPathDB(selectedJob);
+                this.JobLogic.DetailPathDB = GetFullPathDB(selectedJob);
             }
         }
 
