@@ -393,7 +393,7 @@ namespace ObveDex.Mobile.DataExchange
             // IP points are listed before element points, so shared names keep the IP entry and
             // its point number.
             AddPICoordToCoordinateList(param.DataCenter, piList, ref this.m_coordinateList);
-            AddElemPntCoordToCoordinateList(param.DataCenter, elementPntList, ref this.m_coordinateList);
+            AddElemPntCoordToCoordinateList(param.DataCenter, elementPntList, gmElementList, ref this.m_coordinateList);
             AddBrakeCoordToIntrmediateList(param.DataCenter, brakeList, elementPntList, gmElementList, ref intermediatePntList);
             AddInterMediateCoordToCoordinateList(param.DataCenter, intermediatePntList, ref this.m_coordinateList);
 
@@ -544,18 +544,31 @@ namespace ObveDex.Mobile.DataExchange
         /// </summary>
         /// <param name="dataCenter">DataCenter</param>
         /// <param name="elementPntList">要素点ファイル</param>
+        /// <param name="gmElementList">道路構成要素ファイル</param>
         /// <param name="coordinateList">座標格納ファイル</param>
         /// <returns>true:成功 false:失敗</returns>
-        private static bool AddElemPntCoordToCoordinateList(DataCenter dataCenter, List<DbElementPnt> elementPntList, ref List<DbCoordinate> coordinateList)
+        private static bool AddElemPntCoordToCoordinateList(DataCenter dataCenter, List<DbElementPnt> elementPntList, List<DbGmElement> gmElementList, ref List<DbCoordinate> coordinateList)
         {
             if((dataCenter == null) || (dataCenter.DBConnection == null) || (elementPntList == null) || (coordinateList == null)) return false;
+            List<DbPVIPnt> pviPntList = GetDbPVIPntList(dataCenter);
 
             foreach(DbElementPnt elemPnt in elementPntList)
             {
                 int searchNo = SearchElementByName(coordinateList, elemPnt.PointCtrl.PointName, dataCenter.PointPrefixInfo);                
                 if(searchNo < 0)
                 {
-                    coordinateList.Add(DbCoordinate.SearchDB(dataCenter.DBConnection, elemPnt.ElementPntID));
+                    DbCoordinate coordinate = DbCoordinate.SearchDB(dataCenter.DBConnection, elemPnt.ElementPntID);
+                    // A point that starts or ends no element (a curve's SP) has no stored height
+                    // (RoadSelect stores the profile's at element ends only); as the app reads it
+                    // (IntermediatePnt.CreateElemMidList), it takes the profile's at its chainage.
+                    RoadPositionInfo info = (coordinate.CoordValue.Z.HasValue || pviPntList == null) ? null : RoadCalculator.SearchPoint(coordinate.CoordValue,
+                        dataCenter.Horizontal.CumulativeDist, dataCenter.Horizontal.CumulativeDist + dataCenter.Horizontal.Length, elementPntList, gmElementList, true);
+                    if(info != null)
+                    {
+                        coordinate.CoordValue = new Coordinate((double)coordinate.CoordValue.N, (double)coordinate.CoordValue.E,
+                            (double)RoadCalculator.CalcElevation(info.CumulativeDist, pviPntList, false));
+                    }
+                    coordinateList.Add(coordinate);
                 }
                 else
                 {
