@@ -87,8 +87,8 @@ namespace MelteRex.Droid
                     data.PutParcelable(name, value);
                     fragment.Arguments = data;
                 }
-                // The tag is the fragment's type name; fragments are added on top, never replaced.
-                fragtransc.Add(Resource.Id.Main_content, fragment, fragmentType.ToString());
+                // The tag is the fragment's type name; the screens it starts replace it in the same container.
+                fragtransc.Add(Resource.Id.Module_Content_Fragment, fragment, fragmentType.ToString());
                 fragtransc.Commit();
             }
         }

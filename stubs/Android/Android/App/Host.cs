@@ -530,10 +530,8 @@ namespace Android.App
             {
                 return false;
             }
-            if (s_OptionsMenu == null)
-            {
-                OptionsMenu();
-            }
+            // built again, as Android builds it again after the fragments changed
+            OptionsMenu();
             MenuItem item = s_OptionsMenu.Items.FirstOrDefault(i => i.Title == title);
             if (item == null)
             {
