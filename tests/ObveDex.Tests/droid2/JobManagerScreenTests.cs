@@ -19,28 +19,14 @@ namespace ObveDex.Tests.Droid2
         [Fact]
         public void NewJob_IsListedOnTheJobManagerScreen()
         {
-            if (Host.FilesDirectory == null)
-            {
-                string root = Path.Combine(Path.GetTempPath(), "ObveDexDroid2" + Guid.NewGuid().ToString("N"));
-                Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
-                Host.FilesDirectory = Path.Combine(root, "files");
-                // SpecialFolder.Personal, where the job list falls back to when a path is no folder
-                Directory.CreateDirectory(Path.Combine(root, "files", "Documents"));
-            }
-            Host.Start(typeof(JobManagerActivity).Assembly);
+            StartApp();
             try
             {
-                OpenJobManager();
-                Assert.True(Host.Click(Host.Find("Frag_BaseDependOS_Button_OK")));
-                Assert.True(Host.RunUntil(() => Row("New job name") != null, 5000));
-                string name = Row("New job name").FindViewById<TextView>(Resource.Id.textview_data).Text;
-                Button ok = Host.Views(Host.TopWindowView).OfType<Button>().Last(b => b.Text == "OK");
-                Assert.True(Host.Click(ok));
-                Host.RunUntil(() => Host.CurrentActivity is JobManagerActivity && Host.Find("Frag_BaseDependOS_ListViewTop") != null, 10000);
+                string name = NewJob();
                 Host.PressBack();
                 Host.Run(500);
 
-                OpenJobManager();
+                Open(typeof(JobManagerActivity));
                 Assert.NotNull(Row(name));
             }
             finally
@@ -49,13 +35,44 @@ namespace ObveDex.Tests.Droid2
             }
         }
 
-        /// <summary>Starts the job manager and answers what the start shows (the driver licence refusal).</summary>
-        private static void OpenJobManager()
+        internal static void StartApp()
         {
-            var intent = new Intent(Host.Application, typeof(JobManagerActivity));
+            if (Host.FilesDirectory == null)
+            {
+                string root = Path.Combine(Path.GetTempPath(), "ObveDexDroid2" + Guid.NewGuid().ToString("N"));
+                Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
+                Host.FilesDirectory = Path.Combine(root, "files");
+                // SpecialFolder.Personal, where the job list falls back to when a path is no folder
+                Directory.CreateDirectory(Path.Combine(root, "files", "Documents"));
+            }
+            // Android's runtime has Shift_JIS, which the app's text fields check names against
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            Host.Start(typeof(JobManagerActivity).Assembly);
+            // the start screen settles first: its driver licence refusal answered
+            Assert.True(Host.RunUntil(() => Host.Dialogs.Count > 0, 10000));
+            Assert.True(Host.AnswerDialog(Host.Dialogs.Last(), DialogButtonType.Positive));
+            Host.Run(1000);
+        }
+
+        /// <summary>Job manager > New > OK: the new job is open and Road select shown; its name.</summary>
+        internal static string NewJob()
+        {
+            Open(typeof(JobManagerActivity));
+            Assert.True(Host.Click(Host.Find("Frag_BaseDependOS_Button_OK")));
+            Assert.True(Host.RunUntil(() => Row("New job name") != null, 5000));
+            string name = Row("New job name").FindViewById<TextView>(Resource.Id.textview_data).Text;
+            Assert.True(Host.Click(Host.Find("Frag_BaseDependOS_Button_OK")));
+            Assert.True(Host.RunUntil(() => Host.CurrentActivity is JobManagerActivity && Host.Find("Frag_BaseDependOS_ListViewTop") != null, 10000));
+            return name;
+        }
+
+        /// <summary>Starts the activity and answers what the start shows (the driver licence refusal).</summary>
+        internal static void Open(Type activity)
+        {
+            var intent = new Intent(Host.Application, activity);
             intent.AddFlags(ActivityFlags.NewTask);
             Host.Application.StartActivity(intent);
-            Host.RunUntil(() => Host.CurrentActivity is JobManagerActivity && Host.Dialogs.Count == 0 && Host.Find("Frag_BaseDependOS_ListView") != null, 5000);
+            Host.RunUntil(() => activity.IsInstanceOfType(Host.CurrentActivity) && Host.Dialogs.Count == 0 && Host.Find("Frag_BaseDependOS_ListView") != null, 5000);
             for (int i = 0; i < 5 && Host.Dialogs.Count > 0; i++)
             {
                 Host.AnswerDialog(Host.Dialogs.Last(), DialogButtonType.Positive);
@@ -64,10 +81,10 @@ namespace ObveDex.Tests.Droid2
         }
 
         /// <summary>The shown list row whose main text is the given text, or null.</summary>
-        private static View Row(string text)
+        internal static View Row(string text)
         {
             TextView main = Host.Views(Host.TopWindowView).OfType<TextView>()
-                .LastOrDefault(t => Host.IdName(t) == "textview_main" && t.Text == text);
+                .FirstOrDefault(t => Host.IdName(t) == "textview_main" && t.Text == text);
             return main?.Parent as View;
         }
     }
