@@ -58,6 +58,7 @@ namespace ObveDex.Tests.I22
                     Assert.Contains("<td>" + kind + "</td>", all);
                 }
                 Host.PressBack();
+                Assert.True(Host.RunUntil(() => Spinner(2) != null, 10000));
                 string area = Show(0, 3, 7);
                 Assert.Contains("<td>CogoArea</td><td>Pt=CogoArea </td>", area);
                 Assert.DoesNotContain("CogoInt4P", area);
@@ -100,9 +101,11 @@ namespace ObveDex.Tests.I22
             Host.Run(500);
             Assert.True(!Spinner(2).Enabled || Host.PickItem(Spinner(2), item));
             Host.Run(500);
+            string html = Path.Combine(ConstantData.AppDownloadPath, "$LogWork.htm");
+            File.Delete(html);
             Assert.True(Host.Click(Host.Views(Host.TopWindowView).OfType<Button>().Last(b => b.Text == "OK")));
-            Host.Run(500);
-            return File.ReadAllText(Path.Combine(ConstantData.AppDownloadPath, "$LogWork.htm"));
+            Assert.True(Host.RunUntil(() => Host.Views(Host.TopWindowView).OfType<Android.Webkit.WebView>().Any(), 10000));
+            return File.ReadAllText(html);
         }
 
         private static Spinner Spinner(int index)
