@@ -405,6 +405,7 @@ namespace MelteRex.Droid
                 case CoordSelectModule.Type.BL:
                 case CoordSelectModule.Type.XYH:
                 case CoordSelectModule.Type.AEN:
+                default:
                     fragment.StartFragmentEx(typeof(CoordSelectTabFragment), sendData);
                     break;
 

@@ -31,6 +31,7 @@ namespace MelteRex.Droid
                     case CoordSelectModule.Type.SurveyPointHeight:
                     case CoordSelectModule.Type.CenterLine_Orientation:
                     case CoordSelectModule.Type.Pillar:
+                    default:
                         TabContent content_item_all = new TabContent(typeof(CoordSelectListFragment), AppResources.CommonItem_List);
                         TabContent content_item_map = new TabContent(typeof(CoordSelectMapFragment), AppResources.CommonItem_Map);
                         this.TabContentList.Add(content_item_all);

@@ -652,9 +652,11 @@ namespace ObveDex.Mobile.App
             // none has a registry key or enable rule of its own.
             Station, ControlAll, ControlSelectCode, SearchTargetPoint, SearchTargetPointFormCtrl,
             BMPoint, ControlPoint, KnownPoint, TemporaryPoint, CalcPoint, DataFilePoint,
-            CenterLine, CenterLineSurveyPoint, CenterLine_Orientation, Boundary, GridBaseCorners,
+            CenterLineSurveyPoint, CenterLine_Orientation, Boundary, GridBaseCorners,
             Pillar, SurveyPoint, SurveyPointHeight, TopoPoint, Coord, Survey, XSection,
-            NONE, NAME, NW, BL, XYH, AEN, INPUT, OFFSETED, INTERSECTION,
+            NONE, NAME, NW, BL, XYH, AEN, INPUT, OFFSETED,
+            // The point pickers open the centre-line list for the centre points and the list without search for NoSearch.
+            CenterLine = CenterPoint, INTERSECTION = NoSearch,
         }
     }
     #endregion
