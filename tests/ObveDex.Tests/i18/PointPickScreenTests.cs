@@ -36,7 +36,7 @@ namespace ObveDex.Tests.I18
                 Host.RunUntil(() => Question() != null, 10000);
                 Open(typeof(JobManagerActivity));
                 Assert.True(Host.Click(Host.Find("Frag_BaseDependOS_Button_OK")));
-                Assert.True(Host.RunUntil(() => Texts().Contains("New job name"), 5000));
+                Assert.True(Host.RunUntil(() => Texts().Contains(ObveDex.Mobile.App.Properties.Resources.JobManagerViewTitle_NewJobName), 5000));
                 Assert.True(Host.Click(Host.Views(Host.TopWindowView).OfType<Button>().Last(b => b.Text == "OK")));
                 Assert.True(Host.RunUntil(() => app.DataCenter?.DBConnection != null && Host.Dialogs.Count == 0, 10000));
                 // P1-P2 and P3-P4 cross at (50, 50).
@@ -48,7 +48,7 @@ namespace ObveDex.Tests.I18
 
                 Open(typeof(IntersectionActivity));
                 Assert.True(Host.PickItem(LastList(), 0));
-                Assert.True(Host.RunUntil(() => Texts().Contains("End PX 4"), 5000));
+                Assert.True(Host.RunUntil(() => Texts().Contains(string.Format(ObveDex.Mobile.App.Properties.Resources.CogoInterSection_End_PX, 4)), 5000));
                 for (int i = 0; i < 4; i++)
                 {
                     var menus = Host.Views(LastList()).OfType<ImageView>().Where(v => Host.IdName(v) == "imageview_right").ToList();
