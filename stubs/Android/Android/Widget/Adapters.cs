@@ -359,14 +359,17 @@ namespace Android.Widget
             m_Selected = position;
             m_RowsDirty = true;
             RequestLayout();
-            new Handler(Looper.MainLooper).Post(() =>
+            new Handler(Looper.MainLooper).Post(NotifySelected);
+        }
+
+        /// <summary>Raises ItemSelected for the selected item, unless it was raised for it already.</summary>
+        internal void NotifySelected()
+        {
+            if (m_Selected != m_Notified && m_Adapter != null && m_Selected >= 0 && m_Selected < m_Adapter.Count)
             {
-                if (m_Selected != m_Notified && m_Adapter != null && m_Selected >= 0 && m_Selected < m_Adapter.Count)
-                {
-                    m_Notified = m_Selected;
-                    ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, GetChildAt(0), m_Selected, m_Adapter.GetItemId(m_Selected)));
-                }
-            });
+                m_Notified = m_Selected;
+                ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, GetChildAt(0), m_Selected, m_Adapter.GetItemId(m_Selected)));
+            }
         }
 
         internal override void LayoutPass()
@@ -499,6 +502,8 @@ namespace Android.Widget
             {
                 return false;
             }
+            // Android tells the shown selection right after the layout that shows it, before any pick
+            NotifySelected();
             SelectItem(position);
             return true;
         }
