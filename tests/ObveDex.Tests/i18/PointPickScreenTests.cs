@@ -7,46 +7,55 @@ using Android.Widget;
 using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
+using ObveDex.Tests.App2;
+using ObveDex.Tests.App3;
 using Xunit;
 
 namespace ObveDex.Tests.I18
 {
     /// <summary>
     /// Cogo > Intersection > 4P on the Android screens as the host program starts them, in a job
-    /// made by Job manager > New: each point field's menu, 座標を選ぶ, opens the job's point list,
-    /// the row picked fills the field, and OK intersects the two lines.
+    /// holding four points: each point field's menu, 座標を選ぶ, opens the job's point list, the row
+    /// picked fills the field, and OK intersects the two lines.
     /// </summary>
     public class PointPickScreenTests
     {
         [Fact]
         public void Intersection4P_TakesItsFourPointsFromTheJob()
         {
-            if (Host.FilesDirectory == null)
-            {
-                string root = Path.Combine(Path.GetTempPath(), "ObveDexI18" + Guid.NewGuid().ToString("N"));
-                Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
-                Host.FilesDirectory = Path.Combine(root, "files");
-                Directory.CreateDirectory(Path.Combine(root, "files", "Documents"));
-            }
-            Host.Start(typeof(JobManagerActivity).Assembly);
+            // Android's runtime has Shift_JIS, which the app's text fields check names against
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            string[] saved = { Host.ExternalStorageDirectory, Host.FilesDirectory, Environment.GetEnvironmentVariable("HOME") };
+            string root = Path.Combine(Path.GetTempPath(), "ObveDexI18" + Guid.NewGuid().ToString("N"));
+            Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
+            Host.FilesDirectory = Path.Combine(root, "files");
+            Host.Start(typeof(IntersectionActivity).Assembly);
             try
             {
+                // the start screen settles first: OK to its licence refusal, no to a restoration question
+                Host.RunUntil(() => Host.Dialogs.Count > 0, 10000);
+                for (int i = 0; i < 5; i++)
+                {
+                    Host.Run(1500);
+                    Dialog question = Question();
+                    if (question == null)
+                    {
+                        break;
+                    }
+                    Host.AnswerDialog(question, Host.DialogButtons(question).ContainsKey(DialogButtonType.Negative) ? DialogButtonType.Negative : DialogButtonType.Positive);
+                }
                 var app = (BaseApplication)Host.Application;
-                // The start screen first: its licence check is refused.
-                Host.RunUntil(() => Question() != null, 10000);
-                Open(typeof(JobManagerActivity));
-                Assert.True(Host.Click(Host.Find("Frag_BaseDependOS_Button_OK")));
-                Assert.True(Host.RunUntil(() => Texts().Contains(ObveDex.Mobile.App.Properties.Resources.JobManagerViewTitle_NewJobName), 5000));
-                Assert.True(Host.Click(Host.Views(Host.TopWindowView).OfType<Button>().Last(b => b.Text == "OK")));
-                Assert.True(Host.RunUntil(() => app.DataCenter?.DBConnection != null && Host.Dialogs.Count == 0, 10000));
+                Assert.True(AppJob.Done(AppTestHost.CreateJob(app.JobLogic, root, "picks")));
                 // P1-P2 and P3-P4 cross at (50, 50).
                 foreach (var (name, n, e) in new[] { ("P1", 0.0, 0.0), ("P2", 100.0, 100.0), ("P3", 0.0, 100.0), ("P4", 100.0, 0.0) })
                 {
                     CoordinateControl.AddToDB_Coordinate(app.DataCenter, new SurveyCoordinate(n, e, 0.0, name) { DataSource = SurveyCoordinate.DataSourceT.ManuallyInput });
                 }
-                Host.PressBack();
 
-                Open(typeof(IntersectionActivity));
+                var intent = new Intent(Host.Application, typeof(IntersectionActivity));
+                intent.AddFlags(ActivityFlags.NewTask);
+                Host.Application.StartActivity(intent);
+                Assert.True(Host.RunUntil(() => Host.CurrentActivity is IntersectionActivity && Host.Find("Frag_BaseDependOS_ListView") != null, 10000));
                 Assert.True(Host.PickItem(LastList(), 0));
                 Assert.True(Host.RunUntil(() => Texts().Contains(string.Format(ObveDex.Mobile.App.Properties.Resources.CogoInterSection_End_PX, 4)), 5000));
                 for (int i = 0; i < 4; i++)
@@ -68,21 +77,11 @@ namespace ObveDex.Tests.I18
             }
             finally
             {
+                JobReturnPrmIO.Clear();
                 Host.Exit();
-            }
-        }
-
-        /// <summary>Starts the screen and answers what the start shows (the driver licence refusal, no to the last job).</summary>
-        private static void Open(Type activity)
-        {
-            var intent = new Intent(Host.Application, activity);
-            intent.AddFlags(ActivityFlags.NewTask);
-            Host.Application.StartActivity(intent);
-            Host.RunUntil(() => activity.IsInstanceOfType(Host.CurrentActivity) && Host.Find("Frag_BaseDependOS_ListView") != null, 5000);
-            for (Dialog question; (question = Question()) != null;)
-            {
-                Host.AnswerDialog(question, Host.DialogButtons(question).ContainsKey(DialogButtonType.Negative) ? DialogButtonType.Negative : DialogButtonType.Positive);
-                Host.Run(300);
+                Host.ExternalStorageDirectory = saved[0];
+                Host.FilesDirectory = saved[1];
+                Environment.SetEnvironmentVariable("HOME", saved[2]);
             }
         }
 
