@@ -41,9 +41,9 @@ namespace MelteRex.Droid
                 if (input != null)
                 {
                     bool result = false;
-                    // Without data from the previous screen the point is added as new; with it,
-                    // the point at ParcelableData.Index is edited.
-                    if (ParcelableData == null)
+                    // Without a point index from the previous screen (none, or the rover settings
+                    // screen's passed-on data) the point is added as new; with one, that point is edited.
+                    if (ParcelableData == null || ParcelableData.Index < 0)
                     {
                         result = input.DoWork();
                     }
