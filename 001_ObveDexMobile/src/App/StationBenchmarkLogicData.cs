@@ -14,6 +14,8 @@ namespace ObveDex.Mobile.App
         {
             CoordInst = new SurveyCoordinate(dataCenter.CurrentStation.InstrumentCoordinate);
             CoordInst.PointName = dataCenter.CurrentStation.InstrumentName;
+            // The benchmark keeps the station's orientation, so the held backsight angle is its own.
+            AngleBS = dataCenter.CurrentStation.BackSightAngle;
             StationBenchMarkPrmIO prm = new StationBenchMarkPrmIO();
             prm.Read();
             // Stored parameters are applied before IsFormCtrl is set, so SetParameter must not
