@@ -20,6 +20,10 @@ namespace ObveDex.Mobile.App
 
 			// 포트
 			ViewSerialPort = new ViewSerialPort();
+			// The port is typed here; ViewSerialPort leaves it read-only, as Rover shows it.
+			ViewSerialPort.Editable = true;
+			ViewSerialPort.Min = 1;
+			ViewSerialPort.Max = int.MaxValue;
 			ViewList.Add(ViewSerialPort);
 
 			// 통신 속도

@@ -317,6 +317,16 @@ namespace ObveDex.Mobile.App
         }
 
 
+        public override List<Common.SelectItemData> OptionMenuDatas
+        {
+            get
+            {
+                var result = new List<Common.SelectItemData>();
+                Common.SelectItemData.AddMenuItem(Properties.Resources.CommunicationsDevice_Serial, OptionMenuItem.Serial, ref result);
+                return result;
+            }
+        }
+
         public enum OptionMenuItem
         {
             Serial,         // シリアル
