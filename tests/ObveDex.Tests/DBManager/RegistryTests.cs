@@ -27,7 +27,7 @@ namespace ObveDex.Tests.DBManager
             };
             RegistryMgr.Initialize(connection, path);
 
-            Assert.True(RegistryMgr.SetValue<int>("Settings\\Unit", "Distance", 2, 0));
+            Assert.True(RegistryMgr.SetValue<int>("Settings\\RegistryTests", "Distance", 2, 0));
             Assert.True(RegistryMgr.SetValue<Distance>("Settings", "InstrumentHeight", (Distance)1.55, (Distance)0.0));
             string longText = new string('x', 300);
             Assert.True(RegistryMgr.SetValue<string>("Settings", "Note", longText));
@@ -35,7 +35,7 @@ namespace ObveDex.Tests.DBManager
             connection.Close();
             RegistryMgr.Initialize(connection, path);
 
-            Assert.Equal(2, RegistryMgr.GetValue<int>("Settings\\Unit", "Distance", 0));
+            Assert.Equal(2, RegistryMgr.GetValue<int>("Settings\\RegistryTests", "Distance", 0));
             Assert.Equal(1.55, (double)RegistryMgr.GetValue<Distance>("Settings", "InstrumentHeight", (Distance)0.0));
             Assert.Equal(longText, RegistryMgr.GetValue<string>("Settings", "Note", string.Empty));
             Assert.Equal(7, RegistryMgr.GetValue<int>("Settings", "Missing", 7));
