@@ -691,10 +691,6 @@ namespace MelteRex.Droid {
 			
 			public const int ButtonOK = 2131296599;
 			
-			public const int buttonX = 2131296600;
-			
-			public const int buttonY = 2131296601;
-			
 			public const int editHT = 2131296602;
 			
 			public const int editPointName = 2131296603;
@@ -709,6 +705,12 @@ namespace MelteRex.Droid {
 			
 			// The GNSS measuring screens set their OK up as btMainOK and switch it as Frag_BaseDependOS_Button_OK.
 			public const int btMainOK = Frag_BaseDependOS_Button_OK;
+			
+			// The TS measuring screens (MeasureTsLayout) set their OK and measure buttons up as buttonY and buttonX and switch them
+			// also as Frag_BaseDependOS_Button_OK (EnabledButtonOK) and btMainMSR (EnabledButtonMsr).
+			public const int buttonX = btMainMSR;
+			
+			public const int buttonY = Frag_BaseDependOS_Button_OK;
 			
 			public const int Frag_BaseDependOS_CadControl = 2131296608;
 			

@@ -352,7 +352,7 @@ namespace AndroidHost
             {
                 index = 0;
             }
-            return Shown().Where(v => Host.IdName(v) == what).ElementAtOrDefault(index);
+            return Shown().Where(v => Host.HasIdName(v, what)).ElementAtOrDefault(index);
         }
 
         /// <summary>

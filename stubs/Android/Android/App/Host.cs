@@ -280,13 +280,19 @@ namespace Android.App
 
         public static View Find(View root, string idName)
         {
-            return Views(root).FirstOrDefault(v => v.Id != 0 && IdName(v) == idName);
+            return Views(root).FirstOrDefault(v => HasIdName(v, idName));
         }
 
         /// <summary>The view's id name (Resource.Id, or android:NAME), null when it has none.</summary>
         public static string IdName(View view)
         {
             return view.Id == 0 ? null : ResourceTable.Name("Id", view.Id);
+        }
+
+        /// <summary>Whether the view's id has this name: IdName's, or another Resource.Id name of the same id.</summary>
+        public static bool HasIdName(View view, string idName)
+        {
+            return view.Id != 0 && (IdName(view) == idName || ResourceTable.Find("Id", idName) == view.Id);
         }
 
         /// <summary>One line per shown view: type, id name, text, and state.</summary>
