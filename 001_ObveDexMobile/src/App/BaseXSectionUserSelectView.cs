@@ -203,13 +203,15 @@ namespace ObveDex.Mobile.App
             // The range is the horizontal alignment from its start distance to start plus length.
             // For example, start 100 and length 250 accept 100 to 350. The lower bound uses a
             // plain comparison, while the upper bound uses RoundCalc so rounding noise at the end
-            // does not reject the last point.
+            // does not reject the last point. The end is first rounded to 0.1 mm as
+            // RoadCalculator.SearchPoint rounds the chainages it finds (EP at 237.11846 comes as
+            // 237.1185), so the 1 mm rounding meets the same value on both sides.
             if ((double)cumulativeDist < (double)dataCenter.Horizontal.CumulativeDist)
             {
                 MesBox.ShowWarning(mes);
                 return false;
             }
-            if (Common.RoundCalc.Compare(cumulativeDist, dataCenter.Horizontal.CumulativeDist + dataCenter.Horizontal.Length) == 1)
+            if (Common.RoundCalc.Compare(cumulativeDist, Distance.Round(end, DistanceUnit.Meter, 0.0001)) == 1)
             {
                 MesBox.ShowWarning(mes);
                 return false;

@@ -114,5 +114,34 @@ namespace ObveDex.Tests.App3
             Near(100, (double)onLast.CenterCoord.N);
             Near(70, (double)onLast.CenterCoord.E);
         }
+
+        /// <summary>
+        /// Design data > Vertical > Add on the road of issue 31: BP (1000,1000), IP1 (1100,1000)
+        /// with R 100, EP (1200,1100), 237.11846 m long. EP is taken as a vertical point at the
+        /// road's end; NO.20 (400 m) is still refused as past it.
+        /// </summary>
+        [Fact]
+        public async Task VerticalPoint_AtTheEndPoint_IsTaken_AndOnePastTheEndIsNot()
+        {
+            NewRoad("R1");
+            Assert.True(await StartPoint("BP", 1000, 1000));
+            Assert.True(await AddIP("IP1", 1100, 1000, 100));
+            Assert.True(await AddIP("EP", 1200, 1100, 0));
+            DbAlignment alignment = DbAlignment.SearchDB(dataCenter.DBConnection, dataCenter.Horizontal.HorizontalID);
+            Assert.True(new RoadSelectView(jobLogic, dataCenter).DoWork(alignment, dataCenter.Horizontal));
+            dataCenter = jobLogic.DataCenter;
+
+            // as the input screen's OK runs it: the name's check, then DoWork
+            RoadPlanVerticalInputView view = new RoadPlanVerticalInputView(dataCenter);
+            view.InitialzeView(0, -1);
+            view.ViewXSectionName.Item = "NO.20";
+            Assert.False(view.CheckInputData());
+            view.ViewXSectionName.Item = "EP";
+            view.ViewElevation.Item = (Distance)10.0;
+            Assert.True(view.CheckInputData());
+            Assert.True(await view.DoWork(-1));
+            DbPVIPnt stored = Assert.Single(DbPVIPnt.GetPVIPntListFromDB(dataCenter.DBConnection, dataCenter.Vertical.VerticalID));
+            Near(237.1185, (double)stored.CumulativeDist);
+        }
     }
 }
