@@ -96,6 +96,21 @@ namespace Android.Support.V4.App
             }
         }
 
+        internal bool MenuVisible { get; private set; } = true;
+
+        /// <summary>A pager shows the options menu of its current page only.</summary>
+        public virtual void SetMenuVisibility(bool menuVisible)
+        {
+            if (MenuVisible != menuVisible)
+            {
+                MenuVisible = menuVisible;
+                if (m_HasOptionsMenu)
+                {
+                    HostActivity?.InvalidateOptionsMenu();
+                }
+            }
+        }
+
         public void SetTargetFragment(Fragment fragment, int requestCode)
         {
             TargetFragment = fragment;
@@ -609,7 +624,7 @@ namespace Android.Support.V4.App
             var created = new List<Fragment>();
             foreach (Fragment fragment in m_Added.ToArray())
             {
-                if (fragment.HasOptionsMenu && !fragment.Detached && fragment.State >= Fragment.Created)
+                if (fragment.HasOptionsMenu && fragment.MenuVisible && !fragment.Detached && fragment.State >= Fragment.Created)
                 {
                     fragment.OnCreateOptionsMenu(menu, inflater);
                     created.Add(fragment);
@@ -628,7 +643,7 @@ namespace Android.Support.V4.App
         {
             foreach (Fragment fragment in m_Added.ToArray())
             {
-                if (fragment.HasOptionsMenu && !fragment.Detached && fragment.OnOptionsItemSelected(item))
+                if (fragment.HasOptionsMenu && fragment.MenuVisible && !fragment.Detached && fragment.OnOptionsItemSelected(item))
                 {
                     return true;
                 }

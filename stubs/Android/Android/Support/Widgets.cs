@@ -141,11 +141,13 @@ namespace Android.Support.V4.App
         }
     }
 
-    /// <summary>Each page is a fragment, added to the pager through the manager and kept (detached) when off screen.</summary>
+    /// <summary>Each page is a fragment, added to the pager through the manager and kept (detached) when off screen;
+    /// only the current page's options menu is shown.</summary>
     public abstract class FragmentPagerAdapter : Android.Support.V4.View.PagerAdapter
     {
         readonly FragmentManager m_Manager;
         FragmentTransaction m_CurTransaction;
+        Fragment m_CurrentPrimaryItem;
 
         protected FragmentPagerAdapter(FragmentManager fm)
         {
@@ -168,7 +170,22 @@ namespace Android.Support.V4.App
                 fragment = GetItem(position);
                 m_CurTransaction.Add(container.Id, fragment, name);
             }
+            if (fragment != m_CurrentPrimaryItem)
+            {
+                fragment.SetMenuVisibility(false);
+            }
             return fragment;
+        }
+
+        public override void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object objectValue)
+        {
+            var fragment = (Fragment)objectValue;
+            if (fragment != m_CurrentPrimaryItem)
+            {
+                m_CurrentPrimaryItem?.SetMenuVisibility(false);
+                fragment?.SetMenuVisibility(true);
+                m_CurrentPrimaryItem = fragment;
+            }
         }
 
         public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object objectValue)
@@ -228,6 +245,10 @@ namespace Android.Support.V4.View
         }
 
         internal virtual void StartUpdate(ViewGroup container)
+        {
+        }
+
+        public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object objectValue)
         {
         }
 
@@ -382,6 +403,7 @@ namespace Android.Support.V4.View
                     m_Items.Add(new ItemInfo { Position = position, Object = m_Adapter.InstantiateItem(this, position) });
                 }
             }
+            m_Adapter.SetPrimaryItem(this, m_CurItem, m_Items.FirstOrDefault(i => i.Position == m_CurItem)?.Object);
             m_Adapter.FinishUpdate(this);
         }
 
