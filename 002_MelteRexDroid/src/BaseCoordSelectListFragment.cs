@@ -45,7 +45,7 @@ namespace MelteRex.Droid
                 if (view != null)
                 {
                     view.SearchPointType = this.GetSearchPointType();
-                    // With no extra, CoordID is -1 and the search type falls back to ControlPoint.
+                    // With no extra, CoordID is -1 and the search type falls back to AllPoint.
                     view.CoordID = (ParcelableData != null) ? ParcelableData.CoordID : -1;
                 }
             }
@@ -68,7 +68,7 @@ namespace MelteRex.Droid
                 // passes through unchecked.
                 return (CoordSelectModule.Type)this.ParcelableData.Int;
             }
-            return CoordSelectModule.Type.ControlPoint;
+            return CoordSelectModule.Type.AllPoint;
         }
 
         /// <summary>
@@ -279,9 +279,9 @@ namespace MelteRex.Droid
                             StartFragmentEx(typeof(CoordInputManualFragment));
                             break;
 
-                        //削除
-                        case BaseCoordSelectListView.OptionMenuItem.Delete:
-                            // The delete list is told to open in Control_List mode.
+                        //コントロールジョブ
+                        case BaseCoordSelectListView.OptionMenuItem.ControlJob:
+                            // The reference job's point list opens in Control_List mode.
                             data.Int = (int)CoordDeleteSearchedListFragment.DeleteType.Control_List;
                             StartFragmentEx(typeof(CoordSelectControlJobListFragment), data);
                             break;

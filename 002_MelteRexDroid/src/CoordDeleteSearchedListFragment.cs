@@ -8,7 +8,8 @@ namespace MelteRex.Droid
     {
         public enum DeleteType
         {
-            Control_List,
+            // The reference job's points: the list type that reads the reference job.
+            Control_List = (int)ObveDex.Mobile.App.CoordSelectModule.Type.AllPointControl,
         }
     }
 }
