@@ -54,19 +54,20 @@ namespace ObveDex.Mobile.App
             /// 断面　最初の点パラメータタブ
             /// </summary>
             SurveyXSectionWidthFirstPrmTabFragment,
-            // Names the Android screens use.
-            Main,
-            View,
-            Normal,
-            Station,
-            XS_BS,
-            XS_BS_BM,
-            FS_WIDTH,
-            FS_2WIDTH,
-            SetInterval,
-            SettingHeight,
-            SettingCalibration,
-            XSectionManageListEdit,
+            // Names the Android screens use, as aliases of the screen each one opens from the
+            // manager list (DataEditXSecWidthXSecManagerFragment.OnResume).
+            Main = DataEditXSecWidthXSecManagerFragment,
+            View = DataEditXSecWidthXSecManagerFragment,
+            Normal = DataEditXSecWidthXSecManagerFragment,
+            Station = SurveyXSectionWidthStationBSTabFragment,
+            XS_BS = SurveyXSectionWidthFirstPrmTabFragment,
+            XS_BS_BM = SurveyXSectionWidthStationBSTabFragment,
+            FS_WIDTH = SurveyXSectionWidthNormalPrmTabFragment,
+            FS_2WIDTH = DataEditXSecWidthXSecManagerFragment,
+            SetInterval = SurveyXSectionWidthFirstPrmTabFragment,
+            SettingHeight = SurveyXSectionWidthNormalPrmTabFragment,
+            SettingCalibration = SurveyXSectionWidthStationBSTabFragment,
+            XSectionManageListEdit = DataEditXSecWidthXSecManagerEditTabFragment,
         }
 
         #region プロパティ
