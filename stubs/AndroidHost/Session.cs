@@ -19,7 +19,7 @@ namespace AndroidHost
         public const string Commands =
             "commands, one a line:\n" +
             "  show                      the whole screen; under a map, each point it draws and its view pixel\n" +
-            "  tap ID [K] | tap \"text\"   click the view with this id name (the K-th shown, from 0) or text\n" +
+            "  tap ID [K] | tap \"text\" [K] click the view with this id name or text (the K-th shown, from 0)\n" +
             "  item N [in ID [K]]        pick row N (from 0) of a list, spinner or drop-down\n" +
             "  type TEXT [in ID [K]]     enter TEXT (plain or \"quoted\") into the focused or first text field\n" +
             "  touch X Y in ID [K]       press and release a finger at view pixel X, Y of the view\n" +
@@ -150,6 +150,14 @@ namespace AndroidHost
         void Tap(string what)
         {
             View view = what.StartsWith("\"", StringComparison.Ordinal) ? null : Find(what);
+            int index;
+            int quote = what.LastIndexOf('"');
+            if (view == null && quote > 0 && int.TryParse(what.Substring(quote + 1), out index))
+            {
+                // "text" K: the K-th shown view with this text, from 0 in the order show prints them
+                string text = what.Substring(1, quote - 1);
+                view = Shown().OfType<TextView>().Where(v => v.Text == text).ElementAtOrDefault(index);
+            }
             view = view ?? FindByText(Unquote(what));
             if (view == null)
             {
