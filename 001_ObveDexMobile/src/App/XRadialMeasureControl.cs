@@ -153,7 +153,7 @@ namespace ObveDex.Mobile.App
 				instance.DBConnection.BeginTransaction();
 
 				//CoordinateをDBへ追加
-				coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
+				coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.InvisiblePoint);
 				coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 				coordinate.DataSource = SurveyCoordinate.DataSourceT.Measure;
 				CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -206,7 +206,7 @@ namespace ObveDex.Mobile.App
 				instance.DBConnection.BeginTransaction();
 
 				//CoordinateをDBへ追加
-				coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
+				coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.InvisiblePoint);
 				coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 				coordinate.DataSource = SurveyCoordinate.DataSourceT.Gnss;
 				CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -629,7 +629,7 @@ namespace ObveDex.Mobile.App
 		private static void AddToDBXRadialMeasurePoleTS(DataCenter instance, Station station, XRadialMeasurePole xmeasurePole, SurveyCoordinate coordinate, TSRawData rawData)
 		{
 			//CoordinateをDBへ追加
-			coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
+			coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.InvisiblePoint);
 			coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 			coordinate.DataSource = SurveyCoordinate.DataSourceT.Measure;
 			CoordinateControl.AddToDB_Coordinate(instance, coordinate);
@@ -659,7 +659,7 @@ namespace ObveDex.Mobile.App
 		private static void AddToDBXRadialMeasurePoleGNSS(DataCenter instance, Station station, XRadialMeasurePole xmeasurePole, SurveyCoordinate coordinate, GNSSRawData rawData)
 		{
 			//CoordinateをDBへ追加
-			coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.MeasurePoint);
+			coordinate.Type = (SurveyCoordinate.PointType.XRadialMsrPoint | SurveyCoordinate.PointType.InvisiblePoint);
 			coordinate.RecordedFunction = SurveyCoordinate.RecordedFunctionT.XRadialMeasure;
 			coordinate.DataSource = SurveyCoordinate.DataSourceT.Gnss;
 			CoordinateControl.AddToDB_Coordinate(instance, coordinate);

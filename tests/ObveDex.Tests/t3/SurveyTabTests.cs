@@ -190,9 +190,46 @@ namespace ObveDex.Tests.T3
             XRadialMeasurePnt point = Assert.Single(XRadialTool.GetXRadialMeasurePntList(dataCenter, sectionPoints.CumulativeDist));
             Assert.Equal(5.0, point.CLLength, 6);
             Assert.Equal(51.0, point.Height, 6);
-            Coordinate coordinate = job.Load(name).Coordinate;
+            // A cross-section point is an invisible one, kept out of the job's point list.
+            Coordinate coordinate = Assert.Single(new CoordinateControl(dataCenter).SearchCoordinateByNameAndType(name, SurveyCoordinate.PointType.XRadialMsrPoint)).Coordinate;
             Assert.Equal(1030.0, (double)coordinate.N, 6);
             Assert.Equal(2015.0, (double)coordinate.E, 6);
+        }
+
+        [Fact]
+        public void RoadCrossSection_OffersTheNextNameAfterEachShot_AndLogsEachPoint()
+        {
+            // Issue 40: two shots on one section are stored under consecutive names, and the log
+            // has a line for each point.
+            NewRoad(("BP", 1000.0, 2010.0), ("EP", 1100.0, 2010.0));
+            DataCenter dataCenter = job.DataCenter;
+            var sectionView = new DataEditXSecRoadXSecManagerEditView(dataCenter) { XRadialMeasurePntsID = -1 };
+            sectionView.OnInitialzeView();
+            sectionView.ViewXSectionName.Item = "S30";
+            sectionView.ViewAddDist.Item = (Distance)30.0;
+            Assert.True(sectionView.DoWork());
+            var section = new XSecRoadData(dataCenter);
+            section.SetupUserXSection(sectionView.XSection);
+
+            var measureView = new SurveyXSectionRoadMeasureView(dataCenter, null, SurveyTests.Target(1.6), section);
+            measureView.OnInitialzeView();
+            var names = new[] { 15.0, 20.0 }.Select(e =>
+            {
+                string name = measureView.PointName.Item;
+                measureView.OnManualMeasureCompleted(AppJob.Shot(Math.Atan2(e, 30.0) * 180.0 / Math.PI, Math.Sqrt(900.0 + e * e), 1.1, 1.6));
+                measureView.OnButtonOKClick(null, EventArgs.Empty);
+                return name;
+            }).ToList();
+
+            var prefix = new XSecCoordMeasurePrmIO();
+            prefix.Read();
+            Assert.Equal(new[] { prefix.AddString + "1", prefix.AddString + "2" }, names);
+            Assert.Equal(prefix.AddString + "3", measureView.PointName.Item);
+            string log = System.IO.Path.ChangeExtension(dataCenter.DBConnection.DBPath, ".log");
+            using (var stream = new System.IO.FileStream(log, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+            {
+                Assert.Equal(2, System.Xml.Linq.XDocument.Load(stream).Root.Elements("SvyXSectionRoadCoord").Count());
+            }
         }
 
         [Fact]
