@@ -95,8 +95,10 @@ namespace ObveDex.Mobile.App
             /// <summary>調査計測タイプ</summary>
             Inspect,
             Regio,
-            Plan,
-            Work,
+            // The names FormCtrlRecord's checks and log use: Plan is the user's section (a case of its own
+            // beside Inspect in the log, logged against the plan), Work the inspector's.
+            Plan = User,
+            Work = Inspect,
             // What the Android form-control menu sets for its three items (SurveyFormCtrlSubMenuView).
             VariationCut = Control,
             BuriePosition = Inspect,

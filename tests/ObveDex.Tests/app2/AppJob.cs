@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Text;
 using System.Threading.Tasks;
 using Microsoft.Data.Sqlite;
 using ObveDex.Mobile.App;
@@ -51,7 +52,11 @@ namespace ObveDex.Tests.App2
 
         public DataCenter DataCenter => jobLogic.DataCenter;
 
-        public static AppJob Create()
+        /// <param name="designXml">
+        /// A design XML: the job is a TS form-control job made from it (Job type TS form, the file
+        /// picked), as Job > Job manager > New makes one with the FormControl package.
+        /// </param>
+        public static AppJob Create(string designXml = null)
         {
             Start();
             // Metres, as the unit settings screen sets them: results are rounded in the display unit.
@@ -65,6 +70,17 @@ namespace ObveDex.Tests.App2
             view.ViewJobType.Item = JobType.Muramasa;
             view.ViewJobPath.Item = folder;
             view.ViewJobName.Item = "job";
+            if (designXml != null)
+            {
+                // Android's runtime has Shift_JIS, which the app's asset table names; the app
+                // copies the schemas out of its assets at start.
+                Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+                Utility.InitAssertFile();
+                File.WriteAllText(Path.Combine(folder, "job.xml"), designXml);
+                view.ViewJobType.Item = JobType.TSForm2006;
+                view.ViewXmlFullPath.Item = Path.Combine(folder, "job.xml");
+                view.ViewXmlName.Item = "job";
+            }
             JobCreatePrmView prm = jobLogic.GetJobCreatePrmView();
             prm.OnInitialzeView();
             prm.ViewUseCRCorrection.Item = false;
