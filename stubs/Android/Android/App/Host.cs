@@ -458,7 +458,11 @@ namespace Android.App
             {
                 Activity activity = CurrentActivity;
                 activity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.Back));
-                activity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Up, Keycode.Back));
+                // The key-up goes to the window in front: a dialog that the key-down opened takes it, untracked, and ignores it.
+                if (Dialogs.Count == 0)
+                {
+                    activity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Up, Keycode.Back));
+                }
             }
             LayoutWindows();
         }
