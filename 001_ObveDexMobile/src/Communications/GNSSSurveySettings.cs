@@ -391,8 +391,6 @@ namespace ObveDex.Mobile.Communications
         /// <returns>RS232C通信設定</returns>
         public static RS232C GetCurrentSerialPrm()
         {
-            // Only port, baud rate and parity are read; data bits and stop bits are always
-            // returned as 8 and 1.
             PPJeCorrectionDataSourceRtkPrmIO prm = new PPJeCorrectionDataSourceRtkPrmIO();
             prm.Read();
 
@@ -401,8 +399,8 @@ namespace ObveDex.Mobile.Communications
                 Port = prm.Port,
                 BaudRate = prm.BaudRate,
                 Parity = prm.Parity,
-                DataBits = 8,
-                StopBits = 1
+                DataBits = prm.DataBits,
+                StopBits = prm.StopBits
             };
         }
 
@@ -412,8 +410,6 @@ namespace ObveDex.Mobile.Communications
         /// <param name="prm">保存する設定</param>
         public static void SetCurrentSerialPrm(GNSSSurveySettings.RS232C prm)
         {
-            // All five fields are written, though GetCurrentSerialPrm reports only three of them
-            // back.
             PPJeCorrectionDataSourceRtkPrmIO pairingPrm = new PPJeCorrectionDataSourceRtkPrmIO
             {
                 BaudRate = prm.BaudRate,

@@ -14,7 +14,7 @@ namespace ObveDex.Tests.I32
     /// <summary>
     /// GNSS Hardware > Rover with the mock receiver connected by Comm settings > Mock: the options
     /// menu's serial item opens the serial screen, and a port and baud rate set there show on Rover
-    /// after going back and reopening it.
+    /// after going back and reopening it; data bits 7 and stop bits 2 show on the serial screen again.
     /// </summary>
     [Collection("Instruments")]
     public class RoverSerialScreenTests
@@ -44,6 +44,8 @@ namespace ObveDex.Tests.I32
                 Assert.True(Host.Type(Host.Views(Host.TopWindowView).OfType<EditText>().Single(), "3"));
                 Assert.True(Host.AnswerDialog(Host.Dialogs.Last(), DialogButtonType.Positive));
                 Assert.True(Host.PickItem(Host.Views(Host.TopWindowView).OfType<Spinner>().First(), 3));
+                Assert.True(Host.PickItem(Host.Views(Host.TopWindowView).OfType<Spinner>().ElementAt(1), 0));
+                Assert.True(Host.PickItem(Host.Views(Host.TopWindowView).OfType<Spinner>().ElementAt(3), 1));
                 Host.PressBack();
                 UtilityCommTests.Wait(() => Host.Describe().Contains(AppResources.CommunicationsGNSSReferenceType));
                 Host.PressBack();
@@ -52,6 +54,10 @@ namespace ObveDex.Tests.I32
                 string rover = Host.Describe();
                 Assert.Contains(AppResources.CommunicationsSerial_PortName + ":3", rover);
                 Assert.Contains("\"38400\"", rover);
+                Assert.True(Host.SelectOptionsItem(AppResources.CommunicationsDevice_Serial));
+                UtilityCommTests.Wait(() => Host.Describe().Contains(AppResources.CommunicationsSerial_DataBits));
+                Assert.Contains("\"7\"", Host.Describe());
+                Assert.Contains("\"2\"", Host.Describe());
             }
             finally
             {
