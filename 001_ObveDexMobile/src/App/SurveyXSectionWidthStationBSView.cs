@@ -203,16 +203,11 @@ namespace ObveDex.Mobile.App
                 // 計測状態を設定ファイル上で初期化
                 work.SetMsrState();
 
-                // 標高参照位置が「基準点」かつ「測定位置 = 路線上」の時は設定しない
-                if ( work.XSectionHeightRefPoint != XSectionHeightRefPoint.Benchmark || work.InstrumentPosition == InstrumentPosition.XSection )
-                {
-                    // 器械高を設定
-                    work.HeightInstrument = ViewInstrumentHeight.Item;
-                }
+                // 器械高を設定
+                work.HeightInstrument = ViewInstrumentHeight.Item;
 
                 // The backsight stake height is copied to HeightStakeBS only for Benchmark with
-                // the instrument on the cross-section. The benchmark-off-line case is the one that
-                // skips setting the instrument height above.
+                // the instrument on the cross-section.
                 if ( work.XSectionHeightRefPoint == XSectionHeightRefPoint.Benchmark && work.InstrumentPosition == InstrumentPosition.XSection )
                 {
                     // 標高参照基準点情報のマスト高
