@@ -38,14 +38,14 @@ namespace ObveDex.Mobile.App
         }
 
         /// <summary>
-        /// MsrState of a backsight: 0 when a prism was sighted off the section, 1 when the
-        /// instrument stands on the section and only angles were taken (as XSecWidthData.SetMsrState
+        /// MsrState of a backsight: 0 when the instrument stands on the section and only angles
+        /// were taken, 1 when a prism was sighted off the section (as XSecWidthData.SetMsrState
         /// stores them).
         /// </summary>
         public enum MeasuringState
         {
-            Prism,
             AngleHV,
+            Prism,
         }
 
         /// <summary>

@@ -251,10 +251,10 @@ namespace ObveDex.Mobile.App
         /// </summary>
         internal void SetMsrState()
         {
-            if (InstrumentPosition.Other == this.InstrumentPosition)
+            if (InstrumentPosition.Other != this.InstrumentPosition)
             {
-                // MsrState 0 for Other and 1 otherwise; CalcXSecDirect uses the same values to
-                // pick the cross-section or the other direction rule.
+                // MsrState 0 on the section and 1 for Other, as CalcXSecDirect (the cross-section
+                // or the other direction rule) and XSecWidthCalcCore read it.
                 this.XMeasurePntBM.MsrState = 0;
                 this.XMeasurePntBS.MsrState = 0;
                 this.XMeasurePnt.MsrState = 0;

@@ -22,7 +22,7 @@ namespace ObveDex.Tests.I43
         }
 
         [Fact]
-        public void WidthLevel_BenchmarkWithTheInstrumentOffTheSection_GivesTheForesightsHeight()
+        public void WidthLevel_BenchmarkWithTheInstrumentOffTheSection_GivesTheForesightsHeightsAndSides()
         {
             var stationPrm = new SurveyXSectionWidthStationBSPrmIO();
             stationPrm.Read();
@@ -77,10 +77,23 @@ namespace ObveDex.Tests.I43
                 fs.OnInitialzeView();
                 fs.OnManualMeasureCompleted(AppJob.Shot(90.0, 14.0, 0.6, 0.0));
                 fs.DoWork();
+                // The next one 10° before the backsight, off the section: the other side of the
+                // centre, 2 x 10 x sin 5° away, on a 1.500 stake 0.200 up like the centre's.
+                var normal = logic.GetSurveyXSectionWidthPointTypeNormalView();
+                normal.OnInitialzeView();
+                normal.ViewPointType.Item = XSectionPointType.Regular;
+                normal.ViewStakeHeight.Item = (Distance)1.5;
+                normal.DoWork();
+                var fs2 = logic.GetSurveyXSectionWidthMeasureFSView(null, target, false);
+                fs2.OnInitialzeView();
+                fs2.OnManualMeasureCompleted(AppJob.Shot(80.0, 10.0, 0.2, 0.0));
+                fs2.DoWork();
 
                 XMeasurePnts section = new XMeasureControl(dc).SearchDbByName("NO.8").Single();
-                XMsrResult result = new XSecWidthCalc(dc).CalcXSec(section).Single(r => (double)r.Length != 0.0);
-                Assert.Equal(12.9, (double)result.Height, 6);
+                var results = new XSecWidthCalc(dc).CalcXSec(section);
+                Assert.Equal(new[] { -1.743115, 0.0, 4.0 }, results.Select(r => Math.Round((double)r.Length, 6)));
+                Assert.Equal(12.2, (double)results[0].Height, 6);
+                Assert.Equal(12.9, (double)results[2].Height, 6);
             }
             finally
             {

@@ -112,6 +112,9 @@ namespace ObveDex.Tests.T8
                 List<XMsrResult> results = new XSecWidthCalc(dc).CalcXSec(section);
                 Assert.Equal(new[] { -5.0, 0.0, 3.0 }, results.Select(r => Math.Round((double)r.Length, 6)));
                 Assert.Equal(10.6, (double)results[1].Height, 6);
+                // The foresights' grounds count the instrument's height over the centre.
+                Assert.Equal(9.7, (double)results[0].Height, 6);
+                Assert.Equal(9.8, (double)results[2].Height, 6);
                 Assert.Equal(0.5, (double)results[2].HeightStake, 6);
             }
             finally
