@@ -7,6 +7,8 @@ namespace ObveDex.Mobile.App
     {
         XMeasurePnt,
         XMeasureTapeOffset,
-        Line,
+        // The data-edit screens' name for a row that holds a measured point (XSecAllData returns
+        // XMeasurePnt for it): such rows are edited as points, the others as poles.
+        Line = XMeasurePnt,
     }
 }
