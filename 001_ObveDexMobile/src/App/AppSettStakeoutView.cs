@@ -33,6 +33,7 @@ namespace ObveDex.Mobile.App
 			ViewDimention = new ViewBool();
 			ViewDimention.TextMain = Properties.Resources.Common_Dimention;
 			ViewDimention.IsGoneIcon = true;
+			ViewList.Add(ViewDimention);
 			
 			ViewList.Add(new ViewTitle() { TextMain = Properties.Resources.AppSettStakeout_AlertHelp, IsGoneIcon = true });
 			ViewList.Add(new ViewTitle() { TextMain = Properties.Resources.AppSettStakeout_DiffHelp, IsGoneIcon = true });
