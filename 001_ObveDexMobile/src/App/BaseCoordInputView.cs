@@ -102,10 +102,6 @@ namespace ObveDex.Mobile.App
                 this.StackList.Add(GetSelectItemData(Class_Type.Grade3Trypod));
                 this.StackList.Add(GetSelectItemData(Class_Type.Grade2Trypod));
                 this.StackList.Add(GetSelectItemData(Class_Type.Grade1Trypod));
-                this.StackList.Add(GetSelectItemData(Class_Type.Grade4Trypod));
-                this.StackList.Add(GetSelectItemData(Class_Type.Grade3Trypod));
-                this.StackList.Add(GetSelectItemData(Class_Type.Grade2Trypod));
-                this.StackList.Add(GetSelectItemData(Class_Type.Grade1Trypod));
                 this.StackList.Add(GetSelectItemData(Class_Type.Grade3BenchMark));
                 this.StackList.Add(GetSelectItemData(Class_Type.Grade2BenchMark));
                 this.StackList.Add(GetSelectItemData(Class_Type.Grade1BenchMark));
