@@ -226,6 +226,10 @@ namespace ObveDex.Mobile.App
                     }
                 }
             }
+            else
+            {
+                return false;
+            }
             // Only the first checked point receives HOffset; every checked point, the first
             // included, gets HDiff as known height minus observed height plus that offset.
             if (this.TransCoordData.Is3DCalc)
