@@ -77,6 +77,7 @@ namespace ObveDex.Mobile.App
 
 					// The items list must be filled before Item is set below, since the Item
 					// setter only selects entries already in StackList.
+					ViewCtlItems.StackList.Clear();
 					ViewCtlItems.AddRange(itemsPntList);
 
 					// 出来形管理情報取得
@@ -715,8 +716,11 @@ namespace ObveDex.Mobile.App
 						if (input.ItemType == FormCtrlItemType.TwoPoint)
 						{
 							// For TwoPoint the reference is the chosen green point;
-							// View2PtRefPoint.Item must be set or this throws.
-							nrItem = Util.Find(View2PtRefPoint.Item.ComposedPointList, 0);
+							// with no reference chosen nrItem stays null.
+							if (View2PtRefPoint.Item != null)
+							{
+								nrItem = Util.Find(View2PtRefPoint.Item.ComposedPointList, 0);
+							}
 						}
 						else
 						{
