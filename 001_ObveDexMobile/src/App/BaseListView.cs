@@ -91,10 +91,11 @@ namespace ObveDex.Mobile.App
         /// </summary>
         public override void OnInitialzeView()
         {
-            // ViewList is passed through a local because a property cannot be passed by ref; if
-            // GetData assigns a new list, ViewList still keeps the old one.
+            // ViewList is passed through a local because a property cannot be passed by ref; the
+            // local is stored back so a list assigned by GetData replaces ViewList.
             List<BaseViewObject> list = ViewList;
             GetData(this.LogicData, ref list);
+            this.ViewList = list;
         }
 
         /// <summary>
