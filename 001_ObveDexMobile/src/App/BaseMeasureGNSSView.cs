@@ -981,10 +981,10 @@ namespace ObveDex.Mobile.App
                 Angle GroundLongitude = 0;
                 Distance Elevation = 0;
                 Distance GroundElevation = 0;
+                int groundNum = 0;
 
-                // The ground sums include only readings that have a ground latitude, but they are
-                // divided by the full count below. Readings without one pull the ground average
-                // toward zero.
+                // The ground sums include only readings that have a ground latitude, and they are
+                // divided by the count of those readings below.
                 foreach (GNSSRawData data in listGNSSRawData)
                 {
                     //-------------------------------
@@ -994,6 +994,7 @@ namespace ObveDex.Mobile.App
                         GroundLatitude += data.PositionGroundLatitude;
                         GroundLongitude += data.PositionGroundLongitude;
                         GroundElevation += data.PositionGroundWgsHgt;
+                        groundNum++;
                     }
                     //-------------------------------
                     //Ellipse
@@ -1007,7 +1008,8 @@ namespace ObveDex.Mobile.App
                 var num = listGNSSRawData.Count;
                 gnssRawData.SetCoordinate(Latitude / num, Longitude / num, Elevation / num);
 
-                gnssRawData.SetGroundCoordinate(GroundLatitude / num, GroundLongitude / num, GroundElevation / num);
+                var groundDiv = groundNum > 0 ? groundNum : num;
+                gnssRawData.SetGroundCoordinate(GroundLatitude / groundDiv, GroundLongitude / groundDiv, GroundElevation / groundDiv);
             }
         }
 
