@@ -100,17 +100,18 @@ namespace ObveDex.Mobile.App
 
             xSection = new XSection();
             // A bend result is reported on its own because it has a dedicated warning; any other
-            // status falls through to the null check.
-            if (XSectionControlEx.CalcXSection(dataCenter,
+            // failure status is handled by the check below.
+            var calcResult = XSectionControlEx.CalcXSection(dataCenter,
                 centerPoint.CumulativeDist, xSection,
-                dataCenter.XSectType) == CalcResultStatus.Bend)
+                dataCenter.XSectType);
+            if (calcResult == CalcResultStatus.Bend)
             {
                 MesBox.ShowWarning(Properties.Resources.CommonMessage_CannotCalcXSectionBecauseOfBend);
                 return false;
             }
-            // CalcXSection fills the instance it is given, so this check only catches a null
-            // returned by the earlier duplicate lookup path, not an empty result.
-            if (xSection == null)
+            // CalcXSection fills the instance it is given, so a failure status or a missing
+            // section is reported as no section data.
+            if (calcResult != CalcResultStatus.OK || xSection == null)
             {
                 MesBox.ShowWarning(Properties.Resources.CommonMessage_NoXSectionData);
                 return false;
