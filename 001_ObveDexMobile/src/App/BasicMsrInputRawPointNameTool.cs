@@ -235,9 +235,11 @@ namespace ObveDex.Mobile.App
 			if (this.DataCenter != null && this.StationList != null)
 			{
 				StationInfo stationInfo = Util.Find(this.StationList, 0);
-				// With an empty station list, Find may return null and this dereference would
-				// throw.
-				return GetStationPointCount(this.DataCenter, stationInfo.DBStation);
+				// With an empty station list, Find may return null and -1 is returned below.
+				if (stationInfo != null)
+				{
+					return GetStationPointCount(this.DataCenter, stationInfo.DBStation);
+				}
 			}
 
 			// -1 marks that no count could be read, as distinct from a station with no points.
