@@ -396,9 +396,8 @@ namespace ObveDex.Mobile.App
 														   );
 
 				TSRawData tsRawData = rawData as TSRawData;
-				// && binds tighter than ||, so a null list enters this block even when the raw
-				// data is not total-station data.
-				if ( bsList == null || bsList.Count==0 && tsRawData != null)
+				// Only total-station data reaches this block, whether the list is null or empty.
+				if ( ( bsList == null || bsList.Count==0 ) && tsRawData != null)
 				{
 					Station sta = dataCenter.CurrentStation;
 					sta.SetBackSightName( pointName );
