@@ -518,8 +518,8 @@ namespace ObveDex.Mobile.App
             if (dataCenter != null && xSectionCadControl != null)
             {
                 // The prism position is tested before any zoom, so later branches reflect the view
-                // as it was on entry. It is tested without ConvRiverCoord.
-                bool isPointInViewport = xSectionCadControl.IsPointInViewport(reflectPt_Local);
+                // as it was on entry. It is tested after ConvRiverCoord, as drawn.
+                bool isPointInViewport = xSectionCadControl.IsPointInViewport(ConvRiverCoord(dataCenter, reflectPt_Local));
 
                 if (selectedLine != null)
                 {
