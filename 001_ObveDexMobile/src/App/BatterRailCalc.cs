@@ -81,6 +81,7 @@ namespace ObveDex.Mobile.App
                     batterRailData.MeasurePointSlopeLength = Distance.DataEmpty;
                     batterRailData.HeightDifference = Distance.DataEmpty;
                     batterRailData.HorizontalStartPoint = Distance.DataEmpty;
+                    batterRailData.HeightStartPoint = Distance.DataEmpty;
                 }
                 return true;
             }
