@@ -282,6 +282,7 @@ namespace ObveDex.Mobile.App
                     }
                     else
                     {
+                        _isOver = true;
                         ret = Resources.CommonMessage_Over;
                     }
                 }
@@ -293,9 +294,9 @@ namespace ObveDex.Mobile.App
             }
             else
             {
-                // With no whole degree, minutes over the limit are over only when the limit has no
+                // With no whole degree, a tilt beyond the minute limit is over only when the limit has no
                 // degree part. For Sense80min, under 1 degree is never over.
-                if (tmp_min > _LimitMin && _LimitDeg == 0)
+                if ((tmp_min > _LimitMin || (tmp_min == _LimitMin && tmp_sec != 0)) && _LimitDeg == 0)
                 {
                     _isOver = true;
                     ret = Resources.CommonMessage_Over;
