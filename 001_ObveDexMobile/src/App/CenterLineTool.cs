@@ -2420,12 +2420,12 @@ namespace ObveDex.Mobile.App
             if (horizontal != null && horizontal.IntervalMain != 0)
             {
                 // Example: Length 250, IntervalMain 20, StartStationNO 6 and StartAddDist 5.3 give
-                // EndStationNO 12 + 6 = 18 and EndAddDist 250 - 12 * 20 - 5.3 = 4.7.
-                var iStation = (int)Math.Floor(horizontal.Length / horizontal.IntervalMain) + horizontal.StartStationNO;
+                // EndStationNO 12 + 6 = 18 and EndAddDist 250 + 5.3 - 12 * 20 = 15.3.
+                var iStation = (int)Math.Floor((horizontal.Length + horizontal.StartAddDist) / horizontal.IntervalMain) + horizontal.StartStationNO;
 
                 horizontal.EndStationNO = iStation;
 
-                var addDist = horizontal.Length - (iStation - horizontal.StartStationNO) * horizontal.IntervalMain - horizontal.StartAddDist;
+                var addDist = horizontal.Length + horizontal.StartAddDist - (iStation - horizontal.StartStationNO) * horizontal.IntervalMain;
                 horizontal.EndAddDist = RoundCalc.Round(addDist);
 
                 return true;
