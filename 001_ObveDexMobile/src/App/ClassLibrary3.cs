@@ -74,12 +74,12 @@ namespace ObveDex.Mobile.App
 		/// <returns></returns>
 		private static bool DrawPointData(DataCenter dataCenter, CadDraw cadDraw, List<XSecRoadDispData> listData, ref XSectionCadControl.MaxMin prm)
 		{
-			// Called before the null checks. When no item has a measured point, nothing is drawn
-			// and the method returns false even if the list has poles.
+			// Called before the null checks. When no item has a measured point, the poles are
+			// still drawn and no point is marked as the latest.
 			XSecRoadDispData lastMeasurePoint = FindLastMeasurePoint(listData);
 			if (cadDraw == null) return false;
 			if (listData == null) return false;
-			if (lastMeasurePoint == null) return false;
+			if (listData.Count == 0) return false;
 
 			if (listData.Count > 0)
 			{
