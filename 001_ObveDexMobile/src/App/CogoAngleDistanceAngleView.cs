@@ -283,15 +283,15 @@ namespace ObveDex.Mobile.App
                 // The screen opens with the last saved method, and the logic data gets the same
                 // method.
                 ViewAngleWay.Item = Data.AngleWay = prmIO.AngleWay;
-                if(Data.CoordP1.IsEmpty())
+                if(!Data.CoordP1.IsEmpty())
                 {
                     ViewCoordP1.Item = Data.CoordP1;
                 }
-                if(Data.CoordP2.IsEmpty())
+                if(!Data.CoordP2.IsEmpty())
                 {
                     ViewCoordP2.Item = Data.CoordP2;
                 }
-                if(Data.CoordP3.IsEmpty())
+                if(!Data.CoordP3.IsEmpty())
                 {
                     ViewCoordP3.Item = Data.CoordP3;
                 }
