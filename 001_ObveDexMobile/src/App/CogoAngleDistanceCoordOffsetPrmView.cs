@@ -245,10 +245,11 @@ namespace ObveDex.Mobile.App
                         break;
                 }
 
-                // A Z is kept only when P1 has a height and a height offset was entered; otherwise
-                // the result has N and E with an empty Z. This happens even if ret reports
-                // failure.
+                // A Z is kept only when P1 (and P2 in dHA mode) has a height and a height offset
+                // was entered; otherwise the result has N and E with an empty Z. This happens even
+                // if ret reports failure.
                 if (!data.CoordP1.Coordinate.Z.HasValue 
+                    || (data.AngleWay == ObveDex.Mobile.App.AngleWay.dHA && !data.CoordP2.Coordinate.Z.HasValue)
                     || !data.OffsetdHeight.HasValue       )
                 {
                     data.CoordCalc.Coordinate = new Coordinate(
