@@ -351,14 +351,14 @@ namespace ObveDex.Mobile.App
             CogoAngleDistanceLogic data = Data;
             if (data != null)
             {
-                // Only empty points in data are pushed to the view, so a point the user has
-                // already entered is not replaced.
-                if (data.CoordP1.IsEmpty())
+                // Only points already entered in data are pushed to the view, so an empty point
+                // does not replace the view's remembered coordinates.
+                if (!data.CoordP1.IsEmpty())
                 {
                     ViewCoordP1.Item = data.CoordP1;
                 }
 
-                if (data.CoordP2.IsEmpty())
+                if (!data.CoordP2.IsEmpty())
                 {
                     ViewCoordP2.Item = data.CoordP2;
                 }
