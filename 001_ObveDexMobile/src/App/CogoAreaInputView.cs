@@ -19,8 +19,8 @@ namespace ObveDex.Mobile.App
         public CogoAreaInputView(DataCenter dataCenter, List<CogoAreaMapData> areaMapList)
             : base(dataCenter)
         {
-            // The list passed in is stored here, but Initialize below replaces it with a new empty
-            // list, so the view always starts with no selected points.
+            // The list passed in is stored here; Initialize below keeps it and creates an empty
+            // list only when none was given.
             this.AreaMapList = areaMapList;
 
             // Must run before ViewMessage is used on the next lines, since it creates ViewMessage
@@ -55,7 +55,7 @@ namespace ObveDex.Mobile.App
 
             this.ViewMessage = new ViewTitle();
 
-            this.AreaMapList = new List<CogoAreaMapData>();
+            this.AreaMapList = this.AreaMapList ?? new List<CogoAreaMapData>();
         }
 
         /// <summary>
