@@ -247,7 +247,8 @@ namespace ObveDex.Mobile.App
         /// <summary>
         /// Finds triangles as three edges that meet end to end. For each edge 'on' and a later edge
         /// 'no' sharing a vertex, a third edge 'n' after 'no' that joins the two free ends closes a
-        /// triangle. Setting no = o stops the search for 'on' after its first triangle.
+        /// triangle. A triangle already found is skipped, and setting no = o stops the search for
+        /// 'on' after its first new triangle.
         /// </summary>
         private static List<TrianglePoint> FindAreaPoint(List<CompJoho> _Cmp)
         {
@@ -279,6 +280,7 @@ namespace ObveDex.Mobile.App
                         {
                             if (abc[0] == _Cmp[n].ano && abc[1] == _Cmp[n].bno)
                             {
+                                if (ContainsSankaku(listSankaku, _Cmp[on].ano, abc[0], abc[1])) { continue; }
                                 TrianglePoint add = SetSankaku(_Cmp[on].ano, abc[0], abc[1]);
                                 listSankaku.Add(add);
                                 no = o;
@@ -286,6 +288,7 @@ namespace ObveDex.Mobile.App
                             }
                             else if (abc[0] == _Cmp[n].bno && abc[1] == _Cmp[n].ano)
                             {
+                                if (ContainsSankaku(listSankaku, _Cmp[on].ano, abc[0], abc[1])) { continue; }
                                 TrianglePoint add = SetSankaku(_Cmp[on].ano, abc[0], abc[1]);
                                 listSankaku.Add(add);
                                 no = o;
@@ -311,6 +314,7 @@ namespace ObveDex.Mobile.App
                         {
                             if (abc[0] == _Cmp[n].ano && abc[1] == _Cmp[n].bno)
                             {
+                                if (ContainsSankaku(listSankaku, _Cmp[on].bno, abc[0], abc[1])) { continue; }
                                 TrianglePoint add = SetSankaku(_Cmp[on].bno, abc[0], abc[1]);
                                 listSankaku.Add(add);
                                 no = o;
@@ -318,6 +322,7 @@ namespace ObveDex.Mobile.App
                             }
                             else if (abc[0] == _Cmp[n].bno && abc[1] == _Cmp[n].ano)
                             {
+                                if (ContainsSankaku(listSankaku, _Cmp[on].bno, abc[0], abc[1])) { continue; }
                                 TrianglePoint add = SetSankaku(_Cmp[on].bno, abc[0], abc[1]);
                                 listSankaku.Add(add);
                                 no = o;
@@ -329,6 +334,11 @@ namespace ObveDex.Mobile.App
             }
 
             return listSankaku;
+        }
+
+        private static bool ContainsSankaku(List<TrianglePoint> list, long a, long b, long c)
+        {
+            return list.Exists(t => (t.ano == a || t.bno == a || t.cno == a) && (t.ano == b || t.bno == b || t.cno == b) && (t.ano == c || t.bno == c || t.cno == c));
         }
 
         private static TrianglePoint SetSankaku(long a, long b, long c)
