@@ -73,8 +73,10 @@ namespace ObveDex.Mobile.App
                     if (ent.Type == CadEntity.EntityType.Point)
                     {
                         CadPointEntity pt = (ent as CadPointEntity);
+                        if (!ListMapData.Exists((MapData m) => m.CadPointEntity == pt))
+                            continue;
                         SelectPointEntity(pt);
-                        // Only the first point or icon in the hit list is handled, so one tap
+                        // Only the first matching point or icon in the hit list is handled, so one tap
                         // toggles at most one division point.
                         break;
                     }
@@ -82,6 +84,8 @@ namespace ObveDex.Mobile.App
                     else if (ent.Type == CadEntity.EntityType.Icon)
                     {
                         CadIconEntity pt = (ent as CadIconEntity);
+                        if (!ListMapData.Exists((MapData m) => m.CadIconEntity == pt))
+                            continue;
                         SelectIconEntity(pt);
                         break;
                     }
