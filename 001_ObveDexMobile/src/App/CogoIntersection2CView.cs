@@ -224,13 +224,13 @@ namespace ObveDex.Mobile.App
             CogoIntersectionLogic data = Data;
             if (data != null)
             {
-                // The data coordinate is copied to the screen only when IsEmpty returns true.
-                if (data.CoordP1.IsEmpty())
+                // The data coordinate is copied to the screen only when IsEmpty returns false.
+                if (data.CoordP1.IsEmpty() == false)
                 {
                     ViewCoordP1.Item = data.CoordP1;
                 }
 
-                if (data.CoordP2.IsEmpty())
+                if (data.CoordP2.IsEmpty() == false)
                 {
                     ViewCoordP2.Item = data.CoordP2;
                 }
