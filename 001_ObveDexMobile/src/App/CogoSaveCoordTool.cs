@@ -275,8 +275,6 @@ namespace ObveDex.Mobile.App {
                 //以下計算結果
                 if (road.Coordinate.Z != Distance.DataEmpty) {
                     log.LogOutValue(AtrNo.CogoRefPt_CPZ, road.Coordinate.Z);
-                }else if(offsetDist != Distance.DataEmpty){
-                    log.LogOutValue(AtrNo.CogoRefPt_CPZ, offsetDist);
                 }
                 //法線オフセットをしていた場合、幅杭量を格納
                 log.LogOutValue(AtrNo.StkBatt_FCL, offsetDist);
