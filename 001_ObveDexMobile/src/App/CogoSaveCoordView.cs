@@ -94,7 +94,7 @@ namespace ObveDex.Mobile.App
                 if (dbCoordList != null)
                 {
                     //第1は一番若い点名により、大きいのIDで
-                    dbCoordList.Sort((lhs, rhs) => (lhs.PointCtrl.PointID - rhs.PointCtrl.PointID >= 0) ? -1 : 1);
+                    dbCoordList.Sort((lhs, rhs) => rhs.PointCtrl.PointID.CompareTo(lhs.PointCtrl.PointID));
 
                     var prm = new NamePrmIO();
                     prm.Read();
