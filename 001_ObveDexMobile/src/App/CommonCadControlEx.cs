@@ -338,14 +338,14 @@ namespace ObveDex.Mobile.App
         {
             #region 曲線始点の計算と描画
 
-            // Both calls use the same sweep; the first draws the straight run to the curve's start
-            // point and the second draws the arc.
+            // The first call uses no sweep and draws the straight run to the curve's start
+            // point; the second uses the sweep and draws the arc.
             double angleDeg = -1.0 * prm.alpha;  // ラジアン 時計回りが正なので - をつける
             // The start point lies tl back from the PVI along theta, and the end point lies tl
             // forward along phai.
             double eastDiff = (double)(pvic.CumulativeDist - (Distance)(prm.tl * Math.Cos(prm.theta)));
             double nordDiff = (double)(pvic.PH - (Distance)(prm.tl * Math.Sin(prm.theta)));
-            DrawCurve(nordDiff, eastDiff, angleDeg);
+            DrawCurve(nordDiff, eastDiff, 0.0);
 
             #endregion 曲線始点の計算と描画
 
@@ -785,9 +785,9 @@ namespace ObveDex.Mobile.App
 
                 if (null != image)
                 {
-                    // The icon position does not apply CLLengthDirection, unlike the point and
+                    // The icon position applies CLLengthDirection, like the point and
                     // segment positions.
-                    Coordinate coord = new Coordinate(pt.Height, pt.CLLength);
+                    Coordinate coord = new Coordinate(pt.Height, pt.CLLength * this.CLLengthDirection);
                     DrawIcon(coord, image, layer);
                 }
             }
