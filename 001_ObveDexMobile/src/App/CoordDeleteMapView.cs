@@ -179,6 +179,10 @@ namespace ObveDex.Mobile.App
             {
                 // 座標をセット.
                 var item = this.CoordList[i];
+                if (item == null)
+                {
+                    continue;
+                }
                 MapData mapData = new MapData();
                 var coord = new SurveyCoordinate(item.tblCoordinateField.N, item.tblCoordinateField.E, item.tblCoordinateField.Z,
                                                 item.PointType, item.PointCtrl.PointName, item.PointCtrl.FCode);
