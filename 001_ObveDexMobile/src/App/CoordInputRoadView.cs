@@ -19,7 +19,7 @@ namespace ObveDex.Mobile.App
         /// <summary>
         /// イベントオブジェクト
         /// </summary>
-        private event IsExistSameNameDelegate IsExistSameName;
+        public event IsExistSameNameDelegate IsExistSameName;
         #endregion
 
         #region コンストラクタ
