@@ -322,10 +322,10 @@ namespace ObveDex.Mobile.App
             SortItem.UseBM = ViewUseBM.Item;
             SortItem.UseCC = ViewUseCC.Item;
             SortItem.UseCP = ViewUseCP.Item;
-            SortItem.UseCP_GNSS = ViewUseCP_GNSS.Item;
+            SortItem.UseCP_GNSS = AppPackageTool.CheckPackage(AppPackage.GNSS_Ledger) ? ViewUseCP_GNSS.Item : ViewUseCP.Item;
             SortItem.UseEM = ViewUseEM.Item;
             SortItem.UseSS = ViewUseSS.Item;
-            SortItem.UseSS_GNSS = ViewUseSS_GNSS.Item;
+            SortItem.UseSS_GNSS = (AppPackageTool.CheckPackage(AppPackage.TSBasic) && AppPackageTool.CheckPackage(AppPackage.GNSSBasic)) ? ViewUseSS_GNSS.Item : ViewUseSS.Item;
             SortItem.UseUDF = ViewUseUDF.Item;
             SortItem.UseBM = ViewUseBM.Item;
 
