@@ -393,6 +393,10 @@ namespace ObveDex.Mobile.App
                             draw_length = (Distance)MinRadius;
                             base_length = errorLengthData.ErrorLength;
                         }
+                        else if ((double)base_length <= 0)
+                        {
+                            draw_length = ((double)errorLengthData.ErrorLength <= 0) ? (Distance)MinRadius : (Distance)MaxRadius;
+                        }
                         else
                         {
                             // The radius scales with error relative to the smallest error. For
