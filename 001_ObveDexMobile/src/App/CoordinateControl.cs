@@ -391,18 +391,20 @@ namespace ObveDex.Mobile.App
 			SurveyCoordinate result = null;
 			if (soInfo.SO_ID.HasValue)
 			{
-				DbStakeOut dbStakeOut = DbStakeOut.SearchDB(dc.DBConnection, soInfo.SO_ID.Value);
-				if (dbStakeOut != null)
+				DbStakeOut dbStakeOut = DbStakeOut.SearchDbByCoordID(dc.DBConnection, soInfo.SO_ID.Value);
+				if (dbStakeOut != null && dbStakeOut.TSRawID.HasValue)
 				{
-					// This assumes the stakeout came from a total station. TSRawID.Value throws
-					// when the stakeout was recorded with GNSS, and the found raw row is not
-					// null-checked.
+					// A total-station stakeout takes its time stamp from the raw row.
 					DbTSRawData dbTSRawData = DbTSRawData.SearchDB(dc.DBConnection, dbStakeOut.TSRawID.Value);
-					if (dbTSRawData.CoordID.HasValue)
+					if (dbTSRawData != null && dbTSRawData.CoordID.HasValue)
 					{
 						result = CoordinateControl.ConvertToSurveyCoordinate(DbCoordinate.SearchDB(dc.DBConnection, dbTSRawData.CoordID.Value));
 						result.TimeStamp = dbTSRawData.MsrDate;
 					}
+				}
+				else if (dbStakeOut != null && dbStakeOut.GPSRawID.HasValue)
+				{
+					result = CoordinateControl.SearchCoordinateByGNSSRawDataID(dc, dbStakeOut.GPSRawID.Value);
 				}
 			}
 			return result;
