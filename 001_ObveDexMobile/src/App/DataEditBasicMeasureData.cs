@@ -69,11 +69,11 @@ namespace ObveDex.Mobile.App
 
         private static int Compare(DateTime a, DateTime b)
         {
-            // Comparator for newest-first ordering: a later or equal `a` sorts before `b`. It
-            // never returns 0, so equal times are reported as "a first" both ways. That
-            // inconsistent result is why the callers wrap Sort in try/catch and keep whatever
-            // order they got.
-            if ((b - a).TotalSeconds <= 0)
+            // Comparator for newest-first ordering: a later `a` sorts before `b`; equal times
+            // return 0.
+            if ((b - a).TotalSeconds == 0)
+                return 0;
+            if ((b - a).TotalSeconds < 0)
                 return -1;
 
             return 1;
@@ -520,8 +520,8 @@ namespace ObveDex.Mobile.App
 
 
         /// <summary>
-        /// GNSS detail view. CoordID.Value and coordBase are used without checks, so a record with
-        /// no coordinate throws here.
+        /// GNSS detail view. The coordinate rows are skipped when the record has no coordinate ID
+        /// or its coordinate row is missing.
         /// </summary>
         private static bool AddList(DataCenter dataCenter, BasicMeasureLap basicMeasureLap, DbGPSRawData gnssRaw, DbPointNameControl control, ref List<BaseViewObject> listViewDetail)
         {
@@ -532,9 +532,10 @@ namespace ObveDex.Mobile.App
                 listViewDetail.Clear();
                 ListTool.AddList(Properties.Resources.CommonDetail_MeasurePointName, control.PointName, ref listViewDetail);
 
-                DbCoordinate coordBase = DbCoordinate.SearchDB(dataCenter.DBConnection, gnssRaw.CoordID.Value);
+                DbCoordinate coordBase = gnssRaw.CoordID.HasValue ? DbCoordinate.SearchDB(dataCenter.DBConnection, gnssRaw.CoordID.Value) : null;
                 CoordinateResources cordResource = new CoordinateResources();
-                ObveDex.Mobile.Common.ListTool.AddListVertical3D(coordBase.CoordValue, cordResource, ref listViewDetail);
+                if (coordBase != null)
+                    ObveDex.Mobile.Common.ListTool.AddListVertical3D(coordBase.CoordValue, cordResource, ref listViewDetail);
 
                 //************************************
                 // gnss
