@@ -90,14 +90,18 @@ namespace ObveDex.Mobile.App
         }
 
         /// <summary>
-        /// Both dates must have values; a null SetupDate throws here. Equal dates return -1, never
+        /// Both dates must have values; a null SetupDate throws here. Equal dates return
         /// 0.
         /// </summary>
         private static int Compare(DateTime? a, DateTime? b)
         {
             var time = a.Value;
             var value = (b.Value - time).TotalSeconds;
-            if (value <= 0)
+            if (value == 0)
+            {
+                return 0;
+            }
+            if (value < 0)
             {
                 return -1;
             }
