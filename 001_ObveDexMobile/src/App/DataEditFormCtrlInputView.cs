@@ -144,9 +144,9 @@ namespace ObveDex.Mobile.App
         /// <return>true 削除, false 削除ではない</return>
         public async Task<bool> DeleteMsrPoint()
         {
-            // The first composed point is indexed directly, so an empty list throws here rather
-            // than showing the warning.
-            FormControlMeasurePoint item = GetFormControlMeasurePointMain(this.FormCtrlControl, this.ViewWorkerType.Item, this.ViewSvyPoint.Item.ComposedPointList[0]);
+            // Only the first composed point is used; an empty list shows the warning.
+            ComposedPoint cmp = Util.Find(this.ViewSvyPoint.Item.ComposedPointList, 0);
+            FormControlMeasurePoint item = cmp != null ? GetFormControlMeasurePointMain(this.FormCtrlControl, this.ViewWorkerType.Item, cmp) : null;
 
             if (item != null)
             {
@@ -261,7 +261,8 @@ namespace ObveDex.Mobile.App
         /// <return>出来形管理 測点</return>
         public FormControlMeasurePoint GetFormControlMeasurePoint()
         {
-            FormControlMeasurePoint item = GetFormControlMeasurePointMain(this.FormCtrlControl, this.ViewWorkerType.Item, this.ViewSvyPoint.Item.ComposedPointList[0]);
+            ComposedPoint cmp = Util.Find(this.ViewSvyPoint.Item.ComposedPointList, 0);
+            FormControlMeasurePoint item = cmp != null ? GetFormControlMeasurePointMain(this.FormCtrlControl, this.ViewWorkerType.Item, cmp) : null;
 
             if (item != null)
             {
