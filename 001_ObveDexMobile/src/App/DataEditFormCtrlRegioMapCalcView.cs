@@ -113,9 +113,9 @@ namespace ObveDex.Mobile.App
         public bool Calc()
         {
             // Both lists are indexed in step: area triangles built from measured points are drawn
-            // using the same positions in RegioPointList. A count mismatch is rejected here before
-            // any result is replaced.
-            if (RegioData.MeasurePointList.Count != RegioData.RegioPointList.Count)
+            // using the same positions in RegioPointList. For area methods, a count mismatch is
+            // rejected here before any result is replaced.
+            if (IsSurround(RegioData.MethodType) && RegioData.MeasurePointList.Count != RegioData.RegioPointList.Count)
             {
                 MesBox.ShowError(Properties.Resources.CommonMessage_CalculationFailed);
                 return false;
