@@ -442,6 +442,7 @@ namespace ObveDex.Mobile.App
 											List<FormControlMeasurePoint> listMsrPoint, ref List<MsrCmpData> listMsrCmpData,
 											ref List<ComposedPointRegio> listComposedPointRegio)
 		{
+			if (listMsrCmpData != null) listMsrCmpData.Clear();
 			if (dataCenter != null && regioList != null && listMsrPoint != null && listComposedPointRegio != null)
 			{
 				// If the scope name is not found the index is -1, and Util.Find is relied on to
