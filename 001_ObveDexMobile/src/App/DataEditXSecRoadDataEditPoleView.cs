@@ -100,7 +100,8 @@ namespace ObveDex.Mobile.App
 			if (data != null)
 			{
 				DataCenter dataCenter = Data.DataCenter;
-				Distance cumulativDist = Data.GetXSection().CumulativDist;
+				XSection xSection = Data.GetXSection();
+				Distance cumulativDist = (xSection != null) ? xSection.CumulativDist : Distance.DataEmpty;
 				// Runs before the save so the last entered width and height are kept as defaults
 				// even if the add or edit fails.
 				GetViewData(ref data);
@@ -172,7 +173,7 @@ namespace ObveDex.Mobile.App
 		private static string GetPointNameNew(DataCenter dataCenter, XRadialMeasurePnt pnt)
 		{
 			XRadialTool xRadialTool = new XRadialTool(dataCenter);
-			SurveyCoordinate parentPoint = xRadialTool.SearchSurveyCoordinateFromRawID(pnt.TSRawID, pnt.GPSRawID);
+			SurveyCoordinate parentPoint = (pnt != null) ? xRadialTool.SearchSurveyCoordinateFromRawID(pnt.TSRawID, pnt.GPSRawID) : null;
 			if (parentPoint != null)
 			{
 				string name = parentPoint.PointName;
@@ -267,7 +268,7 @@ namespace ObveDex.Mobile.App
 			if (listData != null)
 			{
 				List<XSecRoadDispData> list = listData.FindAll((XSecRoadDispData input) => input.XRadialMeasurePnt != null);
-				if (list != null)
+				if (list != null && list.Count > 0)
 				{
 					// Sorts by descending point ID so index 0 holds the most recent measured
 					// point; an empty list leaves nothing at index 0.
@@ -519,14 +520,13 @@ namespace ObveDex.Mobile.App
 				XRadialMeasurePnt xradialMeasurePnt = xsecRoadDispData.XRadialMeasurePnt;
 				if (xradialMeasurePnt != null)
 				{
-					// A pole in the same row overrides the point's ID. Value throws when the row
-					// lacks that raw ID.
-					result = xradialMeasurePnt.TSRawID.Value;
+					// A pole in the same row overrides the point's ID. A missing raw ID gives 0.
+					result = xradialMeasurePnt.TSRawID.GetValueOrDefault();
 				}
 				XRadialMeasurePole xradialMeasurePole = xsecRoadDispData.XRadialMeasurePole;
 				if (xradialMeasurePole != null)
 				{
-					result = xradialMeasurePole.TSRawID.Value;
+					result = xradialMeasurePole.TSRawID.GetValueOrDefault();
 				}
 			}
 			return result;
@@ -542,12 +542,12 @@ namespace ObveDex.Mobile.App
 				XRadialMeasurePnt xradialMeasurePnt = xsecRoadDispData.XRadialMeasurePnt;
 				if (xradialMeasurePnt != null)
 				{
-					result = xradialMeasurePnt.GPSRawID.Value;
+					result = xradialMeasurePnt.GPSRawID.GetValueOrDefault();
 				}
 				XRadialMeasurePole xradialMeasurePole = xsecRoadDispData.XRadialMeasurePole;
 				if (xradialMeasurePole != null)
 				{
-					result = xradialMeasurePole.GPSRawID.Value;
+					result = xradialMeasurePole.GPSRawID.GetValueOrDefault();
 				}
 			}
 			return result;
