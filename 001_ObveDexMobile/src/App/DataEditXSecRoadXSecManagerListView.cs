@@ -158,6 +158,10 @@ namespace ObveDex.Mobile.App
             List<XRadialMeasurePnts> listPnts = null;
             List<XSection> listXSection = null;
             GetDataMain(dataCenter, ref listPnts, ref listXSection);
+            if (listXSection != null)
+            {
+                listXSection.RemoveAll(x => x == null);
+            }
 
             return listXSection;
         }
@@ -188,14 +192,10 @@ namespace ObveDex.Mobile.App
 
                     foreach (XRadialMeasurePnts pnt in listPnts)
                     {
-                        // A point whose section cannot be calculated is left out of the section
-                        // list but keeps its row, so after such a point the row index and the
-                        // section index no longer match.
+                        // A point whose section cannot be calculated keeps a null entry in the
+                        // section list, so the row index and the section index stay matched.
                         XSection xSection = CalcXSection(dataCenter, pnt.CumulativeDist);
-                        if (xSection != null)
-                        {
-                            listXSection.Add(xSection);
-                        }
+                        listXSection.Add(xSection);
                     }
 
                     return true;
