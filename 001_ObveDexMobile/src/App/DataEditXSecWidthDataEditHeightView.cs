@@ -81,10 +81,10 @@ namespace ObveDex.Mobile.App
                 // HeightCenter always matches the HeightInput being saved.
                 xMeasurePnts.HeightCenter = (double)calc.GetHeightCenter(XMeasurePnts);
 
-                // Width is written back only when the height is referenced away from the centre
-                // line; in the centre modes ViewLength is hidden and must not overwrite
-                // WidthInput.
-                if (ModeCL == false && RefHeightCL == false)
+                // Width is written back only when the width layout is shown, that is in benchmark
+                // mode or when the height is referenced away from the centre line; in the centre
+                // modes ViewLength is hidden and must not overwrite WidthInput.
+                if (ModeCL == false && (ModeBM == true || RefHeightCL == false))
                 {
                     // A disabled field only displays the measured Width, so saving it would turn a
                     // measured value into a typed-in one.
