@@ -128,7 +128,7 @@ namespace ObveDex.Mobile.App
                     // Data is null before any item is selected or added, and GetType() would then
                     // throw. The fallback -1 matches no enum member, so it never equals any real
                     // point type.
-                    if (this.SelectItemData.Data.GetType() == typeof(XSecEditPointType))
+                    if (this.SelectItemData?.Data is XSecEditPointType)
                     {
                         return (XSecEditPointType)this.SelectItemData.Data;
                     }
@@ -399,14 +399,14 @@ namespace ObveDex.Mobile.App
             // clears the flag.
             xmeasurePnt.NoSortFlag = ViewPointTypeEdit.Item == XSecEditPointType.Continue;
 
-            // Only points with a Normal side flag take the user's direction. Points with a First
-            // side flag keep the side recorded in the field.
-            if (xmeasurePnt.LeftSide == (int)XSecWidthCalc.RightLeft.Normal_Right ||  // 通常の右フラグ or
-                xmeasurePnt.LeftSide == (int)XSecWidthCalc.RightLeft.Normal_Left)     // 通常の左フラグ
+            // Only points with a First side flag take the user's direction. Points with a Normal
+            // side flag keep their recorded side.
+            if (xmeasurePnt.LeftSide == (int)XSecWidthCalc.RightLeft.First_Right ||  // 現地の右フラグ or
+                xmeasurePnt.LeftSide == (int)XSecWidthCalc.RightLeft.First_Left)     // 現地の左フラグ
             {
-                // 通常の右フラグ or 通常の左フラグの場合、ユーザーの入力で右に設定するか左に設定するかを判断する
+                // 現地の右フラグ or 現地の左フラグの場合、ユーザーの入力で右に設定するか左に設定するかを判断する
                 xmeasurePnt.LeftSide = ViewDirection.Item == Direction.InstrumentRight || ViewDirection.Item == Direction.BackRight
-                    ? (int)XSecWidthCalc.RightLeft.Normal_Right : (int)XSecWidthCalc.RightLeft.Normal_Left;
+                    ? (int)XSecWidthCalc.RightLeft.First_Right : (int)XSecWidthCalc.RightLeft.First_Left;
             }
             
             // this.XMeasurePnt and xmeasurePnt are the same object here, so the null check in
@@ -658,7 +658,7 @@ namespace ObveDex.Mobile.App
         private void SetDirection()
         {
             // Only points with a First side flag show a direction. For Normal flags the direction
-            // stays hidden, so in UpdateFSPoint ViewDirection.Item is read from a hidden view.
+            // stays hidden and UpdateFSPoint does not read it.
             switch ((XSecWidthCalc.RightLeft)this.XMeasurePnt.LeftSide)
             {
                 // 現地では、右・左固定
