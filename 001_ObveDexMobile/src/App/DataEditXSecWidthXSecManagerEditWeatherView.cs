@@ -68,9 +68,10 @@ namespace ObveDex.Mobile.App
 
             switch (XSecManageData.XSectionManageType)
             {
-                // Only new sections write the values back as the global defaults for later
-                // surveys.
+                // Only newly created sections (New and Next) write the values back as the global
+                // defaults for later surveys.
                 case XSectionManageType.New:
+                case XSectionManageType.Next:
                     {
                         WeatherPrmIO weatherIo = new WeatherPrmIO();
                         weatherIo.Read();
