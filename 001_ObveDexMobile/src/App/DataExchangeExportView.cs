@@ -136,7 +136,7 @@ namespace ObveDex.Mobile.App
             // Create filter
             ExportFilter = new DataExchangeParam.Export_Filter();
 
-            if (await CheckFileName(this.FullPath))
+            if (await CheckFileName((ViewExportFormat.Item == ObveDex.Mobile.DataExchange.ExportFormat.GNSS_Ledger) ? this.FullPathLedger : this.FullPath))
             {
                 // Save Export Parameter
                 var prm = new DataExchangeExportrmIO();
@@ -166,7 +166,7 @@ namespace ObveDex.Mobile.App
         public async Task<bool> DoWork()
         {
             // Save file.
-            if (await CheckFileName(this.FullPath))
+            if (await CheckFileName((ViewExportFormat.Item == ObveDex.Mobile.DataExchange.ExportFormat.GNSS_Ledger) ? this.FullPathLedger : this.FullPath))
             {
 
                 // The XSections and GNSS_Ledger formats bypass ExportHandler and use their own XML
