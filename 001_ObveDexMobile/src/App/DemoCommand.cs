@@ -78,7 +78,10 @@ namespace ObveDex.Mobile.App
                         }
 
                         //回転速度の判定
-                        turnSlow = SetSpeedSlow(value);
+                        if (value.IndexOf("SPEED=") == 0)
+                        {
+                            turnSlow = SetSpeedSlow(value);
+                        }
                     }
 
                     if (turnTo == true)
@@ -316,10 +319,9 @@ namespace ObveDex.Mobile.App
 
             string[] script = commandPrm.Split( new char[] { '=' } );
 
-            // Reset before parsing, so any token that is not TIME leaves the limit at 0, meaning
-            // no limit. GetSearchAngle calls this for every token, so only a TIME token that comes
-            // last sets the limit.
-            time = 0;
+            // Only a TIME token changes the limit; other tokens leave it as it is, and a limit of 0
+            // means no limit. GetSearchAngle calls this for every token, so the last TIME token
+            // sets the limit.
             // Tokens without exactly one "=" make the whole SEARCH fail, including a bare word.
             if( script.Length != 2 )
             {
@@ -327,6 +329,7 @@ namespace ObveDex.Mobile.App
             }
             if( script[ 0 ] == "TIME" )
             {
+                time = 0;
                 if( DemoScriptAnalysis.CheckTimeFormat( script[ 1 ] ) == DemoScriptAnalysis.TimeType.MSEC )
                 {
                     time = int.Parse( script[ 1 ] );
