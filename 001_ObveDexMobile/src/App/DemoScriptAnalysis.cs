@@ -164,7 +164,7 @@ namespace ObveDex.Mobile.App
                 string str = list[i];
                 // A line wrapped in brackets is read with the brackets removed. The trimmed text
                 // is what goes to newlist.
-                if (str[0] == '[')
+                if (str.Length > 0 && str[0] == '[')
                 {
                     char[] del1 = { '[', ']' };
                     str = str.Trim(del1);
@@ -278,15 +278,15 @@ namespace ObveDex.Mobile.App
                                     continue;
                                 }
                             }
-                            else if (Regex.IsMatch(tmp[1], reg) == false)
+                            else if (Regex.IsMatch(tmp[1], reg) == false || int.Parse(tmp[1]) == 0)
                             {
                                 retval = ErrType.LOOPINVALID;
                                 break;
                             }
                             else
                             {
-                                // The regex lets through only digits, so "LOOP 0" gives Times -1.
-                                // Times never equals 0 after that, because it only goes down from
+                                // Only digits reach here and a count of 0 is rejected above, so
+                                // Times starts at 0 or more and reaches 0 as it goes down from
                                 // there.
                                 ele.Times = (int.Parse(tmp[1]) - 1);
                                 ele.Count = int.Parse(tmp[1]);
