@@ -244,7 +244,8 @@ namespace ObveDex.Mobile.App
                 minCumulativeDist = (double)DataCenter.Horizontal.CumulativeDist;
             }
             //描画率を求める（上下パディング分残す）
-            rate = ((maxCumulativeDist - minCumulativeDist) * 0.5) / maxCLOffset;//見た目の上下パディングを左右のそれに対して半分に
+            if (maxCLOffset > 0 && maxCumulativeDist > minCumulativeDist)
+                rate = ((maxCumulativeDist - minCumulativeDist) * 0.5) / maxCLOffset;//見た目の上下パディングを左右のそれに対して半分に
 
             // 中央線を描く
             this.DrawCenterLine(maxCumulativeDist, minCumulativeDist);
