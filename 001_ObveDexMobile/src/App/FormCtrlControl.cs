@@ -288,6 +288,8 @@ namespace ObveDex.Mobile.App
 	                else
 	                    DataCenter.DBConnection.RollBackTransaction();
                 }
+                if (((tsRawData != null) || (gnssRawData != null)) && !ret)
+                    return false;
             }
             catch
             {
@@ -692,6 +694,14 @@ namespace ObveDex.Mobile.App
                     DbImpRawData impRawData = DbImpRawData.SearchDB(DataCenter.DBConnection, (int)originalPoint.DbFormControlMeasurePnt.ImpRawID);
                     DbPointNameControl dbPointName = new DbPointNameControl();
                     dbPointName.ReadFromDB(DataCenter.DBConnection, (int)impRawData.PointID);
+                    dbPointName.PointName = pointName;
+                    dbPointName.UpdateToDB(DataCenter.DBConnection);
+                }
+                else if (originalPoint.DbFormControlMeasurePnt.GPSRawID != null)
+                {
+                    DbGPSRawData gpsRawData = DbGPSRawData.SearchDB(DataCenter.DBConnection, (int)originalPoint.DbFormControlMeasurePnt.GPSRawID);
+                    DbPointNameControl dbPointName = new DbPointNameControl();
+                    dbPointName.ReadFromDB(DataCenter.DBConnection, (int)gpsRawData.PointID);
                     dbPointName.PointName = pointName;
                     dbPointName.UpdateToDB(DataCenter.DBConnection);
                 }
@@ -1412,7 +1422,7 @@ namespace ObveDex.Mobile.App
                 {
                     FormControlMeasurePoint fcmp = null;
                     fcmp = GetFormControlMeasurePoint(DataCenter.DBConnection, dbData, workerType);
-                    if (fcmp.Type == workerType)
+                    if ((fcmp != null) && (fcmp.Type == workerType))
                     {
                         resultList.Add(fcmp);
                     }
