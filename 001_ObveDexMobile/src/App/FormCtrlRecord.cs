@@ -923,15 +923,13 @@ namespace ObveDex.Mobile.App
                         // Declining returns false and leaves the database unchanged.
                         if (await MesBox.ShowWarningAsync(Resources.SurveyFormCtrlMessage_OverWriteEdit))
                         {
-                            EditOverWrite(formCtrlData);
-                            return true;
+                            return EditOverWrite(formCtrlData) == FormCtrlRecordStatus.OK;
                         }
                         return false;
                     }
                 case FormCtrlControl.SameNameType.None:
                     {
-                        EditOverWrite(formCtrlData);
-                        return true;
+                        return EditOverWrite(formCtrlData) == FormCtrlRecordStatus.OK;
                     }
             } //switch (sameName)
         }
