@@ -187,6 +187,11 @@ namespace ObveDex.Mobile.App
         private static Distance CalcCLDiffHeight(Coordinate coord, XSection xSection)
         {
             // 道路横断計算と同様の計算
+            if (xSection == null)
+            {
+                return Distance.DataEmpty;
+            }
+
             return RoundCalc.Subtract(coord.Z, xSection.CenterCoordinate.Z);
         }
 
