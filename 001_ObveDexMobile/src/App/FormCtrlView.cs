@@ -711,8 +711,7 @@ namespace ObveDex.Mobile.App
 
 		/// <summary>
 		/// For user registration: recomputes the section at the shot position and adopts the
-		/// calculated values. It copies only the values that Copy lists, so the thickness and CL
-		/// height fields of this view are not taken from the result.
+		/// calculated values. It copies the values that Copy lists.
 		/// </summary>
 		public bool CalcFormCtrlUserXSection(BaseRawData rawData)
 		{
@@ -777,7 +776,7 @@ namespace ObveDex.Mobile.App
 		}
 
 		/// <summary>
-		/// Copies only the stored plan, measure, record, inspect and ref values. The difference
+		/// Copies the stored plan, measure, record, inspect, ref and section line values. The difference
 		/// properties are computed from these, so they follow automatically.
 		/// </summary>
 		private void Copy(FormCtrlView input)
@@ -808,6 +807,8 @@ namespace ObveDex.Mobile.App
 			DepthPlan = input.DepthPlan;
 			DepthMeasure = input.DepthMeasure;
 			DepthRecord = input.DepthRecord;
+			ThicknessDiffHDPlan = input.ThicknessDiffHDPlan;
+			ThicknessDiffHDRecord = input.ThicknessDiffHDRecord;
 
 			// ζ
 			CLLengthPlan = input.CLLengthPlan;
@@ -828,6 +829,19 @@ namespace ObveDex.Mobile.App
 			CumulativeDistMeasureRef = input.CumulativeDistMeasureRef;
 			CumulativeDistRecordRef = input.CumulativeDistRecordRef;
 			CumulativeDistInspectRef = input.CumulativeDistInspectRef;
+
+			// η
+			CLDiffHeightPlan = input.CLDiffHeightPlan;
+			CLDiffHeightMeasure = input.CLDiffHeightMeasure;
+			CLDiffHeightRecord = input.CLDiffHeightRecord;
+			CLDiffHeightInspect = input.CLDiffHeightInspect;
+			CLDiffHeightPlanRef = input.CLDiffHeightPlanRef;
+			CLDiffHeightMeasureRef = input.CLDiffHeightMeasureRef;
+			CLDiffHeightRecordRef = input.CLDiffHeightRecordRef;
+			CLDiffHeightInspectRef = input.CLDiffHeightInspectRef;
+
+			XSectionLineInfoPlan = input.XSectionLineInfoPlan;
+			XSectionLineInfoMeasure = input.XSectionLineInfoMeasure;
 		}
 		#endregion
 
