@@ -310,10 +310,9 @@ namespace ObveDex.Mobile.App
                 PrecisionPDOP = input.PrecisionPDOP;
                 NumberOfSatellites = input.NumberOfSatellites;
                 SolutionType = input.SolutionType;
-                // RTKErrorStatus and TotalSeconds are not reset in Clear, and TotalSeconds is
-                // never copied, so a copy keeps the correction age from the target's previous
-                // contents or 0 from construction.
+                // RTKErrorStatus and TotalSeconds are not reset in Clear.
                 RTKErrorStatus = input.RTKErrorStatus;
+                TotalSeconds = input.TotalSeconds;
                 // The timestamp is private to the base class, so it is set through SetTimeStamp
                 // instead of by direct assignment.
                 SetTimeStamp(input.TimeStamp);
