@@ -85,7 +85,7 @@ namespace ObveDex.Mobile.App
                 ListTool.AddMenuItem(Resource.Drawable.icon_app02, Properties.Resources.CommunicationsGNSSSettingsBase, MenuItem.GNSSBasePrm, ref list);
                 // Only antenna ID 610 gets the IMU switch; the switch shows whether inertial
                 // navigation is currently not Off.
-                if (GNSSControl.InstInformation.AntennaID == 610) // R12i
+                if (GNSSControl != null && GNSSControl.InstInformation.AntennaID == 610) // R12i
                 {
                     bool item = GNSSControl.GetInertialNavigationMode() != GNSSControl.InertialNavigationMode.Off;
                     // A new ViewBool replaces the previous one on every rebuild, so handlers added
