@@ -248,8 +248,8 @@ namespace ObveDex.Mobile.App
                 {
                     lastHelem.PI_ID = prdIP.PI_ID;
                     data.AddHelemData(lastHelem);
-                    ret.HelemData = lastHelem;
                 }
+                ret.HelemData = lastHelem;
             }
             //交角算出の際のクロソイド算出　KA1-EC
             else if (R == 0)
@@ -978,8 +978,8 @@ namespace ObveDex.Mobile.App
             //P511 ヘアピンの補正量
             double Alpha1d = (Ccp - Cc1) / Lp;
             // Asin needs a value in [-1, 1]. When the offset between hairpin centres is longer
-            // than the IP distance, the method returns Lb = -1 with Result true instead of a
-            // failure. When Lp is zero, Alpha1d keeps the unconverted ratio.
+            // than the IP distance, the method returns Lb = -1 with Result false. When Lp is
+            // zero, Alpha1d keeps the unconverted ratio.
             if ((-1 <= Alpha1d) && (Alpha1d <= 1))
             {
                 Alpha1d = Math.Asin(Alpha1d); //交角A1
@@ -987,7 +987,7 @@ namespace ObveDex.Mobile.App
             else if (Lp != 0)
             {
                 retData.Lb = -1;
-                retData.Result = true;
+                retData.Result = false;
                 return retData;
             }
 
@@ -1005,7 +1005,7 @@ namespace ObveDex.Mobile.App
             else if (Lb != 0)
             {
                 retData.Lb = -1;
-                retData.Result = true;
+                retData.Result = false;
                 return retData;
             }
 
