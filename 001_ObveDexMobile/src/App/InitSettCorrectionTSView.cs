@@ -129,10 +129,13 @@ namespace ObveDex.Mobile.App
                         // recomputed, so GetDistPPM reflects the current inputs.
                         TSControl.Temperature = ViewTemperature.Item;
                         TSControl.Pressure = ViewPressure.Item;
-                        ViewPPM.Item = CalcPPM(TSControl);
-                        // The instrument takes whole ppm, so the fraction is truncated. For
-                        // example, 12.7 becomes 12.
-                        TSControl.PPM = (int)(double)ViewPPM.Item;
+                        if (CheckCalcPPM(TSControl))
+                        {
+                            ViewPPM.Item = CalcPPM(TSControl);
+                            // The instrument takes whole ppm, so the fraction is truncated. For
+                            // example, 12.7 becomes 12.
+                            TSControl.PPM = (int)(double)ViewPPM.Item;
+                        }
                     }
                     else
                     {
@@ -170,7 +173,8 @@ namespace ObveDex.Mobile.App
                 {
                     TSControl.Temperature = ViewTemperature.Item;
                     TSControl.Pressure = ViewPressure.Item;
-                    ViewPPM.Item = CalcPPM(TSControl);
+                    if (CheckCalcPPM(TSControl))
+                        ViewPPM.Item = CalcPPM(TSControl);
                 }
             }
             catch (Exception e1)
