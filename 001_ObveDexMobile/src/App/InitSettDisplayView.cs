@@ -17,8 +17,8 @@ namespace ObveDex.Mobile.App
         #region ViewList
         public ViewObject ViewAngle { get; private set; }
         /// <summary>
-        /// The item values are in the distance unit divided by 1000. For example, the item 1 is
-        /// stored as 0.001.
+        /// For metres the item values are in the distance unit divided by 1000. For example, the
+        /// item 1 is stored as 0.001. For feet the item values are stored as they are.
         /// </summary>
         public ViewObject ViewDistance { get; private set; }
         #endregion
@@ -111,9 +111,11 @@ namespace ObveDex.Mobile.App
         {
             // Item data must equal one of the listed values exactly for the selection to match.
             ViewAngle.SelectItemData.Data = ConstantData.AngleRound;
-            // Scaled by 1000 to the item scale. For example, a stored 0.0001 becomes 0.1, which
+            // For metres, scaled by 1000 to the item scale. For example, a stored 0.0001 becomes 0.1, which
             // selects "0.1mm".
-            ViewDistance.SelectItemData.Data = (double)(ConstantData.DistanceCoordinateRound * 1000);
+            ViewDistance.SelectItemData.Data = ConstantData.DistanceUnit == DistanceUnit.Meter
+                ? (double)(ConstantData.DistanceCoordinateRound * 1000)
+                : (double)ConstantData.DistanceCoordinateRound;
         }
         #endregion
         #region Execute
@@ -126,7 +128,9 @@ namespace ObveDex.Mobile.App
             ConstantData.AngleRound = Convert.ToDouble(ViewAngle.SelectItemData.Data);
             // This is the inverse of the scaling in OnInitialzeView. For example, the item 1 is
             // stored as 0.001.
-            ConstantData.DistanceCoordinateRound = Convert.ToDouble(ViewDistance.SelectItemData.Data) / 1000;
+            ConstantData.DistanceCoordinateRound = ConstantData.DistanceUnit == DistanceUnit.Meter
+                ? Convert.ToDouble(ViewDistance.SelectItemData.Data) / 1000
+                : Convert.ToDouble(ViewDistance.SelectItemData.Data);
         }
 
         #endregion
