@@ -330,7 +330,7 @@ namespace ObveDex.Mobile.App
                 if (CheckMinMax(input, min, max, 1.0, DataType, ref db) == true)
                 {
                     Data = (int)db;
-                    TextView = ToString(Convert.ToInt32(db), DataType, UnitString);
+                    TextView = ToString((int)db, DataType, UnitString);
                     return true;
                 }
                 else
@@ -522,6 +522,7 @@ namespace ObveDex.Mobile.App
             {
                 // 分割
                 if (Parse(input, ref data) == false) return false;
+                input = input.Trim();
                 // In DMS mode the digits after the dot are minutes and seconds, so each must start
                 // with a digit below 6 before the string is turned into an angle.
                 if (ConstantData.AngleUnit == AngleUnit.DMS)
