@@ -395,7 +395,7 @@ namespace ObveDex.Mobile.App
                 {
                     //見つかったならでデフォルトの修正、が入っているかどうかを見る
                     List<DbBuildForm> bfList =
-                        DbBuildForm.GetBuildFormListFromDB(dataCenter.DBConnection, xsecNew.DbXSection.XSectionID);
+                        DbBuildForm.GetBuildFormListFromDB(dataCenter.DBConnection, dbXSection.XSectionID);
 
                     if (bfList != null)
                     {
@@ -473,7 +473,7 @@ namespace ObveDex.Mobile.App
             //見つかったなら削除
             if (DbXSection.SearchDbByCumulativeDist(dataCenter.DBConnection, dataCenter.XSections.XSectionsID, xsecNew.CumulativDist) != null)
             {
-                DbXSection.DeleteRelatedDataFromDB(dataCenter.DBConnection, xsecNew.DbXSection.XSectionID, true);
+                DbXSection.DeleteRelatedDataFromDB(dataCenter.DBConnection, DbXSection.SearchDbByCumulativeDist(dataCenter.DBConnection, dataCenter.XSections.XSectionsID, xsecNew.CumulativDist).XSectionID, true);
             }
 
             // AddXSection opens its own transaction while this one is open, so it depends on the
