@@ -17,8 +17,7 @@ namespace ObveDex.Mobile.App
         private class DefalutValue
         {
             /// <summary>
-            /// TypeMsrMode has a default here but the constructor does not copy it, so it stays 0
-            /// until Read runs.
+            /// TypeMsrMode has a default here, and the constructor copies it like the others.
             /// </summary>
             public static readonly TSType TypeTS = TSType.Other;
             public static readonly ObveDex.Mobile.Communications.TSControl.EDMType TypeEDM = ObveDex.Mobile.Communications.TSControl.EDMType.NPL;
@@ -75,6 +74,7 @@ namespace ObveDex.Mobile.App
             SerialNo = DefalutValue.SerialNo;
             ModelName = DefalutValue.ModelName;
             TypeEDMTarge = DefalutValue.TypeEDMTarge;
+            TypeMsrMode = DefalutValue.TypeMsrMode;
             Protocol = DefalutValue.Protocol;
             Checksum = DefalutValue.Checksum;
             EndMark = DefalutValue.EndMark;
