@@ -65,9 +65,8 @@ namespace ObveDex.Mobile.App
                     }
                 }
 
-                // This check reads dataCenter without the null test used above, so dataCenter must
-                // be non-null here.
-                if (dataCenter.ControlJobDBConnection != null && dataCenter.ControlJobDBConnection.IsOpen)
+                // This check reads dataCenter with the same null test used above.
+                if (dataCenter != null && dataCenter.ControlJobDBConnection != null && dataCenter.ControlJobDBConnection.IsOpen)
                 {
                     var dbPath = dataCenter.ControlJobDBConnection.DBPath;
                     dbPath = dbPath.ToUpper();
