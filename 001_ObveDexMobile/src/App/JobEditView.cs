@@ -82,7 +82,10 @@ namespace ObveDex.Mobile.App
                     // inside ChangeJobNameMain is assigned into these locals.
                     var dbConnection = dataCenter.DBConnection;
                     var logWriter = dataCenter.LogWriter;
-                    return ChangeJobNameMain(orgPath, newPath, ref dbConnection, ref logWriter);
+                    var result = ChangeJobNameMain(orgPath, newPath, ref dbConnection, ref logWriter);
+                    dataCenter.DBConnection = dbConnection;
+                    dataCenter.LogWriter = logWriter;
+                    return result;
                 }
             }
 
