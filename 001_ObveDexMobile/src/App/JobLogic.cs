@@ -343,12 +343,15 @@ namespace ObveDex.Mobile.App
             this.DataCenter.CoordinateControlList.ClearAllCoordinateList();
 
             // CADコントロールに平面線形を通知する
+            this.DataCenter.CoordinateControlList.OnCreateCadLayer -= new System.EventHandler(this.OnCreateCadLayer);
             this.DataCenter.CoordinateControlList.OnCreateCadLayer += new System.EventHandler(this.OnCreateCadLayer);
-            // The handlers are attached with += on every call, so calling this again on the same
-            // DataCenter adds them again.
+            // Handlers from an earlier call are detached before being attached, so calling this
+            // again on the same DataCenter does not add them twice.
+            this.DataCenter.CoordinateControlList.OnDrawCadControl -= new CoordinateControlList.CadDrawEventHandler(this.OnDrawCoordinate);
             this.DataCenter.CoordinateControlList.OnDrawCadControl += new CoordinateControlList.CadDrawEventHandler(this.OnDrawCoordinate);
 
             // 座標情報削除イベント連携
+            this.DataCenter.CoordinateControlList.OnDeleteCoordinate -= new CoordinateControlList.CadDeleteEventHandler(this.OnDeleteCoordinate);
             this.DataCenter.CoordinateControlList.OnDeleteCoordinate += new CoordinateControlList.CadDeleteEventHandler(this.OnDeleteCoordinate);
 
             // 各座標リストに同じ平面直線情報が入ります
