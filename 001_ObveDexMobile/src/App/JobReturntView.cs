@@ -103,7 +103,11 @@ namespace ObveDex.Mobile.App
 
                 // Order matters: the road, station and transform steps all read from
                 // DataCenter.DBConnection, which is opened here first.
-                await InitialDBConnection(JobReturnPrm.JobName);
+                if (!await InitialDBConnection(JobReturnPrm.JobName) &&
+                        !string.IsNullOrEmpty(JobReturnPrm.JobName))
+                {
+                    return false;
+                }
                 InitialRoad(JobReturnPrm.RoadSelectedIndex, JobReturnPrm.XSectTypeSelectedIndex);
                 // The station step can show a blocking error dialog, so the completion toast below
                 // comes only after it returns.
