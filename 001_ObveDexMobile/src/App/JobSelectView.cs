@@ -399,6 +399,7 @@ namespace ObveDex.Mobile.App
             DBConnection tempControlDBConnection = this.JobLogic.DataCenter.ControlJobDBConnection;
             Common.LogWriter logwriter = this.JobLogic.DataCenter.LogWriter;
             string dbfullpath = this.JobLogic.FullPathDB;
+            string previousPath = currentDBConnection != null ? currentDBConnection.DBPath : string.Empty;
 
             switch (CheckCurrentJob(currentDBConnection, tempControlDBConnection, selectedJob))
             {
@@ -435,15 +436,17 @@ namespace ObveDex.Mobile.App
                     {
                         CurrentobType results = await CompareJobInfo(currentDBConnection, tempControlDBConnection);
 
-                        // Cancel still commits the connection (already closed) to JobLogic and
-                        // runs the rest of the open sequence, but returns false, so the list icons
-                        // are not refreshed.
+                        // Cancel closes the new connection and log, reopens the previous job and
+                        // returns false, so the list icons are not refreshed.
                         if (results == CurrentobType.OK || results == CurrentobType.Cancel)
                         {
                             if(results == CurrentobType.Cancel)
                             {
                                 // 取消ボタンが押されたらジョブを開かないようにする
                                 CloseDBConnection(ref currentDBConnection);
+                                CloseLogWriter(ref logwriter);
+                                this.ReopenPreviousJob(previousPath);
+                                return false;
                             }
                             
                             this.JobLogic.SetDBConnection(currentDBConnection);
@@ -479,10 +482,30 @@ namespace ObveDex.Mobile.App
                             JobReturnPrmIO.WriteJobName(dbfullpath);
                             return results == CurrentobType.OK;
                         }
+                        else
+                        {
+                            CloseDBConnection(ref currentDBConnection);
+                            CloseLogWriter(ref logwriter);
+                            this.ReopenPreviousJob(previousPath);
+                        }
                     }
                     break;
             }
             return false;
+        }
+
+        /// <summary>
+        /// Reopens the previous job's connection, which the data center and JobLogic still hold,
+        /// and its log, so the previous job stays open as it was.
+        /// </summary>
+        private void ReopenPreviousJob(string previousPath)
+        {
+            DBConnection previousDBConnection = this.JobLogic.DataCenter.DBConnection;
+            if (previousDBConnection != null && !string.IsNullOrEmpty(previousPath) && File.Exists(previousPath) &&
+                previousDBConnection.Open(previousPath, DBConnection.DataBaseType.SQLight))
+            {
+                this.JobLogic.DataCenter.LogWriter = OpenLogWriter(previousPath, "log");
+            }
         }
 
 
