@@ -25,8 +25,7 @@ namespace ObveDex.Mobile.App
         {
             DbIntermediatePnt ret = new DbIntermediatePnt();
 
-            // Any failure rolls back the insert without rethrowing, so the caller still gets the
-            // unsaved object and cannot tell that it failed.
+            // Any failure rolls back the insert and passes the error on to the caller.
             try
             {
                 //// in transaction
@@ -46,6 +45,7 @@ namespace ObveDex.Mobile.App
             catch
             {
                 dc.DBConnection.RollBackTransaction();
+                throw;
             }
 
             return ret;
