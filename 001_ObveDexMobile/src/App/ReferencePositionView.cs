@@ -412,6 +412,7 @@ namespace ObveDex.Mobile.App
         /// <returns></returns>
         private static async System.Threading.Tasks.Task<bool> RecordToDB_CoordinateTS(DataCenter dataCenter, SurveyCoordinate coordinate, TSRawData tsRawData)
         {
+            bool inTransaction = false;
             try
             {
                 // 座標データが存在しない場合は記録不能
@@ -431,6 +432,7 @@ namespace ObveDex.Mobile.App
                 // The coordinate and its raw data are written in one transaction, so both are
                 // saved or neither is.
                 dataCenter.DBConnection.BeginTransaction();
+                inTransaction = true;
 
                 // 時間取得
                 coordinate.TimeStamp = tsRawData.TimeStamp;
@@ -448,11 +450,16 @@ namespace ObveDex.Mobile.App
                 // An exception before this point skips the commit. The error is shown and false is
                 // returned.
                 dataCenter.DBConnection.CommitTransaction();
+                inTransaction = false;
 
                 return true;
             }
             catch (Exception ex)
             {
+                if (inTransaction)
+                {
+                    dataCenter.DBConnection.RollBackTransaction();
+                }
                 MesBox.ShowUnexpected(ex);
             }
             return false;
@@ -466,6 +473,7 @@ namespace ObveDex.Mobile.App
         /// <returns></returns>
         private static bool RecordToDB_CoordinateGNSS(DataCenter dataCenter, SurveyCoordinate coordinate, GNSSRawData gnssRawData)
         {
+            bool inTransaction = false;
             try
             {
                 // 座標データが存在しない場合は記録不能
@@ -477,6 +485,7 @@ namespace ObveDex.Mobile.App
                 // Unlike the TS path, no station ID check is made, because GNSS does not depend on
                 // a station setup.
                 dataCenter.DBConnection.BeginTransaction();
+                inTransaction = true;
 
                 // 時間取得
                 coordinate.TimeStamp = gnssRawData.TimeStamp;
@@ -490,11 +499,16 @@ namespace ObveDex.Mobile.App
                 RawDataControl.AddToDB_GNSSRawData(dataCenter, ref gnssRawData);
 
                 dataCenter.DBConnection.CommitTransaction();
+                inTransaction = false;
 
                 return true;
             }
             catch (Exception ex)
             {
+                if (inTransaction)
+                {
+                    dataCenter.DBConnection.RollBackTransaction();
+                }
                 MesBox.ShowUnexpected(ex);
             }
             return false;
