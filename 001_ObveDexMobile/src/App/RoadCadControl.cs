@@ -974,6 +974,7 @@ namespace ObveDex.Mobile.App
 						AddEntity (xSectionEntity);
 						
 						var data = new XSectionData (input.XSection, input.BuildForm);
+						data.XSectionEntity = xSectionEntity;
 						m_XSectionDataAll.Add (data);						
 					}
 					break;			
@@ -999,6 +1000,9 @@ namespace ObveDex.Mobile.App
 		/// <param name="xSec">X sec.</param>
 		private void AddToCadCtrl_XSectionName (XSection xSec)
 		{
+			if (xSec.ComposedPoints.Count == 0) {
+				return;
+			}
 			CadPointEntity pntEnt = new CadPointEntity (xSec.ComposedPoints [0].Coordinate, xSec.Name, string.Empty);
 			// The name label goes on the same layer as its section line. It uses the first
 			// composed point, so the section must have at least one.
