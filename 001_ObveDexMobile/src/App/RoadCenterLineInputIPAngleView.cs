@@ -363,11 +363,11 @@ namespace ObveDex.Mobile.App
         {
             // The form shows IA without a sign, because the left or right choice is carried by the
             // element type. Left types show the absolute value; right types show the stored value,
-            // which is already zero or positive. A straight always shows 0, whatever IA is stored.
+            // which is already zero or positive. A straight shows the stored IA as it is.
             switch (GetInputElementType(dataCenter, ip))
             {
                 case CenterLineTool.InputElementType.Line:
-                    return 0.ToAngle();
+                    return ip.IA;
                 case CenterLineTool.InputElementType.CurveRight:
                 case CenterLineTool.InputElementType.ClothoidRight:
                     return ip.IA;
