@@ -183,9 +183,12 @@ namespace ObveDex.Mobile.App
                 if( null != horizontal )
                 {
                     horizontal.Name = alignment.Name;
-                    // The in-memory current horizontal is renamed whatever road is being edited,
-                    // not only when it is the current one.
-                    dataCenter.Horizontal.Name = alignment.Name;
+                    // The in-memory current horizontal is renamed only when it is the road being
+                    // edited.
+                    if( null != dataCenter.Horizontal && dataCenter.Horizontal.HorizontalID == alignment.AlignmentID )
+                    {
+                        dataCenter.Horizontal.Name = alignment.Name;
+                    }
                     horizontal.UpdateToDB( dataCenter.DBConnection );
                     return true;
                 }
