@@ -128,7 +128,7 @@ namespace ObveDex.Mobile.App
                 {
                     DbGmElement itemEnd = Util.Find(gmElemList, gmElemList.Count - 1);
                     if (itemEnd != null && itemEnd.EndPntID != 0 && listElemPnt != null &&
-                        listElemPnt.Find(elem => elem.CoordID == itemEnd.EndPntID) == null)
+                        listElemPnt.Find(elem => elem.ElementPntID == itemEnd.EndPntID) == null)
                     {
                         DbElementPnt elemPntEnd = DbElementPnt.SearchDB(dataCenter.DBConnection, itemEnd.EndPntID);
                         if (elemPntEnd != null)
@@ -204,9 +204,9 @@ namespace ObveDex.Mobile.App
             List<DbPI> newIPList = null;
             if ((dataCenter != null) && dataCenter.DBConnection != null && horizontal != null)
             {
-                // gmElemList and elemPntList are passed by ref, so any refetch inside
-                // FindBPElemPnt replaces these local references for the rest of this method. The
-                // caller's references and the instance properties are not replaced.
+                // gmElemList is passed by ref, so a refetch inside FindBPElemPnt replaces this
+                // local reference for the rest of this method; elemPntList is refilled in place,
+                // so the caller's list and the instance property see the rebuilt points.
                 DbElementPnt elemPnt = FindBPElemPnt(dataCenter, horizontal, ref gmElemList, ref elemPntList);
                 if (elemPnt != null)
                 {
@@ -294,8 +294,12 @@ namespace ObveDex.Mobile.App
                         if ((newElemPnt != null) && (newElemPnt.ElementPntID != elemPnt.ElementPntID))
                         {
                             // 要素情報に設定されてるBPのIDと、BPのIDが一致しない過去のデータだったら、整合性とるように取り直す。
+                            List<DbElementPnt> rebuiltList = GetElementPntList(dataCenter, gmElemList);
                             elemPntList.Clear();
-                            elemPntList = GetElementPntList(dataCenter, gmElemList);
+                            if (rebuiltList != null)
+                            {
+                                elemPntList.AddRange(rebuiltList);
+                            }
                         }
                     }
                     else
