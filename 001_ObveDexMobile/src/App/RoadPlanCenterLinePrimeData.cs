@@ -77,7 +77,7 @@ namespace ObveDex.Mobile.App
                             return RoundCalc.Compare(inpt.CumulativeDist, elem.CumulativeDist) == 0;
                         });
 
-                        if (find == null)
+                        if (find == null && (inpt.Attributes & 2) == 0)
                         {
                             result.Add(inpt);
                         }
