@@ -97,9 +97,13 @@ namespace ObveDex.Mobile.App
                             continue;
                         }
                     }
-                    // The callback returns null when the item or its XSection is null, and the
-                    // property assignments below assume a non-null result.
+                    // The callback returns null when the item or its XSection is null, and such
+                    // items are skipped.
                     ViewDetail addViewObject = function(item);
+                    if (addViewObject == null)
+                    {
+                        continue;
+                    }
                     bool isFlag = IsOnXSectionFormData(item, xSectionIdList);
                     // Rows with saved form data show the changed-point image; other rows get a
                     // null image.
