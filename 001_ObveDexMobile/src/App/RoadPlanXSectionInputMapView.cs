@@ -184,10 +184,15 @@ namespace ObveDex.Mobile.App
                 {
                     foreach (CadEntity entity in entList)
                     {
-                        // Every entity in the list is cast to a line. The handle is the
+                        // Entities that are not lines are skipped. The handle is the
                         // composed-point index of the segment start, and the segment runs from
                         // that point to the next one.
-                        var index = ((CadLineEntity)entity).DataHandle;
+                        var lineEntity = entity as CadLineEntity;
+                        if (lineEntity == null)
+                        {
+                            continue;
+                        }
+                        var index = lineEntity.DataHandle;
                         if (SelectLineEntity(XSection, index, ref this.m_CadLineEntity, ref this.m_CadIconEntity, m_CadDraw))
                         {
                             // Index is updated only when a segment was actually highlighted, so a
