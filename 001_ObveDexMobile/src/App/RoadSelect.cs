@@ -409,6 +409,7 @@ namespace ObveDex.Mobile.App
 
             // The element list is reloaded, so later steps use the rows just written.
             dc.CoordinateControlList.GetListEMFromDB(dc.DBConnection, dc.Horizontal);
+            SortListEM(dc);
         }
 
         /// <summary>
