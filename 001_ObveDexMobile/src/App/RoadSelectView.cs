@@ -119,7 +119,7 @@ namespace ObveDex.Mobile.App
                 XSectType defaultItem = null;
                 // A stored template is kept as the default only when the picked road is the job's
                 // current road; any other road falls back to its first template.
-                if (DataCenter.Horizontal != null && item.Horizontal.HorizontalID == DataCenter.Horizontal.HorizontalID)
+                if (DataCenter.Horizontal != null && DataCenter.XSectType != null && item.Horizontal.HorizontalID == DataCenter.Horizontal.HorizontalID)
                 {
                     //選択された道路の道路取得し、その道路のテンプレは現在のテンプレかチェック
                     defaultItem = item.ListXSectType.Find(input => input.TemplateID == DataCenter.XSectType.TemplateID);
@@ -312,9 +312,8 @@ namespace ObveDex.Mobile.App
             if (alignmentList != null)
             {
                 // GetViewRoadSelectList returns null, not an empty list, when no alignment has a
-                // horizontal. The list then keeps its earlier contents and the method falls
-                // through without clearing anything.
-                ViewRoadList = GetViewRoadSelectList(dataCenter, alignmentList, horizontalID);
+                // horizontal. An empty list is used in that case, so the shown list is cleared.
+                ViewRoadList = GetViewRoadSelectList(dataCenter, alignmentList, horizontalID) ?? new List<View_RoadSelect>();
                 if (ViewRoadList != null)
                 {
                     //道路選択ViewをListView用に
