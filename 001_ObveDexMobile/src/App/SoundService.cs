@@ -160,6 +160,7 @@ namespace ObveDex.Mobile.App {
             // runs again.
             m_SoundPool.Release();
             m_SoundPool = null;
+            m_SoundList.Clear();
         }
     }
 }
