@@ -285,7 +285,13 @@ namespace ObveDex.Mobile.App
             {
                 var dataCenter = data.DataCenter;
 
-                ViewHA.Item = data.HA;
+                var ha = data.HA;
+                // The stored angle is absolute; it is shown relative to the backsight when that setting is on.
+                if( ha.HasValue && IsHA0BackSight && null != dataCenter && dataCenter.CurrentStation.BackSightAngle.HasValue )
+                {
+                    ha = ( ha - dataCenter.CurrentStation.BackSightAngle ).Normalization();
+                }
+                ViewHA.Item = ha;
                 ViewLength.Item = data.Length;
                 ViewVerticalDiff.Item = data.VerticalDiff;
 
