@@ -270,18 +270,17 @@ namespace ObveDex.Mobile.App
                 }
 
                 {
-                    // When a conversion fails, the coordinate already held in data is kept. The
-                    // equality checks below then compare that earlier value.
+                    // When a conversion fails, validation stops and returns false.
                     SurveyCoordinate resultP1 = data.CoordP1;
-                    if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP1, ViewPoint1Msr.TextMain, ref resultP1)) { data.CoordP1 = resultP1; }
+                    if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP1, ViewPoint1Msr.TextMain, ref resultP1)) { data.CoordP1 = resultP1; } else { return false; }
                     SurveyCoordinate resultP2 = data.CoordP2;
-                    if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP2, ViewPoint2Msr.TextMain, ref resultP2)) { data.CoordP2 = resultP2; }
+                    if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP2, ViewPoint2Msr.TextMain, ref resultP2)) { data.CoordP2 = resultP2; } else { return false; }
                     SurveyCoordinate resultP3 = data.CoordP3;
-                    if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP3, ViewPoint3Msr.TextMain, ref resultP3)) { data.CoordP3 = resultP3; }
+                    if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP3, ViewPoint3Msr.TextMain, ref resultP3)) { data.CoordP3 = resultP3; } else { return false; }
                     if (data.PointDefinition == StakeoutCornerLogic.PointNumDefinition.Point4Definition)
                     {
                         SurveyCoordinate resultP4 = data.CoordP4;
-                        if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP4, ViewPoint4Msr.TextMain, ref resultP4)) { data.CoordP4 = resultP4; }
+                        if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP4, ViewPoint4Msr.TextMain, ref resultP4)) { data.CoordP4 = resultP4; } else { return false; }
                     }
                 }
             }
