@@ -180,11 +180,12 @@ namespace ObveDex.Mobile.App
                 if (!ReferencePotionTool.CheckMeasurePoint(data.RawDataP1)) { return false; }
                 SurveyCoordinate tmp = data.CoordP1;
                 // If the measured point cannot be turned into a coordinate, CoordP1 keeps its
-                // earlier value and the check still goes on.
+                // earlier value and the check fails.
                 if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP1, ViewPoint1Msr.TextMain, ref tmp))
                 {
                     data.CoordP1 = tmp;
                 }
+                else { return false; }
             }
             else
             {
