@@ -174,8 +174,7 @@ namespace ObveDex.Mobile.App
                 }
 
                 // The current coordinates are passed in by ref. Each one is replaced only when its
-                // calculation succeeds, so a failed calculation leaves the earlier coordinate in
-                // place for the equality check.
+                // calculation succeeds, and a failed calculation fails the check.
                 var coord1 = data.CoordP1;
                 var coord2 = data.CoordP2;
 
@@ -184,11 +183,19 @@ namespace ObveDex.Mobile.App
                 {
                     data.CoordP1 = coord1;
                 }
+                else
+                {
+                    return false;
+                }
 
                 if (ReferencePotionTool.CalcMeasuredPointCoord(
                    data.DataCenter, data.RawDataP2, ViewEndPointMsr.TextMain, ref coord2))
                 {
                     data.CoordP2 = coord2;
+                }
+                else
+                {
+                    return false;
                 }
             }
             else
