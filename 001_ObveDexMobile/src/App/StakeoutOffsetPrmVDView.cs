@@ -228,7 +228,7 @@ namespace ObveDex.Mobile.App
         /// Returns false with a warning already shown, so callers need not report the failure
         /// again.
         /// </summary>
-        private static bool Calc(BaseStakeoutOffsetLogic data, bool flag, out StakeoutInfo stakeoutInfo)
+        private bool Calc(BaseStakeoutOffsetLogic data, bool flag, out StakeoutInfo stakeoutInfo)
         {
             stakeoutInfo = null;
 
@@ -236,7 +236,7 @@ namespace ObveDex.Mobile.App
             {
                 Distance knownHe, length;
                 // Turns the chosen pair of inputs into a horizontal length and a known height;
-                // only the height is used below, the offset length comes from data.
+                // both are used below, the offset length comes from data.
                 bool flg = RoadPlanXSectionInputPrmView.CalcComposedPntPrmMain(
                 data.SelectWayHeight, data.OffsetWidth, data.Slope, data.SlopeRatio, data.DiffHeight,
                 out length, out knownHe);
@@ -246,11 +246,14 @@ namespace ObveDex.Mobile.App
                     MesBox.ShowWarning(Properties.Resources.CommonMessage_CheckInputData);
                     return false;
                 }
+                // The height and slope ratio give the width without a sign, so it takes the side
+                // picked, as in GetViewData, and is kept as the offset width that is logged.
+                length = data.OffsetWidth = ((int)this.ViewRightLeft.Item == 0) ? Math.Abs(length) : -1 * Math.Abs(length);
 
                 Coordinate coord = new Coordinate();
 
                 // data is passed by ref, so this call may replace the object this method works on.
-                var res = StakeoutOffsetPrmView.CalcStakeOutOffset(ref data, data.OffsetLength, data.OffsetWidth, knownHe, ref coord);
+                var res = StakeoutOffsetPrmView.CalcStakeOutOffset(ref data, data.OffsetLength, length, knownHe, ref coord);
                 switch (res)
                 {
                     case BasicCalc2D.Status.General:
