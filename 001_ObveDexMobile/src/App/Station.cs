@@ -473,16 +473,16 @@ namespace ObveDex.Mobile.App
                         out geoid,
                         geoidPath))
                 {
-                    // When the geoid lookup fails, a separation of 0 is used, so the ellipsoid
-                    // height passes through unchanged with no error.
-                    geoid = 0;
+                    // When the geoid lookup fails, the height is left empty rather than
+                    // reporting the ellipsoid height as elevation.
+                    return new Coordinate(n, e, (double)Distance.DataEmpty);
                 }
                 return new Coordinate(n, e, (double)(gnssRawData.PositionGroundWgsHgt - (Distance)geoid));
             }
 
-            // A failed plane conversion returns a default coordinate, not the empty-valued one
-            // used for missing input.
-            return new Coordinate();
+            // A failed plane conversion returns the same empty-valued coordinate used for
+            // missing input.
+            return new Coordinate((double)Distance.DataEmpty, (double)Distance.DataEmpty, (double)Distance.DataEmpty);
         }
 
         public static GNSSRawData GetGNSSRawData(int coordinateSystemNo, Coordinate debugCoord, Distance antennaTotalHeight, string geoidPath)
