@@ -477,7 +477,7 @@ namespace ObveDex.Mobile.App {
                 //入力器械高
                 ViewHeightInst.Item = data.HeightInstrument;
                 //ＢＭ座標
-                if (data.CoordBenchmark.IsEmpty()) {
+                if (!data.CoordBenchmark.IsEmpty()) {
                     ViewCoordBM.Item = data.CoordBenchmark;
                 }
             }
