@@ -205,10 +205,11 @@ namespace ObveDex.Mobile.App {
             if (dbStation.Zi != station.InstrumentCoordinate.Z) {
                 dbStation.Zi = station.InstrumentCoordinate.Z;
             }
-            // A changed instrument height overrides the Zi difference computed above, so when both
-            // Zi and Hi change only the height difference is applied to dependent coordinates.
+            // A changed instrument height is added to the Zi difference computed above, so when both
+            // Zi and Hi change both differences are applied to dependent coordinates.
             if (dbStation.Hi != station.InstrumentHeight) {
-                dz = station.InstrumentHeight - dbStation.Hi;
+                Distance dh = station.InstrumentHeight - dbStation.Hi;
+                dz = dz.HasValue ? dz + dh : dh;
                 dbStation.Hi = station.InstrumentHeight;
             }
             dbStation.EquipmentType = station.EquipmentType;
@@ -217,9 +218,11 @@ namespace ObveDex.Mobile.App {
                 dbStation.DeltaF1F2 = station.DeltaF1F2;
             }
             dbStation.UpdateToDB(instance.DBConnection);
-            // Runs after the station row is saved; it throws when dz has no value, which happens
+            // Runs after the station row is saved; it is skipped when dz has no value, which happens
             // when the incoming Zi is empty and the height is unchanged.
-            StationControl.UpdateCoordinateZ(instance, dbStation.StationID, dz);
+            if (dz.HasValue) {
+                StationControl.UpdateCoordinateZ(instance, dbStation.StationID, dz);
+            }
             if ((coordBM != null) && isNewBM) {
                 DbStationRefPnt stationRefPnt = new DbStationRefPnt();
                 stationRefPnt.StationID = dbStation.StationID;
