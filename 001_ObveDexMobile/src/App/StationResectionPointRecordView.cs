@@ -117,7 +117,10 @@ namespace ObveDex.Mobile.App
 			{
 				// This step updates the station row and the in-memory station together. The log
 				// and history writes that follow then see the new name.
-				UpdateToDBStation(dataCenter, coord.PointName, data.HeightInstrument, coord.Coordinate);
+				if (!UpdateToDBStation(dataCenter, coord.PointName, data.HeightInstrument, coord.Coordinate))
+				{
+					return false;
+				}
 
 				// 観測ログ距離補正記録用データを取得する為にインデックスを求める
 				int bsIndex = StationResectionPointResultsView.FindBSIndex(data.ResectionArray, dataCenter.CurrentStation.BackSightName);
