@@ -607,7 +607,7 @@ namespace ObveDex.Mobile.App
         {
             // For example, a backsight observed at 100° with AngleBS 30° gives an offset of 70°,
             // and each row's angle is reduced by 70°.
-            var targetHA = resectionPointData.ResectionArray[index].TSRawData.HorizontalAngle - resectionPointData.AngleBS;
+            var targetHA = resectionPointData.ResectionArray.FindAll(item => item.Checked)[index].TSRawData.HorizontalAngle - resectionPointData.AngleBS;
             foreach (var item in resectionPointData.ResectionArray)
             {
                 item.TSRawData = StationSetupTools.RotateHA(item.TSRawData, targetHA);
