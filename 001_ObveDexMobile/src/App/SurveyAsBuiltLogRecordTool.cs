@@ -35,9 +35,9 @@ namespace ObveDex.Mobile.App
                 {
                     logRecord.LogOutValue(AtrNo.CogoRefPt_CPZ, xSectionCoord.Coordinate.Z);
                 }
-                else if (offsetDist != Distance.DataEmpty)
+                else if (data.RoadPlan.CenterCoord.Z != Distance.DataEmpty)
                 {
-                    logRecord.LogOutValue(AtrNo.CogoRefPt_CPZ, offsetDist);
+                    logRecord.LogOutValue(AtrNo.CogoRefPt_CPZ, data.RoadPlan.CenterCoord.Z);
                 }
                 // 設計位置
                 logRecord.LogOutValue(AtrNo.StkBatt_FCL, offsetDist);
