@@ -231,8 +231,9 @@ namespace ObveDex.Mobile.App
                     OnMeasureAndCheck();
                 }
             }
-            catch
+            catch (Exception exception)
             {
+                MesBox.ShowUnexpected(exception);
             }
         }
 
