@@ -261,8 +261,9 @@ namespace ObveDex.Mobile.App
                     OnMeasureAndCheck();
                 }
             }
-            catch
+            catch (Exception exception)
             {
+                MesBox.ShowUnexpected(exception);
             }
         }
         /// <summary>
