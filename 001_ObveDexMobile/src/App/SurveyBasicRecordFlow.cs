@@ -191,9 +191,9 @@ namespace ObveDex.Mobile.App
       if (dataCenter != null && station != null)
       {
         // Only the first raw record of the station is checked. The loop breaks after one item.
-        if (station.LocalCoordSys && stName == string.Empty)
+        if (station.LocalCoordSys && stName != string.Empty)
         {
-          foreach (var ditem in DbTSRawData.SearchDbByStationID(dataCenter.DBConnection, station.StationID))
+          foreach (var ditem in DbTSRawData.SearchDbByStationID(dataCenter.DBConnection, station.StationID) ?? new System.Collections.Generic.List<DbTSRawData>())
           {
             if (DbXMeasurePnt.SearchDbByTSRawID(dataCenter.DBConnection, ditem.TSRawID) != null)
             {
