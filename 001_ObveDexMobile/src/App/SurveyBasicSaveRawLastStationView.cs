@@ -17,8 +17,7 @@ namespace ObveDex.Mobile.App
 
     public bool DoWork(TSRawData tsRawData, TSControl tsControl)
     {
-      BasicMsrInputRawLastStationTool.SetupLastStation(this.DataCenter, tsControl, tsRawData);
-      return true;
+      return BasicMsrInputRawLastStationTool.SetupLastStation(this.DataCenter, tsControl, tsRawData);
     }
 
     /// <summary>
