@@ -321,10 +321,9 @@ namespace ObveDex.Mobile.App
                 double ss = Math.Round(second2);
                 ss += a;
                 ss = Math.Round(ss, 6);
-                // The decimal point is removed so the digits can be joined into the fractional
-                // minutes field. The string uses the current culture, so a comma decimal separator
-                // would not be split here.
-                var strs = ss.ToString().Split('.');
+                // The seconds are turned into a fraction of a minute and written as eight digits
+                // with no decimal point, so they can be joined into the fractional minutes field.
+                var strs = Math.Truncate(ss * 1e8 / 60.0).ToString("00000000").Split('.');
                 string hoge = string.Empty;
                 foreach (var str in strs)
                 {
