@@ -979,6 +979,7 @@ namespace ObveDex.Mobile.App
             SetData(input.HorizontalAngle, input.VerticalAngle, input.SlopeDistance, input.TargetHeight, input.TimeStamp, input.Temperature, input.Pressure, input.PPM, input.PrismConst);
             SetAccuracy(input.Accuracy);
             SetTargetType(input.TargetType);
+            SetPrismConstAccuracy(input.PrismConstAccuracy);
             SetPointType(input.PointType);
             this.CoordID = input.CoordID;
             this.PointID = input.PointID;
