@@ -159,9 +159,9 @@ namespace ObveDex.Mobile.App
                     }
 
                     FormCtrlRecord.GetReMeasuredPointName(ref nextPointName);
-                    // This tests the recorded pointName, not nextPointName, so a next name is
-                    // generated only when the incoming name was empty.
-                    if (string.IsNullOrEmpty(pointName))
+                    // A next name is generated only when no controlled or re-measure name was
+                    // found.
+                    if (string.IsNullOrEmpty(nextPointName))
                     {
                         FormCtrlRecord.GetNextPointName(ref nextPointName);
                     }
