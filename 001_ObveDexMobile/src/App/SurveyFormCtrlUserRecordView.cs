@@ -115,8 +115,8 @@ namespace ObveDex.Mobile.App
         public async Task<FormCtrlRecord.AsyncData> DoWork(string pointName, List<FormCtrlSetup.TargetData> targetDataList)
         {
             // A Height target uses the free text code; the other types use the selected composed
-            // point's code. When nothing is selected, Item is dereferenced here.
-            string pointCode = FormCtrlData.ItemUserType == FormCtrlItemUserType.Height ? ViewPointCode.Item : ViewPointCodeSelect.Item.Code;
+            // point's code. When nothing is selected, the code is null.
+            string pointCode = FormCtrlData.ItemUserType == FormCtrlItemUserType.Height ? ViewPointCode.Item : ViewPointCodeSelect.Item?.Code;
             // コード入力
             if (string.IsNullOrEmpty(pointCode))
             {
