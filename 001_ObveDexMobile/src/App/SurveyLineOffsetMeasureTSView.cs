@@ -42,9 +42,9 @@ namespace ObveDex.Mobile.App
             tool.ListTitleF1[0] = Properties.Resources.SurveyLineOffset_OffsetLength;
             tool.ListTitleF1[1] = Properties.Resources.SurveyLineOffset_OffsetWidth;
             if (dimention == Dimention.Dimention_3D) { tool.ListTitleF1[2] = Properties.Resources.Items_VD; }
-            tool.ListViewType[0] = MeasureDataTool.MeasureViewType.Angle;
-            tool.ListViewType[1] = MeasureDataTool.MeasureViewType.Angle;
-            if (dimention == Dimention.Dimention_3D) { tool.ListViewType[2] = MeasureDataTool.MeasureViewType.Angle; }
+            tool.ListViewType[0] = MeasureDataTool.MeasureViewType.Distance;
+            tool.ListViewType[1] = MeasureDataTool.MeasureViewType.Distance;
+            if (dimention == Dimention.Dimention_3D) { tool.ListViewType[2] = MeasureDataTool.MeasureViewType.Distance; }
             // The page is tagged PageAdd0 so that UpdateViewItems can find the same page again
             // through GetPageIndexFromPageType.
             tool.MeasurePageIndex = MeasureDataTool.MeasurePageIndexType.PageAdd0;
