@@ -293,7 +293,10 @@ namespace ObveDex.Mobile.App
 				//記録
 				int coordID = 0;
 				// The coordinate must be stored first: its ID is what the log step reads back.
-				SurveyXSectionRoadMeasureView.RecordXSection(this.DataCenter, this.XSection, this.FromXSectionResult, this.Station, TSRawDataMeasured, PointName.Item, ref coordID);
+				if (!SurveyXSectionRoadMeasureView.RecordXSection(this.DataCenter, this.XSection, this.FromXSectionResult, this.Station, TSRawDataMeasured, PointName.Item, ref coordID))
+				{
+					return;
+				}
 				SurveyXSectionRoadMeasureView.RecordXSectionLog(this.DataCenter, this.XSection, coordID );
 
 				MesBox.ShowRecordMessage();
