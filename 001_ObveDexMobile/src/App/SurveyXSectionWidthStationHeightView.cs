@@ -142,7 +142,10 @@ namespace ObveDex.Mobile.App
                 data.CoordHeightRefPoint = ViewHeightRefPoint.Item;
                 // The read-only height field shows the Z of the chosen point. A point with no
                 // height shows DataEmpty here until DoWork rejects it.
-                ViewHeight.Item = data.CoordHeightRefPoint.Coordinate.Z;
+                if ( data.CoordHeightRefPoint != null )
+                {
+                    ViewHeight.Item = data.CoordHeightRefPoint.Coordinate.Z;
+                }
                 io.Write();
             }
         }
