@@ -423,7 +423,7 @@ namespace ObveDex.Mobile.App
     /// <returns></returns>
     public static bool IsUseDirectReflection(int brand)
     {
-        switch (brand)
+        switch (brand & ~0xFFFF)
         {
             case 0x10000:
             case 0x20000:
