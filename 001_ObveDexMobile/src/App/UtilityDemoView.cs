@@ -67,7 +67,7 @@ namespace ObveDex.Mobile.App
         /// Static stop handshake. Demo sets it true, DemoStop sets it false, and the loop sets it
         /// back to true once it has seen the stop.
         /// </summary>
-        private static bool m_ThreadEnd = false;
+        private static volatile bool m_ThreadEnd = false;
         public static bool ThreadEnd
         {
             get
@@ -90,6 +90,8 @@ namespace ObveDex.Mobile.App
         }
 
         private DemoControl m_Instance = null;
+
+        private Task m_DemoTask = null;
 
         #endregion
 
@@ -115,10 +117,11 @@ namespace ObveDex.Mobile.App
             // Must be true before the worker starts, or the first command would read it as a stop
             // request.
             m_ThreadEnd = true;
-            await Task.Run(() =>
+            m_DemoTask = Task.Run(() =>
             {
                 DoDemo(scriptList);
             });
+            await m_DemoTask;
             return true;
         }
 
@@ -269,7 +272,7 @@ namespace ObveDex.Mobile.App
 
         /// <summary>
         /// Busy-waits on the calling thread until the worker acknowledges the stop. If no demo is
-        /// running, the flag never returns to true and this does not return. m_Instance must
+        /// running, this returns without waiting. m_Instance must
         /// already be set by Demo.
         /// </summary>
         public void DemoStop()
@@ -279,7 +282,7 @@ namespace ObveDex.Mobile.App
             m_ThreadEnd = false;
             do
             {
-            } while (m_ThreadEnd == false);
+            } while (m_ThreadEnd == false && m_DemoTask != null && m_DemoTask.IsCompleted == false);
         }
 
         private void stopLight()
