@@ -154,9 +154,9 @@ namespace ObveDex.Mobile.App
         /// </summary>
         private static async Task<bool> IsOK(DataCenter dataCenter)
         {
-            // When the setup is not done, no question is asked. CurrentStation is read without a
-            // null check.
-            bool result = ((dataCenter != null) && 
+            // When the setup is not done, no question is asked. Without a current station, false
+            // is returned.
+            bool result = ((dataCenter != null) && (dataCenter.CurrentStation != null) && 
                 ((dataCenter.CurrentStation.SetupDone != true) || (await MesBox.ShowQuestionAsync(Properties.Resources.HASetupMessage_ClearStationSetup))));
 
             return (result);
