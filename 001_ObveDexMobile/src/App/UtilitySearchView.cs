@@ -296,6 +296,7 @@ namespace ObveDex.Mobile.App
                                 if (isSame)
                                 {
                                     SearchOperation.Cancel();
+                                    this.SearchOperation = null;
                                     return (true);
                                 }
                             }
@@ -306,6 +307,7 @@ namespace ObveDex.Mobile.App
                     await Task.Run( () => { 
                         Thread.Sleep(500); });
                 }
+                this.SearchOperation = null;
                 return (true);
             }
 
@@ -369,7 +371,7 @@ namespace ObveDex.Mobile.App
         public async Task SearchCancel()
         {
             // Sets the flag, then waits until CheckSearchFinshed clears SearchOperation. The wait
-            // ends only on that loop's cancel path. Exceptions are ignored.
+            // ends when that loop leaves on any path. Exceptions are ignored.
             try
             {
                 if (SearchOperation != null)
