@@ -425,6 +425,23 @@ namespace ObveDex.Mobile.App
 						tsRawData.DeleteFromDB(instance.DBConnection, true);
 					}
 				}
+				else if (xRadMsrPnt.GPSRawID != null)
+				{
+					DbGPSRawData gpsRawData = DbGPSRawData.SearchDB(instance.DBConnection, xRadMsrPnt.GPSRawID.Value);
+
+					//Db上でGPSRawDataを削除
+					gpsRawData.DeleteFromDB(instance.DBConnection);
+
+					//Db上でCoordinateを削除
+					int? coordID = gpsRawData.CoordID;
+					if (coordID != null)
+					{
+						//Remove Related Coordinate From Global Coordinates List
+						CoordinateControl.RemoveFromGlobalList(instance, coordID.Value);
+
+						DbCoordinate.DeleteFromDB(instance.DBConnection, coordID.Value);
+					}
+				}
 
 				instance.DBConnection.CommitTransaction();
 			}
