@@ -206,7 +206,7 @@ namespace ObveDex.Mobile.App
 				dbPointNameControl.UpdateToDB(instance.DBConnection);
 
 				// ポイント名を変えたとき、座標が登録されていれば、それも更新
-				DbCoordinate dbCoordinate = DbCoordinate.SearchDB(instance.DBConnection, tsRawData.CoordID.Value);
+				DbCoordinate dbCoordinate = tsRawData.CoordID.HasValue ? DbCoordinate.SearchDB(instance.DBConnection, tsRawData.CoordID.Value) : null;
 				if (dbCoordinate != null)
 				{
 					dbCoordinate.PointCtrl.PointName = pointName;
