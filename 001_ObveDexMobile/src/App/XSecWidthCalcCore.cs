@@ -543,11 +543,11 @@ namespace ObveDex.Mobile.App
                         int keyID = xCalcResult.XMeasurePntID;
                         List<XCalcResult> selectedXCalcResult = listXCalcResult.FindAll(
                             input => FilterNoSort(input, keyID));
-                        if (selectedXCalcResult != null)
+                        if (selectedXCalcResult != null && selectedXCalcResult.Count > 0)
                         {
                             // Descending by ID, so index 0 is the nearest earlier point. FindAll
                             // never returns null, so if no earlier point exists the list is empty
-                            // and index 0 throws.
+                            // and no parent is assigned.
                             selectedXCalcResult.Sort((a, b) => (b.XMeasurePntID - a.XMeasurePntID));
                             xCalcResult.ParentID = selectedXCalcResult[0].XMeasurePntID;
                             listContinue.Add(xCalcResult);
