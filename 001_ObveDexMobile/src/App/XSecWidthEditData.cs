@@ -200,10 +200,10 @@ namespace ObveDex.Mobile.App
                     }
                     else if ((data.XMeasurePnt.PointType & (int)XSectionPointType.TurningPoint) == (int)XSectionPointType.TurningPoint)
                     {
-                        // This search matches on PntID while the one above used XMeasurePntID, so
-                        // temp can be null if the two IDs differ.
+                        // This search matches on PntID while the one above used XMeasurePntID; if
+                        // it finds nothing, the entry found above is used.
                         var temp = list.Find(input => { return null != input.XMeasurePnt && input.PntID == id; });
-                        return XSecWidthCalc.GetTPName(temp.XMeasurePnt);
+                        return XSecWidthCalc.GetTPName((temp ?? data).XMeasurePnt);
                     }
                     else if ((data.XMeasurePnt.PointType & (int)XSectionBSPoint.Width) == (int)XSectionBSPoint.Width)
                     {
