@@ -394,19 +394,22 @@ namespace ObveDex.Mobile.App
         {
             if (listTapeOffset != null)
             {
-                // Each parent's offsets are inserted as one group. The loop then skips past that
-                // group, which assumes the ID sort left offsets of the same parent next to each
-                // other.
+                // Each parent's offsets are inserted as one group. Later offsets of a parent whose
+                // group is already inserted are passed over.
+                HashSet<int> insertedParents = new HashSet<int>();
                 for (int i = 0; i < listTapeOffset.Count; i++)
                 {
                     XMeasureTapeOffset data = listTapeOffset[i];
+                    if (insertedParents.Add(data.XMeasurePntID) is false)
+                    {
+                        continue;
+                    }
                     List<XMeasureTapeOffset> tapeList = GetTapeList(listTapeOffset, data.XMeasurePntID);
                     if (tapeList != null)
                     {
                         List<XSecAllData> converted = XMeasureTapeOffsetToAllData(tapeList);
                         Insert(data.XMeasurePntID, converted, ref listAllData);
 
-                        i += tapeList.Count - 1;
                         tapeList.Clear();
                     }
                 }
