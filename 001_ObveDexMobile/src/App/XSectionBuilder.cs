@@ -394,7 +394,9 @@ namespace ObveDex.Mobile.App
             {
                 // The target's first ID is the inner point and its second ID is the new outer
                 // point. Both ends are converted, but only once when they are the same point.
-                formCtrlTarget = AddDbFormCtrlTarget(dbConnection, buildForm.XSectionsID, innerPntID, outerPnt.ComposedPntID);
+                formCtrlTarget.ComposedPntID1 = innerPntID;
+                formCtrlTarget.ComposedPntID2 = outerPnt.ComposedPntID;
+                formCtrlTarget.AddToDB(dbConnection);
                 XmlImportHelper.ConvertFormCtrlTargetPnt(dbConnection, formCtrlTarget.FormCtrlTargetID, buildForm.BuildFormID, formCtrlTarget.ComposedPntID1);
                 if (formCtrlTarget.ComposedPntID1 != formCtrlTarget.ComposedPntID2)
                 {
