@@ -1486,7 +1486,7 @@ namespace ObveDex.Mobile.App
             // Heights come back relative to the source centre. CalcComposedPointCoordinate places
             // them on this section's centre.
             List<DbComposedPnt> cmpPoints = GetDbComposedPntList(xSecData);
-            foreach (DbComposedPnt dballDef in cmpPoints)
+            foreach (DbComposedPnt dballDef in cmpPoints ?? new List<DbComposedPnt>())
             {
                 ComposedPoint cp = new ComposedPoint(dballDef);
                 CalcComposedPointCoordinate(xSection, cp, instance.AlignmentValid);
