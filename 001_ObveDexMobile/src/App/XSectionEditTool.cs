@@ -148,8 +148,12 @@ namespace ObveDex.Mobile.App
             {
                 if(0 <= index && index < input.BuildForm.Count)
                 {
-                    // Adds to the existing BuildForm list without creating it when it is null,
-                    // unlike CopyBuildForm.
+                    // Adds to the existing BuildForm list, creating it first when it is null,
+                    // like CopyBuildForm.
+                    if (xSection.BuildForm == null)
+                    {
+                        xSection.BuildForm = new List<DBManager.DbBuildForm>();
+                    }
                     xSection.BuildForm.Add(input.BuildForm[index]);
                 }
             }
