@@ -328,13 +328,12 @@ namespace ObveDex.Mobile.Cad
 				ddy = coord.E;
 				if (ddy < startDy)
 				{
-					// If ddy equals startDy exactly, neither bound moves, and the loop ends only
-					// once the width test passes. This cannot happen here because mid always
-					// narrows the interval on the other branches.
+					// If ddy equals startDy exactly, the upper bound moves to mid, so the interval
+					// still narrows and the loop ends once the width test passes.
 					low = mid;
 					lowdy = ddy;
 				}
-				else if (ddy > startDy)
+				else
 				{
 					high = mid;
 					highdy = ddy;
@@ -828,7 +827,7 @@ namespace ObveDex.Mobile.Cad
 		{
 			if (Canvas != null && pen != null)
 			{
-				Canvas.DrawOval(x, y, width, height, pen);
+				Canvas.DrawOval(x, y, x + width, y + height, pen);
 			}
 		}
 
@@ -860,11 +859,11 @@ namespace ObveDex.Mobile.Cad
 		{
 			if (!string.IsNullOrEmpty(text) && font != null)
 			{
-				using (var paint = new Paint())
+				using (var paint = new Paint(font))
 				{
 					Rect bounds = new Rect();
-					// The measurement uses a fresh Paint, so the font's text size and typeface do
-					// not affect the result.
+					// The measurement uses a copy of the font's Paint, so its text size and
+					// typeface affect the result.
 					paint.GetTextBounds(text, 0, text.Length, bounds);
 					return new SizeF(bounds.Width(), bounds.Height());
 				}
@@ -969,7 +968,6 @@ namespace ObveDex.Mobile.Cad
 			{
 				if (Bitmap != null)
 				{
-					Bitmap.Dispose();
 					Bitmap = null;
 				}
 				if (Canvas != null)

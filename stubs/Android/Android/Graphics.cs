@@ -219,6 +219,17 @@ namespace Android.Graphics
             TextSize = 12;
         }
 
+        /// <summary>A copy of <paramref name="paint"/>'s settings.</summary>
+        public Paint(Paint paint)
+        {
+            Color = paint.Color;
+            TextSize = paint.TextSize;
+            StrokeWidth = paint.StrokeWidth;
+            PaintStyle = paint.PaintStyle;
+            PathEffect = paint.PathEffect;
+            Typeface = paint.Typeface;
+        }
+
         public sealed class Style : Java.Lang.Object
         {
             public static readonly Style FillAndStroke = new Style();
