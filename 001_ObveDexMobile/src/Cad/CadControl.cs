@@ -1587,10 +1587,8 @@ namespace ObveDex.Mobile.Cad
                 int indx = m_EntityList.FindIndex(ent => { return object.ReferenceEquals(ent, entity); });
                 // Deletion relies on every Vertex entity that belongs to a polyline sitting
                 // directly after it in the list. The loop stops at the first entity that is not a
-                // Vertex. It indexes indx + 1 without a bounds check, so a polyline that is the
-                // last item, or whose vertices run to the end of the list, reaches past the end of
-                // the list.
-                while (m_EntityList[indx + 1].Type == CadEntity.EntityType.Vertex)
+                // Vertex, or at the end of the list.
+                while (indx + 1 < m_EntityList.Count && m_EntityList[indx + 1].Type == CadEntity.EntityType.Vertex)
                 {
                     //ポリラインの直後にあるEntityはすべて頂点エンティティなので消す
                     m_EntityList.Remove(m_EntityList[indx + 1]);
@@ -2574,6 +2572,7 @@ namespace ObveDex.Mobile.Cad
                     {
                         if(!entity.Integerlized)
                         {
+                            m_PrevCadEntity = prevEntity;
                             Integerlize(entity);                            
                         }
 
@@ -3111,7 +3110,7 @@ namespace ObveDex.Mobile.Cad
             double scd = ToDouble(scale);
             lMin = x1 = y1 = 0;
             lMax = x2 = y2 = 0;
-            clEnt.ClothoidCalcLength(side - p1, scd, ref lMin, ref x1, ref y1);
+            clEnt.ClothoidCalcLength(p - p1, scd, ref lMin, ref x1, ref y1);
             clEnt.ClothoidCalcLength(p + p1, scd, ref lMax, ref x2, ref y2);
 
             double temp = Math.Min(x1, x2);
