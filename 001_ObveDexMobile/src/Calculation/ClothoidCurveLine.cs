@@ -79,11 +79,10 @@ namespace ObveDex.Mobile.Calculation
 				case "ccw": this.directionField = DirectionType.CCW; break;
 			}
 			
-			// A missing attribute or a bad number throws here; the parse depends on the current
-			// culture.
-			this.startRadiusField = double.Parse( lineNode.Attributes[ "StartRadius" ].Value );
-			this.endRadiusField = double.Parse( lineNode.Attributes[ "EndRadius" ].Value );
-			this.aField = double.Parse( lineNode.Attributes[ "A" ].Value );
+			// A missing attribute or a bad number throws here.
+			this.startRadiusField = double.Parse( NumberDecimalSeparator.Replace( lineNode.Attributes[ "StartRadius" ].Value ) );
+			this.endRadiusField = double.Parse( NumberDecimalSeparator.Replace( lineNode.Attributes[ "EndRadius" ].Value ) );
+			this.aField = double.Parse( NumberDecimalSeparator.Replace( lineNode.Attributes[ "A" ].Value ) );
 		}
 
 		#endregion
@@ -264,9 +263,8 @@ namespace ObveDex.Mobile.Calculation
 			}
 
 			//探索点・点位置座標・前角度から符号・点から探索点の距離算出
-			double sign = ( (double)( cs.N * ( outCoord.E - targetPoint.E )
-						  + outCoord.N * ( targetPoint.E - cs.E )
-						  + targetPoint.N * ( cs.E - outCoord.E ) ) >= 0 )
+			double sign = ( (double)( ( targetPoint.E - outCoord.E ) * Math.Cos( (double)alphaE )
+						  - ( targetPoint.N - outCoord.N ) * Math.Sin( (double)alphaE ) ) >= 0 )
 						  ? 1 : -1;
 					
 			//点位置から探索点（or直線の延長までの）距離		
