@@ -33,7 +33,7 @@ namespace ObveDex.Mobile.Calculation
                     this.directionField = DirectionType.CCW;
                     break;
             }                
-            this.radiusField = double.Parse(((System.Xml.XmlAttribute)lineNode.Attributes["Radius"]).Value);
+            this.radiusField = double.Parse(NumberDecimalSeparator.Replace(((System.Xml.XmlAttribute)lineNode.Attributes["Radius"]).Value));
         }
 
         public override void CalcLineParameters(Coordinate bc, Coordinate ec, bool forceRecalcDist)
