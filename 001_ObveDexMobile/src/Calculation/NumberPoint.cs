@@ -99,13 +99,12 @@ namespace ObveDex.Mobile.Calculation
             Distance addDist = Distance.DataEmpty;
 
             // 番号を計算
-            if (NumberPoint.CalcStationNoMain(cumulativeDist, horizontal, horizontal.IntervalMain, brakeList, ref stationNO, ref addDist) == true)
+            if (NumberPoint.CalcStationNoMain(cumulativeDist, horizontal, pitch, brakeList, ref stationNO, ref addDist) == true)
             {
                 // The public properties change only on success, so a failed call leaves the
-                // previous result readable. Pitch is taken from the alignment's IntervalMain, not
-                // from the pitch argument.
+                // previous result readable. Pitch is taken from the pitch argument.
                 this.CumulativeDist = cumulativeDist;
-                this.Pitch = horizontal.IntervalMain;
+                this.Pitch = pitch;
                 this.StationNO = stationNO;
                 this.AddDist = addDist;
                 return true;
