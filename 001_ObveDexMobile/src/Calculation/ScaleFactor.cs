@@ -74,7 +74,7 @@ namespace ObveDex.Mobile.Calculation
         {
             // Indexed by zone number minus one, so the list must stay in zone order. Zone 1 maps
             // to 33° and zone 19 maps to 26°.
-            double[] latlist = new double[]{ 33.0, 33.0, 33.0, 33.0, 36.0, 36.0, 36.0, 36.0, 36.0,
+            double[] latlist = new double[]{ 33.0, 33.0, 36.0, 33.0, 36.0, 36.0, 36.0, 36.0, 36.0,
                                              40.0, 44.0, 44.0, 44.0,  26.0,  26.0,  26.0,  26.0, 20.0, 26.0};
 
             // Any zone outside 1..19 falls through to a latitude of 0 instead of throwing.
