@@ -572,14 +572,14 @@ namespace ObveDex.Mobile.Common
 			else if (format.StartsWith("%"))
 			{
                 // The int cast caps the angle magnitude at roughly 59650 degrees before overflow.
-                int dmsVal = (int)Math.Round(ToDms() * 10);
+                int dmsVal = (int)(ToDms() * 10);
                 int vl = Math.Abs(dmsVal);
                 int dg = vl / 36000;
                 int mt = (vl % 36000) / 600;
                 int sc = (vl % 600) / 10;
                 // Unlike ToString, the sub-second field here is five digits of the fractional
-                // arc-second, truncated rather than rounded. Degrees, minutes and seconds still
-                // come from the rounded tenths.
+                // arc-second, truncated rather than rounded. Degrees, minutes and seconds also
+                // come from truncated tenths, so they agree with it.
                 long su = (long)Math.Abs(ToDms() * 100000) % 100000;
 
                 int pos = 0;
@@ -609,7 +609,7 @@ namespace ObveDex.Mobile.Common
                             break;
                         case 'u':
                             if (su != 0) isZero = false;
-                            sb.Append(su);
+                            sb.Append(su.ToString("00000"));
                             break;
                         case '%':
                             sb.Append('%');
@@ -623,7 +623,7 @@ namespace ObveDex.Mobile.Common
                         sb.Append(format, pos1, pos - pos1);
                 }
 
-                if (dmsVal < 0 && !isZero)
+                if (ToDms() < 0 && !isZero)
                     sb.Insert(0, "-");
 
                 return sb.ToString();
