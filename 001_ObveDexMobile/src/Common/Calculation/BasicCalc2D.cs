@@ -1446,7 +1446,7 @@ namespace ObveDex.Mobile.Common.Calculation
 
             // Points past the arc end are measured along the end tangent, with the arc length
             // added to their along-track distance.
-            if (Math.Abs(result.OffsetLength) > arcLength)
+            if (result.OffsetLength > arcLength)
             {
                 //終点側
                 CalcLineOffsetMain(result.CoordP2, result.HA2, observedPt, arcLength, ref outOffsetLenght,
@@ -1574,6 +1574,10 @@ namespace ObveDex.Mobile.Common.Calculation
             {
                 GetCoordFromOffset(result.CoordP2, result.HA2, diffLength, 0, 0, out coordPt);
                 CalcCoordPtZ(result.CoordP1, coordPt2, diffLength, (Distance) ArcLength, ref coordPt, ref diffHeight);
+                if (result.CoordP1.Z.HasValue && coordPt2.Z.HasValue)
+                {
+                    coordPt = new Coordinate(coordPt.N, coordPt.E, coordPt2.Z + diffHeight);
+                }
                 result.CoordPt = coordPt;
                 Status Ret = GetCoordFromOffset(result.CoordP2, result.HA2, diffLength, offsetWidth,
                                                 offsetVertical + diffHeight, out coordCalc);
@@ -2465,6 +2469,7 @@ namespace ObveDex.Mobile.Common.Calculation
                 {
                     //直線と円の交点が２個所算出
                     intersect[0].N = intersect[1].N = pp;
+                    D = Math.Sqrt(D);
                     intersect[0].E = (Distance) (((B - D) / A) * 0.5);
                     intersect[1].E = (Distance) (((B + D) / A) * 0.5);
                     Ret = Status.Cross2Point;
