@@ -248,11 +248,17 @@ namespace ObveDex.Mobile.Common.Calculation
                 // 0°と360°の境界をまたぐ値を連続させる（0°360°の影響回避）
                 if (max1cyclecAngleArray1[i].HasValue && min1cyclecAngleArray1[i].HasValue && Math.Abs(max1cyclecAngleArray1[i].Value - min1cyclecAngleArray1[i].Value) > 6480000)
                 {
+                    min1cyclecAngleArray1[i] = null;
                     for (int j = 0; j < angleArray.GetLength(0); j++)
                     {
                         // Null entries compare false and are left untouched.
                         if (div10AngleArray4[j, i + 1] < 6480000)      //for=〔i+1〕:列
+                        {
                             div10AngleArray4[j, i + 1] += 12960000;    //for=〔j〕:行
+                            div10AngleArray1[j, i + 1] += 360;
+                        }
+                        if (div10AngleArray4[j, i + 1].HasValue && !(min1cyclecAngleArray1[i] <= div10AngleArray4[j, i + 1]))
+                            min1cyclecAngleArray1[i] = div10AngleArray4[j, i + 1];
                     }
                 }
             }
@@ -273,8 +279,8 @@ namespace ObveDex.Mobile.Common.Calculation
                     // 2方向目以降
                     else
                     {
-                        // The minimum was taken before the 360° lift, so for wrapped directions it
-                        // still refers to the low side.
+                        // The minimum is taken after the 360° lift, so for wrapped directions it
+                        // refers to the lifted values.
                         if (div10AngleArray4[i, j].HasValue && min1cyclecAngleArray1[j - 1].HasValue)
                         {
                             div10AngleArray1Ex[i, j] = min1cyclecAngleArray1[j - 1] / 36000;
