@@ -390,7 +390,7 @@ namespace ObveDex.Mobile.Common.Calculation
                 rRawDataInfo.Va = 2 * Math.PI - rRawDataInfo.Va;
 
                 rRawDataInfo.Va = Angle.Normalization(rRawDataInfo.Va);
-                rRawDataInfo.Ha = Math.PI - rRawDataInfo.Ha;
+                rRawDataInfo.Ha = rRawDataInfo.Ha + Math.PI;
                 rRawDataInfo.Ha = Angle.Normalization(rRawDataInfo.Ha);
             }
 
@@ -471,7 +471,7 @@ namespace ObveDex.Mobile.Common.Calculation
                 ptOffTarget.E = Pt2.E + distPt2ToTarget * dX;
                 // The height continues the same grade as Pt1→Pt2, in proportion to the extension
                 // length.
-                ptOffTarget.Z = Pt2.Z + (Pt2.Z - Pt1.Z) * (distPt2ToTarget / newPt1toPt2) + Ht;
+                ptOffTarget.Z = Pt2.Z + (Pt2.Z - Pt1.Z) * (distPt2ToTarget / newPt1toPt2);
             }
 
             distPt1ToPt2out = newPt1toPt2;
@@ -1025,7 +1025,7 @@ namespace ObveDex.Mobile.Common.Calculation
             }
 
             // Default return - no useful intersecting coordinate.
-            return StatusLineCoord.INSIDE_LINE;
+            return StatusLineCoord.OUTSIDE_LINE;
         }
     }
 }
