@@ -211,13 +211,11 @@ namespace ObveDex.Mobile.Common.Calculation
             }
             if (!(PtidN.HasValue) && !(PtiZ.HasValue))
             {
-                // If only the second point has a height, the result is a fixed 0.0 and not a
-                // computed elevation.
-                return 0.0;
+                return Distance.DataEmpty;
             }
             if (!(PtiZ.HasValue) && (PtidZ.HasValue))
             {
-                return 0.0;
+                return Distance.DataEmpty;
             }
             double dMAX = -1E+20;
             double dMIN = 1E+20;
@@ -614,19 +612,26 @@ namespace ObveDex.Mobile.Common.Calculation
             ret.tsPos.N = (Distance)initX[0, 0];
             ret.tsPos.E = (Distance)initX[1, 0];
             ret.deltaHA = ((Angle)initX[2, 0]).Normalization();
-            // Standard deviations come from the last inverse scaled by the unnormalised residual
-            // sum, before it is divided by the degrees of freedom.
-            ret.stdDeviation.N = (Distance)Math.Sqrt(dError * inv[0, 0]);
-            ret.stdDeviation.E = (Distance)Math.Sqrt(dError * inv[1, 1]);
-            ret.dphi = Math.Sqrt(dError * inv[2, 2]);
-            // The degrees of freedom use the number of points, not the number of observations.
-            // This line uses Col as the parameter count.
-            int dfd = iPointNum - (int)initX.Col;
+            // The degrees of freedom are the number of observations minus the number of
+            // unknowns.
+            int iObsNum = 0;
+            for (int iRow = 0; iRow < Y.Length; iRow++)
+            {
+                if (Covar[iRow, iRow] != 0)
+                {
+                    iObsNum++;
+                }
+            }
+            int dfd = iObsNum - (int)inv.Col;
             if (dfd > 0)
             {
                 dError /= dfd;
             }
             ret.sigma = Math.Sqrt(dError);
+            // Standard deviations come from the last inverse scaled by the variance factor.
+            ret.stdDeviation.N = (Distance)Math.Sqrt(dError * inv[0, 0]);
+            ret.stdDeviation.E = (Distance)Math.Sqrt(dError * inv[1, 1]);
+            ret.dphi = Math.Sqrt(dError * inv[2, 2]);
             ret = GetZValue(resectionknowPt, ret);
             int iPt = 0;
             int iCount = 0;
@@ -638,10 +643,14 @@ namespace ObveDex.Mobile.Common.Calculation
                 // The residual vector holds one row per direction, then one per distance where
                 // present. The index here has to walk it in the same order as the design-matrix
                 // rows.
-                resectionknowPt[iPt].resectionRegidual.haGap = Vc[iCount, 0] * -1;
-                iCount++;
-                if ((Distance)resectionknowPt[iPt].coordinate.Z != Distance.DataEmpty &&
-                                resectionknowPt[iPt].sd != Distance.DataEmpty)
+                if (resectionknowPt[iPt].ha.HasValue)
+                {
+                    resectionknowPt[iPt].resectionRegidual.haGap = Vc[iCount, 0] * -1;
+                    iCount++;
+                }
+                if (resectionknowPt[iPt].va.HasValue && resectionknowPt[iPt].sd.HasValue
+                    && !resectionknowPt[iPt].hd.Equals((double)Distance.DataEmpty)
+                    && !resectionknowPt[iPt].vd.Equals((double)Distance.DataEmpty))
                 {
                     resectionknowPt[iPt].resectionRegidual.hdGap = Vc[iCount, 0] * -1;
                     iCount++;
@@ -960,7 +969,7 @@ namespace ObveDex.Mobile.Common.Calculation
                     for (int i = 0; i < tNum && counter < 2; i++)
                     {
                         // Counter is reset for every candidate first point. This method returns or
-                        // throws on the first pass of the outer loop.
+                        // throws on the first pass whose first point is complete.
                         counter = 0;
                         if (resectionknowPt[i].va != Angle.DataEmpty &&
                             resectionknowPt[i].sd != Distance.DataEmpty &&
@@ -968,6 +977,10 @@ namespace ObveDex.Mobile.Common.Calculation
                             resectionknowPt[i].vd != Distance.DataEmpty)
                         {
                             tempKonwsPt[counter] = resectionknowPt[i];
+                        }
+                        else
+                        {
+                            continue;
                         }
                         counter = counter + 1;
                         for (int j = i + 1; j < tNum && counter < 2; j++)
@@ -978,12 +991,12 @@ namespace ObveDex.Mobile.Common.Calculation
                                 resectionknowPt[j].vd != Distance.DataEmpty)
                             {
                                 tempKonwsPt[counter] = resectionknowPt[j];
-                            }
-                            // The second point counts only if it differs from the first in N or E.
-                            if (!(Math.Abs((double)(tempKonwsPt[0].coordinate.N - tempKonwsPt[1].coordinate.N)) < MAC_EPS) ||
-                                !(Math.Abs((double)(tempKonwsPt[0].coordinate.E - tempKonwsPt[1].coordinate.E)) < MAC_EPS))
-                            {
-                                counter = counter + 1;
+                                // The second point counts only if it differs from the first in N or E.
+                                if (!(Math.Abs((double)(tempKonwsPt[0].coordinate.N - tempKonwsPt[1].coordinate.N)) < MAC_EPS) ||
+                                    !(Math.Abs((double)(tempKonwsPt[0].coordinate.E - tempKonwsPt[1].coordinate.E)) < MAC_EPS))
+                                {
+                                    counter = counter + 1;
+                                }
                             }
                         }
                         if (counter == 2)
@@ -1044,6 +1057,11 @@ namespace ObveDex.Mobile.Common.Calculation
                             }
                         }
                     }
+                    // A search that finds no usable triple is rejected before its indices are read.
+                    if (!flag)
+                    {
+                        throw new BaseException(Resources.ERRROR_PARAMETER);
+                    }
                     tempKonwsPt[0] = resectionknowPt[i1];
                     tempKonwsPt[1] = resectionknowPt[j1];
                     tempKonwsPt[2] = resectionknowPt[k1];
@@ -1062,12 +1080,6 @@ namespace ObveDex.Mobile.Common.Calculation
                         temp = tempKonwsPt[0];
                         tempKonwsPt[0] = tempKonwsPt[1];
                         tempKonwsPt[1] = temp;
-                    }
-                    // Throwing only after the indexing means a search that finds nothing still
-                    // reads the last indices first.
-                    if (!flag)
-                    {
-                        throw new BaseException(Resources.ERRROR_PARAMETER);
                     }
                     break;
             }
