@@ -514,6 +514,7 @@ namespace ObveDex.Mobile.Common
 				// Forward substitution with row permutation. Each column of B is solved in place.
 				// ii marks the first non-zero entry so leading zeros are skipped.
 				i = 0;
+				ii = 0;
 				while (i < N1)
 				{
 					N2 = index[i];
@@ -528,7 +529,7 @@ namespace ObveDex.Mobile.Common
 					}
 					else if (Summ != 0)
 					{
-						ii = i;
+						ii = i + 1;
 					}
 					B[i, k] = Summ;
 					++i;
