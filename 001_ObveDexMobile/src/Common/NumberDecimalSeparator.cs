@@ -18,13 +18,13 @@ namespace ObveDex.Mobile.Common
         public static string Replace(string input)
         {
             // Only the first run of non-digits after an optional sign and leading digits is taken
-            // as the separator, so in "1,234.5" it is "," and only that character is replaced.
+            // as the separator, so in "1,234.5" it is ","; it is kept when the decimal mark is present.
             string sep = GetPeriod(input);
 
             if (!string.IsNullOrEmpty(sep))
             {
                 string decsep = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
-                if (decsep != sep)
+                if (decsep != sep && !input.Contains(decsep))
                 {
                     // The separator is wrapped in a character class, so a multi-character run such
                     // as ", " matches each of its characters singly; regex metacharacters inside
