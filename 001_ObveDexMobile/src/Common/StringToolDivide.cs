@@ -42,7 +42,7 @@ namespace ObveDex.Mobile.Common
             string pattern = @"(?<NUM>[0-9]+(\.?)([0-9]+)?)(?<SEP>[+-]?)";
 
             // Unanchored, this matches the first number found from the end, so trailing non-digits
-            // are ignored by the match but Substring still slices from the start of the reversed
+            // are ignored by the match and the head is taken from after the match in the reversed
             // string.
             return DivideString(input, pattern, ref strHead, ref strSep, ref strNum);
         }
@@ -78,7 +78,7 @@ namespace ObveDex.Mobile.Common
                     strSep = sep;
 
                     // 頭部
-                    string head = revinput.Substring(m.Length, revinput.Length - m.Length);
+                    string head = revinput.Substring(m.Index + m.Length, revinput.Length - m.Index - m.Length);
                     strHead = StrRev(head);
                 }
                 else
