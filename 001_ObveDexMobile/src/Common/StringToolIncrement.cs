@@ -202,6 +202,12 @@ namespace ObveDex.Mobile.Common
                 data.AddData.DataStr = String.Empty;
             }
             data.CheckIncrement();
+
+            // A chunk that shrank without a borrow keeps its width with leading zeros.
+            if (data.IncrementFlag == IncrementDataEx.IncrementType.None && data.AddData.DataStr != String.Empty)
+            {
+                data.AddData.DataStr = data.AddData.DataStr.PadLeft(data.InputData.DataStr.Length, '0');
+            }
             #endregion
         }
 
