@@ -577,6 +577,12 @@ namespace ObveDex.Mobile.Common
 
 
 
+            // 全ての既知点が変換位置と一致する場合はその補正量を使用する
+            if (FZERO(powSum))
+            {
+                return new double[] { ix + query.Average(p => (double)p.Cmp.N), iy + query.Average(p => (double)p.Cmp.E), iz };
+            }
+
             // 最近接距離の比率から平均移動量を求める
             double wx = sumV / powSum;
             double wy = sumW / powSum;
@@ -750,6 +756,12 @@ namespace ObveDex.Mobile.Common
             }
 
 
+
+            // 全ての既知点が変換位置と一致する場合はその補正量を使用する
+            if (FZERO(powSum))
+            {
+                return query.Average(p => (double)p.Cmp.Z) + ih;
+            }
 
             // 最近接距離の比率から平均移動量を求める
             double sumW = sumV / powSum;
