@@ -425,6 +425,7 @@ namespace ObveDex.Mobile.Common
 				} else {
 					// Millimetre text is truncated to an integer, e.g. 1.2345 m gives "1234".
 					temp = ((int)(data * 1000)).ToString ();
+					data = data * 1000;
 				}
 				return new SelectItemData (data, temp);
 			} catch {
