@@ -451,10 +451,10 @@ namespace ObveDex.Mobile.Communications
             }
 
             Android.Util.Log.Debug("BaseBluetooth", "Write(char):" + buffer);
-            // The whole array is encoded first, and offset and count are then applied to the
-            // resulting bytes rather than to the characters.
-            var byteData = Encoding.GetEncoding("shift_jis").GetBytes(buffer);
-            m_BaseBluetoothCommunicator.PushMessage(byteData, offset, count);
+            // Only the requested range of characters is encoded, and all of the resulting bytes
+            // are sent.
+            var byteData = Encoding.GetEncoding("shift_jis").GetBytes(buffer, offset, count);
+            m_BaseBluetoothCommunicator.PushMessage(byteData);
         }
 
         /// <summary>
