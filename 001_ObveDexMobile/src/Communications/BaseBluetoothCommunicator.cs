@@ -472,8 +472,8 @@ namespace ObveDex.Mobile.Communications
             }
             finally
             {
-                // The lock and queue are dropped together, which leaves the instance unusable for
-                // reads after disconnecting.
+                // The queue is emptied under the lock; both stay in place so the instance can
+                // connect and read again.
                 if (_lockAcces != null)
                 {
                     lock (_lockAcces)
@@ -482,9 +482,7 @@ namespace ObveDex.Mobile.Communications
                         {
                             ReceivrBytes.Clear();
                         }
-                        ReceivrBytes = null;
                     }
-                    _lockAcces = null;
                 }
                 IsConnected = false;
                 // Data handlers are cleared, but ConnectionChanged subscribers remain and still
