@@ -53,7 +53,11 @@ namespace ObveDex.Mobile.Communications
                 filter.AddAction("android.hardware.usb.action.USB_DEVICE_ATTACHED");
                 filter.AddAction("android.hardware.usb.action.USB_DEVICE_DETACHED");
 
-                this._context.RegisterReceiver(this._usbSerialDeviceBroadcastReceiver, filter);
+                if (!this._receiverRegistered)
+                {
+                    this._context.RegisterReceiver(this._usbSerialDeviceBroadcastReceiver, filter);
+                    this._receiverRegistered = true;
+                }
                 this._continueDiscover = true;
 
                 ThreadPool.QueueUserWorkItem(o => this.Discovering());
@@ -66,9 +70,13 @@ namespace ObveDex.Mobile.Communications
             {
                 return;
             }
-            if ((this._continueDiscover == true))
+            if (this._receiverRegistered)
             {
                 this._context.UnregisterReceiver(this._usbSerialDeviceBroadcastReceiver);
+                this._receiverRegistered = false;
+            }
+            if ((this._continueDiscover == true))
+            {
                 this._continueDiscover = false;
                 // Gives the polling loop, which waits 50 ms per pass, time to see the cleared flag
                 // before a restart queues a new one.
@@ -81,6 +89,7 @@ namespace ObveDex.Mobile.Communications
             if (this._usbDevice != null)
             {
                 // Each call replaces _comm with a new communicator.
+                this._comm?.Disconnect();
                 this._comm = new UsbSerialCommunicator(this._usbManager, this._usbDevice);
                 return this._comm.Connect();
             }
@@ -206,15 +215,16 @@ namespace ObveDex.Mobile.Communications
         WaitCallback Discovering()
         {
             _allowDeviceInfo.Clear();
-            foreach (UsbSerialDevice allowDevice in this._allowDevices)
+            var allowDevices = this._allowDevices.ToList();
+            foreach (UsbSerialDevice allowDevice in allowDevices)
             {
-                // Keyed by vendor ID, so two allowed entries with the same VendorId make Add throw
-                // ArgumentException.
-                this._allowDeviceInfo.Add(allowDevice.VendorId, allowDevice.ProductId);
+                // Keyed by vendor ID, so a later entry with the same VendorId replaces the stored
+                // product ID. Matching below uses the copied list.
+                this._allowDeviceInfo[allowDevice.VendorId] = allowDevice.ProductId;
             }
             while (this._continueDiscover == true)
             {
-                UsbDevice deviceFound = this._usbManager.DeviceList.Values.FirstOrDefault(x => this._allowDeviceInfo.Keys.Contains(x.VendorId) && this._allowDeviceInfo.Values.Contains(x.ProductId));
+                UsbDevice deviceFound = this._usbManager.DeviceList.Values.FirstOrDefault(x => allowDevices.Any(d => d.VendorId == x.VendorId && d.ProductId == x.ProductId));
                 if (deviceFound != null)
                 {
                     if (!this._usbManager.HasPermission(deviceFound))
@@ -747,7 +757,7 @@ namespace ObveDex.Mobile.Communications
                 for (int packetIdx = 0; packetIdx < packetsCount; packetIdx++)
                 {
                     var count = (packetIdx == (packetsCount - 1))
-                        ? (totalBytesRead % maxPacketSize) - ModemStatusHeaderLength
+                        ? (totalBytesRead - packetIdx * maxPacketSize) - ModemStatusHeaderLength
                         : (maxPacketSize - ModemStatusHeaderLength);
                     if (count > 0)
                     {
@@ -887,6 +897,8 @@ namespace ObveDex.Mobile.Communications
         private UsbDevice _usbDevice;
 
         private bool _continueDiscover;
+
+        private bool _receiverRegistered;
 
         private Context _context;
 
