@@ -168,7 +168,7 @@ namespace ObveDex.Mobile.Communications
                     int index = 0;
                     // The index stays at 0 because every handled item is removed from the front of
                     // the list.
-                    for (int i = 0; i < list.Count; i++)
+                    for (int i = 0, count = list.Count; i < count; i++)
                     {
                         // The index stays at 0 because every handled item is removed from the
                         // front of the list.
@@ -262,10 +262,10 @@ namespace ObveDex.Mobile.Communications
                                         AutoResetEvent.Set();
                                         break;
                                     }
-                                    // Processing goes on with the items that came after the End,
-                                    // now outside the group.
-                                    index = 0;
-                                    continue;
+                                    // The items that came after the End are left for the next
+                                    // wake-up, now outside the group.
+                                    AutoResetEvent.Set();
+                                    break;
                                 }
                                 else
                                 {
@@ -299,10 +299,10 @@ namespace ObveDex.Mobile.Communications
                     // itself again while any remain.
                     if (DoInThread_Normal(index, ref listDelay, ref beginEndFlag, ref nextID, ref beginMeasureFlag))
                     {
-                        if (listDelay.Count > 0)
+                        if (listDelay.Count > 0 || list.Count > 0)
                         {
                             // The thread signals itself again because a wake-up has been consumed
-                            // and more postponed work remains.
+                            // and more postponed or queued work remains.
                             AutoResetEvent.Set();  //続けて遅延処理があれば
                         }
                         return true;
@@ -947,7 +947,7 @@ namespace ObveDex.Mobile.Communications
         /// <param name="waitOne">trueならスレッド終了まで待機する、falseは待機しない</param>
         public bool SetCommand(Attribute type, CommandItem.ID commandID, bool waitOne)
         {
-            return SetCommand(Attribute.Normal, ID.None, SetTimeOut, waitOne);
+            return SetCommand(type, commandID, SetTimeOut, waitOne);
         }
 
         /// <summary>
