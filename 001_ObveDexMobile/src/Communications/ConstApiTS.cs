@@ -2285,7 +2285,7 @@ namespace ObveDex.Mobile.Communications
                     {
                         IDirectReflexAdvancedTarget targetData = (IDirectReflexAdvancedTarget)input;
                         targetData.UseWeakSignal = enabled;
-                        return true;
+                        return SetTarget(sensor, input);
                     }
                 }
             }
@@ -2680,6 +2680,11 @@ namespace ObveDex.Mobile.Communications
         {
             var command = new CommandItem();
             command.SetFunction(sensor, MeasureCompleted_Tracking, StopTrackingInSyncThread);
+            lock (_syncObject)
+            {
+                _isEnd = false;
+                _result = false;
+            }
             if (command.SetCommand(CommandItem.Attribute.Normal, CommandItem.ID.None, waitOne))
             {
                 while (!_isEnd)
