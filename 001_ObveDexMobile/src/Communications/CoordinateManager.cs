@@ -273,8 +273,8 @@ namespace ObveDex.Mobile.Communications
         /// </summary>
         public bool InitializeGeoidParameters(string filePath) {
             try {
-                // If the file is missing, this still returns true with the old parameters in
-                // place, and the later read then yields NaN.
+                // If the file is missing after an earlier load, this still returns true with the
+                // old parameters in place, and the later read then yields NaN.
                 if (File.Exists(filePath)) {
                     using (var sr = new StreamReader(filePath))
                     {
@@ -293,6 +293,9 @@ namespace ObveDex.Mobile.Communications
                         m_OffsetNumber = -1;
                         m_FourCornersGeoidHeight = new double[2, 2];
                     }
+                }
+                else if (m_FourCornersGeoidHeight == null) {
+                    return false;
                 }
             }
             catch (Exception)
