@@ -81,16 +81,20 @@ namespace ObveDex.Mobile.Communications
             var tmpSecond2 = Math.Round(tmpSecond);
             tmpSecond2 = tmpSecond2 + second2;
 
-            tmpSecond2 = Math.Round(tmpSecond2, 2);
-            // Whole seconds and fractional digits are concatenated into the decimal part. The
-            // result is meant as NMEA ddmm.mmmm, but the digits after the point hold seconds, not
-            // decimal minutes.
-            var data = tmpSecond2.ToString().Split('.');
-            String str = String.Empty;
-            foreach(var item in data)
+            tmpSecond2 = Math.Round(tmpSecond2 / 60, 4);
+            if (tmpSecond2 >= 1)
             {
-                str = str + item;
+                tmpSecond2 = tmpSecond2 - 1;
+                minute = minute + 1;
+                if (minute >= 60)
+                {
+                    minute = minute - 60;
+                    degree = degree + 1;
+                }
             }
+            // The seconds are converted to a fraction of a minute, so the result is NMEA
+            // ddmm.mmmm with four zero-padded decimal-minute digits after the point.
+            String str = ((int)Math.Round(tmpSecond2 * 10000)).ToString("0000");
 
             return string.Format("{0}{1}.{2:0000}", degree.ToString(), minute.ToString("00"), str);
         }
