@@ -204,8 +204,8 @@ namespace ObveDex.Mobile.Communications
         // Connect
         public async Task<bool> AutoConnect(TInitializeOrionInfo orionInfo)
         {
-            // This reads Sensor before the null check below, so a null Sensor throws here.
-            if (Sensor.ConnectionState == Brimeto.Ssi.Connection.ConnectionState.Connected)
+            // A missing Sensor skips the disconnect and falls through to return false below.
+            if (Sensor != null && Sensor.ConnectionState == Brimeto.Ssi.Connection.ConnectionState.Connected)
             {
                 Disconnect();
             }
@@ -1349,17 +1349,24 @@ namespace ObveDex.Mobile.Communications
         }
 
         /// <summary>
-        /// Releases the autofocus waiter and stores the raw observation before posting to the UI
+        /// Stores the raw observation and releases the autofocus waiter before posting to the UI
         /// thread, so AutoFocusMain, blocked off the UI thread, can read the distance without
         /// waiting on the UI.
         /// </summary>
         private void MeasureCompleted_Tracking(object sender, Brimeto.Ssi.Interfaces.TotalStation.Observations.TrackingObservationsEventArgs e)
         {
+            try
+            {
+                m_AutoFocusMeasure = e.GetMeasurement();
+            }
+            catch (Brimeto.Ssi.Interfaces.TotalStation.Observations.InvalidTrackingObservationsException ex)
+            {
+                m_AutoFocusMeasure = ex.Measurement;
+            }
             if (m_ResetEventGetDist != null)
             {
                 m_ResetEventGetDist.Set();
             }
-            m_AutoFocusMeasure = e.GetMeasurement();
             if (Activity != null)
             {
                 Activity.RunOnUiThread(() =>
