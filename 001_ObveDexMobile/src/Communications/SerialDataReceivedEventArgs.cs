@@ -12,5 +12,14 @@ namespace ObveDex.Mobile.Communications
         /// 処理開始イベント
         /// </summary>
         public SerialData EventType { get; }
+
+        public SerialDataReceivedEventArgs()
+        {
+        }
+
+        public SerialDataReceivedEventArgs(SerialData eventType)
+        {
+            EventType = eventType;
+        }
     }
 }
