@@ -945,8 +945,10 @@ namespace ObveDex.Mobile.Communications
             // Resetting the shared model ID to UNKNOWN forces the next SetTotalStationID to
             // reapply the protocol routing, even for the same ID as before.
             TSControl.totalStationIDField = TotalStationID.UNKNOWN;
-            // This replaces the static data-recorder object for all instances. Handlers on the
-            // previous object are not removed here.
+            // This replaces the static data-recorder object for all instances. The previous
+            // object is disconnected and this instance's handlers on it are removed first.
+            DisposeTSObjectEvent();
+            tsObjectField.Disconnect();
             tsObjectField = new ObveDex.Mobile.Communications.TSControlDR.TSObject();
             // The delegate is reassigned on every connect and sync call because
             // DisposeTSObjectEvent sets it to null.
