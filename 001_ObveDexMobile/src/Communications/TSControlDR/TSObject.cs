@@ -45,6 +45,8 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 
         BaseBluetooth commObjectField;
 
+        ConnectionEventHandler bluetoothConnectionChangedField;
+
         /// <summary>
         /// Target used by the last successful MeasureStart. targetTypeField is only the requested
         /// target.
@@ -307,6 +309,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                 {
                     return;
                 }
+                bluetoothConnectionChangedField += value;
                 remoteObjectField.ConnectionChanged += value;
             }
             remove
@@ -315,6 +318,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                 {
                     return;
                 }
+                bluetoothConnectionChangedField -= value;
                 remoteObjectField.ConnectionChanged -= value;
             }
         }
@@ -1015,6 +1019,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                     remoteObjectField.BatteryChanged -= remoteObjectField_BatteryChanged;
                     remoteObjectField.MsrDistChanged -= remoteObjectField_MsrDistChanged;
                     remoteObjectField.RemoteCommandReceived -= remoteObjectField_RemoteCommandReceived;
+                    remoteObjectField.ConnectionChanged -= bluetoothConnectionChangedField;
 
                     switch (info.Protocol)
                     {
@@ -1056,6 +1061,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                     remoteObjectField.BatteryChanged += remoteObjectField_BatteryChanged;
                     remoteObjectField.MsrDistChanged += remoteObjectField_MsrDistChanged;
                     remoteObjectField.RemoteCommandReceived += remoteObjectField_RemoteCommandReceived;
+                    remoteObjectField.ConnectionChanged += bluetoothConnectionChangedField;
                 }
                 // Set on both paths, so the driver always carries the model data for the current
                 // ID.
