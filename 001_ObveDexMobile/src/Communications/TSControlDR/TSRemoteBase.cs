@@ -295,6 +295,10 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 						commObjectField.WriteRetry = true;
 						this.Disconnect();
 					}
+					else
+					{
+						this.Disconnect();
+					}
 				}
 				else
 				{
