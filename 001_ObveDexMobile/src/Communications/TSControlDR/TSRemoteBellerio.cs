@@ -159,7 +159,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                     CommSetTmpPress(ldouTemperature, inTPressure);
                 }else {                     // from TS
                     // The CND reply is a fixed-width ASCII record whose bytes 9 to 12 are checked
-                    // and rewritten in place. A reply shorter than 13 characters throws, and that
+                    // and rewritten in place. A reply shorter than 17 characters throws, and that
                     // ends up as a false return.
                     string cnd = this.CommGetCND();
                     byte[] buf = System.Text.Encoding.ASCII.GetBytes(cnd);
@@ -168,7 +168,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                         cnd = System.Text.Encoding.ASCII.GetString(buf, 0, buf.Length);
                         this.CommSetCND(cnd);
                     }
-                    AngleV0Direction Tga0VADir = (buf[12] == (byte)'H') ? AngleV0Direction.Horizontal : AngleV0Direction.Zenith;
+                    AngleV0Direction Tga0VADir = (buf[16] == (byte)'H') ? AngleV0Direction.Horizontal : AngleV0Direction.Zenith;
                     Distance doPrismConst = CommGetPrismConst();
                     TsMsrTargetType iMsrPrismType = CommGetTargetType();
                     int iAveCnt = CommGetAveCount();
@@ -211,7 +211,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                             // Otherwise the instrument values are copied into the fields.
                             if(doData.UseDataRecorder) {
                                 if(langVA0Direction != Tga0VADir) {
-                                    buf[12] = (langVA0Direction == AngleV0Direction.Horizontal) ? (byte)'H' : (byte)'V';
+                                    buf[16] = (langVA0Direction == AngleV0Direction.Horizontal) ? (byte)'H' : (byte)'V';
                                     cnd = System.Text.Encoding.ASCII.GetString(buf, 0, buf.Length);
                                     this.CommSetCND(cnd);
                                 }
@@ -232,6 +232,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                                 }
                             }else {
                                 lock(fieldSycObject) {
+                                    this.va0DirectionField = Tga0VADir;
                                     this.prismConstField = doPrismConst;
                                     this.targetTypeField = iMsrPrismType;
                                     this.averageCountField = iAveCnt;
@@ -987,8 +988,8 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                 if(!InstrumentModel) {
                     return targetTypeField;
                 }
-                SendRecvCommand("?TGT", true);
                 try {
+                    SendRecvCommand("?TGT", true);
                     string packetString;
                     int retryCount = 3;
                     while(retryCount > 0) {
