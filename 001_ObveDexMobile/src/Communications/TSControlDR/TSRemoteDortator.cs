@@ -279,7 +279,10 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 			}
 			if (m_RemoteCommand != null)
 			{
-				m_RemoteCommand.Join(TimeoutForReadLine);
+				Thread remoteCommand = m_RemoteCommand;
+				m_RemoteCommand = null;
+				m_RemoteCommandEvent.Set();
+				remoteCommand.Join(TimeoutForReadLine);
 			}
 			EndDistanceThread();
 
@@ -382,6 +385,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 				// Set the end command
 				// 終了指示のセット
 				measureStopField = true;
+				releaseDistanceThreadEventField.Set();
 				if (receivedDataEventField != null)
 				{
 					receivedDataEventField.Set();
@@ -1083,11 +1087,15 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 			SerialDataReceivedEventHandler dataReceivedEx = null;
 			dataReceivedEx = new SerialDataReceivedEventHandler(commObjectField_DataReceivedEx);
 			commObjectField.DataReceived += dataReceivedEx;
-			// The loop has no exit condition; Release only waits a bounded time for this thread to
-			// join.
-			while (true)
+			// The loop ends once Release clears or Initialize replaces m_RemoteCommand; Release only
+			// waits a bounded time for this thread to join.
+			while (m_RemoteCommand == Thread.CurrentThread)
 			{
 				m_RemoteCommandEvent.WaitOne();
+				if (m_RemoteCommand != Thread.CurrentThread)
+				{
+					break;
+				}
 				// While a command is in progress the incoming line belongs to that command, so it
 				// is left unread here.
 				if ( ! RemoteCommandBlock)
@@ -1106,6 +1114,10 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 						}
 					}
 				}
+			}
+			if (commObjectField != null)
+			{
+				commObjectField.DataReceived -= dataReceivedEx;
 			}
 		}
 
