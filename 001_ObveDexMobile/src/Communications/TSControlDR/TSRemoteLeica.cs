@@ -176,7 +176,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
             // the signed part is captured, and a reply without it leaves the result empty, which
             // makes SynchronizeSettings return false.
             Regex regex = new Regex(@"58\..{2}[06](?<PrismConst>[+-][0-9]+)");
-            Match match = regex.Match(recvData);
+            Match match = regex.Match(recvData ?? string.Empty);
             if (match.Success)
             {
                 // The instrument value is in tenths of a millimetre, so dividing by 10000 gives
@@ -567,7 +567,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 
         private void PollingAngleData()
         {
-            while (!endAngleUpdateField)
+            while (!endAngleUpdateField && anglePollingThreadField == Thread.CurrentThread)
             {
                 // The release event wakes this thread at once, so Release does not have to wait
                 // out a whole polling interval.
