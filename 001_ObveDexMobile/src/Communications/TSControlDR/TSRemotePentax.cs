@@ -276,7 +276,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                 // =0
                 return RequestChangeMode(Set0AngleCmd);
             }
-            else
+            else lock (scopedLockField)
             {
                 if (!RequestChangeMode(SetAngleCmd))
                 {
@@ -793,7 +793,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
             // own "-".
             string temp = string.Format(format, Flag((int)(double)this.temperatureField), (int)(double)this.temperatureField);
 
-            format = "PRB {0000}";
+            format = "PRB {0:0000}";
             string press = string.Format(format, (int)(double)this.pressureField);
 
             format = "PSM {0}{1:00}";
