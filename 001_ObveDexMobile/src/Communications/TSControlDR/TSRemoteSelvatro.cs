@@ -125,6 +125,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
             //イベント変数初期化
             this.angleDataReadyField.Reset();
             this.releaseEventField.Reset();
+            this.m_RemoteCommandEvent.Reset();
             this.endAngleUpdateField = false;
 
             //ポーリングスレッド開始
@@ -185,20 +186,21 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 			// The flag and the event are both set, so the polling loop stops both while it waits
 			// and between passes.
 			this.releaseEventField.Set();
+			this.m_RemoteCommandEvent.Set();
 
 			//join measure thread
 			if(this.measureThreadField != null)
             {
                 // All joins have limits, so Release cannot hang on a stuck thread. The polling
-                // thread gets a command timeout plus a read timeout, since it may be in the middle
-                // of an exchange.
+                // thread gets time for two commands and an angle reply, since it may be in the
+                // middle of an exchange.
                 this.measureThreadField.Join(TimeoutForReadLine);
             }
 
 			//join angle polling thread
             if(this.anglePollingThreadField != null)
             {
-                this.anglePollingThreadField.Join(TimeoutForCmdReceived + TimeoutForReadLine);
+                this.anglePollingThreadField.Join(TimeoutForCmdReceived * 2 + TimeoutForAngleData + TimeoutForReadLine);
             }
 			
             if(this.m_RemoteCommand != null)
@@ -209,6 +211,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 			//release
 			this.measureThreadField = null;
 			this.anglePollingThreadField = null;
+			this.m_RemoteCommand = null;
 			this.endAngleUpdateField = false;
 			// Flags and event are reset so that Initialize can start fresh threads later.
 			this.releaseEventField.Reset();
@@ -242,7 +245,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 			{
 				//限られた3回の状態作成の機会を得るために３回のリトライを行います
 				//コマンド送信メッセージ生成
-				string cmd1 = this.CreateSendMessage(SetHAngleCmd);
+				string cmd1 = this.CreateSendMessage(MeasureStopDistCmd);
 				//コマンド送受信（1回）測定中止コマンドが失敗するとスタンスアウトごと失敗します
 				bool successWithOne;
 				lock(this.scopedLockField)
@@ -627,6 +630,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
             {
                 //コマンドタイムアウト
                 this.TimeoutForCmdReceived = DefaultBaseTimeout;   //結果を見てリトライ処理を行っているため、こちらは２秒でよい
+                RemoteMeasureStart = false;
             }
         }
 
@@ -647,12 +651,12 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                 //受信イベントをフックする            
                 this.commObjectField.DataReceived += dataReceivedEvent;
                 //受信待ちに入る
-                receivedDataEventField.WaitOne();
+                bool received = receivedDataEventField.WaitOne(timeoutForData, false);
                 //受信イベント解除
                 this.commObjectField.DataReceived -= dataReceivedEvent;
 
                 // A stop that ends the wait also skips reading, so a partial reply is not parsed.
-                if (measureStopField)
+                if (measureStopField || !received)
                 {
                     return false;
                 }
@@ -772,10 +776,14 @@ namespace ObveDex.Mobile.Communications.TSControlDR
             this.commObjectField.DataReceived += dataReceivedEvent;
 
 
-            // The loop has no exit condition; it waits on the event between lines.
-            while (true)
+            // The loop ends once Release clears or replaces this thread; it waits on the event between lines.
+            while (this.m_RemoteCommand == Thread.CurrentThread)
             {
                 m_RemoteCommandEvent.WaitOne();
+                if (this.endAngleUpdateField || this.m_RemoteCommand != Thread.CurrentThread)
+                {
+                    break;
+                }
                 if (RemoteCommandBlock)
                 {
                     //データ受信イベントでリモートブロックとなった場合は以下の受信を行わない
@@ -785,11 +793,15 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                 //リモートデータ読み込み
                 string endSymbol = "\r\n";
                 // An empty first read is retried once with the same 500 ms limit.
-                string receivedString = this.ReadLine(null, endSymbol, TimeoutForReadLine);
-                if(receivedString == string.Empty)
+                string receivedString;
+                lock (this.scopedLockField)
                 {
-                    //再度行う
                     receivedString = this.ReadLine(null, endSymbol, TimeoutForReadLine);
+                    if(receivedString == string.Empty)
+                    {
+                        //再度行う
+                        receivedString = this.ReadLine(null, endSymbol, TimeoutForReadLine);
+                    }
                 }
 
                 //リモートデータ処理
@@ -798,12 +810,17 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                     if (this.RemoteDataMain(receivedString) == true)
                     {
                         // RemoteMeasureStart stays true after a trigger. This stops further remote
-                        // reads until an error path in MeasureStart clears it.
+                        // reads until MeasureStart finishes and clears it.
                         RemoteMeasureStart = true;
                         //リモート発信イベント処理
                         this.OnRemoteCommandReceived(receivedString);
                     }
                 }
+            }
+
+            if (this.commObjectField != null)
+            {
+                this.commObjectField.DataReceived -= dataReceivedEvent;
             }
         }
 
@@ -1071,12 +1088,16 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 			}
 
 			//モータ回転
-			this.TurnToMain(targetHA, targetVA);
+			bool turned;
+			lock (this.scopedLockField)
+			{
+				turned = this.TurnToMain(targetHA, targetVA);
+			}
 
 			//角度モードを元に戻す
 			this.AngleUpdateEnabled = tempFlag;
 
-			return true;
+			return turned;
 		}
 
 
