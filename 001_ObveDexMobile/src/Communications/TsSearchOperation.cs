@@ -29,16 +29,30 @@ namespace ObveDex.Mobile.Communications
             : base(sensor, instance)
         {
             this.ISsiSearch = instance;
+            this.operationId = Interlocked.Increment(ref latestOperationId);
         }
+
+        /// <summary>
+        /// Id of the most recently created search operation.
+        /// </summary>
+        private static int latestOperationId;
+
+        /// <summary>
+        /// Id of this search operation.
+        /// </summary>
+        private readonly int operationId;
 
         /// <summary>
         /// Destructor
         /// </summary>
         ~TsSearchOperation()
         {
-            // When the object is collected, any ongoing search is cancelled, even if Cancel or
-            // Destroy was never called.
-            this.CancelSearch();
+            // When the object is collected and no newer search operation exists, any ongoing
+            // search is cancelled, even if Cancel or Destroy was never called.
+            if (this.operationId == Interlocked.CompareExchange(ref latestOperationId, 0, 0))
+            {
+                this.CancelSearch();
+            }
         }
 
         /// <summary>
