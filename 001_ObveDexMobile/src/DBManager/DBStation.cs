@@ -292,6 +292,7 @@ namespace ObveDex.Mobile.DBManager
         {
             string commandText = 
                  "SELECT Station.StationID, "
+                    + "Station.StnPointID, "
                     + "Station.Ni, "
                     + "Station.Ei, "
                     + "Station.Zi, "
