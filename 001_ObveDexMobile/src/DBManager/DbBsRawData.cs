@@ -301,9 +301,9 @@ namespace ObveDex.Mobile.DBManager
          dbConnection.BeginTransaction();
          try
          {
-            if (tblBSRawDataField.DeleteFromDB(dbConnection))
+            if (tblBSRawDataField.DeleteFromDB(dbConnection) && tblBSRawDataField.PointID.HasValue)
             {
-               // Runs only when a row was really deleted, and expects PointID to be set, since
+               // Runs only when a row was really deleted and PointID is set, since
                // .Value throws when it is null.
                DbPointNameControl.DeleteFromDbIfNoRef(dbConnection, tblBSRawDataField.PointID.Value);
             }
