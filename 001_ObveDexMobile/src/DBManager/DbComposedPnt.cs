@@ -438,7 +438,7 @@ namespace ObveDex.Mobile.DBManager
                     string.Format("BuildFormID={0} AND CPCode = '{1}'", buildFormID, SqlHelper.ConvertSpecialChar(cpCode)));
             // Codes are meant to be unique within a build form, so a duplicate throws instead of
             // quietly picking one; no match at all hands an empty or null list to GetListHead.
-            if (list.Count > 1)
+            if (list != null && list.Count > 1)
             {
                 throw new ArgumentException(string.Format("Two or more same codes exist. code = {0} ", cpCode));
             }
@@ -636,8 +636,8 @@ namespace ObveDex.Mobile.DBManager
 
             #region [Template点とCross点]
             // New objects are made instead of sharing the source's ones, so editing the copy
-            // leaves the source alone; the fields are set directly, which skips the ID updates the
-            // property setters would do.
+            // leaves the source alone; the fields are set directly, and the row's IDs are then
+            // taken from the new objects.
             if (fromCP.dbCrossPntField != null)
             {
                 toCP.dbCrossPntField = new DbCrossPnt();
@@ -646,6 +646,7 @@ namespace ObveDex.Mobile.DBManager
                 toCP.CrossPnt.InnerPntNumber = fromCP.CrossPnt.InnerPntNumber;
                 toCP.CrossPnt.LocationType = fromCP.CrossPnt.LocationType;
                 toCP.CrossPnt.CrossPntID = fromCP.CrossPnt.CrossPntID;
+                toCP.tblComposedPntField.CrossPntID = toCP.dbCrossPntField.CrossPntID;
             }
             if (fromCP.dbTemplatePntField != null)
             {
@@ -656,6 +657,7 @@ namespace ObveDex.Mobile.DBManager
                 toCP.TemplatePnt.LocationType = fromCP.TemplatePnt.LocationType;
                 toCP.TemplatePnt.TemplateID = fromCP.TemplatePnt.TemplateID;
                 toCP.TemplatePnt.TemplatePntID = fromCP.TemplatePnt.TemplatePntID;
+                toCP.tblComposedPntField.TemplatePntID = toCP.dbTemplatePntField.TemplatePntID;
             }
             #endregion
 
