@@ -76,11 +76,8 @@ namespace ObveDex.Mobile.DBManager
             }
             set
             {
-                // The low five bits (0x1F) of the stored value are kept as they are and only the
-                // higher bits come from the new value. Example: stored 0x23, value 0x40 gives 0x03
-                // | 0x40 = 0x43, so the 0x20 bit of the old value is dropped and the 0x1F bits of
-                // value are ignored.
-                tblCoordinateField.PointType = (tblCoordinateField.PointType & 0x1F) | (value & ~0x1F);
+                // The new value replaces the stored point type as a whole.
+                tblCoordinateField.PointType = value;
             }
         }
 
