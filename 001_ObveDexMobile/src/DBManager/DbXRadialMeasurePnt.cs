@@ -155,15 +155,17 @@ namespace ObveDex.Mobile.DBManager
 			if (deleteRelation) {
 				if (tsRawID.HasValue) {
 					// The coordinate ID is read from the raw record before that record is deleted.
-					// The lookup result is used without a null check.
-					int? tsCoordID = DbTSRawData.SearchDB(dbConnection, tsRawID.Value).CoordID;
+					// The raw record may no longer exist; then there is no coordinate to delete.
+					DbTSRawData tsRawData = DbTSRawData.SearchDB(dbConnection, tsRawID.Value);
+					int? tsCoordID = tsRawData != null ? tsRawData.CoordID : (int?)null;
 					DbTSRawData.DeleteFromDB(dbConnection, tsRawID.Value);
 					if (tsCoordID.HasValue) {
 						DbCoordinate.DeleteFromDB(dbConnection, tsCoordID.Value);
 					}
 				}
 				if (gpsRawID.HasValue) {
-					int? gpsCoordID = DbGPSRawData.SearchDB(dbConnection, gpsRawID.Value).CoordID;
+					DbGPSRawData gpsRawData = DbGPSRawData.SearchDB(dbConnection, gpsRawID.Value);
+					int? gpsCoordID = gpsRawData != null ? gpsRawData.CoordID : (int?)null;
 					DbGPSRawData.DeleteFromDB(dbConnection, gpsRawID.Value);
 					if (gpsCoordID.HasValue) {
 						DbCoordinate.DeleteFromDB(dbConnection, gpsCoordID.Value);
