@@ -197,7 +197,7 @@ namespace ObveDex.Mobile.App
 
         #region Overrider...
         /// <summary>
-        /// A coordinate is put into its view only when it is empty; the radius is always taken from
+        /// A coordinate is put into its view only when it is set; the radius is always taken from
         /// the stored parameters.
         /// </summary>
         public override void OnInitialzeView()
@@ -208,16 +208,16 @@ namespace ObveDex.Mobile.App
             CogoIntersectionLogic data = Data;
             if (data != null)
             {
-                if (data.CoordP1.IsEmpty())
+                if (!data.CoordP1.IsEmpty())
                 {
                     ViewCoordP1.Item = data.CoordP1;
                 }
 
-                if (data.CoordP2.IsEmpty())
+                if (!data.CoordP2.IsEmpty())
                 {
                     ViewCoordP2.Item = data.CoordP2;
                 }
-                if (data.CoordP3.IsEmpty())
+                if (!data.CoordP3.IsEmpty())
                 {
                     ViewCoordP3.Item = data.CoordP3;
                 }
