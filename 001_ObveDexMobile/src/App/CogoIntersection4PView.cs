@@ -196,22 +196,22 @@ namespace ObveDex.Mobile.App
             CogoIntersectionLogic data = Data;
             if (data != null)
             {
-                if (data.CoordP1.IsEmpty())
+                if (!data.CoordP1.IsEmpty())
                 {
                     ViewCoordP1.Item = data.CoordP1;
                 }
 
-                if (data.CoordP2.IsEmpty())
+                if (!data.CoordP2.IsEmpty())
                 {
                     ViewCoordP2.Item = data.CoordP2;
                 }
 
-                if (data.CoordP3.IsEmpty())
+                if (!data.CoordP3.IsEmpty())
                 {
                     ViewCoordP3.Item = data.CoordP3;
                 }
 
-                if (data.CoordP4.IsEmpty())
+                if (!data.CoordP4.IsEmpty())
                 {
                     ViewCoordP4.Item = data.CoordP4;
                 }
