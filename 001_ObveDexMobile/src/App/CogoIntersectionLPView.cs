@@ -161,7 +161,7 @@ namespace ObveDex.Mobile.App
         #region Overrider...
         /// <summary>
         /// Reads the stored parameters, though this screen takes no radius from them; a coordinate
-        /// goes into its view only when it is empty.
+        /// goes into its view only when it is set.
         /// </summary>
         public override void OnInitialzeView()
         {
@@ -171,17 +171,17 @@ namespace ObveDex.Mobile.App
             CogoIntersectionLogic data = Data;
             if (data != null)
             {
-                if (data.CoordP1.IsEmpty())
+                if (!data.CoordP1.IsEmpty())
                 {
                     ViewCoordP1.Item = data.CoordP1;
                 }
 
-                if (data.CoordP2.IsEmpty())
+                if (!data.CoordP2.IsEmpty())
                 {
                     ViewCoordP2.Item = data.CoordP2;
                 }
 
-                if (data.CoordP3.IsEmpty())
+                if (!data.CoordP3.IsEmpty())
                 {
                     ViewCoordP3.Item = data.CoordP3;
                 }
