@@ -230,5 +230,25 @@ namespace ObveDex.Tests.App1
             Assert.Equal(1200.0, (double)area.Areas2D, 6);
             Assert.False(area.Areas3D.HasValue);
         }
+
+        [Fact]
+        public void Area_OfANineCornerPlotCountsEachTriangleOfItOnce()
+        {
+            // A level plot of nine corners: its triangles cover it once each, so both areas are
+            // the plan area of the outline, 9400 m².
+            double[,] plot = { { 108, 0 }, { 18, 15 }, { 18, 103 }, { -11, 19 }, { -52, 19 }, { -72, -26 }, { -12, -21 }, { 14, -78 }, { 52, -44 } };
+            List<SurveyCoordinate> corners = new List<SurveyCoordinate>();
+            for (int i = 0; i < 9; i++)
+            {
+                Save("B" + (i + 1), plot[i, 0], plot[i, 1], 20.0);
+                corners.Add(Load("B" + (i + 1)));
+            }
+
+            CogoCalcAreaData area = new CogoCalcAreaData();
+
+            Assert.True(area.Calc(corners));
+            Assert.Equal(9400.0, (double)area.Areas2D, 6);
+            Assert.Equal(9400.0, (double)area.Areas3D, 6);
+        }
     }
 }
