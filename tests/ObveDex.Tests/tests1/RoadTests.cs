@@ -111,6 +111,23 @@ namespace ObveDex.Tests.Tests1
         }
 
         [Fact]
+        public void ElementMethod_EndStationCountsOnFromTheStartsAddedDistance()
+        {
+            // BP at 125.3 m is No.6 + 5.3 m (20 m pitch); 250 m of straight ends at 375.3 m, No.18 + 15.3 m.
+            NewRoad("E2", HorizontalMethod.Element);
+            var start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)125.3;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            Assert.True(Element("EP", 250, 0, CenterLineTool.InputElementType.Line, 0));
+
+            Pick("E2");
+            Assert.Equal(18, DataCenter.Horizontal.EndStationNO);
+            Assert.Equal(15.3, (double)DataCenter.Horizontal.EndAddDist, 6);
+        }
+
+        [Fact]
         public void IPAngleMethod_PlacesEachIPByDeflectionAndDistance()
         {
             NewRoad("A1", HorizontalMethod.IPAngDist);
