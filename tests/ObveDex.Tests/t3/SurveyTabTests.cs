@@ -197,6 +197,44 @@ namespace ObveDex.Tests.T3
         }
 
         [Fact]
+        public void RoadCrossSection_APoleOnATotalStationShotCanBeEdited()
+        {
+            // Survey > Cross-section > Road on the section at chainage 30 (centre 1030, 2010): the
+            // shot at (1030, 2015, 51.000), then Data edit > Pole: a pole added 1.000 m right of
+            // it and edited to 2.000 m, placed from that shot (1030, 2017, 51.000), 7.000 m from
+            // the centre line.
+            NewRoad(("BP", 1000.0, 2010.0), ("EP", 1100.0, 2010.0));
+            DataCenter dataCenter = job.DataCenter;
+            var sectionView = new DataEditXSecRoadXSecManagerEditView(dataCenter) { XRadialMeasurePntsID = -1 };
+            sectionView.OnInitialzeView();
+            sectionView.ViewXSectionName.Item = "S30";
+            sectionView.ViewAddDist.Item = (Distance)30.0;
+            Assert.True(sectionView.DoWork());
+            var section = new XSecRoadData(dataCenter);
+            section.SetupUserXSection(sectionView.XSection);
+            var measureView = new SurveyXSectionRoadMeasureView(dataCenter, null, SurveyTests.Target(1.6), section);
+            measureView.OnInitialzeView();
+            measureView.OnManualMeasureCompleted(AppJob.Shot(Math.Atan2(15.0, 30.0) * 180.0 / Math.PI, Math.Sqrt(1125.0), 1.1, 1.6));
+            measureView.OnButtonOKClick(null, EventArgs.Empty);
+            XRadialMeasurePnts sectionPoints = Assert.Single(XRadialMeasureControl.GetXRadialMeasurePntsListFromDB(dataCenter));
+            XRadialMeasurePnt point = Assert.Single(XRadialTool.GetXRadialMeasurePntList(dataCenter, sectionPoints.CumulativeDist));
+
+            foreach (double width in new[] { 1.0, 2.0 })
+            {
+                var poleView = new DataEditXSecRoadDataEditPoleView(dataCenter, section);
+                poleView.EditPointID = XRadialMeasureControl.GetXRadialMeasurePoleListFromDB(dataCenter, point.XRadialMeasurePntID)?.Single().XRadialMeasurePoleID ?? 0;
+                poleView.OnInitialzeView();
+                poleView.ViewRightLeft.Item = StakeoutRoadSelectPointView.GetRealRightLeft(dataCenter, (Distance)1.0);
+                poleView.ViewWidth.Item = (Distance)width;
+                poleView.ViewHeight.Item = (Distance)0.0;
+                Assert.True(poleView.DoWork());
+            }
+            XRadialMeasurePole pole = Assert.Single(XRadialMeasureControl.GetXRadialMeasurePoleListFromDB(dataCenter, point.XRadialMeasurePntID));
+            Assert.Equal(2.0, pole.OffsetW, 6);
+            Assert.Equal(7.0, pole.CLLength, 6);
+        }
+
+        [Fact]
         public void RoadCrossSection_OffersTheNextNameAfterEachShot_AndLogsEachPoint()
         {
             // Issue 40: two shots on one section are stored under consecutive names, and the log
