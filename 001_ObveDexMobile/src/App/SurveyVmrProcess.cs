@@ -994,7 +994,7 @@ namespace ObveDex.Mobile.App
                 // The side and width entered by the user are turned into a real signed width
                 // before the pole is stored at this cross-section's cumulative distance.
                 Distance width = StakeoutRoadSelectPointView.GetRealWidth(this.Data.DataCenter, this.ViewRightLeft.Item, this.ViewWidth.Item);
-                return DataEditXSecRoadDataEditPoleView.AddEditPoleData(this.Data.DataCenter, this.EditPointID, this.ListData, xSection.CumulativDist, width, this.ViewHeight.Item);
+                return DataEditXSecRoadDataEditPoleView.AddEditPoleData(this.Data.DataCenter, this.EditPointID, this.ListData, (xSection != null) ? xSection.CumulativDist : Distance.DataEmpty, width, this.ViewHeight.Item);
             }
 
             return false;
