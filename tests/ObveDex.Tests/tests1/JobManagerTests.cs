@@ -134,5 +134,25 @@ namespace ObveDex.Tests.Tests1
             Assert.Equal(Path.GetFullPath(Db("Gamma")), Path.GetFullPath(dataCenter.DBConnection.DBPath));
             Assert.False(jobLogic.GetJobDeleteView().CheckInputData(Row(view, "Alpha")));
         }
+
+        [Fact]
+        public void OpeningAJobThatDiffersFromTheReferenceJob_Declined_KeepsTheOpenJobAndItsReference()
+        {
+            // Beta's map scale differs from Alpha's, which serves the open Gamma as its reference job
+            DBConnection beta = JobSelectView.OpenJob(Db("Beta"));
+            JobInfo betaInfo = new JobInfo(beta);
+            betaInfo.MapScale = 0.9996;
+            Assert.True(betaInfo.UpdateDB(beta));
+            beta.Close();
+            JobSelectView view = List();
+            Assert.True(Screens.Answer(view.SelectJob(Row(view, "Alpha"), JobSelectView.Type.ControlJob), true));
+
+            view = List();
+            Assert.False(Screens.Answer(view.SelectJob(Row(view, "Beta"), JobSelectView.Type.CurrentJob), false));
+            DataCenter dataCenter = jobLogic.DataCenter;
+            Assert.True(dataCenter.DBConnection.IsOpen);
+            Assert.Equal(Path.GetFullPath(Db("Gamma")), Path.GetFullPath(dataCenter.DBConnection.DBPath));
+            Assert.Equal(Path.GetFullPath(Db("Alpha")), Path.GetFullPath(dataCenter.ControlJobDBConnection.DBPath));
+        }
     }
 }
