@@ -151,6 +151,34 @@ namespace ObveDex.Tests.Tests1
         }
 
         [Fact]
+        public void IPAngleMethod_AStraightIPOpenedAndSavedAgain_KeepsItsDeflection()
+        {
+            NewRoad("A2", HorizontalMethod.IPAngDist);
+            var start = new RoadCenterLineInputBPAngleView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            start.ViewAngle.Item = AppJob.Deg(0.0);
+            start.ViewDistance.Item = (Distance)150.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            // IP1 150 m north, a straight turning 90° right there, towards EP 150 m east of it
+            Assert.True(IPAngle("IP1", CenterLineTool.InputElementType.Line, 90.0, 150.0, 0.0));
+            Assert.True(IPAngle("EP", CenterLineTool.InputElementType.End, 0.0, 0.0, 0.0));
+
+            DbPI ip1 = DbPI.GetPIListFromDB(DataCenter.DBConnection, DataCenter.Horizontal.HorizontalID).Single(ip => ip.PointCtrl.PointName == "IP1");
+            var edit = new RoadCenterLineInputIPAngleView(DataCenter) { ID = ip1.PI_ID, Index = -1 };
+            edit.OnInitialzeView();
+            Assert.Equal(CenterLineTool.InputElementType.Line, edit.ViewLineElementTypeType.Item);
+            Assert.Equal((double)AppJob.Deg(90.0), (double)edit.ViewIA.Item, 6);
+            Assert.True(AppJob.Done(edit.OnDoWork()));
+
+            Pick("A2");
+            RoadPosition end = RoadCalc.CalcCoordinate(DataCenter, (Distance)300.0, (Distance)0.0);
+            Assert.InRange((double)end.CenterCoord.N, 149.9995, 150.0005);
+            Assert.InRange((double)end.CenterCoord.E, 149.9995, 150.0005);
+        }
+
+        [Fact]
         public void RoadList_PicksARoadForTheJob_AndDeletesOneAfterAsking()
         {
             NewRoad("R1", HorizontalMethod.IPCoord);
