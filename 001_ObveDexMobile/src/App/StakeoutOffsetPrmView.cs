@@ -242,7 +242,7 @@ namespace ObveDex.Mobile.App
             {
                 case (BaseStakeoutOffsetLogic.Data_Type.Line):
                     var lineData = data as StakeoutLineOffsetLogic;
-                    result = CalcStakeOutLineOffsetMain(ref lineData, lineData.OffsetLength, lineData.OffsetWidth, offsetHeight);
+                    result = CalcStakeOutLineOffsetMain(ref lineData, offsetLength, offsetWidth, offsetHeight);
                     if (result == BasicCalc2D.Status.General)
                     {
                         stakeoutCoordinate = lineData.LineOffsetResult.CoordCalc;
@@ -250,7 +250,7 @@ namespace ObveDex.Mobile.App
                     break;
                 case (BaseStakeoutOffsetLogic.Data_Type.Curve):
                     var curveData = data as StakeoutCurveOffsetLogic;
-                    result = CalcStakeOutCurveOffsetMain(ref curveData, curveData.OffsetLength, curveData.OffsetWidth, offsetHeight);
+                    result = CalcStakeOutCurveOffsetMain(ref curveData, offsetLength, offsetWidth, offsetHeight);
                     if (result == BasicCalc2D.Status.General)
                     {
                         stakeoutCoordinate = curveData.CurveOffsetResult.CoordCalc;
