@@ -201,11 +201,11 @@ namespace ObveDex.Mobile.App
 
             // ジオイド補正する場合
             double geoidHgt = 0;
-            // If the geoid lookup fails, the height falls back to the WGS height rather than
-            // leaving the field empty, so the shown value may be uncorrected.
+            // If the geoid lookup fails, the field is left empty rather than showing the WGS
+            // height as elevation.
             if (!CoordinateManager.GetInstance().GetGeoidHeight((double)gnssRawData.PositionLatitude, (double)gnssRawData.PositionLongitude, out geoidHgt, rpth))
             {
-                ViewHeight.Item = gnssRawData.PositionWgsHgt;
+                ViewHeight.Item = Distance.DataEmpty;
                 return;
             }
             // WGS楕円体高 - ジオイド高の計算　標高 = WGS楕円体高 - ジオイド高
