@@ -54,5 +54,44 @@ namespace ObveDex.Tests.M54
             Assert.Equal(1000.0 + 50.0 * Math.Cos(bearing), (double)target.N, 6);
             Assert.Equal(2000.0 + 50.0 * Math.Sin(bearing), (double)target.E, 6);
         }
+
+        [Fact]
+        public void LineOffset_HeightScreenBySlopeRatio_PlacesThePointAtTheWidthItGives()
+        {
+            // L1-L2 runs due east and rises 10 m in 100 m. The plan screen: 30 m along, 5 m to the
+            // left. The height screen by height difference and slope ratio, to the left: 1 m down
+            // at 1:2 is 2 m wide, so the point lies 2 m north of the line (N 1002, E 2030), 1 m
+            // below its grade 13: Z 12.
+            job.Save("L1", 1000.0, 2000.0, 10.0);
+            job.Save("L2", 1000.0, 2100.0, 20.0);
+            var logic = new StakeoutLineOffsetLogic(job.DataCenter);
+            logic.SelectWayCoord = StakeoutLineOffsetLogic.DefSelectWayCoord.SelectFromDB;
+            var referenceView = new StakeoutLineOffsetReferencePositionView(logic);
+            referenceView.OnInitialzeView();
+            referenceView.ViewStartPointCoord.Item = job.Load("L1");
+            referenceView.ViewEndPointCoord.Item = job.Load("L2");
+            Assert.True(referenceView.DoWork());
+
+            var offsetView = new StakeoutOffsetPrmView(logic);
+            offsetView.OnInitialzeView();
+            offsetView.ViewLength.Item = (Distance)30.0;
+            offsetView.ViewRightLeft.Item = RightLeft.L;
+            offsetView.ViewWidth.Item = (Distance)5.0;
+            offsetView.ViewDimention.Item = true;
+            offsetView.ViewP1HeightConst.Item = false;
+            Assert.True(offsetView.DoWork(false));
+
+            var heightView = new StakeoutOffsetPrmVDView(logic);
+            heightView.OnInitialzeView();
+            heightView.ViewSelectWayHeight.Item = RoadPlanXSectionInputPrmView.InputTypeT.H_GD;
+            heightView.ViewRightLeft.Item = RightLeft.L;
+            heightView.ViewSlopeRatio.Item = (Distance)2.0;
+            heightView.ViewDiffHeight.Item = (Distance)(-1.0);
+            Assert.True(heightView.DoWork(false));
+            Coordinate target = heightView.StakeoutInfo.TargetCoordinate.Coordinate;
+            Assert.Equal(1002.0, (double)target.N, 6);
+            Assert.Equal(2030.0, (double)target.E, 6);
+            Assert.Equal(12.0, (double)target.Z, 6);
+        }
     }
 }
