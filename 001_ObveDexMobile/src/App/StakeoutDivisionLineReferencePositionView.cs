@@ -251,18 +251,25 @@ namespace ObveDex.Mobile.App
 				SurveyCoordinate coord1 = data.CoordP1;
 				SurveyCoordinate coord2 = data.CoordP2;
 
-				// If recalculation reports false, the coordinate already on Data is kept for that
-				// point.
+				// If recalculation reports false, the check fails.
 				if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP1, Properties.Resources.CommonDetail_StartPoint, ref coord1))
 				{
 					// 再計算したらデータ再設定
 					data.CoordP1 = coord1;
+				}
+				else
+				{
+					return false;
 				}
 
 				if (ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP2, Properties.Resources.CommonDetail_EndPoint, ref coord2))
 				{
 					// 再計算したらデータ再設定
 					data.CoordP2 = coord2;
+				}
+				else
+				{
+					return false;
 				}
 			}
 			else
