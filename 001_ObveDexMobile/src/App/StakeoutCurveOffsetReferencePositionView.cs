@@ -193,11 +193,19 @@ namespace ObveDex.Mobile.App
                 {
                     data.CoordP1 = coordP1;
                 }
+                else
+                {
+                    return false;
+                }
 
                 if (ViewEndPointMsr.Visible &&
                     ReferencePotionTool.CalcMeasuredPointCoord(data.DataCenter, data.RawDataP2, ViewEndPointMsr.TextMain, ref coordP2))
                 {
                     data.CoordP2 = coordP2;
+                }
+                else if (ViewEndPointMsr.Visible)
+                {
+                    return false;
                 }
             }
             else
