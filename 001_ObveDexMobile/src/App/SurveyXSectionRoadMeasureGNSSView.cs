@@ -179,7 +179,10 @@ namespace ObveDex.Mobile.App
 				int coordID = 0;
 				// The station from the base class is still passed in, and RecordXSection records
 				// nothing when it is null.
-				SurveyXSectionRoadMeasureView.RecordXSection(this.DataCenter, this.XSection, this.FromXSectionResult, this.Station, this.GNSSRawData, PointName.Item, ref coordID);
+				if (!SurveyXSectionRoadMeasureView.RecordXSection(this.DataCenter, this.XSection, this.FromXSectionResult, this.Station, this.GNSSRawData, PointName.Item, ref coordID))
+				{
+					return;
+				}
 				SurveyXSectionRoadMeasureView.RecordXSectionLog(this.DataCenter, this.XSection, coordID );
 
 				MesBox.ShowRecordMessage();
