@@ -80,7 +80,10 @@ namespace ObveDex.Mobile.App
                     PointName.Item = SurveyXSectionRoadMeasureView.GetPointName(Data);
 
                     //観測結果の記録
-                    SurveyXSectionRoadMeasureView.RecordXSection(dataCenter, xsec, result, Station, TSRawData, PointName.Item, ref index);
+                    if (!SurveyXSectionRoadMeasureView.RecordXSection(dataCenter, xsec, result, Station, TSRawData, PointName.Item, ref index))
+                    {
+                        return false;
+                    }
 
                     //観測ログの記録
                     SurveyXSectionRoadMeasureView.RecordXSectionLog(dataCenter, xsec, index);
