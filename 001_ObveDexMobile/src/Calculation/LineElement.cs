@@ -38,7 +38,7 @@ namespace ObveDex.Mobile.Calculation
 
             // A missing Length attribute leaves the length empty, so CalcLineParameters computes
             // it even when not forced.
-            this.lengthField = lengthAttribute == null ? Distance.DataEmpty : Distance.Parse(lengthAttribute.Value);
+            this.lengthField = lengthAttribute == null ? Distance.DataEmpty : Distance.Parse(NumberDecimalSeparator.Replace(lengthAttribute.Value));
             this.cumulativeDistField = Distance.DataEmpty;
             this.tangentLineAngleField = Angle.DataEmpty;
         }
