@@ -50,6 +50,28 @@ namespace ObveDex.Tests.Common
         }
 
         [Fact]
+        public void Resection_GivesEachPointItsOwnResidualsWhenOneHasNoHeight()
+        {
+            // A has no height and its distance reads 2 cm long. Each residual is the computed less
+            // the observed value at the adjusted station: the distance from the station less the
+            // measured one, the bearing less the reading turned by the orientation.
+            RawDataSettingsCollection.Set(false, false, false);
+            PointInfo[] points = Observations();
+            points[0].coordinate = new Coordinate(1100, 1000);
+            points[0].rawDataInfo.sd += 0.02;
+            ResectionResult result = StationPosition.CalcResection(points, 1.5);
+
+            foreach (PointInfo point in points)
+            {
+                double dN = point.coordinate.N - result.tsPos.N, dE = point.coordinate.E - result.tsPos.E;
+                double hd = point.rawDataInfo.sd * Math.Sin(point.rawDataInfo.va);
+                double ha = Math.IEEERemainder(Math.Atan2(dE, dN) - point.rawDataInfo.ha - result.deltaHA, 2 * Math.PI);
+                Assert.Equal(Math.Sqrt(dN * dN + dE * dE) - hd, point.resectionRegidual.hdGap, 4);
+                Assert.Equal(ha, Math.IEEERemainder(point.resectionRegidual.haGap, 2 * Math.PI), 6);
+            }
+        }
+
+        [Fact]
         public void KnownLine_PlacesTheStationFromTwoPointsAndTheirBaseline()
         {
             RawDataSettingsCollection.Set(false, false, false);
