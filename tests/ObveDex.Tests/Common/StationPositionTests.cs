@@ -72,6 +72,30 @@ namespace ObveDex.Tests.Common
         }
 
         [Fact]
+        public void Resection_ScalesTheStandardDeviationsByTheVarianceFactor()
+        {
+            // Four level points 100 m north, east, south and west; north's reading is 10" off. The
+            // normal matrix is diagonal, q = 2/d² + 2w for N and E (w the 2 mm + 2 ppm distance
+            // weight against 2" directions) and 4 for the orientation, so the weighted residual sum
+            // is ε²(1 − h) with h = (1/d²)/q + 1/4, over 8 observations less 3 unknowns.
+            RawDataSettingsCollection.Set(false, false, false);
+            double eps = 10 / 206264.806, d = 100;
+            PointInfo[] points =
+            {
+                Known(1100, 1000, 50, 330, 0), Known(1000, 1100, 50, 60, 0),
+                Known(900, 1000, 50, 150, 0), Known(1000, 900, 50, 240, 0),
+            };
+            points[0].rawDataInfo.ha += eps;
+            ResectionResult result = StationPosition.CalcResection(points, 1.5);
+
+            double w = Math.Pow(2 / 206264.806, 2) / (0.002 * 0.002 + Math.Pow(2e-6 * d, 2));
+            double q = 2 / (d * d) + 2 * w, h = 1 / (d * d) / q + 0.25;
+            double std = eps * Math.Sqrt((1 - h) / 5 / q);
+            Assert.Equal(std, result.stdDeviation.N, 6);
+            Assert.Equal(std, result.stdDeviation.E, 6);
+        }
+
+        [Fact]
         public void KnownLine_PlacesTheStationFromTwoPointsAndTheirBaseline()
         {
             RawDataSettingsCollection.Set(false, false, false);
