@@ -152,7 +152,7 @@ namespace ObveDex.Mobile.DBManager
                 if (nullableTSRawID.HasValue)
                 {
                     //TS計測生データとそれに紐付く座標値の削除
-                    Int32? CoordID = DbTSRawData.SearchDB(dbConnection, nullableTSRawID.Value).CoordID;
+                    Int32? CoordID = DbTSRawData.SearchDB(dbConnection, nullableTSRawID.Value)?.CoordID;
                     //計測生データの削除
                     DbTSRawData.DeleteFromDB(dbConnection, nullableTSRawID.Value);
                     //CoordIDがnullの場合があるかもしれないので確認
@@ -168,7 +168,7 @@ namespace ObveDex.Mobile.DBManager
                 if (nullableGPSRawID.HasValue)
                 {
                     //GPS計測生データとそれに紐付く座標値の削除
-                    Int32? CoordID = DbGPSRawData.SearchDB(dbConnection, nullableGPSRawID.Value).CoordID;
+                    Int32? CoordID = DbGPSRawData.SearchDB(dbConnection, nullableGPSRawID.Value)?.CoordID;
                     //計測生データの削除
                     DbGPSRawData.DeleteFromDB(dbConnection, nullableGPSRawID.Value);
                     //CoordIDがnullの場合があるかもしれないので確認
