@@ -182,7 +182,7 @@ namespace ObveDex.Mobile.Communications
         /// <returns></returns>
         public async Task<bool> AutoConnect(TSControl.TInitializeOrionInfo orionInfo)
         {
-            if (Sensor.ConnectionState == Brimeto.Ssi.Connection.ConnectionState.Connected)
+            if (Sensor != null && Sensor.ConnectionState == Brimeto.Ssi.Connection.ConnectionState.Connected)
             {
                 this.Disconnect(DisconnectMode.LowPower);
             }
