@@ -111,6 +111,23 @@ namespace ObveDex.Tests.Tests1
         }
 
         [Fact]
+        public void ElementMethod_EndStationCountsOnFromTheStartsAddedDistance()
+        {
+            // BP at 125.3 m is No.6 + 5.3 m (20 m pitch); 250 m of straight ends at 375.3 m, No.18 + 15.3 m.
+            NewRoad("E2", HorizontalMethod.Element);
+            var start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)125.3;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            Assert.True(Element("EP", 250, 0, CenterLineTool.InputElementType.Line, 0));
+
+            Pick("E2");
+            Assert.Equal(18, DataCenter.Horizontal.EndStationNO);
+            Assert.Equal(15.3, (double)DataCenter.Horizontal.EndAddDist, 6);
+        }
+
+        [Fact]
         public void IPAngleMethod_PlacesEachIPByDeflectionAndDistance()
         {
             NewRoad("A1", HorizontalMethod.IPAngDist);
@@ -129,6 +146,34 @@ namespace ObveDex.Tests.Tests1
             AssertTheRoad(100);
             // the road ends at EP, 150 m east of IP1
             RoadPosition end = RoadCalc.CalcCoordinate(DataCenter, (Distance)(200 + Arc), (Distance)0.0);
+            Assert.InRange((double)end.CenterCoord.N, 149.9995, 150.0005);
+            Assert.InRange((double)end.CenterCoord.E, 149.9995, 150.0005);
+        }
+
+        [Fact]
+        public void IPAngleMethod_AStraightIPOpenedAndSavedAgain_KeepsItsDeflection()
+        {
+            NewRoad("A2", HorizontalMethod.IPAngDist);
+            var start = new RoadCenterLineInputBPAngleView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            start.ViewAngle.Item = AppJob.Deg(0.0);
+            start.ViewDistance.Item = (Distance)150.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            // IP1 150 m north, a straight turning 90° right there, towards EP 150 m east of it
+            Assert.True(IPAngle("IP1", CenterLineTool.InputElementType.Line, 90.0, 150.0, 0.0));
+            Assert.True(IPAngle("EP", CenterLineTool.InputElementType.End, 0.0, 0.0, 0.0));
+
+            DbPI ip1 = DbPI.GetPIListFromDB(DataCenter.DBConnection, DataCenter.Horizontal.HorizontalID).Single(ip => ip.PointCtrl.PointName == "IP1");
+            var edit = new RoadCenterLineInputIPAngleView(DataCenter) { ID = ip1.PI_ID, Index = -1 };
+            edit.OnInitialzeView();
+            Assert.Equal(CenterLineTool.InputElementType.Line, edit.ViewLineElementTypeType.Item);
+            Assert.Equal((double)AppJob.Deg(90.0), (double)edit.ViewIA.Item, 6);
+            Assert.True(AppJob.Done(edit.OnDoWork()));
+
+            Pick("A2");
+            RoadPosition end = RoadCalc.CalcCoordinate(DataCenter, (Distance)300.0, (Distance)0.0);
             Assert.InRange((double)end.CenterCoord.N, 149.9995, 150.0005);
             Assert.InRange((double)end.CenterCoord.E, 149.9995, 150.0005);
         }
