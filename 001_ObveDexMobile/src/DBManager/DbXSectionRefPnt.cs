@@ -153,7 +153,7 @@ namespace ObveDex.Mobile.DBManager
 
         public static void DeleteFromDbByName(DBConnection dbConnection, int horizontalID, string name)
         {
-            string arg = SqlHelper.CommandHorizontalID(horizontalID);
+            string arg = SqlHelper.MakeID("XSectionID", horizontalID);
             string str2 = SqlHelper.CommandPointName(name);
             string searchCondition = SqlHelper.CommandLink(arg, str2, true);
             DeleteFromDB(dbConnection, searchCondition, true);
@@ -161,7 +161,7 @@ namespace ObveDex.Mobile.DBManager
 
         public static void DeleteFromDbByPointID(DBConnection dbConnection, int horizontalID, int pointID)
         {
-            string arg = SqlHelper.CommandHorizontalID(horizontalID);
+            string arg = SqlHelper.MakeID("XSectionID", horizontalID);
             string str2 = SqlHelper.CommandPointID(pointID);
             string searchCondition = SqlHelper.CommandLink(arg, str2, true);
             DeleteFromDB(dbConnection, searchCondition, true);
