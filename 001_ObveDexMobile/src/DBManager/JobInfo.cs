@@ -574,9 +574,9 @@ namespace ObveDex.Mobile.DBManager
             // gives the name A1 and the log path /jobs/A1.log.
             JobName = Path.GetFileNameWithoutExtension(dbConnection.DBPath);
             LogFilePath = GetLogFilePath(dbConnection);
-            // The creation time is taken from the file's last access time and not from a stored
-            // row, so opening the file can change it.
-            JobCreationTime = File.GetLastAccessTime(dbConnection.DBPath);
+            // The creation time is taken from the file's creation time and not from a stored
+            // row.
+            JobCreationTime = File.GetCreationTime(dbConnection.DBPath);
             JobLastAccessTime = File.GetLastWriteTime(dbConnection.DBPath);
             
 			// @Term is bound once for each item. ReadFunction runs the query for every setting in
