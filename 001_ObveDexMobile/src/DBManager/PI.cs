@@ -522,12 +522,21 @@ namespace ObveDex.Mobile.DBManager
 			
 			if (cids != null)
 			{
+				bool? result = null;
 				foreach(DbCoordBase.DeleteParams obj in cids)
 				{
 					if (TblPI.DeleteFromDB(dbConnection, obj.coordID))
 					{
-						return DbCoordBase.DelCoordinate(dbConnection, obj, autoCoordDelete, 8);
+						bool ret = DbCoordBase.DelCoordinate(dbConnection, obj, autoCoordDelete, 8);
+						if (result == null)
+						{
+							result = ret;
+						}
 					}
+				}
+				if (result != null)
+				{
+					return result.Value;
 				}
 			}
 			
