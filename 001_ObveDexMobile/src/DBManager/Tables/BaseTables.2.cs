@@ -543,6 +543,12 @@ SqlTool.SetParameters(dbConnection, ref sqlCommand, "@Note", SqlTool.DBItemType.
         protected override void OnSetupDatas<T>(DBConnection dbConnection, ref DbCommand sqlCommand, bool isUpdate, T input)
         {
             TblDesignFileInfo obj = TConverter<T, TblDesignFileInfo>(input);
+
+            // primary key
+            if (isUpdate)
+            {
+                SqlTool.SetObject(sqlCommand, "@DesignFileInfoID"	, obj.designFileInfoIDField);
+            }
             
             SqlTool.SetDateTime(sqlCommand, "@CreateDate", obj.createDateField);
             // 追加で設定したいプロパティ
@@ -571,7 +577,8 @@ SqlTool.SetObject(sqlCommand, "@Note", obj.noteField);
 		// 最終インデックスの取得処理（キーとなるプロパティが設定されていないクラスでは処理は必要ない）
 		protected override void OnSetupLastIndentity<T>(DBConnection dbConnection, T input)
 		{
-			// ※処理不要
+            TblDesignFileInfo obj = TConverter<T, TblDesignFileInfo>(input);
+			obj.designFileInfoIDField = GetLastIndentity(dbConnection);
 		}
 
         // テーブル作成（create table処理）
