@@ -611,9 +611,9 @@ namespace ObveDex.Mobile.DBManager.Tables
             var obj = SqlTool.GetObject(reader, this.KeyName, SqlConstString.Field_FloatData);
             if (obj != null)
             {
-                // The column is read as an object and unboxed as float, so the stored value must
-                // come back as a boxed float for this cast to succeed.
-                this.floatDataField = (float)obj;
+                // The column is read as an object and converted to double, whatever numeric type
+                // the reader boxes it as.
+                this.floatDataField = Convert.ToDouble(obj);
             }
             else
             {
