@@ -173,9 +173,9 @@ namespace ObveDex.Mobile.DBManager.Tables
         {
             TblSoCoordItemInfo tbl = new TblSoCoordItemInfo();
             // CoordID is written explicitly because the key is not generated; it must name an
-            // existing coordinate or the foreign key fails. UserDef is not among the inserted
+            // existing coordinate or the foreign key fails. UserDef is among the inserted
             // columns.
-            string sqlCmd = "INSERT INTO SoCoordItemInfo (CoordID, Checked, Measured, SO_ID, Attributes) VALUES (@CoordID, @Checked, @Measured, @SO_ID, @Attributes)";
+            string sqlCmd = "INSERT INTO SoCoordItemInfo (CoordID, Checked, Measured, SO_ID, Attributes, UserDef) VALUES (@CoordID, @Checked, @Measured, @SO_ID, @Attributes, @UserDef)";
             return tbl.AddToDB<TblSoCoordItemInfo>(dbConnection, list, sqlCmd);
         }
 
@@ -267,8 +267,8 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <returns>true 成功, false 失敗</returns>
         public bool UpdateToDB(DBConnection dbConnection)
         {
-            // CoordID is only the WHERE key; UserDef is not among the updated columns.
-            string sqlCommand = "UPDATE SoCoordItemInfo SET Checked = @Checked, Measured = @Measured, SO_ID = @SO_ID, Attributes = @Attributes WHERE CoordID = @CoordID";
+            // CoordID is only the WHERE key; UserDef is among the updated columns.
+            string sqlCommand = "UPDATE SoCoordItemInfo SET Checked = @Checked, Measured = @Measured, SO_ID = @SO_ID, Attributes = @Attributes, UserDef = @UserDef WHERE CoordID = @CoordID";
             return this.UpdateToDB(dbConnection, sqlCommand);
         }
         /// <summary>
@@ -346,8 +346,10 @@ namespace ObveDex.Mobile.DBManager.Tables
             // A NULL Attributes column is read as 0, so after a reload no attributes and a stored
             // 0 look the same.
             int? ret_attribute = SqlTool.GetIntNull(reader, this.KeyName, SqlConstString.Field_Attributes);
-            // UserDef is not read back here, so a loaded instance keeps its constructor value.
             this.attributesField = (ret_attribute == null ? 0 : ret_attribute.Value);
+            // A NULL UserDef column is read as 0.
+            int? ret_userDef = SqlTool.GetIntNull(reader, this.KeyName, SqlConstString.Field_UserDef);
+            this.userDefField = (ret_userDef == null ? 0 : ret_userDef.Value);
         }
 
         /// <summary>
