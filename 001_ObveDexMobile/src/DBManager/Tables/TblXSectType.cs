@@ -111,8 +111,8 @@ namespace ObveDex.Mobile.DBManager.Tables
         /// <returns></returns>
         private static int CalcDiffID(TblXSectType item, int id)
         {
-            // Returns the XSectionsID value minus the given id. For example, 7 minus 4 gives 3.
-            return (item.XSectionsID - id);
+            // Returns the XSectTypeID value minus the given id. For example, 7 minus 4 gives 3.
+            return (item.XSectTypeID - id);
         }
 
         public static TblXSectType ReadFromDB(DBConnection dbConnection, int xsectTypeID)
