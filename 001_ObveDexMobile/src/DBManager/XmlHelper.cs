@@ -106,7 +106,17 @@ namespace ObveDex.Mobile.DBManager
             string format = "F";
             format += RoundEx.GetRountPrmKeta(keta);
             string str = kankaku.ToString(format);
+            if (str.StartsWith("1"))
+            {
+                // At 60 the carry is already in temp, which rounds to the next minute.
+                byou = (byou + 1) % 60;
+                str = 0.0.ToString(format);
+            }
             int tenn = str.IndexOf(".");
+            if (tenn < 0)
+            {
+                return string.Format("{0}-{1:d2}", temp, byou);
+            }
             string wolt = str.Substring(tenn + 1, str.Length - (tenn + 1));
             return string.Format("{0}-{1:d2}.{2}", temp, byou, wolt);
         }
