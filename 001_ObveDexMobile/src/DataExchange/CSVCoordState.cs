@@ -165,6 +165,11 @@ namespace ObveDex.Mobile.DataExchange
         /// <param name="coordinate"></param>
         private static void CoordinateAddToDBControl(DataCenter dataCenter, Context context, DbCoordinate coordinate, ref DataExchangeParam param)
         {
+            if (coordinate == null)
+            {
+                return;
+            }
+
             var ctrlPoint = new DbControlPoint(coordinate);
 
             var checkList = DbControlPoint.SearchDbByName(dataCenter.DBConnection, coordinate.PointCtrl.PointName);
