@@ -94,8 +94,12 @@ namespace ObveDex.Mobile.DataExchange
             // off.
             prmIO.Read();
 
-            // A new Attrib is always assigned here, even when the saved master switch is off.
-            // Unlike DoWork, this method never leaves Attribs null.
+            // As in DoWork, Attribs is left null when the saved master switch is off.
+            if (!prmIO.IsFilterAttribute)
+            {
+                filter.Attribs = null;
+                return;
+            }
             filter.Attribs = new DataExchangeParam.Export_Filter.Attrib();
             filter.Attribs.IsBM     = prmIO.IsFilterAttribute_BM;
             filter.Attribs.IsCC     = prmIO.IsFilterAttribute_CC;
