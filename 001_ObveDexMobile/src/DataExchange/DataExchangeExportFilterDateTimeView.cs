@@ -188,17 +188,21 @@ namespace ObveDex.Mobile.DataExchange
         }
 
         /// <summary>
-        /// Sort comparison that never reports equality: it returns -1 when a is the same as or
-        /// later than b, so the list ends up newest first. Example: for 10:00 and 09:00, b - a is
+        /// Sort comparison: it returns -1 when a is later than b and 0 when they are equal, so the
+        /// list ends up newest first. Example: for 10:00 and 09:00, b - a is
         /// -1 h, so 10:00 sorts first.
         /// </summary>
         private static int Compare(DateTime a, DateTime b)
         {
             var diff = b - a;
 
-            if (diff.TotalSeconds <= 0)
+            if (diff.TotalSeconds < 0)
             {
                 return -1;
+            }
+            if (diff.TotalSeconds == 0)
+            {
+                return 0;
             }
             return 1;
         }
@@ -214,12 +218,12 @@ namespace ObveDex.Mobile.DataExchange
                     listDateTime = new List<DateTimeItem>();
                 }
 
-                // Days are matched by local DayOfYear alone, with no year, so one measurement from
-                // 1 March in each of two years shares a single entry, the first one added.
+                // Days are matched by local calendar date, year included, so measurements from
+                // the same day share a single entry, the first one added.
                 var findResult = listDateTime.Find(input =>
                 {
-                    int a = input.DateTime.ToLocalTime().DayOfYear;
-                    int b = msrDate.ToLocalTime().DayOfYear;
+                    DateTime a = input.DateTime.ToLocalTime().Date;
+                    DateTime b = msrDate.ToLocalTime().Date;
                     return a == b;
                 });
 
