@@ -68,8 +68,8 @@ namespace ObveDex.Mobile.DataExchange
         public static string TabName { get { return Res.CommonCaption_Instrument; } }
 
         /// <summary>
-        /// Collects every listed station ID, since items always start Checked, whatever the saved
-        /// switch state is. The view list built here is discarded.
+        /// Collects every listed station ID while the saved switch is on and stations are listed,
+        /// since items always start Checked. The view list built here is discarded.
         /// </summary>
         public static void InitializeFilter(DataCenter dataCenter, ref DataExchangeParam.Export_Filter filter)
         {
@@ -93,7 +93,7 @@ namespace ObveDex.Mobile.DataExchange
                 }
             }
 
-            filter.StationIDs = exportStationList;
+            filter.StationIDs = (prmIO.IsFilterStation && stationList != null) ? exportStationList : null;
         }
 
         /// <summary>
