@@ -17,7 +17,7 @@ namespace ObveDex.Mobile.DataExchange
     {
         /// <summary>
         /// The last instrument or target height written is static. It is shared across instances
-        /// and exports, and it is not reset here.
+        /// and is reset when each export writes its header.
         /// </summary>
         private static Distance m_HT = Distance.DataEmpty;
 
@@ -32,6 +32,7 @@ namespace ObveDex.Mobile.DataExchange
             string tilt = GetAttribute(reader, AtrNo.Job_TILT);
             string date = GetAttribute(reader, AtrNo.Job_DATE);
             string jobName = GetAttribute(reader, AtrNo.Job_SPN);
+            m_HT = Distance.DataEmpty;
 
             // The reader is advanced only after all job attributes have been read from the current
             // element.
@@ -335,9 +336,9 @@ namespace ObveDex.Mobile.DataExchange
                     typUnit = "2";
                     metUnit = (m_param.Settings.Meteorological) ? "2" : "1";
                     crOn = (m_param.Job.UseCRCorrection) ? "2" : "1";
-                    // A refraction constant below 0.14 is written as "1" and anything else as "2".
-                    // For example, 0.13 gives "1" and 0.20 gives "2".
-                    crConst = (m_param.Job.CRConst < 0.14) ? "1" : "2";
+                    // A refraction constant of 0.14 or below is written as "1" and anything else as "2".
+                    // For example, 0.14 gives "1" and 0.20 gives "2".
+                    crConst = (m_param.Job.CRConst <= 0.14) ? "1" : "2";
                     cylindricalOn = (m_param.Job.UseProjectionCorrection) ? "2" : "1";
                     break;
                 default:
