@@ -140,6 +140,11 @@ namespace ObveDex.Mobile.DataExchange
 				}
 				catch (DataExchangeException e)
 				{
+					if (e.Id == DataExchangeException.DeExceptionID.ERR_SERIAL_END_CODE)
+					{
+						throw;
+					}
+
 					// Per-line format errors are recorded with the point name and the import goes
 					// on with the next line.
 					string pointName = this.m_State.GetPointName(nextStringLine, param);
