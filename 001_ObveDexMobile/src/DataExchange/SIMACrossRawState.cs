@@ -315,14 +315,17 @@ namespace ObveDex.Mobile.DataExchange
 
                 string pointName = string.Empty;
 
+                string height = null;
+
                 if (coordinate != null)
                 {
                     pointName = SIMACrossTool.GetStartPointName(coordinate.PointCtrl.PointName, xmeasurePnts.HeightType);
+                    height = ToStringOutput(coordinate.CoordValue.Z);
                 }
 
                 string wkData = string.Format(AddCRLF("L11,{0:s},{1:s},{2:s},"
                     + "{3:s},{4:s}"), pointName,
-                    ToStringOutput(coordinate.CoordValue.Z),
+                    height,
                     ToStringOutput(tsRawData.SD),
                     ToStringOutput(tsRawData.VA),
                     ToStringOutput(tsRawData.Ht));
