@@ -1536,14 +1536,14 @@ namespace ObveDex.Mobile.DataExchange
                             {
                                 centerLineSection.AddToElementPoint(new SIMAElementPoint(pointName, no, xsecForm.CumulativeDist));
                             }
-
-                            xsectionFormDataIndex += 1;
-                            xsecForm = Util.Find(xsectionFormDataList, xsectionFormDataIndex);
-
-                            // MaxValueを追加し、ループが終わるようにする
-                            xsectionFormCumulativeDist = (xsectionFormDataIndex < xsectionFormDataList.Count) ?
-                                xsecForm.CumulativeDist : (Distance)double.MaxValue;
                         }
+
+                        xsectionFormDataIndex += 1;
+                        xsecForm = Util.Find(xsectionFormDataList, xsectionFormDataIndex);
+
+                        // MaxValueを追加し、ループが終わるようにする
+                        xsectionFormCumulativeDist = (xsectionFormDataIndex < xsectionFormDataList.Count) ?
+                            xsecForm.CumulativeDist : (Distance)double.MaxValue;
                     }
                 }
                 // Form data points and intermediate points are added by separate passes, so the
@@ -1652,8 +1652,11 @@ namespace ObveDex.Mobile.DataExchange
                     }
                 }
 
-                AddSIMARoadData(4, roadIndex, dataCenter.Horizontal.StartAddDist, alignment, Properties.Resources.DataExchangeSIMARoad_WIDTH_PALING_LINE_LEFT, SIMARoadData.RoadType.WIDTH_PALING_LINE_LEFT, leftPalingSectionList, ref this.m_roadList);
-                AddSIMARoadData(3, roadIndex, dataCenter.Horizontal.StartAddDist, alignment, Properties.Resources.DataExchangeSIMARoad_WIDTH_PALING_LINE_RIGHT, SIMARoadData.RoadType.WIDTH_PALING_LINE_RIGHT, rightPalingSectionList, ref this.m_roadList);
+                if(!pallingDataList.Exists(p => p.LeftPalingSectionList == leftPalingSectionList))
+                {
+                    AddSIMARoadData(4, roadIndex, dataCenter.Horizontal.StartAddDist, alignment, Properties.Resources.DataExchangeSIMARoad_WIDTH_PALING_LINE_LEFT, SIMARoadData.RoadType.WIDTH_PALING_LINE_LEFT, leftPalingSectionList, ref this.m_roadList);
+                    AddSIMARoadData(3, roadIndex, dataCenter.Horizontal.StartAddDist, alignment, Properties.Resources.DataExchangeSIMARoad_WIDTH_PALING_LINE_RIGHT, SIMARoadData.RoadType.WIDTH_PALING_LINE_RIGHT, rightPalingSectionList, ref this.m_roadList);
+                }
             }
         }
 
@@ -2716,6 +2719,10 @@ namespace ObveDex.Mobile.DataExchange
                     await this.RoadDataCalc(param.DataCenter, horizontal);
                 }));
             }
+            else
+            {
+                this.m_AutoReset.Set();
+            }
             this.m_AutoReset.WaitOne(-1);
         }
 
@@ -3007,7 +3014,8 @@ namespace ObveDex.Mobile.DataExchange
                     // With a non-zero point display style the main interval is set to 1.
                     horizontal.IntervalMain = (Distance)1d;
                 }
-                horizontal.IntervalSub = road.StationPitch;
+                // A middle pitch of 0 (an empty F03 field) means stakes at the station pitch.
+                horizontal.IntervalSub = (road.MiddlePitch.HasValue && road.MiddlePitch != 0.0) ? road.MiddlePitch : road.StationPitch;
                 horizontal.InputStat = InputStat.Undone;
             }
 
@@ -3049,11 +3057,14 @@ namespace ObveDex.Mobile.DataExchange
                 }
                 else
                 {
-                    // For a negative distance the remainder is negative, so one interval is added
-                    // to make the offset positive. In the example, -30 % 20 = -10, and 20 + (-10)
+                    // For a negative distance a non-zero remainder is negative, so one interval is
+                    // added to make the offset positive. In the example, -30 % 20 = -10, and 20 + (-10)
                     // = 10. This gives -2 * 20 + 10 = -30 again.
                     horizontal.StartAddDist = addDist % horizontal.IntervalMain;
-                    horizontal.StartAddDist = horizontal.IntervalMain + horizontal.StartAddDist;
+                    if(horizontal.StartAddDist != (Distance)0d)
+                    {
+                        horizontal.StartAddDist = horizontal.IntervalMain + horizontal.StartAddDist;
+                    }
                 }
             }
 
@@ -4719,10 +4730,16 @@ namespace ObveDex.Mobile.DataExchange
         /// <returns>常にtrue</returns>
         private async Task<bool> RoadDataCalc(DataCenter dataCenter, DbHorizontal horizontal)
         {
-            await RoadDataCalcMain(dataCenter, horizontal);
-            // Signals the waiting import thread; this is only reached after the calculation has
-            // finished.
-            this.m_AutoReset.Set();
+            try
+            {
+                await RoadDataCalcMain(dataCenter, horizontal);
+            }
+            finally
+            {
+                // Signals the waiting import thread once the calculation has ended, whether or
+                // not it succeeded.
+                this.m_AutoReset.Set();
+            }
             return true;
         }
 
