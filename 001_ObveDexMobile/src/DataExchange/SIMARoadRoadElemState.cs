@@ -35,6 +35,7 @@ namespace ObveDex.Mobile.DataExchange
         public SIMARoadRoadElemState(SIMAElementSection section)
         {
             // Continues an existing section instead of starting a new straight one.
+            Type = StateType.SIMA_ROAD_ROAD_ELEM;
             m_section = section;
         }
 
