@@ -54,7 +54,9 @@ namespace ObveDex.Mobile.DataExchange
                         context.AddToElementSection(m_section);
                         SIMAElementSection section = new SIMAElementSection(SIMAElementSection.SectionType.Line);
                         section.AddToElementPoint(m_point);
-                        return new SIMARoadRoadElemState(section);
+                        // The second B01 goes on to the straight section's state, where it is held
+                        // until the next record decides how it is stored.
+                        return new SIMARoadRoadElemState(section).ImportExecute(context, param, strLine);
                     }
                 }
                 else if (kind == KIND_B03)
