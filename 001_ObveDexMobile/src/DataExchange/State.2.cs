@@ -515,13 +515,16 @@ namespace ObveDex.Mobile.DataExchange
         {
 	        if ( lhs != null && rhs != null)
 	        {
-		        // Never returns 0, even for equal IDs, so this ordering is not a consistent
-		        // comparison for equal or null items.
-		        return (lhs.CoordID - rhs.CoordID < 0) ? -1 : 1;
+		        // Orders by ascending ID and returns 0 for equal IDs.
+		        return (lhs.CoordID < rhs.CoordID) ? -1 : ((lhs.CoordID > rhs.CoordID) ? 1 : 0);
+	        }
+	        else if (lhs == null && rhs == null)
+	        {
+		        return 0;
 	        }
 	        else
 	        {
-		        return -1;
+		        return (lhs == null) ? -1 : 1;
 	        }
         }
     }
