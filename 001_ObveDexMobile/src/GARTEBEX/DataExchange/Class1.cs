@@ -637,8 +637,8 @@ namespace GARTEBEX.DataExchange
                         break;
 
                     // SingleOrDefault throws if two remote entries match the same path. The outer
-                    // catch then turns the whole comparison into an empty list and skips the
-                    // callback.
+                    // catch then turns the whole comparison into an empty list and passes it to
+                    // the callback.
                     SyncFileInfo remoteFile =
                         remoteFiles.SingleOrDefault(r => ArePathsEqual(r.RelativePath, localFile.RelativePath));
 
@@ -691,9 +691,15 @@ namespace GARTEBEX.DataExchange
                 }
                 return compareResult;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                return new List<SyncFileInfo>();
+                Log.Error(e.Message, e);
+                List<SyncFileInfo> emptyResult = new List<SyncFileInfo>();
+                if (callback != null)
+                {
+                    callback(emptyResult);
+                }
+                return emptyResult;
             }
         }
 
