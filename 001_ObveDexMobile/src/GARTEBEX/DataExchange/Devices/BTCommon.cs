@@ -820,6 +820,11 @@ namespace GARTEBEX.DataExchange.Devices
                     NativeMethods.SetFileTimes(_tempDownloadFile, t, t);
                 }
 
+                if (Array.IndexOf(_ReceiveFile.RelativePath.Split('\\', '/'), "..") >= 0)
+                {
+                    ret = false;
+                    return ret;
+                }
                 string dir = Path.GetDirectoryName(_ReceiveFile.RelativePath);
                 string file = _ReceiveFile.RelativePath;
 
