@@ -25,7 +25,7 @@ namespace GARTEBEX.DataExchange.Devices
                 {
                     var pro = new SyncFileInfo();
                     pro.FileName = dir.Name;
-                    pro.ModifiedOnLocal = dir.LastAccessTime;
+                    pro.ModifiedOnLocal = dir.LastWriteTime;
                     pro.IsDirectory = true;
                     pro.IsRemoteFile = false;
                     ret.Add(pro);
