@@ -78,17 +78,17 @@ namespace GARTEBEX.DataExchange.Devices
 
             // A fresh helper per call is kept in a field so Cancel can reach the transfer that is
             // currently running.
-            _downloadHelper = new FileDownloaderUploaderHelper<string>(ws, file.Size);
+            var downloadHelper = _downloadHelper = new FileDownloaderUploaderHelper<string>(ws, file.Size);
             // Monitoring must start before the async download begins, otherwise the completion
             // callback could fire before anything is waiting on the reset event.
-            var resetEvent = _downloadHelper.StartMonitoring();
+            var resetEvent = downloadHelper.StartMonitoring();
 
-            ws.DownloadFileAsync(file.Identifier, _tempDownloadFile, _downloadHelper.DownloadUploadCompleted, false, null);
+            ws.DownloadFileAsync(file.Identifier, _tempDownloadFile, downloadHelper.DownloadUploadCompleted, false, null);
             // This blocks the calling thread until the completion callback sets the event, turning
             // the async download into a synchronous read.
             resetEvent.WaitOne();
 
-            var result = _downloadHelper.Result;
+            var result = downloadHelper.Result;
             // A null result is treated as failure, so a completion without any result still raises
             // a SyncException instead of opening a partial temp file.
             if (result == null || !result.EndedInSuccess)
@@ -133,17 +133,17 @@ namespace GARTEBEX.DataExchange.Devices
             qs.AddValue("parentId", folder.Identifier);
 
             ConnectWebService ws = new ConnectWebService();
-            _uploadHelper = new FileDownloaderUploaderHelper<UploadSuccess>(ws, file.Size);
+            var uploadHelper = _uploadHelper = new FileDownloaderUploaderHelper<UploadSuccess>(ws, file.Size);
             // As with downloads, monitoring starts before the upload so the completion event
             // cannot be missed.
-            var resetEvent = _uploadHelper.StartMonitoring();
+            var resetEvent = uploadHelper.StartMonitoring();
             ws.UploadFileAsync(qs.ToString(), file, nvcFormData, "filename",
-                _uploadHelper.DownloadUploadCompleted,
+                uploadHelper.DownloadUploadCompleted,
                 false, null, readStream);
             // This blocks until the upload completes or is cancelled through the helper.
             resetEvent.WaitOne();
 
-            ThrowOnWebClientError(_uploadHelper.Result);
+            ThrowOnWebClientError(uploadHelper.Result);
         }
 
         /// <summary>
@@ -255,15 +255,19 @@ namespace GARTEBEX.DataExchange.Devices
                     {
                         parentFolderList = ws.GetFolderItems(currentFolder.Identifier);
                         ThrowOnWebClientError(parentFolderList);
-                        // This counts matched segments and becomes the start index for creating
-                        // the rest.
+                        // This counts matched and empty segments and becomes the start index for
+                        // creating the rest.
                         ++numberOfRealFolders;
                     }
+                }
+                else
+                {
+                    ++numberOfRealFolders;
                 }
             }
 
             // When the path had no non-empty segments existsAlready stays false and creation below
-            // still runs from index zero.
+            // skips every empty segment, leaving the project root.
             if (existsAlready)
             {
                 return currentFolder;
@@ -274,6 +278,10 @@ namespace GARTEBEX.DataExchange.Devices
                 // Start where the path broke
                 for (int i = numberOfRealFolders; i < pathSplit.Length; ++i)
                 {
+                    if (String.IsNullOrEmpty(pathSplit[i]))
+                    {
+                        continue;
+                    }
                     result = ws.CreateFolder(new UploadFolder()
                         {
                             Name = pathSplit[i],
