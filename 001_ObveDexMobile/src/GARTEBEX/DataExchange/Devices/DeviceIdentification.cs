@@ -422,7 +422,7 @@ namespace GARTEBEX.DataExchange.Devices
 						geo = _geoXT6000Datalogger;
 						break;
 					case "88951-2":
-						geo = _geoXH6000Datalogger;
+						geo = _geoXT6000Datalogger;
 						break;
 					case "88952-2":
 						geo = _geoXT6000Datalogger;
