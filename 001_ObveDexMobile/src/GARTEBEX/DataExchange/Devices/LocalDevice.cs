@@ -60,7 +60,7 @@ namespace GARTEBEX.DataExchange.Devices
             {
                 relativePath = relativePath.Substring(1);
             }
-            _stream = new FileStream(CombineWithRoot(relativePath), FileMode.Open);
+            _stream = new FileStream(CombineWithRoot(relativePath), FileMode.Open, FileAccess.Read);
             return _stream;
         }
 
@@ -137,7 +137,7 @@ namespace GARTEBEX.DataExchange.Devices
 
         public void DeleteFile(SyncFileInfo file)
         {
-            var path = CombineWithRoot(file.RelativePath);
+            var path = GetFullPath(file);
             DeleteFile(path);
         }
 
