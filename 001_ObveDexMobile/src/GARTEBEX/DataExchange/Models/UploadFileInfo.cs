@@ -41,13 +41,16 @@ namespace GARTEBEX.DataExchange.Models
 				return new byte[0];
 
             var bytes = default(byte[]);
-			using (var fileStream = new FileStream(DiskFilePath, FileMode.Open))
+			using (var fileStream = new FileStream(DiskFilePath, FileMode.Open, FileAccess.Read))
 			{
                 using (var stream = new MemoryStream())
                 {
                     var _length = fileStream.Length;
                     if (readLength > 1 && readLength < _length)
+                    {
 						_length = readLength;
+						readLength -= index;
+                    }
 
                     var _readBuff = new byte[8182];
                     bytes = new byte[_length - index];
