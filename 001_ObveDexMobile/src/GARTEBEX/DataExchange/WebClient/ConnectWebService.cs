@@ -77,6 +77,7 @@ namespace GARTEBEX.DataExchange.WebClient
             ErrorInfo errorInfo = null;
 
             string url = string.Concat(LoginContext.Instance.BaseUrl, "/files/", fileID);
+            _urlString = url;
 
             // The timeout stays in the shared _timeout field and also applies to later requests on
             // this instance.
@@ -86,6 +87,7 @@ namespace GARTEBEX.DataExchange.WebClient
             }
 
             HttpWebRequest request = CreateRequest();
+            request.Method = "DELETE";
             request.KeepAlive = false;
             try
             {
@@ -145,7 +147,9 @@ namespace GARTEBEX.DataExchange.WebClient
             // Stored on the instance, so later results from this instance carry the same flag.
             _invokeCallbackOnMainThread = callbackOnMainThread;
 
+            _urlString = url;
             HttpWebRequest request = CreateRequest();
+            request.Method = "DELETE";
             request.KeepAlive = false;
             try
             {
@@ -366,7 +370,16 @@ namespace GARTEBEX.DataExchange.WebClient
             // Returns at once. The result reaches the caller only through the callback.
             _worker = new Thread(() =>
             {
-                WorkerLogin(idToken, callback);
+                try
+                {
+                    WorkerLogin(idToken, callback);
+                }
+                catch (Exception e)
+                {
+                    // WorkerLogin's TidyUp has cleared the flag, so it is set again for DoCallback.
+                    _invokeCallbackOnMainThread = callbackOnMainThread;
+                    DoCallback(callback, new WebClientResult<ConnectToken>(null, null, e, false, callbackOnMainThread));
+                }
             });
             _worker.Start();
         }
