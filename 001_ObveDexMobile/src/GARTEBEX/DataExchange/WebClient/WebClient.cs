@@ -123,6 +123,7 @@ namespace GARTEBEX.DataExchange.WebClient
             QueryString queryString = CreateQueryStringBase( _Dir );
             queryString.AddValue( _FileSpaceId, fileSpace );
             queryString.AddValue( _Path, path );
+            queryString.AddValue( _Recursive, recursive.ToString() );
 
             String relativePath = queryString.ToString();
 
