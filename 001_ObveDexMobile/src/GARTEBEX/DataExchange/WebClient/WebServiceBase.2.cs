@@ -1030,7 +1030,7 @@ namespace GARTEBEX.DataExchange.WebClient
                     {
                         responseResult = JsonConvert.DeserializeObject<T>(responseString);
                     }
-                    catch (JsonSerializationException)
+                    catch (JsonException)
                     {
                         // The double cast through object is needed because the compiler cannot
                         // convert string to an open T directly. It is valid only because T was
@@ -1153,9 +1153,8 @@ namespace GARTEBEX.DataExchange.WebClient
             _worker = null;
             _canceled = false;
             _invokeCallbackOnMainThread = false;
-            // A new collection is created rather than the old one cleared. Any reference taken
-            // earlier from RequestHeaders therefore no longer affects later requests.
-            _extraRequestHeaders = new WebHeaderCollection();
+            // The extra request headers are not reset here. Headers added through RequestHeaders
+            // before a call are sent with that call and later ones.
         }
 
         /// <summary>
