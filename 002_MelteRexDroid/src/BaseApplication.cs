@@ -264,7 +264,7 @@ namespace MelteRex.Droid
                             // The current fragment is paused before the question is shown.
                             if(Activity is BaseActivity)
                             {
-                                (Activity as BaseActivity).CurrentFragment.OnPause();
+                                (Activity as BaseActivity).CurrentFragment?.OnPause();
                             }
                             
                             Activity.RunOnUiThread(async () =>
@@ -641,7 +641,14 @@ namespace MelteRex.Droid
                 // only when the user agreed and doDisconnect is true.
                 if (doDisconnect & res)
                 {
-                    this.TSControl.ConnectionChanged -= this.OnConnectionChanged;
+                    if (TSControl.IsDataRecorderMode)
+                    {
+                        this.TSControl.BluetoothConnectionChanged -= this.OnConnectionChanged;
+                    }
+                    else
+                    {
+                        this.TSControl.ConnectionChanged -= this.OnConnectionChanged;
+                    }
                     this.TSControl.Disconnect();
 
                     // ステータス表示を通信未接続に切り替える。
