@@ -2057,6 +2057,7 @@ namespace MelteRex.Droid
                     // 7.0での共有エラー防止。
                     pdffile = FileProvider.GetUriForFile(activity, activity.PackageName + ".fileprovider", new Java.IO.File(filepath));
                     i.SetFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.ClearTop);
+                    i.SetDataAndType(pdffile, "application/pdf");
                     GrantAllUriPermissions(activity, i, pdffile);
                 }
                 else
@@ -2064,10 +2065,9 @@ namespace MelteRex.Droid
                     pdffile = Android.Net.Uri.Parse("file://" + filepath);
                 }
                 i.SetDataAndType(pdffile, "application/pdf");
-                // SetFlags replaces the earlier flags, so the GrantReadUriPermission set above is
-                // lost. Read access comes only from the explicit grants to each app that can open
-                // the file.
-                i.SetFlags(ActivityFlags.NewTask | ActivityFlags.ResetTaskIfNeeded);
+                // AddFlags keeps the earlier flags, so the GrantReadUriPermission set above stays,
+                // alongside the explicit grants to each app that can open the file.
+                i.AddFlags(ActivityFlags.NewTask | ActivityFlags.ResetTaskIfNeeded);
                 activity.StartActivity(i);
             }
             catch
