@@ -970,7 +970,8 @@ namespace MelteRex.Droid
                 Activity?.RunOnUiThread(() =>
                 {
                     // UI Thread
-                    GlobalData.TSControl.Disconnect();
+                    GlobalData.TSControl?.Disconnect();
+                    GlobalData.TSControl = null;
                     MesBox.TSControl = null;
                 });
             }
