@@ -342,8 +342,8 @@ namespace MelteRex.Droid
             }
 
             CoordDeleteMapView view = Instance as CoordDeleteMapView;
-            // view is dereferenced here before the null check on the next line.
-            CadControl cad = GetCadControl(this.CadControlImageView, view.CadControlType);
+            // cad is left null when view is null, so the check on the next line covers both.
+            CadControl cad = view == null ? null : GetCadControl(this.CadControlImageView, view.CadControlType);
             if (view == null || cad == null)
             {
                 return;
