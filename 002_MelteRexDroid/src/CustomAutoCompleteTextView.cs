@@ -148,7 +148,10 @@ namespace MelteRex.Droid
                 {
                     if (e.KeyCode == Android.Views.Keycode.Enter)
                     {
-                        OnButtonOKClick(editView);
+                        if (e.Event.Action == KeyEventActions.Down)
+                        {
+                            OnButtonOKClick(editView);
+                        }
                         e.Handled = true;
                     }
                     else
