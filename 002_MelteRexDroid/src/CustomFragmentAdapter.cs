@@ -318,11 +318,10 @@ namespace MelteRex.Droid
 
                         if (itemStringSelect.StackList != null)
                         {
-                            // The stored selection is matched by reference equality on Data,
-                            // because the values are compared as object. Boxed value types that
-                            // are equal but separately boxed do not match, and then no selection
-                            // is applied.
-                            int index = itemStringSelect.StackList.FindIndex(inputData => inputData.Data == itemStringSelect.SelectItemData.Data);
+                            // The stored selection is matched by value equality on Data, so
+                            // separately boxed equal values also match. When nothing matches, no
+                            // selection is applied.
+                            int index = itemStringSelect.StackList.FindIndex(inputData => object.Equals(inputData.Data, itemStringSelect.SelectItemData.Data));
 
                             if (index >= 0)
                             {
@@ -846,29 +845,25 @@ namespace MelteRex.Droid
                         // never gets 0 or a negative value.
                         int span = animationSpan <= 0 ? 1 : animationSpan;
                         
-                        // The task only posts the loop to the UI thread. The awaits inside yield
-                        // between frames, so the image cycles without blocking the UI thread. The
-                        // loop has no exit condition, so it keeps cycling while the app runs, even
-                        // after the row is recycled.
-                        var changeImageTask = new Task(() =>
+                        // The loop runs on the UI thread while the image view is attached. The
+                        // awaits inside yield between frames, so the image cycles without
+                        // blocking the UI thread. It ends on detach and starts again on reattach.
+                        int generation = 0;
+
+                        imageView.ViewDetachedFromWindow += (sender, args) => generation++;
+                        imageView.ViewAttachedToWindow += async (sender, args) =>
                         {
-                            if (Activity != null)
+                            int current = ++generation;
+
+                            while (current == generation)
                             {
-                                Activity.RunOnUiThread(async() =>
+                                for (int i = 0; i < iconList.Count && current == generation; i++)
                                 {
-                                    while (true)
-                                    {
-                                        for (int i = 0; i < iconList.Count; i++)
-                                        {
-                                            imageView.SetImageDrawable(iconList[i]);
-                                            await Task.Delay(span);
-                                        }
-                                    }
-                                });
+                                    imageView.SetImageDrawable(iconList[i]);
+                                    await Task.Delay(span);
+                                }
                             }
-                        });
-                        
-                        changeImageTask.Start();
+                        };
                     }
                 }
 

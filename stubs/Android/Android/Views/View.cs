@@ -232,6 +232,23 @@ namespace Android.Views
             Bottom += offset;
         }
 
+        /// <summary>Offsets from the laid-out position; kept, not drawn.</summary>
+        public float TranslationX { get; set; }
+
+        public float TranslationY { get; set; }
+
+        public event EventHandler<ViewAttachedToWindowEventArgs> ViewAttachedToWindow;
+
+        public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
+
+        public class ViewAttachedToWindowEventArgs : EventArgs
+        {
+        }
+
+        public class ViewDetachedFromWindowEventArgs : EventArgs
+        {
+        }
+
         public void ScrollTo(int x, int y)
         {
         }
@@ -316,6 +333,7 @@ namespace Android.Views
                 m_Observer = null;
             }
             OnAttachedToWindow();
+            ViewAttachedToWindow?.Invoke(this, new ViewAttachedToWindowEventArgs());
             if (window.HasFocus)
             {
                 OnWindowFocusChanged(true);
@@ -331,6 +349,7 @@ namespace Android.Views
         internal virtual void DispatchDetachedFromWindow()
         {
             OnDetachedFromWindow();
+            ViewDetachedFromWindow?.Invoke(this, new ViewDetachedFromWindowEventArgs());
             AttachedWindow = null;
         }
 
