@@ -374,10 +374,15 @@ namespace MelteRex.Droid
                 m_Dialog.Show();
 
                 Button buttonOK = m_Dialog.GetButton((int)DialogButtonType.Positive);
+                Button buttonCancel = m_Dialog.GetButton((int)DialogButtonType.Negative);
 
-                // This dialog has no extra Cancel handler, so cancelling only closes it and
-                // ButtonCancelClick is never raised.
+                // Cancel raises ButtonCancelClick before dismissing, as in the plain dialog.
                 buttonOK.Click += (object sender, EventArgs args) => OnButtonOKClick(editView);
+                buttonCancel.Click += (object sender, EventArgs args) =>
+                {
+                    ButtonCancelClick?.Invoke(this, EventArgs.Empty);
+                    m_Dialog.Dismiss();
+                };
 
                 editView.EditorAction += (object sender, TextView.EditorActionEventArgs e) =>
                 {
@@ -395,9 +400,9 @@ namespace MelteRex.Droid
 
                 editView.KeyPress += (object sender, View.KeyEventArgs e) =>
                 {
-                    // Unlike the plain dialog, this checks no key action, so both the down and up
-                    // of Enter can run the OK path.
-                    if (e.KeyCode == Keycode.Enter)
+                    // Only the key-down of Enter counts, so a single press is not handled twice by
+                    // its down and up events.
+                    if ((e.Event.Action == KeyEventActions.Down) && (e.KeyCode == Keycode.Enter))
                     {
                         OnButtonOKClick(editView);
 
