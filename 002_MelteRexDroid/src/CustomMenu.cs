@@ -61,9 +61,12 @@ namespace MelteRex.Droid
                 {
                     listSelectItemData = new List<SelectItemData>();
                 }
-                // The kept list is replaced instead of extended, so lookups see only the latest
-                // items, while the menu itself still keeps the items added earlier.
-                listSelectItemData.Clear();
+                // The kept list is reset only when the menu holds no items, so lookups cover every
+                // item the menu still keeps.
+                if (iMenu.Size() == 0)
+                {
+                    listSelectItemData.Clear();
+                }
                 listSelectItemData.AddRange(list);
 
                 for (int i = 0; i < list.Count; i++)

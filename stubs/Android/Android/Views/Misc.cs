@@ -18,6 +18,10 @@ namespace Android.Views
         IMenuItem Add(int groupId, int itemId, int order, string title);
 
         void Clear();
+
+        IMenuItem GetItem(int index);
+
+        int Size();
     }
 
     /// <summary>A menu item; the host reads its title.</summary>
@@ -60,6 +64,16 @@ namespace Android.Views
         public void Clear()
         {
             m_Items.Clear();
+        }
+
+        public IMenuItem GetItem(int index)
+        {
+            return m_Items[index];
+        }
+
+        public int Size()
+        {
+            return m_Items.Count;
         }
 
         public IReadOnlyList<MenuItem> Items
