@@ -79,12 +79,12 @@ namespace MelteRex.Droid
                         count++;
                     }
                 }
-                // Runs directly only when the list has exactly one item and it is valid; with one
-                // valid item among several, nothing is shown.
-                if (count == 1 && ListSelectItemData.Count == 1)
+                // Runs directly when exactly one valid item was added to the menu.
+                if (count == 1)
                 {
                     // メニュー要素が一つしかない場合はボタンクリックにする。
-                    ListSelectItemData[0].Click(ListSelectItemData[0], EventArgs.Empty);
+                    var single = ListSelectItemData[popup.Menu.GetItem(0).ItemId];
+                    single.Click(single, EventArgs.Empty);
                     return;
                 }
                 if(count > 1)// メニュー要素が２つ以上の場合
