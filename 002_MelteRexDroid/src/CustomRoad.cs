@@ -252,15 +252,19 @@ public override Boolean DispatchKeyEvent(KeyEvent e)
     try
     {
         // Back on the vertical list of a road job recalculates centreline elevations under a
-        // progress dialog before the fragment closes. Only a key-down Back is handled, so the
-        // matching key-up does not start the calculation a second time.
-        if (e.Action == KeyEventActions.Down && e.KeyCode == Keycode.Back && 
+        // progress dialog before the fragment closes. Only a key-down Back starts it, so the
+        // matching key-up does not start the calculation a second time; neither goes to base.
+        if (e.KeyCode == Keycode.Back && 
             this.CurrentFragment.GetType() == typeof(RoadPlanVerticalListFragment) &&
             GlobalData.DataCenter.JobInfo.JobType == JobType.Road)
         {
-            this.CurrentFragment.Progress = new CustomProgressDialog(this);
-            this.CurrentFragment.Progress.Message = AppResources.CommonMessage_ProgressDoing;
-            this.CurrentFragment.Progress.Show(DoVerticalCalc);
+            if (e.Action == KeyEventActions.Down)
+            {
+                this.CurrentFragment.Progress = new CustomProgressDialog(this);
+                this.CurrentFragment.Progress.Message = AppResources.CommonMessage_ProgressDoing;
+                this.CurrentFragment.Progress.Show(DoVerticalCalc);
+            }
+            return true;
         }
     }
     catch (Exception exception)
@@ -268,8 +272,8 @@ public override Boolean DispatchKeyEvent(KeyEvent e)
         MesBox.ShowUnexpected(exception);
     }
 
-    // The base dispatch always runs, even when the calculation was started above. The fragment is
-    // closed only from DoVerticalCalc, once the edit check passes.
+    // The base dispatch runs for every other key event. The fragment is closed only from
+    // DoVerticalCalc, once the edit check passes.
     return base.DispatchKeyEvent(e);
 }
 
@@ -976,8 +980,8 @@ private async void ItemMenuClick_Delete(object sender, EventArgs e)
 }
 
 /// <summary>
-/// This runs as the work of the progress dialog. The dialog is dismissed only after a delete that
-/// succeeds. If the delete fails or throws, nothing here closes it.
+/// This runs as the work of the progress dialog. The dialog is dismissed in finally, whether the
+/// delete succeeds, fails or throws.
 /// </summary>
 private void DoWork()
 {
@@ -989,12 +993,15 @@ private void DoWork()
         {
             instance.OnInitialzeView();
             ReinitializeControls(this.Instance);
-            this.Progress.Dismiss();
         }
     }
     catch (Exception exception)
     {
         MesBox.ShowUnexpected(exception);
+    }
+    finally
+    {
+        this.Progress.Dismiss();
     }
 }
 
