@@ -86,10 +86,13 @@ namespace MelteRex.Droid
             {
                 base.OnPause();
                 GNSSControl gNSSControl = GlobalData.GNSSControl;
-                // Positioning is stopped on every pause even if it never started, and this assumes
-                // GNSSControl is not null here.
-                gNSSControl.StopPositioning();
-                gNSSControl.PositionChanged -= new EventHandler(this.gnssControl_PositionChanged);
+                // Positioning is stopped on every pause even if it never started, whenever a
+                // GNSSControl is set.
+                if (gNSSControl != null)
+                {
+                    gNSSControl.StopPositioning();
+                    gNSSControl.PositionChanged -= new EventHandler(this.gnssControl_PositionChanged);
+                }
             }
             catch (Exception e)
             {
