@@ -57,13 +57,13 @@ namespace MelteRex.Droid
 
         /// <summary>
         /// SetEvent here is paired with UnSetEvent in OnPause, so instrument events are handled
-        /// only while the fragment is between start and pause.
+        /// only while the fragment is between resume and pause.
         /// </summary>
-        public override void OnStart()
+        public override void OnResume()
         {
             try
             {
-                base.OnStart();
+                base.OnResume();
 
                 HardwareControlMoterView view = Instance as HardwareControlMoterView;
                 if (view != null)
@@ -296,11 +296,11 @@ namespace MelteRex.Droid
             return new HardwareControlMoterBellerioView(GlobalData.TSControl);
         }
 
-        public override void OnStart()
+        public override void OnResume()
         {
             try
             {
-                base.OnStart();
+                base.OnResume();
 
                 HardwareControlMoterBellerioView view = Instance as HardwareControlMoterBellerioView;
                 if (view != null)
