@@ -28,17 +28,17 @@ namespace MelteRex.Droid
         }
 
         /// <summary>
-        /// Android Fragment OnStart
+        /// Android Fragment OnResume
         /// </summary>
         /// <remarks></remarks>
-        public override void OnStart()
+        public override void OnResume()
         {
-            base.OnStart();
+            base.OnResume();
 
             var view = Instance as HardwareControlGNSSView;
             if (view != null)
             {
-                // Events are hooked in OnStart and released in OnPause, so a menu that is not
+                // Events are hooked in OnResume and released in OnPause, so a menu that is not
                 // showing gets no IMU change callbacks.
                 view.SetEvent();
                 view.IMUSelectChanged += OnIMUSelectChanged;       // IMU設定変更時
@@ -145,6 +145,8 @@ namespace MelteRex.Droid
         /// </summary>
         private async void IMUSelectChangeMain()
         {
+            try
+            {
             var view = Instance as HardwareControlGNSSView;
             if (view != null)
             {
@@ -165,9 +167,16 @@ namespace MelteRex.Droid
                     await this.GlobalData.GNSSControl.SetStreamingImuData(false); //汎用受渡データ出力停止
                 }
             }
-
-            // Also runs when the view is gone, so the dialog is always closed.
-            Progress.Dismiss();
+            }
+            catch (Exception ex)
+            {
+                MesBox.ShowUnexpected(ex);
+            }
+            finally
+            {
+                // Also runs when the view is gone, so the dialog is always closed.
+                Progress.Dismiss();
+            }
         }
     }
 }
