@@ -130,7 +130,7 @@ namespace MelteRex.Droid
             OnCheckConnectedGNSS = null; OnCheckConnectedGNSS = checkConnectedGNSS;
             OnStartFragmentEx = null; OnStartFragmentEx = startFragmentEx;
 
-            return await DoWorkGNSSMain(type, mode, coordNo, true);
+            return await DoWorkGNSSMain(type, mode, coordNo, comCheck);
         }
 
         /// <summary>
