@@ -307,8 +307,7 @@ namespace MelteRex.Droid
                 AddView(stakeoutView);
 
                 StakeoutData = input;
-                // The observer offset starts at zero because compass_Changed moves the observer by
-                // the difference from the last applied offset.
+                // The observer offset starts at zero with the new stakeout view.
                 StakeoutData.StakeoutGNSS.GraphicOffset = new Point(0, 0);
             }
         }
@@ -610,14 +609,12 @@ namespace MelteRex.Droid
                             // compass image exists.
                             if (stakeData.CalcGraphicOffset(rotationValue, h, ref offset))
                             {
-                                // First undoes the previous offset, then applies the new one. X
-                                // and Y are swapped on purpose: X moves the view vertically and Y
-                                // moves it horizontally.
-                                ImageViewNaviCenterObserver.OffsetLeftAndRight(stakeData.GraphicOffset.Y);
-                                ImageViewNaviCenterObserver.OffsetLeftAndRight(-offset.Y);
+                                // Applies the new offset as a translation from the laid-out
+                                // position. X and Y are swapped on purpose: X moves the view
+                                // vertically and Y moves it horizontally.
+                                ImageViewNaviCenterObserver.TranslationX = -offset.Y;
 
-                                ImageViewNaviCenterObserver.OffsetTopAndBottom(-stakeData.GraphicOffset.X);
-                                ImageViewNaviCenterObserver.OffsetTopAndBottom(offset.X);
+                                ImageViewNaviCenterObserver.TranslationY = offset.X;
                                 stakeData.GraphicOffset = offset;
                             }
                         }
