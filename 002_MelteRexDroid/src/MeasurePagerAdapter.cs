@@ -197,8 +197,8 @@ namespace MelteRex.Droid
         public void AddRange(List<BaseMeasurePage> list)
         {
             // Clears the old list object in place. If the caller passes that same list back, it
-            // becomes empty.
-            if (this.PageDataList != null)
+            // is kept as it is.
+            if (this.PageDataList != null && !object.ReferenceEquals(this.PageDataList, list))
                 this.PageDataList.Clear();
             this.PageDataList = list;
         }
