@@ -538,7 +538,20 @@ namespace MelteRex.Droid
             }
             catch (Exception ex)
             {
+                if (Progress != null && Progress.IsShowing)
+                {
+                    Progress.Dismiss();
+                    Progress = null;
+                }
                 MesBox.ShowUnexpected(ex);
+                if (Activity != null)
+                {
+                    Activity.RunOnUiThread(new Action(() =>
+                        {
+                            EnabledButtonOK = true;
+                        }
+                    ));
+                }
             }
         }
 
