@@ -1397,7 +1397,11 @@ namespace MelteRex.Droid
                         // Stopping first makes each countdown play only one sound. The sound
                         // reflects the lock state at the moment of the tick, not at the moment of
                         // the change that started it.
+                        if (timer_TargetLock == null)
+                            return;
                         timer_TargetLock.Enabled = false;
+                        if (TSControl == null)
+                            return;
                         if (TSControl.IsLockedOnPrismTarget())
                             Sound.Play(Sound.CommonSound.TSC2_AutoLockON);
                         else
