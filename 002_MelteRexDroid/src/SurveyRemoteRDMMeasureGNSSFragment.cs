@@ -49,10 +49,9 @@ namespace MelteRex.Droid
             try
             {
                 base.OnPositionChanged(gnssRawData);
-                // The cast is to SurveyRemoteRDMMeasureView while the instance is created as
-                // SurveyRemoteRDMMeasureGNSSView, so the top view is refreshed here only when that
-                // cast succeeds.
-                SurveyRemoteRDMMeasureView view = Instance as SurveyRemoteRDMMeasureView;
+                // The instance is created as SurveyRemoteRDMMeasureGNSSView, so the top view is
+                // refreshed here with the new position.
+                SurveyRemoteRDMMeasureGNSSView view = Instance as SurveyRemoteRDMMeasureGNSSView;
                 if (view != null)
                 {
                     ReinitializeTopView(view);
