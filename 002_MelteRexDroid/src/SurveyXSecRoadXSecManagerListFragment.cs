@@ -66,9 +66,12 @@ namespace MelteRex.Droid
             {
                 var view = Instance as DataEditXSecRoadXSecManagerListView;
 
-                // A negative index skips loading, and the previous view.XSection is then used
-                // below.
+                // A negative index means no section is selected, so nothing is loaded or opened.
                 int index = data.Index;
+                if (index < 0)
+                {
+                    return;
+                }
 
                 if (view != null && index >= 0)
                 {
