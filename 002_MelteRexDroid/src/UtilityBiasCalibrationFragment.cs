@@ -66,7 +66,7 @@ namespace MelteRex.Droid
         {
             try
             {
-                // When no receiver control is present, GNSSControl stays null; the OK, Cancel and
+                // When no receiver control is present, GNSSControl stays null; the Cancel and
                 // reset paths dereference it without a check.
                 if (GlobalData.GNSSControl != null)
                 {
@@ -106,16 +106,18 @@ namespace MelteRex.Droid
             try
             {
                 base.OnStart();
-                // Views are looked up and handlers attached on every start, so a stop and restart
-                // adds another Click handler to the same buttons.
+                // Views are looked up and handlers attached on every start; each handler is
+                // removed first so a stop and restart leaves a single Click handler.
                 this.m_Image = this.m_View.FindViewById<ImageView>(Resource.Id.imageView1);
                 this.m_TextX = this.m_View.FindViewById<TextView>(Resource.Id.textViewItemValue1);
                 this.m_TextY = this.m_View.FindViewById<TextView>(Resource.Id.textViewItemValue2);
                 this.m_ButtonOK = this.m_View.FindViewById<Button>(Resource.Id.buttonOK);
+                this.m_ButtonOK.Click -= OnButtonOK;
                 this.m_ButtonOK.Click += OnButtonOK;
                 this.m_ButtonCancel = this.m_View.FindViewById<Button>(Resource.Id.buttonCancel);
                 // Cancel stays disabled until the receiver has reported the start of calibration.
                 this.m_ButtonCancel.Enabled = false;
+                this.m_ButtonCancel.Click -= OnButtonCancel;
                 this.m_ButtonCancel.Click += OnButtonCancel;
                 this.m_ProgressBar = this.m_View.FindViewById<ProgressBar>(Resource.Id.progressBar1);
                 this.m_ProgressBar.Max = 100;
@@ -261,6 +263,10 @@ namespace MelteRex.Droid
         /// <param name="e">イベントデータ</param>
         private async void OnButtonOK(object sender, EventArgs e)
         {
+            if (this.GNSSControl == null)
+            {
+                return;
+            }
             // Disabled first so a second tap cannot start another run while this one is pending.
             this.m_ButtonOK.Enabled = false;
             if (this.GNSSControl.ConnectionState == TSControl.TConnectionState.Connect)
