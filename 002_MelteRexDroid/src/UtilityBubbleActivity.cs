@@ -218,6 +218,7 @@ namespace MelteRex.Droid
             m_SwitchCorrption = m_View.FindViewById<Switch>(Resource.Id.switchTilt);
             // Subscribed before Checked is set below, so the initial state also runs
             // OnCheckedChange.
+            m_SwitchCorrption.CheckedChange -= OnCheckedChange;
             m_SwitchCorrption.CheckedChange += OnCheckedChange;
 
             //補正大正の取得
@@ -241,6 +242,7 @@ namespace MelteRex.Droid
 
             //OKボタンの取得
             m_ButtonOK = m_View.FindViewById<Button>(Resource.Id.buttonOk);
+            m_ButtonOK.Click -= OnButtonOK;
             m_ButtonOK.Click += OnButtonOK;
 
             //レイアウト確定後に、Global座標を計算する
@@ -271,6 +273,7 @@ namespace MelteRex.Droid
 
             if (TSControl != null)
             {
+                TSControl.TiltChanged -= sensorData_TiltChanged;
                 TSControl.TiltChanged += sensorData_TiltChanged;
 
                 //現場復元からの場合チェック
