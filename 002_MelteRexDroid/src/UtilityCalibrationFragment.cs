@@ -59,6 +59,11 @@ namespace MelteRex.Droid {
         /// </summary>
         private bool m_IsWaitForConfirm = false;    // オペレーターの確認ボタン押し待ち
 
+        /// <summary>
+        /// Set by the Failed state or on destroy; OnButtonOK stops waiting for Confirm once it is set.
+        /// </summary>
+        private bool m_IsCalibrationEnded = false;
+
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) {
             try {
 
@@ -110,6 +115,7 @@ namespace MelteRex.Droid {
                 // OK stays disabled until the first tilt sample arrives while connected, so
                 // calibration cannot start without live data.
                 m_ButtonOK.Enabled = false;
+                this.m_ButtonOK.Click -= OnButtonOK;
                 this.m_ButtonOK.Click += OnButtonOK;
 
                 this.m_ButtonSetting = this.m_View.FindViewById<Button>(Resource.Id.buttonSetting);
@@ -266,6 +272,10 @@ namespace MelteRex.Droid {
         }
 
         public override void OnDestroy() {
+            if (GNSSControl != null) {
+                GNSSControl.TiltSensorCalibrationStateChanged -= CalibrationStateChanged;
+            }
+            m_IsCalibrationEnded = true;
 
             // The view wrappers are disposed and nulled so the managed side drops its references
             // before the fragment is destroyed.
@@ -353,6 +363,7 @@ namespace MelteRex.Droid {
             m_ButtonSetting.Enabled = false;
 
             m_IsWaitForConfirm = false;
+            m_IsCalibrationEnded = false;
 
             if (GNSSControl.ConnectionState == TSControl.TConnectionState.Connect) {
                 GNSSControl.StartTiltSensorCalibration();
@@ -362,12 +373,16 @@ namespace MelteRex.Droid {
             }
             else return;
 
-            // Waits in 200 ms steps for the Confirm state; if the receiver never sends it, the
-            // loop never ends.
-            while (!m_IsWaitForConfirm) {
+            // Waits in 200 ms steps for the Confirm state; it stops early on Failed, on destroy,
+            // or when the connection drops.
+            while (!m_IsWaitForConfirm && !m_IsCalibrationEnded && GNSSControl.ConnectionState == TSControl.TConnectionState.Connect) {
                 await Task.Run(() => {
                     System.Threading.Thread.Sleep(200);
                 });
+            }
+            if (!m_IsWaitForConfirm) {
+                GNSSControl.TiltSensorCalibrationStateChanged -= CalibrationStateChanged;
+                return;
             }
 
             // One dialog is reused across attempts; its cancel callback asks the receiver to
@@ -402,9 +417,9 @@ namespace MelteRex.Droid {
                     break;
                 }
                 case CalibrationState.Failed: {
-                    // Progress is dereferenced here; if Failed arrives before the dialog is built,
-                    // this throws.
-                    if (Progress.IsShowing) {
+                    // Failed can arrive before the dialog is built, so Progress may still be null.
+                    m_IsCalibrationEnded = true;
+                    if (Progress != null && Progress.IsShowing) {
                         Progress.Dismiss();
                     }
                     // Only Failed re-enables the buttons; after Completed they stay disabled.
