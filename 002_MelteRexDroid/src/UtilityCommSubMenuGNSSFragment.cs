@@ -117,6 +117,8 @@ namespace MelteRex.Droid
         /// </summary>
         private async void MockConnect()
         {
+            try
+            {
             //------------------
             // 切断
             //------------------
@@ -154,6 +156,13 @@ namespace MelteRex.Droid
             else
             {
                 MesBox.ShowToast(AppResources.CommunicationsMsg_ConnectFail);
+            }
+            }
+            catch (Exception ex)
+            {
+                // プログレスを終了する
+                Progress.Dismiss();
+                MesBox.ShowUnexpected(ex);
             }
         }
 
