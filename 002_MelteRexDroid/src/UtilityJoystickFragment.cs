@@ -104,6 +104,7 @@ namespace MelteRex.Droid
         private TSControl.TMeasureAngleData InitAngleData { get; set; }
         /// <summary>ロック機能のON/OFFステータスを退避する（機能終了時に　退避した値を参照にタスク機無効を戻す)</summary>
         private bool m_enableAutoFocus = false;
+        private bool m_IsAutoFocusSaved = false;
 
         /// <summary>
         /// Guards InitAngleData so the starting angles are captured once, on the first start with a
@@ -154,13 +155,15 @@ namespace MelteRex.Droid
             m_ImageJoystick.ViewTreeObserver.GlobalLayout += OnLayout;
 
             m_Buttonback = m_View.FindViewById<Button>(Resource.Id.quitButton);
-            m_Buttonback.Click += (sender, e) => { FinishFragment(); };
+            m_Buttonback.Click -= OnBackClick;
+            m_Buttonback.Click += OnBackClick;
 
             m_TextHA = m_View.FindViewById<TextView>(Resource.Id.poseHA);
             m_TextVA = m_View.FindViewById<TextView>(Resource.Id.poseVA);
             if (TSControl != null)
             {
                 TSControl.AngleUpdateEnabled = true;
+                TSControl.AngleChanged -= tsControl_AngleChanged;
                 TSControl.AngleChanged += tsControl_AngleChanged;
 
                 var station = GlobalData.DataCenter.CurrentStation;
@@ -186,9 +189,18 @@ namespace MelteRex.Droid
 
                 // Auto-focus state is saved and turned off while the joystick is in use; OnDestroy
                 // restores the saved value.
-                m_enableAutoFocus = TSControl.AutoFocusEnable;
+                if (!m_IsAutoFocusSaved)
+                {
+                    m_enableAutoFocus = TSControl.AutoFocusEnable;
+                    m_IsAutoFocusSaved = true;
+                }
                 TSControl.AutoFocusEnable = false;
             }
+        }
+
+        private void OnBackClick(object sender, EventArgs e)
+        {
+            FinishFragment();
         }
 
         private void OnLayout(object sender, EventArgs e)
