@@ -203,7 +203,7 @@ namespace MelteRex.Droid
 
             // Init returns false on every failure and shows its own message on the UI thread. The
             // caller only re-enables the button.
-            if (m_Compass == null) { return false; }
+            if (m_Compass == null || GlobalData.TSControl == null) { return false; }
 
             // オートロックが有効か
             if (!GlobalData.TSControl.IsAutoLockMode())
@@ -328,6 +328,9 @@ namespace MelteRex.Droid
             }
 
             // 取得したデータの最大値と最小値の差が３未満であれば
+            // The heading wraps at ±180 (south); samples on both sides are moved onto one side first.
+            double min = sampleList.Min();
+            if (sampleList.Max() - min > 180) { sampleList = sampleList.Select(v => v < min + 180 ? v + 360 : v).ToList(); }
             return Math.Abs(sampleList.Max() - sampleList.Min()) < MAXORENTATIONDIFF;
         }
 
@@ -416,9 +419,11 @@ namespace MelteRex.Droid
                     Progress = new CustomProgressDialog(Activity, string.Empty, cancelEvent);
                     Progress.Message = AppResources.CommonMessage_ProgressSearching;
                     Progress.Show(DoSearch);
+                    return true;
                 }
 
             }
+            SetOKButton();
             return true;
         }
 
