@@ -80,15 +80,20 @@ namespace MelteRex.Droid
 				{
 					EnabledButtonOK = false;
 					EnabledButtonLeft = false;
-					// Back and both buttons are locked while the rotation runs. An exception skips
-					// the restore below.
+					// Back and both buttons are locked while the rotation runs. They are restored
+					// below even when the rotation throws.
 					BackKeyMode = BackKeyType.None;
 
-					await instance.Rotate();
-
-					BackKeyMode = BackKeyType.Back;
-					EnabledButtonOK = true;
-					EnabledButtonLeft = true;
+					try
+					{
+						await instance.Rotate();
+					}
+					finally
+					{
+						BackKeyMode = BackKeyType.Back;
+						EnabledButtonOK = true;
+						EnabledButtonLeft = true;
+					}
 				}
 			}
 			catch (Exception e1)
@@ -163,9 +168,12 @@ public class UtilityRotateCoordinateFragment : BaseReferencePositionFragment
                                         if (await JobRoadCheck()) {
                                             EnabledButtonOK = false;
 
-                                            await instance.Rotate();
-
-                                            EnabledButtonOK = true;
+                                            try {
+                                                await instance.Rotate();
+                                            }
+                                            finally {
+                                                EnabledButtonOK = true;
+                                            }
                                         }
       }
     }
