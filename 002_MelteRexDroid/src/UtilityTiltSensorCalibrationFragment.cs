@@ -102,10 +102,12 @@ namespace MelteRex.Droid {
 
                 this.m_ButtonOK = this.m_View.FindViewById<Button>(Resource.Id.buttonOK);
                 m_ButtonOK.Enabled = false;
+                this.m_ButtonOK.Click -= OnButtonOK;
                 this.m_ButtonOK.Click += OnButtonOK;
 
                 this.m_ButtonCancel = this.m_View.FindViewById<Button>(Resource.Id.buttonCancel);
                 m_ButtonCancel.Enabled = false;
+                this.m_ButtonCancel.Click -= OnButtonCancel;
                 this.m_ButtonCancel.Click += OnButtonCancel;
 
                 this.m_ProgressBar = this.m_View.FindViewById<ProgressBar>(Resource.Id.progressBar);
@@ -428,7 +430,9 @@ namespace MelteRex.Droid {
 
             // Removing a handler that is not attached does nothing, so this is safe to call while
             // idle.
-            GNSSControl.TiltSensorCalibrationStateChanged -= CalibrationStateChanged;
+            if (GNSSControl != null) {
+                GNSSControl.TiltSensorCalibrationStateChanged -= CalibrationStateChanged;
+            }
 
             BackKeyMode = BackKeyType.Back;
         }
