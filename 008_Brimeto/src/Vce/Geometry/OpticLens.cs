@@ -376,9 +376,9 @@ namespace Brimeto.Vce.Geometry
             dd2 = factor * dv2;
 
             double[,] s1;
-            // The rows hold the derivatives with respect to X and Y respectively.
-            s1 = new double[,] { { dd1.X, dd1.Y },
-                { dd2.X, dd2.Y } };
+            // The columns hold the derivatives with respect to X and Y respectively.
+            s1 = new double[,] { { dd1.X, dd2.X },
+                { dd1.Y, dd2.Y } };
 
 
             double det;
@@ -438,6 +438,10 @@ namespace Brimeto.Vce.Geometry
             {
                 return false;
             }
+            if (this.m_angularMag != v.m_angularMag)
+            {
+                return false;
+            }
             return true;
         }
         /// <summary>
@@ -446,7 +450,7 @@ namespace Brimeto.Vce.Geometry
         /// <returns>The hash value for the <see cref="OpticLens"/>.</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode() + this.m_angularMag.GetHashCode() + this.m_zdecenter.GetHashCode() + this.m_distortion.GetHashCode() + this.m_type.GetHashCode();
+            return unchecked(this.m_angularMag.GetHashCode() + this.m_zdecenter.GetHashCode() + this.m_distortion.Aggregate(17, (h, d) => h * 31 + d.GetHashCode()) + this.m_type.GetHashCode());
         }
         #endregion
     }
