@@ -46,7 +46,7 @@ namespace Brimeto.Vce.Geometry
 
         public override int GetHashCode()
         {
-            return base.GetHashCode() + this.f.GetHashCode() + this.g.GetHashCode() + this.h.GetHashCode() + this.triVector.GetHashCode() ;
+            return this.f.GetHashCode() + this.g.GetHashCode() + this.h.GetHashCode() + this.triVector.GetHashCode() ;
         }
 
         /// <summary>
