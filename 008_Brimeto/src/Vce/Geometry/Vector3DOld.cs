@@ -220,6 +220,11 @@ namespace Brimeto.Vce.Geometry
                 { 
                     return BiVector3D.Zero;
                 }
+                // Opposite directions: any axis perpendicular to n gives the rotation of PI.
+                var basis = (Math.Abs(n.f) <= Math.Abs(n.g) && Math.Abs(n.f) <= Math.Abs(n.h))
+                    ? new Vector3D(1.0, 0.0, 0.0)
+                    : (Math.Abs(n.g) <= Math.Abs(n.h) ? new Vector3D(0.0, 1.0, 0.0) : new Vector3D(0.0, 0.0, 1.0));
+                crossProduct = n ^ basis;
             }
 
             // Atan2 stays accurate near 0 and PI, where Acos of the dot product loses precision.
