@@ -101,7 +101,8 @@ public partial class IScanDataListenerProxy : global::System.IDisposable {
             // The callback runs under the registry lock, so disposing on another thread waits
             // until the handler returns.
             gch = _swigDirectorManager[intPtr];
-            ((IScanDataListenerProxy)gch.Target).onScanDataUpdate(new ScanDataUpdateProxy(scanDataUpdate, false));
+            IScanDataListenerProxy target = gch.Target as IScanDataListenerProxy;
+            if (target != null) target.onScanDataUpdate(new ScanDataUpdateProxy(scanDataUpdate, false));
         }
   }
     
