@@ -40,6 +40,9 @@ public class IScanStateListenerProxy : IDisposable {
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
+      if (newGCHandle.IsAllocated) {
+        newGCHandle.Free();
+      }
       GC.SuppressFinalize(this);
     }
   }
