@@ -132,7 +132,7 @@ namespace BuildInfo {
         
         /// <summary>
         /// Picks the wrapper class from the type the native object reports. Types with no case
-        /// here, such as PresetSpatials, throw even though ResolutionTypeMap maps them.
+        /// here throw.
         /// </summary>
         private IScanResolution CreateResolutionBridge(IScanResolutionProxy scanResolution) {
             switch (scanResolution.getResolutionType()) {
@@ -146,6 +146,8 @@ namespace BuildInfo {
                 return new SpeedResolutionBridge(scanResolution);
             case ResolutionTypeProxy.ResolutionType_PresetSpeed:
                 return new PresetScanResolution(scanResolution);
+            case ResolutionTypeProxy.ResolutionType_PresetSpatials:
+                return new SpatialPresetScanResolution(scanResolution);
             case ResolutionTypeProxy.ResolutionType_TimeBased:
                 return new TimeBasedResolutionBridge(scanResolution);
             default:

@@ -64,7 +64,7 @@ namespace BuildInfo {
 		/// Two-way table between app and driver preset kinds; each kind may appear only once on
 		/// each side, or the reverse lookup is ambiguous.
 		/// </summary>
-		private class PresetTypeMap : Brimeto.Ssi.DriverCommon.MappingTable<PresetTypeMap, Brimeto.Ssi.Interfaces.Scanner.PresetType, PresetTypeProxy> {
+		internal class PresetTypeMap : Brimeto.Ssi.DriverCommon.MappingTable<PresetTypeMap, Brimeto.Ssi.Interfaces.Scanner.PresetType, PresetTypeProxy> {
 			protected override void Fill()
 			{
 				Add(Brimeto.Ssi.Interfaces.Scanner.PresetType.Coarse, PresetTypeProxy.PresetType_Coarse);
@@ -145,6 +145,52 @@ namespace BuildInfo {
 				Add(Brimeto.Ssi.Interfaces.Scanner.PresetType.Standard, PresetTypeProxy.PresetType_Standard);
 				Add(Brimeto.Ssi.Interfaces.Scanner.PresetType.SuperFine, PresetTypeProxy.PresetType_SuperFine);
 			}
+		}
+	}
+}
+namespace BuildInfo {
+	/// <summary>
+	/// A preset resolution over spatial intervals; it reports PresetSpatials and shares the preset
+	/// kinds of the plain preset resolution.
+	/// </summary>
+	internal class SpatialPresetScanResolution : SpatialResolutionBridge, Brimeto.Ssi.Interfaces.Scanner.IResolutionPreset, Brimeto.Ssi.Interfaces.Scanner.IScanResolution {
+		private int subLevel;
+
+		public SpatialPresetScanResolution(IScanResolutionProxy proxyObject) : base(proxyObject)
+		{
+		}
+
+		public new Brimeto.Ssi.Interfaces.Scanner.ResolutionType ResolutionType {
+			get { return Brimeto.Ssi.Interfaces.Scanner.ResolutionType.PresetSpatials; }
+		}
+
+		public System.Collections.Generic.IEnumerable<Brimeto.Ssi.Interfaces.Scanner.PresetType> ListSupportedPresetTypes {
+			get {
+				foreach (PresetTypeProxy item in this.ResolutionPresetProxy.listSupportedPresetTypes()) {
+					yield return PresetScanResolution.PresetTypeMap.Map.MapValueToKey(item);
+				}
+			}
+		}
+
+		private IResolutionPresetProxy ResolutionPresetProxy {
+			get { return IScanResolutionProxy.getResolutionPreset(this.ProxyObject); }
+		}
+
+		public Brimeto.Ssi.Interfaces.Scanner.PresetType PresetType {
+			get { return PresetScanResolution.PresetTypeMap.Map.MapValueToKey(this.ResolutionPresetProxy.getPresetType()); }
+			set { this.ResolutionPresetProxy.setPresetType(PresetScanResolution.PresetTypeMap.Map.MapKeyToValue(value)); }
+		}
+
+		/// <summary>
+		/// Only sub-level 0 is offered, as in the other preset resolutions.
+		/// </summary>
+		public System.Collections.Generic.IEnumerable<int> ListSupportedSubLevel {
+			get { return new int[] { 0 }; }
+		}
+
+		public int SubLevel {
+			get { return subLevel; }
+			set { subLevel = value; }
 		}
 	}
 }
