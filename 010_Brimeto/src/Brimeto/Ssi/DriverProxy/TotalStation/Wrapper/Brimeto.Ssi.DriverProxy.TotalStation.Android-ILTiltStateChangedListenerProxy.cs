@@ -35,6 +35,9 @@ public class ITiltStateChangedListenerProxy : IDisposable {
         // one.
         RemoveCallbacks();
       }
+      if (swigGCHandle.IsAllocated) {
+        swigGCHandle.Free();
+      }
       swigCPtr = new HandleRef(null, IntPtr.Zero);
       GC.SuppressFinalize(this);
     }
@@ -71,7 +74,7 @@ public class ITiltStateChangedListenerProxy : IDisposable {
 	  ITiltStateChangedListenerProxy instance = this;
 	  {
 	    // The GC handle keeps this instance reachable from the static map while native code may
-	    // still call back. It is never freed in this class.
+	    // still call back. It is freed in Dispose.
 	    GCHandle gch = GCHandle.Alloc(instance);
 	    instance.swigGCHandle = gch;
 	  }
@@ -111,17 +114,17 @@ public class ITiltStateChangedListenerProxy : IDisposable {
 	      }
 	    }
 	  }
-	  // Matches by name and exact parameter types. The declaring type must be this class or a
-	  // subclass.
-	  return methodInfo != null && typeof(ITiltStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+	  // Matches by name and exact parameter types. The declaring type must be a subclass of this
+	  // class.
+	  return methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(ITiltStateChangedListenerProxy));
   }
 
   private static void SwigDirectorInvokeITiltStateChangedListenerProxy_tiltStateChanged(IntPtr intPtr, IntPtr tiltStateChangedEvent) {
     GCHandle gch = new GCHandle();
     lock(cachedCallbackMethodsDictionary) {
-      // A missing entry throws KeyNotFoundException, for example after RemoveCallbacks or when no
-      // override was found. The callback runs while holding the global lock.
-      gch = cachedCallbackMethodsDictionary[intPtr];
+      // A missing entry is ignored, for example after RemoveCallbacks or when no override was
+      // found. The callback runs while holding the global lock.
+      if (!cachedCallbackMethodsDictionary.TryGetValue(intPtr, out gch)) return;
       ((ITiltStateChangedListenerProxy)gch.Target).tiltStateChanged(new Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.TiltStateChangedEventProxy(tiltStateChangedEvent, false));
     }
   }
