@@ -8,12 +8,14 @@ using Calibration;
 /// </summary>
 public class IAngleAccuracyObservationProxy : ITSObservationProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
+  private bool swigCMemOwnDerived;
 
   /// <summary>
   /// The base class receives the upcast pointer, while this class keeps the original pointer for
   /// its own native calls.
   /// </summary>
   internal IAngleAccuracyObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IAngleAccuracyObservation_SWIGSmartPtrUpcast(cPtr), cMemoryOwn) {
+    swigCMemOwnDerived = cMemoryOwn;
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -27,10 +29,10 @@ public class IAngleAccuracyObservationProxy : ITSObservationProxy {
 
   public override void Dispose() {
     lock(this) {
-      // The derived delete runs first. swigCMemOwn is cleared before base.Dispose runs, so the
-      // base does not see it as owned.
-      if (swigCPtr.Handle != IntPtr.Zero && swigCMemOwn) {
-        swigCMemOwn = false;
+      // The derived delete runs first. It uses its own ownership flag, so the base still
+      // releases its upcast pointer.
+      if (swigCPtr.Handle != IntPtr.Zero && swigCMemOwnDerived) {
+        swigCMemOwnDerived = false;
         NativeBindings.delete_IAngleAccuracyObservation(swigCPtr);
       }
       swigCPtr = new System.Runtime.InteropServices.HandleRef(null, IntPtr.Zero);
