@@ -156,6 +156,9 @@ if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.Exce
 		lock(OnButtonUp_GCHandleCache) {
 			OnButtonUp_GCHandleCache.Remove(swigCPtr.Handle);
 		}
+		if (gch.IsAllocated) {
+			gch.Free();
+		}
 	}
 
 	/// <summary>
