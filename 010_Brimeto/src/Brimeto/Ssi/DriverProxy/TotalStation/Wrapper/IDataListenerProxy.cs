@@ -107,9 +107,9 @@ public class IDataListenerProxy : IDisposable {
         break;
       }
     }
-    // Any matching method declared on this type or a subclass counts, including the base
+    // Only a matching method declared on a subclass counts, not the base
     // declaration itself.
-    bool hasDerivedMethod = methodInfo != null && typeof(IDataListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    bool hasDerivedMethod = methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(IDataListenerProxy));
     return hasDerivedMethod;
   }
 
@@ -120,9 +120,8 @@ public class IDataListenerProxy : IDisposable {
   private static void SwigDirectorOnDataUpdate(IntPtr intPtr, IntPtr dataUpdate) {
     GCHandle thisHandle;
     lock (swigMethodCallDictionary) {
-      // An unregistered pointer throws KeyNotFoundException, and a collected target makes Target
-      // null.
-      thisHandle = swigMethodCallDictionary[intPtr];
+      // An unregistered pointer is ignored, and a collected target makes Target null.
+      if (!swigMethodCallDictionary.TryGetValue(intPtr, out thisHandle)) return;
       ((IDataListenerProxy)thisHandle.Target).onDataUpdate(new DataUpdateProxy(dataUpdate, false));
     }
   }
