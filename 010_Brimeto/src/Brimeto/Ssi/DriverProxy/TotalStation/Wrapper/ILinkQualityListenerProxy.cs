@@ -117,16 +117,16 @@ public class ILinkQualityListenerProxy : IDisposable {
         }
       }
     }
-    // The match must be declared in this class or a subclass, so an unrelated method with the same
-    // name is not taken as an override.
-    return methodInfo != null && typeof(ILinkQualityListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    // The match must be declared in a subclass, so neither the base method nor an unrelated method
+    // with the same name is taken as an override.
+    return methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(ILinkQualityListenerProxy));
   }
 
   private static void SwigDirectorlinkQuality(IntPtr intPtr, IntPtr arg0) {
     GCHandle gcHandle;
     lock(swigGCHandleMap) {
-      // Throws KeyNotFoundException if the pointer was never registered or already released.
-      gcHandle = swigGCHandleMap[intPtr];
+      // Ignores the event if the pointer was never registered or already released.
+      if (!swigGCHandleMap.TryGetValue(intPtr, out gcHandle)) return;
       ((ILinkQualityListenerProxy)gcHandle.Target).linkQuality(new LinkQualityEventProxy(arg0, false));
     }
   }
