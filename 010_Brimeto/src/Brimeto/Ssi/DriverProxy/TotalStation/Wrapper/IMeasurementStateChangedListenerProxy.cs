@@ -88,8 +88,11 @@ public class IMeasurementStateChangedListenerProxy : IDisposable {
 
   private void _Unregister() {   
     lock (DirectorMethods) {
-      // Removes the map entry only; the GCHandle allocated in _Register is not freed here.
+      // Removes the map entry and frees the GCHandle allocated in _Register.
       DirectorMethods.Remove(swigCPtr.Handle);
+    }
+    if (gch.IsAllocated) {
+      gch.Free();
     }
   }
 
