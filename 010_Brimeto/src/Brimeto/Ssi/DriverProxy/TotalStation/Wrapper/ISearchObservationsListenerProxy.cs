@@ -96,6 +96,7 @@ public class ISearchObservationsListenerProxy : IDisposable {
     lock(swigDelegateMapping) {
       swigDelegateMapping.Remove(swigCPtr.Handle);
     }
+    if (swigDelegate0.IsAllocated) swigDelegate0.Free();
   }
 
   /// <summary>
@@ -126,7 +127,7 @@ public class ISearchObservationsListenerProxy : IDisposable {
         }
       }
     }
-    return (methodInfo != null && typeof(ISearchObservationsListenerProxy).IsAssignableFrom(methodInfo.DeclaringType));
+    return (methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(ISearchObservationsListenerProxy)));
   }
 
   /// <summary>
@@ -135,7 +136,9 @@ public class ISearchObservationsListenerProxy : IDisposable {
   private static void SwigDirectorobservationSearch(IntPtr intPtr, IntPtr arg0) {
     ISearchObservationsListenerProxy obj = null;
     lock (swigDelegateMapping) {
-      obj = (ISearchObservationsListenerProxy)swigDelegateMapping[intPtr].Target;
+      GCHandle handle;
+      if (!swigDelegateMapping.TryGetValue(intPtr, out handle)) return;
+      obj = (ISearchObservationsListenerProxy)handle.Target;
       // The event wrapper is built as non-owning, so disposing it leaves the native event alone.
       // The handler runs while the mapping lock is held.
       obj.observationSearch(new SearchObservationsEventProxy(arg0, false));
