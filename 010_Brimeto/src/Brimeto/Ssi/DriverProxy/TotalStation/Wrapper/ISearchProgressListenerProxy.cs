@@ -121,17 +121,17 @@ public class ISearchProgressListenerProxy : IDisposable {
       }
     }
 
-    // A method found by name and exact parameter types counts only if it is declared on this type
-    // or a subclass.
-    return methodInfo != null && typeof(ISearchProgressListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    // A method found by name and exact parameter types counts only if it is declared on a
+    // subclass.
+    return methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(ISearchProgressListenerProxy));
   }
 
   private static void SwigDirectorsearchProgressChanged(IntPtr intPtr, IntPtr arg0) {
     GCHandle swigGCHandle;
     lock(swigDelegates) {
-      // Throws KeyNotFoundException if native code calls back for a listener that was never
-      // registered or was already disposed.
-      swigGCHandle = swigDelegates[intPtr];
+      // Ignores a native call back for a listener that was never registered or was already
+      // disposed.
+      if (!swigDelegates.TryGetValue(intPtr, out swigGCHandle)) return;
       ((ISearchProgressListenerProxy)swigGCHandle.Target).searchProgressChanged(new SearchProgressEventProxy(arg0, false));
     }
   }
