@@ -120,17 +120,16 @@ public class ISearchStateChangedListenerProxy : IDisposable {
       }
     }
 
-    // Match by name and exact parameter types, then require a declaring type on this class or
-    // below.
-    return methodInfo != null && typeof(ISearchStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    // Match by name and exact parameter types, then require a declaring type strictly below this
+    // class.
+    return methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(ISearchStateChangedListenerProxy));
   }
 
   private static void SwigDirectorsearchStateChanged(IntPtr intPtr, IntPtr arg0) {
     GCHandle swigGCHandle;
     lock(swigDelegates) {
-      // Throws KeyNotFoundException if native code calls back for an unregistered or disposed
-      // listener.
-      swigGCHandle = swigDelegates[intPtr];
+      // Ignores a native call back for an unregistered or disposed listener.
+      if (!swigDelegates.TryGetValue(intPtr, out swigGCHandle)) return;
       ((ISearchStateChangedListenerProxy)swigGCHandle.Target).searchStateChanged(new SearchStateChangedEventProxy(arg0, false));
     }
   }
