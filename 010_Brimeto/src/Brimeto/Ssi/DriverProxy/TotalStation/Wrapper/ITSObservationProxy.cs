@@ -81,9 +81,9 @@ public class ITSObservationProxy : IDisposable {
   }
 
   public virtual ITSObservationProxy clone() {
-    // The clone is wrapped without ownership, so this wrapper never deletes the cloned native
-    // object.
-    ITSObservationProxy ret = new ITSObservationProxy(NativeBindings.ITSObservationProxy_clone(swigCPtr), false);
+    // The clone is wrapped with ownership, so the returned wrapper deletes the cloned native
+    // object on Dispose or finalization.
+    ITSObservationProxy ret = new ITSObservationProxy(NativeBindings.ITSObservationProxy_clone(swigCPtr), true);
     if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
