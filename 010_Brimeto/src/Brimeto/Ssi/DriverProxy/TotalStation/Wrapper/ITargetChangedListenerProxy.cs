@@ -109,9 +109,12 @@ public partial class ITargetChangedListenerProxy : IDisposable {
   /// </summary>
   private static void SwigDirectorTargetChanged(IntPtr intPtr, IntPtr arg0) {
     lock(TargetChangedListenerProxyDelegate0) {
-      // Throws KeyNotFoundException if the pointer was never registered or has been disconnected.
-      GCHandle gch = TargetChangedListenerProxyDelegate0[intPtr];
-      ((ITargetChangedListenerProxy)gch.Target).targetChanged(new TargetChangedEventProxy(arg0, false));
+      // Ignores the event if the pointer was never registered or has been disconnected.
+      GCHandle gch;
+      if (!TargetChangedListenerProxyDelegate0.TryGetValue(intPtr, out gch)) return;
+      ITargetChangedListenerProxy target = gch.Target as ITargetChangedListenerProxy;
+      if (target == null) return;
+      target.targetChanged(new TargetChangedEventProxy(arg0, false));
     }
   }
 
