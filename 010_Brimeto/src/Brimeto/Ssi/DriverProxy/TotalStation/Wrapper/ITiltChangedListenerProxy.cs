@@ -100,21 +100,26 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         private void SwigTargetTiltChangedHandler() {
             lock(swigDelegateLookup) {
                 swigDelegateLookup.Remove((System.IntPtr)swigCPtr.Handle);
+                if (swigGCHandle.IsAllocated) {
+                    swigGCHandle.Free();
+                }
             }
         }
         
         /// <summary>
-        /// Native code calls this static method. The lock stays held across the managed callback,
-        /// so a handler that disposes a listener or constructs a new one on another thread waits
-        /// until the callback returns. A pointer that is not registered makes the indexer throw
+        /// Native code calls this static method. The lock is released before the managed callback
+        /// runs, so disposing a listener or constructing a new one on another thread does not wait
+        /// for the callback to return. A pointer that is not registered makes the indexer throw
         /// KeyNotFoundException.
         /// </summary>
         private static void SwigDirectortiltChanged(IntPtr intPtr, IntPtr tiltChangedEvent) {
             global::System.Runtime.InteropServices.GCHandle gch;
+            ITiltChangedListenerProxy target;
             lock(swigDelegateLookup) {
                 gch = swigDelegateLookup[intPtr];
-                ((ITiltChangedListenerProxy)gch.Target).tiltChanged(new TiltChangedEventProxy(tiltChangedEvent, false));
+                target = (ITiltChangedListenerProxy)gch.Target;
             }
+            target.tiltChanged(new TiltChangedEventProxy(tiltChangedEvent, false));
         }
         
         /// <summary>
