@@ -113,6 +113,9 @@ public partial class ITrackingObservationsListenerProxy : global::System.IDispos
   private void SwigReleaseDirector() {
     lock (swigMethodTypes) {
       swigMethodTypes.Remove(swigCPtr.Handle);
+      if (swigGCHandle.IsAllocated) {
+        swigGCHandle.Free();
+      }
     }
   }
 
@@ -122,10 +125,12 @@ public partial class ITrackingObservationsListenerProxy : global::System.IDispos
   /// </summary>
   private static void SwigDirectorobservationTracked(IntPtr intPtr, IntPtr arg0) {
     GCHandle handle;
+    ITrackingObservationsListenerProxy target;
     lock (swigMethodTypes) {
         handle = swigMethodTypes[intPtr];
-        ((ITrackingObservationsListenerProxy)handle.Target).observationTracked(new TrackingObservationsEventProxy(arg0, false));
+        target = (ITrackingObservationsListenerProxy)handle.Target;
     }
+    target.observationTracked(new TrackingObservationsEventProxy(arg0, false));
   }
 }
 }
