@@ -96,7 +96,7 @@ public partial class ITrackingStateChangedListenerProxy : global::System.IDispos
   }
 
   private void SwigDirectorConnect() {
-    GCHandle gch = GCHandle.Alloc(this);
+    GCHandle gch = GCHandle.Alloc(this, GCHandleType.WeakTrackResurrection);
       swigGCHandle = gch;
     // Only a subclass overriding the handler is entered in the map; without an override native
     // code keeps its own behavior.
@@ -105,14 +105,16 @@ public partial class ITrackingStateChangedListenerProxy : global::System.IDispos
       lock (swigMethodTypes) {
         swigMethodTypes.Add(swigCPtr.Handle, swigGCHandle);
       }
+      NativeBindings.ITrackingStateChangedListenerProxy_director_connect(swigCPtr, SwigDelegateITrackingStateChangedListenerProxy_0SwigStatic);
     }
-
-    NativeBindings.ITrackingStateChangedListenerProxy_director_connect(swigCPtr, SwigDelegateITrackingStateChangedListenerProxy_0SwigStatic);
   }
 
   private void SwigReleaseDirector() {
     lock (swigMethodTypes) {
       swigMethodTypes.Remove(swigCPtr.Handle);
+    }
+    if (swigGCHandle.IsAllocated) {
+      swigGCHandle.Free();
     }
   }
 
