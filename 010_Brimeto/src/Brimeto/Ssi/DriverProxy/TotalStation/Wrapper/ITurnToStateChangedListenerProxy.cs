@@ -83,10 +83,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                 lock (swigDirectors) {
                     swigDirectors.Add(swigCPtr.Handle, swigDirectorHandle);
                 }
+                // The static delegate is passed so it outlives any single instance and is not
+                // collected while native code can call it.
+                NativeBindings.ITurnToStateChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
             }
-            // The static delegate is passed so it outlives any single instance and is not
-            // collected while native code can call it.
-            NativeBindings.ITurnToStateChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
         }
 
         private void SwigDirectorDisconnect() {
@@ -97,7 +97,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         
         /// <summary>
         /// Looks up a method by name and exact parameter types, then checks that its declaring type
-        /// is this class or a subclass.
+        /// is a subclass of this class.
         /// </summary>
         private bool SwigDerivedClassHasMethod(string methodName, Type[] methodTypes) {
             System.Reflection.MethodInfo methodInfo = null;
@@ -124,7 +124,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
             if (i >= methodInfos.Length || methodInfo == null)
                 return false;
         
-            return typeof(ITurnToStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+            return methodInfo.DeclaringType.IsSubclassOf(typeof(ITurnToStateChangedListenerProxy));
         }
         
         private static void SwigDirectorTurnToStateChanged(IntPtr intPtr, IntPtr turnToStateChangedEvent) {
