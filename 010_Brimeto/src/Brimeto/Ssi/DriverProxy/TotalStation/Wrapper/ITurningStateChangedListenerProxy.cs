@@ -80,16 +80,16 @@ public class ITurningStateChangedListenerProxy : IDisposable {
   private static SwigDelegateITurningStateChangedListenerProxy_0 ITurningStateChangedListenerProxySwigDelegate0 = new SwigDelegateITurningStateChangedListenerProxy_0(SwigDirectorOnTurningStateChanged);
   private static Type[] methodTypes1 = { typeof(TurningStateChangedEventProxy) };
   private void Register() {
-    // Pins the managed object so the callback can find it; only objects whose type overrides the
-    // callback are added to the table.
-    GCHandle h = GCHandle.Alloc(this);
+    // Tracks the managed object without keeping it alive so the callback can find it; only objects
+    // whose type overrides the callback are added to the table.
+    GCHandle h = GCHandle.Alloc(this, GCHandleType.WeakTrackResurrection);
     gcHandle = h;
     if (SwigDerivedClassHasMethod("onTurningStateChanged", methodTypes1)) {
       lock (gcHandles) {
         gcHandles.Add(swigCPtr.Handle, gcHandle);
       }
+      NativeBindings.ITurningStateChangedListenerProxy_director_connect(swigCPtr, ITurningStateChangedListenerProxySwigDelegate0);
     }
-    NativeBindings.ITurningStateChangedListenerProxy_director_connect(swigCPtr, ITurningStateChangedListenerProxySwigDelegate0);
   }
 
   private static Dictionary<IntPtr, GCHandle> gcHandles = new Dictionary<IntPtr, GCHandle>();
@@ -98,6 +98,7 @@ public class ITurningStateChangedListenerProxy : IDisposable {
     lock (gcHandles) {
       gcHandles.Remove(swigCPtr.Handle);
     }
+    if (gcHandle.IsAllocated) gcHandle.Free();
   }
 
   /// <summary>
@@ -125,7 +126,7 @@ public class ITurningStateChangedListenerProxy : IDisposable {
         break;
       }
     }
-    return methodInfo != null && typeof(ITurningStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    return methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(ITurningStateChangedListenerProxy));
   }
 
   /// <summary>
