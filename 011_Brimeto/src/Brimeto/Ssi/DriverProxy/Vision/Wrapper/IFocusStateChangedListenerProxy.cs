@@ -146,7 +146,10 @@ public class IFocusStateChangedListenerProxy : IDisposable {
       // Throws KeyNotFoundException if the wrapper was never registered or has already been
       // disposed.
       GCHandle handle = swigHandles[cPtr];
-      ((IFocusStateChangedListenerProxy)handle.Target).focusStateChanged(new FocusStateChangedEventProxy(arg0, false));
+      IFocusStateChangedListenerProxy target = (IFocusStateChangedListenerProxy)handle.Target;
+      if (target != null) {
+        target.focusStateChanged(new FocusStateChangedEventProxy(arg0, false));
+      }
     }
   }
 }
