@@ -94,7 +94,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
       private void RegisterEventHandlerMethods() {
 
-        gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this);
+        gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this, System.Runtime.InteropServices.GCHandleType.WeakTrackResurrection);
 
 
         // The object is added to the map only when a subclass overrides the handler, so the
@@ -113,6 +113,9 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       private void UnregisterEventHandlerMethods() {
         lock(proxyGCHandleMap) {
           proxyGCHandleMap.Remove(swigCPtr.Handle);
+        }
+        if (gcHandle.IsAllocated) {
+          gcHandle.Free();
         }
       }
   
