@@ -94,7 +94,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
       private void RegisterEventHandlerMethods() {
 
-        gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this);
+        gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this, System.Runtime.InteropServices.GCHandleType.WeakTrackResurrection);
 
 
         // Registration happens only when onPanoramaStateChange is overridden; otherwise a routed
@@ -112,6 +112,9 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       private void UnregisterEventHandlerMethods() {
         lock(proxyGCHandleMap) {
           proxyGCHandleMap.Remove(swigCPtr.Handle);
+        }
+        if (gcHandle.IsAllocated) {
+          gcHandle.Free();
         }
       }
   
