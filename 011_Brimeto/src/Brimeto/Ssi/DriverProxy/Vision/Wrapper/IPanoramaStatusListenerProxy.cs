@@ -144,7 +144,9 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       lock(swigDelegatesForInstance) {
         // The dictionary indexer throws KeyNotFoundException when no entry exists for intPtr.
         gch = swigDelegatesForInstance[intPtr];
-        ((IPanoramaStatusListenerProxy)gch.Target).onPanoramaStatusChange(new PanoramaStatusUpdateEventProxy(panoramaStatusUpdate, false));
+        var target = gch.Target as IPanoramaStatusListenerProxy;
+        if (target != null)
+          target.onPanoramaStatusChange(new PanoramaStatusUpdateEventProxy(panoramaStatusUpdate, false));
       }
     }
 
