@@ -65,6 +65,7 @@ internal class UdpCommunicator : ICommunicator
             if (readingTask != null)
             {
                 _readingTask = readingTask;
+                ConnectionState = ConnectionState.Connected;
                 return true;
             }
         }
@@ -109,6 +110,7 @@ internal class UdpCommunicator : ICommunicator
             _client = null;
 
             result = true;
+            ConnectionState = ConnectionState.Disconnected;
         }
         catch (Exception)
         {
