@@ -11,13 +11,20 @@ using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
 /// </summary>
 partial class VisionNative {
 
-  protected static ExceptionCallbacks ExceptionRegistry;
-  protected static StringCallbacks StringRegistry;
+  protected static ExceptionCallbacks ExceptionRegistry = new ExceptionCallbacks();
+  protected static StringCallbacks StringRegistry = new StringCallbacks();
   /// <summary>
   /// The file name of the native library that every DllImport in this class loads.
   /// </summary>
   private const string NativeLibrary = "Brimeto.Ssi.CSWrapped.Vision";
-  private static ModuleRegistration moduleRegistration;
+  private static ModuleRegistration moduleRegistration = new ModuleRegistration();
+
+  /// <summary>
+  /// An explicit static constructor makes the three initializers above run before the first call
+  /// into this class; without it they would wait for a static field read that never comes.
+  /// </summary>
+  static VisionNative() {
+  }
 
   /// <summary>
   /// Native code reports errors by calling one of these delegates instead of unwinding into managed
