@@ -124,7 +124,7 @@ namespace Brimeto.Ssi.Interfaces.Vision.Property
 		/// <summary>
 		/// Instance to the type definition of ImagePropertyExtrinsicCameraRelativeToTelescope
 		/// </summary>
-		public static readonly ImagingPropertyType<IImagePropertyExtrinsicCameraRelativeToTelescope> RelativeToTelescope = new ImagingPropertyType<IImagePropertyExtrinsicCameraRelativeToTelescope>("ImagePropertyExtrinsicCameraRelativeToTelescope");
+		public static readonly ImagingPropertyType<IImagePropertyExtrinsicCameraRelativeToTelescope> RelativeToTelescope = CameraRelativeToTelescope;
 
 		/// <summary>
 		/// Construtor to be able to create
