@@ -540,23 +540,22 @@ namespace ObveDex.Mobile.DBManager
             string command = GetDelCommand(dbConnection, "ControlPoint", "ControlPointID", searchCondition);
 
             List<DeleteParams> Params = Tables.BaseTables.GetCoordDeleteParams(dbConnection, command, "ControlPoint", "ControlPointID");
+            bool ret = false;
             if (Params != null)
             {
                 foreach (DeleteParams param in Params)
                 {
-                    // The method returns right after the first row whose ControlPoint delete
-                    // succeeds, so when several rows match, the later ones are not handled.
                     if (Tables.TblControlPoint.DeleteFromDB(dbConnection, param.coordID))
                     {
                         // The ControlPoint flag is passed so that DelCoordinate can clear this
                         // point type or delete the coordinate, as autoCoordDelete says.
-                        return DelCoordinate(dbConnection, param, autoCoordDelete, App.SurveyCoordinate.PointType.ControlPoint);
+                        ret |= DelCoordinate(dbConnection, param, autoCoordDelete, App.SurveyCoordinate.PointType.ControlPoint);
                     }
                 }
             }
 
             // false is returned when nothing matched or no ControlPoint delete succeeded.
-            return false;
+            return ret;
         }
         #endregion
 
