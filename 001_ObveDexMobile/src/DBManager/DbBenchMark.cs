@@ -608,21 +608,20 @@ namespace ObveDex.Mobile.DBManager
                                                                             commandText,
                                                                             TblBenchMark.TableName,
                                                                             TblBenchMark.BenchMarkIdFieldName);
+         bool ret = false;
          if (paramList != null)
          {
-            // The method returns at the first BenchMark row that is removed, so later matches in
-            // the list are left in place.
             foreach(DeleteParams param in paramList)
             {
                if (TblBenchMark.DeleteFromDB(dbConnection, param.coordID))
                {
                   // The BenchMark type value is passed so the shared coordinate code can clear
                   // that type before deciding whether to remove the coordinate.
-                  return DelCoordinate(dbConnection, param, autoCoordDelete, App.SurveyCoordinate.PointType.BenchMarkPoint);
+                  ret |= DelCoordinate(dbConnection, param, autoCoordDelete, App.SurveyCoordinate.PointType.BenchMarkPoint);
                }
             }
          }
-         return false;
+         return ret;
       }
 
       /// <summary>
