@@ -430,20 +430,19 @@ namespace ObveDex.Mobile.DBManager
                 "IntermediatePnt", "IntermediatePntID", searchCondition);
             List<DeleteParams> deleteParams = BaseTables.GetCoordDeleteParams(dbConnection, sqCmd,
                 "IntermediatePnt", "IntermediatePntID");
+            bool ret = false;
             if (deleteParams != null)
             {
                 foreach (DeleteParams deleteParam in deleteParams)
                 {
                     if (TblIntermediatePnt.DeleteFromDB(dbConnection, deleteParam.coordID))
                     {
-                        // Returns after the first row whose delete succeeds, so the result
-                        // reflects that row alone.
-                        return DbCoordBase.DelCoordinate(dbConnection, deleteParam,
+                        ret |= DbCoordBase.DelCoordinate(dbConnection, deleteParam,
                             autoCoordDelete, App.SurveyCoordinate.PointType.IntermediatePoint);
                     }
                 }
             }
-            return false;
+            return ret;
         }
 
         /// <summary>
