@@ -721,6 +721,7 @@ namespace ObveDex.Mobile.DBManager
             string cmdDel = GetDelCommand(dbConnection, TblElementPnt.strTableName, TblElementPnt.strElementPntID, searchCondition);
             // この後で座標削除を行うのでpublic DeleteFromDBを使用して点IDを取得しない。
             List<DbCoordBase.DeleteParams> deleteParams = BaseTables.GetCoordDeleteParams(dbConnection, cmdDel, TblElementPnt.strTableName, TblElementPnt.strElementPntID);
+            bool ret = false;
             // Null means nothing matched, and the method then returns false.
             if (deleteParams != null)
             {
@@ -731,11 +732,11 @@ namespace ObveDex.Mobile.DBManager
                     if (TblElementPnt.DeleteFromDB(dbConnection, dp.coordID))   //成果点テーブルから削除
                     {
                         /****＜座標テーブル＞***/
-                        return DelCoordinate(dbConnection, dp, autoCoordDelete, App.SurveyCoordinate.PointType.ElementPoint);
+                        ret |= DelCoordinate(dbConnection, dp, autoCoordDelete, App.SurveyCoordinate.PointType.ElementPoint);
                     }
                 }
             }
-            return false;
+            return ret;
         }
 
         /// <summary>
