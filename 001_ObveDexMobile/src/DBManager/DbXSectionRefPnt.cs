@@ -289,22 +289,22 @@ namespace ObveDex.Mobile.DBManager
             // Collects the rows that match the delete command, one DeleteParams per reference
             // point, holding the coordinate ID to delete.
             List<DeleteParams> coordDeleteParams = BaseTables.GetCoordDeleteParams(dbConnection, delCommand, "XSectionRefPnt", "XSectionRefPntID");
+            bool ret = false;
             if (coordDeleteParams != null)
             {
-                // The method returns the result for the first row whose reference point delete
-                // succeeds, so later rows are not visited. It returns false when nothing matched
-                // or no delete succeeded.
+                // Every matching row is visited. It returns false when nothing matched or no
+                // delete succeeded.
                 foreach (DeleteParams paramsList in coordDeleteParams)
                 {
                     if (TblXSectionRefPnt.DeleteFromDB(dbConnection, paramsList.coordID))
                     {
                         // autoCoordDelete decides whether the coordinate row is removed together
                         // with the reference point.
-                        return DelCoordinate(dbConnection, paramsList, autoCoordDelete, 4);
+                        ret |= DelCoordinate(dbConnection, paramsList, autoCoordDelete, 4);
                     }
                 }
             }
-            return false;
+            return ret;
         }
 
         public override bool ReadFromDB(DBConnection dbConnection, int id)
