@@ -80,8 +80,8 @@ namespace ObveDex.Mobile.DataExchange
                     // --- Processing Each Data ---
                     m_State = m_State.ImportExecute(this, param, nextStringLine);
 
-                    // The end code exception is raised inside the try, so the per-line handler
-                    // records it as an error instead of stopping the loop.
+                    // The end code exception is raised inside the try; the per-line handler passes
+                    // it on, so it ends the import.
                     if (stream.EndCode)
                     {
                         throw new DataExchangeException(DataExchangeException.DeExceptionID.ERR_SERIAL_END_CODE);
@@ -89,6 +89,11 @@ namespace ObveDex.Mobile.DataExchange
                 }
                 catch (DataExchangeException dataEx)
                 {
+                    if (dataEx.Id == DataExchangeException.DeExceptionID.ERR_SERIAL_END_CODE)
+                    {
+                        throw;
+                    }
+
                     string name = m_State.GetPointName(nextStringLine, param);
                     AddErrorInfoList(name, dataEx, ref errorInfoList);
                 }
