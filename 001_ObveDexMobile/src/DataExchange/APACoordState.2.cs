@@ -376,7 +376,7 @@ namespace ObveDex.Mobile.DataExchange
 		{
 			if (item.RecDate.HasValue == true)
 			{
-				return (item.RecDate.Value.ToLocalTime().DayOfYear == dateTime.ToLocalTime().DayOfYear);
+				return (item.RecDate.Value.ToLocalTime().Date == dateTime.ToLocalTime().Date);
 			}
 			return false;
 		}
