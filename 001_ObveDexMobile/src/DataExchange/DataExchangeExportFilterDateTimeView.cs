@@ -68,8 +68,8 @@ namespace ObveDex.Mobile.DataExchange
 
         /// <summary>
         /// Builds the export filter from the database and saved setting without showing this
-        /// screen. Every dated day is collected, since new items always start Checked. The list is
-        /// set even when the saved filter is off, unlike DoWork, which sets null in that case.
+        /// screen. Every dated day is collected, since new items always start Checked. As in DoWork,
+        /// the list is null when the saved filter is off.
         /// </summary>
         public static void InitializeFilter(DataCenter dataCenter, ref DataExchangeParam.Export_Filter filter)
         {
@@ -95,7 +95,7 @@ namespace ObveDex.Mobile.DataExchange
                 }
             }
 
-            filter.DateTimes = exportDatetimeList;
+            filter.DateTimes = prmIO.IsFilterDateTime ? exportDatetimeList : null;
         }
 
         public override void OnInitialzeView()
