@@ -651,7 +651,7 @@ namespace GARTEBEX.DataExchange.WebClient
                 // is disposed afterwards.
                 if (stream == null)
                 {
-                    fileStream = new FileStream(file.FullPath, FileMode.Open);
+                    fileStream = new FileStream(file.FullPath, FileMode.Open, FileAccess.Read);
                     stream = fileStream;
                 }
 
