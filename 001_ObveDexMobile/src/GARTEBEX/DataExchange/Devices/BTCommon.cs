@@ -903,7 +903,7 @@ namespace GARTEBEX.DataExchange.Devices
                     return false;
                 }
 
-                using (System.IO.FileStream fs = new System.IO.FileStream(path, FileMode.Open))
+                using (System.IO.FileStream fs = new System.IO.FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     byte[] headerbyte = BitConverter.GetBytes((Int32)_BufferSize - BitConverter.GetBytes((Int32)1).Length);
                     byte[] byteDate = new byte[_BufferSize - headerbyte.Length];
