@@ -127,7 +127,7 @@ namespace MelteRex.Droid
 			}
 
 			var control = this.Instance as CoordTransPointMapView;
-			var cadCtl = GetCadControl(this.CadControlImageView, control.CadControlType);
+			var cadCtl = control == null ? null : GetCadControl(this.CadControlImageView, control.CadControlType);
 			if (control == null || cadCtl == null)
 				return;
 
