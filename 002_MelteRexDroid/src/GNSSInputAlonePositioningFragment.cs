@@ -20,11 +20,11 @@ namespace MelteRex.Droid
         }
 
         /// <summary>フラグメント表示時の処理を実行します</summary>
-        public override void OnStart()
+        public override void OnResume()
         {
             try
             {
-                base.OnStart();
+                base.OnResume();
                 // OK stays disabled until the first position arrives, so the user cannot confirm
                 // an empty result.
                 this.EnabledButtonOK = false;
