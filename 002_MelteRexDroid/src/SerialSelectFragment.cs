@@ -73,9 +73,9 @@ namespace MelteRex.Droid
         /// <summary>
         /// 開始
         /// </summary>
-        public override void OnStart()
+        public override void OnResume()
         {
-            base.OnStart();
+            base.OnResume();
 
             VisibleButtonOK = true;
             ButtonOKCaption = AppResources.CommonCaption_Search;
