@@ -149,7 +149,6 @@ namespace MelteRex.Droid
             base.OnStart();
 
             m_ImageJoystick = m_View.FindViewById<ImageView>(Resource.Id.joystickTouch);
-            m_ImageJoystick.Touch += OnJoystickTurn;
             // Width and height are only known after layout; JoystickTurn ignores touches until
             // both are non-zero.
             m_ImageJoystick.ViewTreeObserver.GlobalLayout += OnLayout;
@@ -224,6 +223,7 @@ namespace MelteRex.Droid
                 this._IsReverse = jsSetting.IsReverse;
 
                 base.OnResume();
+                m_ImageJoystick.Touch += OnJoystickTurn;
             }
             catch (Exception ex)
             {
@@ -518,7 +518,7 @@ namespace MelteRex.Droid
                 if (m_ImageJoystick != null)
                 {
                     // Detached on pause so touches cannot turn the instrument while the screen is
-                    // not in front; OnStart attaches it again.
+                    // not in front; OnResume attaches it again.
                     m_ImageJoystick.Touch -= OnJoystickTurn;
                 }
                 base.OnPause();
