@@ -120,9 +120,8 @@ public class IScanStateListenerProxy : IDisposable {
         break;
       }
     }
-    // True only when the match is declared on this type or a subclass, which reflection over
-    // public and non-public instance methods returns.
-    return ((baseMethodInfo != null) && typeof(IScanStateListenerProxy).IsAssignableFrom(baseMethodInfo.DeclaringType));
+    // True only when the match is declared on a subclass, not on this type itself.
+    return ((baseMethodInfo != null) && baseMethodInfo.DeclaringType.IsSubclassOf(typeof(IScanStateListenerProxy)));
   }
 
   /// <summary>
@@ -139,7 +138,8 @@ public class IScanStateListenerProxy : IDisposable {
       // The lock is held across the managed call, so a listener that disposes itself or registers
       // another listener from inside the callback runs on the same thread and re-enters it without
       // blocking.
-      GCHandle gch = handleMap[intPtr];
+      GCHandle gch;
+      if (!handleMap.TryGetValue(intPtr, out gch)) return;
       ((IScanStateListenerProxy)(gch.Target)).onScanStateChange(new ScanStateUpdateProxy(scanStateUpdate, false));
     }
   }
