@@ -122,9 +122,8 @@ public class IScanProgressListenerProxy : IDisposable {
       }
     }
 
-    // Also true for the base class's own method, so every instance with this signature gets
-    // registered.
-    return (methodInfo == null) ? false : typeof(IScanProgressListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    // False for the base class's own method, so only subclasses that override it get registered.
+    return (methodInfo == null) ? false : methodInfo.DeclaringType.IsSubclassOf(typeof(IScanProgressListenerProxy));
   }
 
   private static System.Type[] scanProgressMethodTypes = new System.Type[] { typeof(ScanProgressUpdateProxy) };
@@ -132,15 +131,15 @@ public class IScanProgressListenerProxy : IDisposable {
   private static Dictionary<IntPtr, GCHandle> gcHandleMap = new Dictionary<IntPtr, GCHandle>();
 
   /// <summary>
-  /// Called from native code with the native listener pointer; a pointer not in the map throws
-  /// KeyNotFoundException, and a collected target fails on the cast call.
+  /// Called from native code with the native listener pointer; a pointer not in the map is
+  /// ignored, and a collected target fails on the cast call.
   /// </summary>
   private static void SwigDirectorMethodonScanProgress(nint intPtr, nint scanProgressUpdate) {
     GCHandle tGCHandle;
     Dictionary<IntPtr, GCHandle> tIScanProgressListenerProxy_GCHandle_Map = gcHandleMap;
     lock (tIScanProgressListenerProxy_GCHandle_Map) {
       // The update wrapper does not own its native object, so it must not be kept past this call.
-      tGCHandle = gcHandleMap[intPtr];
+      if (!gcHandleMap.TryGetValue(intPtr, out tGCHandle)) return;
       ((IScanProgressListenerProxy)tGCHandle.Target).onScanProgress((new ScanProgressUpdateProxy(scanProgressUpdate, false)));
     }
   }
