@@ -96,7 +96,7 @@ public class IMeasurementStateChangedListenerProxy : IDisposable {
     }
   }
 
-  /* Returns true if a matching instance method is declared by this type or a type derived from it */
+  /* Returns true if a matching instance method is declared by a type derived from this type */
   private bool _Test(string methodName, Type[] methodTypes) {
     int index = 0;
     MethodInfo mostDerivedMethodInfo = null;
@@ -121,15 +121,15 @@ public class IMeasurementStateChangedListenerProxy : IDisposable {
       }
       index++;
     }
-    // Returns true only when the matched method is declared in this class or a subclass of it.
-    return (mostDerivedMethodInfo == null) ? false : typeof(IMeasurementStateChangedListenerProxy).IsAssignableFrom(mostDerivedMethodInfo.DeclaringType);
+    // Returns true only when the matched method is declared in a subclass of this class.
+    return (mostDerivedMethodInfo == null) ? false : mostDerivedMethodInfo.DeclaringType.IsSubclassOf(typeof(IMeasurementStateChangedListenerProxy));
   }
 
   private static void SwigDirectorMeasurementStateChanged(IntPtr intPtr, IntPtr arg0) {
     GCHandle gch = new GCHandle();
     lock (DirectorMethods) {
-      // Throws KeyNotFoundException if the native side calls back for an unregistered handle.
-      gch = DirectorMethods[intPtr];
+      // Ignores a native call back for an unregistered handle.
+      if (!DirectorMethods.TryGetValue(intPtr, out gch)) return;
       (((IMeasurementStateChangedListenerProxy)gch.Target)).measurementStateChanged(new MeasurementStateChangedEventProxy(arg0, false));
     }
   }
