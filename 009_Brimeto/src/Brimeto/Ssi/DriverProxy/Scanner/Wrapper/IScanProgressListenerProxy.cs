@@ -132,7 +132,7 @@ public class IScanProgressListenerProxy : IDisposable {
 
   /// <summary>
   /// Called from native code with the native listener pointer; a pointer not in the map is
-  /// ignored, and a collected target fails on the cast call.
+  /// ignored, and so is a collected target.
   /// </summary>
   private static void SwigDirectorMethodonScanProgress(nint intPtr, nint scanProgressUpdate) {
     GCHandle tGCHandle;
@@ -140,7 +140,7 @@ public class IScanProgressListenerProxy : IDisposable {
     lock (tIScanProgressListenerProxy_GCHandle_Map) {
       // The update wrapper does not own its native object, so it must not be kept past this call.
       if (!gcHandleMap.TryGetValue(intPtr, out tGCHandle)) return;
-      ((IScanProgressListenerProxy)tGCHandle.Target).onScanProgress((new ScanProgressUpdateProxy(scanProgressUpdate, false)));
+      (tGCHandle.Target as IScanProgressListenerProxy)?.onScanProgress((new ScanProgressUpdateProxy(scanProgressUpdate, false)));
     }
   }
 }
