@@ -120,9 +120,9 @@ public class IDataListenerProxy : IDisposable {
   private static void SwigDirectorOnDataUpdate(IntPtr intPtr, IntPtr dataUpdate) {
     GCHandle thisHandle;
     lock (swigMethodCallDictionary) {
-      // An unregistered pointer is ignored, and a collected target makes Target null.
+      // An unregistered pointer is ignored, and so is a collected target, whose Target is null.
       if (!swigMethodCallDictionary.TryGetValue(intPtr, out thisHandle)) return;
-      ((IDataListenerProxy)thisHandle.Target).onDataUpdate(new DataUpdateProxy(dataUpdate, false));
+      (thisHandle.Target as IDataListenerProxy)?.onDataUpdate(new DataUpdateProxy(dataUpdate, false));
     }
   }
 
