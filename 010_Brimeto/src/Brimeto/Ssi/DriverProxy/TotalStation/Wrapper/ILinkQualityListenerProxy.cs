@@ -127,7 +127,7 @@ public class ILinkQualityListenerProxy : IDisposable {
     lock(swigGCHandleMap) {
       // Ignores the event if the pointer was never registered or already released.
       if (!swigGCHandleMap.TryGetValue(intPtr, out gcHandle)) return;
-      ((ILinkQualityListenerProxy)gcHandle.Target).linkQuality(new LinkQualityEventProxy(arg0, false));
+      (gcHandle.Target as ILinkQualityListenerProxy)?.linkQuality(new LinkQualityEventProxy(arg0, false));
     }
   }
 
