@@ -132,7 +132,7 @@ public class ISearchProgressListenerProxy : IDisposable {
       // Ignores a native call back for a listener that was never registered or was already
       // disposed.
       if (!swigDelegates.TryGetValue(intPtr, out swigGCHandle)) return;
-      ((ISearchProgressListenerProxy)swigGCHandle.Target).searchProgressChanged(new SearchProgressEventProxy(arg0, false));
+      (swigGCHandle.Target as ISearchProgressListenerProxy)?.searchProgressChanged(new SearchProgressEventProxy(arg0, false));
     }
   }
 
