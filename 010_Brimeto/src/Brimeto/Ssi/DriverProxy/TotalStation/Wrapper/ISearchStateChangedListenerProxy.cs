@@ -130,7 +130,7 @@ public class ISearchStateChangedListenerProxy : IDisposable {
     lock(swigDelegates) {
       // Ignores a native call back for an unregistered or disposed listener.
       if (!swigDelegates.TryGetValue(intPtr, out swigGCHandle)) return;
-      ((ISearchStateChangedListenerProxy)swigGCHandle.Target).searchStateChanged(new SearchStateChangedEventProxy(arg0, false));
+      (swigGCHandle.Target as ISearchStateChangedListenerProxy)?.searchStateChanged(new SearchStateChangedEventProxy(arg0, false));
     }
   }
 
