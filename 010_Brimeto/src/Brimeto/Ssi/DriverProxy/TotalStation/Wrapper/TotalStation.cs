@@ -398,7 +398,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
           // never registered (derived class without an override) or has already been removed by
           // Dispose.
           gch = swigDelegateLookup[intPtr];
-          ((IIdleAnglesChangedListenerProxy)(gch.Target)).onIdleAnglesChanged(new Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IdleAnglesChangedEventProxy(idleAnglesChangedEvent, false));
+          (gch.Target as IIdleAnglesChangedListenerProxy)?.onIdleAnglesChanged(new Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IdleAnglesChangedEventProxy(idleAnglesChangedEvent, false));
         }
       }
 
