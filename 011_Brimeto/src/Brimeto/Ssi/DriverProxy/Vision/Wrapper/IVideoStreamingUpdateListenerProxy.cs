@@ -88,7 +88,7 @@ public class IVideoStreamingUpdateListenerProxy : IDisposable {
   private static void SwigDirectorVideoStreamingUpdate(IntPtr cPtr, IntPtr arg0) {
     lock (swigHandles) {
       GCHandle handle = swigHandles[cPtr];
-      ((IVideoStreamingUpdateListenerProxy)handle.Target).videoStreamingUpdate(new VideoStreamingUpdateEventProxy(arg0, false));
+      (handle.Target as IVideoStreamingUpdateListenerProxy)?.videoStreamingUpdate(new VideoStreamingUpdateEventProxy(arg0, false));
     }
   }
 }
