@@ -10,8 +10,10 @@ using Calibration;
 /// </summary>
 public class ITiltObservationProxy : ITSObservationProxy {
   private HandleRef swigCPtr;
+  private bool swigCMemOwnDerived;
 
   internal ITiltObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ITiltObservationProxy_SWIGSmartPtrUpcast(cPtr), cMemoryOwn) {
+    swigCMemOwnDerived = cMemoryOwn;
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -25,10 +27,10 @@ public class ITiltObservationProxy : ITSObservationProxy {
 
   public override void Dispose() {
     lock(this) {
-      // Deletes only when this wrapper owns the memory. The flag is cleared before the call so the
-      // delete runs at most once.
-      if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwn) {
-        swigCMemOwn = false;
+      // Deletes only when this wrapper owns the memory. Its own flag is cleared before the call so
+      // the delete runs at most once, and the base still releases its upcast pointer.
+      if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwnDerived) {
+        swigCMemOwnDerived = false;
         NativeBindings.delete_ITiltObservationProxy(swigCPtr);
       }
       swigCPtr = new HandleRef(null, IntPtr.Zero);
