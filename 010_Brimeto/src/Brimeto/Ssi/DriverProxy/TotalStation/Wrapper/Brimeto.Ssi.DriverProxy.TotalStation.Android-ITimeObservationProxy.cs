@@ -9,8 +9,10 @@ using Calibration;
 /// </summary>
 public class ITimeObservationProxy : ITSObservationProxy {
   private HandleRef swigCPtr;
+  private bool swigCMemOwnDerived;
 
   internal ITimeObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ITimeObservationProxy_SWIGSmartPtrUpcast(cPtr), cMemoryOwn) {
+    swigCMemOwnDerived = cMemoryOwn;
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -24,9 +26,10 @@ public class ITimeObservationProxy : ITSObservationProxy {
 
   public override void Dispose() {
     lock(this) {
-      // Deletes at most once, and only when owning. The handle is zeroed either way.
-      if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwn) {
-        swigCMemOwn = false;
+      // Deletes at most once, and only when owning, by its own flag, so the base still releases its
+      // upcast pointer. The handle is zeroed either way.
+      if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwnDerived) {
+        swigCMemOwnDerived = false;
         NativeBindings.delete_ITimeObservationProxy(swigCPtr);
       }
       swigCPtr = new HandleRef(null, IntPtr.Zero);
