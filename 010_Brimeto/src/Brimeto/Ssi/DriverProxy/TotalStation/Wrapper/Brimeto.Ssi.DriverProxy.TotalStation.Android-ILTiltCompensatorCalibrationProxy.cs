@@ -10,8 +10,10 @@ using Calibration;
 /// </summary>
 public class ITiltCompensatorCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy {
   private HandleRef swigCPtr;
+  private bool swigCMemOwnDerived;
 
   internal ITiltCompensatorCalibrationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ITiltCompensatorCalibrationProxy_SWIGSmartPtrUpcast(cPtr), cMemoryOwn) {
+    swigCMemOwnDerived = cMemoryOwn;
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -30,8 +32,8 @@ public class ITiltCompensatorCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.W
     lock(this) {
       // Only an owning wrapper deletes the native object. Clearing the flag first means a second
       // Dispose or the finalizer never deletes it twice.
-      if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwn) {
-        swigCMemOwn = false;
+      if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwnDerived) {
+        swigCMemOwnDerived = false;
         NativeBindings.delete_ITiltCompensatorCalibrationProxy(swigCPtr);
       }
       swigCPtr = new HandleRef(null, IntPtr.Zero);
