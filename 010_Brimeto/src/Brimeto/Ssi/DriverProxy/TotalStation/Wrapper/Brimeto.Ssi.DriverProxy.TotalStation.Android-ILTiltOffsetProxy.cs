@@ -9,8 +9,10 @@ using Calibration;
 /// </summary>
 public class ITiltOffsetProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy {
   private HandleRef swigCPtr;
+  private bool swigCMemOwnDerived;
 
   internal ITiltOffsetProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ITiltOffsetProxy_SWIGSmartPtrUpcast(cPtr), cMemoryOwn) {
+    swigCMemOwnDerived = cMemoryOwn;
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -26,8 +28,8 @@ public class ITiltOffsetProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrume
     lock(this) {
       // Ownership is cleared before the native delete so that Dispose and the finalizer cannot
       // both free the object.
-      if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwn) {
-        swigCMemOwn = false;
+      if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwnDerived) {
+        swigCMemOwnDerived = false;
         NativeBindings.delete_ITiltOffsetProxy(swigCPtr);
       }
       // Once the handle is zero, later getters pass a null pointer to native code.
