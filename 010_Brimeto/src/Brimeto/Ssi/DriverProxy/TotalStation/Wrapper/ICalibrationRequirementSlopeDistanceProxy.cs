@@ -7,12 +7,14 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 /// </summary>
 public class ICalibrationRequirementSlopeDistanceProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationRequirementProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
+  private bool swigCMemOwnDerived;
 
   /// <summary>
   /// The base receives the upcast pointer while this class keeps the derived one; both point at the
   /// same native object.
   /// </summary>
   internal ICalibrationRequirementSlopeDistanceProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICalibrationRequirementSlopeDistanceProxy_SWIGSmartPtrUpcast(cPtr), cMemoryOwn) {
+    swigCMemOwnDerived = cMemoryOwn;
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 	
@@ -31,8 +33,8 @@ public class ICalibrationRequirementSlopeDistanceProxy : Brimeto.Ssi.DriverProxy
   public override void Dispose() {
     lock(this) {
       if (swigCPtr.Handle != IntPtr.Zero) {
-        if (swigCMemOwn) {
-          swigCMemOwn = false;
+        if (swigCMemOwnDerived) {
+          swigCMemOwnDerived = false;
           NativeBindings.delete_ICalibrationRequirementSlopeDistanceProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, IntPtr.Zero);
