@@ -8,12 +8,14 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 /// </summary>
 public class ICalibrationRequirementVerticalAngleProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationRequirementProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
+  private bool swigCMemOwnDerived;
 
   /// <summary>
   /// The base keeps the upcast pointer and this class keeps the derived one for its own native
   /// calls.
   /// </summary>
   internal ICalibrationRequirementVerticalAngleProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICalibrationRequirementVerticalAngleProxy_SWIGSmartPtrUpcast(cPtr), cMemoryOwn) {
+    swigCMemOwnDerived = cMemoryOwn;
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 	
@@ -32,8 +34,8 @@ public class ICalibrationRequirementVerticalAngleProxy : Brimeto.Ssi.DriverProxy
   public override void Dispose() {
     lock(this) {
       if (swigCPtr.Handle != IntPtr.Zero) {
-        if (swigCMemOwn) {
-          swigCMemOwn = false;
+        if (swigCMemOwnDerived) {
+          swigCMemOwnDerived = false;
           NativeBindings.delete_ICalibrationRequirementVerticalAngleProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, IntPtr.Zero);
