@@ -103,9 +103,9 @@ public class IFocusStateChangedListenerProxy : IDisposable {
         lock (swigHandles) {
           swigHandles.Add(swigCPtr.Handle, swigGCHandle);
         }
+        CSharp_IFocusStateChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
         break;
     }
-    CSharp_IFocusStateChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
   }
   
   private void RemoveDirectorHandle() {
@@ -137,8 +137,8 @@ public class IFocusStateChangedListenerProxy : IDisposable {
         methodFound = methodInfo;
       }
     }
-    // A match declared outside this class hierarchy does not count.
-    return (methodFound != null) && typeof(IFocusStateChangedListenerProxy).IsAssignableFrom(methodFound.DeclaringType);
+    // Only a match declared in a subclass counts.
+    return (methodFound != null) && methodFound.DeclaringType.IsSubclassOf(typeof(IFocusStateChangedListenerProxy));
   }
 
   private static void SwigDirectorFocusStateChanged(IntPtr cPtr, IntPtr arg0) {
