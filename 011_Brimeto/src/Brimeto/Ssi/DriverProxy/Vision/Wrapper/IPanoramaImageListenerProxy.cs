@@ -97,17 +97,17 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this, System.Runtime.InteropServices.GCHandleType.WeakTrackResurrection);
 
 
-        // The object is added to the map only when a subclass overrides the handler, so the
-        // callback lookup for a plain instance throws KeyNotFoundException.
+        // The object is added to the map and connected only when a subclass overrides the
+        // handler, so a plain instance gets no callback.
         if(HasOverridenMethod("onPanoramaUpdate", onPanoramaUpdateMethodTypes)) {
           lock(proxyGCHandleMap) {
             proxyGCHandleMap.Add(swigCPtr.Handle, gcHandle);
           }
-        }
   
-        // Connects the native class to the static delegate, so native events come back through
-        // SwigDirectorOnPanoramaUpdate.
-        VisionNative.CSharp_IPanoramaImageListenerProxy_director_connect(swigCPtr, onPanoramaUpdateDelegate);
+          // Connects the native class to the static delegate, so native events come back through
+          // SwigDirectorOnPanoramaUpdate.
+          VisionNative.CSharp_IPanoramaImageListenerProxy_director_connect(swigCPtr, onPanoramaUpdateDelegate);
+        }
       }
 
       private void UnregisterEventHandlerMethods() {
@@ -121,7 +121,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   
       /// <summary>
       /// Finds the most derived public or non-public instance method with this name and exact
-      /// parameter types, and tells whether it exists in this type hierarchy.
+      /// parameter types, and tells whether a subclass declares it.
       /// </summary>
       private bool HasOverridenMethod(string methodName, Type[] methodTypes) {
         MethodInfo[] methods           = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -150,7 +150,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         }
   
         if(overridenEventMethodInfo == null ||
-            !typeof(IPanoramaImageListenerProxy).IsAssignableFrom(overridenEventMethodInfo.DeclaringType)) {
+            !overridenEventMethodInfo.DeclaringType.IsSubclassOf(typeof(IPanoramaImageListenerProxy))) {
           return false;
         }
   
