@@ -97,16 +97,16 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this, System.Runtime.InteropServices.GCHandleType.WeakTrackResurrection);
 
 
-        // Registration happens only when onPanoramaStateChange is overridden; otherwise a routed
-        // callback would fail the map lookup with KeyNotFoundException.
+        // Registration and connection happen only when onPanoramaStateChange is overridden, so a
+        // plain instance gets no callback.
         if(HasOverridenMethod("onPanoramaStateChange", onPanoramaStateChangeMethodTypes)) {
           lock(proxyGCHandleMap) {
             proxyGCHandleMap.Add(swigCPtr.Handle, gcHandle);
           }
-        }
   
-        // Connects native events to the static delegate, which dispatches through the map.
-        VisionNative.CSharp_IPanoramaStateListenerProxy_director_connect(swigCPtr, onPanoramaStateChangeDelegate);
+          // Connects native events to the static delegate, which dispatches through the map.
+          VisionNative.CSharp_IPanoramaStateListenerProxy_director_connect(swigCPtr, onPanoramaStateChangeDelegate);
+        }
       }
 
       private void UnregisterEventHandlerMethods() {
@@ -119,8 +119,8 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       }
   
       /// <summary>
-      /// Looks for an instance method with this name and exact parameter types declared within this
-      /// class hierarchy.
+      /// Looks for an instance method with this name and exact parameter types declared in a
+      /// subclass.
       /// </summary>
       private bool HasOverridenMethod(string methodName, Type[] methodTypes) {
         MethodInfo[] methods           = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -149,7 +149,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         }
   
         if(overridenEventMethodInfo == null ||
-            !typeof(IPanoramaStateListenerProxy).IsAssignableFrom(overridenEventMethodInfo.DeclaringType)) {
+            !overridenEventMethodInfo.DeclaringType.IsSubclassOf(typeof(IPanoramaStateListenerProxy))) {
           return false;
         }
   
