@@ -98,9 +98,9 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         lock(swigDelegatesForInstance) {
           swigDelegatesForInstance.Add(swigCPtr.Handle, pi);
         }
+        // The static delegate is connected only for a registered instance.
+        VisionNative.CSharp_IPanoramaStatusListenerProxy_director_connect(swigCPtr, swigDelegate0);
       }
-      // The static delegate is connected for every instance, registered or not.
-      VisionNative.CSharp_IPanoramaStatusListenerProxy_director_connect(swigCPtr, swigDelegate0);
     }
 
     private void swigDirectorDisconnect() {
@@ -131,8 +131,8 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         }
       }
 
-      // The match must be declared on this class or a subclass.
-      return (methodInfo != null && typeof(IPanoramaStatusListenerProxy).IsAssignableFrom(methodInfo.DeclaringType));
+      // The match must be declared in a subclass.
+      return (methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(IPanoramaStatusListenerProxy)));
     }
 
     private static Type[] swigMethodTypes0 = new Type[] {typeof(PanoramaStatusUpdateEventProxy) };
