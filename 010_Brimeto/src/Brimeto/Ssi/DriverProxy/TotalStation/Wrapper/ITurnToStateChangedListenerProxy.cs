@@ -133,7 +133,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                 // Throws KeyNotFoundException if native code calls back for an address that was
                 // never registered or has been removed.
                 gCHandle = swigDirectors[intPtr];
-                ((ITurnToStateChangedListenerProxy)gCHandle.Target).turnToStateChanged(new TurnToStateChangedEventProxy(turnToStateChangedEvent, false));
+                ITurnToStateChangedListenerProxy target = (ITurnToStateChangedListenerProxy)gCHandle.Target;
+                if (target != null) {
+                    target.turnToStateChanged(new TurnToStateChangedEventProxy(turnToStateChangedEvent, false));
+                }
             }
         }
 
