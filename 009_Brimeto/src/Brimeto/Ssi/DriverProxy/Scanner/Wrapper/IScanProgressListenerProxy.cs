@@ -136,11 +136,15 @@ public class IScanProgressListenerProxy : IDisposable {
   /// </summary>
   private static void SwigDirectorMethodonScanProgress(nint intPtr, nint scanProgressUpdate) {
     GCHandle tGCHandle;
+    IScanProgressListenerProxy target;
     Dictionary<IntPtr, GCHandle> tIScanProgressListenerProxy_GCHandle_Map = gcHandleMap;
     lock (tIScanProgressListenerProxy_GCHandle_Map) {
-      // The update wrapper does not own its native object, so it must not be kept past this call.
       if (!gcHandleMap.TryGetValue(intPtr, out tGCHandle)) return;
-      (tGCHandle.Target as IScanProgressListenerProxy)?.onScanProgress((new ScanProgressUpdateProxy(scanProgressUpdate, false)));
+      target = tGCHandle.Target as IScanProgressListenerProxy;
+    }
+    if (target != null) {
+      // The update wrapper does not own its native object, so it must not be kept past this call.
+      target.onScanProgress((new ScanProgressUpdateProxy(scanProgressUpdate, false)));
     }
   }
 }
