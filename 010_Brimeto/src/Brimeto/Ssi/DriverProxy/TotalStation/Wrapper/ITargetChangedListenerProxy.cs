@@ -108,14 +108,15 @@ public partial class ITargetChangedListenerProxy : IDisposable {
   /// non-owning event wrapper.
   /// </summary>
   private static void SwigDirectorTargetChanged(IntPtr intPtr, IntPtr arg0) {
+    ITargetChangedListenerProxy target;
     lock(TargetChangedListenerProxyDelegate0) {
       // Ignores the event if the pointer was never registered or has been disconnected.
       GCHandle gch;
       if (!TargetChangedListenerProxyDelegate0.TryGetValue(intPtr, out gch)) return;
-      ITargetChangedListenerProxy target = gch.Target as ITargetChangedListenerProxy;
-      if (target == null) return;
-      target.targetChanged(new TargetChangedEventProxy(arg0, false));
+      target = gch.Target as ITargetChangedListenerProxy;
     }
+    if (target == null) return;
+    target.targetChanged(new TargetChangedEventProxy(arg0, false));
   }
 
 }
