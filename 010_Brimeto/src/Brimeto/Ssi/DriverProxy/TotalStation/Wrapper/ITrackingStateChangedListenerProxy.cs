@@ -124,10 +124,12 @@ public partial class ITrackingStateChangedListenerProxy : global::System.IDispos
   /// </summary>
   private static void SwigDirectortrackingStateChanged(IntPtr intPtr, IntPtr arg0) {
     GCHandle handle;
+    ITrackingStateChangedListenerProxy target;
     lock (swigMethodTypes) {
         handle = swigMethodTypes[intPtr];
-        ((ITrackingStateChangedListenerProxy)handle.Target).trackingStateChanged(new TrackingStateChangedEventProxy(arg0, false));
+        target = (ITrackingStateChangedListenerProxy)handle.Target;
     }
+    target.trackingStateChanged(new TrackingStateChangedEventProxy(arg0, false));
   }
 }
 }
