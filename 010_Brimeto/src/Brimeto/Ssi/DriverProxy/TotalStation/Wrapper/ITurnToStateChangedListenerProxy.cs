@@ -129,14 +129,15 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         
         private static void SwigDirectorTurnToStateChanged(IntPtr intPtr, IntPtr turnToStateChangedEvent) {
             GCHandle gCHandle;
+            ITurnToStateChangedListenerProxy target;
             lock (swigDirectors) {
                 // Throws KeyNotFoundException if native code calls back for an address that was
                 // never registered or has been removed.
                 gCHandle = swigDirectors[intPtr];
-                ITurnToStateChangedListenerProxy target = (ITurnToStateChangedListenerProxy)gCHandle.Target;
-                if (target != null) {
-                    target.turnToStateChanged(new TurnToStateChangedEventProxy(turnToStateChangedEvent, false));
-                }
+                target = (ITurnToStateChangedListenerProxy)gCHandle.Target;
+            }
+            if (target != null) {
+                target.turnToStateChanged(new TurnToStateChangedEventProxy(turnToStateChangedEvent, false));
             }
         }
 
