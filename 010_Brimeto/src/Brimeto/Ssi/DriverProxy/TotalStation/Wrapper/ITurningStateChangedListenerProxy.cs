@@ -135,10 +135,12 @@ public class ITurningStateChangedListenerProxy : IDisposable {
   /// </summary>
   private static void SwigDirectorOnTurningStateChanged(IntPtr intPtr, IntPtr turningStateChangedEvent) {
     GCHandle h;
+    ITurningStateChangedListenerProxy target;
     lock (gcHandles) {
       h = gcHandles[intPtr];
-      ((ITurningStateChangedListenerProxy)h.Target).onTurningStateChanged(new TurningStateChangedEventProxy(turningStateChangedEvent, false));
+      target = (ITurningStateChangedListenerProxy)h.Target;
     }
+    target.onTurningStateChanged(new TurningStateChangedEventProxy(turningStateChangedEvent, false));
   }
 
 }
