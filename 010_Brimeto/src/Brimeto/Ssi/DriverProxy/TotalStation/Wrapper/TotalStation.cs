@@ -389,16 +389,19 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
       //--------------------------------------------------------------------      
       private static void SwigDirectorIIdleAnglesChangedListenerProxy_OnIdleAnglesChanged(System.IntPtr intPtr, System.IntPtr idleAnglesChangedEvent)
       {
-        // The lookup and the call into the managed listener both run under the dictionary lock, so
-        // a callback blocks every other listener's setup, Dispose and callback until the handler
-        // returns.
+        // Only the lookup runs under the dictionary lock; the managed listener is called after it is
+        // released, so a running handler does not block other listeners' setup, Dispose or callbacks.
         GCHandle gch = new GCHandle();
+        IIdleAnglesChangedListenerProxy target;
         lock(swigDelegateLookup) {
           // Throws KeyNotFoundException if the native side calls back for an instance that was
           // never registered (derived class without an override) or has already been removed by
           // Dispose.
           gch = swigDelegateLookup[intPtr];
-          (gch.Target as IIdleAnglesChangedListenerProxy)?.onIdleAnglesChanged(new Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IdleAnglesChangedEventProxy(idleAnglesChangedEvent, false));
+          target = (IIdleAnglesChangedListenerProxy)(gch.Target);
+        }
+        if (target != null) {
+          target.onIdleAnglesChanged(new Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IdleAnglesChangedEventProxy(idleAnglesChangedEvent, false));
         }
       }
 
