@@ -142,14 +142,15 @@ public class IFocusStateChangedListenerProxy : IDisposable {
   }
 
   private static void SwigDirectorFocusStateChanged(IntPtr cPtr, IntPtr arg0) {
+    IFocusStateChangedListenerProxy target;
     lock (swigHandles) {
       // Throws KeyNotFoundException if the wrapper was never registered or has already been
       // disposed.
       GCHandle handle = swigHandles[cPtr];
-      IFocusStateChangedListenerProxy target = (IFocusStateChangedListenerProxy)handle.Target;
-      if (target != null) {
-        target.focusStateChanged(new FocusStateChangedEventProxy(arg0, false));
-      }
+      target = (IFocusStateChangedListenerProxy)handle.Target;
+    }
+    if (target != null) {
+      target.focusStateChanged(new FocusStateChangedEventProxy(arg0, false));
     }
   }
 }
