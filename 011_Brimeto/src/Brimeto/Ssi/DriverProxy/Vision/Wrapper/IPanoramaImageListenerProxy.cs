@@ -172,10 +172,12 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       /// driver keeps ownership of the event.
       /// </summary>
       private static void SwigDirectorOnPanoramaUpdate(IntPtr intPtr, IntPtr panoramaUpdate) {
+        IPanoramaImageListenerProxy target;
         lock(proxyGCHandleMap) {
           System.Runtime.InteropServices.GCHandle gcHandle = proxyGCHandleMap[intPtr];
-          ((IPanoramaImageListenerProxy)gcHandle.Target).onPanoramaUpdate(new PanoramaUpdateEventProxy(panoramaUpdate, false));
+          target = (IPanoramaImageListenerProxy)gcHandle.Target;
         }
+        target.onPanoramaUpdate(new PanoramaUpdateEventProxy(panoramaUpdate, false));
       }
 
     }
