@@ -166,14 +166,16 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       private static NativeStateDelegate onPanoramaStateChangeDelegate = new NativeStateDelegate(SwigDirectorOnPanoramaStateChange);
   
       /// <summary>
-      /// The lock is held for the whole handler, so state callbacks for every instance run one at a
-      /// time; the event wrapper does not take ownership of the native pointer.
+      /// The lock covers only the lookup, not the handler; the event wrapper does not take
+      /// ownership of the native pointer.
       /// </summary>
       private static void SwigDirectorOnPanoramaStateChange(IntPtr intPtr, IntPtr panoramaStateUpdate) {
+        IPanoramaStateListenerProxy target;
         lock(proxyGCHandleMap) {
           System.Runtime.InteropServices.GCHandle gcHandle = proxyGCHandleMap[intPtr];
-          ((IPanoramaStateListenerProxy)gcHandle.Target).onPanoramaStateChange(new PanoramaStateUpdateEventProxy(panoramaStateUpdate, false));
+          target = (IPanoramaStateListenerProxy)gcHandle.Target;
         }
+        target.onPanoramaStateChange(new PanoramaStateUpdateEventProxy(panoramaStateUpdate, false));
       }
 
     }
