@@ -141,13 +141,14 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// </summary>
     private static void SwigDirectorOnPanoramaStatusChange(global::System.IntPtr intPtr, global::System.IntPtr panoramaStatusUpdate) {
       GCHandle gch;
+      IPanoramaStatusListenerProxy target;
       lock(swigDelegatesForInstance) {
         // The dictionary indexer throws KeyNotFoundException when no entry exists for intPtr.
         gch = swigDelegatesForInstance[intPtr];
-        var target = gch.Target as IPanoramaStatusListenerProxy;
-        if (target != null)
-          target.onPanoramaStatusChange(new PanoramaStatusUpdateEventProxy(panoramaStatusUpdate, false));
+        target = gch.Target as IPanoramaStatusListenerProxy;
       }
+      if (target != null)
+        target.onPanoramaStatusChange(new PanoramaStatusUpdateEventProxy(panoramaStatusUpdate, false));
     }
 
     private static Dictionary<global::System.IntPtr, GCHandle> swigDelegatesForInstance = new Dictionary<global::System.IntPtr, GCHandle>();
