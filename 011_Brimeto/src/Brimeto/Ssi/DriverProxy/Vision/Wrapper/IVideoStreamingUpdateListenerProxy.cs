@@ -86,9 +86,13 @@ public class IVideoStreamingUpdateListenerProxy : IDisposable {
   }
 
   private static void SwigDirectorVideoStreamingUpdate(IntPtr cPtr, IntPtr arg0) {
+    IVideoStreamingUpdateListenerProxy target;
     lock (swigHandles) {
       GCHandle handle = swigHandles[cPtr];
-      (handle.Target as IVideoStreamingUpdateListenerProxy)?.videoStreamingUpdate(new VideoStreamingUpdateEventProxy(arg0, false));
+      target = (IVideoStreamingUpdateListenerProxy)handle.Target;
+    }
+    if (target != null) {
+      target.videoStreamingUpdate(new VideoStreamingUpdateEventProxy(arg0, false));
     }
   }
 }
