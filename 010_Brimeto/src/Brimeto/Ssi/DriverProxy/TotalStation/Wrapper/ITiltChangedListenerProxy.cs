@@ -93,8 +93,8 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                 lock(swigDelegateLookup) {
                     swigDelegateLookup.Add((System.IntPtr)swigCPtr.Handle, swigGCHandle);
                 }
+                NativeBindings.ITiltChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
             }
-            NativeBindings.ITiltChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
         }
         
         private void SwigTargetTiltChangedHandler() {
