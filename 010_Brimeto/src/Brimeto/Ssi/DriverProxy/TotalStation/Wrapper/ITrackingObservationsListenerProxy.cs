@@ -105,9 +105,8 @@ public partial class ITrackingObservationsListenerProxy : global::System.IDispos
       lock (swigMethodTypes) {
         swigMethodTypes.Add(swigCPtr.Handle, swigGCHandle);
       }
+      NativeBindings.ITrackingObservationsListenerProxy_director_connect(swigCPtr, SwigDelegateITrackingObservationsListenerProxy_0SwigStatic);
     }
-
-    NativeBindings.ITrackingObservationsListenerProxy_director_connect(swigCPtr, SwigDelegateITrackingObservationsListenerProxy_0SwigStatic);
   }
 
   private void SwigReleaseDirector() {
