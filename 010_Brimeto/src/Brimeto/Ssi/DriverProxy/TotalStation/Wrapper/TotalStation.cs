@@ -365,12 +365,12 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
           lock(swigDelegateLookup) {
             swigDelegateLookup.Add(swigCPtr.Handle, gchOnIdleAnglesChanged);
           }
-        }
 
-        // Connecting comes after the dictionary entry is added, so a callback arriving right after
-        // the connection can already find this instance.
-        global::Calibration.NativeBindings.IIdleAnglesChangedListenerProxy_director_connect(swigCPtr, 
-           onIdleAnglesChangedDelegate);
+          // Connecting comes after the dictionary entry is added, so a callback arriving right after
+          // the connection can already find this instance.
+          global::Calibration.NativeBindings.IIdleAnglesChangedListenerProxy_director_connect(swigCPtr, 
+             onIdleAnglesChangedDelegate);
+        }
       }
 
       void removeSelfFromDelegateDictionary() {
@@ -394,9 +394,8 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         GCHandle gch = new GCHandle();
         IIdleAnglesChangedListenerProxy target;
         lock(swigDelegateLookup) {
-          // Throws KeyNotFoundException if the native side calls back for an instance that was
-          // never registered (derived class without an override) or has already been removed by
-          // Dispose.
+          // Throws KeyNotFoundException if the native side calls back for an instance that has
+          // already been removed by Dispose.
           gch = swigDelegateLookup[intPtr];
           target = (IIdleAnglesChangedListenerProxy)(gch.Target);
         }
