@@ -81,8 +81,8 @@ public class IVideoStreamingUpdateListenerProxy : IDisposable {
       lock (swigHandles) {
         swigHandles.Add(swigCPtr.Handle, swigGCHandle);
       }
+      CSharp_IVideoStreamingUpdateListenerProxy_director_connect(swigCPtr, swigDelegate0);
     }
-    CSharp_IVideoStreamingUpdateListenerProxy_director_connect(swigCPtr, swigDelegate0);
   }
 
   private static void SwigDirectorVideoStreamingUpdate(IntPtr cPtr, IntPtr arg0) {
