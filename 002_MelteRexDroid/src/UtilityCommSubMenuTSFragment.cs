@@ -197,6 +197,8 @@ namespace MelteRex.Droid
         /// </summary>
         async void MockConnect()
         {
+            try
+            {
             //' 切断→クリア
             GlobalData.CommDisconnect(GNSSControl.DisconnectMode.General);
             
@@ -235,6 +237,13 @@ namespace MelteRex.Droid
 
             //' ダイアログ削除
             Progress.Dismiss();
+            }
+            catch (System.Exception ex)
+            {
+                //' ダイアログ削除
+                Progress.Dismiss();
+                MesBox.ShowUnexpected(ex);
+            }
         }
 
         /// <summary>
