@@ -337,6 +337,7 @@ namespace MelteRex.Droid {
 
         /// <summary>   「OK」ボタン   </summary>
         private async void OnButtonOK(object sender, EventArgs e) {
+            if (GNSSControl == null) return;
             m_ButtonOK.Enabled = false;
 
             if (GNSSControl.ConnectionState == TSControl.TConnectionState.Connect) {
