@@ -66,8 +66,8 @@ namespace MelteRex.Droid
         {
             try
             {
-                // When no receiver control is present, GNSSControl stays null; the Cancel and
-                // reset paths dereference it without a check.
+                // When no receiver control is present, GNSSControl stays null; the Cancel path
+                // dereferences it without a check.
                 if (GlobalData.GNSSControl != null)
                 {
                     this.GNSSControl = GlobalData.GNSSControl;
@@ -380,7 +380,10 @@ namespace MelteRex.Droid
             this.m_ProgressBar.Progress = 0;
             // Removing a handler that was never added has no effect, so calling this before any
             // run is harmless.
-            this.GNSSControl.BiasCalibrationStateChanged -= CalibrationStateChanged;
+            if (this.GNSSControl != null)
+            {
+                this.GNSSControl.BiasCalibrationStateChanged -= CalibrationStateChanged;
+            }
             this.BackKeyMode = BackKeyType.Back;
         }
 
