@@ -187,12 +187,15 @@ namespace MelteRex.Droid
 
 				m_ButtonOK = m_View.FindViewById<Button>(Resource.Id.ButtonOK);
 				m_ButtonOK.Enabled = false;
+				m_ButtonOK.Click -= OnButtonOK;
 				m_ButtonOK.Click += OnButtonOK;
 				m_ButtonChange = m_View.FindViewById<Button>(Resource.Id.ButtonChange);
 				m_ButtonChange.Enabled = false;
+				m_ButtonChange.Click -= OnButtonChange;
 				m_ButtonChange.Click += OnButtonChange;
 				m_ButtonCancel = m_View.FindViewById<Button>(Resource.Id.ButtonCancel);
 				m_ButtonCancel.Enabled = false;
+				m_ButtonCancel.Click -= OnButtonCancel;
 				m_ButtonCancel.Click += OnButtonCancel;
 
 				m_ProgressBar = m_View.FindViewById<ProgressBar>(Resource.Id.ProgressBar);
@@ -683,7 +686,10 @@ namespace MelteRex.Droid
 			// Unsubscribing here means every path that returns to the start state, including
 			// success, failure and a lost connection, stops step events; OnButtonOK subscribes
 			// again on the next start.
-			GNSSControl.MechanicalMisalignmentCalibrationStateChanged -= CalibrationStateChanged;
+			if (GNSSControl != null)
+			{
+				GNSSControl.MechanicalMisalignmentCalibrationStateChanged -= CalibrationStateChanged;
+			}
 
 			BackKeyMode = BackKeyType.Back;
 		}
