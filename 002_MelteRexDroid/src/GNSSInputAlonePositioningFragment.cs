@@ -20,11 +20,11 @@ namespace MelteRex.Droid
         }
 
         /// <summary>フラグメント表示時の処理を実行します</summary>
-        public override void OnStart()
+        public override void OnResume()
         {
             try
             {
-                base.OnStart();
+                base.OnResume();
                 // OK stays disabled until the first position arrives, so the user cannot confirm
                 // an empty result.
                 this.EnabledButtonOK = false;
@@ -86,10 +86,13 @@ namespace MelteRex.Droid
             {
                 base.OnPause();
                 GNSSControl gNSSControl = GlobalData.GNSSControl;
-                // Positioning is stopped on every pause even if it never started, and this assumes
-                // GNSSControl is not null here.
-                gNSSControl.StopPositioning();
-                gNSSControl.PositionChanged -= new EventHandler(this.gnssControl_PositionChanged);
+                // Positioning is stopped on every pause even if it never started, whenever a
+                // GNSSControl is set.
+                if (gNSSControl != null)
+                {
+                    gNSSControl.StopPositioning();
+                    gNSSControl.PositionChanged -= new EventHandler(this.gnssControl_PositionChanged);
+                }
             }
             catch (Exception e)
             {

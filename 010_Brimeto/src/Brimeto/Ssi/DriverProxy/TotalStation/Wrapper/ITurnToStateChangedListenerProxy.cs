@@ -83,10 +83,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                 lock (swigDirectors) {
                     swigDirectors.Add(swigCPtr.Handle, swigDirectorHandle);
                 }
+                // The static delegate is passed so it outlives any single instance and is not
+                // collected while native code can call it.
+                NativeBindings.ITurnToStateChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
             }
-            // The static delegate is passed so it outlives any single instance and is not
-            // collected while native code can call it.
-            NativeBindings.ITurnToStateChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
         }
 
         private void SwigDirectorDisconnect() {
@@ -97,7 +97,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         
         /// <summary>
         /// Looks up a method by name and exact parameter types, then checks that its declaring type
-        /// is this class or a subclass.
+        /// is a subclass of this class.
         /// </summary>
         private bool SwigDerivedClassHasMethod(string methodName, Type[] methodTypes) {
             System.Reflection.MethodInfo methodInfo = null;
@@ -124,16 +124,20 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
             if (i >= methodInfos.Length || methodInfo == null)
                 return false;
         
-            return typeof(ITurnToStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+            return methodInfo.DeclaringType.IsSubclassOf(typeof(ITurnToStateChangedListenerProxy));
         }
         
         private static void SwigDirectorTurnToStateChanged(IntPtr intPtr, IntPtr turnToStateChangedEvent) {
             GCHandle gCHandle;
+            ITurnToStateChangedListenerProxy target;
             lock (swigDirectors) {
                 // Throws KeyNotFoundException if native code calls back for an address that was
                 // never registered or has been removed.
                 gCHandle = swigDirectors[intPtr];
-                ((ITurnToStateChangedListenerProxy)gCHandle.Target).turnToStateChanged(new TurnToStateChangedEventProxy(turnToStateChangedEvent, false));
+                target = (ITurnToStateChangedListenerProxy)gCHandle.Target;
+            }
+            if (target != null) {
+                target.turnToStateChanged(new TurnToStateChangedEventProxy(turnToStateChangedEvent, false));
             }
         }
 

@@ -103,9 +103,9 @@ public class IFocusStateChangedListenerProxy : IDisposable {
         lock (swigHandles) {
           swigHandles.Add(swigCPtr.Handle, swigGCHandle);
         }
+        CSharp_IFocusStateChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
         break;
     }
-    CSharp_IFocusStateChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
   }
   
   private void RemoveDirectorHandle() {
@@ -137,16 +137,20 @@ public class IFocusStateChangedListenerProxy : IDisposable {
         methodFound = methodInfo;
       }
     }
-    // A match declared outside this class hierarchy does not count.
-    return (methodFound != null) && typeof(IFocusStateChangedListenerProxy).IsAssignableFrom(methodFound.DeclaringType);
+    // Only a match declared in a subclass counts.
+    return (methodFound != null) && methodFound.DeclaringType.IsSubclassOf(typeof(IFocusStateChangedListenerProxy));
   }
 
   private static void SwigDirectorFocusStateChanged(IntPtr cPtr, IntPtr arg0) {
+    IFocusStateChangedListenerProxy target;
     lock (swigHandles) {
       // Throws KeyNotFoundException if the wrapper was never registered or has already been
       // disposed.
       GCHandle handle = swigHandles[cPtr];
-      ((IFocusStateChangedListenerProxy)handle.Target).focusStateChanged(new FocusStateChangedEventProxy(arg0, false));
+      target = (IFocusStateChangedListenerProxy)handle.Target;
+    }
+    if (target != null) {
+      target.focusStateChanged(new FocusStateChangedEventProxy(arg0, false));
     }
   }
 }

@@ -94,30 +94,33 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
       private void RegisterEventHandlerMethods() {
 
-        gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this);
+        gcHandle = System.Runtime.InteropServices.GCHandle.Alloc(this, System.Runtime.InteropServices.GCHandleType.WeakTrackResurrection);
 
 
-        // Registration happens only when onPanoramaStateChange is overridden; otherwise a routed
-        // callback would fail the map lookup with KeyNotFoundException.
+        // Registration and connection happen only when onPanoramaStateChange is overridden, so a
+        // plain instance gets no callback.
         if(HasOverridenMethod("onPanoramaStateChange", onPanoramaStateChangeMethodTypes)) {
           lock(proxyGCHandleMap) {
             proxyGCHandleMap.Add(swigCPtr.Handle, gcHandle);
           }
-        }
   
-        // Connects native events to the static delegate, which dispatches through the map.
-        VisionNative.CSharp_IPanoramaStateListenerProxy_director_connect(swigCPtr, onPanoramaStateChangeDelegate);
+          // Connects native events to the static delegate, which dispatches through the map.
+          VisionNative.CSharp_IPanoramaStateListenerProxy_director_connect(swigCPtr, onPanoramaStateChangeDelegate);
+        }
       }
 
       private void UnregisterEventHandlerMethods() {
         lock(proxyGCHandleMap) {
           proxyGCHandleMap.Remove(swigCPtr.Handle);
         }
+        if (gcHandle.IsAllocated) {
+          gcHandle.Free();
+        }
       }
   
       /// <summary>
-      /// Looks for an instance method with this name and exact parameter types declared within this
-      /// class hierarchy.
+      /// Looks for an instance method with this name and exact parameter types declared in a
+      /// subclass.
       /// </summary>
       private bool HasOverridenMethod(string methodName, Type[] methodTypes) {
         MethodInfo[] methods           = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -146,7 +149,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         }
   
         if(overridenEventMethodInfo == null ||
-            !typeof(IPanoramaStateListenerProxy).IsAssignableFrom(overridenEventMethodInfo.DeclaringType)) {
+            !overridenEventMethodInfo.DeclaringType.IsSubclassOf(typeof(IPanoramaStateListenerProxy))) {
           return false;
         }
   
@@ -163,14 +166,16 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       private static NativeStateDelegate onPanoramaStateChangeDelegate = new NativeStateDelegate(SwigDirectorOnPanoramaStateChange);
   
       /// <summary>
-      /// The lock is held for the whole handler, so state callbacks for every instance run one at a
-      /// time; the event wrapper does not take ownership of the native pointer.
+      /// The lock covers only the lookup, not the handler; the event wrapper does not take
+      /// ownership of the native pointer.
       /// </summary>
       private static void SwigDirectorOnPanoramaStateChange(IntPtr intPtr, IntPtr panoramaStateUpdate) {
+        IPanoramaStateListenerProxy target;
         lock(proxyGCHandleMap) {
           System.Runtime.InteropServices.GCHandle gcHandle = proxyGCHandleMap[intPtr];
-          ((IPanoramaStateListenerProxy)gcHandle.Target).onPanoramaStateChange(new PanoramaStateUpdateEventProxy(panoramaStateUpdate, false));
+          target = (IPanoramaStateListenerProxy)gcHandle.Target;
         }
+        target.onPanoramaStateChange(new PanoramaStateUpdateEventProxy(panoramaStateUpdate, false));
       }
 
     }

@@ -98,9 +98,9 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         lock(swigDelegatesForInstance) {
           swigDelegatesForInstance.Add(swigCPtr.Handle, pi);
         }
+        // The static delegate is connected only for a registered instance.
+        VisionNative.CSharp_IPanoramaStatusListenerProxy_director_connect(swigCPtr, swigDelegate0);
       }
-      // The static delegate is connected for every instance, registered or not.
-      VisionNative.CSharp_IPanoramaStatusListenerProxy_director_connect(swigCPtr, swigDelegate0);
     }
 
     private void swigDirectorDisconnect() {
@@ -131,8 +131,8 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         }
       }
 
-      // The match must be declared on this class or a subclass.
-      return (methodInfo != null && typeof(IPanoramaStatusListenerProxy).IsAssignableFrom(methodInfo.DeclaringType));
+      // The match must be declared in a subclass.
+      return (methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(IPanoramaStatusListenerProxy)));
     }
 
     private static Type[] swigMethodTypes0 = new Type[] {typeof(PanoramaStatusUpdateEventProxy) };
@@ -141,11 +141,14 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// </summary>
     private static void SwigDirectorOnPanoramaStatusChange(global::System.IntPtr intPtr, global::System.IntPtr panoramaStatusUpdate) {
       GCHandle gch;
+      IPanoramaStatusListenerProxy target;
       lock(swigDelegatesForInstance) {
         // The dictionary indexer throws KeyNotFoundException when no entry exists for intPtr.
         gch = swigDelegatesForInstance[intPtr];
-        ((IPanoramaStatusListenerProxy)gch.Target).onPanoramaStatusChange(new PanoramaStatusUpdateEventProxy(panoramaStatusUpdate, false));
+        target = gch.Target as IPanoramaStatusListenerProxy;
       }
+      if (target != null)
+        target.onPanoramaStatusChange(new PanoramaStatusUpdateEventProxy(panoramaStatusUpdate, false));
     }
 
     private static Dictionary<global::System.IntPtr, GCHandle> swigDelegatesForInstance = new Dictionary<global::System.IntPtr, GCHandle>();

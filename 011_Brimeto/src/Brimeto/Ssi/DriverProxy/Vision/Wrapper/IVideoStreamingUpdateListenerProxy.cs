@@ -81,14 +81,18 @@ public class IVideoStreamingUpdateListenerProxy : IDisposable {
       lock (swigHandles) {
         swigHandles.Add(swigCPtr.Handle, swigGCHandle);
       }
+      CSharp_IVideoStreamingUpdateListenerProxy_director_connect(swigCPtr, swigDelegate0);
     }
-    CSharp_IVideoStreamingUpdateListenerProxy_director_connect(swigCPtr, swigDelegate0);
   }
 
   private static void SwigDirectorVideoStreamingUpdate(IntPtr cPtr, IntPtr arg0) {
+    IVideoStreamingUpdateListenerProxy target;
     lock (swigHandles) {
       GCHandle handle = swigHandles[cPtr];
-      ((IVideoStreamingUpdateListenerProxy)handle.Target).videoStreamingUpdate(new VideoStreamingUpdateEventProxy(arg0, false));
+      target = (IVideoStreamingUpdateListenerProxy)handle.Target;
+    }
+    if (target != null) {
+      target.videoStreamingUpdate(new VideoStreamingUpdateEventProxy(arg0, false));
     }
   }
 }
