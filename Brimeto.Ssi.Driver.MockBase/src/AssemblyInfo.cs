@@ -1,4 +1,4 @@
-namespace ProductInfo
+namespace Brimeto.Ssi.Driver.MockBase
 {
     /// <summary>
     /// Custom attribute for a version
