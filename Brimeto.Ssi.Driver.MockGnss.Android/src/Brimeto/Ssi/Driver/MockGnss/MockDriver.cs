@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using App.Gnss.Satellites;
+using Brimeto.Ssi.Driver.MockGnss.Features;
 using Brimeto.Ssi.Driver.MockBase;
 
 namespace Brimeto.Ssi.Driver.MockGnss

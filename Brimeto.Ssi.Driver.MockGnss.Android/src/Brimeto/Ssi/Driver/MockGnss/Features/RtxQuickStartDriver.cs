@@ -4,9 +4,8 @@ using Brimeto.Ssi.Interfaces.Gnss;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
 using Brimeto.Ssi.Interfaces.Gnss.RtxQuickStart;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss;
-using Brimeto.Ssi.Driver.MockGnss;
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss.Features
 {
     /// <summary>
     /// Quick-start driver backed by the simulator: it tracks the latest simulated coordinate and

@@ -1,7 +1,7 @@
 using System;
 using Brimeto.Ssi;
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss
 {
   internal class MockGnssDriverInformation : IDriverInformation
   {

@@ -1,6 +1,6 @@
 using System;
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss
 {
     /// <summary>
     /// This attribute is applied to an assembly to provide the built version.

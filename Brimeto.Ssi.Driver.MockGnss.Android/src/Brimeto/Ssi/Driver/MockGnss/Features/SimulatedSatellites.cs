@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Satellites;
-using Brimeto.Ssi.Driver.MockGnss;
 using Brimeto.Ssi.Interfaces;
 using Brimeto.Ssi.Interfaces.Gnss.Satellites;
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss.Features
 {
     /// <summary>
     /// Provides simulated satellite data of the mock sensor.

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.Connection;
-using Brimeto.Ssi.Driver.MockGnss;
 using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Positioning;
 using Brimeto.Ssi.Interfaces;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss.Features
 {
     /// <summary>
     /// The class faking a Gnss driver.

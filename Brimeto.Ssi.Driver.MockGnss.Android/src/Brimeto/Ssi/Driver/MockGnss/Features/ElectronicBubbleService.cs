@@ -1,4 +1,4 @@
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss.Features
 {
 	/// <summary>
 	/// Starts in MotionSensorState.Invalid until the simulator raises a bubble state.

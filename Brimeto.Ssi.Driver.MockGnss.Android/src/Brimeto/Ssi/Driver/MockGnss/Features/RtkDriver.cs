@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Brimeto.Ssi.Driver.MockGnss;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Rtk;
 using Brimeto.Ssi.Interfaces;
 using Brimeto.Ssi.Interfaces.Gnss;
@@ -8,7 +7,7 @@ using Brimeto.Ssi.Interfaces.Gnss.Positioning;
 using Brimeto.Ssi.Interfaces.Gnss.Rtk;
 
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss.Features
 {
     class RtkDriver : SsiRtkBase
     {

@@ -1,8 +1,7 @@
 using System;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss;
-using Brimeto.Ssi.Driver.MockGnss;
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss.Features
 {
 	internal class OptionCodeService : SsiOptionCodeBase
 	{

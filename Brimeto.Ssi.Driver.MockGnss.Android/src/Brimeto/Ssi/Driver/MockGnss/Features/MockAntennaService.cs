@@ -4,9 +4,8 @@ using System.Linq;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Antenna;
 using Brimeto.Ssi.Interfaces.Gnss;
 using Brimeto.Ssi.Interfaces.Gnss.Antenna;
-using Brimeto.Ssi.Driver.MockGnss;
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss.Features
 {
 	/// <summary>
 	/// Simulated antenna service. Every call except construction goes through the shared MockSensor

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss.NMEA;
 using Brimeto.Ssi.Driver.MockBase;
-using Brimeto.Ssi.Driver.MockGnss;
 using Brimeto.Ssi.Interfaces.Gnss.NMEAOutput;
 
-namespace App.Gnss.Satellites
+namespace Brimeto.Ssi.Driver.MockGnss.Features
 {
 	internal class NmeaOutputService : SsiNmeaOutputBetaBase
 	{
