@@ -1,4 +1,3 @@
-using DriverInfo;
 using Brimeto.Ssi.Driver.MockBase;
 using Brimeto.Ssi.Driver.MockTotalStation.Features;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using DriverInfo;
 using Brimeto.Ssi.Driver.MockBase;
 using Brimeto.Ssi.Driver.MockBase.Features;
 using Brimeto.Ssi.Driver.MockTotalStation.Features;

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using Brimeto.Ssi.Driver.MockBase;
-using Brimeto.Ssi.Driver.MockTotalStation;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Targets;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
     internal class SimulatedTargetProvider : SsiTargetsBase
     {

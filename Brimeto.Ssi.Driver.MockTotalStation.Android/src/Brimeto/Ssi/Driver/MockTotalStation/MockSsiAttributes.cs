@@ -1,6 +1,6 @@
 using System;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation
 {
   /// <summary>
   /// At most one per assembly; the version string is required and cannot change after construction.

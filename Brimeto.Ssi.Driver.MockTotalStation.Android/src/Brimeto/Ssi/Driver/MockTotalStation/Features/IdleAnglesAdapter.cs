@@ -3,9 +3,8 @@ using Brimeto.Ssi.Interfaces;
 using Brimeto.Ssi.Interfaces.TotalStation;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation;
 using Brimeto.Ssi.Driver.MockBase;
-using Brimeto.Ssi.Driver.MockTotalStation;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
     /// <summary>
     /// Provides means to obtain the host's idle angles

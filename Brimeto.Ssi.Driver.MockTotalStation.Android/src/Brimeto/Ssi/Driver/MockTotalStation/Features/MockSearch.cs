@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Search;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Targets;
 using Brimeto.Ssi.Driver.MockBase;
-using Brimeto.Ssi.Driver.MockTotalStation;
 using Brimeto.Ssi.Interfaces.TotalStation;
 using Brimeto.Ssi.Interfaces.TotalStation.Search;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
     /// <summary>
     /// Mock object for the Search functions.

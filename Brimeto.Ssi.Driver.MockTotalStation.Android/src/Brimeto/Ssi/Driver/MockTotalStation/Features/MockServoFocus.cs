@@ -1,8 +1,7 @@
 using System;
-using Brimeto.Ssi.Driver.MockTotalStation;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
     /// <summary>
     /// <see cref="T:Brimeto.Ssi.Interfaces.TotalStation.IServoFocusAdvancedExtension"/>

@@ -1,9 +1,8 @@
 using System;
 using Brimeto.Ssi.Driver.MockBase;
-using Brimeto.Ssi.Driver.MockTotalStation;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
     /// <summary>
     /// Mock object for the Reticle illumination.

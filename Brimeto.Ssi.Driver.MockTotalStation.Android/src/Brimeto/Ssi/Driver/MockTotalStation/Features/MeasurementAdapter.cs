@@ -6,11 +6,10 @@ using Brimeto.Ssi.Interfaces.TotalStation;
 using Brimeto.Ssi.Interfaces.TotalStation.Observations;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 using Brimeto.Ssi.Driver.MockBase;
-using Brimeto.Ssi.Driver.MockTotalStation;
 using OperationCanceledException = Brimeto.Ssi.OperationCanceledException;
 using System.Collections.Generic;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
     /// <summary>
     /// Provides functionality for doing measurement.

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation;
 using Brimeto.Ssi.Interfaces.TotalStation;
-using Brimeto.Ssi.Driver.MockTotalStation;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
 	/// <summary>
 	/// Reports the Instrument Face

@@ -2,7 +2,7 @@ using System;
 
 using Brimeto.Ssi;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation
 {
     /// <summary>
     /// Provides generic information about this driver like version, copyright, etc.

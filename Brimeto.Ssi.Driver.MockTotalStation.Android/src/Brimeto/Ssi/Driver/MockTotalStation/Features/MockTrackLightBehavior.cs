@@ -1,12 +1,11 @@
 using Brimeto.Ssi.Driver.MockBase;
-using Brimeto.Ssi.Driver.MockTotalStation;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation;
 using Brimeto.Ssi.Interfaces.TotalStation;
 using System;
 using System.Collections.Generic;
 
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
   internal class MockTrackLightBehavior : SsiTrackLightBase
   {

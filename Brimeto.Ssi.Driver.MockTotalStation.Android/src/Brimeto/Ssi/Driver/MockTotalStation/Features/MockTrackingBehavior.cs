@@ -1,12 +1,11 @@
 using Brimeto.Ssi;
-using Brimeto.Ssi.Driver.MockTotalStation;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Observations;
 using Brimeto.Ssi.Interfaces.TotalStation.Observations;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 using System;
 using System.Collections.Generic;
 
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
   internal class MockTrackingBehavior : SsiTrackingBase
   {

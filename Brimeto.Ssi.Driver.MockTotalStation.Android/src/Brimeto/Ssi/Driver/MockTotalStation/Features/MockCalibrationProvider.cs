@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Brimeto.Ssi.DriverCommon.Interfaces.Calibration;
-using Brimeto.Ssi.Driver.MockTotalStation;
-using Brimeto.Ssi.Driver.MockTotalStation.Features;
 using Brimeto.Ssi.Interfaces.Calibration;
 
 // ReSharper disable once CheckNamespace
-namespace DriverInfo
+namespace Brimeto.Ssi.Driver.MockTotalStation.Features
 {
 	internal class MockCalibrationProvider : SsiCalibrationBase
 	{
