@@ -1,6 +1,6 @@
 using Brimeto.Ssi.Interfaces.Scanner;
 
-namespace Metadata
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Scanner
 {
 	/// <summary>
 	/// Null implementation of the ISsiScanManagement and IManagementInternalStorage interfaces

@@ -1,6 +1,6 @@
 using System;
 
-namespace Metadata
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Scanner
 {
     /// <summary>
     /// Assembly Version Attribute

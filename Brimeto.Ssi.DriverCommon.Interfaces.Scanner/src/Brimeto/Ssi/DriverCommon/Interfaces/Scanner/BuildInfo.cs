@@ -1,4 +1,4 @@
-namespace Metadata
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Scanner
 {
     internal static class BuildInfo
     {
