@@ -1,6 +1,6 @@
 using System;
 
-namespace AssemblyVersioning {
+namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation {
   /// <summary>
   /// AllowMultiple is false, so an assembly can carry at most one build version.
   /// </summary>
