@@ -1,6 +1,6 @@
 using System;
 
-namespace ExtensionGlobals {
+namespace Brimeto.Ssi.Interfaces.TotalStation {
     /// <summary>
     /// Gives infos about this extension.
     /// </summary>
