@@ -108,7 +108,7 @@ namespace Brimeto.Geodetic.Math
         {
             // An n x 1 column times a 1 x m row gives an n x m matrix; vectors of dimension 2 and
             // 3 give a 2 x 3 result.
-            return (Matrix)v1 * v2.Transposed;
+            return v1 * v2.Transposed;
         }
 
         /// <summary>

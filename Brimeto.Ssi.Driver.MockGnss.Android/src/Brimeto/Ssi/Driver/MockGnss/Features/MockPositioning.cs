@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.Connection;
-using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Positioning;
 using Brimeto.Ssi.Interfaces;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
@@ -18,7 +17,7 @@ namespace Brimeto.Ssi.Driver.MockGnss.Features
         public MockPositioning(MockSensor sensor) : base(sensor)
         {
             mockSensor = sensor;
-            ((SensorBase)mockSensor).ConnectionStateChanged += OnSensorConnectionStateChanged;
+            mockSensor.ConnectionStateChanged += OnSensorConnectionStateChanged;
             // Both handlers are subscribed for the lifetime of the sensor; nothing here
             // unsubscribes them.
             mockSensor.Simulator.NewPositioningObservations += OnPositioningSimulatorNewPositioningObservations;
