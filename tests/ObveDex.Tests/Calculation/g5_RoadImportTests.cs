@@ -3,7 +3,7 @@ using System.Xml;
 using ObveDex.Mobile.Calculation;
 using Xunit;
 
-namespace ObveDex.Tests.M54
+namespace ObveDex.Tests.Calculation
 {
     public class G5RoadImportTests
     {

@@ -3,7 +3,7 @@ using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using Xunit;
 
-namespace ObveDex.Tests.M54
+namespace ObveDex.Tests.Calculation
 {
     public class G5RoadOffsetTests
     {

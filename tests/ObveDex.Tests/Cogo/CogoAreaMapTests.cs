@@ -9,11 +9,10 @@ using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.I19
+namespace ObveDex.Tests.Cogo
 {
     /// <summary>
     /// Cogo > Area on the Android screens as the host program starts them: the outline is picked by

@@ -7,7 +7,7 @@ using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using Xunit;
 
-namespace ObveDex.Tests.App1
+namespace ObveDex.Tests.Cogo
 {
     /// <summary>
     /// The coordinate calculation jobs (Cogo tab) on points saved in a job database through the
@@ -16,7 +16,7 @@ namespace ObveDex.Tests.App1
     /// run in the collection that runs alone.
     /// </summary>
     [Collection("RawData settings")]
-    public class CogoJobTests : IDisposable
+    public class CogoIntersectionAndAreaTests : IDisposable
     {
         private static readonly object RegistryLock = new object();
         private static bool registryStarted;
@@ -25,7 +25,7 @@ namespace ObveDex.Tests.App1
         private readonly DBConnection job;
         private readonly DataCenter dataCenter;
 
-        public CogoJobTests()
+        public CogoIntersectionAndAreaTests()
         {
             folder = Path.Combine(Path.GetTempPath(), "ObveDexCogo" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);

@@ -5,10 +5,11 @@ using System.Xml.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.Stakeout;
 using Xunit;
 
-namespace ObveDex.Tests.T4
+namespace ObveDex.Tests.Cogo
 {
     /// <summary>
     /// Cogo jobs on points typed into a job made the way Job manager > New makes it, run through

@@ -7,11 +7,10 @@ using Android.Widget;
 using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.I18
+namespace ObveDex.Tests.Cogo
 {
     /// <summary>
     /// Cogo > Intersection > 4P on the Android screens as the host program starts them, in a job

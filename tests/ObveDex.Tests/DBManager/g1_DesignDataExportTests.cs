@@ -6,7 +6,7 @@ using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using Xunit;
 
-namespace ObveDex.Tests.M56
+namespace ObveDex.Tests.DBManager
 {
     public class G1DesignDataExportTests
     {

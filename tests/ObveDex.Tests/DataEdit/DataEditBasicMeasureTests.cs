@@ -3,12 +3,12 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.Tests1;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.T10
+namespace ObveDex.Tests.DataEdit
 {
     /// <summary>
     /// Job > Observation data > Basic measure: the station list, the station's observation list,

@@ -3,12 +3,12 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.Tests1;
-using ObveDex.Tests.Tests2;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
+using ObveDex.Tests.Survey;
 using Xunit;
 
-namespace ObveDex.Tests.T11
+namespace ObveDex.Tests.DataEdit
 {
     /// <summary>
     /// Observation data > Cross-section > coordinates: the points recorded by the

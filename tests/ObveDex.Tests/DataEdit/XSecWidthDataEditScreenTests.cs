@@ -6,13 +6,12 @@ using Android.Widget;
 using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.T9;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.Utilities;
 using Xunit;
 
-namespace ObveDex.Tests.I51
+namespace ObveDex.Tests.DataEdit
 {
     /// <summary>
     /// Job > Observation data > Cross-section > WL data > a section > Measure > a foresight's Edit on

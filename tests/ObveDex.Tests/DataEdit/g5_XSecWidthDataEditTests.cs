@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.M54
+namespace ObveDex.Tests.DataEdit
 {
     public sealed class G5XSecWidthDataEditTests : IDisposable
     {

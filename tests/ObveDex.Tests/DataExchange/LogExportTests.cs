@@ -1,10 +1,10 @@
 using System;
 using System.IO;
 using ObveDex.Mobile.App;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.T5
+namespace ObveDex.Tests.DataExchange
 {
     /// <summary>
     /// Job > Data I/O > Export, type Log (and Job > Log): LogSettingView, as LogFragment fills it,

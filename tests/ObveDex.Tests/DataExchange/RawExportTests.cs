@@ -6,11 +6,12 @@ using System.Text;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.T5
+namespace ObveDex.Tests.DataExchange
 {
     /// <summary>
     /// Job > Data I/O > Export, type Survey: the raw observations of a station set up on P1
@@ -104,7 +105,7 @@ namespace ObveDex.Tests.T5
             settings.OnInitialzeView();
             settings.ViewAddString.Item = "K";
             settings.DoWork();
-            var measureView = new SurveyXSectionCoordMeasureTSView(job.DataCenter, null, Tests2.SurveyTests.Target(1.6));
+            var measureView = new SurveyXSectionCoordMeasureTSView(job.DataCenter, null, Survey.SurveyTests.Target(1.6));
             measureView.OnInitialzeView();
             foreach (double bearing in new[] { 90.0, 180.0 })
             {

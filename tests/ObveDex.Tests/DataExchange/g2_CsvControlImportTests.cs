@@ -6,10 +6,10 @@ using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.M56
+namespace ObveDex.Tests.DataExchange
 {
     /// <summary>
     /// Job > Data I/O > Import, GNSS control-point CSV: the file is read by ImportHandler with the

@@ -5,10 +5,10 @@ using Android.Content;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.M54
+namespace ObveDex.Tests.DataExchange
 {
     /// <summary>
     /// Job > Data I/O > Export, type Survey, format GNSS ledger, whose file goes into the ledger

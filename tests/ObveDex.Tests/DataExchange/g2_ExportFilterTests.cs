@@ -5,10 +5,10 @@ using System.Linq;
 using System.Text;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.M56
+namespace ObveDex.Tests.DataExchange
 {
     /// <summary>
     /// Job > Data I/O > Export > Filter: the filter tabs set up the export filter from the saved

@@ -6,11 +6,10 @@ using System.Threading.Tasks;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DataExchange;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.M56
+namespace ObveDex.Tests.DataExchange
 {
     /// <summary>
     /// Job > Data I/O, SIMA road: a road file the test writes is imported by DataExchangeImportView

@@ -4,10 +4,10 @@ using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.T6
+namespace ObveDex.Tests.Gnss
 {
     [Collection("Instruments")]
     public class CoordTransTests : IDisposable

@@ -5,11 +5,11 @@ using Android.App;
 using Brimeto.Ssi.Interfaces.Gnss.Satellites;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
-using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.T6
+namespace ObveDex.Tests.Gnss
 {
     /// <summary>GNSS Utility > Hardware: the receiver's sky plot and the rover's correction source.</summary>
     [Collection("Instruments")]

@@ -6,10 +6,10 @@ using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.T9;
+using ObveDex.Tests.Utilities;
 using Xunit;
 
-namespace ObveDex.Tests.I32
+namespace ObveDex.Tests.Gnss
 {
     /// <summary>
     /// GNSS Hardware > Rover with the mock receiver connected by Comm settings > Mock: the options

@@ -8,13 +8,12 @@ using Microsoft.Data.Sqlite;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.T9;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.Utilities;
 using Xunit;
 
-namespace ObveDex.Tests.I23a
+namespace ObveDex.Tests.Gnss
 {
     /// <summary>
     /// GNSS Hardware > Base on the Android screens with the mock receiver connected by Comm

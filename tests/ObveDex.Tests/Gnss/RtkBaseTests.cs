@@ -5,11 +5,11 @@ using Microsoft.Data.Sqlite;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.T7
+namespace ObveDex.Tests.Gnss
 {
     /// <summary>GNSS Hardware > Base settings, then the RTK base screen, with the mock receiver.</summary>
     [Collection("Instruments")]

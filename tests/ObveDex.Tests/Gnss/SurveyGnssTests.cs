@@ -8,12 +8,11 @@ using Microsoft.Data.Sqlite;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.T9;
+using ObveDex.Tests.Utilities;
 using Xunit;
 
-namespace ObveDex.Tests.T7
+namespace ObveDex.Tests.Gnss
 {
     /// <summary>GNSS Survey > Basic on the Android screens, with the mock receiver.</summary>
     [Collection("Instruments")]

@@ -2,10 +2,10 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using MelteRex.Droid;
-using ObveDex.Tests.Droid2;
+using ObveDex.Tests.Job;
 using Xunit;
 
-namespace ObveDex.Tests.M56
+namespace ObveDex.Tests.Gnss
 {
     /// <summary>
     /// Utility > Calibration > Bias calibration on the Android screens with no GNSS receiver

@@ -9,7 +9,7 @@ using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using Xunit;
 
-namespace ObveDex.Tests.App2
+namespace ObveDex.Tests.Harness
 {
     /// <summary>
     /// A job made the way Job > Job manager > New makes it (JobLogic's create screen, a normal job

@@ -5,7 +5,7 @@ using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 
-namespace ObveDex.Tests.App3
+namespace ObveDex.Tests.Harness
 {
     /// <summary>
     /// What the host program leaves in place before a screen opens: the platform started on the

@@ -4,7 +4,7 @@ using Android.App;
 using Android.Content;
 using Xunit;
 
-namespace ObveDex.Tests.Tests1
+namespace ObveDex.Tests.Harness
 {
     /// <summary>What the user's finger does while a screen's task waits on a question box.</summary>
     internal static class Screens

@@ -6,10 +6,10 @@ using Android.Widget;
 using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using Xunit;
-using static ObveDex.Tests.Droid2.JobManagerScreenTests;
+using static ObveDex.Tests.Job.JobManagerScreenTests;
 using AppResources = ObveDex.Mobile.App.AppResources;
 
-namespace ObveDex.Tests.I30
+namespace ObveDex.Tests.Job
 {
     /// <summary>
     /// Job > Coordinate data on the Android screens, with a reference job set in the Job manager:

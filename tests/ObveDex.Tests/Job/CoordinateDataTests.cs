@@ -4,10 +4,10 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.Tests1
+namespace ObveDex.Tests.Job
 {
     /// <summary>
     /// Job > Coordinate data: the list with its sort and filter tabs, the new-coordinate screen,

@@ -5,10 +5,10 @@ using System.Text;
 using System.Threading.Tasks;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.I24
+namespace ObveDex.Tests.Job
 {
     /// <summary>
     /// Job > Job manager > New with the TS form-control job type: the design XML is checked against

@@ -4,9 +4,10 @@ using System.Threading.Tasks;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.App3
+namespace ObveDex.Tests.Job
 {
     /// <summary>
     /// Job > Job manager > New: the job-create screen made by JobLogic, filled as the user fills

@@ -2,10 +2,10 @@ using System.IO;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.T10
+namespace ObveDex.Tests.Job
 {
     /// <summary>Job > Job manager > GNSS coordinate system (JobEditGNSSFragment: open, pick, OK).</summary>
     public class JobEditGNSSTests

@@ -8,7 +8,7 @@ using Android.Widget;
 using MelteRex.Droid;
 using Xunit;
 
-namespace ObveDex.Tests.Droid2
+namespace ObveDex.Tests.Job
 {
     /// <summary>
     /// Job > Job manager, on the Android screens as the host program starts them: New, OK on the

@@ -5,10 +5,10 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.Tests1
+namespace ObveDex.Tests.Job
 {
     /// <summary>
     /// Job > Job manager: the job list that JobLogic makes, a tap that opens a job, the item menu

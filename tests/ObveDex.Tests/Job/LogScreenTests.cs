@@ -7,11 +7,10 @@ using Android.Widget;
 using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.I22
+namespace ObveDex.Tests.Job
 {
     /// <summary>
     /// Job > Log on the Android screens as the host program starts them: a job whose work log holds

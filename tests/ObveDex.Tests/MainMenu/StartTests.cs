@@ -4,11 +4,11 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.Tests1
+namespace ObveDex.Tests.MainMenu
 {
     /// <summary>
     /// What the main menu does when it starts: the passcode screen that opens while the

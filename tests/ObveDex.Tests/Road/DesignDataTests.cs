@@ -5,11 +5,10 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.Tests1
+namespace ObveDex.Tests.Road
 {
     /// <summary>
     /// Job > Design data on a straight 200 m road running north from BP (0,0), pitch 20 m (NO.1

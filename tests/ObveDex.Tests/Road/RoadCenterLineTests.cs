@@ -5,9 +5,10 @@ using System.Threading.Tasks;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.App3
+namespace ObveDex.Tests.Road
 {
     /// <summary>
     /// Job > Road select > New, then the centre line entered by IP coordinates: the new-road screen

@@ -5,9 +5,9 @@ using Android.Widget;
 using MelteRex.Droid;
 using AppResources = ObveDex.Mobile.App.AppResources;
 using Xunit;
-using static ObveDex.Tests.Droid2.JobManagerScreenTests;
+using static ObveDex.Tests.Job.JobManagerScreenTests;
 
-namespace ObveDex.Tests.I17
+namespace ObveDex.Tests.Road
 {
     /// <summary>
     /// Job > Road select on the Android screens, with a new job open: New, a name and OK store the

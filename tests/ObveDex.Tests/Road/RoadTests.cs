@@ -4,11 +4,10 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.Tests1
+namespace ObveDex.Tests.Road
 {
     /// <summary>
     /// Job > Road select: new roads whose centre lines are entered by elements and by IP angle and

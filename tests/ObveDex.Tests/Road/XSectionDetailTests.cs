@@ -3,12 +3,11 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.T4;
-using ObveDex.Tests.Tests1;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.Stakeout;
 using Xunit;
 
-namespace ObveDex.Tests.I29
+namespace ObveDex.Tests.Road
 {
     /// <summary>
     /// Design data > Cross-section on the straight road due north from N 1000, E 2000, level at

@@ -6,11 +6,11 @@ using System.Xml.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.Tests1;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.T4
+namespace ObveDex.Tests.Stakeout
 {
     /// <summary>
     /// Stakeout > Batter rail, from a station set up on P1 (N 1000, E 2000, ground 50.000,

@@ -7,10 +7,11 @@ using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Common.Calculation;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.T4
+namespace ObveDex.Tests.Stakeout
 {
     /// <summary>
     /// Stakeout jobs that make their targets from reference points or a road (division, corner,

@@ -2,9 +2,11 @@ using System;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.App2
+namespace ObveDex.Tests.Stakeout
 {
     /// <summary>
     /// Stakeout (TS): from a station set up on P1 (N 1000, E 2000, ground 50.000, instrument

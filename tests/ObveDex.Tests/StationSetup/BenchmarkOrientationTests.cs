@@ -2,10 +2,10 @@ using System;
 using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.I38
+namespace ObveDex.Tests.StationSetup
 {
     /// <summary>
     /// Station setup > Benchmark after a known-point setup on S1 oriented on B1 (bearing 45°):

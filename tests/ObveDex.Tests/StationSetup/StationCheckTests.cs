@@ -4,11 +4,11 @@ using Android.App;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.Tests2
+namespace ObveDex.Tests.StationSetup
 {
     /// <summary>
     /// Station setup > BS check and Station info, after a known-point setup on P1 oriented on P2,

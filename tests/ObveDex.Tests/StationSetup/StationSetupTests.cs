@@ -2,9 +2,10 @@ using System;
 using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.App2
+namespace ObveDex.Tests.StationSetup
 {
     /// <summary>
     /// Station setup (TS > Station setup): each job through the screens that the station-setup

@@ -1,11 +1,11 @@
 using System;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.M54
+namespace ObveDex.Tests.StationSetup
 {
     /// <summary>
     /// Station setup > Benchmark on a station that already has a measured point: set up on P1

@@ -6,10 +6,10 @@ using Android.Content;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.I39
+namespace ObveDex.Tests.Survey
 {
     /// <summary>
     /// TS Survey > Form control in a job made from a design XML (road H1 from N 0 to N 40 on a flat

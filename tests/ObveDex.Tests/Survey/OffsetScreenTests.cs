@@ -6,13 +6,12 @@ using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.T9;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.Utilities;
 using Xunit;
 
-namespace ObveDex.Tests.I34
+namespace ObveDex.Tests.Survey
 {
     /// <summary>
     /// Survey > Basic > Offset > Angle on the Android screens with the mock total station: the

@@ -5,11 +5,11 @@ using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.Tests2;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.T3
+namespace ObveDex.Tests.Survey
 {
     /// <summary>
     /// Survey tab (TS) screens, from a station on P1 (N 1000, E 2000, ground 50.000, instrument

@@ -3,11 +3,12 @@ using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
-using ObveDex.Tests.App2;
 using ObveDex.Tests.Communications;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.Tests2
+namespace ObveDex.Tests.Survey
 {
     /// <summary>
     /// Survey tab (TS): from a station set up on P1 (N 1000, E 2000, ground 50.000, instrument

@@ -10,13 +10,12 @@ using Microsoft.Data.Sqlite;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.App3;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.T9;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.Utilities;
 using Xunit;
 
-namespace ObveDex.Tests.I35
+namespace ObveDex.Tests.Survey
 {
     /// <summary>
     /// TS Survey > Cross-section > Width/level on the Android screens with the mock total station,

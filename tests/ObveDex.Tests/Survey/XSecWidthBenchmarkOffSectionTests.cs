@@ -2,10 +2,10 @@ using System;
 using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.I43
+namespace ObveDex.Tests.Survey
 {
     /// <summary>
     /// Width/level cross-section levelled from a benchmark with the instrument off the section, the

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.T8
+namespace ObveDex.Tests.Survey
 {
     /// <summary>
     /// Width/level cross-section survey (TS): the screens of Survey > Cross-section > Width/level in

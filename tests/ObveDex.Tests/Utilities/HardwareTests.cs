@@ -5,11 +5,11 @@ using System.Text;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.Communications;
-using ObveDex.Tests.App2;
-using ObveDex.Tests.Tests2;
+using ObveDex.Tests.Harness;
+using ObveDex.Tests.StationSetup;
 using Xunit;
 
-namespace ObveDex.Tests.T6
+namespace ObveDex.Tests.Utilities
 {
     /// <summary>
     /// TS Utility > Hardware with the mock total station, on a station set up on P1 oriented on

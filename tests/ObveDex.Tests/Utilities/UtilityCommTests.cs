@@ -12,7 +12,7 @@ using ObveDex.Mobile.Communications;
 using ObveDex.Tests.Communications;
 using Xunit;
 
-namespace ObveDex.Tests.T9
+namespace ObveDex.Tests.Utilities
 {
     /// <summary>
     /// Utility > Comm settings on the Android screens as the host program starts them: the debug

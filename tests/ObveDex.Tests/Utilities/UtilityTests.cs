@@ -3,10 +3,10 @@ using System.IO;
 using System.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
-using ObveDex.Tests.App2;
+using ObveDex.Tests.Harness;
 using Xunit;
 
-namespace ObveDex.Tests.T6
+namespace ObveDex.Tests.Utilities
 {
     /// <summary>
     /// Utility tab jobs that need no instrument. A test that needs a package begins behind the

@@ -6,10 +6,9 @@ using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.T9;
 using Xunit;
 
-namespace ObveDex.Tests.M56
+namespace ObveDex.Tests.Utilities
 {
     /// <summary>
     /// The hardware control screen with the mock total station, paused and resumed without being

@@ -8,9 +8,9 @@ using Android.Widget;
 using MelteRex.Droid;
 using ObveDex.Mobile.Common;
 using Xunit;
-using static ObveDex.Tests.Droid2.JobManagerScreenTests;
+using static ObveDex.Tests.Job.JobManagerScreenTests;
 
-namespace ObveDex.Tests.M56
+namespace ObveDex.Tests.Widgets
 {
     /// <summary>
     /// The input dialog with a list of earlier entries (as for a point name), and the item menu

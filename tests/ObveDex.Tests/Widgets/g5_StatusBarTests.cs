@@ -4,10 +4,10 @@ using Android.Content;
 using MelteRex.Droid;
 using ObveDex.Mobile.Communications;
 using ObveDex.Tests.Communications;
-using ObveDex.Tests.T9;
+using ObveDex.Tests.Utilities;
 using Xunit;
 
-namespace ObveDex.Tests.M56
+namespace ObveDex.Tests.Widgets
 {
     /// <summary>
     /// The status bar with the mock total station: the total station is taken from it while the
