@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ObveDex.Tests.DBManager
 {
-    public class G1DesignDataExportTests
+    public class DesignDataExportTests
     {
         private static string Seconds(int d, int m, int s)
         {

@@ -13,7 +13,7 @@ namespace ObveDex.Tests.StationSetup
     /// north, A1 measured and saved, then the benchmark run again with another instrument height.
     /// </summary>
     [Collection("RawData settings")]
-    public class G4StationSetupTests : IDisposable
+    public class BenchmarkInstrumentHeightTests : IDisposable
     {
         private readonly AppJob job = AppJob.Create();
 

@@ -14,7 +14,7 @@ namespace ObveDex.Tests.Widgets
     /// one-second prism lock countdown runs; its tick then plays no sound and the app goes on.
     /// </summary>
     [Collection("Instruments")]
-    public class G5StatusBarTests
+    public class StatusBarTests
     {
         [Fact]
         public void LockCountdown_TotalStationGoneBeforeTheTick_DoesNotCrash()

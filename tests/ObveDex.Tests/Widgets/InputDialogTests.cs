@@ -16,7 +16,7 @@ namespace ObveDex.Tests.Widgets
     /// The input dialog with a list of earlier entries (as for a point name), and the item menu
     /// of a row, on the Android screens.
     /// </summary>
-    public class G4InputDialogTests
+    public class InputDialogTests
     {
         [Fact]
         public void DialogWithEarlierEntries_OneEnterRaisesOKOnce_AndCancelRaisesCancel()

@@ -15,12 +15,12 @@ namespace ObveDex.Tests.DataExchange
     /// switches (DataExchangeExportFilterTabFragment.OnCreate), and the export view hands it to
     /// ExportHandler. The test puts the saved switch it changes back.
     /// </summary>
-    public class G2ExportFilterTests : IDisposable
+    public class ExportFilterTests : IDisposable
     {
         private readonly AppJob job = AppJob.Create();
         private readonly DataExchangeExportFilterPrmIO saved = new DataExchangeExportFilterPrmIO();
 
-        public G2ExportFilterTests()
+        public ExportFilterTests()
         {
             saved.Read();
         }

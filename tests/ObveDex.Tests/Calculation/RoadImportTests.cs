@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ObveDex.Tests.Calculation
 {
-    public class G5RoadImportTests
+    public class RoadImportTests
     {
         [Fact]
         public void CurveElement_ReadOnADeviceWithADecimalComma_KeepsItsRadius()

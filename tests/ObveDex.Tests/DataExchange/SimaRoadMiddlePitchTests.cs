@@ -16,12 +16,12 @@ namespace ObveDex.Tests.DataExchange
     /// (off the UI thread, as DataExchangeImportFragment runs it), the road is picked for the job
     /// and written out again by ExportHandler.
     /// </summary>
-    public class G2SimaRoadTests : IDisposable
+    public class SimaRoadMiddlePitchTests : IDisposable
     {
         private readonly string folder;
         private readonly JobLogic jobLogic = new JobLogic();
 
-        public G2SimaRoadTests()
+        public SimaRoadMiddlePitchTests()
         {
             ConstantData.DistanceUnit = DistanceUnit.Meter;
             folder = AppTestHost.NewFolder("ObveDexM56Road");

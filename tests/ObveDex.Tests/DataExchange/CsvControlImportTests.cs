@@ -15,7 +15,7 @@ namespace ObveDex.Tests.DataExchange
     /// Job > Data I/O > Import, GNSS control-point CSV: the file is read by ImportHandler with the
     /// parameters DataExchangeExportView.SetDataExchangeParam fills, as the import screen does.
     /// </summary>
-    public class G2CsvControlImportTests : IDisposable
+    public class CsvControlImportTests : IDisposable
     {
         private readonly AppJob job = AppJob.Create();
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ObveDex.Tests.Calculation
 {
-    public class G5RoadOffsetTests
+    public class RoadOffsetTests
     {
         [Fact]
         public void Clothoid_TargetsBesideTheStart_GetTheSignOfTheirSide()

@@ -15,7 +15,7 @@ namespace ObveDex.Tests.Utilities
     /// stopped (as under a partial overlay): its switches still reach the instrument.
     /// </summary>
     [Collection("Instruments")]
-    public class G5HardwareControlTests
+    public class HardwareControlTests
     {
         [Fact]
         public void HardwareControl_PausedAndResumed_StillSetsTheReticleLight()

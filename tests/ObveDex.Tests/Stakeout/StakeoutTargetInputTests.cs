@@ -13,12 +13,12 @@ namespace ObveDex.Tests.Stakeout
     /// atan(80/60) = 53.1301°), run through the job's own screens.
     /// </summary>
     [Collection("RawData settings")]
-    public class G4StakeoutTests : IDisposable
+    public class StakeoutTargetInputTests : IDisposable
     {
         private readonly AppJob job = AppJob.Create();
         private readonly AnglePrmIO angle = new AnglePrmIO();
 
-        public G4StakeoutTests()
+        public StakeoutTargetInputTests()
         {
             angle.Read();
             job.Save("P1", 1000.0, 2000.0, 50.0);

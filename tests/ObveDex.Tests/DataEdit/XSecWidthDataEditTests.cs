@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ObveDex.Tests.DataEdit
 {
-    public sealed class G5XSecWidthDataEditTests : IDisposable
+    public sealed class XSecWidthDataEditTests : IDisposable
     {
         private readonly AppJob job = AppJob.Create();
 

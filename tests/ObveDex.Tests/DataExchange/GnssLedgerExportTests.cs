@@ -16,13 +16,13 @@ namespace ObveDex.Tests.DataExchange
     /// code does (AuthCheck.UpdateRegistry) and puts the one it found back.
     /// </summary>
     [Collection("Instruments")]
-    public class G2DataExchangeExportTests : IDisposable
+    public class GnssLedgerExportTests : IDisposable
     {
         private readonly AppJob job = AppJob.Create();
         private readonly uint package = AppPackageTool.Package;
         private readonly DataExchangeExportrmIO saved = new DataExchangeExportrmIO();
 
-        public G2DataExchangeExportTests()
+        public GnssLedgerExportTests()
         {
             saved.Read();
         }

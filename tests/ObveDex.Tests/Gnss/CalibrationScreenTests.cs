@@ -12,7 +12,7 @@ namespace ObveDex.Tests.Gnss
     /// connected: OK does nothing instead of crashing.
     /// </summary>
     [Collection("Instruments")]
-    public class g6_CalibrationScreenTests
+    public class CalibrationScreenTests
     {
         [Fact]
         public void BiasCalibration_OKWithoutAReceiver_DoesNotCrash()
