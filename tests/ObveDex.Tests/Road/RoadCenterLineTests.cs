@@ -117,7 +117,7 @@ namespace ObveDex.Tests.Road
         }
 
         /// <summary>
-        /// Design data > Vertical > Add on the road of issue 31: BP (1000,1000), IP1 (1100,1000)
+        /// Design data > Vertical > Add on the road BP (1000,1000), IP1 (1100,1000)
         /// with R 100, EP (1200,1100), 237.11846 m long. EP is taken as a vertical point at the
         /// road's end; NO.20 (400 m) is still refused as past it.
         /// </summary>

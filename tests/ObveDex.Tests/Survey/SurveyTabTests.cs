@@ -237,7 +237,7 @@ namespace ObveDex.Tests.Survey
         [Fact]
         public void RoadCrossSection_OffersTheNextNameAfterEachShot_AndLogsEachPoint()
         {
-            // Issue 40: two shots on one section are stored under consecutive names, and the log
+            // Two shots on one section are stored under consecutive names, and the log
             // has a line for each point.
             NewRoad(("BP", 1000.0, 2010.0), ("EP", 1100.0, 2010.0));
             DataCenter dataCenter = job.DataCenter;
