@@ -24,7 +24,7 @@ namespace ObveDex.Tests.DataExchange
         public SimaRoadMiddlePitchTests()
         {
             ConstantData.DistanceUnit = DistanceUnit.Meter;
-            folder = AppTestHost.NewFolder("ObveDexM56Road");
+            folder = AppTestHost.NewFolder("ObveDexSimaPitch");
             Assert.True(AppJob.Done(AppTestHost.CreateJob(jobLogic, folder, "job")));
             MesBox.Activity = new Android.App.Activity();
         }

@@ -28,7 +28,7 @@ namespace ObveDex.Tests.DataExchange
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             // Metres, as the unit settings screen sets them: the exchange files carry display-unit values.
             ConstantData.DistanceUnit = DistanceUnit.Meter;
-            folder = AppTestHost.NewFolder("ObveDexT5Road");
+            folder = AppTestHost.NewFolder("ObveDexSimaRoad");
             Assert.True(AppJob.Done(AppTestHost.CreateJob(jobLogic, folder, "job")));
             // the import screen's activity, on which the import calculates the alignment
             MesBox.Activity = new Android.App.Activity();

@@ -33,7 +33,7 @@ namespace ObveDex.Tests.Harness
         [ModuleInitializer]
         internal static void SetStorage()
         {
-            root = Path.Combine(Path.GetTempPath(), "ObveDexApp2Host" + Guid.NewGuid().ToString("N"));
+            root = Path.Combine(Path.GetTempPath(), "ObveDexJobHost" + Guid.NewGuid().ToString("N"));
             // SpecialFolder.Personal, where the job list looks when it is handed a file
             Directory.CreateDirectory(Path.Combine(root, "files", "Documents"));
             Android.App.Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
@@ -61,7 +61,7 @@ namespace ObveDex.Tests.Harness
             Start();
             // Metres, as the unit settings screen sets them: results are rounded in the display unit.
             ConstantData.DistanceUnit = DistanceUnit.Meter;
-            string folder = Path.Combine(Path.GetTempPath(), "ObveDexApp2" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Path.GetTempPath(), "ObveDexAppJob" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             JobLogic jobLogic = new JobLogic();
 

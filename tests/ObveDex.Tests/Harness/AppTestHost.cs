@@ -16,7 +16,7 @@ namespace ObveDex.Tests.Harness
     internal static class AppTestHost
     {
         /// <summary>The job tests share the app's settings and run one after another.</summary>
-        public const string Collection = "App3 jobs";
+        public const string Collection = "AppTestHost jobs";
 
         private static readonly object Lock = new object();
         private static bool started;
@@ -58,7 +58,7 @@ namespace ObveDex.Tests.Harness
                 {
                     return;
                 }
-                string root = Path.Combine(Path.GetTempPath(), "ObveDexApp3Host" + Guid.NewGuid().ToString("N"));
+                string root = Path.Combine(Path.GetTempPath(), "ObveDexTestHost" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(root);
                 string manifest = Path.Combine(root, "AndroidManifest.xml");
                 File.WriteAllText(manifest,

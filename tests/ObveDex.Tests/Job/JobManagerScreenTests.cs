@@ -39,7 +39,7 @@ namespace ObveDex.Tests.Job
         {
             if (Host.FilesDirectory == null)
             {
-                string root = Path.Combine(Path.GetTempPath(), "ObveDexDroid2" + Guid.NewGuid().ToString("N"));
+                string root = Path.Combine(Path.GetTempPath(), "ObveDexScreens" + Guid.NewGuid().ToString("N"));
                 Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
                 Host.FilesDirectory = Path.Combine(root, "files");
                 // SpecialFolder.Personal, where the job list falls back to when a path is no folder

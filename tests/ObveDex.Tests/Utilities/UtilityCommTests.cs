@@ -135,7 +135,7 @@ namespace ObveDex.Tests.Utilities
         internal static void StartApp()
         {
             folders = new[] { Host.ExternalStorageDirectory, Host.FilesDirectory, Environment.GetEnvironmentVariable("HOME") };
-            string root = Path.Combine(Path.GetTempPath(), "ObveDexT9" + Guid.NewGuid().ToString("N"));
+            string root = Path.Combine(Path.GetTempPath(), "ObveDexUtility" + Guid.NewGuid().ToString("N"));
             Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
             Host.FilesDirectory = Path.Combine(root, "files");
             Directory.CreateDirectory(Path.Combine(root, "files", "Documents"));
