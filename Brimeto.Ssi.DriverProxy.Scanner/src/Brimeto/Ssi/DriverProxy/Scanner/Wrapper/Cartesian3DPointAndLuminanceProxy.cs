@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using BuildInfo;
 
 namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
-using BuildInfo;
 
 namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 

@@ -1,5 +1,3 @@
-using BuildInfo;
-
 namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using BuildInfo;
 
 namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using BuildInfo;
 
 /// <summary>
 /// Managed view of a native scan estimate; when swigCMemOwn is set, disposing it deletes the native

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using BuildInfo;
 
 /// <summary>
 /// Managed view of native scan settings; getters hand back non-owning wrappers whose native objects

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using BuildInfo;
 
 /// <summary>
 /// Wraps a native scan-resolution object; swigCMemOwn decides whether Dispose frees the native

@@ -3,7 +3,6 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using BuildInfo;
 
 /// <summary>
 /// Native listener that can be subclassed in C#; the native side calls back into the managed

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using BuildInfo;
 
 /// <summary>
 /// Scanner-specific view of a driver interface; it keeps its own pointer to the derived native type

@@ -38,7 +38,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
             // memory that another object owns.
             if (swigCMemOwn) {
               swigCMemOwn = false;
-              BuildInfo.ScannerPInvoke.CSharpDeletePointFormatTypeVector(swigCPtr);
+              ScannerPInvoke.CSharpDeletePointFormatTypeVector(swigCPtr);
             }
             swigCPtr = new HandleRef(null, IntPtr.Zero);
           }
@@ -128,23 +128,23 @@ GetEnumerator() {
     }    
 
       public uint size() {
-        uint ret = BuildInfo.ScannerPInvoke.CSharpPointFormatTypeVectorSize(swigCPtr);
+        uint ret = ScannerPInvoke.CSharpPointFormatTypeVectorSize(swigCPtr);
         // The native call records any error instead of throwing; checking right after each call
         // raises it before a bad value is used.
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return ret;
       }
 
       public PointFormatTypeProxy getitem(int index) {
         // The native value arrives as an enum code and is cast back to the proxy enum; an unknown
         // code still casts without error.
-        int ret = (int)BuildInfo.ScannerPInvoke.CSharpPointFormatTypeVectorGetitem(swigCPtr, index);
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        int ret = (int)ScannerPInvoke.CSharpPointFormatTypeVectorGetitem(swigCPtr, index);
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return (PointFormatTypeProxy)ret;
       }
 
-      public PointFormatTypeVector() : this(BuildInfo.ScannerPInvoke.CSharpNewPointFormatTypeVector(), true) {
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+      public PointFormatTypeVector() : this(ScannerPInvoke.CSharpNewPointFormatTypeVector(), true) {
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
       }
 
     }

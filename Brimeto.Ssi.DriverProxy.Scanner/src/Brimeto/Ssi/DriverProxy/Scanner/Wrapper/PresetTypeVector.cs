@@ -37,7 +37,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
             // A non-owning wrapper only forgets the handle; the native vector stays alive.
             if (swigCMemOwn) {
               swigCMemOwn = false;
-              BuildInfo.ScannerPInvoke.CSharpDeletePresetTypeVector(swigCPtr);
+              ScannerPInvoke.CSharpDeletePresetTypeVector(swigCPtr);
             }
             swigCPtr = new HandleRef(null, IntPtr.Zero);
           }
@@ -125,22 +125,22 @@ GetEnumerator() {
     }    
 
       public uint size() {
-        uint ret = BuildInfo.ScannerPInvoke.CSharpPresetTypeVectorSize(swigCPtr);
+        uint ret = ScannerPInvoke.CSharpPresetTypeVectorSize(swigCPtr);
         // Errors from native code are stored and raised here, before the returned value reaches
         // the caller.
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return ret;
       }
 
       public PresetTypeProxy getitem(int index) {
         // The native enum code is cast back to the proxy enum without a range check.
-        int ret = (int)BuildInfo.ScannerPInvoke.CSharpPresetTypeVectorGetitem(swigCPtr, index);
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        int ret = (int)ScannerPInvoke.CSharpPresetTypeVectorGetitem(swigCPtr, index);
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return (PresetTypeProxy)ret;
       }
 
-      public PresetTypeVector() : this(BuildInfo.ScannerPInvoke.CSharpNewPresetTypeVector(), true) {
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+      public PresetTypeVector() : this(ScannerPInvoke.CSharpNewPresetTypeVector(), true) {
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
       }
 
     }

@@ -39,7 +39,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
             // owner.
             if (swigCMemOwn) {
               swigCMemOwn = false;
-              BuildInfo.ScannerPInvoke.CSharpDeleteResolutionTypeVector(swigCPtr);
+              ScannerPInvoke.CSharpDeleteResolutionTypeVector(swigCPtr);
             }
             swigCPtr = new HandleRef(null, IntPtr.Zero);
           }
@@ -126,23 +126,23 @@ GetEnumerator() {
     }    
 
       public uint size() {
-        uint ret = BuildInfo.ScannerPInvoke.CSharpResolutionTypeVectorSize(swigCPtr);
+        uint ret = ScannerPInvoke.CSharpResolutionTypeVectorSize(swigCPtr);
         // The native layer reports failure through a pending exception, which is raised here so a
         // bad result is never returned.
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return ret;
       }
 
       public ResolutionTypeProxy getitem(int index) {
         // The enum code is cast back unchecked, so an unknown native value still yields a proxy
         // enum.
-        int ret = (int)BuildInfo.ScannerPInvoke.CSharpResolutionTypeVectorGetitem(swigCPtr, index);
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        int ret = (int)ScannerPInvoke.CSharpResolutionTypeVectorGetitem(swigCPtr, index);
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return (ResolutionTypeProxy)ret;
       }
 
-      public ResolutionTypeVector() : this(BuildInfo.ScannerPInvoke.CSharpNewResolutionTypeVector(), true) {
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+      public ResolutionTypeVector() : this(ScannerPInvoke.CSharpNewResolutionTypeVector(), true) {
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
       }
 
     }

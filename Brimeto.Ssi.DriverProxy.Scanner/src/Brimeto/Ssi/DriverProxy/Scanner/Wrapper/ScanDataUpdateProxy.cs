@@ -32,7 +32,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
             // freeing twice.
             if (swigCMemOwn) {
               swigCMemOwn = false;
-              BuildInfo.ScannerPInvoke.CSharpDeleteScanDataUpdateProxy(swigCPtr);
+              ScannerPInvoke.CSharpDeleteScanDataUpdateProxy(swigCPtr);
             }
             swigCPtr = new HandleRef(null, IntPtr.Zero);
           }
@@ -61,21 +61,21 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
         // Truncating the 64-bit address keeps the hash consistent with address-based Equals.
         return (int)this.swigCPtr.Handle.ToInt64();
       }
-    public ScanDataUpdateProxy(I3DPointVectorSCANNER pointSet, PointFormatTypeProxy pointFormateType) : this(BuildInfo.ScannerPInvoke.CSharpNewScanDataUpdateProxy(I3DPointVectorSCANNER.GetCPtr(pointSet), (int)pointFormateType), true) {
-      if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+    public ScanDataUpdateProxy(I3DPointVectorSCANNER pointSet, PointFormatTypeProxy pointFormateType) : this(ScannerPInvoke.CSharpNewScanDataUpdateProxy(I3DPointVectorSCANNER.GetCPtr(pointSet), (int)pointFormateType), true) {
+      if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
       }
 
       public I3DPointVectorSCANNER getPointSet() {
         // The returned point set owns its native memory, so each call yields an object the caller
         // must dispose.
-        I3DPointVectorSCANNER ret = new I3DPointVectorSCANNER(BuildInfo.ScannerPInvoke.CSharpScanDataUpdateProxyGetPointSet(swigCPtr), true);
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        I3DPointVectorSCANNER ret = new I3DPointVectorSCANNER(ScannerPInvoke.CSharpScanDataUpdateProxyGetPointSet(swigCPtr), true);
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return ret;
       }
 
       public PointFormatTypeProxy getPointFormatType() {
-        int ret = (int)BuildInfo.ScannerPInvoke.CSharpScanDataUpdateProxyGetPointFormatType(swigCPtr);
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        int ret = (int)ScannerPInvoke.CSharpScanDataUpdateProxyGetPointFormatType(swigCPtr);
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return (PointFormatTypeProxy)ret;
       }
 

@@ -31,7 +31,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
             // Ownership is cleared before the delete so the native object is freed at most once.
             if (swigCMemOwn) {
               swigCMemOwn = false;
-              BuildInfo.ScannerPInvoke.CSharpDeleteScanProgressUpdateProxy(swigCPtr);
+              ScannerPInvoke.CSharpDeleteScanProgressUpdateProxy(swigCPtr);
             }
             swigCPtr = new HandleRef(null, IntPtr.Zero);
           }
@@ -60,21 +60,21 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper {
         // Hash is the truncated native address, matching address-based Equals.
         return (int)this.swigCPtr.Handle.ToInt64();
       }
-    public ScanProgressUpdateProxy(IScanEstimateProxy scanEstimate, double percentageDone) : this(BuildInfo.ScannerPInvoke.CSharpNewScanProgressUpdateProxy(IScanEstimateProxy.GetCPtr(scanEstimate), percentageDone), true) {
-      if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+    public ScanProgressUpdateProxy(IScanEstimateProxy scanEstimate, double percentageDone) : this(ScannerPInvoke.CSharpNewScanProgressUpdateProxy(IScanEstimateProxy.GetCPtr(scanEstimate), percentageDone), true) {
+      if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
       }
 
       public IScanEstimateProxy getEstimate() {
         // The estimate wrapper does not own its memory, so it must not be used after this update
         // is disposed.
-        IScanEstimateProxy ret = new IScanEstimateProxy(BuildInfo.ScannerPInvoke.CSharpScanProgressUpdateProxyGetEstimate(swigCPtr), false);
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        IScanEstimateProxy ret = new IScanEstimateProxy(ScannerPInvoke.CSharpScanProgressUpdateProxyGetEstimate(swigCPtr), false);
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return ret;
       }
 
       public double getPercentageDone() {
-        double ret = BuildInfo.ScannerPInvoke.CSharpScanProgressUpdateProxyGetPercentageDone(swigCPtr);
-        if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+        double ret = ScannerPInvoke.CSharpScanProgressUpdateProxyGetPercentageDone(swigCPtr);
+        if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
         return ret;
       }
 

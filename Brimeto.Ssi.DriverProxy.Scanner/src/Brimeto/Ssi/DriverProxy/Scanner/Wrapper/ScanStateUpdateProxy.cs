@@ -31,7 +31,7 @@ public class ScanStateUpdateProxy : IDisposable {
         // frees the same native object twice.
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          BuildInfo.ScannerPInvoke.CSharpDeleteScanStateUpdateProxy(swigCPtr);
+          ScannerPInvoke.CSharpDeleteScanStateUpdateProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -52,15 +52,15 @@ public class ScanStateUpdateProxy : IDisposable {
      return (int)this.swigCPtr.Handle.ToInt64(); 
    }
 
-  public ScanStateUpdateProxy(ScanStateProxy scanSate) : this(BuildInfo.ScannerPInvoke.CSharpNewScanStateUpdateProxy((int)scanSate), true) {
+  public ScanStateUpdateProxy(ScanStateProxy scanSate) : this(ScannerPInvoke.CSharpNewScanStateUpdateProxy((int)scanSate), true) {
     // Native errors are parked, not thrown across the boundary; rethrow here so a failed
     // construction surfaces.
-    if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+    if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
   }
 
   public ScanStateProxy getScanState() {
-    ScanStateProxy ret = (ScanStateProxy)BuildInfo.ScannerPInvoke.CSharpScanStateUpdateProxyGetScanState(swigCPtr);
-    if (BuildInfo.ScannerPInvoke.PendingException.HasPendingException) throw BuildInfo.ScannerPInvoke.PendingException.TakePendingException();
+    ScanStateProxy ret = (ScanStateProxy)ScannerPInvoke.CSharpScanStateUpdateProxyGetScanState(swigCPtr);
+    if (ScannerPInvoke.PendingException.HasPendingException) throw ScannerPInvoke.PendingException.TakePendingException();
     return ret;
   }
 

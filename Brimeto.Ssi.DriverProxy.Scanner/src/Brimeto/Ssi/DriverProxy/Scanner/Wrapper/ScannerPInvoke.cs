@@ -5,7 +5,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace BuildInfo
+namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 {
     internal partial class ScannerPInvoke
     {
