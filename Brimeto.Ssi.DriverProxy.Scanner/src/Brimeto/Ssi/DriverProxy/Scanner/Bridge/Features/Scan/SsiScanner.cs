@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BuildInfo;
 using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverCommon.Interfaces.Scanner;
 using Brimeto.Ssi.DriverProxy.Common.Bridge;

@@ -1,4 +1,4 @@
-namespace BuildInfo {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
     using System;
     using System.Collections.Generic;
     using Brimeto.Ssi.DriverCommon;

@@ -1,4 +1,4 @@
-namespace BuildInfo {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
     using Brimeto.Ssi.DriverCommon;
     using Brimeto.Ssi.DriverCommon.Interfaces.Scanner;
     using Brimeto.Ssi.DriverProxy.Common.Bridge;

@@ -4,7 +4,7 @@ using Brimeto.Ssi;
 using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverProxy.Scanner.Wrapper;
 
-namespace BuildInfo {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
 	internal partial class AngularPresetScanResolution {
 		/// <summary>
 		/// Same rule as the plain preset resolution: type, then preset kind, then the base

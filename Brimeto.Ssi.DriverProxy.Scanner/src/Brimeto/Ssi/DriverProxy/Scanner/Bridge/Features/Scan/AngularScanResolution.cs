@@ -1,5 +1,4 @@
-using BuildInfo;
-namespace BuildInfo {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
 	internal class AngularScanResolution : Brimeto.Ssi.DriverCommon.Interfaces.Scanner.ResolutionAngular, Brimeto.Ssi.DriverProxy.Common.Bridge.IProxyObjectHolder<Brimeto.Ssi.DriverProxy.Scanner.Wrapper.IScanResolutionProxy> {
 		private readonly Brimeto.Ssi.DriverProxy.Scanner.Wrapper.IScanResolutionProxy proxyObject;
 

@@ -4,7 +4,7 @@ using Brimeto.Ssi;
 using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverProxy.Scanner.Wrapper;
 
-namespace BuildInfo {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
 	internal partial class PresetScanResolution {
 		/// <summary>
 		/// Equal only when the resolution type, the preset kind and the base comparison all match.

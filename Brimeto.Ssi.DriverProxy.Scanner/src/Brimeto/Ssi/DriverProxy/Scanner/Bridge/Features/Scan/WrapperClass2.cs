@@ -1,6 +1,6 @@
 using Brimeto.Ssi.DriverProxy.Scanner.Wrapper;
 
-namespace BuildInfo {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
 	internal partial class PresetScanResolution : SpeedResolutionBridge, Brimeto.Ssi.Interfaces.Scanner.IResolutionPreset, Brimeto.Ssi.Interfaces.Scanner.IScanResolution, System.IEquatable<Brimeto.Ssi.Interfaces.Scanner.IScanResolution> {
 		private System.Collections.Generic.IEnumerable<int> listSupportedSubLevelValues;
 		private int subLevel;
@@ -75,7 +75,7 @@ namespace BuildInfo {
 		}
 	}
 }
-namespace BuildInfo {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
 	internal partial class AngularPresetScanResolution : AngularScanResolution, Brimeto.Ssi.Interfaces.Scanner.IResolutionPreset, Brimeto.Ssi.Interfaces.Scanner.IScanResolution, System.IEquatable<Brimeto.Ssi.Interfaces.Scanner.IScanResolution> {
 		private System.Collections.Generic.IEnumerable<int> listSupportedSubLevelValues;
 		private int subLevel;
@@ -148,7 +148,7 @@ namespace BuildInfo {
 		}
 	}
 }
-namespace BuildInfo {
+namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
 	/// <summary>
 	/// A preset resolution over spatial intervals; it reports PresetSpatials and shares the preset
 	/// kinds of the plain preset resolution.
