@@ -1,4 +1,4 @@
-namespace BuildInfo
+namespace Brimeto.Ssi.DriverProxy.Scanner
 {
     /// <summary>
     /// These constants repeat the assembly attributes, so a version or name change must update both

@@ -1,6 +1,6 @@
 using System;
 
-namespace BuildInfo
+namespace Brimeto.Ssi.DriverProxy.Scanner
 {
     /// <summary>
     /// At most one per assembly.
