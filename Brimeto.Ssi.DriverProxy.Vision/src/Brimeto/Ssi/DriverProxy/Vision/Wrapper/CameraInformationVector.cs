@@ -36,7 +36,7 @@ public class CameraInformationVector :  IEnumerable<CameraInformationProxy>
       {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-                global::CameraDriver.VisionNative.CSharp_delete_CameraInformationVector(swigCPtr);
+                VisionNative.CSharp_delete_CameraInformationVector(swigCPtr);
         }
         // Clearing the handle after delete makes later calls see a zero handle instead of a freed
         // pointer. A second Dispose then does nothing.
@@ -125,22 +125,22 @@ public class CameraInformationVector :  IEnumerable<CameraInformationProxy>
             currentObject = null;
         }
     }
-  public CameraInformationVector() : this(global::CameraDriver.VisionNative.CSharp_new_CameraInformationVector(), true) {
+  public CameraInformationVector() : this(VisionNative.CSharp_new_CameraInformationVector(), true) {
       // Native errors are parked and not thrown across the boundary. Every call checks for one
       // right after the native call returns and rethrows it here, before using the result.
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
   public uint Size() {
-    uint ret = global::CameraDriver.VisionNative.CSharp_CameraInformationVector_size(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    uint ret = VisionNative.CSharp_CameraInformationVector_size(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
   public CameraInformationProxy getitem(int index) {
     // The index goes to native code unchecked. An out-of-range index only fails if native code
     // raises the pending error checked on the next line.
-    CameraInformationProxy ret = (CameraInformationProxy)global::CameraDriver.VisionNative.CSharp_CameraInformationVector_getitem(swigCPtr, index);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    CameraInformationProxy ret = (CameraInformationProxy)VisionNative.CSharp_CameraInformationVector_getitem(swigCPtr, index);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

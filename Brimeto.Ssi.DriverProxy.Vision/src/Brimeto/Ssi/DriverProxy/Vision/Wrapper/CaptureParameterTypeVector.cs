@@ -36,7 +36,7 @@ public class CaptureParameterTypeVector :  IEnumerable<CaptureParameterTypeProxy
       {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-                global::CameraDriver.VisionNative.CSharp_delete_CaptureParameterTypeVector(swigCPtr);
+                VisionNative.CSharp_delete_CaptureParameterTypeVector(swigCPtr);
         }
         // The handle is zeroed after the delete, so a repeated Dispose skips the native call and
         // later calls never reach a freed pointer.
@@ -123,22 +123,22 @@ public class CaptureParameterTypeVector :  IEnumerable<CaptureParameterTypeProxy
             currentObject = null;
         }
     }
-  public CaptureParameterTypeVector() : this(global::CameraDriver.VisionNative.CSharp_new_CaptureParameterTypeVector(), true) {
+  public CaptureParameterTypeVector() : this(VisionNative.CSharp_new_CaptureParameterTypeVector(), true) {
       // Errors raised in native code are stored rather than thrown. Every call checks for one
       // right after the native call returns and rethrows it in managed code.
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
   public uint Size() {
-    uint ret = global::CameraDriver.VisionNative.CSharp_CaptureParameterTypeVector_size(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    uint ret = VisionNative.CSharp_CaptureParameterTypeVector_size(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
   public CaptureParameterTypeProxy getitem(int index) {
     // No managed bounds check is made on the index. Range errors can only come from the pending
     // native error checked below.
-    CaptureParameterTypeProxy ret = (CaptureParameterTypeProxy)global::CameraDriver.VisionNative.CSharp_CaptureParameterTypeVector_getitem(swigCPtr, index);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    CaptureParameterTypeProxy ret = (CaptureParameterTypeProxy)VisionNative.CSharp_CaptureParameterTypeVector_getitem(swigCPtr, index);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

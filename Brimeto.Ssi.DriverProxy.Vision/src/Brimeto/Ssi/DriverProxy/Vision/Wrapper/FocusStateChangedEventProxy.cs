@@ -27,7 +27,7 @@ public class FocusStateChangedEventProxy : IDisposable {
       {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-                global::CameraDriver.VisionNative.CSharp_delete_FocusStateChangedEventProxy(swigCPtr);
+                VisionNative.CSharp_delete_FocusStateChangedEventProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -49,13 +49,13 @@ public class FocusStateChangedEventProxy : IDisposable {
   /// <summary>
   /// The state goes to native code as its underlying int value.
   /// </summary>
-  public FocusStateChangedEventProxy(FocusStateProxy state) : this(global::CameraDriver.VisionNative.CSharp_new_FocusStateChangedEventProxy((int)state), true) {
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+  public FocusStateChangedEventProxy(FocusStateProxy state) : this(VisionNative.CSharp_new_FocusStateChangedEventProxy((int)state), true) {
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
   public FocusStateProxy getState() {
-    FocusStateProxy ret = (FocusStateProxy)global::CameraDriver.VisionNative.CSharp_FocusStateChangedEventProxy_getState(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    FocusStateProxy ret = (FocusStateProxy)VisionNative.CSharp_FocusStateChangedEventProxy_getState(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

@@ -34,7 +34,7 @@ public class FrameRateVector :  IEnumerable<FrameRateProxy>
       {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-                global::CameraDriver.VisionNative.CSharp_delete_FrameRateVector(swigCPtr);
+                VisionNative.CSharp_delete_FrameRateVector(swigCPtr);
         }
         // A zeroed handle makes a second Dispose do nothing, and keeps later calls away from freed
         // memory.
@@ -120,22 +120,22 @@ public class FrameRateVector :  IEnumerable<FrameRateProxy>
             currentObject = null;
         }
     }
-  public FrameRateVector() : this(global::CameraDriver.VisionNative.CSharp_new_FrameRateVector(), true) {
+  public FrameRateVector() : this(VisionNative.CSharp_new_FrameRateVector(), true) {
       // Native errors are parked. Every call checks for one right after the native call returns
       // and rethrows it here, before the result is used.
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
   public uint Size() {
-    uint ret = global::CameraDriver.VisionNative.CSharp_FrameRateVector_size(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    uint ret = VisionNative.CSharp_FrameRateVector_size(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
   public FrameRateProxy getitem(int index) {
     // The index is passed to native code without a managed range check. Failure shows up only
     // through the pending-error check that follows.
-    FrameRateProxy ret = (FrameRateProxy)global::CameraDriver.VisionNative.CSharp_FrameRateVector_getitem(swigCPtr, index);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    FrameRateProxy ret = (FrameRateProxy)VisionNative.CSharp_FrameRateVector_getitem(swigCPtr, index);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

@@ -35,7 +35,7 @@ public class FrameTypeVector :  IEnumerable<FrameTypeProxy>
       {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-                global::CameraDriver.VisionNative.CSharp_delete_FrameTypeVector(swigCPtr);
+                VisionNative.CSharp_delete_FrameTypeVector(swigCPtr);
         }
         // The handle is zeroed after the delete, so repeated Dispose calls are harmless and
         // nothing reaches a freed pointer.
@@ -122,22 +122,22 @@ public class FrameTypeVector :  IEnumerable<FrameTypeProxy>
             currentObject = null;
         }
     }
-  public FrameTypeVector() : this(global::CameraDriver.VisionNative.CSharp_new_FrameTypeVector(), true) {
+  public FrameTypeVector() : this(VisionNative.CSharp_new_FrameTypeVector(), true) {
       // Errors raised natively are stored and not thrown. Every call checks for one right after
       // the native call returns and rethrows it in managed code.
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
   public uint Size() {
-    uint ret = global::CameraDriver.VisionNative.CSharp_FrameTypeVector_size(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    uint ret = VisionNative.CSharp_FrameTypeVector_size(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
   public FrameTypeProxy getitem(int index) {
     // The index is not range-checked here. A bad index is reported only if native code sets the
     // pending error checked next.
-    FrameTypeProxy ret = (FrameTypeProxy)global::CameraDriver.VisionNative.CSharp_FrameTypeVector_getitem(swigCPtr, index);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    FrameTypeProxy ret = (FrameTypeProxy)VisionNative.CSharp_FrameTypeVector_getitem(swigCPtr, index);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

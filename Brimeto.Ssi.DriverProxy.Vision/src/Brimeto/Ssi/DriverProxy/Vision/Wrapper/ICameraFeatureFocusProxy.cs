@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using CameraDriver;
 
 /// <summary>
 /// Proxy over the focus feature of a native camera. It keeps its own handle to the derived native

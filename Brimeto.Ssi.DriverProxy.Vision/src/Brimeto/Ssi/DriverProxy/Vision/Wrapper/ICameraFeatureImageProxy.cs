@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using CameraDriver;
 
 /// <summary>
 /// Proxy over the image-capture feature of a native camera. Its disposal follows the same

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using CameraDriver;
 
 /// <summary>
 /// Proxy over the panorama feature. Listeners, start, stop and estimate all forward to the native

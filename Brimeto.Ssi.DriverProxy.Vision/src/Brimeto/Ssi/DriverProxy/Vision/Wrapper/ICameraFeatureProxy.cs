@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using CameraDriver;
 
 /// <summary>
 /// Base proxy for all camera features. It owns the swigCMemOwn flag that derived classes clear

@@ -15,7 +15,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// under native multiple inheritance. Passing cPtr straight to the base would make base calls
     /// act on the wrong object.
     /// </summary>
-    public ICameraFeatureVideoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+    public ICameraFeatureVideoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_ICameraFeatureVideoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
       swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
     }
 
@@ -39,7 +39,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
           // same native object twice.
           if(swigCMemOwn) {
             swigCMemOwn = false;
-            global::CameraDriver.VisionNative.CSharp_delete_ICameraFeatureVideoProxy(swigCPtr);
+            VisionNative.CSharp_delete_ICameraFeatureVideoProxy(swigCPtr);
           }
           swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
         }
@@ -67,32 +67,32 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     }
 
     public virtual void addVideoStreamingUpdateListener(IVideoStreamingUpdateListenerProxy listener) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_addVideoStreamingUpdateListener(swigCPtr, IVideoStreamingUpdateListenerProxy.getCPtr(listener));
+      VisionNative.CSharp_ICameraFeatureVideoProxy_addVideoStreamingUpdateListener(swigCPtr, IVideoStreamingUpdateListenerProxy.getCPtr(listener));
       // Native errors are stored as pending and rethrown here after the call returns. Every
       // wrapper method checks this right after its native call, and the check must stay there.
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
     public virtual void removeVideoStreamingUpdateListener(IVideoStreamingUpdateListenerProxy listener) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_removeVideoStreamingUpdateListener(swigCPtr, IVideoStreamingUpdateListenerProxy.getCPtr(listener));
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      VisionNative.CSharp_ICameraFeatureVideoProxy_removeVideoStreamingUpdateListener(swigCPtr, IVideoStreamingUpdateListenerProxy.getCPtr(listener));
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
     public virtual void addStreamingStateChangedListener(Brimeto.Ssi.DriverProxy.Common.Wrapper.IStreamingStateChangedListenerProxy listener) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_addStreamingStateChangedListener(swigCPtr, Brimeto.Ssi.DriverProxy.Common.Wrapper.IStreamingStateChangedListenerProxy.getCPtr(listener));
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      VisionNative.CSharp_ICameraFeatureVideoProxy_addStreamingStateChangedListener(swigCPtr, Brimeto.Ssi.DriverProxy.Common.Wrapper.IStreamingStateChangedListenerProxy.getCPtr(listener));
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
     public virtual void removeStreamingStateChangedListener(Brimeto.Ssi.DriverProxy.Common.Wrapper.IStreamingStateChangedListenerProxy listener) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_removeStreamingStateChangedListener(swigCPtr, Brimeto.Ssi.DriverProxy.Common.Wrapper.IStreamingStateChangedListenerProxy.getCPtr(listener));
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      VisionNative.CSharp_ICameraFeatureVideoProxy_removeStreamingStateChangedListener(swigCPtr, Brimeto.Ssi.DriverProxy.Common.Wrapper.IStreamingStateChangedListenerProxy.getCPtr(listener));
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
     public virtual Brimeto.Ssi.DriverProxy.Common.Wrapper.StreamingStateProxy getVideoStreamingState() {
       // The native enum value is cast directly, so the managed enum must keep the native
       // numbering.
-      Brimeto.Ssi.DriverProxy.Common.Wrapper.StreamingStateProxy ret = (Brimeto.Ssi.DriverProxy.Common.Wrapper.StreamingStateProxy)global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_getVideoStreamingState(swigCPtr);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      Brimeto.Ssi.DriverProxy.Common.Wrapper.StreamingStateProxy ret = (Brimeto.Ssi.DriverProxy.Common.Wrapper.StreamingStateProxy)VisionNative.CSharp_ICameraFeatureVideoProxy_getVideoStreamingState(swigCPtr);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
@@ -100,40 +100,40 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// Passing a null parameter vector sends a zero handle to native code.
     /// </summary>
     public virtual void startVideo(ICaptureParameterVector captureParameters) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_startVideo(swigCPtr, ICaptureParameterVector.GetHandle(captureParameters));
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      VisionNative.CSharp_ICameraFeatureVideoProxy_startVideo(swigCPtr, ICaptureParameterVector.GetHandle(captureParameters));
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
     public virtual void stopVideo() {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_stopVideo(swigCPtr);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      VisionNative.CSharp_ICameraFeatureVideoProxy_stopVideo(swigCPtr);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
     public virtual void changeVideo(ICaptureParameterVector captureParameters) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_changeVideo(swigCPtr, ICaptureParameterVector.GetHandle(captureParameters));
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      VisionNative.CSharp_ICameraFeatureVideoProxy_changeVideo(swigCPtr, ICaptureParameterVector.GetHandle(captureParameters));
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
     public virtual Brimeto.Ssi.DriverProxy.Common.Wrapper.ICommunicatorProxy getCommunicator() {
-      global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_getCommunicator(swigCPtr);
+      global::System.IntPtr cPtr = VisionNative.CSharp_ICameraFeatureVideoProxy_getCommunicator(swigCPtr);
       // The communicator wrapper does not own the native object, so disposing it never deletes
       // that object. The wrapper must not outlive the feature that returned it.
       Brimeto.Ssi.DriverProxy.Common.Wrapper.ICommunicatorProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new Brimeto.Ssi.DriverProxy.Common.Wrapper.ICommunicatorProxy(cPtr, false);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
     public virtual void setCommunicator(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICommunicatorProxy communicator) {
-      global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_setCommunicator(swigCPtr, Brimeto.Ssi.DriverProxy.Common.Wrapper.ICommunicatorProxy.getCPtr(communicator));
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      VisionNative.CSharp_ICameraFeatureVideoProxy_setCommunicator(swigCPtr, Brimeto.Ssi.DriverProxy.Common.Wrapper.ICommunicatorProxy.getCPtr(communicator));
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
     public virtual ImagePropertyContainerProxy getImageCalibration(double ha, double va) {
-      global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICameraFeatureVideoProxy_getImageCalibration(swigCPtr, ha, va);
+      global::System.IntPtr cPtr = VisionNative.CSharp_ICameraFeatureVideoProxy_getImageCalibration(swigCPtr, ha, va);
       // This result is owned by the wrapper, so disposing it, or letting it be finalized, frees
       // the native container. A zero pointer comes back as null.
       ImagePropertyContainerProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ImagePropertyContainerProxy(cPtr, true);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 

@@ -13,7 +13,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// <summary>
     /// The upcast can shift the address, so the base must never receive cPtr itself.
     /// </summary>
-    public ICameraImagePropertyCameraIdProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_ICameraImagePropertyCameraIdProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+    public ICameraImagePropertyCameraIdProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_ICameraImagePropertyCameraIdProxy_SWIGUpcast(cPtr), cMemoryOwn) {
       swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
     }
 
@@ -34,7 +34,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         if(swigCPtr.Handle != global::System.IntPtr.Zero) {
           if(swigCMemOwn) {
             swigCMemOwn = false;
-            global::CameraDriver.VisionNative.CSharp_delete_ICameraImagePropertyCameraIdProxy(swigCPtr);
+            VisionNative.CSharp_delete_ICameraImagePropertyCameraIdProxy(swigCPtr);
           }
           swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
         }
@@ -60,8 +60,8 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// returned as a value.
     /// </summary>
     public virtual int getID() {
-      int ret = global::CameraDriver.VisionNative.CSharp_ICameraImagePropertyCameraIdProxy_getID(swigCPtr);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      int ret = VisionNative.CSharp_ICameraImagePropertyCameraIdProxy_getID(swigCPtr);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 

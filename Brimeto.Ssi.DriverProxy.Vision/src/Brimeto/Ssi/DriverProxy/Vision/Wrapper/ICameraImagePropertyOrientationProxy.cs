@@ -14,7 +14,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// The base holds the upcast pointer, because under multiple inheritance it may differ from
     /// cPtr.
     /// </summary>
-    public ICameraImagePropertyOrientationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_ICameraImagePropertyOrientationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+    public ICameraImagePropertyOrientationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_ICameraImagePropertyOrientationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
       swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
     }
 
@@ -35,7 +35,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         if(swigCPtr.Handle != global::System.IntPtr.Zero) {
           if(swigCMemOwn) {
             swigCMemOwn = false;
-            global::CameraDriver.VisionNative.CSharp_delete_ICameraImagePropertyOrientationProxy(swigCPtr);
+            VisionNative.CSharp_delete_ICameraImagePropertyOrientationProxy(swigCPtr);
           }
           swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
         }
@@ -59,8 +59,8 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     public virtual string getOrientation() {
       // The string is marshalled from native memory into a managed string before the pending-error
       // check.
-      string ret = global::CameraDriver.VisionNative.CSharp_ICameraImagePropertyOrientationProxy_getOrientation(swigCPtr);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      string ret = VisionNative.CSharp_ICameraImagePropertyOrientationProxy_getOrientation(swigCPtr);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 

@@ -32,7 +32,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         if(swigCPtr.Handle != global::System.IntPtr.Zero) {
           if(swigCMemOwn) {
             swigCMemOwn = false;
-            global::CameraDriver.VisionNative.CSharp_delete_ICameraProxy(swigCPtr);
+            VisionNative.CSharp_delete_ICameraProxy(swigCPtr);
           }
           swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
         }
@@ -53,40 +53,40 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
     public virtual CameraInformationProxy getCameraInfo() {
       // The native value is cast straight to the managed type, so both sides must stay in step.
-      CameraInformationProxy ret = (CameraInformationProxy)global::CameraDriver.VisionNative.CSharp_ICameraProxy_getCameraInfo(swigCPtr);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      CameraInformationProxy ret = (CameraInformationProxy)VisionNative.CSharp_ICameraProxy_getCameraInfo(swigCPtr);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
     public virtual bool hasProperty(ImagingPropertyTypeProxy type) {
       // The property type is passed as its integer value, so the enum numbering must match native
       // code.
-      bool ret = global::CameraDriver.VisionNative.CSharp_ICameraProxy_hasProperty(swigCPtr, (int)type);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      bool ret = VisionNative.CSharp_ICameraProxy_hasProperty(swigCPtr, (int)type);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
     public virtual IImagingPropertyProxy getProperty(ImagingPropertyTypeProxy type) {
-      global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICameraProxy_getProperty(swigCPtr, (int)type);
+      global::System.IntPtr cPtr = VisionNative.CSharp_ICameraProxy_getProperty(swigCPtr, (int)type);
       // The returned wrapper is a non-owning base-type view. Disposing it leaves the native
       // property alive, and it is valid only while the camera is.
       IImagingPropertyProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagingPropertyProxy(cPtr, false);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
     public virtual bool hasFeature(CameraFeatureTypeProxy type) {
-      bool ret = global::CameraDriver.VisionNative.CSharp_ICameraProxy_hasFeature(swigCPtr, (int)type);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      bool ret = VisionNative.CSharp_ICameraProxy_hasFeature(swigCPtr, (int)type);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
     public virtual ICameraFeatureProxy getFeature(CameraFeatureTypeProxy type) {
-      global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICameraProxy_getFeature(swigCPtr, (int)type);
+      global::System.IntPtr cPtr = VisionNative.CSharp_ICameraProxy_getFeature(swigCPtr, (int)type);
       // The result is typed as the base feature wrapper. A non-owning view is created even for
       // video features, and a zero pointer means the feature is absent.
       ICameraFeatureProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICameraFeatureProxy(cPtr, false);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 

@@ -31,7 +31,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
         if(swigCPtr.Handle != global::System.IntPtr.Zero) {
           if(swigCMemOwn) {
             swigCMemOwn = false;
-            global::CameraDriver.VisionNative.CSharp_delete_ICaptureParameterBrightnessProxy(swigCPtr);
+            VisionNative.CSharp_delete_ICaptureParameterBrightnessProxy(swigCPtr);
           }
           swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
         }
@@ -58,20 +58,20 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// The minimum and maximum bounds are read from native code on each call.
     /// </summary>
     public virtual int getMinBrightness() {
-      int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterBrightnessProxy_getMinBrightness(swigCPtr);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      int ret = VisionNative.CSharp_ICaptureParameterBrightnessProxy_getMinBrightness(swigCPtr);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
     public virtual int getMaxBrightness() {
-      int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterBrightnessProxy_getMaxBrightness(swigCPtr);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      int ret = VisionNative.CSharp_ICaptureParameterBrightnessProxy_getMaxBrightness(swigCPtr);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
     public virtual int getBrightness() {
-      int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterBrightnessProxy_getBrightness(swigCPtr);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      int ret = VisionNative.CSharp_ICaptureParameterBrightnessProxy_getBrightness(swigCPtr);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     }
 
@@ -80,8 +80,8 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     /// rejection comes back as a pending native exception.
     /// </summary>
     public virtual void setBrightness(int brightness) {
-      global::CameraDriver.VisionNative.CSharp_ICaptureParameterBrightnessProxy_setBrightness(swigCPtr, brightness);
-      if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      VisionNative.CSharp_ICaptureParameterBrightnessProxy_setBrightness(swigCPtr, brightness);
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     }
 
   }

@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System;
   using System.Runtime.InteropServices;
-  using CameraDriver;
   
   /// <summary>
   /// Wraps a native frame capture parameter; every call forwards to the driver and rethrows any

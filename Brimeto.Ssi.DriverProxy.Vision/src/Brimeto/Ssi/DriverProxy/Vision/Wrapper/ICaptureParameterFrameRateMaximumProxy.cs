@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System;
   using System.Runtime.InteropServices;
-  using CameraDriver;
   
   /// <summary>
   /// Wraps the native maximum frame rate parameter with the same ownership and error rules as the

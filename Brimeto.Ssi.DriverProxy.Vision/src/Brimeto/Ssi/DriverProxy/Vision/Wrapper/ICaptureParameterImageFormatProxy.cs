@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System;
   using System.Runtime.InteropServices;
-  using CameraDriver;
   
   /// <summary>
   /// Wraps the native image format parameter; created formats are owned by the caller, fetched ones

@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System;
   using System.Runtime.InteropServices;
-  using CameraDriver;
   
   /// <summary>
   /// Wraps the native image resolution parameter; resolutions cross the boundary as plain int enum

@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System;
   using System.Runtime.InteropServices;
-  using CameraDriver;
   
   /// <summary>
   /// Wraps the native panorama overlap parameter, sharing the panoramic capture base with the frame

@@ -47,7 +47,7 @@ public class ICaptureParameterProxy : IDisposable {
           // The flag is cleared before the native delete, so a re-entrant or repeated call cannot
           // delete the same object twice.
           swigCMemOwn = false;
-          global::CameraDriver.VisionNative.CSharp_delete_ICaptureParameterProxy(swigCPtr);
+          VisionNative.CSharp_delete_ICaptureParameterProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -84,9 +84,9 @@ public class ICaptureParameterProxy : IDisposable {
   /// with a garbage value.
   /// </summary>
   public virtual CaptureParameterTypeProxy getType() {
-    int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getType(swigCPtr);
+    int ret = VisionNative.CSharp_ICaptureParameterProxy_getType(swigCPtr);
     // The cast does not check that the integer is a defined member of CaptureParameterTypeProxy.
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return (CaptureParameterTypeProxy)ret;
   }
 
@@ -96,88 +96,88 @@ public class ICaptureParameterProxy : IDisposable {
   /// object; it must not outlive iObj's native object.
   /// </summary>
   public static ICaptureParameterBrightnessProxy getCaptureParameterBrightness(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterBrightness(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterBrightness(ICaptureParameterProxy.GetCPtr(iObj));
     // The wrapper is built before the exception check, but if an exception is pending it is
     // discarded unreturned, which is harmless because it does not own anything.
     ICaptureParameterBrightnessProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterBrightnessProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterFrameProxy getCaptureParameterFrame(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterFrame(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterFrame(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterFrameProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterFrameProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterFrameRateMaximumProxy getCaptureParameterFrameRateMaximum(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterFrameRateMaximum(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterFrameRateMaximum(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterFrameRateMaximumProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterFrameRateMaximumProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterPanoramaOverlapProxy getCaptureParameterPanoramaOverlap(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterPanoramaOverlap(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterPanoramaOverlap(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterPanoramaOverlapProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterPanoramaOverlapProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterImageFormatProxy getCaptureParameterImageFormat(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterImageFormat(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterImageFormat(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterImageFormatProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterImageFormatProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterImageResolutionProxy getCaptureParameterImageResolution(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterImageResolution(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterImageResolution(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterImageResolutionProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterImageResolutionProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterOpticalZoomProxy getCaptureParameterOpticalZoom(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterOpticalZoom(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterOpticalZoom(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterOpticalZoomProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterOpticalZoomProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterSharpnessProxy getCaptureParameterSharpness(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterSharpness(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterSharpness(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterSharpnessProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterSharpnessProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterVideoQualityProxy getCaptureParameterVideoQuality(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterVideoQuality(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterVideoQuality(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterVideoQualityProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterVideoQualityProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterVideoDigitalZoomProxy getCaptureParameterVideoDigitalZoom(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterVideoDigitalZoom(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterVideoDigitalZoom(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterVideoDigitalZoomProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterVideoDigitalZoomProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterVideoResolutionProxy getCaptureParameterVideoResolution(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterVideoResolution(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterVideoResolution(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterVideoResolutionProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterVideoResolutionProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICaptureParameterWhiteBalanceProxy getCaptureParameterWhiteBalance(ICaptureParameterProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterWhiteBalance(ICaptureParameterProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterProxy_getCaptureParameterWhiteBalance(ICaptureParameterProxy.GetCPtr(iObj));
     ICaptureParameterWhiteBalanceProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterWhiteBalanceProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

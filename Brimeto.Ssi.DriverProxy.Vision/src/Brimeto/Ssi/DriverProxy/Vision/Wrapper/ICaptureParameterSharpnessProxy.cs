@@ -33,7 +33,7 @@ public class ICaptureParameterSharpnessProxy : IDisposable {
       if(swigCPtr.Handle != global::System.IntPtr.Zero) {
         if(swigCMemOwn) {
           swigCMemOwn = false;
-          global::CameraDriver.VisionNative.CSharp_delete_ICaptureParameterSharpnessProxy(swigCPtr);
+          VisionNative.CSharp_delete_ICaptureParameterSharpnessProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -63,14 +63,14 @@ public class ICaptureParameterSharpnessProxy : IDisposable {
   /// it.
   /// </summary>
   public virtual int getMaxSharpnessValue() {
-    int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterSharpnessProxy_getMaxSharpnessValue(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    int ret = VisionNative.CSharp_ICaptureParameterSharpnessProxy_getMaxSharpnessValue(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public virtual int getSharpnessModifier() {
-    int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterSharpnessProxy_getSharpnessModifier(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    int ret = VisionNative.CSharp_ICaptureParameterSharpnessProxy_getSharpnessModifier(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -79,8 +79,8 @@ public class ICaptureParameterSharpnessProxy : IDisposable {
   /// exception thrown after the call.
   /// </summary>
   public virtual void setSharpnessModifier(int sharpnessModifier) {
-    global::CameraDriver.VisionNative.CSharp_ICaptureParameterSharpnessProxy_setSharpnessModifier(swigCPtr, sharpnessModifier);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    VisionNative.CSharp_ICaptureParameterSharpnessProxy_setSharpnessModifier(swigCPtr, sharpnessModifier);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
 }

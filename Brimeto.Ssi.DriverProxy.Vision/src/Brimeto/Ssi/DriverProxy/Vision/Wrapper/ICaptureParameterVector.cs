@@ -57,7 +57,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
                         // Cleared before the delete call, so no later path sees this wrapper as
                         // owner.
                         swigCMemOwn = false;
-                        global::CameraDriver.VisionNative.CSharp_delete_ICaptureParameterVector(oh);
+                        VisionNative.CSharp_delete_ICaptureParameterVector(oh);
                     }
                     // Once the handle is zero, a second Dispose skips all native work.
                     oh = new HandleRef(null, global::System.IntPtr.Zero);
@@ -282,150 +282,150 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
 
         public void Clear()
         {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_Clear(oh);
+            VisionNative.CSharp_ICaptureParameterVector_Clear(oh);
             // Errors raised in native code are held as pending and surface only through this
             // check, so it must follow each native call directly.
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public void Add(ICaptureParameterProxy x)
         {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_Add(oh, ICaptureParameterProxy.GetCPtr(x));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_Add(oh, ICaptureParameterProxy.GetCPtr(x));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         private uint size() {
-            uint ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_size(oh);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            uint ret = VisionNative.CSharp_ICaptureParameterVector_size(oh);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         private uint capacity() {
-            uint ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_capacity(oh);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            uint ret = VisionNative.CSharp_ICaptureParameterVector_capacity(oh);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         private void reserve(uint n) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_reserve(oh, n);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_reserve(oh, n);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
   
         /// <summary>
         /// The pointer from the native constructor is stored with ownership before the
         /// pending-error check runs.
         /// </summary>
-        public ICaptureParameterVector() : this(global::CameraDriver.VisionNative.CSharp_new_ICaptureParameterVector__SWIG_0(), true) {
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+        public ICaptureParameterVector() : this(VisionNative.CSharp_new_ICaptureParameterVector__SWIG_0(), true) {
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
-        public ICaptureParameterVector(ICaptureParameterVector other) : this(global::CameraDriver.VisionNative.CSharp_new_ICaptureParameterVector__SWIG_1(ICaptureParameterVector.GetHandle(other)), true) {
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+        public ICaptureParameterVector(ICaptureParameterVector other) : this(VisionNative.CSharp_new_ICaptureParameterVector__SWIG_1(ICaptureParameterVector.GetHandle(other)), true) {
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
-        public ICaptureParameterVector(int capacity) : this(global::CameraDriver.VisionNative.CSharp_new_ICaptureParameterVector__SWIG_2(capacity), true) {
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+        public ICaptureParameterVector(int capacity) : this(VisionNative.CSharp_new_ICaptureParameterVector__SWIG_2(capacity), true) {
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         private ICaptureParameterProxy getitemcopy(int index) {
-            global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_getitemcopy(oh, index);
+            global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterVector_getitemcopy(oh, index);
             // The element is wrapped with cMemoryOwn false, so the returned wrapper does not take
             // ownership of it. A zero pointer becomes null.
             ICaptureParameterProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterProxy(cPtr, false);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         private ICaptureParameterProxy getitem(int index) {
-            global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_getitem(oh, index);
+            global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterVector_getitem(oh, index);
             ICaptureParameterProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterProxy(cPtr, false);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         private void setitem(int index, ICaptureParameterProxy val) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_setitem(oh, index, ICaptureParameterProxy.GetCPtr(val));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_setitem(oh, index, ICaptureParameterProxy.GetCPtr(val));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public void AddRange(ICaptureParameterVector values) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_AddRange(oh, ICaptureParameterVector.GetHandle(values));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_AddRange(oh, ICaptureParameterVector.GetHandle(values));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public ICaptureParameterVector GetRange(int index, int count) {
-            global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_GetRange(oh, index, count);
+            global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterVector_GetRange(oh, index, count);
             // The range comes back as a new native vector owned by the returned wrapper, so the
             // caller should dispose it.
             ICaptureParameterVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterVector(cPtr, true);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         public void Insert(int index, ICaptureParameterProxy x) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_Insert(oh, index, ICaptureParameterProxy.GetCPtr(x));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_Insert(oh, index, ICaptureParameterProxy.GetCPtr(x));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public void InsertRange(int index, ICaptureParameterVector values) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_InsertRange(oh, index, ICaptureParameterVector.GetHandle(values));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_InsertRange(oh, index, ICaptureParameterVector.GetHandle(values));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public void RemoveAt(int index) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_RemoveAt(oh, index);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_RemoveAt(oh, index);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public void RemoveRange(int index, int count) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_RemoveRange(oh, index, count);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_RemoveRange(oh, index, count);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public static ICaptureParameterVector Repeat(ICaptureParameterProxy value, int count) {
-            global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_Repeat(ICaptureParameterProxy.GetCPtr(value), count);
+            global::System.IntPtr cPtr = VisionNative.CSharp_ICaptureParameterVector_Repeat(ICaptureParameterProxy.GetCPtr(value), count);
             // The result is an owning wrapper, as with GetRange, and a zero pointer gives null.
             ICaptureParameterVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICaptureParameterVector(cPtr, true);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         public void Reverse() {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_Reverse__SWIG_0(oh);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_Reverse__SWIG_0(oh);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public void Reverse(int index, int count) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_Reverse__SWIG_1(oh, index, count);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_Reverse__SWIG_1(oh, index, count);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public void SetRange(int index, ICaptureParameterVector values) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_SetRange(oh, index, ICaptureParameterVector.GetHandle(values));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVector_SetRange(oh, index, ICaptureParameterVector.GetHandle(values));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public bool Contains(ICaptureParameterProxy value) {
-            bool ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_Contains(oh, ICaptureParameterProxy.GetCPtr(value));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            bool ret = VisionNative.CSharp_ICaptureParameterVector_Contains(oh, ICaptureParameterProxy.GetCPtr(value));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         public int IndexOf(ICaptureParameterProxy value) {
-            int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_IndexOf(oh, ICaptureParameterProxy.GetCPtr(value));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            int ret = VisionNative.CSharp_ICaptureParameterVector_IndexOf(oh, ICaptureParameterProxy.GetCPtr(value));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         public int LastIndexOf(ICaptureParameterProxy value) {
-            int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_LastIndexOf(oh, ICaptureParameterProxy.GetCPtr(value));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            int ret = VisionNative.CSharp_ICaptureParameterVector_LastIndexOf(oh, ICaptureParameterProxy.GetCPtr(value));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         public bool Remove(ICaptureParameterProxy value) {
-            bool ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVector_Remove(oh, ICaptureParameterProxy.GetCPtr(value));
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            bool ret = VisionNative.CSharp_ICaptureParameterVector_Remove(oh, ICaptureParameterProxy.GetCPtr(value));
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 

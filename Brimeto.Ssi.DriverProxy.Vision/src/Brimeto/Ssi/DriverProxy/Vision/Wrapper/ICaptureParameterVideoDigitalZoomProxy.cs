@@ -18,7 +18,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
         /// </summary>
         /// <param name="cPtr">Pointer to instance returned by native function call.</param>
         /// <param name="cMemoryOwn">Indicates if proxy owns the internal instance.</param>
-        public ICaptureParameterVideoDigitalZoomProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_SWIGUpcast(cPtr), cMemoryOwn)
+        public ICaptureParameterVideoDigitalZoomProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_SWIGUpcast(cPtr), cMemoryOwn)
         {
             // The base class gets the pointer upcast to its native type, which need not equal
             // cPtr. Calls specific to this class must go through oh.
@@ -52,7 +52,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
                         // Cleared before base.Dispose runs, so the inherited flag no longer claims
                         // ownership once this class has deleted the native object.
                         swigCMemOwn = false;
-                        global::CameraDriver.VisionNative.CSharp_delete_ICaptureParameterVideoDigitalZoomProxy(oh);
+                        VisionNative.CSharp_delete_ICaptureParameterVideoDigitalZoomProxy(oh);
                     }
                     this.oh = new HandleRef(null, global::System.IntPtr.Zero);
                 }
@@ -101,25 +101,25 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
         public virtual int getNumberOfSteps() {
             // Zoom calls use oh, this class's own pointer, not the upcast pointer held by the
             // base.
-            int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_getNumberOfSteps(oh);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            int ret = VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_getNumberOfSteps(oh);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         public virtual int getZoomStep() {
-            int ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_getZoomStep(oh);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            int ret = VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_getZoomStep(oh);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         public virtual void setZoomStep(int step) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_setZoomStep(oh, step);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_setZoomStep(oh, step);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
         public virtual double getMagnification(int zoomStep) {
-            double ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_getMagnification(oh, zoomStep);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            double ret = VisionNative.CSharp_ICaptureParameterVideoDigitalZoomProxy_getMagnification(oh, zoomStep);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 

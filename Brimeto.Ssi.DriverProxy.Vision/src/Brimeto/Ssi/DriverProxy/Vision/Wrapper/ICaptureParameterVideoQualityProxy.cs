@@ -18,7 +18,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
         /// </summary>
         /// <param name="cPtr">Pointer to instance returned by native function call.</param>
         /// <param name="cMemoryOwn">Indicates if proxy owns the internal instance.</param>
-        public ICaptureParameterVideoQualityProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_ICaptureParameterVideoQualityProxy_SWIGUpcast(cPtr), cMemoryOwn)
+        public ICaptureParameterVideoQualityProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_ICaptureParameterVideoQualityProxy_SWIGUpcast(cPtr), cMemoryOwn)
         {
             // cMemoryOwn goes to the base class, which stores the ownership flag that Dispose
             // reads below.
@@ -52,7 +52,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
                         // Cleared before the native delete and before base.Dispose, so ownership
                         // is given up exactly once.
                         swigCMemOwn = false;
-                        global::CameraDriver.VisionNative.CSharp_delete_ICaptureParameterVideoQualityProxy(oh);
+                        VisionNative.CSharp_delete_ICaptureParameterVideoQualityProxy(oh);
                     }
                     this.oh = new HandleRef(null, global::System.IntPtr.Zero);
                 }
@@ -100,14 +100,14 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
         public virtual double getVideoQuality() {
             // The native error check runs before the value is returned, so a failed read throws
             // instead of returning a value.
-            double ret = global::CameraDriver.VisionNative.CSharp_ICaptureParameterVideoQualityProxy_getVideoQuality(oh);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            double ret = VisionNative.CSharp_ICaptureParameterVideoQualityProxy_getVideoQuality(oh);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
             return ret;
         }
 
         public virtual void setVideoQuality(double quality) {
-            global::CameraDriver.VisionNative.CSharp_ICaptureParameterVideoQualityProxy_setVideoQuality(oh, quality);
-            if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+            VisionNative.CSharp_ICaptureParameterVideoQualityProxy_setVideoQuality(oh, quality);
+            if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
         }
 
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using CameraDriver;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 

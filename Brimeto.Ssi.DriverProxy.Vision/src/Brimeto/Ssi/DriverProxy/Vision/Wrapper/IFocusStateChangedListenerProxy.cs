@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Collections.Generic;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
-using static CameraDriver.VisionNative;
+using static Brimeto.Ssi.DriverProxy.Vision.Wrapper.VisionNative;
 
 /// <summary>
 /// Managed side of a native listener; subclasses that override focusStateChanged receive native

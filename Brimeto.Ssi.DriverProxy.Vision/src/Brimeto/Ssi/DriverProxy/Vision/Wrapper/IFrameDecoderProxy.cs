@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
-using static CameraDriver.VisionNative;
+using static Brimeto.Ssi.DriverProxy.Vision.Wrapper.VisionNative;
 
 /// <summary>
 /// Thin wrapper over a native frame decoder; all calls go through swigCPtr.

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
-using static CameraDriver.VisionNative;
+using static Brimeto.Ssi.DriverProxy.Vision.Wrapper.VisionNative;
 
 /// <summary>
 /// Keeps its own pointer to the derived native object while the base class holds the upcast

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
-using static CameraDriver.VisionNative;
+using static Brimeto.Ssi.DriverProxy.Vision.Wrapper.VisionNative;
 
 /// <summary>
 /// Enumerable view of a native vector; items are wrappers that do not own their native objects.

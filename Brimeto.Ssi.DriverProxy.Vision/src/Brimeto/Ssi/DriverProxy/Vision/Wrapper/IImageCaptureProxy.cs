@@ -10,7 +10,7 @@ public class IImageCaptureProxy : ICaptureProxy {
   /// The base receives the upcast pointer, which can differ from cPtr under multiple inheritance,
   /// so each level must pass the native pointer of its own type.
   /// </summary>
-  public IImageCaptureProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(CameraDriver.VisionNative.CSharp_IImageCaptureProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImageCaptureProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImageCaptureProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -35,7 +35,7 @@ public class IImageCaptureProxy : ICaptureProxy {
       if (swigCPtr.Handle != System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_IImageCaptureProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImageCaptureProxy(swigCPtr);
         }
         // Zeroed even when not owned, so later calls on this wrapper pass a null handle instead of
         // a dangling one.
@@ -68,9 +68,9 @@ public class IImageCaptureProxy : ICaptureProxy {
   }
 
   public virtual int getStreamLength() {
-    int ret = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getStreamLength(swigCPtr);
+    int ret = VisionNative.CSharp_IImageCaptureProxy_getStreamLength(swigCPtr);
     // Native errors are held aside during the call and rethrown here, after the result is read.
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -81,8 +81,8 @@ public class IImageCaptureProxy : ICaptureProxy {
   public virtual int getStream(byte[] buffer) {
     System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.Alloc(buffer, System.Runtime.InteropServices.GCHandleType.Pinned);
     try {
-      int ret = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getStream(swigCPtr, new CameraDriver.VisionNative.ArrayHandle(handle.AddrOfPinnedObject(), (uint)buffer.Length));
-      if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+      int ret = VisionNative.CSharp_IImageCaptureProxy_getStream(swigCPtr, new VisionNative.ArrayHandle(handle.AddrOfPinnedObject(), (uint)buffer.Length));
+      if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
       return ret;
     } finally {
       handle.Free();
@@ -90,41 +90,41 @@ public class IImageCaptureProxy : ICaptureProxy {
   }
 
   public virtual uint getWidth() {
-    uint ret = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getWidth(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    uint ret = VisionNative.CSharp_IImageCaptureProxy_getWidth(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public virtual uint getHeight() {
-    uint ret = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getHeight(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    uint ret = VisionNative.CSharp_IImageCaptureProxy_getHeight(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public virtual ImageFormatTypeProxy getFormat() {
-    ImageFormatTypeProxy ret = (ImageFormatTypeProxy)CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getFormat(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    ImageFormatTypeProxy ret = (ImageFormatTypeProxy)VisionNative.CSharp_IImageCaptureProxy_getFormat(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public virtual long getTimeStamp() {
-    long ret = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getTimeStamp(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    long ret = VisionNative.CSharp_IImageCaptureProxy_getTimeStamp(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public virtual bool hasProperty(ImagingPropertyTypeProxy type) {
-    bool ret = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_hasProperty(swigCPtr, (int)type);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    bool ret = VisionNative.CSharp_IImageCaptureProxy_hasProperty(swigCPtr, (int)type);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public virtual IImagingPropertyProxy getProperty(ImagingPropertyTypeProxy type) {
-    global::System.IntPtr cPtr = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getProperty(swigCPtr, (int)type);
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImageCaptureProxy_getProperty(swigCPtr, (int)type);
     // Not owned. The property stays owned by the native capture, so the capture must outlive the
     // returned wrapper.
     IImagingPropertyProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagingPropertyProxy(cPtr, false);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -133,9 +133,9 @@ public class IImageCaptureProxy : ICaptureProxy {
   /// it then passes a zero handle.
   /// </summary>
   public static IImageCaptureProxy getIImageCapture(ICaptureProxy iObj) {
-    global::System.IntPtr cPtr = CameraDriver.VisionNative.CSharp_IImageCaptureProxy_getIImageCapture(ICaptureProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImageCaptureProxy_getIImageCapture(ICaptureProxy.getCPtr(iObj));
     IImageCaptureProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImageCaptureProxy(cPtr, false);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 public class IImageFormatJpegProxy : IImageFormatProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  public IImageFormatJpegProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(CameraDriver.VisionNative.CSharp_IImageFormatJpegProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImageFormatJpegProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImageFormatJpegProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -27,7 +27,7 @@ public class IImageFormatJpegProxy : IImageFormatProxy {
       if (swigCPtr.Handle != System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_IImageFormatJpegProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImageFormatJpegProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
       }
@@ -55,15 +55,15 @@ public class IImageFormatJpegProxy : IImageFormatProxy {
   /// side.
   /// </summary>
   public virtual double getQuality() {
-    double ret = CameraDriver.VisionNative.CSharp_IImageFormatJpegProxy_getQuality(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    double ret = VisionNative.CSharp_IImageFormatJpegProxy_getQuality(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public virtual void setQuality(double quality) {
     // An invalid value surfaces as the pending native exception thrown on the next line.
-    CameraDriver.VisionNative.CSharp_IImageFormatJpegProxy_setQuality(swigCPtr, quality);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    VisionNative.CSharp_IImageFormatJpegProxy_setQuality(swigCPtr, quality);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
 }

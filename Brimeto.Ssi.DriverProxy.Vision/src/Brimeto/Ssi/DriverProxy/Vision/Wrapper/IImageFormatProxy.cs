@@ -32,7 +32,7 @@ public class IImageFormatProxy : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_IImageFormatProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImageFormatProxy(swigCPtr);
         }
         // A disposed wrapper holds a zero handle, and getCPtr then yields a null pointer for it.
         swigCPtr = new HandleRef(null, IntPtr.Zero);
@@ -56,8 +56,8 @@ public class IImageFormatProxy : IDisposable {
   }
 
   public virtual ImageFormatTypeProxy getFormatType() {
-    ImageFormatTypeProxy ret = (ImageFormatTypeProxy)CameraDriver.VisionNative.CSharp_IImageFormatProxy_getFormatType(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    ImageFormatTypeProxy ret = (ImageFormatTypeProxy)VisionNative.CSharp_IImageFormatProxy_getFormatType(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -67,9 +67,9 @@ public class IImageFormatProxy : IDisposable {
   /// JPEG members.
   /// </summary>
   public virtual IImageFormatProxy clone() {
-    global::System.IntPtr cPtr = CameraDriver.VisionNative.CSharp_IImageFormatProxy_clone(swigCPtr);
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImageFormatProxy_clone(swigCPtr);
     IImageFormatProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImageFormatProxy(cPtr, true);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -78,9 +78,9 @@ public class IImageFormatProxy : IDisposable {
   /// must stay alive.
   /// </summary>
   public static IImageFormatJpegProxy getIImageFormatJpeg(IImageFormatProxy iObj) {
-    global::System.IntPtr cPtr = CameraDriver.VisionNative.CSharp_IImageFormatProxy_getIImageFormatJpeg(IImageFormatProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImageFormatProxy_getIImageFormatJpeg(IImageFormatProxy.getCPtr(iObj));
     IImageFormatJpegProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImageFormatJpegProxy(cPtr, false);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

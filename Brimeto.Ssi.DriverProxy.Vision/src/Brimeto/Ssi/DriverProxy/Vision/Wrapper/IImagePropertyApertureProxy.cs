@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 public class IImagePropertyApertureProxy : IImagingPropertyProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  public IImagePropertyApertureProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(CameraDriver.VisionNative.CSharp_IImagePropertyApertureProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImagePropertyApertureProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImagePropertyApertureProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -27,7 +27,7 @@ public class IImagePropertyApertureProxy : IImagingPropertyProxy {
       if (swigCPtr.Handle != System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_IImagePropertyApertureProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImagePropertyApertureProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
       }
@@ -54,8 +54,8 @@ public class IImagePropertyApertureProxy : IImagingPropertyProxy {
   /// Returns the native focal number unchanged. No rounding or range check is done here.
   /// </summary>
   public virtual double getFocalNumber() {
-    double ret = CameraDriver.VisionNative.CSharp_IImagePropertyApertureProxy_getFocalNumber(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    double ret = VisionNative.CSharp_IImagePropertyApertureProxy_getFocalNumber(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

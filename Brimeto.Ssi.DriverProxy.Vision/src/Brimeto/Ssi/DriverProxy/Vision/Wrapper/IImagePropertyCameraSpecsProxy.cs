@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 public class IImagePropertyCameraSpecsProxy : IImagingPropertyProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  public IImagePropertyCameraSpecsProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(CameraDriver.VisionNative.CSharp_IImagePropertyCameraSpecsProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImagePropertyCameraSpecsProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImagePropertyCameraSpecsProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -27,7 +27,7 @@ public class IImagePropertyCameraSpecsProxy : IImagingPropertyProxy {
       if (swigCPtr.Handle != System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_IImagePropertyCameraSpecsProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImagePropertyCameraSpecsProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
       }
@@ -55,9 +55,9 @@ public class IImagePropertyCameraSpecsProxy : IImagingPropertyProxy {
   /// own its pointer and depends on iObj staying alive.
   /// </summary>
   public static Brimeto.ContractsProxy.Wrapper.ICameraPropertyProxy getContractProperty(IImagePropertyCameraSpecsProxy iObj) {
-    global::System.IntPtr cPtr = CameraDriver.VisionNative.CSharp_IImagePropertyCameraSpecsProxy_getContractProperty(getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagePropertyCameraSpecsProxy_getContractProperty(getCPtr(iObj));
     Brimeto.ContractsProxy.Wrapper.ICameraPropertyProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new Brimeto.ContractsProxy.Wrapper.ICameraPropertyProxy(cPtr, false);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 public class IImagePropertyCaptureProxy : ICaptureProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  public IImagePropertyCaptureProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(CameraDriver.VisionNative.CSharp_IImagePropertyCaptureProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImagePropertyCaptureProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImagePropertyCaptureProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 

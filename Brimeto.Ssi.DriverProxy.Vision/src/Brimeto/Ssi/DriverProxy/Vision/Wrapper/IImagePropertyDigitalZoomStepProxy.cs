@@ -5,7 +5,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 public class IImagePropertyDigitalZoomStepProxy : IImagingPropertyProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  public IImagePropertyDigitalZoomStepProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(CameraDriver.VisionNative.CSharp_IImagePropertyDigitalZoomStepProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImagePropertyDigitalZoomStepProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImagePropertyDigitalZoomStepProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -26,7 +26,7 @@ public class IImagePropertyDigitalZoomStepProxy : IImagingPropertyProxy {
       if (swigCPtr.Handle != System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_IImagePropertyDigitalZoomStepProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImagePropertyDigitalZoomStepProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
       }
@@ -53,8 +53,8 @@ public class IImagePropertyDigitalZoomStepProxy : IImagingPropertyProxy {
   /// The step is a signed int taken from native code. Its range and meaning are defined natively.
   /// </summary>
   public virtual int getZoomStep() {
-    int ret = CameraDriver.VisionNative.CSharp_IImagePropertyDigitalZoomStepProxy_getZoomStep(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    int ret = VisionNative.CSharp_IImagePropertyDigitalZoomStepProxy_getZoomStep(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

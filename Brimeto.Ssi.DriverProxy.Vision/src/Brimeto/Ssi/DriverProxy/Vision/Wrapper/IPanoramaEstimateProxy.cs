@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System;
   using System.Runtime.InteropServices;
-  using CameraDriver;
 
   /// <summary>
   /// Owning wrapper over a native panorama progress estimate; getters are virtual and each calls

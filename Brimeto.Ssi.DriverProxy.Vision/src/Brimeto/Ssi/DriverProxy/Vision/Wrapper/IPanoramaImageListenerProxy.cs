@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     using System;
     using System.Collections.Generic;
     using System.Reflection;
-    using CameraDriver;
     
 
     /// <summary>A C++ interface for Panorama Image Capture events.</summary>

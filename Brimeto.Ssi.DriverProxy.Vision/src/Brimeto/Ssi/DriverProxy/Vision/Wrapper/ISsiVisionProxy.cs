@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
-using CameraDriver;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   /// <summary>

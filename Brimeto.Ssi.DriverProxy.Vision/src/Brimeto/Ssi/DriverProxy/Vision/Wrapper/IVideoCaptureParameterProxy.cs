@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
-using static CameraDriver.VisionNative;
+using static Brimeto.Ssi.DriverProxy.Vision.Wrapper.VisionNative;
 
 /// <summary>
 /// The capture parameters of a video (resolution, quality, frame rate, digital zoom). Keeps its own pointer to the

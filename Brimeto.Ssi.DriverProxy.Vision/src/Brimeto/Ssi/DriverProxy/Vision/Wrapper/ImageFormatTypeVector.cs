@@ -3,7 +3,6 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System.Runtime.InteropServices;
   using System.Collections;
   using System.Collections.Generic;
-  using CameraDriver;
 
   /// <summary>
   /// Wraps a native vector of image format types; each read crosses into native code, so nothing is

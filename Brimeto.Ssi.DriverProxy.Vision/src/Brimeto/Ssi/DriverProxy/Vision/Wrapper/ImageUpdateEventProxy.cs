@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System;
   using System.Runtime.InteropServices;
-  using CameraDriver;
 
   /// <summary>
   /// Owning wrapper over a native image-update event that carries one captured image.

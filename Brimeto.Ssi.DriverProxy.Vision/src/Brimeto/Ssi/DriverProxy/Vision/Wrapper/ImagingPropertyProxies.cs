@@ -6,7 +6,7 @@ public class IImagePropertyIntrinsicProxy : IImagingPropertyProxy {
   /// The base class receives the upcast pointer while this class keeps the original one, because
   /// the native base subobject may sit at a different address than the derived object.
   /// </summary>
-  public IImagePropertyIntrinsicProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_IImagePropertyIntrinsicProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImagePropertyIntrinsicProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImagePropertyIntrinsicProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -30,7 +30,7 @@ public class IImagePropertyIntrinsicProxy : IImagingPropertyProxy {
       if(swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::CameraDriver.VisionNative.CSharp_delete_IImagePropertyIntrinsicProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImagePropertyIntrinsicProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -68,11 +68,11 @@ public class IImagePropertyIntrinsicProxy : IImagingPropertyProxy {
   /// object lives; a zero pointer yields null.
   /// </summary>
   public static Brimeto.ContractsProxy.Wrapper.IIntrinsicImagePropertyProxy getContractProperty(IImagePropertyIntrinsicProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagePropertyIntrinsicProxy_getContractProperty(IImagePropertyIntrinsicProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagePropertyIntrinsicProxy_getContractProperty(IImagePropertyIntrinsicProxy.getCPtr(iObj));
     Brimeto.ContractsProxy.Wrapper.IIntrinsicImagePropertyProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new Brimeto.ContractsProxy.Wrapper.IIntrinsicImagePropertyProxy(cPtr, false);
     // The pending native error is checked after the wrapper is built, so a failure throws instead
     // of returning a result that may be partial.
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -85,7 +85,7 @@ public class IImagePropertyJpegSettingsProxy : IImagingPropertyProxy {
   /// The base class receives the upcast pointer while this class keeps the original one, because
   /// the native base subobject may sit at a different address than the derived object.
   /// </summary>
-  public IImagePropertyJpegSettingsProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_IImagePropertyJpegSettingsProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImagePropertyJpegSettingsProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImagePropertyJpegSettingsProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -102,7 +102,7 @@ public class IImagePropertyJpegSettingsProxy : IImagingPropertyProxy {
       if(swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::CameraDriver.VisionNative.CSharp_delete_IImagePropertyJpegSettingsProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImagePropertyJpegSettingsProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -129,10 +129,10 @@ public class IImagePropertyJpegSettingsProxy : IImagingPropertyProxy {
   }
 
   public virtual double getQuality() {
-    double ret = global::CameraDriver.VisionNative.CSharp_IImagePropertyJpegSettingsProxy_getQuality(swigCPtr);
+    double ret = VisionNative.CSharp_IImagePropertyJpegSettingsProxy_getQuality(swigCPtr);
     // The native call may record an error instead of returning one; it is raised here before the
     // value is handed back, so a caller never sees a result from a failed call.
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 }
@@ -144,7 +144,7 @@ public class IImagePropertyOpticalZoomStepProxy : IImagingPropertyProxy {
   /// The base class receives the upcast pointer while this class keeps the original one, because
   /// the native base subobject may sit at a different address than the derived object.
   /// </summary>
-  public IImagePropertyOpticalZoomStepProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_IImagePropertyOpticalZoomStepProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImagePropertyOpticalZoomStepProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImagePropertyOpticalZoomStepProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -161,7 +161,7 @@ public class IImagePropertyOpticalZoomStepProxy : IImagingPropertyProxy {
       if(swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::CameraDriver.VisionNative.CSharp_delete_IImagePropertyOpticalZoomStepProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImagePropertyOpticalZoomStepProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -188,8 +188,8 @@ public class IImagePropertyOpticalZoomStepProxy : IImagingPropertyProxy {
   }
 
   public virtual int getZoomStep() {
-    int ret = global::CameraDriver.VisionNative.CSharp_IImagePropertyOpticalZoomStepProxy_getZoomStep(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    int ret = VisionNative.CSharp_IImagePropertyOpticalZoomStepProxy_getZoomStep(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 }
@@ -201,7 +201,7 @@ public class IImagePropertyWhiteBalanceProxy : IImagingPropertyProxy {
   /// The base class receives the upcast pointer while this class keeps the original one, because
   /// the native base subobject may sit at a different address than the derived object.
   /// </summary>
-  public IImagePropertyWhiteBalanceProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::CameraDriver.VisionNative.CSharp_IImagePropertyWhiteBalanceProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  public IImagePropertyWhiteBalanceProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(VisionNative.CSharp_IImagePropertyWhiteBalanceProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -218,7 +218,7 @@ public class IImagePropertyWhiteBalanceProxy : IImagingPropertyProxy {
       if(swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::CameraDriver.VisionNative.CSharp_delete_IImagePropertyWhiteBalanceProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImagePropertyWhiteBalanceProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -247,8 +247,8 @@ public class IImagePropertyWhiteBalanceProxy : IImagingPropertyProxy {
   public virtual WhiteBalanceTypeProxy getWhiteBalanceType() {
     // The raw native integer is cast straight to the enum, so a value with no matching member
     // still comes through as an unnamed enum value.
-    WhiteBalanceTypeProxy ret = (WhiteBalanceTypeProxy)global::CameraDriver.VisionNative.CSharp_IImagePropertyWhiteBalanceProxy_getWhiteBalanceType(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    WhiteBalanceTypeProxy ret = (WhiteBalanceTypeProxy)VisionNative.CSharp_IImagePropertyWhiteBalanceProxy_getWhiteBalanceType(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 }
@@ -287,7 +287,7 @@ public class IImagingPropertyProxy : global::System.IDisposable {
       if(swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::CameraDriver.VisionNative.CSharp_delete_IImagingPropertyProxy(swigCPtr);
+          VisionNative.CSharp_delete_IImagingPropertyProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -319,8 +319,8 @@ public class IImagingPropertyProxy : global::System.IDisposable {
   }
 
   public virtual ImagingPropertyTypeProxy getImagingPropertyType() {
-    ImagingPropertyTypeProxy ret = (ImagingPropertyTypeProxy)global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagingPropertyType(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    ImagingPropertyTypeProxy ret = (ImagingPropertyTypeProxy)VisionNative.CSharp_IImagingPropertyProxy_getImagingPropertyType(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -329,9 +329,9 @@ public class IImagingPropertyProxy : global::System.IDisposable {
   /// copy; a zero pointer yields null.
   /// </summary>
   public virtual IImagingPropertyProxy clone() {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_clone(swigCPtr);
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_clone(swigCPtr);
     IImagingPropertyProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagingPropertyProxy(cPtr, true);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -341,86 +341,86 @@ public class IImagingPropertyProxy : global::System.IDisposable {
   /// ownership, so they must not outlive the object they came from.
   /// </summary>
   public static IImagePropertyCameraSpecsProxy getImagePropertyCameraSpecs(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyCameraSpecs(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyCameraSpecs(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyCameraSpecsProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyCameraSpecsProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyExtrinsicCameraRelativeToTelescopeProxy getImagePropertyExtrinsicCameraRelativeToTelescope(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyExtrinsicCameraRelativeToTelescope(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyExtrinsicCameraRelativeToTelescope(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyExtrinsicCameraRelativeToTelescopeProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyExtrinsicCameraRelativeToTelescopeProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyExtrinsicTelescopeRelativeToInstrumentProxy getImagePropertyExtrinsicTelescopeRelativeToInstrument(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyExtrinsicTelescopeRelativeToInstrument(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyExtrinsicTelescopeRelativeToInstrument(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyExtrinsicTelescopeRelativeToInstrumentProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyExtrinsicTelescopeRelativeToInstrumentProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyIntrinsicProxy getImagePropertyIntrinsic(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyIntrinsic(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyIntrinsic(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyIntrinsicProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyIntrinsicProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyIntrinsicDistortionProxy getImagePropertyIntrinsicDistortion(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyIntrinsicDistortion(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyIntrinsicDistortion(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyIntrinsicDistortionProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyIntrinsicDistortionProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyIntrinsicImageProxy getImagePropertyIntrinsicImage(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyIntrinsicImage(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyIntrinsicImage(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyIntrinsicImageProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyIntrinsicImageProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyWhiteBalanceProxy getImagePropertyWhiteBalance(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyWhiteBalance(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyWhiteBalance(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyWhiteBalanceProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyWhiteBalanceProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyDigitalZoomStepProxy getImagePropertyDigitalZoomStep(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyDigitalZoomStep(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyDigitalZoomStep(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyDigitalZoomStepProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyDigitalZoomStepProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyOpticalZoomStepProxy getImagePropertyOpticalZoomStep(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyOpticalZoomStep(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyOpticalZoomStep(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyOpticalZoomStepProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyOpticalZoomStepProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICameraImagePropertyCameraIdProxy getCameraImagePropertyCameraId(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getCameraImagePropertyCameraId(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getCameraImagePropertyCameraId(IImagingPropertyProxy.getCPtr(iObj));
     ICameraImagePropertyCameraIdProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICameraImagePropertyCameraIdProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static IImagePropertyFlipProxy getImagePropertyFlip(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyFlip(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getImagePropertyFlip(IImagingPropertyProxy.getCPtr(iObj));
     IImagePropertyFlipProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IImagePropertyFlipProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public static ICameraImagePropertyOrientationProxy getCameraImagePropertyOrientation(IImagingPropertyProxy iObj) {
-    global::System.IntPtr cPtr = global::CameraDriver.VisionNative.CSharp_IImagingPropertyProxy_getCameraImagePropertyOrientation(IImagingPropertyProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = VisionNative.CSharp_IImagingPropertyProxy_getCameraImagePropertyOrientation(IImagingPropertyProxy.getCPtr(iObj));
     ICameraImagePropertyOrientationProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ICameraImagePropertyOrientationProxy(cPtr, false);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 }

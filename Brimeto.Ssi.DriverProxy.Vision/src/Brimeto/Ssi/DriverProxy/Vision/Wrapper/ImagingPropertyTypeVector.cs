@@ -3,7 +3,6 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
   using System.Runtime.InteropServices;
   using System.Collections;
   using System.Collections.Generic;
-  using CameraDriver;
 
   /// <summary>
   /// Wraps a native vector of imaging property types, as returned by listSupportedPropertyTypes;

@@ -26,7 +26,7 @@ public class PanoramaStateUpdateEventProxy : IDisposable {
       {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::CameraDriver.VisionNative.CSharp_delete_PanoramaStateUpdateEventProxy(swigCPtr);
+          VisionNative.CSharp_delete_PanoramaStateUpdateEventProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -42,13 +42,13 @@ public class PanoramaStateUpdateEventProxy : IDisposable {
     return (int)swigCPtr.Handle.ToInt64();
   }
 
-  public PanoramaStateUpdateEventProxy(PanoramaStateProxy state) : this(global::CameraDriver.VisionNative.CSharp_new_PanoramaStateUpdateEventProxy((int)state), true) {
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+  public PanoramaStateUpdateEventProxy(PanoramaStateProxy state) : this(VisionNative.CSharp_new_PanoramaStateUpdateEventProxy((int)state), true) {
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
   public PanoramaStateProxy getState() {
-    PanoramaStateProxy ret = (PanoramaStateProxy)global::CameraDriver.VisionNative.CSharp_PanoramaStateUpdateEventProxy_getState(swigCPtr);
-    if (global::CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw global::CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    PanoramaStateProxy ret = (PanoramaStateProxy)VisionNative.CSharp_PanoramaStateUpdateEventProxy_getState(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 

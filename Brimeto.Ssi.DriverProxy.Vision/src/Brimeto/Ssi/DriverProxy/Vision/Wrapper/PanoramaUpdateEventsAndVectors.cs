@@ -37,7 +37,7 @@ public class PanoramaStatusUpdateEventProxy : IDisposable {
           // Ownership is cleared before the native delete so that a later Dispose or the finalizer
           // cannot free the same pointer twice.
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_PanoramaStatusUpdateEventProxy(swigCPtr);
+          VisionNative.CSharp_delete_PanoramaStatusUpdateEventProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -67,17 +67,17 @@ public class PanoramaStatusUpdateEventProxy : IDisposable {
   /// <summary>
   /// The new native event is owned by this proxy (true), so disposing it frees the native object.
   /// </summary>
-  public PanoramaStatusUpdateEventProxy(IPanoramaEstimateProxy estimate) : this(CameraDriver.VisionNative.CSharp_new_PanoramaStatusUpdateEventProxy(IPanoramaEstimateProxy.getCPtr(estimate)), true) {
+  public PanoramaStatusUpdateEventProxy(IPanoramaEstimateProxy estimate) : this(VisionNative.CSharp_new_PanoramaStatusUpdateEventProxy(IPanoramaEstimateProxy.getCPtr(estimate)), true) {
     // Native errors are recorded rather than thrown across the boundary; they must be checked
     // right after each native call and rethrown here.
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
   public IPanoramaEstimateProxy getEstimate() {
     // The returned estimate does not own its native memory (false); it borrows from this event and
     // must not be used after this event is disposed.
-    IPanoramaEstimateProxy ret = new IPanoramaEstimateProxy(CameraDriver.VisionNative.CSharp_PanoramaStatusUpdateEventProxy_getEstimate(swigCPtr), false);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    IPanoramaEstimateProxy ret = new IPanoramaEstimateProxy(VisionNative.CSharp_PanoramaStatusUpdateEventProxy_getEstimate(swigCPtr), false);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -113,7 +113,7 @@ public class PanoramaUpdateEventProxy : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_PanoramaUpdateEventProxy(swigCPtr);
+          VisionNative.CSharp_delete_PanoramaUpdateEventProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -138,21 +138,21 @@ public class PanoramaUpdateEventProxy : IDisposable {
   /// Takes ownership of the new native event; the capture passed in is only referenced by its
   /// pointer, and a null capture passes a zero pointer.
   /// </summary>
-  public PanoramaUpdateEventProxy(ICaptureProxy capture, int index) : this(CameraDriver.VisionNative.CSharp_new_PanoramaUpdateEventProxy(ICaptureProxy.getCPtr(capture), index), true) {
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+  public PanoramaUpdateEventProxy(ICaptureProxy capture, int index) : this(VisionNative.CSharp_new_PanoramaUpdateEventProxy(ICaptureProxy.getCPtr(capture), index), true) {
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
   public int getImageIndex() {
-    int ret = CameraDriver.VisionNative.CSharp_PanoramaUpdateEventProxy_getImageIndex(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    int ret = VisionNative.CSharp_PanoramaUpdateEventProxy_getImageIndex(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public ICaptureProxy getCapture() {
     // The capture is returned as a non-owning view into this event, so it must not outlive the
     // event.
-    ICaptureProxy ret = new ICaptureProxy(CameraDriver.VisionNative.CSharp_PanoramaUpdateEventProxy_getCapture(swigCPtr), false);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    ICaptureProxy ret = new ICaptureProxy(VisionNative.CSharp_PanoramaUpdateEventProxy_getCapture(swigCPtr), false);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
@@ -196,7 +196,7 @@ public class ResolutionVector : IEnumerable<ResolutionProxy> {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_ResolutionVector(swigCPtr);
+          VisionNative.CSharp_delete_ResolutionVector(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -293,14 +293,14 @@ public class ResolutionVector : IEnumerable<ResolutionProxy> {
   }
 
   public uint size() {
-    uint ret = CameraDriver.VisionNative.CSharp_ResolutionVector_size(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    uint ret = VisionNative.CSharp_ResolutionVector_size(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public ResolutionProxy getitem(int index) {
-    int ret = CameraDriver.VisionNative.CSharp_ResolutionVector_getitem(swigCPtr, index);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    int ret = VisionNative.CSharp_ResolutionVector_getitem(swigCPtr, index);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     // Native code returns the item as an int, which is cast straight to the enum without checking
     // that it is a defined ResolutionProxy value.
     return (ResolutionProxy)ret;
@@ -309,8 +309,8 @@ public class ResolutionVector : IEnumerable<ResolutionProxy> {
   /// <summary>
   /// Creates an empty native vector that this proxy owns.
   /// </summary>
-  public ResolutionVector() : this(CameraDriver.VisionNative.CSharp_new_ResolutionVector(), true) {
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+  public ResolutionVector() : this(VisionNative.CSharp_new_ResolutionVector(), true) {
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
 }
@@ -349,7 +349,7 @@ public class StringVectorVision : IEnumerable<string> {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          CameraDriver.VisionNative.CSharp_delete_StringVectorVision(swigCPtr);
+          VisionNative.CSharp_delete_StringVectorVision(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -434,19 +434,19 @@ public class StringVectorVision : IEnumerable<string> {
   }
 
   public uint size() {
-    uint ret = CameraDriver.VisionNative.CSharp_StringVectorVision_size(swigCPtr);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    uint ret = VisionNative.CSharp_StringVectorVision_size(swigCPtr);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
   public string getitem(int index) {
-    string ret = CameraDriver.VisionNative.CSharp_StringVectorVision_getitem(swigCPtr, index);
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+    string ret = VisionNative.CSharp_StringVectorVision_getitem(swigCPtr, index);
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
     return ret;
   }
 
-  public StringVectorVision() : this(CameraDriver.VisionNative.CSharp_new_StringVectorVision(), true) {
-    if (CameraDriver.VisionNative.PendingExceptionHelper.HasPendingException) throw CameraDriver.VisionNative.PendingExceptionHelper.TakePendingException();
+  public StringVectorVision() : this(VisionNative.CSharp_new_StringVectorVision(), true) {
+    if (VisionNative.PendingExceptionHelper.HasPendingException) throw VisionNative.PendingExceptionHelper.TakePendingException();
   }
 
 }

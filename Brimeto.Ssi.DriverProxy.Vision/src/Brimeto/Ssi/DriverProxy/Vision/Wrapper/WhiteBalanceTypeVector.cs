@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using CameraDriver;
 
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
 {

@@ -4,7 +4,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace CameraDriver
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper
 {
     partial class VisionNative
     {

@@ -1,8 +1,7 @@
-namespace CameraDriver {
+namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
 
 /// <summary>
 /// P/Invoke bindings for the native vision library. Every entry point names the library directly in
