@@ -1,12 +1,12 @@
 using System.Reflection;
 
-[assembly: AssemblyCompany(CameraDriver.BuildInfo.Company)]
-[assembly: AssemblyProduct(CameraDriver.BuildInfo.Product)]
-[assembly: AssemblyCopyright(CameraDriver.BuildInfo.Copyright)]
-[assembly: AssemblyVersion(CameraDriver.BuildInfo.ProductVersion)]
-[assembly: AssemblyFileVersion(CameraDriver.BuildInfo.FileVersion)]
+[assembly: AssemblyCompany(Brimeto.Ssi.DriverProxy.Vision.BuildInfo.Company)]
+[assembly: AssemblyProduct(Brimeto.Ssi.DriverProxy.Vision.BuildInfo.Product)]
+[assembly: AssemblyCopyright(Brimeto.Ssi.DriverProxy.Vision.BuildInfo.Copyright)]
+[assembly: AssemblyVersion(Brimeto.Ssi.DriverProxy.Vision.BuildInfo.ProductVersion)]
+[assembly: AssemblyFileVersion(Brimeto.Ssi.DriverProxy.Vision.BuildInfo.FileVersion)]
 
-namespace CameraDriver
+namespace Brimeto.Ssi.DriverProxy.Vision
 {
     /// <summary>
     /// These are constants because assembly attribute arguments must be compile-time constants.

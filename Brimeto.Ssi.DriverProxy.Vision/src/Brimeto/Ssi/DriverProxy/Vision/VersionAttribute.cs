@@ -1,8 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-// ReSharper disable once CheckNamespace
-namespace CameraDriver
+namespace Brimeto.Ssi.DriverProxy.Vision
 {
     [System.AttributeUsage(AttributeTargets.Assembly, AllowMultiple = false)]
     internal class VersionAttribute : Attribute
