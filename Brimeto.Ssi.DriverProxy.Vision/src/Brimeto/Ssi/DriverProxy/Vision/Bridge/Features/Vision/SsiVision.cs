@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
-using CameraDriver;
 using Brimeto.ContractsProxy.Bridge;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverCommon;
