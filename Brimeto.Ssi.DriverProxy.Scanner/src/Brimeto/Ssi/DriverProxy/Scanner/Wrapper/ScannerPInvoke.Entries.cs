@@ -1,4 +1,4 @@
-// The native entry points of the scanner library (Brimeto.Ssi.CSWrapped.Scanner) that this part's proxies call,
+// The native entry points of the scanner library (Brimeto.Ssi.CSWrapped.Scanner) that this assembly's proxies call,
 // declared as the proxies call them: the library is an instrument's driver and can't be had here, so each call
 // fails with DllNotFoundException, as it would on any machine without it.
 using System;

@@ -1,7 +1,7 @@
 // The scanner library's side of the native calls: the exception a native call reports is kept per thread until the
-// proxy method that made the call takes and throws it (PendingException), as in parts 010 and 011. The library
+// proxy method that made the call takes and throws it (PendingException), as in the total station and vision proxies. The library
 // (Brimeto.Ssi.CSWrapped.Scanner) is an instrument's driver and can't be had here; its entry points, declared as
-// this part's proxies call them, are in ScannerPInvoke.Entries.cs.
+// this assembly's proxies call them, are in ScannerPInvoke.Entries.cs.
 using System;
 using System.Runtime.InteropServices;
 

@@ -1,4 +1,4 @@
-// The native entry points of the vision library (Brimeto.Ssi.CSWrapped.Vision) that this part's proxies call and
+// The native entry points of the vision library (Brimeto.Ssi.CSWrapped.Vision) that this assembly's proxies call and
 // VisionNative.cs lacks, declared as the proxies call them: the library is an instrument's driver and can't be had
 // here, so each call fails with DllNotFoundException, as it would on any machine without it.
 using System;

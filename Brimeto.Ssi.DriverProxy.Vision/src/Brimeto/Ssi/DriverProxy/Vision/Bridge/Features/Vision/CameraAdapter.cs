@@ -144,7 +144,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Bridge.Features.Vision
             }
         }
 
-        /// <summary>The native vector of the parameters' proxies; each parameter must be one this part made.</summary>
+        /// <summary>The native vector of the parameters' proxies; each parameter must be one this assembly made.</summary>
         internal static ICaptureParameterVector ToProxyVector<TCaptureParameter>(IEnumerable<TCaptureParameter> captureParameters)
             where TCaptureParameter : ICaptureParameter
         {
