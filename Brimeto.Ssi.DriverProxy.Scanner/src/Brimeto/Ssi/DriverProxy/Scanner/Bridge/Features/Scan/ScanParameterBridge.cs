@@ -50,7 +50,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
             set {
                 // Only frames that wrap a native proxy can be accepted, because the native side
                 // needs the underlying proxy object.
-                IProxyObjectHolder<IFrameProxy> holder = (object)value as IProxyObjectHolder<IFrameProxy>;
+                IProxyObjectHolder<IFrameProxy> holder = value as IProxyObjectHolder<IFrameProxy>;
                 if (holder == null) {
                     throw new ArgumentException("Unknown IFrame subclass", "value");
                 }
@@ -99,7 +99,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
             set {
                 // Only resolutions built by this bridge carry the native proxy the setter must
                 // hand over.
-                IProxyObjectHolder<IScanResolutionProxy> holder = (object)value as IProxyObjectHolder<IScanResolutionProxy>;
+                IProxyObjectHolder<IScanResolutionProxy> holder = value as IProxyObjectHolder<IScanResolutionProxy>;
                 if (holder == null) {
                     throw new ArgumentException("Unknown subclass of IScanResolution", "value");
                 }
@@ -115,7 +115,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
         }
         
         public IFrame CreateScanFrame(FrameType scanFrameType) {
-            return Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame.Frame.MapFrame(ProxyObject.createScanFrame(((MappingTable<Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame.Frame.FrameTypeMap, FrameType, FrameTypeProxy>)(MappingTable<Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame.Frame.FrameTypeMap, FrameType, FrameTypeProxy>.Map)).MapKeyToValue(scanFrameType)));
+            return Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame.Frame.MapFrame(ProxyObject.createScanFrame(MappingTable<Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame.Frame.FrameTypeMap, FrameType, FrameTypeProxy>.Map.MapKeyToValue(scanFrameType)));
         }
         
         /// <summary>
@@ -183,7 +183,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
             // native code is mapped back to its managed enum value.
             using (FrameTypeVectorScanner.FrameTypeVectorScannerEnumerator enumerator = ProxyObject.listAllFrameTypes().GetEnumerator()) {
                 while (enumerator.MoveNext()) {
-                    frameTypes.Add(((MappingTable<Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame.Frame.FrameTypeMap, FrameType, FrameTypeProxy>)(MappingTable<Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame.Frame.FrameTypeMap, FrameType, FrameTypeProxy>.Map)).MapValueToKey(enumerator.Current));
+                    frameTypes.Add(MappingTable<Brimeto.Ssi.DriverProxy.Common.Bridge.Utilities.Frame.Frame.FrameTypeMap, FrameType, FrameTypeProxy>.Map.MapValueToKey(enumerator.Current));
                 }
             }
             return frameTypes;

@@ -94,7 +94,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Bridge.Features.Vision
             {
                 // Any format other than ImageFormatJpeg, including null, is rejected before the
                 // cache is touched, so a failed set leaves the old format in place.
-                ImageFormatJpeg jpegFormat = (object)value as ImageFormatJpeg;
+                ImageFormatJpeg jpegFormat = value as ImageFormatJpeg;
                 if (jpegFormat == null) {
                     throw new System.ArgumentException("Unknown ImageFormat subclass");
                 }

@@ -43,7 +43,7 @@ internal class UdpCommunicator : ICommunicator
         {
             _connectionState = value;
             // Fired on every assignment, even when the state has not changed.
-            ConnectionStateChanged?.Invoke((object)this, new ConnectionStateChangedEventArgs(null, value));
+            ConnectionStateChanged?.Invoke(this, new ConnectionStateChangedEventArgs(null, value));
         }
     }
 
