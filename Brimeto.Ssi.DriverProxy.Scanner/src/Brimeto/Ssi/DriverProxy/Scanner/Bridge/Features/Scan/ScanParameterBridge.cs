@@ -122,8 +122,7 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan {
         /// Always returns an empty list, which matches CreateScanManager rejecting every type.
         /// </summary>
         public IEnumerable<ScanManageType> ListSupportedScanManageTypes() {
-            List<ScanManageType> supportedTypes = new List<ScanManageType>();
-            return supportedTypes;
+            return new List<ScanManageType>();
         }
         
         public IScanResolution CreateScanResolution(ResolutionType resolutionType) {
