@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Managed view of a native tilt compensator calibration. It keeps its own pointer next to the base

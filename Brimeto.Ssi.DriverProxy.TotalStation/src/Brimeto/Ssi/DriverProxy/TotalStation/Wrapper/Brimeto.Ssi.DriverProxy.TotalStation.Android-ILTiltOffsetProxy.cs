@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Tilt offset seen as one instrument error. It holds its own pointer plus the base error pointer.

@@ -3,7 +3,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using Calibration;
 
 /// <summary>
 /// Director-backed listener. Native code calls back into managed overrides of tiltStateChanged

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Timed observation wrapper. Its own pointer is released first, then the base observation pointer.

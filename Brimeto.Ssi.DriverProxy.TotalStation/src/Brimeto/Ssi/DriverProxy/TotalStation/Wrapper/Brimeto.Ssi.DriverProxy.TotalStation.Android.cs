@@ -1,4 +1,3 @@
-using Calibration;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 {
@@ -41,7 +40,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 					if (swigCMemOwn)
 					{
 						swigCMemOwn = false;
-						global::Calibration.NativeBindings.DeleteDisplayElementVector(swigCPtr);
+						NativeBindings.DeleteDisplayElementVector(swigCPtr);
 					}
 					swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
 				}
@@ -172,7 +171,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void Clear()
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_Clear(swigCPtr);
+			NativeBindings.DisplayElementVector_Clear(swigCPtr);
 			// Taking the pending exception right after the call ties the failure to this call;
 			// otherwise a later, unrelated call would surface it.
 			if (NativeBindings.ExceptionState.HasPendingException)
@@ -183,7 +182,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void Add(IDisplayElementProxy x)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_Add(swigCPtr, IDisplayElementProxy.GetCPtr(x));
+			NativeBindings.DisplayElementVector_Add(swigCPtr, IDisplayElementProxy.GetCPtr(x));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -192,7 +191,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		private uint GetSize()
 		{
-			uint result = global::Calibration.NativeBindings.DisplayElementVector_Size(swigCPtr);
+			uint result = NativeBindings.DisplayElementVector_Size(swigCPtr);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -202,7 +201,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		private uint GetCapacity()
 		{
-			uint result = global::Calibration.NativeBindings.DisplayElementVector_Capacity(swigCPtr);
+			uint result = NativeBindings.DisplayElementVector_Capacity(swigCPtr);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -212,7 +211,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		private void Reserve(uint n)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_Reserve(swigCPtr, n);
+			NativeBindings.DisplayElementVector_Reserve(swigCPtr, n);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -220,7 +219,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 		}
 
 		public DisplayElementVector()
-			: this(global::Calibration.NativeBindings.NewDisplayElementVector(), cMemoryOwn: true)
+			: this(NativeBindings.NewDisplayElementVector(), cMemoryOwn: true)
 		{
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
@@ -232,7 +231,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 		/// A null source is passed to the native copy as a zero handle.
 		/// </summary>
 		public DisplayElementVector(DisplayElementVector other)
-			: this(global::Calibration.NativeBindings.NewDisplayElementVectorCopy(GetNativeHandle(other)), cMemoryOwn: true)
+			: this(NativeBindings.NewDisplayElementVectorCopy(GetNativeHandle(other)), cMemoryOwn: true)
 		{
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
@@ -241,7 +240,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 		}
 
 		public DisplayElementVector(int capacity)
-			: this(global::Calibration.NativeBindings.NewDisplayElementVectorWithCapacity(capacity), cMemoryOwn: true)
+			: this(NativeBindings.NewDisplayElementVectorWithCapacity(capacity), cMemoryOwn: true)
 		{
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
@@ -251,7 +250,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		private IDisplayElementProxy GetItemCopy(int index)
 		{
-			global::System.IntPtr cPtr = global::Calibration.NativeBindings.DisplayElementVector_GetItemCopy(swigCPtr, index);
+			global::System.IntPtr cPtr = NativeBindings.DisplayElementVector_GetItemCopy(swigCPtr, index);
 			// Element proxies are built with ownership false, so disposing a returned element
 			// never frees memory that the vector still holds. A zero native pointer becomes null.
 			IDisplayElementProxy result = ((cPtr != global::System.IntPtr.Zero) ? new IDisplayElementProxy(cPtr, false) : null);
@@ -264,7 +263,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		private IDisplayElementProxy GetItem(int index)
 		{
-			global::System.IntPtr cPtr = global::Calibration.NativeBindings.DisplayElementVector_GetItem(swigCPtr, index);
+			global::System.IntPtr cPtr = NativeBindings.DisplayElementVector_GetItem(swigCPtr, index);
 			// Like GetItemCopy, this returns a non-owning proxy, or null for a zero pointer. It is
 			// used by the indexer and the enumerators.
 			IDisplayElementProxy result = ((cPtr != global::System.IntPtr.Zero) ? new IDisplayElementProxy(cPtr, false) : null);
@@ -277,7 +276,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		private void SetItem(int index, IDisplayElementProxy val)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_SetItem(swigCPtr, index, IDisplayElementProxy.GetCPtr(val));
+			NativeBindings.DisplayElementVector_SetItem(swigCPtr, index, IDisplayElementProxy.GetCPtr(val));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -286,7 +285,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void AddRange(DisplayElementVector values)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_AddRange(swigCPtr, GetNativeHandle(values));
+			NativeBindings.DisplayElementVector_AddRange(swigCPtr, GetNativeHandle(values));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -295,7 +294,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public DisplayElementVector GetRange(int index, int count)
 		{
-			global::System.IntPtr cPtr = global::Calibration.NativeBindings.DisplayElementVector_GetRange(swigCPtr, index, count);
+			global::System.IntPtr cPtr = NativeBindings.DisplayElementVector_GetRange(swigCPtr, index, count);
 			// The returned vector owns its native memory (cMemoryOwn true), so the caller is
 			// responsible for disposing it.
 			DisplayElementVector result = ((cPtr != global::System.IntPtr.Zero) ? new DisplayElementVector(cPtr, cMemoryOwn: true) : null);
@@ -308,7 +307,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void Insert(int index, IDisplayElementProxy x)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_Insert(swigCPtr, index, IDisplayElementProxy.GetCPtr(x));
+			NativeBindings.DisplayElementVector_Insert(swigCPtr, index, IDisplayElementProxy.GetCPtr(x));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -317,7 +316,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void InsertRange(int index, DisplayElementVector values)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_InsertRange(swigCPtr, index, GetNativeHandle(values));
+			NativeBindings.DisplayElementVector_InsertRange(swigCPtr, index, GetNativeHandle(values));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -326,7 +325,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void RemoveAt(int index)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_RemoveAt(swigCPtr, index);
+			NativeBindings.DisplayElementVector_RemoveAt(swigCPtr, index);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -335,7 +334,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void RemoveRange(int index, int count)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_RemoveRange(swigCPtr, index, count);
+			NativeBindings.DisplayElementVector_RemoveRange(swigCPtr, index, count);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -344,7 +343,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public static DisplayElementVector Repeat(IDisplayElementProxy value, int count)
 		{
-			global::System.IntPtr cPtr = global::Calibration.NativeBindings.DisplayElementVector_Repeat(IDisplayElementProxy.GetCPtr(value), count);
+			global::System.IntPtr cPtr = NativeBindings.DisplayElementVector_Repeat(IDisplayElementProxy.GetCPtr(value), count);
 			// Like GetRange, the result owns its own native vector.
 			DisplayElementVector result = ((cPtr != global::System.IntPtr.Zero) ? new DisplayElementVector(cPtr, cMemoryOwn: true) : null);
 			if (NativeBindings.ExceptionState.HasPendingException)
@@ -356,7 +355,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void Reverse()
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_Reverse(swigCPtr);
+			NativeBindings.DisplayElementVector_Reverse(swigCPtr);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -365,7 +364,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void Reverse(int index, int count)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_ReverseRange(swigCPtr, index, count);
+			NativeBindings.DisplayElementVector_ReverseRange(swigCPtr, index, count);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -374,7 +373,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public void SetRange(int index, DisplayElementVector values)
 		{
-			global::Calibration.NativeBindings.DisplayElementVector_SetRange(swigCPtr, index, GetNativeHandle(values));
+			NativeBindings.DisplayElementVector_SetRange(swigCPtr, index, GetNativeHandle(values));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -383,7 +382,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public bool Contains(IDisplayElementProxy value)
 		{
-			bool result = global::Calibration.NativeBindings.DisplayElementVector_Contains(swigCPtr, IDisplayElementProxy.GetCPtr(value));
+			bool result = NativeBindings.DisplayElementVector_Contains(swigCPtr, IDisplayElementProxy.GetCPtr(value));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -393,7 +392,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public int IndexOf(IDisplayElementProxy value)
 		{
-			int result = global::Calibration.NativeBindings.DisplayElementVector_IndexOf(swigCPtr, IDisplayElementProxy.GetCPtr(value));
+			int result = NativeBindings.DisplayElementVector_IndexOf(swigCPtr, IDisplayElementProxy.GetCPtr(value));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -403,7 +402,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public int LastIndexOf(IDisplayElementProxy value)
 		{
-			int result = global::Calibration.NativeBindings.DisplayElementVector_LastIndexOf(swigCPtr, IDisplayElementProxy.GetCPtr(value));
+			int result = NativeBindings.DisplayElementVector_LastIndexOf(swigCPtr, IDisplayElementProxy.GetCPtr(value));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -413,7 +412,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public bool Remove(IDisplayElementProxy value)
 		{
-			bool result = global::Calibration.NativeBindings.DisplayElementVector_Remove(swigCPtr, IDisplayElementProxy.GetCPtr(value));
+			bool result = NativeBindings.DisplayElementVector_Remove(swigCPtr, IDisplayElementProxy.GetCPtr(value));
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -539,7 +538,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 					if (swigCMemOwn)
 					{
 						swigCMemOwn = false;
-						global::Calibration.NativeBindings.DeleteGreenHighPowerLaserModeVector(swigCPtr);
+						NativeBindings.DeleteGreenHighPowerLaserModeVector(swigCPtr);
 					}
 					swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
 				}
@@ -568,7 +567,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 
 		public uint GetSize()
 		{
-			uint result = global::Calibration.NativeBindings.GreenHighPowerLaserModeVector_Size(swigCPtr);
+			uint result = NativeBindings.GreenHighPowerLaserModeVector_Size(swigCPtr);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -579,7 +578,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 		public GreenHighPowerLaserModeProxy getitem(int index)
 		{
 			// The native call yields an int, which is cast to the mode type on return.
-			int result = global::Calibration.NativeBindings.GreenHighPowerLaserModeVector_GetItem(swigCPtr, index);
+			int result = NativeBindings.GreenHighPowerLaserModeVector_GetItem(swigCPtr, index);
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{
 				throw NativeBindings.ExceptionState.TakePendingException();
@@ -588,7 +587,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 		}
 
 		public GreenHighPowerLaserModeVector()
-			: this(global::Calibration.NativeBindings.NewGreenHighPowerLaserModeVector(), cMemoryOwn: true)
+			: this(NativeBindings.NewGreenHighPowerLaserModeVector(), cMemoryOwn: true)
 		{
 			if (NativeBindings.ExceptionState.HasPendingException)
 			{

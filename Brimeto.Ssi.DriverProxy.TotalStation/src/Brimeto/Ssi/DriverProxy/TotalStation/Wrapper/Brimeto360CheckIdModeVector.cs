@@ -41,7 +41,7 @@ public class Brimeto360CheckIdModeVector : IEnumerable<Brimeto360CheckIdModeProx
         if (swigCMemOwn) {
           // Clearing ownership first guards against a second delete if Dispose is re-entered.
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_Brimeto360CheckIdModeVector(swigCPtr);
+          NativeBindings.delete_Brimeto360CheckIdModeVector(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -139,20 +139,20 @@ public class Brimeto360CheckIdModeVector : IEnumerable<Brimeto360CheckIdModeProx
         }
     }
   public uint GetSize() {
-    uint ret = global::Calibration.NativeBindings.Brimeto360CheckIdModeVector_size(swigCPtr);
+    uint ret = NativeBindings.Brimeto360CheckIdModeVector_size(swigCPtr);
     // Any error set by the native call is thrown here, after the call, as a managed exception.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public Brimeto360CheckIdModeProxy getitem(int index) {
-    Brimeto360CheckIdModeProxy ret = (Brimeto360CheckIdModeProxy)global::Calibration.NativeBindings.Brimeto360CheckIdModeVector_getitem(swigCPtr, index);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    Brimeto360CheckIdModeProxy ret = (Brimeto360CheckIdModeProxy)NativeBindings.Brimeto360CheckIdModeVector_getitem(swigCPtr, index);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
-  public Brimeto360CheckIdModeVector() : this(global::Calibration.NativeBindings.new_Brimeto360CheckIdModeVector(), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public Brimeto360CheckIdModeVector() : this(NativeBindings.new_Brimeto360CheckIdModeVector(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

@@ -40,7 +40,7 @@ public class BrimetoMultiTrackCheckIdModeVector : IEnumerable<BrimetoMultiTrackC
         if (swigCMemOwn) {
           // Ownership is dropped before deleting so no path frees the memory twice.
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_BrimetoMultiTrackCheckIdModeVector(swigCPtr);
+          NativeBindings.delete_BrimetoMultiTrackCheckIdModeVector(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -137,20 +137,20 @@ public class BrimetoMultiTrackCheckIdModeVector : IEnumerable<BrimetoMultiTrackC
         }
     }
   public uint GetSize() {
-    uint ret = global::Calibration.NativeBindings.BrimetoMultiTrackCheckIdModeVector_size(swigCPtr);
+    uint ret = NativeBindings.BrimetoMultiTrackCheckIdModeVector_size(swigCPtr);
     // Native code reports errors through a pending state that is turned into a managed throw here.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public BrimetoMultiTrackCheckIdModeProxy getitem(int index) {
-    BrimetoMultiTrackCheckIdModeProxy ret = (BrimetoMultiTrackCheckIdModeProxy)global::Calibration.NativeBindings.BrimetoMultiTrackCheckIdModeVector_getitem(swigCPtr, index);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    BrimetoMultiTrackCheckIdModeProxy ret = (BrimetoMultiTrackCheckIdModeProxy)NativeBindings.BrimetoMultiTrackCheckIdModeVector_getitem(swigCPtr, index);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
-  public BrimetoMultiTrackCheckIdModeVector() : this(global::Calibration.NativeBindings.new_BrimetoMultiTrackCheckIdModeVector(), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public BrimetoMultiTrackCheckIdModeVector() : this(NativeBindings.new_BrimetoMultiTrackCheckIdModeVector(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

@@ -5,7 +5,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
-using Calibration;
 
 /// <summary>
 /// Read-only wrapper over a native vector of button types; entries are fetched one at a time from

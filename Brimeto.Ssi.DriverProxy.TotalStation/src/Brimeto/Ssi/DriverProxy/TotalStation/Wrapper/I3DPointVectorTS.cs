@@ -3,7 +3,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
-using Calibration;
 
 /// <summary>
 /// A list of <see cref="Brimeto.Ssi.DriverProxy.Common.Wrapper.I3DPointProxy" /> 

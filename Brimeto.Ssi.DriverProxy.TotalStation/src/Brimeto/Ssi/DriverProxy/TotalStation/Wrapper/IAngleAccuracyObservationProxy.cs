@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 ///  An observation that carries horizontal and vertical angle accuracies. 

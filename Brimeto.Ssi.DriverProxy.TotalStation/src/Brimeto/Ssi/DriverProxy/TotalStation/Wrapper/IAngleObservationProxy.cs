@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IAngleObservationProxy : ITSObservationProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IAngleObservationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IAngleObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IAngleObservationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IAngleObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IAngleObservationProxy : ITSObservationProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IAngleObservationProxy(swigCPtr);
+          NativeBindings.delete_IAngleObservationProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,9 +35,9 @@ public class IAngleObservationProxy : ITSObservationProxy {
   }
 
   public virtual Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy getAngles() {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IAngleObservationProxy_getAngles(swigCPtr);
+    global::System.IntPtr cPtr = NativeBindings.IAngleObservationProxy_getAngles(swigCPtr);
     Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

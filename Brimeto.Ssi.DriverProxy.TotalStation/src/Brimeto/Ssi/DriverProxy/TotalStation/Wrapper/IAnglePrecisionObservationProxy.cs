@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IAnglePrecisionObservationProxy : ITSObservationProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IAnglePrecisionObservationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IAnglePrecisionObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IAnglePrecisionObservationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IAnglePrecisionObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IAnglePrecisionObservationProxy : ITSObservationProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IAnglePrecisionObservationProxy(swigCPtr);
+          NativeBindings.delete_IAnglePrecisionObservationProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,14 +35,14 @@ public class IAnglePrecisionObservationProxy : ITSObservationProxy {
   }
 
   public virtual double getHorizontalAnglePrecision() {
-    double ret = global::Calibration.NativeBindings.IAnglePrecisionObservationProxy_getHorizontalAnglePrecision(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IAnglePrecisionObservationProxy_getHorizontalAnglePrecision(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual double getVerticalAnglePrecision() {
-    double ret = global::Calibration.NativeBindings.IAnglePrecisionObservationProxy_getVerticalAnglePrecision(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IAnglePrecisionObservationProxy_getVerticalAnglePrecision(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IAutolockAutomaticCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IAutolockAutomaticCalibrationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IAutolockAutomaticCalibrationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IAutolockAutomaticCalibrationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IAutolockAutomaticCalibrationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IAutolockAutomaticCalibrationProxy : Brimeto.Ssi.DriverProxy.Common
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IAutolockAutomaticCalibrationProxy(swigCPtr);
+          NativeBindings.delete_IAutolockAutomaticCalibrationProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,9 +35,9 @@ public class IAutolockAutomaticCalibrationProxy : Brimeto.Ssi.DriverProxy.Common
   }
 
   public static IAutolockAutomaticCalibrationProxy getAutolockAutomaticCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IAutolockAutomaticCalibrationProxy_getAutolockAutomaticCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.IAutolockAutomaticCalibrationProxy_getAutolockAutomaticCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
     IAutolockAutomaticCalibrationProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IAutolockAutomaticCalibrationProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

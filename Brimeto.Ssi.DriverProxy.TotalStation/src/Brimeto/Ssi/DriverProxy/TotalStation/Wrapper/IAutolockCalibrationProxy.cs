@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IAutolockCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IAutolockCalibrationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IAutolockCalibrationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IAutolockCalibrationProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IAutolockCalibrationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IAutolockCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IAutolockCalibrationProxy(swigCPtr);
+          NativeBindings.delete_IAutolockCalibrationProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,9 +35,9 @@ public class IAutolockCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.
   }
 
   public static IAutolockCalibrationProxy getAutolockCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IAutolockCalibrationProxy_getAutolockCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.IAutolockCalibrationProxy_getAutolockCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
     IAutolockCalibrationProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IAutolockCalibrationProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

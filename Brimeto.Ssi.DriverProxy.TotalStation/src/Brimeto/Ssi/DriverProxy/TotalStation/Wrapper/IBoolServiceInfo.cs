@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IBoolServiceInfo : IServiceInfoProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IBoolServiceInfo(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IBoolServiceInfo_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IBoolServiceInfo(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IBoolServiceInfo_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IBoolServiceInfo : IServiceInfoProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IBoolServiceInfo(swigCPtr);
+          NativeBindings.delete_IBoolServiceInfo(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,8 +35,8 @@ public class IBoolServiceInfo : IServiceInfoProxy {
   }
 
   public virtual bool getValue() {
-    bool ret = global::Calibration.NativeBindings.IBoolServiceInfo_getValue(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = NativeBindings.IBoolServiceInfo_getValue(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

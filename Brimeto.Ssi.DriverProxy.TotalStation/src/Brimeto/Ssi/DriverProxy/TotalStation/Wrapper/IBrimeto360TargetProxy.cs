@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 {
 	using System;
 	using System.Runtime.InteropServices;
-	using Calibration;
 
 	public class IBrimeto360TargetProxy : IPrismIdTargetProxy
 	{

@@ -1,5 +1,4 @@
 using System;
-using Calibration;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 

@@ -30,7 +30,7 @@ public class ICalibrationResultCollimationErrorProxy : Brimeto.Ssi.DriverProxy.C
         // ownership false and never free native memory.
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ICalibrationResultCollimationError(swigCPtr);
+          NativeBindings.delete_ICalibrationResultCollimationError(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -56,11 +56,11 @@ public class ICalibrationResultCollimationErrorProxy : Brimeto.Ssi.DriverProxy.C
   public virtual ICollimationErrorProxy getCollimationError() {
     // The returned object stays owned by this result. It lives only as long as the native result
     // does, so keep this wrapper alive while using it.
-    IntPtr cPtr = Calibration.NativeBindings.ICalibrationResultCollimationError_getCollimationError(swigCPtr);
+    IntPtr cPtr = NativeBindings.ICalibrationResultCollimationError_getCollimationError(swigCPtr);
     ICollimationErrorProxy ret = (cPtr == IntPtr.Zero) ? null : new ICollimationErrorProxy(cPtr, false);
     // A native error is recorded rather than thrown, so it must be checked after every call and
     // raised here as a managed exception.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -69,9 +69,9 @@ public class ICalibrationResultCollimationErrorProxy : Brimeto.Ssi.DriverProxy.C
   /// result does not own memory and must not outlive iObj's native object.
   /// </summary>
   public static ICalibrationResultCollimationErrorProxy getCalibrationResultCollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy iObj) {
-    IntPtr cPtr = Calibration.NativeBindings.getCalibrationResultCollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.getCalibrationResultCollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy.getCPtr(iObj));
     ICalibrationResultCollimationErrorProxy ret = (cPtr == IntPtr.Zero) ? null : new ICalibrationResultCollimationErrorProxy(cPtr, false);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -79,7 +79,7 @@ public class ICalibrationResultCollimationErrorProxy : Brimeto.Ssi.DriverProxy.C
   /// The base class stores the upcast pointer while this class keeps the derived pointer. Both are
   /// needed because the addresses can differ.
   /// </summary>
-  internal ICalibrationResultCollimationErrorProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ICalibrationResultCollimationError_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ICalibrationResultCollimationErrorProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICalibrationResultCollimationError_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 }

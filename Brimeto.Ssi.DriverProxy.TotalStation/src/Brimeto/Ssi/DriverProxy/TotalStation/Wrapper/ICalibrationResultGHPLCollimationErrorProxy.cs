@@ -25,7 +25,7 @@ public class ICalibrationResultGHPLCollimationErrorProxy : Brimeto.Ssi.DriverPro
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ICalibrationResultGHPLCollimationError(swigCPtr);
+          NativeBindings.delete_ICalibrationResultGHPLCollimationError(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -49,11 +49,11 @@ public class ICalibrationResultGHPLCollimationErrorProxy : Brimeto.Ssi.DriverPro
   public virtual IGreenHighPowerLaserCollimationErrorProxy getGHPLCollimationError() {
     // The returned error is non-owning and borrowed from this result. It is invalid once the
     // native result is deleted.
-    IntPtr cPtr = Calibration.NativeBindings.ICalibrationResultGHPLCollimationError_getGHPLCollimationError(swigCPtr);
+    IntPtr cPtr = NativeBindings.ICalibrationResultGHPLCollimationError_getGHPLCollimationError(swigCPtr);
     IGreenHighPowerLaserCollimationErrorProxy ret = (cPtr == IntPtr.Zero) ? null : new IGreenHighPowerLaserCollimationErrorProxy(cPtr, false);
     // Native errors are deferred and only surface through this check, so it must follow each
     // native call.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -62,9 +62,9 @@ public class ICalibrationResultGHPLCollimationErrorProxy : Brimeto.Ssi.DriverPro
   /// owns memory, so iObj's native object must stay alive.
   /// </summary>
   public static ICalibrationResultGHPLCollimationErrorProxy getCalibrationResultGHPLCollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy iObj) {
-    IntPtr cPtr = Calibration.NativeBindings.getCalibrationResultGHPLCollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.getCalibrationResultGHPLCollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy.getCPtr(iObj));
     ICalibrationResultGHPLCollimationErrorProxy ret = (cPtr == IntPtr.Zero) ? null : new ICalibrationResultGHPLCollimationErrorProxy(cPtr, false);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -72,7 +72,7 @@ public class ICalibrationResultGHPLCollimationErrorProxy : Brimeto.Ssi.DriverPro
   /// The base receives the upcast pointer, which may differ from the derived address kept in
   /// swigCPtr.
   /// </summary>
-  internal ICalibrationResultGHPLCollimationErrorProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ICalibrationResultGHPLCollimationError_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ICalibrationResultGHPLCollimationErrorProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICalibrationResultGHPLCollimationError_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 }

@@ -25,7 +25,7 @@ public class ICalibrationResultTrunnionAxisErrorProxy : Brimeto.Ssi.DriverProxy.
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ICalibrationResultTrunnionAxisError(swigCPtr);
+          NativeBindings.delete_ICalibrationResultTrunnionAxisError(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -49,10 +49,10 @@ public class ICalibrationResultTrunnionAxisErrorProxy : Brimeto.Ssi.DriverProxy.
   public virtual ITrunnionAxisErrorProxy getTrunnionAxisError() {
     // A non-owning wrapper borrowed from this result. Keep this object alive while the returned
     // error is in use.
-    IntPtr cPtr = Calibration.NativeBindings.ICalibrationResultTrunnionAxisError_getTrunnionAxisError(swigCPtr);
+    IntPtr cPtr = NativeBindings.ICalibrationResultTrunnionAxisError_getTrunnionAxisError(swigCPtr);
     ITrunnionAxisErrorProxy ret = (cPtr == IntPtr.Zero) ? null : new ITrunnionAxisErrorProxy(cPtr, false);
     // Pending native exceptions are raised only here, after the native call returns.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -61,9 +61,9 @@ public class ICalibrationResultTrunnionAxisErrorProxy : Brimeto.Ssi.DriverProxy.
   /// object and does not free it.
   /// </summary>
   public static ICalibrationResultTrunnionAxisErrorProxy getCalibrationResultTrunnionAxisError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy iObj) {
-    IntPtr cPtr = Calibration.NativeBindings.getCalibrationResultTrunnionAxisError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.getCalibrationResultTrunnionAxisError(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationResultProxy.getCPtr(iObj));
     ICalibrationResultTrunnionAxisErrorProxy ret = (cPtr == IntPtr.Zero) ? null : new ICalibrationResultTrunnionAxisErrorProxy(cPtr, false);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -71,7 +71,7 @@ public class ICalibrationResultTrunnionAxisErrorProxy : Brimeto.Ssi.DriverProxy.
   /// The base needs the upcast pointer. This class keeps the original derived pointer for its own
   /// native calls.
   /// </summary>
-  internal ICalibrationResultTrunnionAxisErrorProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ICalibrationResultTrunnionAxisError_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ICalibrationResultTrunnionAxisErrorProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICalibrationResultTrunnionAxisError_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 }

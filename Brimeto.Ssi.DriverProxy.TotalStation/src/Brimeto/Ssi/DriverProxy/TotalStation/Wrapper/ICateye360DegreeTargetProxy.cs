@@ -25,7 +25,7 @@ public class ICateye360DegreeTargetProxy : IPrismWithSizeTargetProxy {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ICateye360DegreeTarget(swigCPtr);
+          NativeBindings.delete_ICateye360DegreeTarget(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -50,7 +50,7 @@ public class ICateye360DegreeTargetProxy : IPrismWithSizeTargetProxy {
   /// The upcast pointer goes to the base. The derived pointer stays here because the two addresses
   /// can differ.
   /// </summary>
-  internal ICateye360DegreeTargetProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ICateye360DegreeTarget_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ICateye360DegreeTargetProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICateye360DegreeTarget_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 }

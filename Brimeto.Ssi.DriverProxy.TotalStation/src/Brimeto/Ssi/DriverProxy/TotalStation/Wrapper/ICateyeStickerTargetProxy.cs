@@ -25,7 +25,7 @@ public class ICateyeStickerTargetProxy : IPrismWithSizeTargetProxy {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ICateyeStickerTarget(swigCPtr);
+          NativeBindings.delete_ICateyeStickerTarget(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -50,7 +50,7 @@ public class ICateyeStickerTargetProxy : IPrismWithSizeTargetProxy {
   /// The base keeps the upcast pointer and swigCPtr keeps the derived one. Both must stay valid for
   /// the wrapper's lifetime.
   /// </summary>
-  internal ICateyeStickerTargetProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ICateyeStickerTarget_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ICateyeStickerTargetProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICateyeStickerTarget_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 }

@@ -25,7 +25,7 @@ public class ICollimationAndTrunnionAxisErrorCalibrationProxy : Brimeto.Ssi.Driv
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ICollimationAndTrunnionAxisErrorCalibration(swigCPtr);
+          NativeBindings.delete_ICollimationAndTrunnionAxisErrorCalibration(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -51,17 +51,17 @@ public class ICollimationAndTrunnionAxisErrorCalibrationProxy : Brimeto.Ssi.Driv
   /// kind, and the non-owning result must not outlive iObj.
   /// </summary>
   public static ICollimationAndTrunnionAxisErrorCalibrationProxy getCollimationAndTrunnionAxisErrorCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy iObj) {
-    IntPtr cPtr = Calibration.NativeBindings.getCollimationAndTrunnionAxisErrorCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.getCollimationAndTrunnionAxisErrorCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
     ICollimationAndTrunnionAxisErrorCalibrationProxy ret = (cPtr == IntPtr.Zero) ? null : new ICollimationAndTrunnionAxisErrorCalibrationProxy(cPtr, false);
     // A native failure is only reported by this check, so it must follow the native call.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   /// <summary>
   /// The base receives the upcast pointer, which may not equal the derived address stored here.
   /// </summary>
-  internal ICollimationAndTrunnionAxisErrorCalibrationProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ICollimationAndTrunnionAxisErrorCalibration_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ICollimationAndTrunnionAxisErrorCalibrationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICollimationAndTrunnionAxisErrorCalibration_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 }

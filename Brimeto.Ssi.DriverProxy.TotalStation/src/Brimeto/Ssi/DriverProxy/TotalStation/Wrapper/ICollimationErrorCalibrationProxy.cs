@@ -24,7 +24,7 @@ public class ICollimationErrorCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ICollimationErrorCalibration(swigCPtr);
+          NativeBindings.delete_ICollimationErrorCalibration(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -50,14 +50,14 @@ public class ICollimationErrorCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.
   /// object and never deletes it.
   /// </summary>
   public static ICollimationErrorCalibrationProxy getCollimationErrorCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy iObj) {
-    IntPtr cPtr = Calibration.NativeBindings.getCollimationErrorCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.getCollimationErrorCalibration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
     ICollimationErrorCalibrationProxy ret = (cPtr == IntPtr.Zero) ? null : new ICollimationErrorCalibrationProxy(cPtr, false);
     // Raises any native error stored during the call as a managed exception.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
-  internal ICollimationErrorCalibrationProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ICollimationErrorCalibration_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ICollimationErrorCalibrationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ICollimationErrorCalibration_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 }

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using NativeBindings = global::Calibration.NativeBindings;
 
 /// <summary>
 /// Managed view of a native collimation error object, reached through the IInstrumentErrorProxy

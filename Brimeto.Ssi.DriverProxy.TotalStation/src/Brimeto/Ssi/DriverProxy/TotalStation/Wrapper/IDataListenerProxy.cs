@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using NativeBindings = global::Calibration.NativeBindings;
 
 /// <summary>
 /// Listener whose onDataUpdate can be overridden in C# and invoked from native code through a

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using NativeBindings = global::Calibration.NativeBindings;
 
 /// <summary>
 /// Reflectorless target adding weak-signal mode and configurable search range limits on top of

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using NativeBindings = global::Calibration.NativeBindings;
 
 /// <summary>
 /// Reflectorless target for a high-power laser, exposing its laser offset.

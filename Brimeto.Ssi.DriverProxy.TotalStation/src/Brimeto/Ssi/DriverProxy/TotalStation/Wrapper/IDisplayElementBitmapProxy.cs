@@ -14,7 +14,7 @@ public class IDisplayElementBitmapProxy : IDisplayElementProxy {
   /// The base receives the upcast pointer because the native base subobject may sit at a different
   /// address than the derived object.
   /// </summary>
-  internal IDisplayElementBitmapProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IDisplayElementBitmapProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IDisplayElementBitmapProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IDisplayElementBitmapProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -39,7 +39,7 @@ public class IDisplayElementBitmapProxy : IDisplayElementProxy {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IDisplayElementBitmapProxy(swigCPtr);
+          NativeBindings.delete_IDisplayElementBitmapProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -62,28 +62,28 @@ public class IDisplayElementBitmapProxy : IDisplayElementProxy {
   }
 
   public virtual int getMaxBitmapWidth() {
-    int ret = global::Calibration.NativeBindings.IDisplayElementBitmapProxy_getMaxBitmapWidth(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.IDisplayElementBitmapProxy_getMaxBitmapWidth(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual int getMaxBitmapHeight() {
-    int ret = global::Calibration.NativeBindings.IDisplayElementBitmapProxy_getMaxBitmapHeight(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.IDisplayElementBitmapProxy_getMaxBitmapHeight(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual int getStreamLength() {
-    int ret = global::Calibration.NativeBindings.IDisplayElementBitmapProxy_getStreamLength(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.IDisplayElementBitmapProxy_getStreamLength(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual PointProxy getStartPoint() {
     // The returned point is owned by the caller's wrapper and is freed when that wrapper is
     // disposed.
-    PointProxy ret = new PointProxy(global::Calibration.NativeBindings.IDisplayElementBitmapProxy_getStartPoint(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    PointProxy ret = new PointProxy(NativeBindings.IDisplayElementBitmapProxy_getStartPoint(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -91,8 +91,8 @@ public class IDisplayElementBitmapProxy : IDisplayElementProxy {
   /// Any native error raised here is rethrown as a managed exception after the call returns.
   /// </summary>
   public virtual void setStartPoint(PointProxy point) {
-    global::Calibration.NativeBindings.IDisplayElementBitmapProxy_setStartPoint(swigCPtr, PointProxy.GetCPtr(point));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IDisplayElementBitmapProxy_setStartPoint(swigCPtr, PointProxy.GetCPtr(point));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   /// <summary>
@@ -101,8 +101,8 @@ public class IDisplayElementBitmapProxy : IDisplayElementProxy {
   public virtual void setBitmap(byte[] bitmap) {
     System.Runtime.InteropServices.GCHandle handle = System.Runtime.InteropServices.GCHandle.Alloc(bitmap, System.Runtime.InteropServices.GCHandleType.Pinned);
     try {
-      global::Calibration.NativeBindings.IDisplayElementBitmapProxy_setBitmap(swigCPtr, new global::Calibration.NativeBindings.NativeBuffer(handle.AddrOfPinnedObject(), (uint)bitmap.Length));
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      NativeBindings.IDisplayElementBitmapProxy_setBitmap(swigCPtr, new NativeBindings.NativeBuffer(handle.AddrOfPinnedObject(), (uint)bitmap.Length));
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     } finally {
       handle.Free();
     }

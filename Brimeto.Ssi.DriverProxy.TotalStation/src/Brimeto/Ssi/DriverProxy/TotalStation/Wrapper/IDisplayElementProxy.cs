@@ -33,7 +33,7 @@ public class IDisplayElementProxy : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IDisplayElementProxy(swigCPtr);
+          NativeBindings.delete_IDisplayElementProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -56,16 +56,16 @@ public class IDisplayElementProxy : IDisposable {
   }
 
   public virtual RectangleProxy getBounds() {
-    RectangleProxy ret = new RectangleProxy(global::Calibration.NativeBindings.IDisplayElementProxy_getBounds(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    RectangleProxy ret = new RectangleProxy(NativeBindings.IDisplayElementProxy_getBounds(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual DisplayElementTypeProxy getDisplayElementType() {
     // The native value is cast straight to the enum, so an unknown native value yields an unnamed
     // enum member rather than an error.
-    DisplayElementTypeProxy ret = (DisplayElementTypeProxy)global::Calibration.NativeBindings.IDisplayElementProxy_getDisplayElementType(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    DisplayElementTypeProxy ret = (DisplayElementTypeProxy)NativeBindings.IDisplayElementProxy_getDisplayElementType(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -74,9 +74,9 @@ public class IDisplayElementProxy : IDisposable {
   /// not outlive iObj's native object.
   /// </summary>
   public static IDisplayElementTextProxy getDisplayElementText(IDisplayElementProxy iObj) {
-    IntPtr cPtr = global::Calibration.NativeBindings.IDisplayElementProxy_getDisplayElementText(IDisplayElementProxy.GetCPtr(iObj));
+    IntPtr cPtr = NativeBindings.IDisplayElementProxy_getDisplayElementText(IDisplayElementProxy.GetCPtr(iObj));
     IDisplayElementTextProxy ret = (cPtr == IntPtr.Zero) ? null : new IDisplayElementTextProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -85,9 +85,9 @@ public class IDisplayElementProxy : IDisposable {
   /// deletes it.
   /// </summary>
   public static IDisplayElementBitmapProxy getDisplayElementBitmap(IDisplayElementProxy iObj) {
-    IntPtr cPtr = global::Calibration.NativeBindings.IDisplayElementProxy_getDisplayElementBitmap(IDisplayElementProxy.GetCPtr(iObj));
+    IntPtr cPtr = NativeBindings.IDisplayElementProxy_getDisplayElementBitmap(IDisplayElementProxy.GetCPtr(iObj));
     IDisplayElementBitmapProxy ret = (cPtr == IntPtr.Zero) ? null : new IDisplayElementBitmapProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -13,7 +13,7 @@ public class IDisplayElementTextProxy : IDisplayElementProxy {
   /// <summary>
   /// The upcast pointer goes to the base so base-class calls reach the correct native subobject.
   /// </summary>
-  internal IDisplayElementTextProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IDisplayElementTextProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IDisplayElementTextProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IDisplayElementTextProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -34,7 +34,7 @@ public class IDisplayElementTextProxy : IDisplayElementProxy {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IDisplayElementTextProxy(swigCPtr);
+          NativeBindings.delete_IDisplayElementTextProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -56,27 +56,27 @@ public class IDisplayElementTextProxy : IDisplayElementProxy {
 
   public virtual PointProxy getStartPoint() {
     // The caller owns the returned point wrapper and its native copy.
-    PointProxy ret = new PointProxy(global::Calibration.NativeBindings.IDisplayElementTextProxy_getStartPoint(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    PointProxy ret = new PointProxy(NativeBindings.IDisplayElementTextProxy_getStartPoint(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setStartPoint(PointProxy point) {
-    global::Calibration.NativeBindings.IDisplayElementTextProxy_setStartPoint(swigCPtr, PointProxy.GetCPtr(point));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IDisplayElementTextProxy_setStartPoint(swigCPtr, PointProxy.GetCPtr(point));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual string getText() {
     // Native errors are checked after marshalling, so a pending error wins over the returned
     // string.
-    string ret = global::Calibration.NativeBindings.IDisplayElementTextProxy_getText(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    string ret = NativeBindings.IDisplayElementTextProxy_getText(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setText(string text) {
-    global::Calibration.NativeBindings.IDisplayElementTextProxy_setText(swigCPtr, text);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IDisplayElementTextProxy_setText(swigCPtr, text);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 public class IDistanceAccuracyObservationProxy : ITSObservationProxy {
   private HandleRef swigCPtr;
 
-  internal IDistanceAccuracyObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IDistanceAccuracyObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IDistanceAccuracyObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IDistanceAccuracyObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -30,7 +30,7 @@ public class IDistanceAccuracyObservationProxy : ITSObservationProxy {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IDistanceAccuracyObservationProxy(swigCPtr);
+          NativeBindings.delete_IDistanceAccuracyObservationProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -57,8 +57,8 @@ public class IDistanceAccuracyObservationProxy : ITSObservationProxy {
   /// Throws the pending native error instead of returning when the native call fails.
   /// </summary>
   public virtual double getSlopeDistanceAccuracy() {
-    double ret = global::Calibration.NativeBindings.IDistanceAccuracyObservationProxy_getSlopeDistanceAccuracy(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IDistanceAccuracyObservationProxy_getSlopeDistanceAccuracy(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 public class IDistanceObservationProxy : ITSObservationProxy {
   private HandleRef swigCPtr;
 
-  internal IDistanceObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IDistanceObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IDistanceObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IDistanceObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -29,7 +29,7 @@ public class IDistanceObservationProxy : ITSObservationProxy {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IDistanceObservationProxy(swigCPtr);
+          NativeBindings.delete_IDistanceObservationProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -56,8 +56,8 @@ public class IDistanceObservationProxy : ITSObservationProxy {
   /// A pending native error is thrown in place of the returned distance.
   /// </summary>
   public virtual double getSlopeDistance() {
-    double ret = global::Calibration.NativeBindings.IDistanceObservationProxy_getSlopeDistance(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IDistanceObservationProxy_getSlopeDistance(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

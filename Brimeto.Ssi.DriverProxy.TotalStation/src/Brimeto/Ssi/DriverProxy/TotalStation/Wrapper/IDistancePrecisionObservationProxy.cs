@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 public class IDistancePrecisionObservationProxy : ITSObservationProxy {
   private HandleRef swigCPtr;
 
-  internal IDistancePrecisionObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IDistancePrecisionObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IDistancePrecisionObservationProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IDistancePrecisionObservationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -29,7 +29,7 @@ public class IDistancePrecisionObservationProxy : ITSObservationProxy {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IDistancePrecisionObservationProxy(swigCPtr);
+          NativeBindings.delete_IDistancePrecisionObservationProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -56,8 +56,8 @@ public class IDistancePrecisionObservationProxy : ITSObservationProxy {
   /// Rethrows any native error recorded during the call rather than returning its value.
   /// </summary>
   public virtual double getSlopeDistancePrecision() {
-    double ret = global::Calibration.NativeBindings.IDistancePrecisionObservationProxy_getSlopeDistancePrecision(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IDistancePrecisionObservationProxy_getSlopeDistancePrecision(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IJoystickTurnPresetDirectionProxy : IJoystickTurnProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IJoystickTurnPresetDirectionProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IJoystickTurnPresetDirectionProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IJoystickTurnPresetDirectionProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IJoystickTurnPresetDirectionProxy : IJoystickTurnProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IJoystickTurnPresetDirectionProxy(swigCPtr);
+          NativeBindings.delete_IJoystickTurnPresetDirectionProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,31 +35,31 @@ public class IJoystickTurnPresetDirectionProxy : IJoystickTurnProxy {
   }
 
   public virtual double getMaximumSpeed() {
-    double ret = global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_getMaximumSpeed(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IJoystickTurnPresetDirectionProxy_getMaximumSpeed(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual double getSpeed() {
-    double ret = global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_getSpeed(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IJoystickTurnPresetDirectionProxy_getSpeed(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setSpeed(double speed) {
-    global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_setSpeed(swigCPtr, speed);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IJoystickTurnPresetDirectionProxy_setSpeed(swigCPtr, speed);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual DirectionPresetProxy getDirectionPreset() {
-    DirectionPresetProxy ret = (DirectionPresetProxy)global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_getDirectionPreset(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    DirectionPresetProxy ret = (DirectionPresetProxy)NativeBindings.IJoystickTurnPresetDirectionProxy_getDirectionPreset(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setDirectionPreset(DirectionPresetProxy directionPreset) {
-    global::Calibration.NativeBindings.IJoystickTurnPresetDirectionProxy_setDirectionPreset(swigCPtr, (int)directionPreset);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IJoystickTurnPresetDirectionProxy_setDirectionPreset(swigCPtr, (int)directionPreset);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

@@ -27,7 +27,7 @@ public class IJoystickTurnProxy : global::System.IDisposable {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IJoystickTurnProxy(swigCPtr);
+          NativeBindings.delete_IJoystickTurnProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -36,16 +36,16 @@ public class IJoystickTurnProxy : global::System.IDisposable {
   }
 
   public static IJoystickTurnPresetDirectionProxy getJoystickTurnPresetDirection(IJoystickTurnProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IJoystickTurnProxy_getJoystickTurnPresetDirection(IJoystickTurnProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.IJoystickTurnProxy_getJoystickTurnPresetDirection(IJoystickTurnProxy.GetCPtr(iObj));
     IJoystickTurnPresetDirectionProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IJoystickTurnPresetDirectionProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public static IJoystickTurnVariableDirectionProxy getJoystickTurnVariableDirection(IJoystickTurnProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IJoystickTurnProxy_getJoystickTurnVariableDirection(IJoystickTurnProxy.GetCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.IJoystickTurnProxy_getJoystickTurnVariableDirection(IJoystickTurnProxy.GetCPtr(iObj));
     IJoystickTurnVariableDirectionProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IJoystickTurnVariableDirectionProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

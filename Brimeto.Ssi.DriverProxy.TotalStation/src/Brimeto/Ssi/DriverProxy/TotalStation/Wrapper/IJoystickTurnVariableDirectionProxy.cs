@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IJoystickTurnVariableDirectionProxy : IJoystickTurnProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IJoystickTurnVariableDirectionProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IJoystickTurnVariableDirectionProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IJoystickTurnVariableDirectionProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IJoystickTurnVariableDirectionProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IJoystickTurnVariableDirectionProxy : IJoystickTurnProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IJoystickTurnVariableDirectionProxy(swigCPtr);
+          NativeBindings.delete_IJoystickTurnVariableDirectionProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,31 +35,31 @@ public class IJoystickTurnVariableDirectionProxy : IJoystickTurnProxy {
   }
 
   public virtual double getMaximumSpeed() {
-    double ret = global::Calibration.NativeBindings.IJoystickTurnVariableDirectionProxy_getMaximumSpeed(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IJoystickTurnVariableDirectionProxy_getMaximumSpeed(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual double getHorizontalSpeed() {
-    double ret = global::Calibration.NativeBindings.IJoystickTurnVariableDirectionProxy_getHorizontalSpeed(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IJoystickTurnVariableDirectionProxy_getHorizontalSpeed(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setHorizontalSpeed(double speed) {
-    global::Calibration.NativeBindings.IJoystickTurnVariableDirectionProxy_setHorizontalSpeed(swigCPtr, speed);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IJoystickTurnVariableDirectionProxy_setHorizontalSpeed(swigCPtr, speed);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual double getVerticalSpeed() {
-    double ret = global::Calibration.NativeBindings.IJoystickTurnVariableDirectionProxy_getVerticalSpeed(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.IJoystickTurnVariableDirectionProxy_getVerticalSpeed(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setVerticalSpeed(double speed) {
-    global::Calibration.NativeBindings.IJoystickTurnVariableDirectionProxy_setVerticalSpeed(swigCPtr, speed);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IJoystickTurnVariableDirectionProxy_setVerticalSpeed(swigCPtr, speed);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

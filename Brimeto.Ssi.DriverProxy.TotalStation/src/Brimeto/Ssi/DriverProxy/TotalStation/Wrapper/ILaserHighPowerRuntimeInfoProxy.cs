@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ILaserHighPowerRuntimeInfoProxy : ILongServiceInfo {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ILaserHighPowerRuntimeInfoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ILaserHighPowerRuntimeInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ILaserHighPowerRuntimeInfoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ILaserHighPowerRuntimeInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class ILaserHighPowerRuntimeInfoProxy : ILongServiceInfo {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ILaserHighPowerRuntimeInfoProxy(swigCPtr);
+          NativeBindings.delete_ILaserHighPowerRuntimeInfoProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }

@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ILaserLowPowerRuntimeInfoProxy : ILongServiceInfo {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ILaserLowPowerRuntimeInfoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ILaserLowPowerRuntimeInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ILaserLowPowerRuntimeInfoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ILaserLowPowerRuntimeInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class ILaserLowPowerRuntimeInfoProxy : ILongServiceInfo {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ILaserLowPowerRuntimeInfoProxy(swigCPtr);
+          NativeBindings.delete_ILaserLowPowerRuntimeInfoProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }

@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ILaserNeedsServiceInfoProxy : IBoolServiceInfo {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ILaserNeedsServiceInfoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ILaserNeedsServiceInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ILaserNeedsServiceInfoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ILaserNeedsServiceInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class ILaserNeedsServiceInfoProxy : IBoolServiceInfo {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ILaserNeedsServiceInfoProxy(swigCPtr);
+          NativeBindings.delete_ILaserNeedsServiceInfoProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }

@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ILaserPointerAdvancedTargetProxy : ITargetProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ILaserPointerAdvancedTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ILaserPointerAdvancedTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ILaserPointerAdvancedTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ILaserPointerAdvancedTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class ILaserPointerAdvancedTargetProxy : ITargetProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ILaserPointerAdvancedTargetProxy(swigCPtr);
+          NativeBindings.delete_ILaserPointerAdvancedTargetProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,8 +35,8 @@ public class ILaserPointerAdvancedTargetProxy : ITargetProxy {
   }
 
   public virtual LaserPointerOperationModeProxy getLaserPointerAdvancedOperationMode() {
-    LaserPointerOperationModeProxy ret = (LaserPointerOperationModeProxy)global::Calibration.NativeBindings.ILaserPointerAdvancedTargetProxy_getLaserPointerAdvancedOperationMode(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    LaserPointerOperationModeProxy ret = (LaserPointerOperationModeProxy)NativeBindings.ILaserPointerAdvancedTargetProxy_getLaserPointerAdvancedOperationMode(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

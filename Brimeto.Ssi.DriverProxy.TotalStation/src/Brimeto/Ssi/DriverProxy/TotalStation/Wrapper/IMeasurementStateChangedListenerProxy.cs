@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using Calibration;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 

@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IPrism360DegreeTargetProxy : ITargetProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IPrism360DegreeTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IPrism360DegreeTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IPrism360DegreeTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IPrism360DegreeTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IPrism360DegreeTargetProxy : ITargetProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IPrism360DegreeTargetProxy(swigCPtr);
+          NativeBindings.delete_IPrism360DegreeTargetProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,20 +35,20 @@ public class IPrism360DegreeTargetProxy : ITargetProxy {
   }
 
   public virtual Prism360DegreeTargetLockModeProxy getTargetLockMode() {
-    Prism360DegreeTargetLockModeProxy ret = (Prism360DegreeTargetLockModeProxy)global::Calibration.NativeBindings.IPrism360DegreeTargetProxy_getTargetLockMode(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    Prism360DegreeTargetLockModeProxy ret = (Prism360DegreeTargetLockModeProxy)NativeBindings.IPrism360DegreeTargetProxy_getTargetLockMode(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setTargetLockMode(Prism360DegreeTargetLockModeProxy targetLockMode) {
-    global::Calibration.NativeBindings.IPrism360DegreeTargetProxy_setTargetLockMode(swigCPtr, (int)targetLockMode);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IPrism360DegreeTargetProxy_setTargetLockMode(swigCPtr, (int)targetLockMode);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual Prism360DegreeTargetLockModeVector listSupportedTargetLockModes() {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IPrism360DegreeTargetProxy_listSupportedTargetLockModes(swigCPtr);
+    global::System.IntPtr cPtr = NativeBindings.IPrism360DegreeTargetProxy_listSupportedTargetLockModes(swigCPtr);
     Prism360DegreeTargetLockModeVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new Prism360DegreeTargetLockModeVector(cPtr, true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

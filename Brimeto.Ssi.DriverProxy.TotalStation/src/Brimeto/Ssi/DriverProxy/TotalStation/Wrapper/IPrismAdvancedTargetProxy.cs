@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IPrismAdvancedTargetProxy : ITargetProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IPrismAdvancedTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IPrismAdvancedTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IPrismAdvancedTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IPrismAdvancedTargetProxy : ITargetProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IPrismAdvancedTargetProxy(swigCPtr);
+          NativeBindings.delete_IPrismAdvancedTargetProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,27 +35,27 @@ public class IPrismAdvancedTargetProxy : ITargetProxy {
   }
 
   public virtual TargetStateProxy getState() {
-    TargetStateProxy ret = (TargetStateProxy)global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_getState(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    TargetStateProxy ret = (TargetStateProxy)NativeBindings.IPrismAdvancedTargetProxy_getState(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual WorkingModeVector listSupportedWorkingModes() {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_listSupportedWorkingModes(swigCPtr);
+    global::System.IntPtr cPtr = NativeBindings.IPrismAdvancedTargetProxy_listSupportedWorkingModes(swigCPtr);
     WorkingModeVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new WorkingModeVector(cPtr, true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual WorkingModeProxy getWorkingMode() {
-    WorkingModeProxy ret = (WorkingModeProxy)global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_getWorkingMode(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    WorkingModeProxy ret = (WorkingModeProxy)NativeBindings.IPrismAdvancedTargetProxy_getWorkingMode(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setWorkingMode(WorkingModeProxy workingMode) {
-    global::Calibration.NativeBindings.IPrismAdvancedTargetProxy_setWorkingMode(swigCPtr, (int)workingMode);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IPrismAdvancedTargetProxy_setWorkingMode(swigCPtr, (int)workingMode);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

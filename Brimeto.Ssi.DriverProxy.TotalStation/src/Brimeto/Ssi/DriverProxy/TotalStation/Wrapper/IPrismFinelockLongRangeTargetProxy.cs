@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IPrismFinelockLongRangeTargetProxy : ITargetProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IPrismFinelockLongRangeTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IPrismFinelockLongRangeTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IPrismFinelockLongRangeTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IPrismFinelockLongRangeTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IPrismFinelockLongRangeTargetProxy : ITargetProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IPrismFinelockLongRangeTargetProxy(swigCPtr);
+          NativeBindings.delete_IPrismFinelockLongRangeTargetProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }

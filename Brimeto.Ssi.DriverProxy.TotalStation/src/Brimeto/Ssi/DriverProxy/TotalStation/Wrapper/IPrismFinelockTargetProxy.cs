@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IPrismFinelockTargetProxy : ITargetProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IPrismFinelockTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IPrismFinelockTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IPrismFinelockTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IPrismFinelockTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IPrismFinelockTargetProxy : ITargetProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IPrismFinelockTargetProxy(swigCPtr);
+          NativeBindings.delete_IPrismFinelockTargetProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }

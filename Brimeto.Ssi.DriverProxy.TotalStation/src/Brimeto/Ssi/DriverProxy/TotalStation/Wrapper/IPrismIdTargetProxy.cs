@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IPrismIdTargetProxy : ITargetProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IPrismIdTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IPrismIdTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IPrismIdTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IPrismIdTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IPrismIdTargetProxy : ITargetProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IPrismIdTargetProxy(swigCPtr);
+          NativeBindings.delete_IPrismIdTargetProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,20 +35,20 @@ public class IPrismIdTargetProxy : ITargetProxy {
   }
 
   public virtual int getTargetId() {
-    int ret = global::Calibration.NativeBindings.IPrismIdTargetProxy_getTargetId(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.IPrismIdTargetProxy_getTargetId(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setTargetId(int targetId) {
-    global::Calibration.NativeBindings.IPrismIdTargetProxy_setTargetId(swigCPtr, targetId);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.IPrismIdTargetProxy_setTargetId(swigCPtr, targetId);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual IntVector listSupportedTargetIds() {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.IPrismIdTargetProxy_listSupportedTargetIds(swigCPtr);
+    global::System.IntPtr cPtr = NativeBindings.IPrismIdTargetProxy_listSupportedTargetIds(swigCPtr);
     IntVector ret = (cPtr == global::System.IntPtr.Zero) ? null : new IntVector(cPtr, true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

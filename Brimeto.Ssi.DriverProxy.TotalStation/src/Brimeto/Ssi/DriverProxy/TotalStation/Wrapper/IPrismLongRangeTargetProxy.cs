@@ -4,7 +4,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class IPrismLongRangeTargetProxy : ITargetProxy {
   private global::System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal IPrismLongRangeTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.IPrismLongRangeTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal IPrismLongRangeTargetProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.IPrismLongRangeTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -25,7 +25,7 @@ public class IPrismLongRangeTargetProxy : ITargetProxy {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IPrismLongRangeTargetProxy(swigCPtr);
+          NativeBindings.delete_IPrismLongRangeTargetProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }

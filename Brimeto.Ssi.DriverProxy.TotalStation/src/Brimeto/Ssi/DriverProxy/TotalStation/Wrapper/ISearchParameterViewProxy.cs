@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 public class ISearchParameterViewProxy : ISearchParameterProxy {
   private HandleRef swigCPtr;
 
-  internal ISearchParameterViewProxy(nint cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISearchParameterView_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISearchParameterViewProxy(nint cPtr, bool cMemoryOwn) : base(NativeBindings.ISearchParameterView_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -35,7 +35,7 @@ public class ISearchParameterViewProxy : ISearchParameterProxy {
       if(swigCPtr.Handle != IntPtr.Zero) {
         if(swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISearchParameterView(swigCPtr);
+          NativeBindings.delete_ISearchParameterView(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -64,15 +64,15 @@ public class ISearchParameterViewProxy : ISearchParameterProxy {
   /// value becomes an unnamed enum value rather than an error.
   /// </summary>
   public virtual SearchViewProxy getSearchView() {
-    int num = global::Calibration.NativeBindings.ISearchParameterView_getSearchView(swigCPtr);
+    int num = NativeBindings.ISearchParameterView_getSearchView(swigCPtr);
     // Native errors are parked in ExceptionState and rethrown here, after the call returns.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return (SearchViewProxy)num;
   }
 
   public virtual void setSearchView(SearchViewProxy searchView) {
-    global::Calibration.NativeBindings.ISearchParameterView_setSearchView(swigCPtr, (int)searchView);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISearchParameterView_setSearchView(swigCPtr, (int)searchView);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 }
 

@@ -41,7 +41,7 @@ public class ISearchProgressListenerProxy : IDisposable {
           // The native listener is deleted before its dispatch entry is removed, and the entry is
           // removed only for owned instances, which are the ones connected in the public
           // constructor.
-          global::Calibration.NativeBindings.delete_ISearchProgressListener(swigCPtr);
+          NativeBindings.delete_ISearchProgressListener(swigCPtr);
           SwigDirectorDisconnect();
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
@@ -68,16 +68,16 @@ public class ISearchProgressListenerProxy : IDisposable {
   public virtual void searchProgressChanged(SearchProgressEventProxy arg0) {
     // Calling the base implementation forwards to the native listener and does not reach a C#
     // override.
-    global::Calibration.NativeBindings.ISearchProgressListener_searchProgressChanged(swigCPtr, SearchProgressEventProxy.GetHandle(arg0));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISearchProgressListener_searchProgressChanged(swigCPtr, SearchProgressEventProxy.GetHandle(arg0));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   /// <summary>
   /// Creates an owned native listener and wires it back to this object; a pending native error is
   /// thrown before any wiring.
   /// </summary>
-  public ISearchProgressListenerProxy() : this(global::Calibration.NativeBindings.new_ISearchProgressListener(), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public ISearchProgressListenerProxy() : this(NativeBindings.new_ISearchProgressListener(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     SwigDirectorConnect();
   }
 
@@ -91,7 +91,7 @@ public class ISearchProgressListenerProxy : IDisposable {
         swigDelegates.Add(swigCPtr.Handle, swigGCHandle);
       }
     }
-    global::Calibration.NativeBindings.ISearchProgressListener_director_connect(swigCPtr, swigDelegate0);
+    NativeBindings.ISearchProgressListener_director_connect(swigCPtr, swigDelegate0);
   }
 
   private void SwigDirectorDisconnect() {

@@ -40,7 +40,7 @@ public class ISearchStateChangedListenerProxy : IDisposable {
           swigCMemOwn = false;
           // The native listener is deleted before its dispatch entry is removed, and the entry is
           // removed only for owned instances.
-          global::Calibration.NativeBindings.delete_ISearchStateChangedListener(swigCPtr);
+          NativeBindings.delete_ISearchStateChangedListener(swigCPtr);
           SwigDirectorDisconnect();
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
@@ -67,16 +67,16 @@ public class ISearchStateChangedListenerProxy : IDisposable {
   public virtual void searchStateChanged(SearchStateChangedEventProxy arg0) {
     // Calling the base implementation forwards to the native listener and does not reach a C#
     // override.
-    global::Calibration.NativeBindings.ISearchStateChangedListener_searchStateChanged(swigCPtr, SearchStateChangedEventProxy.GetHandle(arg0));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISearchStateChangedListener_searchStateChanged(swigCPtr, SearchStateChangedEventProxy.GetHandle(arg0));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   /// <summary>
   /// Creates an owned native listener and wires it back to this object; a pending native error is
   /// thrown before any wiring.
   /// </summary>
-  public ISearchStateChangedListenerProxy() : this(global::Calibration.NativeBindings.new_ISearchStateChangedListener(), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public ISearchStateChangedListenerProxy() : this(NativeBindings.new_ISearchStateChangedListener(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     SwigDirectorConnect();
   }
 
@@ -90,7 +90,7 @@ public class ISearchStateChangedListenerProxy : IDisposable {
         swigDelegates.Add(swigCPtr.Handle, swigGCHandle);
       }
     }
-    global::Calibration.NativeBindings.ISearchStateChangedListener_director_connect(swigCPtr, swigDelegate0);
+    NativeBindings.ISearchStateChangedListener_director_connect(swigCPtr, swigDelegate0);
   }
 
   private void SwigDirectorDisconnect() {

@@ -1,4 +1,3 @@
-using Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper

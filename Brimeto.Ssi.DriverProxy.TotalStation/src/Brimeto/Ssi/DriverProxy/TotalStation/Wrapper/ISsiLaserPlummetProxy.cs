@@ -16,7 +16,7 @@ public class ISsiLaserPlummetProxy : ISsiInterfaceProxy {
   /// The base class receives the upcast pointer while this class keeps the original one, so the two
   /// handles may differ and each side must use its own.
   /// </summary>
-  internal ISsiLaserPlummetProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ISsiLaserPlummetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiLaserPlummetProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiLaserPlummetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -37,7 +37,7 @@ public class ISsiLaserPlummetProxy : ISsiInterfaceProxy {
         // from getSsiLaserPlummet, just drop the handle.
         if(swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ISsiLaserPlummetProxy(swigCPtr);
+          NativeBindings.delete_ISsiLaserPlummetProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -59,24 +59,24 @@ public class ISsiLaserPlummetProxy : ISsiInterfaceProxy {
   }
 
   public virtual int getBrightness() {
-    int ret = Calibration.NativeBindings.ISsiLaserPlummetProxy_getBrightness(swigCPtr);
+    int ret = NativeBindings.ISsiLaserPlummetProxy_getBrightness(swigCPtr);
     // Native code records errors instead of throwing across the boundary; the pending one must be
     // taken after every call or it would surface on a later, unrelated call.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setBrightness(int brightness) {
-    Calibration.NativeBindings.ISsiLaserPlummetProxy_setBrightness(swigCPtr, brightness);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiLaserPlummetProxy_setBrightness(swigCPtr, brightness);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiLaserPlummetProxy getSsiLaserPlummet(ISsiInterfaceProxy iObj) {
-    IntPtr cPtr = Calibration.NativeBindings.ISsiLaserPlummetProxy_getSsiLaserPlummet(ISsiInterfaceProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.ISsiLaserPlummetProxy_getSsiLaserPlummet(ISsiInterfaceProxy.getCPtr(iObj));
     // The wrapper is created with ownership false because the native object belongs to iObj; null
     // means iObj does not support a laser plummet.
     ISsiLaserPlummetProxy ret = (cPtr == IntPtr.Zero) ? null : new ISsiLaserPlummetProxy(cPtr, false);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

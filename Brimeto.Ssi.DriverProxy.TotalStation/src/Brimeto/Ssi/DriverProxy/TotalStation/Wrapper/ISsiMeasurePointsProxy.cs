@@ -16,7 +16,7 @@ public class ISsiMeasurePointsProxy : ISsiInterfaceProxy {
   /// The base class receives the upcast pointer; this class keeps the original pointer for its own
   /// calls.
   /// </summary>
-  internal ISsiMeasurePointsProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ISsiMeasurePointsProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiMeasurePointsProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiMeasurePointsProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -35,7 +35,7 @@ public class ISsiMeasurePointsProxy : ISsiInterfaceProxy {
       if(swigCPtr.Handle != IntPtr.Zero) {
         if(swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ISsiMeasurePointsProxy(swigCPtr);
+          NativeBindings.delete_ISsiMeasurePointsProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -57,30 +57,30 @@ public class ISsiMeasurePointsProxy : ISsiInterfaceProxy {
   public virtual void addMeasurementStateChangedListener(IMeasurementStateChangedListenerProxy listener) {
     // Only the listener's handle is passed to native code; keep the managed listener referenced
     // until it is removed.
-    Calibration.NativeBindings.ISsiMeasurePointsProxy_addMeasurementStateChangedListener(swigCPtr, IMeasurementStateChangedListenerProxy.getStateHandleRef(listener));
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurePointsProxy_addMeasurementStateChangedListener(swigCPtr, IMeasurementStateChangedListenerProxy.getStateHandleRef(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void removeMeasurementStateChangedListener(IMeasurementStateChangedListenerProxy listener) {
-    Calibration.NativeBindings.ISsiMeasurePointsProxy_removeMeasurementStateChangedListener(swigCPtr, IMeasurementStateChangedListenerProxy.getStateHandleRef(listener));
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurePointsProxy_removeMeasurementStateChangedListener(swigCPtr, IMeasurementStateChangedListenerProxy.getStateHandleRef(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void addDataListener(IDataListenerProxy listener) {
     // Data listeners receive the measured points; register them before calling measure so early
     // results are not missed.
-    Calibration.NativeBindings.ISsiMeasurePointsProxy_addDataListener(swigCPtr, IDataListenerProxy.GetListenerHandle(listener));
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurePointsProxy_addDataListener(swigCPtr, IDataListenerProxy.GetListenerHandle(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void removeDataListener(IDataListenerProxy listener) {
-    Calibration.NativeBindings.ISsiMeasurePointsProxy_removeDataListener(swigCPtr, IDataListenerProxy.GetListenerHandle(listener));
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurePointsProxy_removeDataListener(swigCPtr, IDataListenerProxy.GetListenerHandle(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual MeasurementStateProxy getMeasurementState() {
-    int ret = Calibration.NativeBindings.ISsiMeasurePointsProxy_getMeasurementState(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.ISsiMeasurePointsProxy_getMeasurementState(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return (MeasurementStateProxy)ret;
   }
 
@@ -89,42 +89,42 @@ public class ISsiMeasurePointsProxy : ISsiInterfaceProxy {
   /// measuring as a whole.
   /// </summary>
   public virtual MeasurementParameterTypeVector listSupportedMeasurementParameterTypes() {
-    MeasurementParameterTypeVector ret = new MeasurementParameterTypeVector(Calibration.NativeBindings.ISsiMeasurePointsProxy_listSupportedMeasurementParameterTypes(swigCPtr), true);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    MeasurementParameterTypeVector ret = new MeasurementParameterTypeVector(NativeBindings.ISsiMeasurePointsProxy_listSupportedMeasurementParameterTypes(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isMeasurementParameterSupported(MeasurementParameterTypeProxy measurementParameterType) {
-    bool ret = Calibration.NativeBindings.ISsiMeasurePointsProxy_isMeasurementParameterSupported(swigCPtr, (int)measurementParameterType);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = NativeBindings.ISsiMeasurePointsProxy_isMeasurementParameterSupported(swigCPtr, (int)measurementParameterType);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual IMeasurementParameterProxy createMeasurementParameter(MeasurementParameterTypeProxy parameterType) {
-    IntPtr cPtr = Calibration.NativeBindings.ISsiMeasurePointsProxy_createMeasurementParameter(swigCPtr, (int)parameterType);
+    IntPtr cPtr = NativeBindings.ISsiMeasurePointsProxy_createMeasurementParameter(swigCPtr, (int)parameterType);
     // The caller owns the created parameter; null means the type could not be created.
     IMeasurementParameterProxy ret = (cPtr == IntPtr.Zero) ? null : new IMeasurementParameterProxy(cPtr, true);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void measure(MeasurementParameterVector parameters) {
     // Returns no data; points are delivered to the registered data listeners, and state changes to
     // the state listeners.
-    Calibration.NativeBindings.ISsiMeasurePointsProxy_measure(swigCPtr, MeasurementParameterVector.getCPtr(parameters));
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurePointsProxy_measure(swigCPtr, MeasurementParameterVector.getCPtr(parameters));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void cancelMeasure() {
-    Calibration.NativeBindings.ISsiMeasurePointsProxy_cancelMeasure(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurePointsProxy_cancelMeasure(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiMeasurePointsProxy getSsiMeasurePoints(ISsiInterfaceProxy iObj) {
-    IntPtr cPtr = Calibration.NativeBindings.ISsiMeasurePointsProxy_getSsiMeasurePoints(ISsiInterfaceProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.ISsiMeasurePointsProxy_getSsiMeasurePoints(ISsiInterfaceProxy.getCPtr(iObj));
     // Non-owning wrapper tied to iObj's lifetime; null when the instrument lacks this interface.
     ISsiMeasurePointsProxy ret = (cPtr == IntPtr.Zero) ? null : new ISsiMeasurePointsProxy(cPtr, false);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -16,7 +16,7 @@ public class ISsiMeasurementProxy : ISsiInterfaceProxy {
   /// The base class keeps the upcast pointer while this class stores the original for its own
   /// native calls.
   /// </summary>
-  internal ISsiMeasurementProxy(IntPtr cPtr, bool cMemoryOwn) : base(Calibration.NativeBindings.ISsiMeasurementProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiMeasurementProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiMeasurementProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -35,7 +35,7 @@ public class ISsiMeasurementProxy : ISsiInterfaceProxy {
       if(swigCPtr.Handle != IntPtr.Zero) {
         if(swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_ISsiMeasurementProxy(swigCPtr);
+          NativeBindings.delete_ISsiMeasurementProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -56,71 +56,71 @@ public class ISsiMeasurementProxy : ISsiInterfaceProxy {
   public virtual void addMeasurementStateChangedListener(IMeasurementStateChangedListenerProxy listener) {
     // Only a handle to the listener crosses to native code; the caller must keep the listener
     // alive while it is registered, or native callbacks could outlive the managed object.
-    Calibration.NativeBindings.ISsiMeasurementProxy_addMeasurementStateChangedListener(swigCPtr, IMeasurementStateChangedListenerProxy.getStateHandleRef(listener));
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurementProxy_addMeasurementStateChangedListener(swigCPtr, IMeasurementStateChangedListenerProxy.getStateHandleRef(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void removeMeasurementStateChangedListener(IMeasurementStateChangedListenerProxy listener) {
-    Calibration.NativeBindings.ISsiMeasurementProxy_removeMeasurementStateChangedListener(swigCPtr, IMeasurementStateChangedListenerProxy.getStateHandleRef(listener));
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurementProxy_removeMeasurementStateChangedListener(swigCPtr, IMeasurementStateChangedListenerProxy.getStateHandleRef(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual MeasurementStateProxy getMeasurementState() {
-    int ret = Calibration.NativeBindings.ISsiMeasurementProxy_getMeasurementState(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.ISsiMeasurementProxy_getMeasurementState(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return (MeasurementStateProxy)ret;
   }
 
   public virtual MeasurementTypeVector listSupportedMeasurementTypes() {
     // The returned vector owns its native copy and frees it when disposed.
-    MeasurementTypeVector ret = new MeasurementTypeVector(Calibration.NativeBindings.ISsiMeasurementProxy_listSupportedMeasurementTypes(swigCPtr), true);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    MeasurementTypeVector ret = new MeasurementTypeVector(NativeBindings.ISsiMeasurementProxy_listSupportedMeasurementTypes(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isMeasurementTypeSupported(MeasurementTypeProxy measurementType) {
     // Enum values are passed as their int values, so the managed enums must keep the same
     // numbering as the native ones.
-    bool ret = Calibration.NativeBindings.ISsiMeasurementProxy_isMeasurementTypeSupported(swigCPtr, (int)measurementType);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = NativeBindings.ISsiMeasurementProxy_isMeasurementTypeSupported(swigCPtr, (int)measurementType);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual MeasurementParameterTypeVector listSupportedMeasurementParameterTypes(MeasurementTypeProxy measurementType) {
-    MeasurementParameterTypeVector ret = new MeasurementParameterTypeVector(Calibration.NativeBindings.ISsiMeasurementProxy_listSupportedMeasurementParameterTypes(swigCPtr, (int)measurementType), true);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    MeasurementParameterTypeVector ret = new MeasurementParameterTypeVector(NativeBindings.ISsiMeasurementProxy_listSupportedMeasurementParameterTypes(swigCPtr, (int)measurementType), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isMeasurementParameterSupported(MeasurementTypeProxy measurementType, MeasurementParameterTypeProxy measurementParameterType) {
-    bool ret = Calibration.NativeBindings.ISsiMeasurementProxy_isMeasurementParameterSupported(swigCPtr, (int)measurementType, (int)measurementParameterType);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = NativeBindings.ISsiMeasurementProxy_isMeasurementParameterSupported(swigCPtr, (int)measurementType, (int)measurementParameterType);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual IMeasurementParameterProxy createMeasurementParameter(MeasurementParameterTypeProxy parameterType) {
-    IntPtr cPtr = Calibration.NativeBindings.ISsiMeasurementProxy_createMeasurementParameter(swigCPtr, (int)parameterType);
+    IntPtr cPtr = NativeBindings.ISsiMeasurementProxy_createMeasurementParameter(swigCPtr, (int)parameterType);
     // The caller owns the new parameter object; a zero pointer, meaning the type could not be
     // created, is returned as null rather than as an empty wrapper.
     IMeasurementParameterProxy ret = (cPtr == IntPtr.Zero) ? null : new IMeasurementParameterProxy(cPtr, true);
     // The result is built before the exception check; if native code failed, the just-created
     // wrapper is left for the finalizer to free.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual TSObservationContainerProxy measure(MeasurementSettingsProxy settings) {
     // Blocks for one measurement; the container owns its native result even if the exception check
     // below then throws.
-    TSObservationContainerProxy ret = new TSObservationContainerProxy(Calibration.NativeBindings.ISsiMeasurementProxy_measure(swigCPtr, MeasurementSettingsProxy.getCPtr(settings)), true);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    TSObservationContainerProxy ret = new TSObservationContainerProxy(NativeBindings.ISsiMeasurementProxy_measure(swigCPtr, MeasurementSettingsProxy.getCPtr(settings)), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual TSObservationContainerProxy getLastMeasurementData() {
     // A fresh owning wrapper comes back on every call; dispose each one separately.
-    TSObservationContainerProxy ret = new TSObservationContainerProxy(Calibration.NativeBindings.ISsiMeasurementProxy_getLastMeasurementData(swigCPtr), true);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    TSObservationContainerProxy ret = new TSObservationContainerProxy(NativeBindings.ISsiMeasurementProxy_getLastMeasurementData(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -129,16 +129,16 @@ public class ISsiMeasurementProxy : ISsiInterfaceProxy {
   /// cancel is rethrown here.
   /// </summary>
   public virtual void cancelMeasure() {
-    Calibration.NativeBindings.ISsiMeasurementProxy_cancelMeasure(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMeasurementProxy_cancelMeasure(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiMeasurementProxy getSsiMeasurement(ISsiInterfaceProxy iObj) {
-    IntPtr cPtr = Calibration.NativeBindings.ISsiMeasurementProxy_getSsiMeasurement(ISsiInterfaceProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.ISsiMeasurementProxy_getSsiMeasurement(ISsiInterfaceProxy.getCPtr(iObj));
     // The wrapper does not own the object; it is valid only while iObj keeps the native object
     // alive, and null means iObj lacks this interface.
     ISsiMeasurementProxy ret = (cPtr == IntPtr.Zero) ? null : new ISsiMeasurementProxy(cPtr, false);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -14,7 +14,7 @@ public class ISsiMultiTargetSearchProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper
   /// The base class receives the pointer upcast to the shared interface type, while this class
   /// keeps the original pointer for its own native calls.
   /// </summary>
-  internal ISsiMultiTargetSearchProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiMultiTargetSearchProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiMultiTargetSearchProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -41,7 +41,7 @@ public class ISsiMultiTargetSearchProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper
           // Clear ownership before deleting so a re-entrant or repeated call cannot free the same
           // native object twice.
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiMultiTargetSearchProxy(swigCPtr);
+          NativeBindings.delete_ISsiMultiTargetSearchProxy(swigCPtr);
         }
         // The handle is zeroed even for borrowed pointers, so a disposed wrapper never touches the
         // native object again.
@@ -68,62 +68,62 @@ public class ISsiMultiTargetSearchProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper
   }
 
   public virtual void addSearchStateChangedListener(ISearchStateChangedListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_addSearchStateChangedListener(swigCPtr, ISearchStateChangedListenerProxy.GetCPtr(listener));
+    NativeBindings.ISsiMultiTargetSearchProxy_addSearchStateChangedListener(swigCPtr, ISearchStateChangedListenerProxy.GetCPtr(listener));
     // The native call records errors instead of throwing, so this check must follow every call or
     // the error would surface on some later unrelated call.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void removeSearchStateChangedListener(ISearchStateChangedListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_removeSearchStateChangedListener(swigCPtr, ISearchStateChangedListenerProxy.GetCPtr(listener));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMultiTargetSearchProxy_removeSearchStateChangedListener(swigCPtr, ISearchStateChangedListenerProxy.GetCPtr(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void addSearchObservationsListener(ISearchObservationsListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_addSearchObservationsListener(swigCPtr, ISearchObservationsListenerProxy.GetCPtr(listener));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMultiTargetSearchProxy_addSearchObservationsListener(swigCPtr, ISearchObservationsListenerProxy.GetCPtr(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void removeSearchObservationsListener(ISearchObservationsListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_removeSearchObservationsListener(swigCPtr, ISearchObservationsListenerProxy.GetCPtr(listener));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMultiTargetSearchProxy_removeSearchObservationsListener(swigCPtr, ISearchObservationsListenerProxy.GetCPtr(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void addSearchProgressListener(ISearchProgressListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_addSearchProgressListener(swigCPtr, ISearchProgressListenerProxy.GetCPtr(listener));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMultiTargetSearchProxy_addSearchProgressListener(swigCPtr, ISearchProgressListenerProxy.GetCPtr(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void removeSearchProgressListener(ISearchProgressListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_removeSearchProgressListener(swigCPtr, ISearchProgressListenerProxy.GetCPtr(listener));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMultiTargetSearchProxy_removeSearchProgressListener(swigCPtr, ISearchProgressListenerProxy.GetCPtr(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual SearchStateProxy getSearchState() {
-    SearchStateProxy ret = (SearchStateProxy)global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_getSearchState(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    SearchStateProxy ret = (SearchStateProxy)NativeBindings.ISsiMultiTargetSearchProxy_getSearchState(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual SearchParameterTypeVector listSupportedSearchParameterTypes() {
     // The returned vector owns its native storage and frees it when disposed.
-    SearchParameterTypeVector ret = new SearchParameterTypeVector(global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_listSupportedSearchParameterTypes(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    SearchParameterTypeVector ret = new SearchParameterTypeVector(NativeBindings.ISsiMultiTargetSearchProxy_listSupportedSearchParameterTypes(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isSearchParameterSupported(SearchParameterTypeProxy type) {
-    bool ret = global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_isSearchParameterSupported(swigCPtr, (int)type);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = NativeBindings.ISsiMultiTargetSearchProxy_isSearchParameterSupported(swigCPtr, (int)type);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual ISearchParameterProxy createParameter(SearchParameterTypeProxy parameterType) {
-    IntPtr cPtr = global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_createParameter(swigCPtr, (int)parameterType);
+    IntPtr cPtr = NativeBindings.ISsiMultiTargetSearchProxy_createParameter(swigCPtr, (int)parameterType);
     // A zero pointer means no parameter was created and yields null; otherwise the caller owns the
     // new native parameter.
     ISearchParameterProxy ret = (cPtr == IntPtr.Zero) ? null : new ISearchParameterProxy(cPtr, true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -132,21 +132,21 @@ public class ISsiMultiTargetSearchProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper
   /// returns.
   /// </summary>
   public virtual void search(SearchParameterVector parameter) {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_search(swigCPtr, SearchParameterVector.GetHandle(parameter));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMultiTargetSearchProxy_search(swigCPtr, SearchParameterVector.GetHandle(parameter));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void cancelSearch() {
-    global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_cancelSearch(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiMultiTargetSearchProxy_cancelSearch(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiMultiTargetSearchProxy getSsiMultiTargetSearch(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    IntPtr cPtr = global::Calibration.NativeBindings.ISsiMultiTargetSearchProxy_getSsiMultiTargetSearch(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.ISsiMultiTargetSearchProxy_getSsiMultiTargetSearch(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Returns null when the given interface does not expose multi-target search; the wrapper
     // borrows the pointer and never deletes it, so the source interface must outlive it.
     ISsiMultiTargetSearchProxy ret = (cPtr == IntPtr.Zero) ? null : new ISsiMultiTargetSearchProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -14,7 +14,7 @@ public class ISsiPpmCorrectionParameterProxy : Brimeto.Ssi.DriverProxy.Common.Wr
   /// The base class gets the pointer upcast to the shared interface type; this class keeps the
   /// original for its own calls.
   /// </summary>
-  internal ISsiPpmCorrectionParameterProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISsiPpmCorrectionParameterProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiPpmCorrectionParameterProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiPpmCorrectionParameterProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -35,7 +35,7 @@ public class ISsiPpmCorrectionParameterProxy : Brimeto.Ssi.DriverProxy.Common.Wr
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiPpmCorrectionParameterProxy(swigCPtr);
+          NativeBindings.delete_ISsiPpmCorrectionParameterProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -55,25 +55,25 @@ public class ISsiPpmCorrectionParameterProxy : Brimeto.Ssi.DriverProxy.Common.Wr
   }
 
   public virtual double getCarrierWaveLength() {
-    double ret = global::Calibration.NativeBindings.ISsiPpmCorrectionParameterProxy_getCarrierWaveLength(swigCPtr);
+    double ret = NativeBindings.ISsiPpmCorrectionParameterProxy_getCarrierWaveLength(swigCPtr);
     // Errors from the native call are stored, not thrown, and must be collected right after each
     // call.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual double getRefractiveIndex() {
-    double ret = global::Calibration.NativeBindings.ISsiPpmCorrectionParameterProxy_getRefractiveIndex(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.ISsiPpmCorrectionParameterProxy_getRefractiveIndex(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public static ISsiPpmCorrectionParameterProxy getSsiPpmCorrectionParameter(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    IntPtr cPtr = global::Calibration.NativeBindings.ISsiPpmCorrectionParameterProxy_getSsiPpmCorrectionParameter(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.ISsiPpmCorrectionParameterProxy_getSsiPpmCorrectionParameter(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Null means the interface is not supported; the wrapper borrows the pointer and does not free
     // it.
     ISsiPpmCorrectionParameterProxy ret = (cPtr == IntPtr.Zero) ? null : new ISsiPpmCorrectionParameterProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -12,7 +12,7 @@ public class ISsiPressureProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInte
   /// <summary>
   /// Upcast pointer goes to the base class; the original pointer stays here for pressure calls.
   /// </summary>
-  internal ISsiPressureProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISsiPressureProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiPressureProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiPressureProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -32,7 +32,7 @@ public class ISsiPressureProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInte
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiPressureProxy(swigCPtr);
+          NativeBindings.delete_ISsiPressureProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -51,18 +51,18 @@ public class ISsiPressureProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInte
   }
 
   public virtual double getPressure() {
-    double ret = global::Calibration.NativeBindings.ISsiPressureProxy_getPressure(swigCPtr);
+    double ret = NativeBindings.ISsiPressureProxy_getPressure(swigCPtr);
     // A pending native error is rethrown here, so a failed read never returns its value.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public static ISsiPressureProxy getSsiPressure(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    IntPtr cPtr = global::Calibration.NativeBindings.ISsiPressureProxy_getSsiPressure(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.ISsiPressureProxy_getSsiPressure(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Returns null when unsupported; the pointer is borrowed and must not outlive its source
     // interface.
     ISsiPressureProxy ret = (cPtr == IntPtr.Zero) ? null : new ISsiPressureProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

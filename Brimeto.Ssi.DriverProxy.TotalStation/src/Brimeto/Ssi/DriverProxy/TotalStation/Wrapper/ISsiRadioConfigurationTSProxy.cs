@@ -13,7 +13,7 @@ public class ISsiRadioConfigurationTSProxy : Brimeto.Ssi.DriverProxy.Common.Wrap
   /// <summary>
   /// The base class receives the upcast pointer; this class keeps the original for radio calls.
   /// </summary>
-  internal ISsiRadioConfigurationTSProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISsiRadioConfigurationTSProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiRadioConfigurationTSProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiRadioConfigurationTSProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -34,7 +34,7 @@ public class ISsiRadioConfigurationTSProxy : Brimeto.Ssi.DriverProxy.Common.Wrap
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiRadioConfigurationTSProxy(swigCPtr);
+          NativeBindings.delete_ISsiRadioConfigurationTSProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -54,44 +54,44 @@ public class ISsiRadioConfigurationTSProxy : Brimeto.Ssi.DriverProxy.Common.Wrap
 
   public virtual RadioModeVector listSupportedRadioModes() {
     // The caller owns the returned vector and its native storage.
-    RadioModeVector ret = new RadioModeVector(global::Calibration.NativeBindings.ISsiRadioConfigurationTSProxy_listSupportedRadioModes(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    RadioModeVector ret = new RadioModeVector(NativeBindings.ISsiRadioConfigurationTSProxy_listSupportedRadioModes(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isSupported(RadioModeProxy mode) {
-    bool ret = global::Calibration.NativeBindings.ISsiRadioConfigurationTSProxy_isSupported(swigCPtr, (int)mode);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = NativeBindings.ISsiRadioConfigurationTSProxy_isSupported(swigCPtr, (int)mode);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual IRadioConfigurationTSProxy createRadioConfiguration(RadioModeProxy mode) {
-    IntPtr cPtr = global::Calibration.NativeBindings.ISsiRadioConfigurationTSProxy_createRadioConfiguration(swigCPtr, (int)mode);
+    IntPtr cPtr = NativeBindings.ISsiRadioConfigurationTSProxy_createRadioConfiguration(swigCPtr, (int)mode);
     // A new configuration is owned by the caller and freed on dispose; a zero pointer gives null.
     IRadioConfigurationTSProxy ret = (cPtr == IntPtr.Zero) ? null : new IRadioConfigurationTSProxy(cPtr, true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual IRadioConfigurationTSProxy getRadioConfiguration() {
     // Unlike creation, the current configuration is borrowed and never null-checked, so it is
     // wrapped even for a zero pointer and must not be used after this interface is disposed.
-    IRadioConfigurationTSProxy ret = new IRadioConfigurationTSProxy(global::Calibration.NativeBindings.ISsiRadioConfigurationTSProxy_getRadioConfiguration(swigCPtr), false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    IRadioConfigurationTSProxy ret = new IRadioConfigurationTSProxy(NativeBindings.ISsiRadioConfigurationTSProxy_getRadioConfiguration(swigCPtr), false);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setRadioConfiguration(IRadioConfigurationTSProxy radioConfiguration) {
     // Only the native pointer is passed; the caller keeps ownership of the configuration object.
-    global::Calibration.NativeBindings.ISsiRadioConfigurationTSProxy_setRadioConfiguration(swigCPtr, IRadioConfigurationTSProxy.GetCPtr(radioConfiguration));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiRadioConfigurationTSProxy_setRadioConfiguration(swigCPtr, IRadioConfigurationTSProxy.GetCPtr(radioConfiguration));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiRadioConfigurationTSProxy getSsiRadioConfiguration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    IntPtr cPtr = global::Calibration.NativeBindings.ISsiRadioConfigurationTSProxy_getSsiRadioConfiguration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.ISsiRadioConfigurationTSProxy_getSsiRadioConfiguration(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Null means the interface lacks radio configuration; the wrapper borrows the pointer.
     ISsiRadioConfigurationTSProxy ret = (cPtr == IntPtr.Zero) ? null : new ISsiRadioConfigurationTSProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

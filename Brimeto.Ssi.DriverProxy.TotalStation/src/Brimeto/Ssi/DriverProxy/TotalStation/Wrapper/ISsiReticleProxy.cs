@@ -12,7 +12,7 @@ public class ISsiReticleProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInter
   /// <summary>
   /// Base class holds the upcast pointer; this class keeps the original for brightness calls.
   /// </summary>
-  internal ISsiReticleProxy(IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISsiReticleProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiReticleProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiReticleProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
 
@@ -33,7 +33,7 @@ public class ISsiReticleProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInter
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiReticleProxy(swigCPtr);
+          NativeBindings.delete_ISsiReticleProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -52,24 +52,24 @@ public class ISsiReticleProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInter
   }
 
   public virtual int getReticleBrightness() {
-    int ret = global::Calibration.NativeBindings.ISsiReticleProxy_getReticleBrightness(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.ISsiReticleProxy_getReticleBrightness(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setReticleBrightness(int brightness) {
     // The brightness goes to the driver unchecked; an out-of-range value shows up only as a
     // rethrown native error.
-    global::Calibration.NativeBindings.ISsiReticleProxy_setReticleBrightness(swigCPtr, brightness);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiReticleProxy_setReticleBrightness(swigCPtr, brightness);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiReticleProxy getSsiReticle(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    IntPtr cPtr = global::Calibration.NativeBindings.ISsiReticleProxy_getSsiReticle(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    IntPtr cPtr = NativeBindings.ISsiReticleProxy_getSsiReticle(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Returns null when the reticle is not supported; the pointer is borrowed and never freed
     // here.
     ISsiReticleProxy ret = (cPtr == IntPtr.Zero) ? null : new ISsiReticleProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -13,7 +13,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
   /// The base receives the upcast pointer so inherited calls hit the base subobject, which may sit
   /// at a different address than cPtr.
   /// </summary>
-  internal ISsiSearchProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISsiSearchProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiSearchProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiSearchProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -40,7 +40,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
         if (swigCMemOwn) {
           // Clearing ownership before the delete call makes a second Dispose skip the delete.
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiSearchProxy(swigCPtr);
+          NativeBindings.delete_ISsiSearchProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -64,60 +64,60 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
   }
 
   public virtual void addSearchStateChangedListener(ISearchStateChangedListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiSearchProxy_addSearchStateChangedListener__SWIG_0(swigCPtr, ISearchStateChangedListenerProxy.GetCPtr(listener));
+    NativeBindings.ISsiSearchProxy_addSearchStateChangedListener__SWIG_0(swigCPtr, ISearchStateChangedListenerProxy.GetCPtr(listener));
     // Native errors are stored rather than thrown across the boundary, so every call checks and
     // rethrows them after returning.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void removeSearchStateChangedListener(ISearchStateChangedListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiSearchProxy_removeSearchStateChangedListener__SWIG_0(swigCPtr, ISearchStateChangedListenerProxy.GetCPtr(listener));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiSearchProxy_removeSearchStateChangedListener__SWIG_0(swigCPtr, ISearchStateChangedListenerProxy.GetCPtr(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual SearchStateProxy getSearchState() {
-    int ret = global::Calibration.NativeBindings.ISsiSearchProxy_getSearchState(swigCPtr);
-        if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.ISsiSearchProxy_getSearchState(swigCPtr);
+        if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
 // The native state arrives as an int and is cast without a range check, so an unknown value yields
 // an undefined enum member.
 return (SearchStateProxy)ret; }
 
   public virtual SearchParameterTypeVector listSupportedParameterTypes() {
     // The vector is created as owner, so disposing it frees the native list.
-    SearchParameterTypeVector ret = new SearchParameterTypeVector(global::Calibration.NativeBindings.ISsiSearchProxy_listSupportedParameterTypes(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    SearchParameterTypeVector ret = new SearchParameterTypeVector(NativeBindings.ISsiSearchProxy_listSupportedParameterTypes(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isParameterSupported(SearchParameterTypeProxy searchParameterType) {
-    bool ret = global::Calibration.NativeBindings.ISsiSearchProxy_isParameterSupported__SWIG_0(swigCPtr, (int)searchParameterType);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = NativeBindings.ISsiSearchProxy_isParameterSupported__SWIG_0(swigCPtr, (int)searchParameterType);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual ISearchParameterProxy createParameter(SearchParameterTypeProxy searchParameterType) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiSearchProxy_createParameter(swigCPtr, (int)searchParameterType);
+    global::System.IntPtr cPtr = NativeBindings.ISsiSearchProxy_createParameter(swigCPtr, (int)searchParameterType);
     // A zero pointer means no parameter was made and gives null; otherwise the caller owns the new
     // native parameter.
     ISearchParameterProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISearchParameterProxy(cPtr, true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isTargetSupported(ITargetProxy target) {
-    bool ret = global::Calibration.NativeBindings.ISsiSearchProxy_isTargetSupported__SWIG_0(swigCPtr, ITargetProxy.GetHandle(target));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = NativeBindings.ISsiSearchProxy_isTargetSupported__SWIG_0(swigCPtr, ITargetProxy.GetHandle(target));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void search(ISearchParameterProxy searchParameter) {
-    global::Calibration.NativeBindings.ISsiSearchProxy_search(swigCPtr, ISearchParameterProxy.GetCPtr(searchParameter));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiSearchProxy_search(swigCPtr, ISearchParameterProxy.GetCPtr(searchParameter));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual void cancelSearch() {
-    global::Calibration.NativeBindings.ISsiSearchProxy_cancelSearch(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiSearchProxy_cancelSearch(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   /// <summary>
@@ -125,9 +125,9 @@ return (SearchStateProxy)ret; }
   /// the native object, so disposing it never deletes it.
   /// </summary>
   public static ISsiSearchProxy getSsiSearch(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiSearchProxy_getSsiSearch(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.ISsiSearchProxy_getSsiSearch(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     ISsiSearchProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiSearchProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 }

@@ -12,7 +12,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
   /// <summary>
   /// The base takes the upcast pointer because the base subobject may not share cPtr's address.
   /// </summary>
-  internal ISsiServiceInfoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISsiServiceInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiServiceInfoProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiServiceInfoProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -33,7 +33,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       if(swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiServiceInfoProxy(swigCPtr);
+          NativeBindings.delete_ISsiServiceInfoProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -52,10 +52,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
   }
 
   public virtual IServiceInfoProxy getInfo(ServiceInfoTypeProxy serviceInfoType) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiServiceInfoProxy_getInfo(swigCPtr, (int)serviceInfoType);
+    global::System.IntPtr cPtr = NativeBindings.ISsiServiceInfoProxy_getInfo(swigCPtr, (int)serviceInfoType);
     // The info object is not owned by the proxy, so its lifetime depends on the native side.
     IServiceInfoProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IServiceInfoProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
@@ -63,9 +63,9 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
   /// Null when iObj does not expose service info; the result never deletes the native object.
   /// </summary>
   public static ISsiServiceInfoProxy getSsiServiceInfo(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiServiceInfoProxy_getSsiServiceInfo(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.ISsiServiceInfoProxy_getSsiServiceInfo(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     ISsiServiceInfoProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiServiceInfoProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 }

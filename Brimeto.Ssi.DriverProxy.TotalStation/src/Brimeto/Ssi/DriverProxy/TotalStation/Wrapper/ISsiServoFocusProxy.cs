@@ -12,7 +12,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
   /// <summary>
   /// The upcast may change the address, so the base and this class hold different pointers.
   /// </summary>
-  internal ISsiServoFocusProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.ISsiServoFocusProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+  internal ISsiServoFocusProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ISsiServoFocusProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new global::System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -30,7 +30,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       if(swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiServoFocusProxy(swigCPtr);
+          NativeBindings.delete_ISsiServoFocusProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -52,17 +52,17 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
   /// and rethrown after the call.
   /// </summary>
   public virtual void SetFocusDistance(double slopeDistance) {
-    global::Calibration.NativeBindings.ISsiServoFocusProxy_SetFocusDistance(swigCPtr, slopeDistance);
-        if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiServoFocusProxy_SetFocusDistance(swigCPtr, slopeDistance);
+        if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   /// <summary>
   /// Null when iObj has no servo-focus interface; the returned proxy does not own native memory.
   /// </summary>
   public static ISsiServoFocusProxy getSsiServoFocus(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiServoFocusProxy_getSsiServoFocus(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.ISsiServoFocusProxy_getSsiServoFocus(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     ISsiServoFocusProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiServoFocusProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 }

@@ -7,7 +7,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ISsiStatusLightProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ISsiStatusLightProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.SWIGISsiStatusLightProxyUpcast(cPtr), cMemoryOwn) {
+  internal ISsiStatusLightProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.SWIGISsiStatusLightProxyUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -28,7 +28,7 @@ public class ISsiStatusLightProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiI
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiStatusLightProxy(swigCPtr);
+          NativeBindings.delete_ISsiStatusLightProxy(swigCPtr);
         }
         // The handle is zeroed even when not owned, so a disposed wrapper compares equal to any
         // other disposed wrapper and hashes to zero.
@@ -50,46 +50,46 @@ public class ISsiStatusLightProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiI
   }
   
 public virtual StatusLightTypeVector listSupportedStatusLightTypes() {
-    StatusLightTypeVector ret = new StatusLightTypeVector(global::Calibration.NativeBindings.ISsiStatusLightProxy_listSupportedStatusLightTypes(swigCPtr), true);
+    StatusLightTypeVector ret = new StatusLightTypeVector(NativeBindings.ISsiStatusLightProxy_listSupportedStatusLightTypes(swigCPtr), true);
     // Native errors are parked in ExceptionState during the call and rethrown here, so a caller
     // never sees the result of a failed call.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isSupported(StatusLightTypeProxy type) {
-    bool ret = (bool)global::Calibration.NativeBindings.ISsiStatusLightProxy_isSupported(swigCPtr, (int)type);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = (bool)NativeBindings.ISsiStatusLightProxy_isSupported(swigCPtr, (int)type);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual IStatusLightConfigurationProxy createStatusLightConfiguration(StatusLightTypeProxy type) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiStatusLightProxy_createStatusLightConfiguration(swigCPtr, (int)type);
+    global::System.IntPtr cPtr = NativeBindings.ISsiStatusLightProxy_createStatusLightConfiguration(swigCPtr, (int)type);
     // A zero pointer becomes null; otherwise the caller owns the new configuration and disposing
     // it deletes the native copy.
     IStatusLightConfigurationProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new IStatusLightConfigurationProxy(cPtr, true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual StatusLightConfigurationVector getStatusLightConfiguration() {
-    StatusLightConfigurationVector ret = new StatusLightConfigurationVector(global::Calibration.NativeBindings.ISsiStatusLightProxy_getStatusLightConfiguration(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    StatusLightConfigurationVector ret = new StatusLightConfigurationVector(NativeBindings.ISsiStatusLightProxy_getStatusLightConfiguration(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setStatusLightConfiguration(StatusLightConfigurationVector statusLightConfiguration) {
     // Passing null sends a zero pointer to the native side.
-    global::Calibration.NativeBindings.ISsiStatusLightProxy_setStatusLightConfiguration(swigCPtr, StatusLightConfigurationVector.GetHandle(statusLightConfiguration));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiStatusLightProxy_setStatusLightConfiguration(swigCPtr, StatusLightConfigurationVector.GetHandle(statusLightConfiguration));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiStatusLightProxy getSsiStatusLight(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiStatusLightProxy_getSsiStatusLight(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.ISsiStatusLightProxy_getSsiStatusLight(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Returns null when the given interface object does not offer status lights; the result does
     // not own the native object, so disposing it frees nothing.
     ISsiStatusLightProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiStatusLightProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

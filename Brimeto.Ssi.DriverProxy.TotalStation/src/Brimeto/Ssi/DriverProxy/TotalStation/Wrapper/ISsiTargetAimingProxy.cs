@@ -7,7 +7,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ISsiTargetAimingProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ISsiTargetAimingProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.SWIGISsiTargetAimingProxyUpcast(cPtr), cMemoryOwn) {
+  internal ISsiTargetAimingProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.SWIGISsiTargetAimingProxyUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -28,7 +28,7 @@ public class ISsiTargetAimingProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsi
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiTargetAimingProxy(swigCPtr);
+          NativeBindings.delete_ISsiTargetAimingProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -48,37 +48,37 @@ public class ISsiTargetAimingProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsi
   }
   
 public virtual TargetAimingParameterTypeVector listSupportedParameterTypes() {
-    TargetAimingParameterTypeVector ret = new TargetAimingParameterTypeVector(global::Calibration.NativeBindings.ISsiTargetAimingProxy_listSupportedParameterTypes(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    TargetAimingParameterTypeVector ret = new TargetAimingParameterTypeVector(NativeBindings.ISsiTargetAimingProxy_listSupportedParameterTypes(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isSupported(TargetAimingParameterTypeProxy targetAimingParameterType) {
-    bool ret = (bool)global::Calibration.NativeBindings.ISsiTargetAimingProxy_isSupported(swigCPtr, (int)targetAimingParameterType);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = (bool)NativeBindings.ISsiTargetAimingProxy_isSupported(swigCPtr, (int)targetAimingParameterType);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual ITargetAimingParameterProxy getTargetAimingParameter(TargetAimingParameterTypeProxy targetAimingParameterType) {
     // Unlike the factory calls, a zero pointer is not turned into null here, and the wrapper does
     // not own the parameter, so it must not outlive this aiming object's native side.
-    ITargetAimingParameterProxy ret = new ITargetAimingParameterProxy(global::Calibration.NativeBindings.ISsiTargetAimingProxy_getTargetAimingParameter(swigCPtr, (int)targetAimingParameterType), false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    ITargetAimingParameterProxy ret = new ITargetAimingParameterProxy(NativeBindings.ISsiTargetAimingProxy_getTargetAimingParameter(swigCPtr, (int)targetAimingParameterType), false);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setTargetAimingParameter(ITargetAimingParameterProxy targetAimingParameter) {
     // A null parameter is passed as a zero pointer; any native rejection surfaces as the exception
     // thrown next.
-    global::Calibration.NativeBindings.ISsiTargetAimingProxy_setTargetAimingParameter(swigCPtr, ITargetAimingParameterProxy.GetCPtr(targetAimingParameter));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiTargetAimingProxy_setTargetAimingParameter(swigCPtr, ITargetAimingParameterProxy.GetCPtr(targetAimingParameter));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiTargetAimingProxy getTargetAiming(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiTargetAimingProxy_getTargetAiming(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.ISsiTargetAimingProxy_getTargetAiming(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Null means the interface object offers no target aiming; the result is non-owning.
     ISsiTargetAimingProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiTargetAimingProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

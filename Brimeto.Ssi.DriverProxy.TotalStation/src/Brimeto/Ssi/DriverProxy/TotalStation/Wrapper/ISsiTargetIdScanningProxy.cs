@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ISsiTargetIdScanningProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ISsiTargetIdScanningProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.SWIGISsiTargetIdScanningProxyUpcast(cPtr), cMemoryOwn) {
+  internal ISsiTargetIdScanningProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.SWIGISsiTargetIdScanningProxyUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -26,7 +26,7 @@ public class ISsiTargetIdScanningProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiTargetIdScanningProxy(swigCPtr);
+          NativeBindings.delete_ISsiTargetIdScanningProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -48,17 +48,17 @@ public class ISsiTargetIdScanningProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.
 /// returning a value.
 /// </summary>
 public virtual int scanTargetId() {
-    int ret = (int)global::Calibration.NativeBindings.ISsiTargetIdScanningProxy_scanTargetId(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = (int)NativeBindings.ISsiTargetIdScanningProxy_scanTargetId(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public static ISsiTargetIdScanningProxy getTargetIdScanning(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiTargetIdScanningProxy_getTargetIdScanning(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.ISsiTargetIdScanningProxy_getTargetIdScanning(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Null means the interface object offers no target ID scanning; the wrapper does not own the
     // native object.
     ISsiTargetIdScanningProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiTargetIdScanningProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

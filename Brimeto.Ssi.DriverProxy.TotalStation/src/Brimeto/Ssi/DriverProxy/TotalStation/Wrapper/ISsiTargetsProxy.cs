@@ -7,7 +7,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ISsiTargetsProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ISsiTargetsProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.SWIGISsiTargetsProxyUpcast(cPtr), cMemoryOwn) {
+  internal ISsiTargetsProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.SWIGISsiTargetsProxyUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -28,7 +28,7 @@ public class ISsiTargetsProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInter
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiTargetsProxy(swigCPtr);
+          NativeBindings.delete_ISsiTargetsProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -50,58 +50,58 @@ public class ISsiTargetsProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInter
 /// alive until it is removed, or callbacks may reach a collected wrapper.
 /// </summary>
 public virtual void addTargetChangedListener(ITargetChangedListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiTargetsProxy_addTargetChangedListener(swigCPtr, ITargetChangedListenerProxy.GetCPtr(listener));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiTargetsProxy_addTargetChangedListener(swigCPtr, ITargetChangedListenerProxy.GetCPtr(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   /// <summary>
   /// Removal is matched by native pointer, so pass the same listener instance that was added.
   /// </summary>
   public virtual void removeTargetChangedListener(ITargetChangedListenerProxy listener) {
-    global::Calibration.NativeBindings.ISsiTargetsProxy_removeTargetChangedListener(swigCPtr, ITargetChangedListenerProxy.GetCPtr(listener));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiTargetsProxy_removeTargetChangedListener(swigCPtr, ITargetChangedListenerProxy.GetCPtr(listener));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public virtual TargetTypeVector listSupportedTargetTypes() {
-    TargetTypeVector ret = new TargetTypeVector(global::Calibration.NativeBindings.ISsiTargetsProxy_listSupportedTargetTypes(swigCPtr), true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    TargetTypeVector ret = new TargetTypeVector(NativeBindings.ISsiTargetsProxy_listSupportedTargetTypes(swigCPtr), true);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual bool isTargetSupported(TargetTypeProxy targetType) {
-    bool ret = (bool)global::Calibration.NativeBindings.ISsiTargetsProxy_isTargetSupported(swigCPtr, (int)targetType);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    bool ret = (bool)NativeBindings.ISsiTargetsProxy_isTargetSupported(swigCPtr, (int)targetType);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual ITargetProxy createTarget(TargetTypeProxy targetType) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiTargetsProxy_createTarget(swigCPtr, (int)targetType);
+    global::System.IntPtr cPtr = NativeBindings.ISsiTargetsProxy_createTarget(swigCPtr, (int)targetType);
     // A zero pointer becomes null; otherwise the caller owns the new target and should dispose it.
     ITargetProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ITargetProxy(cPtr, true);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual ITargetProxy getCurrentTarget() {
     // The current target is returned without ownership and without a null check; it stays valid
     // only while the native side keeps it.
-    ITargetProxy ret = new ITargetProxy(global::Calibration.NativeBindings.ISsiTargetsProxy_getCurrentTarget(swigCPtr), false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    ITargetProxy ret = new ITargetProxy(NativeBindings.ISsiTargetsProxy_getCurrentTarget(swigCPtr), false);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public virtual void setTarget(ITargetProxy target) {
     // Uses GetHandle, so passing null sends a zero pointer rather than throwing on the managed
     // side.
-    global::Calibration.NativeBindings.ISsiTargetsProxy_setTarget(swigCPtr, ITargetProxy.GetHandle(target));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.ISsiTargetsProxy_setTarget(swigCPtr, ITargetProxy.GetHandle(target));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public static ISsiTargetsProxy getSsiTargets(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiTargetsProxy_getSsiTargets(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.ISsiTargetsProxy_getSsiTargets(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Null means the interface object offers no targets interface; the wrapper is non-owning.
     ISsiTargetsProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiTargetsProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 public class ISsiTemperatureProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy {
   private System.Runtime.InteropServices.HandleRef swigCPtr;
 
-  internal ISsiTemperatureProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(global::Calibration.NativeBindings.SWIGISsiTemperatureProxyUpcast(cPtr), cMemoryOwn) {
+  internal ISsiTemperatureProxy(global::System.IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.SWIGISsiTemperatureProxyUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new System.Runtime.InteropServices.HandleRef(this, cPtr);
   }
 
@@ -27,7 +27,7 @@ public class ISsiTemperatureProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiI
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_ISsiTemperatureProxy(swigCPtr);
+          NativeBindings.delete_ISsiTemperatureProxy(swigCPtr);
         }
         swigCPtr = new System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -47,17 +47,17 @@ public class ISsiTemperatureProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiI
 public virtual double getTemperature() {
     // The value is read as a double and returned only if the native call raised no error; its unit
     // is set by the native driver.
-    double ret = (double)global::Calibration.NativeBindings.ISsiTemperatureProxy_getTemperature(swigCPtr);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = (double)NativeBindings.ISsiTemperatureProxy_getTemperature(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public static ISsiTemperatureProxy getSsiTemperature(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy iObj) {
-    global::System.IntPtr cPtr = global::Calibration.NativeBindings.ISsiTemperatureProxy_getSsiTemperature(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
+    global::System.IntPtr cPtr = NativeBindings.ISsiTemperatureProxy_getSsiTemperature(Brimeto.Ssi.DriverProxy.Common.Wrapper.ISsiInterfaceProxy.getCPtr(iObj));
     // Null means the interface object offers no temperature reading; the wrapper does not own the
     // native object.
     ISsiTemperatureProxy ret = (cPtr == global::System.IntPtr.Zero) ? null : new ISsiTemperatureProxy(cPtr, false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

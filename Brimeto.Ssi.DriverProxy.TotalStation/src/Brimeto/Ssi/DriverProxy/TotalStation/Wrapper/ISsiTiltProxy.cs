@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Wraps a native status-light configuration object; swigCMemOwn says whether this wrapper deletes

@@ -3,7 +3,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Calibration;
 
 public partial class ITargetChangedListenerProxy : IDisposable {
   private HandleRef swigCPtr;

@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
     using System;
     using System.Runtime.InteropServices;
-    using Calibration;
     
     /// <summary>
     /// Wraps a native target object behind a HandleRef. The wrapper either owns the native object

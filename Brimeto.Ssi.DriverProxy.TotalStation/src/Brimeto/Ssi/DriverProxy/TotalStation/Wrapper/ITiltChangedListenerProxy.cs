@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
     using System;
     using System.Runtime.InteropServices;
     using System.Collections.Generic;
-    using Calibration;
     
     public partial class ITiltChangedListenerProxy : IDisposable {
         /// <summary>

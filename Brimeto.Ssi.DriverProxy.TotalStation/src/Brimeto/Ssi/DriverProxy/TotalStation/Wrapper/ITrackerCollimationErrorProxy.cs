@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
-using Calibration;
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 /// <summary>
 /// Wraps a native tracker collimation error; the base holds the upcast pointer while this class

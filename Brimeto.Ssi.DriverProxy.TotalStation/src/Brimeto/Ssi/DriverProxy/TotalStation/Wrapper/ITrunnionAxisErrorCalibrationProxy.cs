@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 {
 	using System;
 	using System.Runtime.InteropServices;
-	using Calibration;
 	using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 
 	public class ITrunnionAxisErrorCalibrationProxy : ICalibrationContainerProxy

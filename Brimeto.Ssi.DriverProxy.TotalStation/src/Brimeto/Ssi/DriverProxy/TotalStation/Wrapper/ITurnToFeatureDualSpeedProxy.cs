@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;
-using Calibration;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 

@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.DriverProxy.Vision.Wrapper;

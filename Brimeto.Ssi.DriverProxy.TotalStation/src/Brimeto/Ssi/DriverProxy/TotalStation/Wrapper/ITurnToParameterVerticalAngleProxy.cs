@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
     using System;
     using System.Runtime.InteropServices;
-    using Calibration;
     
     public class ITurnToParameterVerticalAngleProxy : ITurnToParameterProxy {
 

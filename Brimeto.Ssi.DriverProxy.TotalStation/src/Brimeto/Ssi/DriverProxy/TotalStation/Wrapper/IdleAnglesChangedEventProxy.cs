@@ -32,7 +32,7 @@ public class IdleAnglesChangedEventProxy : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IdleAnglesChangedEventProxy(swigCPtr);
+          NativeBindings.delete_IdleAnglesChangedEventProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -55,15 +55,15 @@ public class IdleAnglesChangedEventProxy : IDisposable {
   /// The new wrapper owns the native event; if the native side reports an error, the exception is
   /// thrown after the wrapper already exists, and its finalizer frees it.
   /// </summary>
-  public IdleAnglesChangedEventProxy(Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy angles) : this(global::Calibration.NativeBindings.new_IdleAnglesChangedEventProxy(Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy.getCPtr(angles)), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public IdleAnglesChangedEventProxy(Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy angles) : this(NativeBindings.new_IdleAnglesChangedEventProxy(Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy.getCPtr(angles)), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy getAngles() {
     // The angles wrapper does not own its native object, so it must not be used after this event
     // is disposed.
-    Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy ret = new Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy(global::Calibration.NativeBindings.IdleAnglesChangedEventProxy_getAngles(swigCPtr), false);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy ret = new Brimeto.Ssi.DriverProxy.Common.Wrapper.SphericalAnglesProxy(NativeBindings.IdleAnglesChangedEventProxy_getAngles(swigCPtr), false);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

@@ -27,7 +27,7 @@ public class IntVector : global::System.IDisposable, global::System.Collections.
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_IntVector(swigCPtr);
+          NativeBindings.delete_IntVector(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -37,8 +37,8 @@ public class IntVector : global::System.IDisposable, global::System.Collections.
 
   public int Count {
     get {
-      uint ret = global::Calibration.NativeBindings.IntVector_size(swigCPtr);
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      uint ret = NativeBindings.IntVector_size(swigCPtr);
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
       return (int)ret;
     }
   }
@@ -47,8 +47,8 @@ public class IntVector : global::System.IDisposable, global::System.Collections.
     get {
       if (index < 0 || index >= Count)
         throw new global::System.ArgumentOutOfRangeException("index");
-      int ret = global::Calibration.NativeBindings.IntVector_getitem(swigCPtr, index);
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      int ret = NativeBindings.IntVector_getitem(swigCPtr, index);
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
       return ret;
     }
   }

@@ -3,7 +3,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
-using Calibration;
 
 /// <summary>
 /// Read-only managed view over a native vector of int; every Count and indexer access is a native

@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Tracking rejection error whose flags tell which of tilt, target distance, lost target or

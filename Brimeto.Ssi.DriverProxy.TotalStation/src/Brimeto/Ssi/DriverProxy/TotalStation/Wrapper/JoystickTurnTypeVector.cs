@@ -3,7 +3,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
     using System.Runtime.InteropServices;
     using System.Collections;
     using System.Collections.Generic;
-    using Calibration;
     
     public class JoystickTurnTypeVector : IEnumerable<JoystickTurnTypeProxy> {
 

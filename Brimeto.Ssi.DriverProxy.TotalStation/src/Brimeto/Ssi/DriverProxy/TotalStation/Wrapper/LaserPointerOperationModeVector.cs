@@ -35,7 +35,7 @@ public class LaserPointerOperationModeVector : IEnumerable<LaserPointerOperation
       if(swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_LaserPointerOperationModeVector(swigCPtr);
+          NativeBindings.delete_LaserPointerOperationModeVector(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -126,23 +126,23 @@ public class LaserPointerOperationModeVector : IEnumerable<LaserPointerOperation
   }
 
   public uint size() {
-    uint ret = Calibration.NativeBindings.LaserPointerOperationModeVector_size(swigCPtr);
+    uint ret = NativeBindings.LaserPointerOperationModeVector_size(swigCPtr);
     // Native failures are recorded rather than raised, so the pending exception must be checked
     // right after each call or it would surface on some unrelated later call.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public LaserPointerOperationModeProxy getitem(int index) {
-    int ret = Calibration.NativeBindings.LaserPointerOperationModeVector_getitem(swigCPtr, index);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.LaserPointerOperationModeVector_getitem(swigCPtr, index);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     // The native value is cast to the enum unchecked, so an int with no named member still comes
     // back as that raw value.
     return (LaserPointerOperationModeProxy)ret;
   }
 
-  public LaserPointerOperationModeVector() : this(Calibration.NativeBindings.new_LaserPointerOperationModeVector(), true) {
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public LaserPointerOperationModeVector() : this(NativeBindings.new_LaserPointerOperationModeVector(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

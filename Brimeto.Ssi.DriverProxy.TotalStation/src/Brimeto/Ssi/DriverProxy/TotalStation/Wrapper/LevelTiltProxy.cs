@@ -33,7 +33,7 @@ public class LevelTiltProxy : IDisposable {
       if(swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_LevelTiltProxy(swigCPtr);
+          NativeBindings.delete_LevelTiltProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -64,52 +64,52 @@ public class LevelTiltProxy : IDisposable {
   /// <summary>
   /// The state crosses the boundary as its underlying int value.
   /// </summary>
-  public LevelTiltProxy(TiltStateProxy state, double trunnion, double sighting) : this(Calibration.NativeBindings.new_LevelTiltProxy__SWIG_0((int)state, trunnion, sighting), true) {
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public LevelTiltProxy(TiltStateProxy state, double trunnion, double sighting) : this(NativeBindings.new_LevelTiltProxy__SWIG_0((int)state, trunnion, sighting), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public TiltStateProxy getTiltState() {
-    int ret = Calibration.NativeBindings.LevelTiltProxy_getTiltState(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.LevelTiltProxy_getTiltState(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return (TiltStateProxy)ret;
   }
 
   public void setTiltState(TiltStateProxy tiltState) {
-    Calibration.NativeBindings.LevelTiltProxy_setTiltState(swigCPtr, (int)tiltState);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.LevelTiltProxy_setTiltState(swigCPtr, (int)tiltState);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public double getTrunnion() {
-    double ret = Calibration.NativeBindings.LevelTiltProxy_getTrunnion(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.LevelTiltProxy_getTrunnion(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public void setTrunnion(double trunnion) {
-    Calibration.NativeBindings.LevelTiltProxy_setTrunnion(swigCPtr, trunnion);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.LevelTiltProxy_setTrunnion(swigCPtr, trunnion);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public double getSighting() {
-    double ret = Calibration.NativeBindings.LevelTiltProxy_getSighting(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    double ret = NativeBindings.LevelTiltProxy_getSighting(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public void setSighting(double sighting) {
-    Calibration.NativeBindings.LevelTiltProxy_setSighting(swigCPtr, sighting);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.LevelTiltProxy_setSighting(swigCPtr, sighting);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
-  public LevelTiltProxy() : this(Calibration.NativeBindings.new_LevelTiltProxy__SWIG_1(), true) {
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public LevelTiltProxy() : this(NativeBindings.new_LevelTiltProxy__SWIG_1(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   /// <summary>
   /// Makes a new owned native copy, so the copy and the original can be disposed independently.
   /// </summary>
-  public LevelTiltProxy(LevelTiltProxy copyMe) : this(Calibration.NativeBindings.new_LevelTiltProxy__SWIG_2(LevelTiltProxy.GetCPtr(copyMe)), true) {
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public LevelTiltProxy(LevelTiltProxy copyMe) : this(NativeBindings.new_LevelTiltProxy__SWIG_2(LevelTiltProxy.GetCPtr(copyMe)), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

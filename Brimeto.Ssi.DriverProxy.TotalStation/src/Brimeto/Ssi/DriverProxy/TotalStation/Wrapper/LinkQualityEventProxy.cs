@@ -29,7 +29,7 @@ public class LinkQualityEventProxy : IDisposable {
       if(swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_LinkQualityEventProxy(swigCPtr);
+          NativeBindings.delete_LinkQualityEventProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -58,13 +58,13 @@ public class LinkQualityEventProxy : IDisposable {
   /// <summary>
   /// The value is passed through as given, with no range check on the managed side.
   /// </summary>
-  public LinkQualityEventProxy(int quality) : this(Calibration.NativeBindings.new_LinkQualityEventProxy(quality), true) {
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public LinkQualityEventProxy(int quality) : this(NativeBindings.new_LinkQualityEventProxy(quality), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public int getQuality() {
-    int ret = Calibration.NativeBindings.LinkQualityEventProxy_getQuality(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.LinkQualityEventProxy_getQuality(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 

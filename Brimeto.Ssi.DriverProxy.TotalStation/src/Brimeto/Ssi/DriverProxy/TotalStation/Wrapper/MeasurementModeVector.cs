@@ -35,7 +35,7 @@ public class MeasurementModeVector : IEnumerable<MeasurementModeProxy> , IEnumer
       if(swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_MeasurementModeVector(swigCPtr);
+          NativeBindings.delete_MeasurementModeVector(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -127,21 +127,21 @@ public class MeasurementModeVector : IEnumerable<MeasurementModeProxy> , IEnumer
   }
 
   public uint size() {
-    uint ret = Calibration.NativeBindings.MeasurementModeVector_size(swigCPtr);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    uint ret = NativeBindings.MeasurementModeVector_size(swigCPtr);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public MeasurementModeProxy getitem(int index) {
-    int ret = Calibration.NativeBindings.MeasurementModeVector_getitem(swigCPtr, index);
+    int ret = NativeBindings.MeasurementModeVector_getitem(swigCPtr, index);
     // Checked straight away, because a pending native error left unread would be raised by the
     // next wrapper call instead.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return (MeasurementModeProxy)ret;
   }
 
-  public MeasurementModeVector() : this(Calibration.NativeBindings.new_MeasurementModeVector(), true) {
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public MeasurementModeVector() : this(NativeBindings.new_MeasurementModeVector(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

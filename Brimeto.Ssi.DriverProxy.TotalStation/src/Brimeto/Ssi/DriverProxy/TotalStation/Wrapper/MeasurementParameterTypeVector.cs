@@ -35,7 +35,7 @@ public class MeasurementParameterTypeVector : IEnumerable<MeasurementParameterTy
       if(swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          Calibration.NativeBindings.delete_MeasurementParameterTypeVector(swigCPtr);
+          NativeBindings.delete_MeasurementParameterTypeVector(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -126,21 +126,21 @@ public class MeasurementParameterTypeVector : IEnumerable<MeasurementParameterTy
   }
 
   public uint size() {
-    uint ret = Calibration.NativeBindings.MeasurementParameterTypeVector_size(swigCPtr);
+    uint ret = NativeBindings.MeasurementParameterTypeVector_size(swigCPtr);
     // The native side records errors instead of throwing across the boundary, so each call is
     // followed by this check to rethrow on the managed side.
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public MeasurementParameterTypeProxy getitem(int index) {
-    int ret = Calibration.NativeBindings.MeasurementParameterTypeVector_getitem(swigCPtr, index);
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+    int ret = NativeBindings.MeasurementParameterTypeVector_getitem(swigCPtr, index);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return (MeasurementParameterTypeProxy)ret;
   }
 
-  public MeasurementParameterTypeVector() : this(Calibration.NativeBindings.new_MeasurementParameterTypeVector(), true) {
-    if (Calibration.NativeBindings.ExceptionState.HasPendingException) throw Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public MeasurementParameterTypeVector() : this(NativeBindings.new_MeasurementParameterTypeVector(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

@@ -27,7 +27,7 @@ public class MeasurementParameterVector : global::System.IDisposable, global::Sy
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_MeasurementParameterVector(swigCPtr);
+          NativeBindings.delete_MeasurementParameterVector(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,19 +35,19 @@ public class MeasurementParameterVector : global::System.IDisposable, global::Sy
     }
   }
 
-  public MeasurementParameterVector() : this(global::Calibration.NativeBindings.new_MeasurementParameterVector(), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public MeasurementParameterVector() : this(NativeBindings.new_MeasurementParameterVector(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public void Add(IMeasurementParameterProxy item) {
-    global::Calibration.NativeBindings.MeasurementParameterVector_Add(swigCPtr, IMeasurementParameterProxy.getCPtr(item));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.MeasurementParameterVector_Add(swigCPtr, IMeasurementParameterProxy.getCPtr(item));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public int Count {
     get {
-      uint ret = global::Calibration.NativeBindings.MeasurementParameterVector_size(swigCPtr);
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      uint ret = NativeBindings.MeasurementParameterVector_size(swigCPtr);
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
       return (int)ret;
     }
   }
@@ -56,8 +56,8 @@ public class MeasurementParameterVector : global::System.IDisposable, global::Sy
     get {
       if (index < 0 || index >= Count)
         throw new global::System.ArgumentOutOfRangeException("index");
-      IMeasurementParameterProxy ret = new IMeasurementParameterProxy(global::Calibration.NativeBindings.MeasurementParameterVector_getitem(swigCPtr, index), false);
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      IMeasurementParameterProxy ret = new IMeasurementParameterProxy(NativeBindings.MeasurementParameterVector_getitem(swigCPtr, index), false);
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
       return ret;
     }
   }

@@ -27,7 +27,7 @@ public class MeasurementSettingsProxy : global::System.IDisposable {
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_MeasurementSettingsProxy(swigCPtr);
+          NativeBindings.delete_MeasurementSettingsProxy(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,8 +35,8 @@ public class MeasurementSettingsProxy : global::System.IDisposable {
     }
   }
 
-  public MeasurementSettingsProxy(MeasurementTypeProxy measurementType, MeasurementParameterVector parameters) : this(global::Calibration.NativeBindings.new_MeasurementSettingsProxy((int)measurementType, MeasurementParameterVector.GetCPtr(parameters)), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public MeasurementSettingsProxy(MeasurementTypeProxy measurementType, MeasurementParameterVector parameters) : this(NativeBindings.new_MeasurementSettingsProxy((int)measurementType, MeasurementParameterVector.GetCPtr(parameters)), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

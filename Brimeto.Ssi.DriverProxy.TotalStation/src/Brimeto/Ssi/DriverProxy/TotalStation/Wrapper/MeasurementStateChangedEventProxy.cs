@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Wraps a native measurement-state change event; the native object is freed on Dispose or

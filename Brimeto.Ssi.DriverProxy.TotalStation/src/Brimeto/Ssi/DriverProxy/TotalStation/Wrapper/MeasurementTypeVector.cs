@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Read-only view of a native measurement-type list; elements are enum values copied out as ints.

@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Screen point with integer X and Y held in native memory; each property access crosses into

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Read-only view of a native list of 360° prism target-lock modes, returned as enum values.

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Read-only view of a native list of radio modes, exposed as enum values.

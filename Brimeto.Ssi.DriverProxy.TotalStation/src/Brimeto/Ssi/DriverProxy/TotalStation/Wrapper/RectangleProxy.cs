@@ -1,7 +1,6 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Wraps a native rectangle through a HandleRef; swigCMemOwn decides whether Dispose frees the

@@ -3,7 +3,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
-using Calibration;
 
 /// <summary>
 /// Read-only, enumerable view over a native vector; elements are fetched one at a time across the

@@ -5,7 +5,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 public class Spherical3DPointVector : IDisposable, System.Collections.IEnumerable
     , System.Collections.Generic.IList<Brimeto.Ssi.DriverProxy.Common.Wrapper.Spherical3DPointProxy>

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Calibration;
 
 public partial class StatusLightConfigurationVector : IDisposable, IEnumerable, IList<IStatusLightConfigurationProxy>, ICollection<IStatusLightConfigurationProxy>, IEnumerable<IStatusLightConfigurationProxy> {
   private HandleRef swigCPtr;

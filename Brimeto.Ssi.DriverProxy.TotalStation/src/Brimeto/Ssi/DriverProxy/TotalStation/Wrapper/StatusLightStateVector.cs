@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Calibration;
 
 public class StatusLightStateVector :  IEnumerable<StatusLightStateProxy>, IEnumerable {
   private HandleRef swigCPtr;

@@ -4,7 +4,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
-using Calibration;
 
 /// <summary>
 /// Read-only view of a native vector of TargetAimingParameterTypeProxy values; the storage lives on

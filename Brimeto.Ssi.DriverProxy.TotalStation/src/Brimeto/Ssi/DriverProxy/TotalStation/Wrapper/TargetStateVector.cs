@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using Calibration;
 
 using System.Collections;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         private HandleRef swigCPtr;
         
         internal IFieldCalibrationAutomaticProxy(System.IntPtr cPtr, bool cMemoryOwn) : 
-                base(global::Calibration.NativeBindings.IFieldCalibrationAutomaticProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+                base(NativeBindings.IFieldCalibrationAutomaticProxy_SWIGUpcast(cPtr), cMemoryOwn) {
             swigCPtr = new HandleRef(this, cPtr);
         }
         
@@ -27,7 +27,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                         // Ownership is cleared before the delete so a re-entrant or repeated
                         // Dispose cannot free the native object twice.
                         swigCMemOwn = false;
-                        global::Calibration.NativeBindings.delete_IFieldCalibrationAutomaticProxy(swigCPtr);
+                        NativeBindings.delete_IFieldCalibrationAutomaticProxy(swigCPtr);
                     }
                     swigCPtr = new HandleRef(null, System.IntPtr.Zero);
                 }
@@ -56,14 +56,14 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         }
         
         public static IFieldCalibrationAutomaticProxy getFieldCalibrationAutomatic(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy iObj) {
-            System.IntPtr cPtr = global::Calibration.NativeBindings.IFieldCalibrationAutomaticProxy_getFieldCalibrationAutomatic(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
+            System.IntPtr cPtr = NativeBindings.IFieldCalibrationAutomaticProxy_getFieldCalibrationAutomatic(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
             // The returned proxy does not own the native object, since the cast result still
             // belongs to iObj, so disposing it never deletes anything; a zero pointer yields null,
             // meaning iObj is not of this type.
             IFieldCalibrationAutomaticProxy ret = (cPtr == System.IntPtr.Zero) ? null : new IFieldCalibrationAutomaticProxy(cPtr, false);
             // Native errors are stored as pending and rethrown here, after the proxy has been
             // built, so the caller sees the native exception instead of a partial result.
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
             return ret;
         }
     }
@@ -76,7 +76,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         private HandleRef swigCPtr;
         
         internal IGreenHighPowerLaserCalibrationProxy(System.IntPtr cPtr, bool cMemoryOwn) : 
-                base(global::Calibration.NativeBindings.IGreenHighPowerLaserCalibrationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+                base(NativeBindings.IGreenHighPowerLaserCalibrationProxy_SWIGUpcast(cPtr), cMemoryOwn) {
             swigCPtr = new HandleRef(this, cPtr);
         }
         
@@ -93,7 +93,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                 if (swigCPtr.Handle != System.IntPtr.Zero) {
                     if (swigCMemOwn) {
                         swigCMemOwn = false;
-                        global::Calibration.NativeBindings.delete_IGreenHighPowerLaserCalibrationProxy(swigCPtr);
+                        NativeBindings.delete_IGreenHighPowerLaserCalibrationProxy(swigCPtr);
                     }
                     swigCPtr = new HandleRef(null, System.IntPtr.Zero);
                 }
@@ -115,11 +115,11 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         }
         
         public static IGreenHighPowerLaserCalibrationProxy getGreenHighPowerLaserCalibration(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy iObj) {
-            System.IntPtr cPtr = global::Calibration.NativeBindings.IGreenHighPowerLaserCalibrationProxy_getGreenHighPowerLaserCalibration(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
+            System.IntPtr cPtr = NativeBindings.IGreenHighPowerLaserCalibrationProxy_getGreenHighPowerLaserCalibration(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationContainerProxy.getCPtr(iObj));
             // Not owned and null when iObj cannot be viewed as this type; disposing the result
             // leaves the container intact.
             IGreenHighPowerLaserCalibrationProxy ret = (cPtr == System.IntPtr.Zero) ? null : new IGreenHighPowerLaserCalibrationProxy(cPtr, false);
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
             return ret;
         }
     }
@@ -132,7 +132,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         private HandleRef swigCPtr;
         
         internal IGreenHighPowerLaserCollimationErrorProxy(System.IntPtr cPtr, bool cMemoryOwn) : 
-                base(global::Calibration.NativeBindings.IGreenHighPowerLaserCollimationErrorProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+                base(NativeBindings.IGreenHighPowerLaserCollimationErrorProxy_SWIGUpcast(cPtr), cMemoryOwn) {
             swigCPtr = new HandleRef(this, cPtr);
         }
         
@@ -149,7 +149,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                 if (swigCPtr.Handle != System.IntPtr.Zero) {
                     if (swigCMemOwn) {
                         swigCMemOwn = false;
-                        global::Calibration.NativeBindings.delete_IGreenHighPowerLaserCollimationErrorProxy(swigCPtr);
+                        NativeBindings.delete_IGreenHighPowerLaserCollimationErrorProxy(swigCPtr);
                     }
                     swigCPtr = new HandleRef(null, System.IntPtr.Zero);
                 }
@@ -171,11 +171,11 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         }
         
         public static IGreenHighPowerLaserCollimationErrorProxy getGreenHighPowerLaserCollimationError(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy iObj) {
-            System.IntPtr cPtr = global::Calibration.NativeBindings.IGreenHighPowerLaserCollimationErrorProxy_getGreenHighPowerLaserCollimationError(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy.getCPtr(iObj));
+            System.IntPtr cPtr = NativeBindings.IGreenHighPowerLaserCollimationErrorProxy_getGreenHighPowerLaserCollimationError(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy.getCPtr(iObj));
             // Not owned and null when iObj is not this error type; keep iObj alive while the
             // result is used.
             IGreenHighPowerLaserCollimationErrorProxy ret = (cPtr == System.IntPtr.Zero) ? null : new IGreenHighPowerLaserCollimationErrorProxy(cPtr, false);
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
             return ret;
         }
     }
@@ -188,7 +188,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         private HandleRef swigCPtr;
         
         internal IGreenHighPowerLaserTargetProxy(System.IntPtr cPtr, bool cMemoryOwn) : 
-                base(global::Calibration.NativeBindings.IGreenHighPowerLaserTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
+                base(NativeBindings.IGreenHighPowerLaserTargetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
             swigCPtr = new HandleRef(this, cPtr);
         }
         
@@ -205,7 +205,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                 if (swigCPtr.Handle != System.IntPtr.Zero) {
                     if (swigCMemOwn) {
                         swigCMemOwn = false;
-                        global::Calibration.NativeBindings.delete_IGreenHighPowerLaserTargetProxy(swigCPtr);
+                        NativeBindings.delete_IGreenHighPowerLaserTargetProxy(swigCPtr);
                     }
                     swigCPtr = new HandleRef(null, System.IntPtr.Zero);
                 }
@@ -229,13 +229,13 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         public virtual void setLaserMode(GreenHighPowerLaserModeProxy laserMode) {
             // The enum goes across as its integer value, so the numeric values of
             // GreenHighPowerLaserModeProxy must match the native enum.
-            global::Calibration.NativeBindings.IGreenHighPowerLaserTargetProxy_setLaserMode(swigCPtr, (int) laserMode);
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            NativeBindings.IGreenHighPowerLaserTargetProxy_setLaserMode(swigCPtr, (int) laserMode);
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
         }
         
         public virtual GreenHighPowerLaserModeProxy getLaserMode() {
-            int ret = global::Calibration.NativeBindings.IGreenHighPowerLaserTargetProxy_getLaserMode(swigCPtr);
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            int ret = NativeBindings.IGreenHighPowerLaserTargetProxy_getLaserMode(swigCPtr);
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
             // Native values outside the declared members still cast without error and come back as
             // unnamed enum values.
             return (GreenHighPowerLaserModeProxy)ret;
@@ -244,19 +244,19 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         public virtual void setDistance(double distance) {
             // The value is passed to the driver unchanged; any range check happens on the native
             // side and shows up as the pending exception below.
-            global::Calibration.NativeBindings.IGreenHighPowerLaserTargetProxy_setDistance(swigCPtr, distance);
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            NativeBindings.IGreenHighPowerLaserTargetProxy_setDistance(swigCPtr, distance);
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
         }
         
         public virtual double getDistance() {
-            double ret = global::Calibration.NativeBindings.IGreenHighPowerLaserTargetProxy_getDistance(swigCPtr);
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            double ret = NativeBindings.IGreenHighPowerLaserTargetProxy_getDistance(swigCPtr);
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
             return ret;
         }
         
         public virtual GreenHighPowerLaserStateProxy getState() {
-            int ret = global::Calibration.NativeBindings.IGreenHighPowerLaserTargetProxy_getState(swigCPtr);
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            int ret = NativeBindings.IGreenHighPowerLaserTargetProxy_getState(swigCPtr);
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
             return (GreenHighPowerLaserStateProxy)ret;
         }
     }
@@ -282,8 +282,8 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         /// pending-exception check runs before setupEventDelegates so a failed construction is
         /// never registered.
         /// </summary>
-        public IIdleAnglesChangedListenerProxy() : this(global::Calibration.NativeBindings.new_IIdleAnglesChangedListenerProxy(), true) {
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+        public IIdleAnglesChangedListenerProxy() : this(NativeBindings.new_IIdleAnglesChangedListenerProxy(), true) {
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
             setupEventDelegates();
         }
         
@@ -312,7 +312,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                         // The native listener is deleted before its key leaves the dictionary, so
                         // a callback racing with Dispose can still resolve the managed object
                         // until both steps are done.
-                        global::Calibration.NativeBindings.delete_IIdleAnglesChangedListenerProxy(swigCPtr);
+                        NativeBindings.delete_IIdleAnglesChangedListenerProxy(swigCPtr);
                         // The entry is removed only when this object owns the native listener; a
                         // proxy built with cMemoryOwn false leaves any entry under its handle in
                         // place.
@@ -341,8 +341,8 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         /// receive events through the director.
         /// </summary>
         public virtual void onIdleAnglesChanged(IdleAnglesChangedEventProxy idleAnglesChangedEvent) {
-            global::Calibration.NativeBindings.IIdleAnglesChangedListenerProxy_onIdleAnglesChanged(swigCPtr, IdleAnglesChangedEventProxy.GetCPtr(idleAnglesChangedEvent));
-            if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+            NativeBindings.IIdleAnglesChangedListenerProxy_onIdleAnglesChanged(swigCPtr, IdleAnglesChangedEventProxy.GetCPtr(idleAnglesChangedEvent));
+            if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
         }
 
       /// <summary>
@@ -368,7 +368,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
           // Connecting comes after the dictionary entry is added, so a callback arriving right after
           // the connection can already find this instance.
-          global::Calibration.NativeBindings.IIdleAnglesChangedListenerProxy_director_connect(swigCPtr, 
+          NativeBindings.IIdleAnglesChangedListenerProxy_director_connect(swigCPtr, 
              onIdleAnglesChangedDelegate);
         }
       }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {

@@ -42,7 +42,7 @@ public class TrackLightStateVector : IEnumerable<TrackLightStateProxy>
           // Ownership is cleared before the delete so a re-entrant Dispose cannot free the same
           // memory twice.
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_TrackLightStateVector(swigCPtr);
+          NativeBindings.delete_TrackLightStateVector(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -139,21 +139,21 @@ public class TrackLightStateVector : IEnumerable<TrackLightStateProxy>
         }
     }
   public uint GetSize() {
-    uint ret = global::Calibration.NativeBindings.TrackLightStateVector_size(swigCPtr);
+    uint ret = NativeBindings.TrackLightStateVector_size(swigCPtr);
     // Native failures are recorded rather than thrown across the boundary; this rethrows them in
     // managed code after the call returns.
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
   public TrackLightStateProxy getitem(int index) {
-    TrackLightStateProxy ret = (TrackLightStateProxy)global::Calibration.NativeBindings.TrackLightStateVector_getitem(swigCPtr, index);
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    TrackLightStateProxy ret = (TrackLightStateProxy)NativeBindings.TrackLightStateVector_getitem(swigCPtr, index);
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }
 
-  public TrackLightStateVector() : this(global::Calibration.NativeBindings.new_TrackLightStateVector(), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public TrackLightStateVector() : this(NativeBindings.new_TrackLightStateVector(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
 }

@@ -4,7 +4,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
-using Calibration;
 
 /// <summary>
 /// Read-only view over a native list of tracking modes; only size and indexed reads are exposed.

@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
 using System.Runtime.InteropServices;
-using Calibration;
 
 /// <summary>
 /// Wraps a native tracking-observations event that may carry an error alongside its observations.

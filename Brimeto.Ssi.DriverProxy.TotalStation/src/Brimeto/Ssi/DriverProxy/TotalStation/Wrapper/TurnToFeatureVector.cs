@@ -27,7 +27,7 @@ public class TurnToFeatureVector : global::System.IDisposable, global::System.Co
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_TurnToFeatureVector(swigCPtr);
+          NativeBindings.delete_TurnToFeatureVector(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -35,19 +35,19 @@ public class TurnToFeatureVector : global::System.IDisposable, global::System.Co
     }
   }
 
-  public TurnToFeatureVector() : this(global::Calibration.NativeBindings.new_TurnToFeatureVector(), true) {
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+  public TurnToFeatureVector() : this(NativeBindings.new_TurnToFeatureVector(), true) {
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public void Add(ITurnToFeatureProxy item) {
-    global::Calibration.NativeBindings.TurnToFeatureVector_Add(swigCPtr, ITurnToFeatureProxy.GetCPtr(item));
-    if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+    NativeBindings.TurnToFeatureVector_Add(swigCPtr, ITurnToFeatureProxy.GetCPtr(item));
+    if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
   }
 
   public int Count {
     get {
-      uint ret = global::Calibration.NativeBindings.TurnToFeatureVector_size(swigCPtr);
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      uint ret = NativeBindings.TurnToFeatureVector_size(swigCPtr);
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
       return (int)ret;
     }
   }
@@ -56,8 +56,8 @@ public class TurnToFeatureVector : global::System.IDisposable, global::System.Co
     get {
       if (index < 0 || index >= Count)
         throw new global::System.ArgumentOutOfRangeException("index");
-      ITurnToFeatureProxy ret = new ITurnToFeatureProxy(global::Calibration.NativeBindings.TurnToFeatureVector_getitem(swigCPtr, index), false);
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      ITurnToFeatureProxy ret = new ITurnToFeatureProxy(NativeBindings.TurnToFeatureVector_getitem(swigCPtr, index), false);
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
       return ret;
     }
   }

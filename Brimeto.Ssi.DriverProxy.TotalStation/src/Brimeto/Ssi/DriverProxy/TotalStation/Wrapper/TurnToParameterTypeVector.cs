@@ -27,7 +27,7 @@ public class TurnToParameterTypeVector : global::System.IDisposable, global::Sys
       if (swigCPtr.Handle != global::System.IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          global::Calibration.NativeBindings.delete_TurnToParameterTypeVector(swigCPtr);
+          NativeBindings.delete_TurnToParameterTypeVector(swigCPtr);
         }
         swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
       }
@@ -37,8 +37,8 @@ public class TurnToParameterTypeVector : global::System.IDisposable, global::Sys
 
   public int Count {
     get {
-      uint ret = global::Calibration.NativeBindings.TurnToParameterTypeVector_size(swigCPtr);
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      uint ret = NativeBindings.TurnToParameterTypeVector_size(swigCPtr);
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
       return (int)ret;
     }
   }
@@ -47,8 +47,8 @@ public class TurnToParameterTypeVector : global::System.IDisposable, global::Sys
     get {
       if (index < 0 || index >= Count)
         throw new global::System.ArgumentOutOfRangeException("index");
-      TurnToParameterTypeProxy ret = (TurnToParameterTypeProxy)global::Calibration.NativeBindings.TurnToParameterTypeVector_getitem(swigCPtr, index);
-      if (global::Calibration.NativeBindings.ExceptionState.HasPendingException) throw global::Calibration.NativeBindings.ExceptionState.TakePendingException();
+      TurnToParameterTypeProxy ret = (TurnToParameterTypeProxy)NativeBindings.TurnToParameterTypeVector_getitem(swigCPtr, index);
+      if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
       return ret;
     }
   }

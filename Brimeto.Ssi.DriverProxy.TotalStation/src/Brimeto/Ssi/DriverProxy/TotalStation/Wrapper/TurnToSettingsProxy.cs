@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 {
     using System;
     using System.Runtime.InteropServices;
-    using Calibration;
 
     /// <summary>
     /// Contains commands parameters and features for a TurnTo command.

@@ -4,7 +4,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
     using System.Runtime.InteropServices;
     using System.Collections;
     using System.Collections.Generic;
-    using Calibration;
     
     /// <summary>
     /// The collection of working modes.

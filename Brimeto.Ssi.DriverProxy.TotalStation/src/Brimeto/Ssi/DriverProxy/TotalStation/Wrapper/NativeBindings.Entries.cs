@@ -4,7 +4,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace Calibration
+namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 {
     internal partial class NativeBindings
     {
@@ -420,7 +420,7 @@ namespace Calibration
         public static extern int IDisplayElementBitmapProxy_getStreamLength(HandleRef jarg1);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IDisplayElementBitmapProxy_setBitmap")]
-        public static extern void IDisplayElementBitmapProxy_setBitmap(HandleRef jarg1, global::Calibration.NativeBindings.NativeBuffer jarg2);
+        public static extern void IDisplayElementBitmapProxy_setBitmap(HandleRef jarg1, NativeBindings.NativeBuffer jarg2);
 
         [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint = "CSharp_IDisplayElementBitmapProxy_setStartPoint")]
         public static extern void IDisplayElementBitmapProxy_setStartPoint(HandleRef jarg1, HandleRef jarg2);

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace Calibration {
+namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 internal partial class NativeBindings {
   protected static ExceptionCallbacks2 ExceptionCallbacks;
