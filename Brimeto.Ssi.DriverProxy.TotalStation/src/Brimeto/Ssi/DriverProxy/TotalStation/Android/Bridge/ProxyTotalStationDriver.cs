@@ -1,4 +1,3 @@
-using Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.Vision.Android.Bridge;
 using Brimeto.Ssi.Interfaces;
