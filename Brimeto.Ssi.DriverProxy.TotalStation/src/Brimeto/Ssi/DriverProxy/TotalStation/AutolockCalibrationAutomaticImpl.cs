@@ -50,7 +50,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation
                     // Each element is cast to ICalibrationStepProxy before mapping, so the vector
                     // is expected to hold only step proxies.
                     foreach (var nativeStep in _nativeSteps)
-                        _steps.Add(_stepMapper.MapStep((ICalibrationStepProxy)nativeStep));
+                        _steps.Add(_stepMapper.MapStep(nativeStep));
                 }
 
                 return _steps;

@@ -46,7 +46,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation {
         public override void CheckCommunicationQuality(double timeout) {
             // Starting a quality check needs a live connection; otherwise NotConnectedException is
             // thrown before the native call.
-            if ((((SensorBase)sensor).ConnectionState == ConnectionState.Connected ? 1 : 0) == 0) {
+            if ((sensor.ConnectionState == ConnectionState.Connected ? 1 : 0) == 0) {
                 throw new NotConnectedException();
             }
             // Results arrive through LinkQualityChanged and are not returned by this call.

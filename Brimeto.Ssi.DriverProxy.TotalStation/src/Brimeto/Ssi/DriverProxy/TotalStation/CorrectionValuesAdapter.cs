@@ -22,7 +22,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation {
             sensor = proxySensor;
             // Fails early so the native correction proxy is only obtained while the sensor is
             // connected.
-            if (((SensorBase)sensor).ConnectionState != ConnectionState.Connected) {
+            if (sensor.ConnectionState != ConnectionState.Connected) {
                 throw new NotConnectedException();
             }
             correctionValues = ISsiCorrectionValuesProxy.getSsiCorrectionValues(interfaceProxy);
@@ -31,7 +31,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation {
         public override bool IsSupported<TInstrumentError>() {
             // Connection is rechecked on every call because the sensor can disconnect after
             // construction.
-            if (((SensorBase)sensor).ConnectionState != ConnectionState.Connected) {
+            if (sensor.ConnectionState != ConnectionState.Connected) {
                 throw new NotConnectedException();
             }
             if (typeof(TInstrumentError) == typeof(IOpticalCollimationError)) {
@@ -57,7 +57,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation {
         public override TInstrumentError GetError<TInstrumentError>() {
             // Rechecked here because the connection state can change between IsSupported and
             // GetError.
-            if (((SensorBase)sensor).ConnectionState != ConnectionState.Connected) {
+            if (sensor.ConnectionState != ConnectionState.Connected) {
                 throw new NotConnectedException();
             }
             if (typeof(TInstrumentError) == typeof(IOpticalCollimationError)) {

@@ -213,7 +213,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation
 				{
 					// The native progress value is cast to int, so any fractional part is
 					// truncated, for example 42.9 becomes 42.
-					queue.Enqueue(new SearchProgressEventArgs((int)arg0.getSearchProgress()));
+					queue.Enqueue(new SearchProgressEventArgs(arg0.getSearchProgress()));
 				}
 			}
 		}

@@ -301,7 +301,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation
             IJoystickTurnProxy objA = this.joystickProxy.createTurn(MappingTable<JoystickSensor.TurnTypeMap, JoystickTurnType, JoystickTurnTypeProxy>.Map.MapKeyToValue(turnType));
             // Only PRESET_DIRECTION and VARIABLE_DIRECTION get an adapter. Any other value throws,
             // but only after createTurn has already asked the driver for a turn object.
-            return ((turnType != JoystickTurnType.PRESET_DIRECTION) ? ((turnType != JoystickTurnType.VARIABLE_DIRECTION) ? throw new ArgumentOutOfRangeException("turnType") : ((Brimeto.Ssi.Interfaces.Joystick.IJoystickTurn) new VariableTurnAdapter(objA))) : ((Brimeto.Ssi.Interfaces.Joystick.IJoystickTurn) new PresetTurnAdapter(objA)));
+            return ((turnType != JoystickTurnType.PRESET_DIRECTION) ? ((turnType != JoystickTurnType.VARIABLE_DIRECTION) ? throw new ArgumentOutOfRangeException("turnType") : ((Brimeto.Ssi.Interfaces.Joystick.IJoystickTurn) new VariableTurnAdapter(objA))) : new PresetTurnAdapter(objA));
         }
 
         public override void StartJoystick(Brimeto.Ssi.Interfaces.Joystick.IJoystickTurn turn)

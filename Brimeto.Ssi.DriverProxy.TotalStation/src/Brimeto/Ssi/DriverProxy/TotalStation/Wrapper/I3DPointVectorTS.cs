@@ -130,7 +130,7 @@ public class I3DPointVectorTS : IDisposable, IList<Brimeto.Ssi.DriverProxy.Commo
       // Rejects any capacity below the current count, which covers all negative values. With Count
       // 5, both 3 and -1 throw; with an empty list, -1 still throws because -1 < 0. So the uint
       // cast below only sees non-negative values.
-      if (value < (long)size())
+      if (value < size())
         throw new System.ArgumentOutOfRangeException("Capacity");
       reserve((uint)value);
     }

@@ -61,7 +61,7 @@ public class ISsiFaceProxy : ISsiInterfaceProxy {
       else
       {
           ISsiFaceProxy p = obj as ISsiFaceProxy;
-          if ((object)p == null)
+          if (p == null)
               retVal = false;
           else
               retVal = this.swigCPtr.Handle.ToInt64() == p.swigCPtr.Handle.ToInt64();

@@ -57,7 +57,7 @@ public class ISsiHorizontalAngleAdjustmentProxy : ISsiInterfaceProxy {
       else
       {
           ISsiHorizontalAngleAdjustmentProxy p = obj as ISsiHorizontalAngleAdjustmentProxy;
-          if ((object)p == null)
+          if (p == null)
               retVal = false;
           else
               retVal = this.swigCPtr.Handle.ToInt64() == p.swigCPtr.Handle.ToInt64();

@@ -57,7 +57,7 @@ public class ISsiIdleAnglesProxy : ISsiInterfaceProxy {
       else
       {
           ISsiIdleAnglesProxy p = obj as ISsiIdleAnglesProxy;
-          if ((object)p == null)
+          if (p == null)
               retVal = false;
           else
               retVal = this.swigCPtr.Handle.ToInt64() == p.swigCPtr.Handle.ToInt64();

@@ -56,7 +56,7 @@ public class ISsiJoystickProxy : ISsiInterfaceProxy {
       else
       {
           ISsiJoystickProxy p = obj as ISsiJoystickProxy;
-          if ((object)p == null)
+          if (p == null)
               retVal = false;
           else
               retVal = this.swigCPtr.Handle.ToInt64() == p.swigCPtr.Handle.ToInt64();

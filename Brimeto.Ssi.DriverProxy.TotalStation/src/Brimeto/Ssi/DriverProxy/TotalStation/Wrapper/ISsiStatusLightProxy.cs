@@ -58,7 +58,7 @@ public virtual StatusLightTypeVector listSupportedStatusLightTypes() {
   }
 
   public virtual bool isSupported(StatusLightTypeProxy type) {
-    bool ret = (bool)NativeBindings.ISsiStatusLightProxy_isSupported(swigCPtr, (int)type);
+    bool ret = NativeBindings.ISsiStatusLightProxy_isSupported(swigCPtr, (int)type);
     if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }

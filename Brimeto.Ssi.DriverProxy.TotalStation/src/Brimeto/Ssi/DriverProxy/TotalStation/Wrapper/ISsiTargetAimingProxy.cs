@@ -54,7 +54,7 @@ public virtual TargetAimingParameterTypeVector listSupportedParameterTypes() {
   }
 
   public virtual bool isSupported(TargetAimingParameterTypeProxy targetAimingParameterType) {
-    bool ret = (bool)NativeBindings.ISsiTargetAimingProxy_isSupported(swigCPtr, (int)targetAimingParameterType);
+    bool ret = NativeBindings.ISsiTargetAimingProxy_isSupported(swigCPtr, (int)targetAimingParameterType);
     if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }

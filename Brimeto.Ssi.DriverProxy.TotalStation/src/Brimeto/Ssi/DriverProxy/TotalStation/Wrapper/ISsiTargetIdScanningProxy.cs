@@ -48,7 +48,7 @@ public class ISsiTargetIdScanningProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.
 /// returning a value.
 /// </summary>
 public virtual int scanTargetId() {
-    int ret = (int)NativeBindings.ISsiTargetIdScanningProxy_scanTargetId(swigCPtr);
+    int ret = NativeBindings.ISsiTargetIdScanningProxy_scanTargetId(swigCPtr);
     if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }

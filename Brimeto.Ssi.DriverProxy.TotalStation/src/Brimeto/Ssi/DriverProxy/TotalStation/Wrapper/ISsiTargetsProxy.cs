@@ -69,7 +69,7 @@ public virtual void addTargetChangedListener(ITargetChangedListenerProxy listene
   }
 
   public virtual bool isTargetSupported(TargetTypeProxy targetType) {
-    bool ret = (bool)NativeBindings.ISsiTargetsProxy_isTargetSupported(swigCPtr, (int)targetType);
+    bool ret = NativeBindings.ISsiTargetsProxy_isTargetSupported(swigCPtr, (int)targetType);
     if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.ExceptionState.TakePendingException();
     return ret;
   }

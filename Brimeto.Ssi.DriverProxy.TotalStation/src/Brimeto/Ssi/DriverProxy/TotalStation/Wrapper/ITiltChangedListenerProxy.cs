@@ -90,7 +90,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
             // code keys the lookup by the native pointer and passes it back as intPtr.
             if (flag0) {
                 lock(swigDelegateLookup) {
-                    swigDelegateLookup.Add((System.IntPtr)swigCPtr.Handle, swigGCHandle);
+                    swigDelegateLookup.Add(swigCPtr.Handle, swigGCHandle);
                 }
                 NativeBindings.ITiltChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
             }
@@ -98,7 +98,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         
         private void SwigTargetTiltChangedHandler() {
             lock(swigDelegateLookup) {
-                swigDelegateLookup.Remove((System.IntPtr)swigCPtr.Handle);
+                swigDelegateLookup.Remove(swigCPtr.Handle);
                 if (swigGCHandle.IsAllocated) {
                     swigGCHandle.Free();
                 }

@@ -20,7 +20,7 @@ public class ITiltCompensatorCalibrationProxy : Brimeto.Ssi.DriverProxy.Common.W
   /// Null gives a zero handle, so native calls receive a null pointer rather than throwing here.
   /// </summary>
   internal static HandleRef GetCalibrationHandle(ITiltCompensatorCalibrationProxy obj) {
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
   ~ITiltCompensatorCalibrationProxy() {

@@ -16,7 +16,7 @@ public class ITiltOffsetProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrume
   }
 
   internal static HandleRef GetOffsetHandle(ITiltOffsetProxy obj) {
-    return ((object)obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
   ~ITiltOffsetProxy() {

@@ -47,7 +47,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         public override bool Equals(object obj) {
             bool br;
             if (this == obj) br = true;
-            else if ((object)obj == null || !(obj is ITurnToParameterVerticalAngleProxy)) br = false;
+            else if (obj == null || !(obj is ITurnToParameterVerticalAngleProxy)) br = false;
             else br = ((ITurnToParameterVerticalAngleProxy)obj).swigCPtr.Handle.ToInt64() == swigCPtr.Handle.ToInt64();
             return br;
         }
