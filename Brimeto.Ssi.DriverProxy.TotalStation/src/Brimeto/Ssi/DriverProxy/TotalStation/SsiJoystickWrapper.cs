@@ -298,10 +298,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation
             }
             // The requested type is mapped to the driver's enum before the driver creates the
             // turn. A type missing from TurnTypeMap therefore fails at this mapping.
-            IJoystickTurnProxy objA = this.joystickProxy.createTurn(MappingTable<JoystickSensor.TurnTypeMap, JoystickTurnType, JoystickTurnTypeProxy>.Map.MapKeyToValue(turnType));
+            IJoystickTurnProxy turnProxy = this.joystickProxy.createTurn(MappingTable<JoystickSensor.TurnTypeMap, JoystickTurnType, JoystickTurnTypeProxy>.Map.MapKeyToValue(turnType));
             // Only PRESET_DIRECTION and VARIABLE_DIRECTION get an adapter. Any other value throws,
             // but only after createTurn has already asked the driver for a turn object.
-            return ((turnType != JoystickTurnType.PRESET_DIRECTION) ? ((turnType != JoystickTurnType.VARIABLE_DIRECTION) ? throw new ArgumentOutOfRangeException("turnType") : ((Brimeto.Ssi.Interfaces.Joystick.IJoystickTurn) new VariableTurnAdapter(objA))) : new PresetTurnAdapter(objA));
+            return ((turnType != JoystickTurnType.PRESET_DIRECTION) ? ((turnType != JoystickTurnType.VARIABLE_DIRECTION) ? throw new ArgumentOutOfRangeException("turnType") : ((Brimeto.Ssi.Interfaces.Joystick.IJoystickTurn) new VariableTurnAdapter(turnProxy))) : new PresetTurnAdapter(turnProxy));
         }
 
         public override void StartJoystick(Brimeto.Ssi.Interfaces.Joystick.IJoystickTurn turn)

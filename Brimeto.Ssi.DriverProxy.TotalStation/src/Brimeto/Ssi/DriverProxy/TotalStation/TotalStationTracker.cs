@@ -294,10 +294,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation
 				// Conversion already failed once, so the no-throw getter is used to still hand
 				// subscribers whatever partial observations exist, paired with the reason below.
 				observationContainer = TotalStationMeasurement.ToObservationContainer(arg0.getObservationContainerNoThrow());
-				InvalidTrackingObservationsExceptionProxy visionExceptionProxy = arg0.getException();
+				InvalidTrackingObservationsExceptionProxy trackingExceptionProxy = arg0.getException();
 				// The four flags are copied so subscribers can tell why the observation is invalid
 				// without touching proxy types.
-				InvalidTrackingObservationsException exception = new InvalidTrackingObservationsException(observationContainer, visionExceptionProxy.isTiltOutOfRange(), visionExceptionProxy.isWrongTargetDistance(), visionExceptionProxy.isTargetLostOnMeasurement(), visionExceptionProxy.multipleReflectiveObjectsDetected());
+				InvalidTrackingObservationsException exception = new InvalidTrackingObservationsException(observationContainer, trackingExceptionProxy.isTiltOutOfRange(), trackingExceptionProxy.isWrongTargetDistance(), trackingExceptionProxy.isTargetLostOnMeasurement(), trackingExceptionProxy.multipleReflectiveObjectsDetected());
 				IEventInvokeQueue<TrackingObservationsEventArgs> eventInvokeQueue = this.EventInvokeQueue;
 				if (eventInvokeQueue == null)
 				{
