@@ -2,7 +2,6 @@ using System;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Android.Widget.Ext;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 

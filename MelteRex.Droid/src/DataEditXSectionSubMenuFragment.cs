@@ -1,6 +1,5 @@
 using System;
 using Android.Widget;
-using Android.Widget.Ext;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 

@@ -79,15 +79,6 @@ namespace Android.Widget
             MenuItemClick?.Invoke(this, new MenuItemClickEventArgs(item));
         }
     }
-
-    // Named by a using directive of the first commit; it is not a platform namespace and nothing of it is used.
-}
-
-namespace Android.Widget.Ext
-{
-    internal static class NamespaceMarker
-    {
-    }
 }
 
 namespace Android.Webkit
