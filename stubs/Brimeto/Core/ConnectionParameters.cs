@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (the connection parameters and communicators), which can't be had:
-// written from the callers in 001 (ConstApiTS, BluetoothCommunicatorProvider, BaseBluetoothCommunicator),
+// written from the callers in ObveDex.Mobile (ConstApiTS, BluetoothCommunicatorProvider, BaseBluetoothCommunicator),
 // with only the members they use.
 using Brimeto.Ssi.Connection;
 
@@ -41,7 +41,7 @@ namespace Brimeto.Ssi.Connection
 
     /// <summary>
     /// A link that the application opens and hands to a driver, which talks to its instrument over it. The app's
-    /// Bluetooth communicator (001) implements the four methods only; the proxy layer's communicators (011) also
+    /// Bluetooth communicator (ObveDex.Mobile) implements the four methods only; the proxy layer's communicators (Brimeto.Ssi.DriverProxy.Vision) also
     /// report what they receive and their state, which a communicator without them leaves empty.
     /// </summary>
     public interface ICommunicator

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Contracts.SpatialImaging), which can't be had: written from the
-// callers in parts 008 and 011. The members are those of part 008's Brimeto.Vce.Geometry.OpticLens.LensType,
+// callers in Brimeto.Ssi.DriverCommon.Interfaces.Vision and Brimeto.Ssi.DriverProxy.Vision. The members are those of Brimeto.Ssi.DriverCommon.Interfaces.Vision's Brimeto.Vce.Geometry.OpticLens.LensType,
 // which stands above this layer and so can't be named here.
 namespace Brimeto.Contracts.SpatialImaging
 {

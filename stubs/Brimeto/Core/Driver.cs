@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi driver types), which can't be had: written from the
-// callers in parts 004, 005 and 001, with only the members they use.
+// callers in Brimeto.Ssi.Driver.MockGnss.Android, Brimeto.Ssi.Driver.MockTotalStation.Android and ObveDex.Mobile, with only the members they use.
 using System;
 
 namespace Brimeto.Ssi

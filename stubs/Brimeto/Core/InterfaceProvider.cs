@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (what hands out feature interfaces), which can't be had: written from
-// the callers in 001 (TsSearchOperation, ConstApiTS), with only the members they use.
+// the callers in ObveDex.Mobile (TsSearchOperation, ConstApiTS), with only the members they use.
 namespace Brimeto.Ssi
 {
     /// <summary>Hands out the feature interfaces of an instrument; every sensor is one.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (its version, and the loader of drivers' native libraries), which can't
-// be had: written from the callers in 001 (SensorManagerCommon, SensorManagerTS, SensorManagerGNSS), with only
+// be had: written from the callers in ObveDex.Mobile (SensorManagerCommon, SensorManagerTS, SensorManagerGNSS), with only
 // the members they use.
 namespace Brimeto.Ssi.Core.Portable
 {

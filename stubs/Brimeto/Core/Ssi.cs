@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi root types), which can't be had: written from the
-// callers in parts 003-014 and 001, with only the members they use.
+// callers in the Brimeto.Ssi.* projects and ObveDex.Mobile, with only the members they use.
 using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.Connection;

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.Connection.StreamSegmentReader), which can't be had: written from
-// its caller in part 010, with only the members it uses.
+// its caller in Brimeto.Ssi.DriverProxy.TotalStation, with only the members it uses.
 using System;
 using System.IO;
 

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.DriverCommon.AsyncHelper), which can't be had:
-// written from the callers in parts 003-014, with only the members they use.
+// written from the callers in the Brimeto.Ssi.* projects, with only the members they use.
 using System;
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;

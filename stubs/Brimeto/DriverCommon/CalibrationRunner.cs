@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.DriverCommon.Interfaces.Calibration.CalibrationRunner), which can't
-// be had: written from its caller in part 005, with only the members it uses.
+// be had: written from its caller in Brimeto.Ssi.Driver.MockTotalStation.Android, with only the members it uses.
 using System;
 using System.Collections.Generic;
 using System.Linq;

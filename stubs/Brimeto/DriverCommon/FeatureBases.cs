@@ -1,6 +1,6 @@
 // Stand-in for the Brimeto SDK core (the Ssi*Base classes of Brimeto.Ssi.DriverCommon.Interfaces for the common
 // features: tilt, pressure, temperature, ppm correction, power, sensor properties, status light, calibration,
-// display), which can't be had: written from the callers in parts 003-011 and 001, with only the members they use.
+// display), which can't be had: written from the callers in the Brimeto.Ssi.Driver* projects and ObveDex.Mobile, with only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Linq;

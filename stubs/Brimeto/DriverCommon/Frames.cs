@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.DriverCommon.Interfaces.Utilities.Frame), which can't be had:
-// written from the callers in part 008, with only the members they use.
+// written from the callers in Brimeto.Ssi.DriverCommon.Interfaces.Vision, with only the members they use.
 using Brimeto.Ssi.Interfaces.Utilities.Frame;
 using Brimeto.Ssi.Interfaces.Utilities.Types;
 

@@ -1,6 +1,6 @@
 // Stand-in for the Brimeto SDK core (the Ssi*Base classes and the data classes of
 // Brimeto.Ssi.DriverCommon.Interfaces.Gnss and .Subscriptions, which GNSS drivers build their features on), which
-// can't be had: written from the callers in part 004, with only the members they use.
+// can't be had: written from the callers in Brimeto.Ssi.Driver.MockGnss.Android, with only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Linq;

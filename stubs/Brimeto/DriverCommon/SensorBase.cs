@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.DriverCommon sensor and driver bases), which can't be had:
-// written from the callers in parts 003-011, with only the members they use.
+// written from the callers in the Brimeto.Ssi.Driver* projects, with only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Linq;

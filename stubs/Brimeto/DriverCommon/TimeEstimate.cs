@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.DriverCommon.TimeEstimate), which can't be had: written from
-// the callers in parts 006 and 009, with only the members they use.
+// the callers in Brimeto.Ssi.DriverCommon.Interfaces.Scanner and Brimeto.Ssi.DriverProxy.Scanner, with only the members they use.
 using System;
 using Brimeto.Ssi.Interfaces.Utilities.Time;
 

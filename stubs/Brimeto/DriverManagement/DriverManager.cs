@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK's driver management (Brimeto.Ssi.DriverManagement), which can't be had: written from
-// its callers in 001 (SensorManagerTS, SensorManagerGNSS, SensorManagerCommon), with only the members they use. The
+// its callers in ObveDex.Mobile (SensorManagerTS, SensorManagerGNSS, SensorManagerCommon), with only the members they use. The
 // SDK's driver licensing can't be had either, so this manager refuses every driver: no file, key, setting or date
 // makes it accept one.
 using System;

@@ -1,5 +1,5 @@
-// Stand-in for the Brimeto SDK's total-station feature interfaces that part 013 names and lacks; compiled into
-// part 013's assembly (Brimeto.Ssi.Interfaces.TotalStation). Written from their callers and from the part-007
+// Stand-in for the Brimeto SDK's total-station feature interfaces that Brimeto.Ssi.Interfaces.TotalStation names and lacks; compiled into
+// its assembly. Written from their callers and from the Brimeto.Ssi.DriverCommon.Interfaces.TotalStation
 // base classes that implement them.
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
-// Stand-in for the Brimeto SDK's total-station observation and measurement interfaces that part 013 names and
-// lacks; compiled into part 013's assembly (Brimeto.Ssi.Interfaces.TotalStation). Written from their callers and
-// from the part-007 classes that implement them.
+// Stand-in for the Brimeto SDK's total-station observation and measurement interfaces that Brimeto.Ssi.Interfaces.TotalStation names and
+// lacks; compiled into its assembly. Written from their callers and
+// from the Brimeto.Ssi.DriverCommon.Interfaces.TotalStation classes that implement them.
 using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;

@@ -1,5 +1,5 @@
-// Stand-in for the Brimeto SDK's vision interfaces that part 014 names and lacks; compiled into part 014's
-// assembly (Brimeto.Ssi.Interfaces.Vision). Written from their callers and from the part-008 classes that
+// Stand-in for the Brimeto SDK's vision interfaces that Brimeto.Ssi.Interfaces.Vision names and lacks; compiled into its
+// assembly. Written from their callers and from the Brimeto.Ssi.DriverCommon.Interfaces.Vision classes that
 // implement them.
 using Brimeto.Contracts.SpatialImaging;
 

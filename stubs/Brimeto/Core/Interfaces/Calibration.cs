@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.Interfaces.Calibration), which can't be had:
-// written from the callers in parts 003-014 and 001, with only the members they use.
+// written from the callers in the Brimeto.Ssi.* projects and ObveDex.Mobile, with only the members they use.
 using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.DriverCommon;

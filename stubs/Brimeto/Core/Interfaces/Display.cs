@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.Interfaces.Display), which can't be had: written from the
-// callers in parts 010 and 001, with only the members they use.
+// callers in Brimeto.Ssi.DriverProxy.TotalStation and ObveDex.Mobile, with only the members they use.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,6 @@
 // Stand-in for the Brimeto SDK core (the common feature interfaces of Brimeto.Ssi.Interfaces and their interface types: tilt, pressure,
 // temperature, ppm correction, power, sensor properties, status light), which can't be had: written from the
-// callers in parts 003-011 and 001, with only the members they use.
+// callers in the Brimeto.Ssi.Driver* projects and ObveDex.Mobile, with only the members they use.
 using System;
 using System.Collections.Generic;
 

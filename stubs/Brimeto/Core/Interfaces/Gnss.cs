@@ -1,6 +1,6 @@
 // Stand-in for the Brimeto SDK core (the GNSS feature interfaces of Brimeto.Ssi.Interfaces.Gnss: positioning,
 // satellites, antenna, electronic bubble, RTX quick start, NMEA output, option codes), which can't be had: written
-// from the callers in part 004 and the app, with only the members they use. The RTK survey is in GnssRtk.cs.
+// from the callers in Brimeto.Ssi.Driver.MockGnss.Android and the app, with only the members they use. The RTK survey is in GnssRtk.cs.
 using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.Interfaces.Gnss.Antenna;

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (the GNSS calibration types and the inertial navigation of a receiver, and the
-// SDK's angle format), which can't be had: written from the callers in 001 (SensorDataGNSS, ConstApiGNSS,
+// SDK's angle format), which can't be had: written from the callers in ObveDex.Mobile (SensorDataGNSS, ConstApiGNSS,
 // GNSSControl), with only the members they use.
 using System;
 using System.Globalization;

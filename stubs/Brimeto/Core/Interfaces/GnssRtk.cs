@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.Interfaces.Gnss.Rtk, the RTK survey of a GNSS receiver and the
-// settings of its links and correction sources), which can't be had: written from the callers in part 004, with
+// settings of its links and correction sources), which can't be had: written from the callers in Brimeto.Ssi.Driver.MockGnss.Android, with
 // only the members they use.
 using System;
 using System.Collections.Generic;

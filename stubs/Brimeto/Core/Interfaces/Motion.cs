@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.Interfaces.Servo and .Joystick), which can't be had: written
-// from the callers in parts 003-011 and 001, with only the members they use.
+// from the callers in the Brimeto.Ssi.Driver* projects and ObveDex.Mobile, with only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Linq;

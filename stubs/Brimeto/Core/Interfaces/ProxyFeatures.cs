@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (the service-info, correction-values and communication-quality features of
-// Brimeto.Ssi.Interfaces and their interface types), which can't be had: written from the callers in part 010,
+// Brimeto.Ssi.Interfaces and their interface types), which can't be had: written from the callers in Brimeto.Ssi.DriverProxy.TotalStation,
 // with only the members they use.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.Interfaces.ServiceInfo), which can't be had: written from
-// the callers in parts 003-014 and 001, with only the members they use.
+// the callers in the Brimeto.Ssi.* projects and ObveDex.Mobile, with only the members they use.
 namespace Brimeto.Ssi.Interfaces.ServiceInfo
 {
     /// <summary>A kind of service information an instrument gives (runtimes, service dates...).</summary>

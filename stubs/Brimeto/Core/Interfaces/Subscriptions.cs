@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.Interfaces.Subscriptions and .Gnss.Subscriptions), which can't be
-// had: written from the callers in part 004, with only the members they use.
+// had: written from the callers in Brimeto.Ssi.Driver.MockGnss.Android, with only the members they use.
 using System;
 using System.Collections.Generic;
 

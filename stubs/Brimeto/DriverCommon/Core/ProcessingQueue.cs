@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK core (Brimeto.Ssi.DriverCommon.Core), which can't be had: written from the callers
-// in parts 009-011, with only the members they use.
+// in the Brimeto.Ssi.DriverProxy.* projects, with only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Android.Bridge), which can't be had: written from
-// its callers in part 010, with only the members they use.
+// its callers in Brimeto.Ssi.DriverProxy.TotalStation, with only the members they use.
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Brimeto.Ssi.DriverCommon;

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Bridge.Connection), which can't be had: written
-// from its callers in part 011, with only the members they use.
+// from its callers in Brimeto.Ssi.DriverProxy.Vision, with only the members they use.
 using System;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Bridge), which can't be had: written from its
-// callers in parts 009-011, with only the members they use.
+// callers in the Brimeto.Ssi.DriverProxy.* projects, with only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Linq;

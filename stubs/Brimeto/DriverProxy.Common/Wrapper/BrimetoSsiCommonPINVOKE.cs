@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Wrapper), which can't be had: the P/Invoke side of
-// the common native library Brimeto.Ssi.CSWrapped.Common, written from its callers in parts 009-011. Its entry
+// the common native library Brimeto.Ssi.CSWrapped.Common, written from its callers in the Brimeto.Ssi.DriverProxy.* projects. Its entry
 // points are in BrimetoSsiCommonPINVOKE.Entries.cs; each call fails as it would on a machine without that library.
 using System;
 using System.Collections.Generic;

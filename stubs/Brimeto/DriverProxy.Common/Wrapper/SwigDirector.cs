@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Wrapper), which can't be had: the check the SWIG
-// director classes of parts 009-011 make before they route a native callback to a C# override.
+// director classes of the Brimeto.Ssi.DriverProxy.* projects make before they route a native callback to a C# override.
 using System;
 using System.Reflection;
 

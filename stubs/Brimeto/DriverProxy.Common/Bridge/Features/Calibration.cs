@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration), which can't be had:
-// the calibration feature over the native calibration proxies, written from its callers in part 010, with only the
+// the calibration feature over the native calibration proxies, written from its callers in Brimeto.Ssi.DriverProxy.TotalStation, with only the
 // members they use.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.Ssi.DriverProxy.Common.Bridge.Features), which can't be had: written from
-// its callers in part 011, with only the members they use.
+// its callers in Brimeto.Ssi.DriverProxy.Vision, with only the members they use.
 using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.Interfaces;

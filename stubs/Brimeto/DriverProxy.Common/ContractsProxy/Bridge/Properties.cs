@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.ContractsProxy.Bridge), which can't be had: the SDK's camera and image
-// properties over the native contracts proxies, written from their callers in part 011, with only the members they
+// properties over the native contracts proxies, written from their callers in Brimeto.Ssi.DriverProxy.Vision, with only the members they
 // use. Each reads its values from the native property when made and again on UpdateFromProxy.
 using Brimeto.Contracts.SpatialImaging;
 using Brimeto.ContractsProxy.Wrapper;

@@ -1,5 +1,5 @@
 // Stand-in for the Brimeto SDK (Brimeto.ContractsProxy.Wrapper), which can't be had: a SWIG-style proxy over the native
-// library Brimeto.Contracts.CSWrapped, written from its callers in part 011; each call fails as it would on a machine without that library.
+// library Brimeto.Contracts.CSWrapped, written from its callers in Brimeto.Ssi.DriverProxy.Vision; each call fails as it would on a machine without that library.
 using System;
 
 namespace Brimeto.ContractsProxy.Wrapper {
