@@ -86,7 +86,7 @@ namespace MelteRex.Droid
                 {
                     // Only a non-negative Index is applied, so a negative Index leaves the list at
                     // its default scroll position.
-                    this.ListView.SetSelection((int)view.Index);
+                    this.ListView.SetSelection(view.Index);
                 }
             }
             catch (Exception ex)

@@ -881,7 +881,7 @@ namespace MelteRex.Droid
                 // The transaction tag is the full type name of the new fragment. The back stack
                 // entry is named after this fragment's type, so BackToFragment pops by the name of
                 // the screen being returned to.
-                ft.Replace(Resource.Id.Module_Content_Fragment, (Android.Support.V4.App.Fragment)fragment, fragmentType.ToString());
+                ft.Replace(Resource.Id.Module_Content_Fragment, fragment, fragmentType.ToString());
 
                 if (addToBackStack == true)
                 {

@@ -35,7 +35,7 @@ namespace MelteRex.Droid
             {
                 if (Activity != null)
                 {
-                    ((Activity)Activity).RunOnUiThread(() =>
+                    Activity.RunOnUiThread(() =>
                     {
                         SetViewEnabled(Resource.Id.btMainMSR, value);
                     });
@@ -52,7 +52,7 @@ namespace MelteRex.Droid
             {
                 if (Activity != null)
                 {
-                    ((Activity)Activity).RunOnUiThread(() =>
+                    Activity.RunOnUiThread(() =>
                     {
                         SetButtonCaption(Resource.Id.btMainMSR, value);
                     });
@@ -122,7 +122,7 @@ namespace MelteRex.Droid
             OptionMenuDatas = GetOptionMenuDatas(this.Instance.OptionMenuDatas);
             if (Activity != null)
             {
-                ((Activity)Activity).InvalidateOptionsMenu();
+                Activity.InvalidateOptionsMenu();
             }
         }
         //-------------------------------------------------------
@@ -140,7 +140,7 @@ namespace MelteRex.Droid
                     haveNumber = true;
                 }
                 bool isShowStack = pointName.IsShowStackList;
-                CustomInputDialog input = new CustomInputDialog((Activity)Activity, pointName.StackList, haveNumber, isShowStack);
+                CustomInputDialog input = new CustomInputDialog(Activity, pointName.StackList, haveNumber, isShowStack);
                 if (input != null)
                 {
                     input.Title = pointName.TextMain;

@@ -353,7 +353,7 @@ namespace MelteRex.Droid
                         List<BaseMeasurePage> measurePageList = ConvertListType<BaseMeasurePage>(input.MeasurePageList);
                         viewViewPager.Adapter = new MeasurePagerAdapter(Activity, measurePageList);
                         ViewPager = viewViewPager;
-                        ViewPager.SetOnPageChangeListener((ViewPager.IOnPageChangeListener)this);
+                        ViewPager.SetOnPageChangeListener(this);
                         // The pager opens on the bubble page when the view has one. -1 means there
                         // is no such page, and the default page is kept.
                         int index = input.GetPageIndexFromPageType(MeasureDataTool.MeasurePageIndexType.GNSSBubblePage);
@@ -700,7 +700,7 @@ namespace MelteRex.Droid
             prmIO.Read();
             // The elevation mask angle comes from the stored vertical limit. L2C is always on, and
             // the other signal and constellation flags come from the settings.
-            mask.MinimumAngle = (Angle)(double)prmIO.LimitVerticalMask;
+            mask.MinimumAngle = (Angle)prmIO.LimitVerticalMask;
             mask.L2C = true;
             mask.L5 = prmIO.SatelliteGPSL5;
             mask.Glonass = prmIO.SatelliteGLONASS;

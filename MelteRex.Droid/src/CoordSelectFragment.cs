@@ -213,7 +213,7 @@ namespace MelteRex.Droid
 				var instance = Instance as CoordSelectSortTypeView;
 				ViewObjectBackup = CustomFragmentAdapter.GetItem(ListView, sender);
 				CustomPopupMenu popupMenu = new CustomPopupMenu(Activity, sender);
-				popupMenu.Show(SetPopupMenuClick(((BaseView)instance).PopupMenu));
+				popupMenu.Show(SetPopupMenuClick(instance.PopupMenu));
 			}
 			catch (Exception ex)
 			{

@@ -89,7 +89,7 @@ namespace MelteRex.Droid
                 //ブルートゥース接続が切れた時にユーティリティから抜けるために現場ユーティリティ内ハード制御かどうかを判断するため
                 if (base.Activity != null)
                 {
-                    (((Activity)base.Activity).Application as BaseApplication).IsShowHardWare = false;
+                    (base.Activity.Application as BaseApplication).IsShowHardWare = false;
                 }
 
                 // Events are detached before base.OnPause so no instrument callback reaches the

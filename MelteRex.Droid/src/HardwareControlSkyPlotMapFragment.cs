@@ -116,7 +116,7 @@ namespace MelteRex.Droid
                     // replace any shown before.
                     if (this.Activity != null)
                     {
-                        ((Android.App.Activity)this.Activity).InvalidateOptionsMenu();
+                        this.Activity.InvalidateOptionsMenu();
                     }
                 }
 			}

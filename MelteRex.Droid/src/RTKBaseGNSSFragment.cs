@@ -384,7 +384,7 @@ namespace MelteRex.Droid
             GNSSSatelliteMask mask = new GNSSSatelliteMask();
             MeasureSettingGNSSPrmIO gnssPrm = new MeasureSettingGNSSPrmIO();
             gnssPrm.Read();
-            mask.MinimumAngle = (Angle)(double)gnssPrm.LimitVerticalMask;
+            mask.MinimumAngle = (Angle)gnssPrm.LimitVerticalMask;
             // L2C is always enabled; the other signals and constellations follow the stored
             // settings.
             mask.L2C = true;

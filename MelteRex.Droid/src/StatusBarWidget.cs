@@ -154,13 +154,13 @@ namespace MelteRex.Droid
                         if (TSControl.IsDataRecorderMode)
                         {
                             if (m_TSControl.ConnectionState == TSControl.TConnectionState.Connected)
-                                tsControl_BTConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected) as ConnectionEventArgs);
+                                tsControl_BTConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected));
                             else
-                                tsControl_BTConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Disconnected) as ConnectionEventArgs);
+                                tsControl_BTConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Disconnected));
                         }
                         else
                         {
-                            tsControl_ConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected) as ConnectionEventArgs);
+                            tsControl_ConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected));
                         }
                     }
                     else
@@ -170,7 +170,7 @@ namespace MelteRex.Droid
                 {
                     // The event type is not used. The GNSS handler reads
                     // GNSSControl.ConnectionState itself.
-                    GNSSControl_ConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected) as ConnectionEventArgs);
+                    GNSSControl_ConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected));
                 }
             }
         }
@@ -386,13 +386,13 @@ namespace MelteRex.Droid
                         if (TSControl.IsDataRecorderMode)
                         {
                             if (m_TSControl.ConnectionState == TSControl.TConnectionState.Connected)
-                                tsControl_BTConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected) as ConnectionEventArgs);
+                                tsControl_BTConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected));
                             else
-                                tsControl_BTConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Disconnected) as ConnectionEventArgs);
+                                tsControl_BTConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Disconnected));
                         }
                         else
                         {
-                            tsControl_ConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected) as ConnectionEventArgs);
+                            tsControl_ConnectionChanged(this, new ConnectionEventArgs(ConnectionEventType.Connected));
                         }
                     }
                 }

@@ -67,7 +67,7 @@ namespace MelteRex.Droid
 					{
 						// Reference points picked from the coordinates pass true as the first measure flag;
 						// every other choice passes false. The second flag is always false here.
-						switch (((BaseReferncePositionData)GlobalData.StakeoutOffsetLogic).SelectWayCoord)
+						switch (GlobalData.StakeoutOffsetLogic.SelectWayCoord)
 						{
 							case BaseReferncePositionData.DefSelectWayCoord.SelectFromDB:
 								await StartFragmentMeaasureEx(typeof(SurveyOffsetMeasureTSFragment), typeof(SurveyOffsetMeasureGNSSFragment), true, false);

@@ -43,7 +43,7 @@ namespace MelteRex.Droid
                     {
                         // The grid/other choice made on this screen is read back from the shared
                         // logic object and passed on to the measure start as its flag.
-                        bool flag = ((ObveDex.Mobile.App.BaseReferncePositionData)(GlobalData.StakeoutOffsetLogic)).SelectWayCoord == ObveDex.Mobile.App.BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
+                        bool flag = GlobalData.StakeoutOffsetLogic.SelectWayCoord == ObveDex.Mobile.App.BaseReferncePositionData.DefSelectWayCoord.SelectFromDB;
 
                         await this.StartFragmentMeaasureEx(typeof(SurveyOffsetMeasureTSFragment),
                                                  typeof(SurveyOffsetMeasureGNSSFragment), flag, false);

@@ -152,7 +152,7 @@ namespace MelteRex.Droid
         {
             try
             {
-                ((Android.App.Activity)base.Activity).RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
+                base.Activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
 
                 this.BackKeyMode = BaseDependOnOSFragment.BackKeyType.None;
 
@@ -182,7 +182,7 @@ namespace MelteRex.Droid
 
                 if (base.Activity != null)
                 {
-                    ((Android.App.Activity)base.Activity).InvalidateOptionsMenu();
+                    base.Activity.InvalidateOptionsMenu();
                 }
                 return m_View;
             }
@@ -254,7 +254,7 @@ namespace MelteRex.Droid
                 {
                     //オフセット値をもとめる
                     Rect rect = new Rect();
-                    ((Android.App.Activity)Activity).Window.DecorView.GetWindowVisibleDisplayFrame(rect);
+                    Activity.Window.DecorView.GetWindowVisibleDisplayFrame(rect);
                     m_YOffset = rect.Top + 115;
 
                     //座標を算出する
@@ -314,7 +314,7 @@ namespace MelteRex.Droid
             {
                 if (Activity != null)
                 {
-                    ((Android.App.Activity)Activity).RunOnUiThread(() =>
+                    Activity.RunOnUiThread(() =>
                     {
                         m_TextX.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
                         m_TextY.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
@@ -325,7 +325,7 @@ namespace MelteRex.Droid
             {
                 if (Activity != null) 
                 {
-                    ((Android.App.Activity)Activity).RunOnUiThread(() =>
+                    Activity.RunOnUiThread(() =>
                     {
                         m_TextX.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
                         m_TextY.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
@@ -492,7 +492,7 @@ namespace MelteRex.Droid
                 m_ButtonOK = null;
             }
 
-            ((Android.App.Activity)base.Activity).RequestedOrientation = Android.Content.PM.ScreenOrientation.Unspecified;
+            base.Activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Unspecified;
 
             base.OnDestroy();		// 親クラスにイベントを発生させる
         }
@@ -581,7 +581,7 @@ namespace MelteRex.Droid
             // 36.5 → 36, and -0.0002° → -0.72 → -1.22 → -1.
             double rtn = input.ToDegree();
             // 秒に変換
-            rtn *= (double)3600;
+            rtn *= 3600;
             if (rtn >= 0.0)
             {
                 rtn += 0.5;
@@ -695,7 +695,7 @@ namespace MelteRex.Droid
         /// <param name="max">Max.</param>
         private Point MoveXY(int tiltX, int tiltY, int radius, int max)
         {
-            double scale = (double)radius / (double)max;
+            double scale = (double)radius / max;
 
             int tiltXT = Max(tiltX, max);
             int tiltYT = Max(tiltY, max);
@@ -719,7 +719,7 @@ namespace MelteRex.Droid
 
             //Ｙは上下に水泡移動
             int rtnY = (int)(scale * tiltYT) * -1;
-            rtnY = (int)(rtnY + m_PointXY.Top) - (int)m_YOffset;
+            rtnY = (rtnY + m_PointXY.Top) - m_YOffset;
 
 
 

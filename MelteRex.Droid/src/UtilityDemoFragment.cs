@@ -50,7 +50,7 @@ namespace MelteRex.Droid
 		{
 			this.VisibleButtonOK = false;
 
-			Progress = new CustomProgressDialog((Android.App.Activity)Activity, "", cancelEvent);
+			Progress = new CustomProgressDialog(Activity, "", cancelEvent);
 			Progress.Message = ObveDex.Mobile.App.AppResources.CommonMessage_ProgressDoing;
 			// Show receives DoDemo as its work; the demo's own completion dismisses the dialog and
 			// finishes the module.

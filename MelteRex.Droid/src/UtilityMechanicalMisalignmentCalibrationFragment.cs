@@ -149,7 +149,7 @@ namespace MelteRex.Droid
 
 				(Activity as AppCompatActivity).SupportActionBar.Title = AppResources.UtilityMechanicalMisalignmentCalibration_Title;
 
-				List<SelectItemData> data = GetOptionMenuDatas((IEnumerable<SelectItemData>)Option);
+				List<SelectItemData> data = GetOptionMenuDatas(Option);
 				// The menu is rebuilt whenever the view is created so the title and items match
 				// this screen.
 				OptionMenuDatas = data;

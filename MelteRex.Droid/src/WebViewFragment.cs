@@ -48,7 +48,7 @@ namespace MelteRex.Droid
                 this.OptionMenuDatas = null;
                 // Rebuilds the action bar menu so items from the previous screen do not stay
                 // visible on the help page.
-                if (this.Activity != null) ((Android.App.Activity)this.Activity).InvalidateOptionsMenu();
+                if (this.Activity != null) this.Activity.InvalidateOptionsMenu();
 
                 return m_View;
             }
