@@ -63,7 +63,6 @@ namespace MelteRex.Droid
                 FilterResults result = new FilterResults();
                 if (constraint != null)
                 {
-                    string s = constraint.ToString();
                     // No item is removed: the result always holds the full adapter and its count,
                     // and a null constraint gives an empty result.
                     result.Values = Adapter;

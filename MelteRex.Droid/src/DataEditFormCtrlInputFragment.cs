@@ -67,7 +67,7 @@ namespace MelteRex.Droid
                 logic.FormCtrlData.WorkerType = view.ViewWorkerType.Item;
                 logic.FormCtrlData.XSectionType = view.XSectionType;
                 logic.FormCtrlData = view.SetupData(logic.FormCtrlData);
-                FormCtrlSetup.AsyncData result = new FormCtrlSetup.AsyncData(logic.FormCtrlData);
+                FormCtrlSetup.AsyncData result;
                 // With no control item selected there is no point list to check, so the check
                 // fails.
                 if (view.ViewCtlItems.Item == null)

@@ -22,7 +22,6 @@ namespace MelteRex.Droid
 		/// </summary>
 		protected override BaseView OnCreateInstance(DataCenter dataCenter)
 		{
-			var logic = GlobalData.DataEditLogic;
 			return GlobalData.DataEditLogic.GetDataEditFormCtrlUserXSectionView();
 		}
 

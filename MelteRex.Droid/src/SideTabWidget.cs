@@ -23,9 +23,7 @@ namespace MelteRex.Droid
         public SideTabContentView(Android.Content.Context context, string title, int icon)
             : base(context)
         {
-            View view1 = null;
-
-            view1 = inflater.Inflate(global::MelteRex.Droid.Resource.Layout.control_side_tab, null);
+            View view1 = inflater.Inflate(global::MelteRex.Droid.Resource.Layout.control_side_tab, null);
             TextView tvTitle = (TextView)view1.FindViewById(global::MelteRex.Droid.Resource.Id.sidePagerLabel);
             ImageView imageView = (ImageView)view1.FindViewById(global::MelteRex.Droid.Resource.Id.sidePagerIcon);
             tvTitle.Text = title;

@@ -53,8 +53,6 @@ namespace MelteRex.Droid
                 // The view's setup result replaces FormCtrlData before the check, so the check
                 // sees the current screen values.
                 data.FormCtrlData = view.SetupData(data.FormCtrlData);
-                // Built from FormCtrlData but not used afterwards.
-                var asyncData = new ObveDex.Mobile.App.FormCtrlSetup.AsyncData(data.FormCtrlData);
                 var result = await view.CheckInputData(data.FormCtrlData, view.ViewCtlItems.Item);
                 if (result.Result)
                 {
