@@ -26,7 +26,7 @@ namespace MelteRex.Droid
                     // The reference shot is kept as TSRawData1; the second screen reads it through
                     // the offset logic.
                     GlobalData.BasicMeasureOffsetLogic.TSRawData1.Copy(view.TSRawData);
-                    //E70-1898 #2137 角度オフセットの補正直交XYは一定にしてください
+                    //角度オフセットの補正直交XYは一定にしてください
                     GlobalData.SelectData.TSRawData.SetSlopeDistance(Distance.DataEmpty);
                     StartFragment(typeof(BasicMeasureAngleOffsetMeasureFragment));
                 }
@@ -56,7 +56,7 @@ namespace MelteRex.Droid
                     // OK is enabled and Measure disabled, so the second screen takes angles only
                     // and the distance of the reference shot is used.
                     EnabledButtonOK = true;
-                    //E70-1898 #2137 角度オフセットの補正直交XYは一定にしてください
+                    //角度オフセットの補正直交XYは一定にしてください
                     EnabledButtonMsr = false;
 
                     view.SetMeasuredData(GlobalData.BasicMeasureOffsetLogic);

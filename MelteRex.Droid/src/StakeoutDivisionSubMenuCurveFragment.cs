@@ -48,7 +48,7 @@ namespace MelteRex.Droid
                     {
                         case StakeoutDivisionSubMenuLineView.MenuItem.InitialPoint:
                             {
-                                //#12903 現在の自局を使用するトグルが無条件でオンになっていた
+                                //現在の自局を使用するトグルが無条件でオンになっていた
                                 //共通化の制約、やむを得ないので画面に表示する前にクリアする
                                 logic.Clear();
                                 // This is set after Clear so that Clear cannot reset the choice.
