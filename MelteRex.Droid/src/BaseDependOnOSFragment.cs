@@ -1880,11 +1880,11 @@ namespace MelteRex.Droid
                 m_DirectionControl.Visibility = ViewStates.Visible;
             }
 
-            using (var nW = BitmapFactory.DecodeResource(this.Resources, Resource.Drawable.StationMap_DirectionArrow))
+            using (var arrowBitmap = BitmapFactory.DecodeResource(this.Resources, Resource.Drawable.StationMap_DirectionArrow))
             {
                 Matrix matrix = new Matrix();
-                int nWidth = nW.Width / 2;
-                int nHeight = nW.Height / 2;
+                int nWidth = arrowBitmap.Width / 2;
+                int nHeight = arrowBitmap.Height / 2;
 
                 switch (input)
                 {

@@ -1018,10 +1018,10 @@ namespace MelteRex.Droid
 
                 if (0 <= index)
                 {
-                    var test = listView.GetItemAtPosition(index);
-                    if (test != null)
+                    var item = listView.GetItemAtPosition(index);
+                    if (item != null)
                     {
-                        return ObjectTypeHelper.Cast<BaseViewObject>(test);
+                        return ObjectTypeHelper.Cast<BaseViewObject>(item);
                     }
                 }
             }
@@ -1034,10 +1034,10 @@ namespace MelteRex.Droid
 
             if (listView != null)
             {
-                var test = listView.GetItemAtPosition(e.Position);
-                if (test != null)
+                var item = listView.GetItemAtPosition(e.Position);
+                if (item != null)
                 {
-                    return ObjectTypeHelper.Cast<BaseViewObject>(test);
+                    return ObjectTypeHelper.Cast<BaseViewObject>(item);
                 }
             }
             return null;

@@ -98,7 +98,7 @@ namespace MelteRex.Droid
             // A page created while blinking is active starts blinking at once, so swiping does not
             // stop the effect.
             if (m_NowBlink)
-                Bink();
+                Blink();
 
             container.AddView(view);
 
@@ -226,7 +226,7 @@ namespace MelteRex.Droid
             {
                 this.Activity.RunOnUiThread(() => 
                 {
-                    Bink();
+                    Blink();
                 });
             }
             // The flag is set right away, while the animation starts later on the UI thread.
@@ -247,9 +247,9 @@ namespace MelteRex.Droid
             m_NowBlink = false;
         }
         /// <summary>
-        /// 点滅BINK処理
+        /// 点滅BLINK処理
         /// </summary>
-        private void Bink()
+        private void Blink()
         {
             if (this.BlinkList != null)
             {

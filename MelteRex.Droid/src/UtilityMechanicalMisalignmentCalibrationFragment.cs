@@ -28,7 +28,7 @@ namespace MelteRex.Droid
 
 		private ImageView m_ImageBubble;
 		private ImageView m_ImageBubbleXY;
-		private ImageView m_Image01;
+		private ImageView m_ImageSight;
 		private ImageView m_ImageLine;
 		private TextView m_TextX;
 		private TextView m_TextY;
@@ -172,11 +172,11 @@ namespace MelteRex.Droid
 
 				m_ImageBubble = m_View.FindViewById<ImageView>(Resource.Id.ImageViewBubble);
 				m_ImageBubbleXY = m_View.FindViewById<ImageView>(Resource.Id.ImageViewBubbleXY);
-				m_Image01 = m_View.FindViewById<ImageView>(Resource.Id.ImageViewMechanicalMisalignmentCalibration);
+				m_ImageSight = m_View.FindViewById<ImageView>(Resource.Id.ImageViewMechanicalMisalignmentCalibration);
 
 				ImageRotate((float)_baseRotate);
 
-				m_Image01.Visibility = ViewStates.Invisible;
+				m_ImageSight.Visibility = ViewStates.Invisible;
 				m_ImageLine = m_View.FindViewById<ImageView>(Resource.Id.ImageViewMechanicalMisalignmentArrow);
 				m_ImageLine.Visibility = ViewStates.Invisible;
 
@@ -488,10 +488,10 @@ namespace MelteRex.Droid
 				m_ImageBubbleXY.Dispose();
 				m_ImageBubbleXY = null;
 			}
-			if (m_Image01 != null)
+			if (m_ImageSight != null)
 			{
-				m_Image01.Dispose();
-				m_Image01 = null;
+				m_ImageSight.Dispose();
+				m_ImageSight = null;
 			}
 			if (m_ImageLine != null)
 			{
@@ -671,7 +671,7 @@ namespace MelteRex.Droid
 
 			ImageRotate((float)_baseRotate);
 
-			m_Image01.Visibility = ViewStates.Invisible;
+			m_ImageSight.Visibility = ViewStates.Invisible;
 			m_ImageLine.Visibility = ViewStates.Invisible;
 			m_IsRotate = false;
 			m_baseYaw = Double.NaN;
@@ -704,7 +704,7 @@ namespace MelteRex.Droid
 				m_ImageBubble.Visibility = m_ImageBubble.Visibility == ViewStates.Visible ? ViewStates.Invisible : ViewStates.Visible;
 				m_ImageBubbleXY.Visibility = m_ImageBubbleXY.Visibility == ViewStates.Visible ? ViewStates.Invisible : ViewStates.Visible;
 
-				m_Image01.Visibility = m_Image01.Visibility == ViewStates.Visible ? ViewStates.Invisible : ViewStates.Visible;
+				m_ImageSight.Visibility = m_ImageSight.Visibility == ViewStates.Visible ? ViewStates.Invisible : ViewStates.Visible;
 				m_ImageLine.Visibility = m_ImageLine.Visibility == ViewStates.Visible ? ViewStates.Invisible : ViewStates.Visible;
 			}
 			catch (Exception ex)
@@ -733,7 +733,7 @@ namespace MelteRex.Droid
 
 		private void ImageRotate(float val)
 		{
-			if (m_Image01 != null)
+			if (m_ImageSight != null)
 			{
 				Matrix matrix;
 
@@ -752,7 +752,7 @@ namespace MelteRex.Droid
 
 				matrix = new Matrix();
 				matrix.PostRotate(val, m_Width, m_Height);
-				m_Image01.ImageMatrix = matrix;
+				m_ImageSight.ImageMatrix = matrix;
 			}
 		}
 
@@ -776,7 +776,7 @@ namespace MelteRex.Droid
 					m_ImageBubble.Visibility = ViewStates.Invisible;
 					m_ImageBubbleXY.Visibility = ViewStates.Invisible;
 
-					m_Image01.Visibility = ViewStates.Visible;
+					m_ImageSight.Visibility = ViewStates.Visible;
 					m_ImageLine.Visibility = ViewStates.Visible;
 
 					m_IsRotate = true;

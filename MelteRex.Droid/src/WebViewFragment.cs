@@ -15,7 +15,7 @@ namespace MelteRex.Droid
         /// Holds the action bar title from before the help page took it over, so OnDestroy can put
         /// it back.
         /// </summary>
-        private string m_orititle = string.Empty;
+        private string m_OriginalTitle = string.Empty;
 
         private View m_View;
         private WebView m_Webview;
@@ -69,7 +69,7 @@ namespace MelteRex.Droid
 
             // The title is saved before it is replaced, and OnDestroy restores it, so the two must
             // stay paired.
-            m_orititle = ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title;
+            m_OriginalTitle = ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title;
             ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title = "ヘルプ";
 
             if (OutputFile != null)
@@ -92,7 +92,7 @@ namespace MelteRex.Droid
                 m_Webview = null;
             }
 
-            ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title = m_orititle;
+            ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title = m_OriginalTitle;
 
 
             base.OnDestroy();
