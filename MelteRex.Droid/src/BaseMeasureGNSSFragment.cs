@@ -852,9 +852,9 @@ namespace MelteRex.Droid
                 {
                     // 戻ってきたデータの取得
                     ParcelableData resultExtra = GetResultExtraEx(data);
-                    // ID 128 marks a return from ManualMeasureGNSSFragment, which OnButtonMsrClick
+                    // ManualMeasureID marks a return from ManualMeasureGNSSFragment, which OnButtonMsrClick
                     // starts with the same ID. Only that return loads the manually measured data.
-                    if (resultExtra != null && resultExtra.ID == 128)
+                    if (resultExtra != null && resultExtra.ID == ManualMeasureID)
                     {
                         OnManualMeasureCompleted(GlobalData.SelectData.GNSSRawData);
                         input.ButtonOK.Enabled = input.MeasureOK || input.InitialButtonOKEnabled;
@@ -989,7 +989,7 @@ namespace MelteRex.Droid
                         ParcelableData parcelableData = new ParcelableData();
                         // This ID is matched in OnActivityResult, so the two values must stay the
                         // same.
-                        parcelableData.ID = 128;
+                        parcelableData.ID = ManualMeasureID;
 
                         StartFragment(typeof(ManualMeasureGNSSFragment), parcelableData);
                     }

@@ -408,7 +408,7 @@ namespace MelteRex.Droid
                     ParcelableData requestData = GetResultExtraEx(data);
 
                     // マニュアル測量からの場合
-                    if (requestData != null && requestData.ID == 128)
+                    if (requestData != null && requestData.ID == ManualMeasureID)
                     {
                         // 測量終了時の処理
                         OnManualMeasureCompleted(GlobalData.SelectData.TSRawData);
@@ -419,7 +419,7 @@ namespace MelteRex.Droid
                         EnabledButtonOK = instanceTS.MeasureOK || instanceTS.InitialButtonOKEnabled;
                     }
                     // 測定設定からの場合
-                    else if (requestData != null && requestData.ID == 129)
+                    else if (requestData != null && requestData.ID == MeasureSettingID)
                     {
                         // 測量設定変更時の処理
                         instanceTS.OnMsrSettingsChanged(GlobalData.TargetSetData);
@@ -520,7 +520,7 @@ namespace MelteRex.Droid
                     if (!instance.CheckAngleDataWhenDebug())
                     {
                         ParcelableData pData = new ParcelableData();
-                        pData.ID = 128;
+                        pData.ID = ManualMeasureID;
                         StartFragment(typeof(ManualMeasureFragment), pData);
                         return;
                     }
@@ -584,7 +584,7 @@ namespace MelteRex.Droid
                         GlobalData.SelectData.TSRawData.PointName = instance.PointName.Item;
 
                         ParcelableData pData = new ParcelableData();
-                        pData.ID = 128;
+                        pData.ID = ManualMeasureID;
                         StartFragment(typeof(ManualMeasureFragment), pData);
                     }
                 }

@@ -343,7 +343,7 @@ namespace MelteRex.Droid
 				if( extra != null ) {
 					// Result -1 with ID 1024 is the pair sent by the section edit OK handler in
 					// the add case, and it continues into height setup.
-					if( (int)data.Result == -1 && extra.ID == 1024 ) {
+					if( (int)data.Result == (int)Android.App.Result.Ok && extra.ID == 1024 ) {
 						// 高さの初期設定画面に移動.
 						StartFragmentEx(typeof(SurveyXSectionWidthStationHeightFragment));
 					}
