@@ -47,14 +47,14 @@ namespace MelteRex.Droid {
 			try {
 				base.OnResume();
 
-				BaseStakeoutMeasureTSView tmp = Instance as BaseStakeoutMeasureTSView;
-				if(null != tmp) {
-					tmp.SetNaviDirection();
+				BaseStakeoutMeasureTSView view = Instance as BaseStakeoutMeasureTSView;
+				if(null != view) {
+					view.SetNaviDirection();
 					//追尾のページ変更
-					if(TrackingType.Always == tmp.TrackingMode) {
+					if(TrackingType.Always == view.TrackingMode) {
 						// -1 means the view has no tracking page, so the pager is left where it
 						// is.
-						int indexMsrPage = tmp.GetPageIndexFromPageType(MeasureDataTool.MeasurePageIndexType.TSTracking);
+						int indexMsrPage = view.GetPageIndexFromPageType(MeasureDataTool.MeasurePageIndexType.TSTracking);
 						if(-1 != indexMsrPage) {
 							ViewPager.SetCurrentItem(indexMsrPage, false);
 						}
@@ -65,16 +65,16 @@ namespace MelteRex.Droid {
 						if(TSControl.TSProtocolType.STRINET == GlobalData.TSControl.InstInformation.Protocol) {
 							// STRINET drives the turn arrows by command, so no completion event is
 							// awaited here.
-							tmp.SendStakeoutCommand();
+							view.SendStakeoutCommand();
 						}
 						else {
 							//ターン矢印制御（Smartlink）
-							tmp.OnTrunToFinsh += OnTrunToFinsh;
+							view.OnTrunToFinsh += OnTrunToFinsh;
 							// Cleared before the turn starts so tilt-over events raised meanwhile
 							// are deferred, not shown.
 							isTrunFinsh = false;
 							// Runs off the UI thread; completion comes back through OnTrunToFinsh.
-							Task.Run(() => { tmp.StakeoutTrunTo(); });
+							Task.Run(() => { view.StakeoutTrunTo(); });
 						}
 					}
 				}
@@ -86,16 +86,16 @@ namespace MelteRex.Droid {
 		public override void OnPause() {
 			try {
 				base.OnPause();
-				BaseStakeoutMeasureTSView tmp = Instance as BaseStakeoutMeasureTSView;
-				if(null != tmp) {
+				BaseStakeoutMeasureTSView view = Instance as BaseStakeoutMeasureTSView;
+				if(null != view) {
 					// Stop is sent on every pause, whatever the protocol.
-					tmp.SendStopCommand();
+					view.SendStopCommand();
 					//測量器種別で終了設定解除
 					if(null != GlobalData.TSControl &&
 						GlobalData.TSControl.InstInformation.Protocol == TSControl.TSProtocolType.SMARTLINK) {
 						// Must balance the += in OnResume, or each resume would add another
 						// handler.
-						tmp.OnTrunToFinsh -= OnTrunToFinsh;
+						view.OnTrunToFinsh -= OnTrunToFinsh;
 					}
 				}
 			}
@@ -107,7 +107,7 @@ namespace MelteRex.Droid {
 		protected override void OnButtonMsrClick(object sender, EventArgs e) {
 			try {
 				base.OnButtonMsrClick(sender, e);
-				if(!(Instance is BaseStakeoutMeasureTSView tmp)) {
+				if(!(Instance is BaseStakeoutMeasureTSView view)) {
 					return;
 				}
 
@@ -119,7 +119,7 @@ namespace MelteRex.Droid {
 				}
 
 				//Mesepoint/Tracking ページ
-				int indexMsrPage = tmp.GetPageIndexFromPageType(MeasureDataTool.MeasurePageIndexType.TSTracking);
+				int indexMsrPage = view.GetPageIndexFromPageType(MeasureDataTool.MeasurePageIndexType.TSTracking);
 				if(-1 != indexMsrPage) {
 					if(null != Activity) {
 						// Marshalled to the UI thread because the pager must only be changed

@@ -270,12 +270,12 @@ namespace MelteRex.Droid
 				var xsecData = GlobalData.SurveyXSectionEditLogic.XSecData;
 
 				// 観測点測量断面情報を取得する.
-				var mea = xsecManageData.ListPnts.Find(index);
-				if( mea != null ) {
+				var measurePnts = xsecManageData.ListPnts.Find(index);
+				if( measurePnts != null ) {
 					// 観測点測量断面情報を更新する.
-					xsecData.XMeasurePnts = mea;			
-					var manipu = new XSecWidthEditParts(GlobalData.DataCenter);	// ポール編集関連ロジッククラスを取得する.
-					var pnt = manipu.ReadXMeasurePnt(xsecData.XMeasurePnts).Find(0);
+					xsecData.XMeasurePnts = measurePnts;			
+					var editParts = new XSecWidthEditParts(GlobalData.DataCenter);	// ポール編集関連ロジッククラスを取得する.
+					var pnt = editParts.ReadXMeasurePnt(xsecData.XMeasurePnts).Find(0);
 					// With no pole data at index 0 the section has not had its height set, so the
 					// height setup screen opens; otherwise calibration follows.
 					if( pnt == null ) {
@@ -295,11 +295,11 @@ namespace MelteRex.Droid
 					var xsecData = GlobalData.DataEditLogic.XSecEditData;
 
 					// 観測点測量断面情報を取得する.
-					var mea = xsecManageData.ListPnts.Find(index);
+					var measurePnts = xsecManageData.ListPnts.Find(index);
 
-					if( mea != null ) {
+					if( measurePnts != null ) {
 						// 観測点測量断面情報を更新する.
-						xsecData.XMeasurePnts = mea;
+						xsecData.XMeasurePnts = measurePnts;
 
 						// 画面移動.	
 						StartFragmentEx(typeof(DataEditXSecWidthDataManagerTabFragment), data);

@@ -175,12 +175,12 @@ namespace MelteRex.Droid
                     if (!m_IsGetMeasureData)
                     {
                         // Joystick画面　初期表示時の水平角値
-                        var tmp = new TSControl.TMeasureAngleData();
+                        var angleData = new TSControl.TMeasureAngleData();
                         // The stored horizontal angle is converted against the station's
                         // back-sight angle, the same reference the display uses.
-                        tmp.HA = AppResources.ConvertHA(TSControl.MeasureAngleData.HA, station.BackSightAngle);
-                        tmp.VA = TSControl.MeasureAngleData.VA;
-                        InitAngleData = tmp;
+                        angleData.HA = AppResources.ConvertHA(TSControl.MeasureAngleData.HA, station.BackSightAngle);
+                        angleData.VA = TSControl.MeasureAngleData.VA;
+                        InitAngleData = angleData;
 
                         m_IsGetMeasureData = true;
                     }
