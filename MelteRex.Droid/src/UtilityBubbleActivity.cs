@@ -637,7 +637,7 @@ namespace MelteRex.Droid
             // Worked example with max 180: scale is 215/180 ≈ 1.194. A tilt of 90" gives -107 px
             // from the marker origin. The tilt is clamped to ±180, so the shift never exceeds 215
             // px before the bounds clamp.
-            double scale = (double)215 / max;
+            double scale = (double)CenterTiltX / max;
 
             int tiltT = Max(tilt, max);
 
@@ -665,7 +665,7 @@ namespace MelteRex.Droid
         {
             // Same mapping as MoveX with a 220 px half range. The result is shifted by m_YOffset
             // into the Y coordinates passed to Animate.
-            double scale = (double)220 / max;
+            double scale = (double)CenterTiltY / max;
 
             int tiltT = Max(tilt, max);
 
