@@ -386,8 +386,7 @@ namespace MelteRex.Droid
         /// <returns>リスト</returns>
         public List<SelectItemData> OptionMenu()
         {
-            List<SelectItemData> optionMenuList = new List<SelectItemData>();
-            return optionMenuList;
+            return new List<SelectItemData>();
         }
 
         /// <summary>

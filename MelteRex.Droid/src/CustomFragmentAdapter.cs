@@ -1053,9 +1053,7 @@ namespace MelteRex.Droid
             {
                 View view = sender as View;
 
-                int index = listView.GetPositionForView(view);
-
-                return index;
+                return listView.GetPositionForView(view);
             }
             return -1;
         }

@@ -21,9 +21,7 @@ namespace MelteRex.Droid
         protected override BaseView OnCreateInstance(DataCenter dataCenter)
         {
             // This view needs no data center; Create is given GlobalData.DataCenter instead.
-            RoadSelectNewView view = new RoadSelectNewView();
-
-            return view;
+            return new RoadSelectNewView();
         }
 
         #endregion OnCreateView

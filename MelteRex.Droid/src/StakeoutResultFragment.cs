@@ -78,8 +78,7 @@ namespace MelteRex.Droid
         #region Common
         protected override BaseView OnCreateInstance(DataCenter dataCenter)
         {
-            var fragment = new StakeoutResultView(GlobalData.StakeoutLogic);
-            return fragment;
+            return new StakeoutResultView(GlobalData.StakeoutLogic);
         }
 
         /// <summary>
@@ -142,8 +141,7 @@ namespace MelteRex.Droid
     {
         protected override BaseView OnCreateInstance(DataCenter dataCenter)
         {
-            StakeoutSaveCoordView view = new StakeoutSaveCoordView(dataCenter);
-            return view;
+            return new StakeoutSaveCoordView(dataCenter);
         }
         protected override void OnGetParcelableData()
         {

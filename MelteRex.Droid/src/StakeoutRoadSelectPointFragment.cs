@@ -22,8 +22,7 @@ namespace MelteRex.Droid
         {
             // The view is built from GlobalData, not from the dataCenter argument, together with
             // the road point logic created when the road activity starts.
-            var fragment = new StakeoutRoadSelectPointView(GlobalData.DataCenter, GlobalData.StakeoutRoadPointLogic);
-            return fragment;
+            return new StakeoutRoadSelectPointView(GlobalData.DataCenter, GlobalData.StakeoutRoadPointLogic);
         }
 
         /// <summary>
