@@ -12,11 +12,11 @@ namespace MelteRex.Droid
         #region Common
         protected override BaseView OnCreateInstance(DataCenter dataCenter)
         {
-            var fragment = new StakeoutMeasureView(dataCenter, GlobalData.TSControl, GlobalData.TargetSetData, GlobalData.StakeoutLogic);
+            var view = new StakeoutMeasureView(dataCenter, GlobalData.TSControl, GlobalData.TargetSetData, GlobalData.StakeoutLogic);
             // The target coordinate comes from the StakeoutInfo set by the screen that opened
             // measurement. It must be set before this view is created.
-            fragment.SetCoordinate(GlobalData.StakeoutLogic.StakeoutInfo.TargetCoordinate);
-            return fragment;
+            view.SetCoordinate(GlobalData.StakeoutLogic.StakeoutInfo.TargetCoordinate);
+            return view;
         }
         #endregion
  

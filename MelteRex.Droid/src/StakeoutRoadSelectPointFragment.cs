@@ -33,18 +33,18 @@ namespace MelteRex.Droid
             try
             {
                 base.OnResume();
-                var fragment = Instance as StakeoutRoadSelectPointView;
-                if (fragment != null)
+                var view = Instance as StakeoutRoadSelectPointView;
+                if (view != null)
                 {
                     // The logic takes the section the view currently shows before SetupData runs,
                     // so the logic and the view agree on the section.
-                    GlobalData.StakeoutRoadPointLogic.XSection = fragment.XSection;
-                    fragment.SetupData();
+                    GlobalData.StakeoutRoadPointLogic.XSection = view.XSection;
+                    view.SetupData();
 
                     // The stake point is set from the view's section and the stake type from the
                     // logic's section. After the assignment above, both refer to the same section.
-                    fragment.SetStakeoutPoint(fragment.XSection);
-                    fragment.SetStakeoutType(GlobalData.StakeoutRoadPointLogic.XSection);
+                    view.SetStakeoutPoint(view.XSection);
+                    view.SetStakeoutType(GlobalData.StakeoutRoadPointLogic.XSection);
 
                     // The controls are rebuilt after the data changes so the screen shows the
                     // section just loaded.
