@@ -40,7 +40,7 @@ namespace MelteRex.Droid
         private TextView m_TextY;
         private TextView m_TextStep;
         private TextView m_TextInfo;
-        private Switch m_SwitchCorrption;
+        private Switch m_SwitchCorrection;
         private Button m_ButtonOK;
         private Button m_ButtonCancel;
         private ProgressBar m_ProgressBar;
@@ -203,10 +203,10 @@ namespace MelteRex.Droid
                 this.m_TextStep.Dispose();
                 this.m_TextStep = null;
             }
-            if (this.m_SwitchCorrption != null)
+            if (this.m_SwitchCorrection != null)
             {
-                this.m_SwitchCorrption.Dispose();
-                this.m_SwitchCorrption = null;
+                this.m_SwitchCorrection.Dispose();
+                this.m_SwitchCorrection = null;
             }
             if (this.m_ButtonOK != null)
             {

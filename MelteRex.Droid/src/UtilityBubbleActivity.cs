@@ -61,7 +61,7 @@ namespace MelteRex.Droid
         private ImageView m_ImageBubbleY = null;          //Y軸上のマーカー
         private TextView m_TextX = null;                  //X軸傾き角
         private TextView m_TextY = null;                  //Y軸傾き軸
-        private Switch m_SwitchCorrption = null;          //補正ON/OFF
+        private Switch m_SwitchCorrection = null;          //補正ON/OFF
 
         private Button m_ButtonOK = null;                 //OKボタン(Fragment終了)
 
@@ -215,11 +215,11 @@ namespace MelteRex.Droid
             m_ImageBubbleY = m_View.FindViewById<ImageView>(Resource.Id.ImageBubbleY);
             m_TextX = m_View.FindViewById<TextView>(Resource.Id.textBubbleX);
             m_TextY = m_View.FindViewById<TextView>(Resource.Id.textBubbleY);
-            m_SwitchCorrption = m_View.FindViewById<Switch>(Resource.Id.switchTilt);
+            m_SwitchCorrection = m_View.FindViewById<Switch>(Resource.Id.switchTilt);
             // Subscribed before Checked is set below, so the initial state also runs
             // OnCheckedChange.
-            m_SwitchCorrption.CheckedChange -= OnCheckedChange;
-            m_SwitchCorrption.CheckedChange += OnCheckedChange;
+            m_SwitchCorrection.CheckedChange -= OnCheckedChange;
+            m_SwitchCorrection.CheckedChange += OnCheckedChange;
 
             //補正大正の取得
             m_prm = new CorrectionPrmIO();
@@ -230,15 +230,15 @@ namespace MelteRex.Droid
             {
                 m_TextX.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
                 m_TextY.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
-                m_SwitchCorrption.Checked = true;
+                m_SwitchCorrection.Checked = true;
             }
             else
             {
                 m_TextX.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
                 m_TextY.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
-                m_SwitchCorrption.Checked = false;
+                m_SwitchCorrection.Checked = false;
             }
-            m_Option = m_SwitchCorrption.Checked ? String.Empty : "(OFF)";
+            m_Option = m_SwitchCorrection.Checked ? String.Empty : "(OFF)";
 
             //OKボタンの取得
             m_ButtonOK = m_View.FindViewById<Button>(Resource.Id.buttonOk);
@@ -353,7 +353,7 @@ namespace MelteRex.Droid
             // display unchanged.
             if (TSControl.ConnectionState == TSControl.TConnectionState.Connected)
             {
-                m_Option = m_SwitchCorrption.Checked ? String.Empty : "(OFF)";
+                m_Option = m_SwitchCorrection.Checked ? String.Empty : "(OFF)";
 
                 int tiltX = AngleToSec(TSControl.MeasureTiltData.X);
                 int tiltY = AngleToSec(TSControl.MeasureTiltData.Y);
@@ -481,10 +481,10 @@ namespace MelteRex.Droid
                 m_TextY.Dispose();
                 m_TextY = null;
             }
-            if (m_SwitchCorrption != null)
+            if (m_SwitchCorrection != null)
             {
-                m_SwitchCorrption.Dispose();
-                m_SwitchCorrption = null;
+                m_SwitchCorrection.Dispose();
+                m_SwitchCorrection = null;
             }
             if (m_ButtonOK != null)
             {
@@ -517,7 +517,7 @@ namespace MelteRex.Droid
                 TSControl.LaserPlummet = TSControl.LaserPlummetSwitch.OFF;
             }
 
-            if (m_SwitchCorrption.Checked)
+            if (m_SwitchCorrection.Checked)
             {
                 m_prm.CorrectionTilt = CorrectionPrmIO.TypeTiltCorrection.Auto;
             }
@@ -540,7 +540,7 @@ namespace MelteRex.Droid
             // Also pushes the correction mode to the instrument as a side effect. With correction
             // off the check always passes; with it on, it needs a controller and both axes within
             // ±360".
-            if (m_SwitchCorrption.Checked)
+            if (m_SwitchCorrection.Checked)
             {
                 if (TSControl == null)
                 {

@@ -36,7 +36,7 @@ namespace MelteRex.Droid {
         private TextView m_TextX = null;
         private TextView m_TextY = null;
         private TextView m_TextState = null;
-        private Switch m_SwitchCorrption = null;
+        private Switch m_SwitchCorrection = null;
         private Button m_ButtonOK = null;
         private Button m_ButtonSetting = null;
 
@@ -300,9 +300,9 @@ namespace MelteRex.Droid {
                 m_TextState = null;
             }
 
-            if (m_SwitchCorrption != null) {
-                m_SwitchCorrption.Dispose();
-                m_SwitchCorrption = null;
+            if (m_SwitchCorrection != null) {
+                m_SwitchCorrection.Dispose();
+                m_SwitchCorrection = null;
             }
             if (m_ButtonOK != null) {
                 m_ButtonOK.Dispose();

@@ -51,7 +51,7 @@ namespace MelteRex.Droid
         /// <summary>気泡許容値</summary>
         private TextView m_TextBubbleLimit;
         /// <summary>傾斜補正</summary>
-        private Switch m_SwitchCorrption;
+        private Switch m_SwitchCorrection;
         /// <summary>OKボタン</summary>
         private Button m_ButtonOK;
         /// <summary>キャンセルボタン</summary>
@@ -459,10 +459,10 @@ namespace MelteRex.Droid
                 m_TextStep.Dispose();
                 m_TextStep = null;
             }
-            if (m_SwitchCorrption != null)
+            if (m_SwitchCorrection != null)
             {
-                m_SwitchCorrption.Dispose();
-                m_SwitchCorrption = null;
+                m_SwitchCorrection.Dispose();
+                m_SwitchCorrection = null;
             }
             if (m_ButtonOK != null)
             {

@@ -34,7 +34,7 @@ namespace MelteRex.Droid
 		private TextView m_TextY;
 		private TextView m_TextState;
 		private TextView m_TextStep;
-		private Switch m_SwitchCorrption;
+		private Switch m_SwitchCorrection;
 		private TextView m_TextInfo;
 		private TextView m_TextIMU;
 		private TextView m_TextBubbleLimit;
@@ -518,10 +518,10 @@ namespace MelteRex.Droid
 				m_TextStep.Dispose();
 				m_TextStep = null;
 			}
-			if (m_SwitchCorrption != null)
+			if (m_SwitchCorrection != null)
 			{
-				m_SwitchCorrption.Dispose();
-				m_SwitchCorrption = null;
+				m_SwitchCorrection.Dispose();
+				m_SwitchCorrection = null;
 			}
 			if (m_ButtonOK != null)
 			{

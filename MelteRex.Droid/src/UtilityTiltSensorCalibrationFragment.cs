@@ -37,7 +37,7 @@ namespace MelteRex.Droid {
         private TextView m_TextState = null;
         private TextView m_TextStep = null;
         private TextView m_TextInfo = null;
-        private Switch m_SwitchCorrption = null;
+        private Switch m_SwitchCorrection = null;
         private Button m_ButtonOK = null;
         private Button m_ButtonCancel = null;
         private ProgressBar m_ProgressBar = null;
@@ -277,9 +277,9 @@ namespace MelteRex.Droid {
                 m_TextStep = null;
             }
 
-            if (m_SwitchCorrption != null) {
-                m_SwitchCorrption.Dispose();
-                m_SwitchCorrption = null;
+            if (m_SwitchCorrection != null) {
+                m_SwitchCorrection.Dispose();
+                m_SwitchCorrection = null;
             }
             if (m_ButtonOK != null) {
                 m_ButtonOK.Dispose();
