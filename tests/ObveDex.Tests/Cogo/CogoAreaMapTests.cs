@@ -24,7 +24,7 @@ namespace ObveDex.Tests.Cogo
         public void FourJobPointsPickedOnTheMap_GiveTheAreaAndPerimeter()
         {
             string[] folders = { Host.ExternalStorageDirectory, Host.FilesDirectory, Environment.GetEnvironmentVariable("HOME") };
-            string root = Path.Combine(Path.GetTempPath(), "ObveDexI19" + Guid.NewGuid().ToString("N"));
+            string root = Path.Combine(Path.GetTempPath(), "ObveDexCogoAreaMap" + Guid.NewGuid().ToString("N"));
             Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
             Host.FilesDirectory = Path.Combine(root, "files");
             Host.Start(typeof(CogoAreaActivity).Assembly);

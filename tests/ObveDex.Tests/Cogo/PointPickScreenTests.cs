@@ -25,7 +25,7 @@ namespace ObveDex.Tests.Cogo
             // Android's runtime has Shift_JIS, which the app's text fields check names against
             System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             string[] saved = { Host.ExternalStorageDirectory, Host.FilesDirectory, Environment.GetEnvironmentVariable("HOME") };
-            string root = Path.Combine(Path.GetTempPath(), "ObveDexI18" + Guid.NewGuid().ToString("N"));
+            string root = Path.Combine(Path.GetTempPath(), "ObveDexPointPick" + Guid.NewGuid().ToString("N"));
             Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
             Host.FilesDirectory = Path.Combine(root, "files");
             Host.Start(typeof(IntersectionActivity).Assembly);

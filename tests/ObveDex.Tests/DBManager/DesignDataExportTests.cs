@@ -25,7 +25,7 @@ namespace ObveDex.Tests.DBManager
         [Fact]
         public void DesignFileInfo_AddedThenUpdated_KeepsTheNewNote()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "ObveDexG1" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Path.GetTempPath(), "ObveDexDesignExport" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             DBConnection job = new DBConnection();
             try

@@ -25,7 +25,7 @@ namespace ObveDex.Tests.Job
         {
             System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             string[] saved = { Host.ExternalStorageDirectory, Host.FilesDirectory, Environment.GetEnvironmentVariable("HOME") };
-            string root = Path.Combine(Path.GetTempPath(), "ObveDexI22" + Guid.NewGuid().ToString("N"));
+            string root = Path.Combine(Path.GetTempPath(), "ObveDexLogScreen" + Guid.NewGuid().ToString("N"));
             Host.ExternalStorageDirectory = Path.Combine(root, "sdcard");
             Host.FilesDirectory = Path.Combine(root, "files");
             try
