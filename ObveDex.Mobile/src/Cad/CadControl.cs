@@ -448,8 +448,8 @@ namespace ObveDex.Mobile.Cad
 
                                 // The centre moves opposite to the drag, so the content follows
                                 // the finger.
-                                center.N = center.N - ((Distance)point.N - (Distance)start.N);
-                                center.E = center.E - ((Distance)point.E - (Distance)start.E);
+                                center.N = center.N - (point.N - start.N);
+                                center.E = center.E - (point.E - start.E);
 
                                 this.Pan(center);
                                 
@@ -1507,11 +1507,11 @@ namespace ObveDex.Mobile.Cad
                 //画面Xサイズ100mmの値にする
                 if (CurrentRotation == Rotation.R0 || CurrentRotation == Rotation.R180)
                 {
-                    scale = Math.Abs((Distance)(coords[1].E - coords[0].E) / m_Bitmap.Width);
+                    scale = Math.Abs((coords[1].E - coords[0].E) / m_Bitmap.Width);
                 }
                 else
                 {
-                    scale = Math.Abs((Distance)(coords[1].N - coords[0].N) / m_Bitmap.Width);
+                    scale = Math.Abs((coords[1].N - coords[0].N) / m_Bitmap.Width);
                 }
 
                 // On 2x displays without high resolution, each logical pixel covers two device
@@ -1555,8 +1555,8 @@ namespace ObveDex.Mobile.Cad
             System.Drawing.Point pt = new System.Drawing.Point();
 
             Coordinate[] coords = GetCurrentViewport();
-            Distance difN = (Distance)coords[1].N - (Distance)coord.N;
-            Distance difE = (Distance)coord.E - (Distance)coords[0].E;
+            Distance difN = coords[1].N - coord.N;
+            Distance difE = coord.E - coords[0].E;
 
             // When either difference is exactly zero, pt stays at (0,0), so points on the top or
             // left viewport edge map to the origin.

@@ -189,7 +189,7 @@ namespace ObveDex.Mobile.Calculation
 			{
 				// A clothoid satisfies R·L = A², so sd is the arc length from the clothoid origin
 				// to the start. For example, A = 100 and rs = 500 give sd = 20.
-				sd = (Distance)numerator / rs;
+				sd = numerator / rs;
 				// ls becomes the arc length from the clothoid origin to the far end, so that it
 				// matches alphaE on the next line.
 				ls += sd;

@@ -25,7 +25,7 @@ namespace ObveDex.Mobile.Calculation
         {
             // An unmatched Direction value leaves the direction at its default. A missing
             // Direction or Radius attribute throws.
-            switch (((System.Xml.XmlAttribute)lineNode.Attributes["Direction"]).Value) {
+            switch (lineNode.Attributes["Direction"].Value) {
                 case "cw":
                     this.directionField = DirectionType.CW;
                     break;
@@ -33,7 +33,7 @@ namespace ObveDex.Mobile.Calculation
                     this.directionField = DirectionType.CCW;
                     break;
             }                
-            this.radiusField = double.Parse(NumberDecimalSeparator.Replace(((System.Xml.XmlAttribute)lineNode.Attributes["Radius"]).Value));
+            this.radiusField = double.Parse(NumberDecimalSeparator.Replace(lineNode.Attributes["Radius"].Value));
         }
 
         public override void CalcLineParameters(Coordinate bc, Coordinate ec, bool forceRecalcDist)

@@ -34,7 +34,7 @@ namespace ObveDex.Mobile.Calculation
 
         internal LineElement(XmlNode lineNode)
         {
-            XmlAttribute lengthAttribute = (XmlAttribute)lineNode.Attributes["Length"];
+            XmlAttribute lengthAttribute = lineNode.Attributes["Length"];
 
             // A missing Length attribute leaves the length empty, so CalcLineParameters computes
             // it even when not forced.

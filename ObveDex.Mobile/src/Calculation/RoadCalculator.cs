@@ -356,10 +356,10 @@ namespace ObveDex.Mobile.Calculation
             roadPosition.CenterCoord = new Coordinate(newN, newE, elementZ);
 
             //オフセット座標
-            double newNOfste = (Distance)newN + (Distance)(offset * Math.Cos(angleOfst + Math.PI / 2));
+            double newNOfste = (Distance)newN + (offset * Math.Cos(angleOfst + Math.PI / 2));
             // The offset is laid perpendicular, at the tangent plus 90 degrees. A positive offset
             // therefore lies on the side that angle rotation points to.
-            double newEOfste = (Distance)newE + (Distance)(offset * Math.Sin(angleOfst + Math.PI / 2));
+            double newEOfste = (Distance)newE + (offset * Math.Sin(angleOfst + Math.PI / 2));
             roadPosition.OffsetCoord = new Coordinate(newNOfste, newEOfste);
 
             return roadPosition;
@@ -602,7 +602,7 @@ namespace ObveDex.Mobile.Calculation
                 slopeV = ((pviList[j].PH - pviList[j - 1].PH) / (pviList[j].CumulativeDist - pviList[j - 1].CumulativeDist));
             }
 
-            Distance newHeight = pviList[j - 1].PH + (cumulativeDist - (Distance)pviList[j - 1].CumulativeDist) * (Distance)slopeV;
+            Distance newHeight = pviList[j - 1].PH + (cumulativeDist - pviList[j - 1].CumulativeDist) * (Distance)slopeV;
 
             // A symmetric vertical curve starts half its length before the PVI.
             Distance vclStart = pviList[j].CumulativeDist - vcL / 2;
@@ -614,7 +614,7 @@ namespace ObveDex.Mobile.Calculation
                 double slopeV2 = 0;
                 if (pviList[j + 1].CumulativeDist - pviList[j].CumulativeDist != 0)
                 {
-                    slopeV2 = ((pviList[j + 1].PH - ((Distance)pviList[j].PH)) / (pviList[j + 1].CumulativeDist - pviList[j].CumulativeDist));
+                    slopeV2 = ((pviList[j + 1].PH - pviList[j].PH) / (pviList[j + 1].CumulativeDist - pviList[j].CumulativeDist));
                 }
                 Distance len = cumulativeDist - vclStart;
                 // This is the parabolic correction (g2 - g1) * x squared / (2L). For example,

@@ -257,14 +257,14 @@ namespace ObveDex.Mobile.Common
         /// <returns>hPa as mmHg</returns>
         public static double HechtPascalToMillimeterHg(double hPa)
         {
-            if (hPa != (Pressure)DataEmpty)
+            if (hPa != DataEmpty)
             {
                 // 1 mmHg = 1.33322387415 hPa, e.g. 1013.25 hPa / 1.33322387415 is about 760.0
                 // mmHg.
                 return hPa / 1.33322387415;
             }
             // The sentinel passes through the unit conversions unchanged.
-            return (Pressure)DataEmpty;
+            return DataEmpty;
         }
 
         /// <summary>
@@ -273,12 +273,12 @@ namespace ObveDex.Mobile.Common
         /// <returns>hPa as inHg</returns>
         public static double HechtPascalToInchHg(double hPa)
         {
-            if (hPa != (Pressure)DataEmpty)
+            if (hPa != DataEmpty)
             {
                 // 1 inHg = 33.86388640341 hPa, e.g. 1013.25 hPa is about 29.92 inHg.
                 return hPa / 33.86388640341;
             }
-            return (Pressure)DataEmpty;
+            return DataEmpty;
         }
 
         /// <summary>
@@ -287,11 +287,11 @@ namespace ObveDex.Mobile.Common
         /// <returns>mmHg as hPa</returns>
         public static double MillimeterHgToHechtPascal(double mmHg)
         {
-            if (mmHg != (Pressure)DataEmpty)
+            if (mmHg != DataEmpty)
             {
                 return mmHg * 1.33322387415;
             }
-            return (Pressure)DataEmpty;
+            return DataEmpty;
         }
 
         /// <summary>
@@ -300,11 +300,11 @@ namespace ObveDex.Mobile.Common
         /// <returns>inHg as hPa</returns>
         public static double InchHgToHechtPascal(double inHg)
         {
-            if (inHg != (Pressure)DataEmpty)
+            if (inHg != DataEmpty)
             {
                 return inHg * 33.86388640341;
             }
-            return (Pressure)DataEmpty;
+            return DataEmpty;
         }
 
         public Pressure Round(PressureUnit unit, double precision)

@@ -16,7 +16,7 @@ namespace ObveDex.Mobile.Common
             string defaultValueStr = defaultValue.ToString(format);
             string keyAdd = entry + GetAddKey(unit);
             //フィートだったら、キーにテキストを追加
-            String value = (String)RegistryMgr.GetValue<string>(key, keyAdd, defaultValueStr);
+            String value = RegistryMgr.GetValue<string>(key, keyAdd, defaultValueStr);
             // An empty or null stored text reads as Distance.DataEmpty rather than a parse error.
             if (value == null || value.Length == 0)
             {

@@ -606,7 +606,7 @@ namespace ObveDex.Mobile.Common
         {
             // A fraction that rounds to 0 is printed with the plain ToString, with no fixed
             // decimals.
-            Distance rem = RoundEx.Round((Distance)data - (Distance)(int)(double)data, distanceUnit, ConstantData.DistanceMeasureRound);
+            Distance rem = RoundEx.Round(data - (Distance)(int)(double)data, distanceUnit, ConstantData.DistanceMeasureRound);
             string pointName = string.Empty;
             if (rem != (Distance)0)
             {

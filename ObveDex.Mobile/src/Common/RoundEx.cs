@@ -278,7 +278,7 @@ namespace ObveDex.Mobile.Common
 			{
 				// Negative angles are formatted as the magnitude with a leading "-", so the minute
 				// and second fields stay positive.
-				input = (Angle)(-1 * input);
+				input = -1 * input;
 				if (input.ToDegree() == 360)
 				{
 					input = (Angle)0.0;
@@ -327,7 +327,7 @@ namespace ObveDex.Mobile.Common
 			}
 			else
 			{
-				input = (Angle)(-1 * input);
+				input = -1 * input;
 				if (input.ToDegree() == 360)
 				{ 
 					input = (Angle)0.0;
@@ -366,7 +366,7 @@ namespace ObveDex.Mobile.Common
 			string rval = string.Empty;
 			if (input < 0)
 			{
-				input = (Angle)(-1 * input);
+				input = -1 * input;
 				rval = "-";
 			}
 			else
@@ -436,7 +436,7 @@ namespace ObveDex.Mobile.Common
 			string rval;
 			if (input < 0)
 			{
-				input = (Angle)(-1 * input);
+				input = -1 * input;
 				rval = "-";
 			}
 			else

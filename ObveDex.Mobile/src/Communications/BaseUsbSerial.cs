@@ -787,7 +787,7 @@ namespace ObveDex.Mobile.Communications
 
                 for (var i = 0; i < 2; i++)
                 {
-                    int tryDivisor = (int)divisor + i;
+                    int tryDivisor = divisor + i;
                     int baudEstimate;
                     int baudDiff;
 
@@ -833,7 +833,7 @@ namespace ObveDex.Mobile.Communications
                         }
                     }
                 }
-                var value = (int)(bestDivisor >> 3);
+                var value = bestDivisor >> 3;
                 value |= fracCode[bestDivisor & 7] << 14;
                 // Divisors 8 and 12 pack to 0x0001 and 0x4001. They are replaced by the special
                 // values 0 and 1.

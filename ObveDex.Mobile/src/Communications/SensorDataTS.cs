@@ -670,8 +670,8 @@ namespace ObveDex.Mobile.Communications
 
             m_VA = vAngle;
             m_HA = hAngle;
-            Angle normalizedHa = Angle.Normalization((Angle)hAngle);
-            Angle normalizedVa = Angle.Normalization((Angle)vAngle);
+            Angle normalizedHa = Angle.Normalization(hAngle);
+            Angle normalizedVa = Angle.Normalization(vAngle);
 
             if ((normalizedHa != lastAngleDataField.HA || normalizedVa != lastAngleDataField.VA) || initialize)
             {

@@ -151,7 +151,7 @@ namespace ObveDex.Mobile.DBManager
                 // back.
                 if (tblImpRawDataField.StationID != null)
                 {
-                    return (int)tblImpRawDataField.StationID.Value;
+                    return tblImpRawDataField.StationID.Value;
                 }
 
                 return 0;

@@ -520,7 +520,7 @@ namespace ObveDex.Mobile.DBManager
                 // set; a non-null result means true.
                 string sql = string.Format("SELECT 1 WHERE EXISTS(SELECT * FROM {0} WHERE {1} = {2} AND ({3} & {4}) != 0)",
                    TblBuildForm.TABLE_NAME, TblBuildForm.XSECTION_ID, this.XSectionID, TblBuildForm.ATTRIBUTES,
-                ((int)TblBuildForm.BuildFormAttribute.ChangingSection));
+                TblBuildForm.BuildFormAttribute.ChangingSection);
 
                 return (TblBuildForm.GetObject(dbConnection, sql) != null);
             }

@@ -82,7 +82,7 @@ namespace ObveDex.Mobile.DBManager
                             "BuildForm.XSectTypeID, BuildFormTemplate.TemplateID, BuildFormTemplate.Name " +
                             "FROM XSection INNER JOIN (BuildForm INNER JOIN BuildFormTemplate ON BuildFormTemplate.TemplateID = BuildForm.TemplateID) " +
                             "ON BuildForm.XSectionID = XSection.XSectionID AND (BuildForm.Attributes & " +
-                            ((int)ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask).ToString() + ") != 0 " +
+                            ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask.ToString() + ") != 0 " +
                             "WHERE XSection.XSectionsID = " + xSectionsID.ToString() + " " +
                             "ORDER BY BuildFormTemplate.TemplateID, XSection.CumulativeDist";
 
@@ -94,7 +94,7 @@ namespace ObveDex.Mobile.DBManager
                             "BuildForm.XSectTypeID, BuildFormTemplate.TemplateID, BuildFormTemplate.Name " +
                             "FROM XSection INNER JOIN (BuildForm INNER JOIN BuildFormTemplate ON BuildFormTemplate.TemplateID = BuildForm.TemplateID) " +
                             "ON BuildForm.XSectionID = XSection.XSectionID AND (BuildForm.Attributes & " +
-                            ((int)ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask).ToString() + ") != 0 " +
+                            ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask.ToString() + ") != 0 " +
                             "WHERE XSection.XSectionsID = " + xSectionsID.ToString() + " " +
                             "ORDER BY XSection.CumulativeDist, BuildFormTemplate.TemplateID";
             }
@@ -139,7 +139,7 @@ namespace ObveDex.Mobile.DBManager
                             "BuildForm.XSectTypeID, BuildFormTemplate.TemplateID, BuildFormTemplate.Name " +
                             "FROM XSection INNER JOIN (BuildForm INNER JOIN BuildFormTemplate ON BuildFormTemplate.TemplateID = BuildForm.TemplateID) " +
                             "ON BuildForm.XSectionID = XSection.XSectionID AND (BuildForm.XSectTypeID = " + xSectTypeID.ToString() + ") AND (BuildForm.Attributes & " +
-                            ((int)ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask).ToString() + ") != 0 " +
+                            ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask.ToString() + ") != 0 " +
                             "WHERE XSection.XSectionsID = " + xSectionsID.ToString() + " " +
                             "ORDER BY BuildFormTemplate.TemplateID, XSection.CumulativeDist";
 
@@ -151,7 +151,7 @@ namespace ObveDex.Mobile.DBManager
                             "BuildForm.XSectTypeID, BuildFormTemplate.TemplateID, BuildFormTemplate.Name " +
                             "FROM XSection INNER JOIN (BuildForm INNER JOIN BuildFormTemplate ON BuildFormTemplate.TemplateID = BuildForm.TemplateID) " +
                             "ON BuildForm.XSectionID = XSection.XSectionID AND (BuildForm.XSectTypeID = " + xSectTypeID.ToString() + ") AND (BuildForm.Attributes & " +
-                            ((int)ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask).ToString() + ") != 0 " +
+                            ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask.ToString() + ") != 0 " +
                             "WHERE XSection.XSectionsID = " + xSectionsID.ToString() + " " +
                             "ORDER BY XSection.CumulativeDist, BuildFormTemplate.TemplateID";
             }
@@ -189,7 +189,7 @@ namespace ObveDex.Mobile.DBManager
                 "BuildForm.XSectTypeID, BuildFormTemplate.TemplateID, BuildFormTemplate.Name " +
                 "FROM XSection INNER JOIN (BuildForm INNER JOIN BuildFormTemplate ON BuildFormTemplate.TemplateID = BuildForm.TemplateID) " +
                 "ON BuildForm.XSectionID = XSection.XSectionID AND (BuildForm.Attributes & " +
-                ((int)ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask).ToString() + ") != 0 " +
+                ObveDex.Mobile.DBManager.Tables.TblBuildForm.BuildFormAttribute.SurveyMask.ToString() + ") != 0 " +
                 "WHERE XSection.XSectionsID = " + xSectionsID.ToString() + " " +
                 "ORDER BY BuildFormTemplate.Name, XSection.CumulativeDist, BuildFormTemplate.TemplateID";
 
@@ -219,7 +219,7 @@ namespace ObveDex.Mobile.DBManager
 
             return
                 string.Format(format,
-                    ((int)TblBuildForm.BuildFormAttribute.SurveyMask).ToString(),
+                    TblBuildForm.BuildFormAttribute.SurveyMask.ToString(),
                     xSectionsID.ToString(),
                     command);
         }
@@ -245,7 +245,7 @@ namespace ObveDex.Mobile.DBManager
             string format = "AND (BuildForm.Attributes & {0}) != 0 WHERE XSection.XSectionsID = {1} ORDER BY {2}";
 
             return string.Format(format,
-                ((int)TblBuildForm.BuildFormAttribute.SurveyMask).ToString(),
+                TblBuildForm.BuildFormAttribute.SurveyMask.ToString(),
                 xSectionsID.ToString(),
                 GetOrderCommand(orderByTemplateID));
         }
@@ -256,7 +256,7 @@ namespace ObveDex.Mobile.DBManager
 
             return string.Format(format,
                     xSectTypeID.ToString(),
-                    ((int)TblBuildForm.BuildFormAttribute.SurveyMask).ToString(),
+                    TblBuildForm.BuildFormAttribute.SurveyMask.ToString(),
                     xSectionsID.ToString(),
                     GetOrderCommand(orderByTemplateID));
         }

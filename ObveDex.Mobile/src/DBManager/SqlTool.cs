@@ -324,7 +324,7 @@ namespace ObveDex.Mobile.DBManager
             {
                 return (Pressure)(isNull ? (double)Pressure.DataEmpty : reader.GetDouble(index));
             }
-            return (Pressure)Pressure.DataEmpty;
+            return Pressure.DataEmpty;
         }
 
         /// <summary>

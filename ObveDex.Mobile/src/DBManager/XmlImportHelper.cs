@@ -3349,7 +3349,7 @@ namespace ObveDex.Mobile.DBManager
             {
                 // This also throws when the XML node has no code attribute, since the cast then
                 // dereferences null.
-                throw new XmlException(string.Format("Illegal code {0}.", ((XmlAttribute)node.Attributes["code"]).Value));
+                throw new XmlException(string.Format("Illegal code {0}.", node.Attributes["code"].Value));
             }
             return false;
         }

@@ -433,7 +433,7 @@ namespace ObveDex.Mobile.DataExchange
                 ppm = (int)(double)Distance.Round((Distance)ppmValue.Value, DistanceUnit.Meter, 1);
             }
 
-            return AddEnd(string.Format("C,{0:D},{1:D},{2:s},{3:s},{4:D},{5:D},", (int)weatherCode, (int)windScale, temprature.ToString(), pressure.ToString(), ppm, 1));
+            return AddEnd(string.Format("C,{0:D},{1:D},{2:s},{3:s},{4:D},{5:D},", (int)weatherCode, windScale, temprature.ToString(), pressure.ToString(), ppm, 1));
         }
         #endregion
 

@@ -2563,7 +2563,7 @@ namespace ObveDex.Mobile.DataExchange
         {
             string cd2 = dbCoord.PointCtrl.PointName;
 
-            int pointType = (int)dbCoord.PointType;
+            int pointType = dbCoord.PointType;
             DataSource dataSource = dbCoord.DataSource;
             Distance n = dbCoord.CoordValue.N;
             Distance e = dbCoord.CoordValue.E;
@@ -2621,7 +2621,7 @@ namespace ObveDex.Mobile.DataExchange
             IsExsitData = true;
 
             string pointName = dbCoord.PointCtrl.PointName;
-            int pointType = (int)dbCoord.PointType;
+            int pointType = dbCoord.PointType;
             DataSource dataSource = dbCoord.DataSource;
             Distance dn = dbCoord.CoordValue.N;
             Distance de = dbCoord.CoordValue.E;

@@ -197,7 +197,7 @@ namespace ObveDex.Mobile.DataExchange
             }
 
             string errMsg = null;
-            switch ((DataExchangeException.DeExceptionID)exception.Id)
+            switch (exception.Id)
             {
                 case DataExchangeException.DeExceptionID.ERR_FORMAT:
                     // ReadLine + 1 gives the 1-based number of the line that failed.

@@ -162,7 +162,7 @@ namespace ObveDex.Mobile.Common.Calculation
 
             // Ha is the clockwise turn from the Pt1→Pt2 direction to the Pt1→Pt3 direction. For
             // example, azimuths of 0.5 and 0.2 give -0.3, which the next step turns into 2π-0.3.
-            Ha = ((Angle) angleDist2.HaVal - (Angle) angleDist1.HaVal);
+            Ha = (angleDist2.HaVal - angleDist1.HaVal);
             if ((double) Ha < 0)
             {
                 Ha = ((Angle) (2 * Math.PI)) - (-Ha);
@@ -1556,14 +1556,14 @@ namespace ObveDex.Mobile.Common.Calculation
             Coordinate coordPt;
             Coordinate coordCalc;
             Distance diffHeight = 0;
-            Distance diffLength = offsetLength - (Distance) ArcLength;
+            Distance diffLength = offsetLength - ArcLength;
             // A negative offset length is laid out backwards along the start tangent; a length
             // past the arc end by more than 1 mm continues along the end tangent.
             if (offsetLength < 0)
             {
                 //始点から始めるパターン
                 GetCoordFromOffset(result.CoordP1, result.HA1, offsetLength, 0, 0, out coordPt);
-                CalcCoordPtZ(result.CoordP1, coordPt2, offsetLength, (Distance) ArcLength, ref coordPt, ref diffHeight);
+                CalcCoordPtZ(result.CoordP1, coordPt2, offsetLength, ArcLength, ref coordPt, ref diffHeight);
                 result.CoordPt = coordPt;
                 Status Ret = GetCoordFromOffset(result.CoordP1, result.HA1, offsetLength, offsetWidth,
                                                 offsetVertical + diffHeight, out coordCalc);
@@ -1573,7 +1573,7 @@ namespace ObveDex.Mobile.Common.Calculation
             else if (diffLength > 0.001)
             {
                 GetCoordFromOffset(result.CoordP2, result.HA2, diffLength, 0, 0, out coordPt);
-                CalcCoordPtZ(result.CoordP1, coordPt2, diffLength, (Distance) ArcLength, ref coordPt, ref diffHeight);
+                CalcCoordPtZ(result.CoordP1, coordPt2, diffLength, ArcLength, ref coordPt, ref diffHeight);
                 if (result.CoordP1.Z.HasValue && coordPt2.Z.HasValue)
                 {
                     coordPt = new Coordinate(coordPt.N, coordPt.E, coordPt2.Z + diffHeight);
@@ -2244,7 +2244,7 @@ namespace ObveDex.Mobile.Common.Calculation
             // Division starts at the point due north of the centre, with a tangent pointing east,
             // so points run clockwise.
             Coordinate pt = new Coordinate(center.N + radius, center.E, center.Z);
-            Distance length = (Distance) (2*(Distance)(Math.PI))*radius/count;
+            Distance length = (2*(Distance)(Math.PI))*radius/count;
             List<Coordinate> list = null;
             for (int offset = 0; offset < count; offset++)
             {
@@ -2599,10 +2599,10 @@ namespace ObveDex.Mobile.Common.Calculation
             {
                 return Status.NotCrossPt;
             }
-            intersect[0].N = (Distance) (center1.N + nx*a + ny*h);
-            intersect[0].E = (Distance) (center1.E + ny*a - nx*h);
-            intersect[1].N = (Distance) (center1.N + nx*a - ny*h);
-            intersect[1].E = (Distance) (center1.E + ny*a + nx*h);
+            intersect[0].N = center1.N + nx*a + ny*h;
+            intersect[0].E = center1.E + ny*a - nx*h;
+            intersect[1].N = center1.N + nx*a - ny*h;
+            intersect[1].E = center1.E + ny*a + nx*h;
             if (intersect[0].N == intersect[1].N && intersect[0].E == intersect[1].E)
             {
                 intersect[1].N = intersect[1].E = intersect[1].Z = Distance.DataEmpty;
@@ -3097,7 +3097,7 @@ namespace ObveDex.Mobile.Common.Calculation
             {
                 // rGd is the run per unit rise, left empty when the rise is near zero. For
                 // example, 20 over 1 gives 20.
-                rdmResult.rGd = (Distance) (rdmResult.rHd/rdmResult.rVd);
+                rdmResult.rGd = rdmResult.rHd/rdmResult.rVd;
             }
             return Status.General;
         }

@@ -124,10 +124,10 @@ namespace ObveDex.Mobile.Common.Calculation
             }
             // Horizontal and vertical distances are written back into the caller's array, which
             // changes the caller's data.
-            knownPointInfo[0].rawDataInfo.hd = (double)(RawData.CalcHorizontalDistance((Distance)knownPointInfo[0].rawDataInfo.sd, knownPointInfo[0].rawDataInfo.va));
-            knownPointInfo[1].rawDataInfo.hd = (double)(RawData.CalcHorizontalDistance((Distance)knownPointInfo[1].rawDataInfo.sd, knownPointInfo[1].rawDataInfo.va));
-            knownPointInfo[0].rawDataInfo.vd = (double)(RawData.CalcVerticalDistance((Distance)knownPointInfo[0].rawDataInfo.sd, knownPointInfo[0].rawDataInfo.va));
-            knownPointInfo[1].rawDataInfo.vd = (double)(RawData.CalcVerticalDistance((Distance)knownPointInfo[1].rawDataInfo.sd, knownPointInfo[1].rawDataInfo.va));
+            knownPointInfo[0].rawDataInfo.hd = (double)(RawData.CalcHorizontalDistance(knownPointInfo[0].rawDataInfo.sd, knownPointInfo[0].rawDataInfo.va));
+            knownPointInfo[1].rawDataInfo.hd = (double)(RawData.CalcHorizontalDistance(knownPointInfo[1].rawDataInfo.sd, knownPointInfo[1].rawDataInfo.va));
+            knownPointInfo[0].rawDataInfo.vd = (double)(RawData.CalcVerticalDistance(knownPointInfo[0].rawDataInfo.sd, knownPointInfo[0].rawDataInfo.va));
+            knownPointInfo[1].rawDataInfo.vd = (double)(RawData.CalcVerticalDistance(knownPointInfo[1].rawDataInfo.sd, knownPointInfo[1].rawDataInfo.va));
 
             //１点目から２点目への水平角の方向回転角の算出
             Angle theta = knownPointInfo[1].rawDataInfo.ha - knownPointInfo[0].rawDataInfo.ha;
@@ -234,14 +234,14 @@ namespace ObveDex.Mobile.Common.Calculation
                 knowPt[i].sd = knownPointInfo[i].rawDataInfo.sd;
                 knowPt[i].va = knownPointInfo[i].rawDataInfo.va;
                 knowPt[i].ha = knownPointInfo[i].rawDataInfo.ha;
-                knowPt[i].vd = (double)(RawData.CalcVerticalDistance((Distance)knowPt[i].sd, knowPt[i].va));
+                knowPt[i].vd = (double)(RawData.CalcVerticalDistance(knowPt[i].sd, knowPt[i].va));
                 //2.既知点平均標高算出
-                if ((Distance)knowPt[i].coordinate.Z != Distance.DataEmpty && knowPt[i].sd != Distance.DataEmpty)
+                if (knowPt[i].coordinate.Z != Distance.DataEmpty && knowPt[i].sd != Distance.DataEmpty)
                 {
 
                     // Station elevation = known height + target height − vertical distance.
                     // Example: Z 10.0, target height 1.5, vertical distance 2.0 gives 9.5.
-                    s_Zo = (Distance)knowPt[i].coordinate.Z + (knowPt[i].th - (Distance)knowPt[i].vd);
+                    s_Zo = knowPt[i].coordinate.Z + (knowPt[i].th - (Distance)knowPt[i].vd);
                     if (s_Zo > dMAX)
                     {
                         dMAX = s_Zo;
@@ -377,14 +377,14 @@ namespace ObveDex.Mobile.Common.Calculation
                 resectionknowPt[i].th = knownPtInfo[i].rawDataInfo.th;
                 resectionknowPt[i].ha = Angle.Normalization(knownPtInfo[i].rawDataInfo.ha);
                 resectionknowPt[i].va = Angle.Normalization(knownPtInfo[i].rawDataInfo.va);
-                resectionknowPt[i].hd = (double)(RawData.CalcHorizontalDistance((Distance)resectionknowPt[i].sd, resectionknowPt[i].va));
-                resectionknowPt[i].vd = (double)(RawData.CalcVerticalDistance((Distance)resectionknowPt[i].sd, resectionknowPt[i].va));
+                resectionknowPt[i].hd = (double)(RawData.CalcHorizontalDistance(resectionknowPt[i].sd, resectionknowPt[i].va));
+                resectionknowPt[i].vd = (double)(RawData.CalcVerticalDistance(resectionknowPt[i].sd, resectionknowPt[i].va));
                 // A vertical angle outside [0, π) is read as a face-2 observation. It is brought
                 // to face 1 by turning HA through π and mirroring VA to 2π − VA. Example: VA 4.0
                 // rad becomes 2.283 rad.
                 if (!((double)resectionknowPt[i].va >= 0.0) || !((double)resectionknowPt[i].va < Math.PI))
                 {
-                    resectionknowPt[i].ha = Angle.Normalization((Angle)(resectionknowPt[i].ha - Math.PI));
+                    resectionknowPt[i].ha = Angle.Normalization(resectionknowPt[i].ha - Math.PI);
                     resectionknowPt[i].va = Angle.Normalization((Angle)(2 * Math.PI) - resectionknowPt[i].va);
                 }
                 resectionknowPt[i].resectionRegidual.haGap = knownPtInfo[i].resectionRegidual.haGap;
@@ -622,7 +622,7 @@ namespace ObveDex.Mobile.Common.Calculation
                     iObsNum++;
                 }
             }
-            int dfd = iObsNum - (int)inv.Col;
+            int dfd = iObsNum - inv.Col;
             if (dfd > 0)
             {
                 dError /= dfd;
@@ -772,8 +772,8 @@ namespace ObveDex.Mobile.Common.Calculation
                 {
                     // Partial derivatives of the azimuth with respect to station N and E; the
                     // orientation unknown enters with coefficient 1.
-                    A[iCount, 0] = (double)((Distance)(-dCalcdn) / (Distance)TmpT);
-                    A[iCount, 1] = (double)((Distance)dCalcde / (Distance)TmpT);
+                    A[iCount, 0] = (double)((Distance)(-dCalcdn) / TmpT);
+                    A[iCount, 1] = (double)((Distance)dCalcde / TmpT);
                     A[iCount, 2] = 1;
                     Cinit[iCount] = (double)((Angle)Y[iCount] + rResult.deltaHA - Math.Atan2(dCalcdn, dCalcde));
                     // Direction misclosures are wrapped into [−π, π] so a near-north sight does
@@ -883,7 +883,7 @@ namespace ObveDex.Mobile.Common.Calculation
                     { 
                         // The Z residual is the single-point height minus the mean. Points without
                         // a distance, which were still averaged, get 0.
-                        resectionknowPt[iPoint].resectionRegidual.vdgap = (double)((Distance)resectionknowPt[iPoint].resectionRegidual.vdgap + (-ret.tsPos.Z));
+                        resectionknowPt[iPoint].resectionRegidual.vdgap = (double)(resectionknowPt[iPoint].resectionRegidual.vdgap + (-ret.tsPos.Z));
                     }
                     else
                     {

@@ -542,13 +542,13 @@ namespace ObveDex.Mobile.Communications.TSControlDR
         {
             get
             {
-                return (TSControl.CorrectionTiltValue)remoteObjectField.CorrectionTilt;
+                return remoteObjectField.CorrectionTilt;
             }
             set
             {
-                if (remoteObjectField.CorrectionTilt != (TsTiltCorrType)value)
+                if (remoteObjectField.CorrectionTilt != value)
                 {
-                    remoteObjectField.CorrectionTilt = (TsTiltCorrType)value;
+                    remoteObjectField.CorrectionTilt = value;
                     OnCorrConditionChanged(CorrConditionEventType.CorrectionTiltChanged);
                 }
             }
@@ -594,13 +594,13 @@ namespace ObveDex.Mobile.Communications.TSControlDR
         {
             get
             {
-                return (TSControl.LumiguideSwitch)remoteObjectField.Lumiguide;
+                return remoteObjectField.Lumiguide;
             }
             set
             {
-                if (remoteObjectField.Lumiguide != (TsLumiguideSwitch)value)
+                if (remoteObjectField.Lumiguide != value)
                 {
-                    remoteObjectField.Lumiguide = (TsLumiguideSwitch)value;
+                    remoteObjectField.Lumiguide = value;
                     if (LumiguideChanged != null)
                     {
                         LumiguideChanged(this, EventArgs.Empty);

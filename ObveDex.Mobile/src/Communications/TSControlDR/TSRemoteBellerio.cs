@@ -280,13 +280,13 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
             //task HA offset for station azimuth
             lock(fieldSycObject) {
                 if(this.haOffsetStationField.HasValue) { //feature offset
-                    ha = (ha - (Angle)this.haOffsetStationField).Normalization();
+                    ha = (ha - this.haOffsetStationField).Normalization();
                 }
             }
 
             string  sSetAngleCmd;
             // Seven-digit DMS string with no vertical origin conversion, since HA is horizontal.
-            sSetAngleCmd = "!HAN" + ToAngleString((Angle)ha, AngleUnit.DMS, 7, false);
+            sSetAngleCmd = "!HAN" + ToAngleString(ha, AngleUnit.DMS, 7, false);
             return this.SendRecvCommand_TryCatch(sSetAngleCmd, false);
         }
 
@@ -322,7 +322,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                     }
                 }
                 // The two-digit count also sets the mode. "!AVE00" selects continuous tracking.
-                sCmds.Add("!AVE" + ((int)currentAveCountField).ToString("D2"));
+                sCmds.Add("!AVE" + currentAveCountField.ToString("D2"));
                 sCmds.Add("$DNX");
                 sCmds.Add(((msrMode == TsMsrMode.MSR_ACCURATE) ? "$MSR" : "$TRK"));
 
@@ -739,7 +739,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                 //task HA offset for station azimuth
                 if(this.haOffsetStationField.HasValue) { //feature offset
                     // Raw HA is shifted by the station offset and wrapped back into range.
-                    dHA = (dHA + (Angle)this.haOffsetStationField).Normalization();
+                    dHA = (dHA + this.haOffsetStationField).Normalization();
                 }
 
                 if((this.measureAngleDataField.HA != dHA) || (this.measureAngleDataField.VA != dVA)) {
@@ -777,7 +777,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                 //task HA offset for station azimuth
 
                 if(this.haOffsetStationField.HasValue) { //feature offset
-                    dHA = (dHA + (Angle)this.haOffsetStationField).Normalization();
+                    dHA = (dHA + this.haOffsetStationField).Normalization();
                 }
 
                 if((this.measureAngleDataField.HA != dHA) || (this.measureAngleDataField.VA != dVA)) {

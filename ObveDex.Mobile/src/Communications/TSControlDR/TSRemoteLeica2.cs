@@ -90,7 +90,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                         if (Math.Abs(prismConst - csPrismConst) > EPSILON) dysd.SetPrismConst(prismConst, csPrismConst);
                         // The callback must return a bool. Declining ends synchronisation with
                         // failure.
-                        bool ckClick = (bool)DoYouSetValuesInTS.Invoke(dysd);
+                        bool ckClick = DoYouSetValuesInTS.Invoke(dysd);
                         SyncData = dysd;
                         if (ckClick)
                         {

@@ -350,7 +350,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                     // stops after that many successful readings, and failed readings do not count.
                     while (!this.measureStopField && (base.averageCountField == 0 || i < base.averageCountField))
                     {
-                        this.WriteLog("TSRemoteSelvatro2::MeasureStart() [Log] Measure Count = " + ((int)i).ToString());
+                        this.WriteLog("TSRemoteSelvatro2::MeasureStart() [Log] Measure Count = " + i.ToString());
                         if (this.SendMeasureCommand())
                         {
                             i++;
@@ -440,7 +440,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                         {
                             // The horizontal angle gets the station offset, and the angle data is
                             // copied so angle listeners see the same reading as the distance.
-                            Angle angle = (Angle)(base.measureDistDataField.HA + base.haOffsetStationField);
+                            Angle angle = base.measureDistDataField.HA + base.haOffsetStationField;
                             base.measureDistDataField.HA = angle.Normalization();
                         }
                         base.measureAngleDataField.VA = base.measureDistDataField.VA;
@@ -610,7 +610,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
                                                 // The station offset is added to the instrument
                                                 // reading. SetHAngle subtracts it before sending, so
                                                 // the two directions stay consistent.
-                                                ha = (Angle)(ha + this.haOffsetStationField);
+                                                ha = ha + this.haOffsetStationField;
                                                 ha = ha.Normalization();
                                             }
                                             // データの切り替わりを検出したらイベント使用

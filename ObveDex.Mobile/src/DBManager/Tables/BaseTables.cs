@@ -371,7 +371,7 @@ namespace ObveDex.Mobile.DBManager.Tables
                 // The list stays null when there are no rows, so callers must check for null, not
                 // for an empty list.
                 List<T> list = null;
-                using (SqliteCommand myCommand = (SqliteCommand)dbConnection.SqlConnection.CreateCommand())
+                using (SqliteCommand myCommand = dbConnection.SqlConnection.CreateCommand())
                 {
                     SqlTool.SetTransaction(dbConnection, myCommand);
                     myCommand.CommandText = commandText;
@@ -407,7 +407,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         {
             if (dbConnection != null)
             {
-                using (SqliteCommand myCommand = (SqliteCommand)dbConnection.SqlConnection.CreateCommand())
+                using (SqliteCommand myCommand = dbConnection.SqlConnection.CreateCommand())
                 {
                     SqlTool.SetTransaction(dbConnection, myCommand);
                     myCommand.CommandText = commandText;
@@ -479,7 +479,7 @@ namespace ObveDex.Mobile.DBManager.Tables
                 // skipped.
                 string commandText = string.Format("SELECT {1} FROM {0}", KeyName, KeyNameID);
 
-                using (SqliteCommand myCommand = (SqliteCommand)dbConnection.SqlConnection.CreateCommand())
+                using (SqliteCommand myCommand = dbConnection.SqlConnection.CreateCommand())
                 {
                     SqlTool.SetTransaction(dbConnection, myCommand);
                     myCommand.CommandText = commandText;
@@ -672,7 +672,7 @@ namespace ObveDex.Mobile.DBManager.Tables
             string DBItemKeyNameID = keyNameID;
             if (dbConnection != null && !string.IsNullOrEmpty(commandText) && !string.IsNullOrEmpty(DBItemKeyNameID))
             {
-                using (SqliteCommand myCommand = (SqliteCommand)dbConnection.SqlConnection.CreateCommand())
+                using (SqliteCommand myCommand = dbConnection.SqlConnection.CreateCommand())
                 {
                     SqlTool.SetTransaction(dbConnection, myCommand);
                     myCommand.CommandText = commandText;
@@ -702,12 +702,12 @@ namespace ObveDex.Mobile.DBManager.Tables
             int ret = 0;
             if (dbConnection != null)
             {
-                using (SqliteCommand myCommand = (SqliteCommand)dbConnection.SqlConnection.CreateCommand())
+                using (SqliteCommand myCommand = dbConnection.SqlConnection.CreateCommand())
                 {
                     SqlTool.SetTransaction(dbConnection, myCommand);
                     myCommand.CommandText = commandText;
                     // Returns the affected row count; 0 when the connection is null.
-                    ret = (int)SQLCommandTool.ExecuteNonQuery(myCommand);
+                    ret = SQLCommandTool.ExecuteNonQuery(myCommand);
                 }
             }
             return ret;

@@ -344,7 +344,7 @@ namespace ObveDex.Mobile.DBManager.Tables
         {
             // Difference between the item's current key and the given id; CopyToDB passes this in
             // together with AddToDB and DeleteFromDB.
-            return ((TblXMeasurePnt)item).XMeasurePntID - id;
+            return item.XMeasurePntID - id;
         }
 
         public static TblXMeasurePnt ReadFromDB(DBConnection dbConnection, int xMeasurePntID)
@@ -418,7 +418,7 @@ namespace ObveDex.Mobile.DBManager.Tables
             // false is returned.
             if ((dbConnection != null) && (this.xMeasurePntIDField > 0))
             {
-                bool ret = DeleteFromDB(dbConnection, (int)(this.xMeasurePntIDField));
+                bool ret = DeleteFromDB(dbConnection, this.xMeasurePntIDField);
                 ((BaseTables)this).Modified = true;
                 return ret;
             }

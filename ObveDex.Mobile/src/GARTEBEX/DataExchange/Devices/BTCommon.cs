@@ -779,10 +779,10 @@ namespace GARTEBEX.DataExchange.Devices
                             if (IsheaderWrite == false)
                             {
                                 // 4バイトが用意できてない
-                                if (byteDates.Length < BitConverter.GetBytes((Int32)1).Length)
+                                if (byteDates.Length < BitConverter.GetBytes(1).Length)
                                 {
                                     byte[] addBytes = new byte[_BufferSize - byteDates.Length];
-                                    while ((byteDates.Length + port.BytesToRead) < BitConverter.GetBytes((Int32)1).Length)
+                                    while ((byteDates.Length + port.BytesToRead) < BitConverter.GetBytes(1).Length)
                                     {
                                         System.Threading.Thread.Sleep(_WaitTimeSpan);
                                         if ((DateTime.Now - start) > span)
@@ -796,10 +796,10 @@ namespace GARTEBEX.DataExchange.Devices
                                     Array.Copy(addBytes, 0, byteDates, n, addBytes.Length);
                                 }
                                 // ヘッダー情報の作成
-                                byte[] headerByte = new byte[BitConverter.GetBytes((Int32)1).Length];
-                                Array.Copy(byteDates, 0, headerByte, 0, BitConverter.GetBytes((Int32)1).Length);
+                                byte[] headerByte = new byte[BitConverter.GetBytes(1).Length];
+                                Array.Copy(byteDates, 0, headerByte, 0, BitConverter.GetBytes(1).Length);
                                 Size = BitConverter.ToInt32(headerByte, 0);
-                                headerIndex = BitConverter.GetBytes((Int32)1).Length;
+                                headerIndex = BitConverter.GetBytes(1).Length;
                             }
                             else
                             {
@@ -905,7 +905,7 @@ namespace GARTEBEX.DataExchange.Devices
 
                 using (System.IO.FileStream fs = new System.IO.FileStream(path, FileMode.Open, FileAccess.Read))
                 {
-                    byte[] headerbyte = BitConverter.GetBytes((Int32)_BufferSize - BitConverter.GetBytes((Int32)1).Length);
+                    byte[] headerbyte = BitConverter.GetBytes(_BufferSize - BitConverter.GetBytes(1).Length);
                     byte[] byteDate = new byte[_BufferSize - headerbyte.Length];
                     while (true)
                     {

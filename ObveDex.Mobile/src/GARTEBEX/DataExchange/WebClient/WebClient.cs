@@ -218,7 +218,7 @@ namespace GARTEBEX.DataExchange.WebClient
 
             if (!result.Canceled && result.Result != null)
             {
-                _sessionCookie = ((WebClientResult<Login>)result).Result.ticket;
+                _sessionCookie = result.Result.ticket;
             }
             else
             {
