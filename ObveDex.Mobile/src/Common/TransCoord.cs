@@ -767,9 +767,7 @@ namespace ObveDex.Mobile.Common
             double sumW = sumV / powSum;
 
             // 変換後の座標
-            var oz = sumW + ih;
-
-            return oz;
+            return sumW + ih;
         }
         private double CalcBilinearH(double ix, double iy, double ih)
         {
@@ -792,9 +790,7 @@ namespace ObveDex.Mobile.Common
 
             // 双一次式で補間式を作り変換座標を算出
             uz = (1 - ix2) * (1 - iy2) * rect.ParaLd[0] + (1 - ix2) * iy2 * rect.ParaRd[0] + ix2 * iy2 * rect.ParaRu[0] + ix2 * (1 - iy2) * rect.ParaLu[0];
-            double oz = ih + uz;
-
-            return oz;
+            return ih + uz;
         }
         private double CalcSlantPre(double ix, double iy, double ih)
         {

@@ -397,9 +397,7 @@ namespace ObveDex.Mobile.Communications
         {
             var command = new CommandItem();
             command.GetFunction(sensor, GetLastTiltInThread);
-            var result = command.GetCommand<LevelTilt>(null);
-
-            return result;
+            return command.GetCommand<LevelTilt>(null);
         }
         private static object GetLastTiltInThread(CommandItem data)
         {
@@ -428,9 +426,7 @@ namespace ObveDex.Mobile.Communications
                         Angle yTily = Angle.DataEmpty;
                         GetCurrentTiltData(data, ref xtiltx, ref yTily);
 
-                        LevelTilt newData = new LevelTilt(data.State, xtiltx, yTily);
-
-                        return newData;
+                        return new LevelTilt(data.State, xtiltx, yTily);
                     }
                 }
             }

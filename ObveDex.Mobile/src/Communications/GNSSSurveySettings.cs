@@ -357,14 +357,12 @@ namespace ObveDex.Mobile.Communications
         {
             // The object initializer sets RtkFormat on the RTKRover instance the constructor
             // already made, rather than replacing it.
-            GNSSSurveySettings res = new GNSSSurveySettings
+            return new GNSSSurveySettings
             {
                 RTKRover = { RtkFormat = roverPrm.RtkFormat },
                 CorrectionDataSourceType = roverPrm.CorrectionDataSourceType,
                 Serial = GetCurrentSerialPrm()
             };
-
-            return res;
         }
 
         /// <summary>

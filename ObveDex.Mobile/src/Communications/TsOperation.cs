@@ -153,8 +153,7 @@ namespace ObveDex.Mobile.Communications
         /// <returns>True if operation was successful.</returns>
         public override bool WaitForFinish()
         {
-            bool returnValue = true;
-            return returnValue;
+            return true;
         }
 
         /// <summary>
@@ -166,8 +165,7 @@ namespace ObveDex.Mobile.Communications
         /// <returns>True if Operation run without error.</returns>
         public override bool DidFinishSuccessfully()
         {
-            bool returnValue = true;
-            return returnValue;
+            return true;
         }
 
         /// <summary>
@@ -176,9 +174,7 @@ namespace ObveDex.Mobile.Communications
         /// <returns></returns>
         public TsErrorCode GetErrorCode()
         {
-            TsErrorCode errCode = TsErrorCode.tsNoError;
-
-            return errCode;
+            return TsErrorCode.tsNoError;
         }
 
         #endregion BaseTsFinalizer

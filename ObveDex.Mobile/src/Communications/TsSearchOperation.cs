@@ -214,9 +214,7 @@ namespace ObveDex.Mobile.Communications
         /// <returns></returns>
         public TsOperation.TsErrorCode GetErrorCode()
         {
-            TsOperation.TsErrorCode errCode = TsOperation.TsErrorCode.tsNoError;
-
-            return errCode;
+            return TsOperation.TsErrorCode.tsNoError;
         }
 
         #endregion TsOperation

@@ -247,9 +247,7 @@ namespace ObveDex.Mobile.DBManager {
                 "DirPntID IN (SELECT MIN(DirPntID) FROM TkDirectionPoint WHERE StationID={0})", stationID));
 
             // Index 0 of the one-row result; null when the station has no direction points.
-            DbTkDirectionPoint point = Common.Util.Find(list, 0);
-
-            return point;
+            return Common.Util.Find(list, 0);
         }
     }
 }

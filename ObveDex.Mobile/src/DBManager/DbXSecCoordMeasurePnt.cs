@@ -192,8 +192,7 @@ namespace ObveDex.Mobile.DBManager
             // nested.
             if (dbConnection.DBType == DBConnection.DataBaseType.SQLight)
             {
-                string result = "SELECT XSecCoordMeasurePnt.* " + GetCommonCommand(stationID);
-                return result;
+                return "SELECT XSecCoordMeasurePnt.* " + GetCommonCommand(stationID);
 
             }
             else return commandText;
@@ -247,8 +246,7 @@ namespace ObveDex.Mobile.DBManager
         {
             if (dbConnection.DBType == DBConnection.DataBaseType.SQLight)
             {
-                string result = "SELECT XSecCoordMeasurePnt.*, TSRawData.* " + GetCommonCommand(stationID);
-                return result;
+                return "SELECT XSecCoordMeasurePnt.*, TSRawData.* " + GetCommonCommand(stationID);
 
             }
             else return commandText;

@@ -1130,16 +1130,14 @@ namespace ObveDex.Mobile.DBManager
             {
                 // Reuses the current job's database path and its JobInfo and PointPrefixInfo
                 // objects, so the import updates the open job's settings.
-                var result = new XmlImportParam(dataCenter.DBConnection.DBPath, DBConnection.DataBaseType.SQLight,
-                                                xmlPath, schemaPath,
-                                                dataCenter.JobInfo, dataCenter.PointPrefixInfo)
-                                                {
-                                                    ImportMeasurePnt = false,                   // 測量データは取り込まない
-                                                    IsCalcScaleFactor = false,                  // スケールファクターの算出は行わない
-                                                    IsVer4 = false,
-                                                };
-
-                return result;
+                return new XmlImportParam(dataCenter.DBConnection.DBPath, DBConnection.DataBaseType.SQLight,
+                                          xmlPath, schemaPath,
+                                          dataCenter.JobInfo, dataCenter.PointPrefixInfo)
+                                          {
+                                              ImportMeasurePnt = false,                   // 測量データは取り込まない
+                                              IsCalcScaleFactor = false,                  // スケールファクターの算出は行わない
+                                              IsVer4 = false,
+                                          };
             }
 
             return null;

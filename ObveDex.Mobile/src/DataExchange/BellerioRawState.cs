@@ -1535,8 +1535,7 @@ namespace ObveDex.Mobile.DataExchange
                 // length so that the distance unit conversion can be applied before squaring back.
                 // Text that is empty or null returns -1, and the original area string is then
                 // kept.
-                double result = System.Math.Sqrt(double.Parse(NumberDecimalSeparator.Replace(input)));
-                return result;
+                return System.Math.Sqrt(double.Parse(NumberDecimalSeparator.Replace(input)));
 
             }
             return -1;
@@ -2255,9 +2254,7 @@ namespace ObveDex.Mobile.DataExchange
             string prism = CreatePrisimConstString(reader);
             string tmp = m_Instance.CreateF1F2RecordString(face, null, pn, ht, sd, ha, va, time);
 
-            string result = prism + tmp;
-
-            return result;
+            return prism + tmp;
         }
 
 
@@ -2704,12 +2701,10 @@ namespace ObveDex.Mobile.DataExchange
             Angle va = ConvertVAToView(dbTSRawData.VA, m_param.Settings.V0Direction);
 
             string co = CreatePrisimConstString(reader);
-            string data2 = co + StringFormat(siten2,
-                                   pn, pName,
-                                   dbTSRawData.Ht, dbTSRawData.SD, ha, va,
-                                   time.ToString("HH:mm:ss"), null);
-
-            return data2;
+            return co + StringFormat(siten2,
+                           pn, pName,
+                           dbTSRawData.Ht, dbTSRawData.SD, ha, va,
+                           time.ToString("HH:mm:ss"), null);
         }
 
         protected virtual string CreateF1RecordString(XmlReader reader, string pn, bool ss)
@@ -2799,9 +2794,7 @@ namespace ObveDex.Mobile.DataExchange
             string prism = CreatePrisimConstString(reader);
             string tmp = m_Instance.CreateF1F2RecordString(face, null, pn, ht, sd, ha, va, time);
 
-            string result = prism + tmp;
-
-            return result;
+            return prism + tmp;
         }
 
         protected virtual string CreateF1F2RecordString(string face, string st, string pn,
@@ -2903,10 +2896,8 @@ namespace ObveDex.Mobile.DataExchange
 
         private static string CreateOSMsrRecordString(string pointName, Distance coht, Distance cosd, Angle coha, Angle cova)
         {
-            string str = StringFormat(AddCOHead_CRLF("O/S Msr:{0:s} {1:s} {2:s} {3:s} {4:s}"),
-                                                        pointName, coht, cosd, coha, cova);
-
-            return str;
+            return StringFormat(AddCOHead_CRLF("O/S Msr:{0:s} {1:s} {2:s} {3:s} {4:s}"),
+                                                  pointName, coht, cosd, coha, cova);
         }
 
         #endregion
@@ -2939,8 +2930,7 @@ namespace ObveDex.Mobile.DataExchange
 
             // Distances are read in the log's own unit, taken from the latest header; the log
             // writes the unit after the number ("1.600 m"), which is dropped here.
-            Distance result = Distance.Parse(NumberDecimalSeparator.Replace(input.Split(' ')[0]), XMLDistanceUnit);
-            return result;
+            return Distance.Parse(NumberDecimalSeparator.Replace(input.Split(' ')[0]), XMLDistanceUnit);
         }
 
         protected static Angle AngleParse(XmlReader reader, AtrNo atrNo)
@@ -2955,8 +2945,7 @@ namespace ObveDex.Mobile.DataExchange
             {
                 return Angle.DataEmpty;
             }
-            Angle result = Angle.Parse(NumberDecimalSeparator.Replace(ConvertToAngleString(input)), XMLAngleUnit);
-            return result;
+            return Angle.Parse(NumberDecimalSeparator.Replace(ConvertToAngleString(input)), XMLAngleUnit);
         }
 
         private static string ConvertToAngleString (string angle)
@@ -2986,9 +2975,8 @@ namespace ObveDex.Mobile.DataExchange
                 // DMS angles in the log look like "67-07-45". They are repacked into the dotted
                 // form "67.0745" before Angle.Parse is called with the DMS unit. A leading minus
                 // sign is kept with the degrees.
-                string partial_seconds = string.Format("{0}.{1}{2}", 
-                                                         deg, min, sec);
-                return partial_seconds;
+                return string.Format("{0}.{1}{2}", 
+                                       deg, min, sec);
             }
 
             // If a DMS value does not match the d-m-s pattern, an empty string is returned and is
@@ -3098,8 +3086,7 @@ namespace ObveDex.Mobile.DataExchange
                 input = input.Remove(input.Length - 1, 1);
             }
 
-            Temperature result = Temperature.Parse(NumberDecimalSeparator.Replace(input), XMLTemperatureUnit);
-            return result;
+            return Temperature.Parse(NumberDecimalSeparator.Replace(input), XMLTemperatureUnit);
         }
 
         protected static Pressure PressureParse(XmlReader reader, AtrNo atrNo)
@@ -3129,9 +3116,7 @@ namespace ObveDex.Mobile.DataExchange
             swap = StringToolDivide.StrRev(swap);
 
 
-            Pressure result = Pressure.Parse(NumberDecimalSeparator.Replace(swap), XMLPressureUnit);
-
-            return result;
+            return Pressure.Parse(NumberDecimalSeparator.Replace(swap), XMLPressureUnit);
         }
 
         protected static DateTime ConvertToDateTime(XmlReader reader, AtrNo atrNo)

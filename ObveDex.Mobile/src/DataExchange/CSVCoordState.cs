@@ -151,9 +151,7 @@ namespace ObveDex.Mobile.DataExchange
                 }
 
 
-                var coordinate = CreateDbCoordinate(name, x, y, z, fcode, note);
-
-                return coordinate;
+                return CreateDbCoordinate(name, x, y, z, fcode, note);
 
             }
             return null;

@@ -116,9 +116,7 @@ namespace ObveDex.Mobile.DataExchange
                 stationName, pn, dbTSRawData.SD, va, ha, fcode);
 
             // The feature code stays empty, so the code field of the observation record is blank.
-            string string20 = prismConstString + htString + mcString;
-
-            return string20;
+            return prismConstString + htString + mcString;
         }
 
         protected override string CreateF1F2RecordString(
@@ -344,9 +342,8 @@ namespace ObveDex.Mobile.DataExchange
                 default:
                     break;
             }
-            string record = string.Format(AddCRLF("10NM{0,-16}{1}{2}{3}{4}{5}{6}"),
+            return string.Format(AddCRLF("10NM{0,-16}{1}{2}{3}{4}{5}{6}"),
                 jname, sdrUnit, typUnit, metUnit, crOn, crConst, cylindricalOn);
-            return record;
         }
 
         private static string Create01KIRecordString(string inst, string sn)
@@ -371,9 +368,8 @@ namespace ObveDex.Mobile.DataExchange
             // The instrument name and the serial are each written twice. The three trailing
             // offsets are fixed at "0.000".
             string recordFormat = AddCRLF("01KI1{0,16}{1,6}{2,16}{3,6}1{4,1}{5,10}{6,10}{7,10}");
-            string record = string.Format(recordFormat,
+            return string.Format(recordFormat,
                 inst, sn, inst, sn, db01Tilt, "0.000", "0.000", "0.000");
-            return record;
         }
 
         private static string CheckLength(string input, int length)

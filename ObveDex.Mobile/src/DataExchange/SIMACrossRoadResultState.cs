@@ -253,9 +253,7 @@ namespace ObveDex.Mobile.DataExchange
             Distance leveling = ((Distance)Math.Abs(dataLeft.CLLength) / span ) * (dataRight.Height - dataLeft.Height);
             // Worked example: left at -2 with height 10, right at 3 with height 15. The span is 5
             // and the rise is (2 / 5) * 5 = 2, so the centre height is 12.
-            Distance height = dataLeft.Height + leveling;
-
-            return height;
+            return dataLeft.Height + leveling;
         }
 
         /// <summary>

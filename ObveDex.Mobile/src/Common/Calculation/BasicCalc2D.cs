@@ -2844,8 +2844,7 @@ namespace ObveDex.Mobile.Common.Calculation
                     AddApexForCalcArea(pointArray[0], pointArray[Count - 1], pointArray[Count], ref area_apex, ref Rest);
                 }
             }
-            var area = CalcAreaMain(pointArray[0], pointArray[numCount - 1], area_apex, Rest);
-            return area;
+            return CalcAreaMain(pointArray[0], pointArray[numCount - 1], area_apex, Rest);
         }
 
         //最後はクローズして同じ値が出力されるので最後と最初を同じ値にして増加

@@ -1035,9 +1035,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 
             Thread.Sleep(UpdateAngInterval); // 角度ポーリングスレッドと処理切り替えを待つ
 
-            bool isSuccess = SendRecvCommand(command, ResponseSuccess);
-
-            return isSuccess;
+            return SendRecvCommand(command, ResponseSuccess);
         }
         #endregion
     }

@@ -924,9 +924,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 				bcc = (byte)((byte)b ^ bcc);
 			}
 
-			string result = string.Format("{0:000}", (int)bcc);
-
-			return result;
+			return string.Format("{0:000}", (int)bcc);
 		}
 
 
@@ -1148,9 +1146,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 		{
 			// The output is a sign, three degree digits, then minutes and seconds as strings, for
 			// example "+0901530" for 90°15'30".
-			string result = ((double)input >= 0.0 ? "+" : "-") + string.Format("{0:000}{1:00}{2:00}", (int)input.ToDegree(), input.ToString("%m"), input.ToString("%s"));
-
-			return result;
+			return ((double)input >= 0.0 ? "+" : "-") + string.Format("{0:000}{1:00}{2:00}", (int)input.ToDegree(), input.ToString("%m"), input.ToString("%s"));
 		}
 
 

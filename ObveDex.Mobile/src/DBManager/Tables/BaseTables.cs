@@ -414,9 +414,7 @@ namespace ObveDex.Mobile.DBManager.Tables
 
                     object returnValue = myCommand.ExecuteScalar();
                     // Both no row and a NULL result come back as null.
-                    object retValue = returnValue == DBNull.Value ? null : returnValue;
-
-                    return retValue;
+                    return returnValue == DBNull.Value ? null : returnValue;
                 }
             }
             return null;

@@ -281,7 +281,7 @@ namespace GARTEBEX.DataExchange.Devices
                 var date = DateTime.Parse(data[1]);
                 var size = long.Parse(data[2]);
 
-                var proj = new SyncFileInfo
+                return new SyncFileInfo
                 {
                     FileName = Path.GetFileName(data[0]),
                     ModifiedOnRemote = date,
@@ -291,8 +291,6 @@ namespace GARTEBEX.DataExchange.Devices
                     Size = size,
                     SyncDate = date
                 };
-
-                return proj;
             }
             catch (Exception)
             {
