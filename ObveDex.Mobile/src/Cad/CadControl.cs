@@ -656,10 +656,10 @@ namespace ObveDex.Mobile.Cad
         {
             if (gr != null && bitmap != null)
             {
-                using (SolidBrush blushBack = new SolidBrush(backgroundColor))
+                using (SolidBrush brushBack = new SolidBrush(backgroundColor))
                 {
                     Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
-                    gr.FillRectangle(blushBack, rect);
+                    gr.FillRectangle(brushBack, rect);
                     gr.DrawImage(bitmap, mouseMove.X - mouseDown.X, mouseMove.Y - mouseDown.Y);
                 }
             }
@@ -692,9 +692,9 @@ namespace ObveDex.Mobile.Cad
                     {
                         using (CadGraphic calcGraphic = new CadGraphic(calcBitmap))
                         {
-                            using (SolidBrush blushBack = new SolidBrush(backgroundColor))
+                            using (SolidBrush brushBack = new SolidBrush(backgroundColor))
                             {
-                                calcGraphic.FillRectangle(blushBack, rect);
+                                calcGraphic.FillRectangle(brushBack, rect);
                                 Rectangle destRect = new Rectangle(rectX, rectY, rectW, rectH);
                                 Rectangle srcRect = new Rectangle(rect.X, rect.Y, rect.Width, rect.Height);
                                 calcGraphic.DrawImage(bitmap, destRect, srcRect, GraphicsUnit.Pixel);
@@ -2535,11 +2535,11 @@ namespace ObveDex.Mobile.Cad
         {
             if (gr == null) { return false; }
 
-            using (SolidBrush blushBack = new SolidBrush(this.BackgroundColor))
+            using (SolidBrush brushBack = new SolidBrush(this.BackgroundColor))
             {
                 //背景
                 Rectangle rect = new Rectangle(0, 0, gr.Width, gr.Height);
-                gr.FillRectangle(blushBack, rect);
+                gr.FillRectangle(brushBack, rect);
 
                 if (m_CadCoreParameter.ToIntRate == 0)
                 {
@@ -2798,7 +2798,7 @@ namespace ObveDex.Mobile.Cad
                 {
                     pointNameFont.Dispose(); pointNameFont = null;
                 }
-            }//end of using(SolidBrush blushBack = new SolidBrush(this.BackgroundColor))
+            }//end of using(SolidBrush brushBack = new SolidBrush(this.BackgroundColor))
             return true;
         }
 
@@ -2846,7 +2846,7 @@ namespace ObveDex.Mobile.Cad
                     {
                         if (this.ShowPointName)
                         {
-                            using (SolidBrush blush = new SolidBrush(m_CadPen.Color))
+                            using (SolidBrush brush = new SolidBrush(m_CadPen.Color))
                             {
                                 if (ft == null)
                                 {
@@ -2854,7 +2854,7 @@ namespace ObveDex.Mobile.Cad
                                     using (ft = new Font("Tahoma", PointNameFontSize, FontStyle.Regular))
                                     {
                                         gr.DrawString(ptEnt.Name,
-                                            ft, blush,
+                                            ft, brush,
                                             (float)(dp.X + ConvertToDeviceLength(ptEnt.NameOffset.X, false)),
                                             (float)(dp.Y + ConvertToDeviceLength(ptEnt.NameOffset.Y, false)));
                                     }
@@ -2862,7 +2862,7 @@ namespace ObveDex.Mobile.Cad
                                 else
                                 {
                                     gr.DrawString(ptEnt.Name,
-                                        ft, blush,
+                                        ft, brush,
                                         (float)(dp.X + ConvertToDeviceLength(ptEnt.NameOffset.X, false)),
                                         (float)(dp.Y + ConvertToDeviceLength(ptEnt.NameOffset.Y, false)));
 
@@ -3160,9 +3160,9 @@ namespace ObveDex.Mobile.Cad
                     using (Font f = new Font("Tahoma", fh, FontStyle.Regular))
                     {
                         System.Drawing.RectangleF loc = GetTextLocation(gr.MeasureString(txEnt.Text, f).ToSize(), disp, txEnt.Anchor);
-                        using (SolidBrush blush = new SolidBrush(m_CadPen.Color))
+                        using (SolidBrush brush = new SolidBrush(m_CadPen.Color))
                         {
-                            gr.DrawString(txEnt.Text, f, blush, loc.X, loc.Y);
+                            gr.DrawString(txEnt.Text, f, brush, loc.X, loc.Y);
                         }
                     }
                 }
@@ -3356,8 +3356,8 @@ namespace ObveDex.Mobile.Cad
         private void DrawSpecifyDotToBitmap(CadGraphic gr, int x, int y, Color color)
         {
             if (gr == null) { return; }
-            System.Drawing.Point conv1uB = ExchangeRotatedDevicePointToDrawDevicePoint(new System.Drawing.Point(x, y));
-            SetPixelToBitmap(gr, conv1uB.X, conv1uB.Y, color);
+            System.Drawing.Point drawDevicePoint = ExchangeRotatedDevicePointToDrawDevicePoint(new System.Drawing.Point(x, y));
+            SetPixelToBitmap(gr, drawDevicePoint.X, drawDevicePoint.Y, color);
         }
 
         /// <summary>

@@ -185,7 +185,7 @@ namespace ObveDex.Mobile.Calculation
                             ClothoidCurveLine clothoidCurveLine = (ClothoidCurveLine)line;
 
                             Coordinate first;
-                            double fistR;
+                            double firstR;
                             Coordinate second;
                             double secondR;
                             DirectionType dirType;
@@ -198,7 +198,7 @@ namespace ObveDex.Mobile.Calculation
                                 || ((clothoidCurveLine.EndRadius != 0) && (clothoidCurveLine.StartRadius > clothoidCurveLine.EndRadius)))
                             {
                                 first = startElem.CoordValue;
-                                fistR = clothoidCurveLine.StartRadius;
+                                firstR = clothoidCurveLine.StartRadius;
                                 second = endElem.CoordValue;
                                 secondR = clothoidCurveLine.EndRadius;
                                 dirType = clothoidCurveLine.Direction;
@@ -211,7 +211,7 @@ namespace ObveDex.Mobile.Calculation
                                 // does the offset sign. The offset is flipped back further down
                                 // where minFlag is checked.
                                 first = endElem.CoordValue;
-                                fistR = clothoidCurveLine.EndRadius;
+                                firstR = clothoidCurveLine.EndRadius;
                                 second = startElem.CoordValue;
                                 secondR = clothoidCurveLine.StartRadius;
                                 dirType = clothoidCurveLine.Direction == DirectionType.Left ? DirectionType.Right : DirectionType.Left;
@@ -231,14 +231,14 @@ namespace ObveDex.Mobile.Calculation
 
                             // If the chosen end has a finite radius, the spiral is only part of a
                             // full clothoid. The calculation moves to the clothoid origin, where
-                            // the radius is infinite, and adds the missing length, a2 / fistR.
-                            if (fistR != 0)
+                            // the radius is infinite, and adds the missing length, a2 / firstR.
+                            if (firstR != 0)
                             {
-                                first = ClothoidCurveLine.CalcOrigin(first, fistR,
+                                first = ClothoidCurveLine.CalcOrigin(first, firstR,
                                                 second, secondR, clothoidCurveLine.A, dirType);
 
                                 //中心座標に作成するため累積距離を修正する
-                                elementCompDist += a2 / fistR;
+                                elementCompDist += a2 / firstR;
                             }
 
                             double dirCenter = first.CalcDirectionAngle(second);

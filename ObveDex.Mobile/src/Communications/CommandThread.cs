@@ -1022,12 +1022,12 @@ namespace ObveDex.Mobile.Communications
                 {
                     // The result is read before the completion wait, so a value that arrived is
                     // still thrown away if the completion signal is late.
-                    TResult ohen = GetResult<TResult>(defaultValue);
+                    TResult result = GetResult<TResult>(defaultValue);
                     if (!this.WaitOne(1000))
                     {
                         return defaultValue;
                     }
-                    return ohen;
+                    return result;
                 }
             }
             return defaultValue;

@@ -505,22 +505,22 @@ namespace ObveDex.Mobile.DBManager
         /// <param name="strHead">先頭のSELECT文</param>
         private static string GetCommandCommon(DBConnection dbConnection, string strHead)
         {
-            // Each part ends with a comma, except tailSrt, so the joined list stays valid SQL.
+            // Each part ends with a comma, except tailStr, so the joined list stays valid SQL.
             string headStr1 = "Coordinate.CoordID, Coordinate.PointID, Coordinate.N, Coordinate.E, Coordinate.Z, Coordinate.PointType, Coordinate.DataSource,";
             string headStr2 = "Coordinate.RecordedFunction, Coordinate.Note,";
             string headStr3 = "Coordinate.Note,";
-            string tailSrt = "PointNameControl.PointName, PointNameControl.FCode";
+            string tailStr = "PointNameControl.PointName, PointNameControl.FCode";
             if (dbConnection != null)
             {
                 // Version 205 or lower puts Note alone in place of RecordedFunction plus Note,
                 // since older schemas have no RecordedFunction.
                 if (dbConnection.GetDatabaseVersion() <= 205)
                 {
-                    return string.Format("{0} {1} {2} {3}", strHead, headStr1, headStr3, tailSrt);
+                    return string.Format("{0} {1} {2} {3}", strHead, headStr1, headStr3, tailStr);
                 }
                 else
                 {
-                    return string.Format("{0} {1} {2} {3}", strHead, headStr1, headStr2, tailSrt);
+                    return string.Format("{0} {1} {2} {3}", strHead, headStr1, headStr2, tailStr);
                 }
             }
 

@@ -1905,8 +1905,8 @@ namespace ObveDex.Mobile.DataExchange
                 stringListX.Add(rData);
 
                 //RE Record.
-                string wylei = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
                 stringList.AddRange(stringListX);
             }
             return r;
@@ -2023,8 +2023,8 @@ namespace ObveDex.Mobile.DataExchange
                 stringList.Add(syuCo);
 
                 // RE Record.
-                string wylei3 = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei3);
+                string targetRecord3 = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord3);
 
                 string str3 = m_Instance.CreateSTRecordString(stationPoint, az, bs, prism);
                 stringList.Add(str3);
@@ -2272,8 +2272,8 @@ namespace ObveDex.Mobile.DataExchange
 
             if (stationPoint != null)
             {
-                string wylei = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
                 
                 string syu = AddCOHead_CRLF("HA set in Quick Station");
                 stringList.Add(syu);
@@ -2300,8 +2300,8 @@ namespace ObveDex.Mobile.DataExchange
             if (stationPoint2 != null)
             {
                 // RE Record.
-                string wylei = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
 
                 Distance dN = stationPoint2.Ni;
                 Distance dE = stationPoint2.Ei;
@@ -2332,8 +2332,8 @@ namespace ObveDex.Mobile.DataExchange
             if (stationPoint2 != null)
             {
                 // RE Record.
-                string wylei = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
 
                 string kaj = AddCOHead_CRLF("HA set in AngleDistance Station");
                 stringList.Add(kaj);
