@@ -118,11 +118,11 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 
 		// Timeouts.
 		// タイムアウト。
-		private int TimeoutForResponse = 2000;
+		private int TimeoutForResponse = DefaultBaseTimeout;
 
-		private int TimeoutForData = 2000;
+		private int TimeoutForData = DefaultBaseTimeout;
 
-		private int TimeoutForTargetType = 2000;
+		private int TimeoutForTargetType = DefaultBaseTimeout;
 
 
 		// Constructor.
