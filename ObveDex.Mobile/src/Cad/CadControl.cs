@@ -815,8 +815,8 @@ namespace ObveDex.Mobile.Cad
 
                     using (Font font = new Font("Tahoma", 7, FontStyle.Regular))
                     {
-                        SolidBrush blushText = new SolidBrush(this.ColorNubmerToRGB(7));
-                        gr.DrawString(Disp, font, blushText, rectText, sf);
+                        SolidBrush brushText = new SolidBrush(this.ColorNubmerToRGB(7));
+                        gr.DrawString(Disp, font, brushText, rectText, sf);
                     }
 
                 }

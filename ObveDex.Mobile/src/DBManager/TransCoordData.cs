@@ -184,8 +184,8 @@ namespace ObveDex.Mobile.DBManager {
                     // Done after the list is built so every known point with an empty Z, checked
                     // or not, gets height 0.0 instead of the empty marker.
                     if(item.Kwn.Coordinate.Z == Distance.DataEmpty) {
-                        Coordinate newCoodd = new Coordinate(item.Kwn.Coordinate.N, item.Kwn.Coordinate.E, 0.0);
-                        item.Kwn.Coordinate = newCoodd;//既知店のCoordinateにZ成分の欠損値生成を防ぐためにZを初期化しました。
+                        Coordinate newCoord = new Coordinate(item.Kwn.Coordinate.N, item.Kwn.Coordinate.E, 0.0);
+                        item.Kwn.Coordinate = newCoord;//既知店のCoordinateにZ成分の欠損値生成を防ぐためにZを初期化しました。
                     }
                 }
             }

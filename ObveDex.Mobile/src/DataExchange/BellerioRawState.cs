@@ -2275,8 +2275,8 @@ namespace ObveDex.Mobile.DataExchange
                 string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
                 stringList.Add(targetRecord);
                 
-                string syu = AddCOHead_CRLF("HA set in Quick Station");
-                stringList.Add(syu);
+                string haSetRecord = AddCOHead_CRLF("HA set in Quick Station");
+                stringList.Add(haSetRecord);
                 
                 string str3 = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
                 stringList.Add(str3);
@@ -2335,11 +2335,11 @@ namespace ObveDex.Mobile.DataExchange
                 string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
                 stringList.Add(targetRecord);
 
-                string kaj = AddCOHead_CRLF("HA set in AngleDistance Station");
-                stringList.Add(kaj);
+                string haSetRecord = AddCOHead_CRLF("HA set in AngleDistance Station");
+                stringList.Add(haSetRecord);
 
-                string tem = m_Instance.CreateSTRecordString(stationPoint2, az, bs, null );
-                stringList.Add(tem);
+                string stRecord = m_Instance.CreateSTRecordString(stationPoint2, az, bs, null );
+                stringList.Add(stRecord);
             }
             
 
@@ -3817,22 +3817,22 @@ namespace ObveDex.Mobile.DataExchange
                 if ((listDbStation.Ni != Distance.DataEmpty) &&
                     (listDbStation.Ei != Distance.DataEmpty))
                 {
-                    DbCoordinate koo = null;
+                    DbCoordinate stationCoord = null;
 
                     // When a station's coordinate ID is set but not found, the station is skipped.
                     // Without an ID, a new coordinate with no ID is made, and CompareStationCoord
                     // never matches it.
                     if (listDbStation.CoordID != null)
                     {
-                        koo = DbCoordinate.SearchDB(m_param.DataCenter.DBConnection, listDbStation.CoordID.Value);
-                        if (koo == null)
+                        stationCoord = DbCoordinate.SearchDB(m_param.DataCenter.DBConnection, listDbStation.CoordID.Value);
+                        if (stationCoord == null)
                         {
                             continue;
                         }
                     }
                     else
                     {
-                        koo = new DbCoordinate();
+                        stationCoord = new DbCoordinate();
                     }
 
                     if (ListCoordStation == null)
@@ -3840,12 +3840,12 @@ namespace ObveDex.Mobile.DataExchange
                         ListCoordStation = new List<DbCoordinate>();
                     }
 
-                    koo.PointCtrl.PointName = GetPointName(listDbStation.StnPointID);
+                    stationCoord.PointCtrl.PointName = GetPointName(listDbStation.StnPointID);
                     // The station's setup values replace the stored coordinate values in the entry
                     // used for export.
-                    koo.CoordValue = new Coordinate((double)listDbStation.Ni, (double)listDbStation.Ei, (double)listDbStation.Zi);
+                    stationCoord.CoordValue = new Coordinate((double)listDbStation.Ni, (double)listDbStation.Ei, (double)listDbStation.Zi);
 
-                    ListCoordStation.Add(koo);
+                    ListCoordStation.Add(stationCoord);
                 }
             }
         }

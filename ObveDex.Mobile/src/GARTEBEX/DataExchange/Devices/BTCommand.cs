@@ -208,8 +208,8 @@ namespace GARTEBEX.DataExchange.Devices
                     ret.Add(str);
                 }
             }
-            var cmmmand = new BTCommand();
-            string str2 = cmmmand.EOF();
+            var eofCommand = new BTCommand();
+            string str2 = eofCommand.EOF();
             ret.Add(str2);
 
             return ret;
