@@ -1373,13 +1373,11 @@ namespace ObveDex.Mobile.Communications
                     {
                         try
                         {
-                            Brimeto.Ssi.Interfaces.TotalStation.Observations.IObservationContainer observations = e.GetMeasurement();
-                            MeasureCompletedTrackingMain(observations);
+                            MeasureCompletedTrackingMain(e.GetMeasurement());
                         }
                         catch (Brimeto.Ssi.Interfaces.TotalStation.Observations.InvalidTrackingObservationsException ex)
                         {
-                            Brimeto.Ssi.Interfaces.TotalStation.Observations.IObservationContainer measurement = ex.Measurement;
-                            MeasureCompletedTrackingMain(measurement);
+                            MeasureCompletedTrackingMain(ex.Measurement);
                         }
                         catch (Exception)
                         {
@@ -1456,8 +1454,7 @@ namespace ObveDex.Mobile.Communications
             }
             catch (Brimeto.Ssi.Interfaces.TotalStation.Observations.InvalidMeasurementException ex)
             {
-                Brimeto.Ssi.Interfaces.TotalStation.Observations.IObservationContainer measurement = ex.Measurement;
-                UpdateLastShot(measurement);
+                UpdateLastShot(ex.Measurement);
 
                 if (IsNeedRetry)
                 {

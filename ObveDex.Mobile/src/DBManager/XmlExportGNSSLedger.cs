@@ -168,11 +168,9 @@ namespace ObveDex.Mobile.DBManager
 
                             XElement xPage = MakePageHeader(dataCenter, "SyoboKibo");
 
-                            XElement xSyubo = MakeSyuboHeader(dataCenter, list);
-                            xPage.Add(xSyubo);
+                            xPage.Add(MakeSyuboHeader(dataCenter, list));
 
-                            XElement xKibo = MakeKiboHeader(dataCenter, list);
-                            xPage.Add(xKibo);
+                            xPage.Add(MakeKiboHeader(dataCenter, list));
                             // The increment comes after both headers are built, so the Syubo and
                             // Kibo headers of one page carry the same session name. The counter
                             // runs on from the VRS pages into the RTK pages without restarting.
@@ -201,11 +199,9 @@ namespace ObveDex.Mobile.DBManager
 
                             XElement xPage = MakePageHeader(dataCenter, "SyoboKibo");
 
-                            XElement xSyubo = MakeSyuboHeader(dataCenter, list);
-                            xPage.Add(xSyubo);
+                            xPage.Add(MakeSyuboHeader(dataCenter, list));
 
-                            XElement xKibo = MakeKiboHeader(dataCenter, list);
-                            xPage.Add(xKibo);
+                            xPage.Add(MakeKiboHeader(dataCenter, list));
                             _sessionCount++;
                             xJobFile.Add(xPage);
                         }
@@ -228,8 +224,7 @@ namespace ObveDex.Mobile.DBManager
                         // so the page is still written when the recalculation stops early.
                         CalcDiff(ref data);
 
-                        XElement xCoord = MakeCoordExchange(dataCenter);
-                        xPage.Add(xCoord);
+                        xPage.Add(MakeCoordExchange(dataCenter));
 
                         xJobFile.Add(xPage);
                     }
@@ -240,8 +235,7 @@ namespace ObveDex.Mobile.DBManager
                 {
                     XElement xPage = MakePageHeader(dataCenter, "CoordDifference");
 
-                    XElement xCoord = MakeCoordDifference(dataCenter, soCoordItemInfoList, soRawList);
-                    xPage.Add(xCoord);
+                    xPage.Add(MakeCoordDifference(dataCenter, soCoordItemInfoList, soRawList));
 
                     xJobFile.Add(xPage);
                 }
@@ -337,16 +331,13 @@ namespace ObveDex.Mobile.DBManager
             xUnit = new XElement("gnssType", unit);
             xHeader.Add(xUnit);
 
-            XElement xBase = MakeSyuboHeaderBase(dataCenter, data.RTKBaseID.Value, "SyuboHeaderBase");
-            xHeader.Add(xBase);
+            xHeader.Add(MakeSyuboHeaderBase(dataCenter, data.RTKBaseID.Value, "SyuboHeaderBase"));
 
-            XElement xRover = MakeSyuboHeaderRover(data, "SyuboHeaderRover");
-            xHeader.Add(xRover);
+            xHeader.Add(MakeSyuboHeaderRover(data, "SyuboHeaderRover"));
 
             foreach (ExtendDbGPSRawData rawData in rawList)
             {
-                XElement xSyuboRover = MakeSyuboRover(dataCenter, rawData);
-                xHeader.Add(xSyuboRover);
+                xHeader.Add(MakeSyuboRover(dataCenter, rawData));
             }
 
             return xHeader;
@@ -692,13 +683,11 @@ namespace ObveDex.Mobile.DBManager
             xUnit = new XElement("no", dataCenter.JobInfo.CoordinateSystemNo);
             xHeader.Add(xUnit);
 
-            XElement xBase = MakeKiboBase(dataCenter, data);
-            xHeader.Add(xBase);
+            xHeader.Add(MakeKiboBase(dataCenter, data));
 
             foreach (ExtendDbGPSRawData rawData in rawList)
             {
-                XElement xCtrlBaseRover = MakeKiboRover(dataCenter, rawData);
-                xHeader.Add(xCtrlBaseRover);
+                xHeader.Add(MakeKiboRover(dataCenter, rawData));
             }
 
             return xHeader;
@@ -1179,11 +1168,9 @@ namespace ObveDex.Mobile.DBManager
             xUnit = new XElement("geoidName", unit);
             xCoordExchange.Add(xUnit);
 
-            XElement xBase = MakeSyuboHeaderBase(dataCenter, knownData.RTKBaseID, "CoordHeaderBase");
-            xCoordExchange.Add(xBase);
+            xCoordExchange.Add(MakeSyuboHeaderBase(dataCenter, knownData.RTKBaseID, "CoordHeaderBase"));
 
-            XElement xRover = MakeSyuboHeaderRover(knownData, "CoordHeaderRover");
-            xCoordExchange.Add(xRover);
+            xCoordExchange.Add(MakeSyuboHeaderRover(knownData, "CoordHeaderRover"));
 
             // Every known point is listed, checked or not. Points whose raw record is missing are
             // left out.
@@ -1192,8 +1179,7 @@ namespace ObveDex.Mobile.DBManager
                 DbGPSRawData rawData = DbGPSRawData.SearchDB(dataCenter.DBConnection, coord.GNSSRawData.RawID);
                 if (rawData != null)
                 {
-                    XElement xCoord = MakeConvertCoord(dataCenter, coord, rawData);
-                    xCoordExchange.Add(xCoord);
+                    xCoordExchange.Add(MakeConvertCoord(dataCenter, coord, rawData));
                 }
             }
             return xCoordExchange;
@@ -1370,11 +1356,9 @@ namespace ObveDex.Mobile.DBManager
             xUnit = new XElement("geoidName", unit);
             xCoordDiff.Add(xUnit);
 
-            XElement xBase = MakeSyuboHeaderBase(dataCenter, data.RTKBaseID.Value, "StakeoutHeaderBase");
-            xCoordDiff.Add(xBase);
+            xCoordDiff.Add(MakeSyuboHeaderBase(dataCenter, data.RTKBaseID.Value, "StakeoutHeaderBase"));
 
-            XElement xRover = MakeSyuboHeaderRover(data, "StakeoutHeaderRover");
-            xCoordDiff.Add(xRover);
+            xCoordDiff.Add(MakeSyuboHeaderRover(data, "StakeoutHeaderRover"));
 
             // Stakeout items and their raw records are paired by position. GetRawData adds an item
             // even when it has no raw record, so the counts can differ. In that case no coordinate
@@ -1386,8 +1370,7 @@ namespace ObveDex.Mobile.DBManager
                     DbSoCoordItemInfo soCoordItemInfo = soCoordItemInfoList[index];
                     ExtendDbGPSRawData soRawData = soRawList[index];
 
-                    XElement xCoord = MakeCoord(dataCenter, soCoordItemInfo, soRawData);
-                    xCoordDiff.Add(xCoord);
+                    xCoordDiff.Add(MakeCoord(dataCenter, soCoordItemInfo, soRawData));
                 }
             }
 

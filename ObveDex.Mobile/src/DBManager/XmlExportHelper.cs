@@ -1061,10 +1061,7 @@ namespace ObveDex.Mobile.DBManager
 						writer.WriteAttributeString("CumulativeDist", XmlWriteHelper.ToString(startCumuldist));
 
 						// 累加距離を丸める
-						Distance endCumuldist = XmlWriteHelper.Round(pviList[(pviList.Count - 1)].CumulativeDist);
-
-						//終了測点番号をとる
-						np.CalcStationNo(endCumuldist);
+						np.CalcStationNo(XmlWriteHelper.Round(pviList[(pviList.Count - 1)].CumulativeDist));
 						// EndStationNO uses plain ToString, unlike the start value, which goes
 						// through XmlWriteHelper.
 						writer.WriteAttributeString("EndStationNO", np.StationNO.ToString());

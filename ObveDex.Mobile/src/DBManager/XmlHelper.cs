@@ -986,8 +986,7 @@ namespace ObveDex.Mobile.DBManager
 				var controlPointList = conv.ConvertControlPoints(false);
 				if (importParam != null && importParam.IsCalcScaleFactor == true && controlPointList != null)
 				{
-					Distance scale = (Distance)XmlImport.GetScaleFactor(dbConnection, controlPointList);
-					importParam.SetCalcScaleFactor(scale);
+					importParam.SetCalcScaleFactor((Distance)XmlImport.GetScaleFactor(dbConnection, controlPointList));
 
 					if (importParam.CalcScaleFactor == 0)
 					{

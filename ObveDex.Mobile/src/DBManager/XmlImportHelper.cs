@@ -2122,14 +2122,12 @@ namespace ObveDex.Mobile.DBManager
                 {
                     // Controlled-point records are collected up front so each composed point can
                     // be flagged Controled when it is created.
-                    List<ComposedPntControl> listComposedPntCytrl = AnalyzeFormCtrlTargetPnt(namespaceMgr, xSectionsNode, schemaVersion);
-                    xSectionListData.AddRange(listComposedPntCytrl);
+                    xSectionListData.AddRange(AnalyzeFormCtrlTargetPnt(namespaceMgr, xSectionsNode, schemaVersion));
                 }
 
                 // Attributes are worked out across all sections before any build form is stored,
                 // because Start, End and Intermediate depend on the neighbouring sections.
-                List<BuildFormAnalyzeData> buildformAnalyzedData = AnalyzeBuildFormAttributes(namespaceMgr, xSectionsNode, schemaInfo);
-                xSectionListData.AddRange(buildformAnalyzedData);
+                xSectionListData.AddRange(AnalyzeBuildFormAttributes(namespaceMgr, xSectionsNode, schemaInfo));
                 #endregion
 
                 XmlNode changedXSection = null;
@@ -4647,17 +4645,13 @@ namespace ObveDex.Mobile.DBManager
             {
                 XSectionListData listData = new XSectionListData();
 
-                List<DbXSection> listXSection = DbXSection.SearchDB(dbConnection, null);
-                listData.AddRange(listXSection);
+                listData.AddRange(DbXSection.SearchDB(dbConnection, null));
 
-                List<DbBuildForm> listBuildForm = DbBuildForm.SearchDB(dbConnection, null);
-                listData.AddRange(listBuildForm);
+                listData.AddRange(DbBuildForm.SearchDB(dbConnection, null));
 
-                List<DbBuildFormTemplate> listBuildFormTemplate = DbBuildFormTemplate.SearchDB(dbConnection, null);
-                listData.AddRange(listBuildFormTemplate);
+                listData.AddRange(DbBuildFormTemplate.SearchDB(dbConnection, null));
 
-                List<DbComposedPnt> listCmpPnt = DbComposedPnt.SearchDB(dbConnection, null);
-                listData.AddRange(listCmpPnt);
+                listData.AddRange(DbComposedPnt.SearchDB(dbConnection, null));
 
                 return listData;
             }

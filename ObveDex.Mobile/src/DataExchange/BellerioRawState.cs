@@ -1897,12 +1897,9 @@ namespace ObveDex.Mobile.DataExchange
                 
                 // The ST record names the backsight from the database, then comes the F1 for that
                 // backsight. The target record is written ahead of both.
-                string koData = m_Instance.CreateSTRecordString(stationPoint, az, bs, bpName);
-                stringListX.Add(koData);
+                stringListX.Add(m_Instance.CreateSTRecordString(stationPoint, az, bs, bpName));
 
-                string rData = m_Instance.CreateF1RecordString(reader, bpName, false);
-
-                stringListX.Add(rData);
+                stringListX.Add(m_Instance.CreateF1RecordString(reader, bpName, false));
 
                 //RE Record.
                 string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
@@ -1968,8 +1965,7 @@ namespace ObveDex.Mobile.DataExchange
                 Distance dhd = DistanceParse (reader, AtrNo.StnRsct_dHD);
 
                 //F1レコード出力.
-                string stringF1 = m_Instance.CreateF1RecordString(reader, kpt, false);
-                stringListF1.Add(stringF1);
+                stringListF1.Add(m_Instance.CreateF1RecordString(reader, kpt, false));
 
                 //Co[値]の出力.
                 string siten = StringFormat(AddCOHead_CRLF("{0:s}:dHA={1:s} dVD={2:s} dHD={3:s}")

@@ -63,8 +63,7 @@ namespace ObveDex.Mobile.DataExchange
 
                    // The road must be added before its B records, since later states read it back
                    // as the current road.
-                   SIMARoadData data = new SIMARoadData(groupNo, roadNo, roadName, type);
-                   context.AddToRoadData(data);
+                   context.AddToRoadData(new SIMARoadData(groupNo, roadNo, roadName, type));
                    return new SIMARoadRoadStartState();
                 }
             }

@@ -1093,8 +1093,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
         private void remoteObjectField_RemoteCommandReceived(object sender, EventArgs e)
         {
             // The driver passes the received text as the sender, not an EventArgs payload.
-            string receivedData = (string)sender;
-            OnRemoteCommandReceived(receivedData);
+            OnRemoteCommandReceived((string)sender);
         }
 
         public void SetSerialNumber(string serialNumber)

@@ -739,8 +739,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 			{
 				horizontalAngle = this.measureAngleDataField.HA;
 			}
-			Angle moveAngle = Angle.Normalization(horizontalAngle + rotateAngle);
-			this.SetHAngle(moveAngle);
+			this.SetHAngle(Angle.Normalization(horizontalAngle + rotateAngle));
 		}
 
 		#endregion

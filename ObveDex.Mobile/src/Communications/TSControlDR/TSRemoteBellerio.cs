@@ -680,8 +680,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                         byte bcc = this.CalcBcc(buf, IndexOfSOH + 1, IndexOfBCC(buf.Length));
                         if(buf[IndexOfBCC(buf.Length)] == bcc
                             && System.Text.Encoding.ASCII.GetString(buf, IndexOfCommand, 3) == " PN") {
-                            string sCommand = System.Text.Encoding.ASCII.GetString(buf, IndexOfCommand, IndexOfETX(buf.Length) - IndexOfCommand);
-                            this.ProcAnglePacket(sCommand);
+                            this.ProcAnglePacket(System.Text.Encoding.ASCII.GetString(buf, IndexOfCommand, IndexOfETX(buf.Length) - IndexOfCommand));
                         }
                     }
                 }

@@ -933,10 +933,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 
 				// Stop
 				// 停止
-				string sendData = CreateSendMessage(MeasureStopDistCmd.ToString());
-				// A stop command is always sent when the wait ends, whether by reaching the
-				// average count, by release or by a stop from the instrument panel.
-				SendCommand(sendData);
+				SendCommand(CreateSendMessage(MeasureStopDistCmd.ToString()));
 
 				// Reset to the state where the STOP is complete.
 				// 停止が完了状態にリセット。
@@ -1181,8 +1178,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 		// ACKを送信する。
 		private void SendAck()
 		{
-			string ackMessage = CreateSendMessage(ACK_CODE.ToString());
-			SendCommand(ackMessage);
+			SendCommand(CreateSendMessage(ACK_CODE.ToString()));
 		}
 
 		// It confirms 1 byte checksum results in 2 figure decimals.

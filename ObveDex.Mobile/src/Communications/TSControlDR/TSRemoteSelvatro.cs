@@ -931,8 +931,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 		//--- ACK送信 ---
 		private void SendAck()
 		{
-			string message = this.CreateSendMessage(ACK_CODE.ToString());
-			this.SendCommand(message);
+			this.SendCommand(this.CreateSendMessage(ACK_CODE.ToString()));
 		}
 
 

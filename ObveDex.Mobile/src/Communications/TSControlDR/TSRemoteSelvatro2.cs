@@ -750,8 +750,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR
         // ACKの送信
         private void SendAck()
         {
-            string mes = CreateSendMessage(ACK_CODE.ToString());
-            this.SendCommand(mes);
+            this.SendCommand(CreateSendMessage(ACK_CODE.ToString()));
         }
 
         // BCCのを確認する

@@ -203,14 +203,11 @@ namespace GARTEBEX.DataExchange.Devices
                 foreach (var item in fileInfos)
                 {
                     var command = new BTCommand(isFile ? item.RelativePath : item.FileName, item.ModifiedOnLocal, item.Size);
-                    string str = command.SendInfo();
-
-                    ret.Add(str);
+                    ret.Add(command.SendInfo());
                 }
             }
             var eofCommand = new BTCommand();
-            string str2 = eofCommand.EOF();
-            ret.Add(str2);
+            ret.Add(eofCommand.EOF());
 
             return ret;
         }

@@ -183,8 +183,7 @@ namespace GARTEBEX.DataExchange.Devices
             qs.AddValue("projectId", _context.CurrentProject.Identifier);
 
             ConnectWebService ws = new ConnectWebService();
-            var result = ws.DownloadJson<List<FolderItem>>(qs.ToString(), null);
-            ThrowOnWebClientError(result);
+            ThrowOnWebClientError(ws.DownloadJson<List<FolderItem>>(qs.ToString(), null));
         }
 
         /// <summary>

@@ -90,8 +90,7 @@ namespace GARTEBEX.DataExchange.Devices
             var completePath = GetFullPath(file);
             // Takes the directory by cutting the file name off the end of the full path. If the
             // path does not end with the name, the whole path is treated as the directory.
-            var directory = completePath.EndsWith(file.FileName) ? completePath.Substring(0, completePath.Length - file.FileName.Length) : completePath;
-            MakeDirectory(directory);
+            MakeDirectory(completePath.EndsWith(file.FileName) ? completePath.Substring(0, completePath.Length - file.FileName.Length) : completePath);
             using (FileStream writer = new FileStream(completePath, FileMode.Create))
             {
                 var buffer = new byte[4096];
@@ -137,8 +136,7 @@ namespace GARTEBEX.DataExchange.Devices
 
         public void DeleteFile(SyncFileInfo file)
         {
-            var path = GetFullPath(file);
-            DeleteFile(path);
+            DeleteFile(GetFullPath(file));
         }
 
         void DeleteFile(string path)
