@@ -672,11 +672,11 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                 byte[] buf = System.Text.Encoding.ASCII.GetBytes(str);
                 // Index 2 is the receiver byte, so only packets addressed to the host with 'R' are
                 // considered.
-                if(buf.Length >= 4 && buf[2] == (byte)'R') {
-                    if(buf[3] == ACK || buf[3] == NACK) {
-                        return (buf[3] == ACK) ? true : false;
+                if(buf.Length >= 4 && buf[IndexOfReceiver] == (byte)'R') {
+                    if(buf[IndexOfACKNACK] == ACK || buf[IndexOfACKNACK] == NACK) {
+                        return (buf[IndexOfACKNACK] == ACK) ? true : false;
                     }
-                    if(buf.Length >= MinCommandLen && (buf[3] == STX)) {
+                    if(buf.Length >= MinCommandLen && (buf[IndexOfSTX] == STX)) {
                         byte bcc = this.CalcBcc(buf, IndexOfSOH + 1, IndexOfBCC(buf.Length));
                         if(buf[IndexOfBCC(buf.Length)] == bcc
                             && System.Text.Encoding.ASCII.GetString(buf, IndexOfCommand, 3) == " PN") {
@@ -703,7 +703,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
             for(int retryCount = 0; retryCount < 3; retryCount++) {
                 string str = ReadLine(strSOH, strCRLF, timeout);
                 byte[] buf = System.Text.Encoding.ASCII.GetBytes(str);
-                if(buf.Length >= MinCommandLen && buf[2] == (byte)'R' && (buf[3] == STX)) {
+                if(buf.Length >= MinCommandLen && buf[IndexOfReceiver] == (byte)'R' && (buf[IndexOfSTX] == STX)) {
                     byte bcc = this.CalcBcc(buf, IndexOfSOH + 1, IndexOfBCC(buf.Length));
                     if(buf[IndexOfBCC(buf.Length)] == bcc) {
                         // The payload runs from the command index up to ETX.
