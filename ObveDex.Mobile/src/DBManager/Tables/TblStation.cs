@@ -439,25 +439,25 @@ namespace ObveDex.Mobile.DBManager.Tables
 		/// </summary>
 		protected override void OnSetupDatas<T>(DBConnection dbConnection, ref DbCommand sqlCommand, bool isUpdate, T input)
 		{
-			TblStation list = TConverter<T, TblStation>(input);
+			TblStation item = TConverter<T, TblStation>(input);
 			if (isUpdate)
 			{
-				SqlTool.SetObject(sqlCommand, "@StationID", list.stationIDField);
+				SqlTool.SetObject(sqlCommand, "@StationID", item.stationIDField);
 			}
-			SqlTool.SetObject(sqlCommand, "@StnPointID", list.stnPointIDField);
-			SqlTool.SetDistance(sqlCommand, "@Ni", list.niField);
-			SqlTool.SetDistance(sqlCommand, "@Ei", list.eiField);
-			SqlTool.SetDistance(sqlCommand, "@Zi", list.ziField);
-			SqlTool.SetDistance(sqlCommand, "@Hi", list.hiField);
-			SqlTool.SetObject(sqlCommand, "@LocalCoordSys", list.localCoordSysField);
-			SqlTool.SetObject(sqlCommand, "@Note", list.noteField);
-			SqlTool.SetAngle(sqlCommand, "@BSInputAngle", list.bSInputAngleField);
-			SqlTool.SetAngle(sqlCommand, "@DeltaF1F2", list.deltaF1F2Field);
-			SqlTool.SetObject(sqlCommand, "@CoordID", list.coordIDField);
+			SqlTool.SetObject(sqlCommand, "@StnPointID", item.stnPointIDField);
+			SqlTool.SetDistance(sqlCommand, "@Ni", item.niField);
+			SqlTool.SetDistance(sqlCommand, "@Ei", item.eiField);
+			SqlTool.SetDistance(sqlCommand, "@Zi", item.ziField);
+			SqlTool.SetDistance(sqlCommand, "@Hi", item.hiField);
+			SqlTool.SetObject(sqlCommand, "@LocalCoordSys", item.localCoordSysField);
+			SqlTool.SetObject(sqlCommand, "@Note", item.noteField);
+			SqlTool.SetAngle(sqlCommand, "@BSInputAngle", item.bSInputAngleField);
+			SqlTool.SetAngle(sqlCommand, "@DeltaF1F2", item.deltaF1F2Field);
+			SqlTool.SetObject(sqlCommand, "@CoordID", item.coordIDField);
 			// The enum is passed as its boxed value into an Int parameter.
-			SqlTool.SetObject(sqlCommand, "@SetupWay", list.setupWayField);
-			SqlTool.SetObject(sqlCommand, "@EquipmentType", list.equipmentTypeField);
-			SqlTool.SetDateTime(sqlCommand, "@SetupDate", list.setupDateField);
+			SqlTool.SetObject(sqlCommand, "@SetupWay", item.setupWayField);
+			SqlTool.SetObject(sqlCommand, "@EquipmentType", item.equipmentTypeField);
+			SqlTool.SetDateTime(sqlCommand, "@SetupDate", item.setupDateField);
 		}
 
 		/// <summary>
