@@ -309,7 +309,7 @@ namespace ObveDex.Mobile.Communications
             }
             public Parity Parity { get; set; }
             public StopBits StopBits { get; set; }
-            public int Baudrate { get; set; } = 38400;
+            public int Baudrate { get; set; } = DefaultBaudrate;
 
             public EventHandler ByteReceived { get; set; }
 
@@ -358,7 +358,7 @@ namespace ObveDex.Mobile.Communications
             private int _readBufferReadCursor;
             private int _readBufferWriteCursor;
 
-            private int _dataBits = 8;
+            private int _dataBits = DefaultDataBits;
 
             public UsbSerialCommunicator(UsbManager usbManager, UsbDevice usbDevice)
             {
