@@ -469,9 +469,7 @@ namespace ObveDex.Mobile.Communications
             return 0.0016792203946287445;
         }
         private double calc_base_Sp(double n) {
-            double ret;
-            ret = 0.5 * Math.PI * (EXAMINATION_A) / (1 + n) * (1 + Math.Pow(n, 2) / 4 + Math.Pow(n, 4) / 64);
-            return ret;
+            return 0.5 * Math.PI * (EXAMINATION_A) / (1 + n) * (1 + Math.Pow(n, 2) / 4 + Math.Pow(n, 4) / 64);
         }
         private void calc_base_a(double n, out double a2, out double a4, out double a6, out double a8, out double a10) {
             a2 = 1.5 * n - 0.84375 * Math.Pow(n, 3) + 0.525390625 * Math.Pow(n, 5);

@@ -2375,23 +2375,17 @@ namespace ObveDex.Mobile.DataExchange
         #region プロテクト
         protected static string CreateHeaderDescriptionRecordString()
         {
-            string co;
-            co = StringFormat(AddCOHead_CRLF("Description:{0:s}"), string.Empty);
-            return co;
+            return StringFormat(AddCOHead_CRLF("Description:{0:s}"), string.Empty);
         }
 
         protected static string CreateHeaderClientRecordString()
         {
-            string co;
-            co = StringFormat(AddCOHead_CRLF("Client:{0:s}"), string.Empty);
-            return co;
+            return StringFormat(AddCOHead_CRLF("Client:{0:s}"), string.Empty);
         }
 
         private static string CreateHeaderCommentsRecordString()
         {
-            string co;
-            co = StringFormat(AddCOHead_CRLF("Comments:{0:s}"), string.Empty);
-            return co;
+            return StringFormat(AddCOHead_CRLF("Comments:{0:s}"), string.Empty);
         }
 
         protected static string CreateHeaderDownloadedRecordString()
@@ -2502,9 +2496,7 @@ namespace ObveDex.Mobile.DataExchange
         protected static string CreateHeaderTiltRecordString(string tilt)
         {
             string tiltCO = AddCOHead_CRLF("Tilt Correction:  {0:s}");
-            string tiltString;
-            tiltString = StringFormat(tiltCO, tilt);
-            return tiltString;
+            return StringFormat(tiltCO, tilt);
         }
 
         protected static string CreateHeaderJobCreatedRecordString(string date, string spn)
@@ -2513,10 +2505,7 @@ namespace ObveDex.Mobile.DataExchange
             DateTime time = (date != null) ? ConvertToDateTime(date) : DateTime.Now;
 
             string jcCO = AddCOHead_CRLF (" {0:s} <JOB> Created {1:s} {2:s}");
-            string jobCreatedRecordString;
-            jobCreatedRecordString = StringFormat(jcCO, spn, ConvertToDateString(time), time.ToString("HH:mm:ss"));
-
-            return jobCreatedRecordString;
+            return StringFormat(jcCO, spn, ConvertToDateString(time), time.ToString("HH:mm:ss"));
         }
 
         protected static string CreatePrisimConstString(XmlReader reader)
@@ -2546,10 +2535,8 @@ namespace ObveDex.Mobile.DataExchange
 
         private static string CreatePrisimConstString(Temperature tmp, Pressure prs, string pc, DateTime time)
         {
-            string co;
-            co = StringFormat (AddCOHead_CRLF ("Temp:{0:s} Press:{1:s} Prism:{2:s} {3:s} {4:s}"),
-                               tmp, prs, pc, ConvertToDateString (time), time.ToString ("HH:mm:ss"));
-            return co;
+            return StringFormat (AddCOHead_CRLF ("Temp:{0:s} Press:{1:s} Prism:{2:s} {3:s} {4:s}"),
+                                 tmp, prs, pc, ConvertToDateString (time), time.ToString ("HH:mm:ss"));
         }
 
         protected virtual string CreateCCRecordString(DbCoordBase dbCoord)
@@ -2644,9 +2631,7 @@ namespace ObveDex.Mobile.DataExchange
             DbTSRawData tsraw = FindDbTSRawDataFromRecordTime(time);
             if (tsraw != null)
             {
-                string s;
-                s = m_Instance.CreateSSRecordString (reader, ref pn, time, tsraw);
-                return s;
+                return m_Instance.CreateSSRecordString (reader, ref pn, time, tsraw);
             }
             return string.Empty;
         }
