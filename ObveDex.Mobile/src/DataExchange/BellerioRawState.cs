@@ -2014,16 +2014,16 @@ namespace ObveDex.Mobile.DataExchange
                 }
 
                 // 標準偏差値.
-                string syuCo = StringFormat(AddCOHead_CRLF ("Std Dev of Coords: X:{0:s} Y:{1:s} Z:{2:s}"),
+                string stdDevRecord = StringFormat(AddCOHead_CRLF ("Std Dev of Coords: X:{0:s} Y:{1:s} Z:{2:s}"),
                                                   stdN, stdE, stdZ);
-                stringList.Add(syuCo);
+                stringList.Add(stdDevRecord);
 
                 // RE Record.
-                string targetRecord3 = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(targetRecord3);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
 
-                string str3 = m_Instance.CreateSTRecordString(stationPoint, az, bs, prism);
-                stringList.Add(str3);
+                string stRecord = m_Instance.CreateSTRecordString(stationPoint, az, bs, prism);
+                stringList.Add(stRecord);
             }
             
             return r;
@@ -2148,23 +2148,23 @@ namespace ObveDex.Mobile.DataExchange
                 reader.Read();
                 r++;
  
-                string data3 = string.Empty;
+                string p1P2Record = string.Empty;
                 // The COD method writes coordinate differences. Every other method writes the
                 // measured HD and VD.
                 if (std == "COD")
                 {
-                    data3 = StringFormat(AddCOHead_CRLF("P1-P2 dHD={0:s} dZ={1:s}"), dN, dE);
+                    p1P2Record = StringFormat(AddCOHead_CRLF("P1-P2 dHD={0:s} dZ={1:s}"), dN, dE);
                 }
                 else
                 {
-                    data3 = StringFormat(AddCOHead_CRLF("P1-P2 HD={0:s} VD={1:s}"), hd, vd);
+                    p1P2Record = StringFormat(AddCOHead_CRLF("P1-P2 HD={0:s} VD={1:s}"), hd, vd);
                 }
-                stringList.Add(data3);
-                string data4 = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(data4);
+                stringList.Add(p1P2Record);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
 
-                string data5 = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
-                stringList.Add(data5);
+                string stRecord = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
+                stringList.Add(stRecord);
             }
 
             return r;
@@ -2212,17 +2212,17 @@ namespace ObveDex.Mobile.DataExchange
                 // DateTime.Now serves as the default when F2 is absent, so F1 is always treated as
                 // earlier.
                 DateTime time2 = DateTime.Now;
-                string data5;
-                data5 = CreateStnSetKlnF2RecordString(reader, pn, ref time2);
+                string f2Record;
+                f2Record = CreateStnSetKlnF2RecordString(reader, pn, ref time2);
 
                 // F1の方が古い場合は後ろに付ける
                 if (DateTime.Compare(time, time2) < 0)
                 {
-                    result2 = result + data5;
+                    result2 = result + f2Record;
                 }
                 else
                 {
-                    result2 = data5 + result;
+                    result2 = f2Record + result;
                 }
             }
 
@@ -2274,8 +2274,8 @@ namespace ObveDex.Mobile.DataExchange
                 string haSetRecord = AddCOHead_CRLF("HA set in Quick Station");
                 stringList.Add(haSetRecord);
                 
-                string str3 = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
-                stringList.Add(str3);
+                string stRecord = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
+                stringList.Add(stRecord);
             }
 
             return r;
@@ -2735,17 +2735,17 @@ namespace ObveDex.Mobile.DataExchange
                 // DateTime.Now serves as the default when F2 is absent, so F1 is always treated as
                 // earlier.
                 DateTime time2 = DateTime.Now;
-                string data5;
-                data5 = CreateF2RecordString(reader, pn, ref time2);
+                string f2Record;
+                f2Record = CreateF2RecordString(reader, pn, ref time2);
 
                 // F1の方が古い場合は後ろに付ける
                 if (DateTime.Compare(time, time2) < 0)
                 {
-                    result2 = result + data5;
+                    result2 = result + f2Record;
                 }
                 else
                 {
-                    result2 = data5 + result;
+                    result2 = f2Record + result;
                 }
             }
 
