@@ -947,10 +947,10 @@ namespace ObveDex.Mobile.Communications
             {
                 // Puts the offset back, because the turn parameter holds the instrument-frame
                 // angle and GetLastAngles returns the app-frame angle.
-                Angle xsaa = Angle.Normalization(prm.Angles.HorizontalAngle + m_AngleOffset);
+                Angle turnHa = Angle.Normalization(prm.Angles.HorizontalAngle + m_AngleOffset);
                 GetLastAngles(sphericalAngles, out Angle last_ha, out Angle last_va);
 
-                Angle ang = Math.Abs(last_ha - xsaa);
+                Angle ang = Math.Abs(last_ha - turnHa);
                 Angle CheckDegree = Angle.DegreeToRadian(5);
                 // Accepts differences within 5° (about 0.0873 rad) of 0 or of 2π, so a wraparound
                 // counts as a match. Example: a raw difference of 6.25 rad is above 2π − 0.0873 ≈

@@ -328,14 +328,14 @@ namespace ObveDex.Mobile.DBManager
             const string WHERE2 = "WHERE FormControlMeasurePnt.FCMsrPntsID = {0} ";
             const string PointNameControl2 = "AND PointNameControl.PointName{1} ORDER BY FCMsrPntID";
             
-            string abc = SELECT0 + FROM0 + INNERJOIN0 +
+            string commandFormat = SELECT0 + FROM0 + INNERJOIN0 +
                 WHERE0 + PointNameControl0 +
                 SELECT1 + FROM1 + INNERJOIN1 +
                 WHERE1 + PointNameControl1 +
                 SELECT2 + FROM2 + INNERJOIN2 +
                 WHERE2 + PointNameControl2;
 
-            return string.Format( abc, measurePntsID, SqlHelper.ConvertWildCard( name ) );
+            return string.Format( commandFormat, measurePntsID, SqlHelper.ConvertWildCard( name ) );
         }
         // 指定した名前を持つ計測点オブジェクトのリストを返す。
         public static List<DbFormControlMeasurePnt> SearchDbByName( DBConnection dbConnection, string name )
@@ -403,7 +403,7 @@ namespace ObveDex.Mobile.DBManager
             const string WHERE2 = "WHERE PointNameControl.PointName{0} ";
             const string ORDERBY2 = "ORDER BY FCMsrPntID";
 
-            string abc = SELECT0 + FROM0 + INNERJOIN0 +
+            string commandFormat = SELECT0 + FROM0 + INNERJOIN0 +
                 WHERE0 +
                 SELECT1 + FROM1 + INNERJOIN1 +
                 WHERE1 +
@@ -411,7 +411,7 @@ namespace ObveDex.Mobile.DBManager
                 WHERE2 +
                 ORDERBY2;
 
-            return string.Format( abc, SqlHelper.ConvertWildCard( name ) );
+            return string.Format( commandFormat, SqlHelper.ConvertWildCard( name ) );
         }
 
         // ========== ほかのテーブルにオブジェクトを読み込む処理 ==========

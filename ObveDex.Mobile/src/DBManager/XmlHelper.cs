@@ -117,8 +117,8 @@ namespace ObveDex.Mobile.DBManager
             {
                 return string.Format("{0}-{1:d2}", temp, byou);
             }
-            string wolt = str.Substring(tenn + 1, str.Length - (tenn + 1));
-            return string.Format("{0}-{1:d2}.{2}", temp, byou, wolt);
+            string fractionDigits = str.Substring(tenn + 1, str.Length - (tenn + 1));
+            return string.Format("{0}-{1:d2}.{2}", temp, byou, fractionDigits);
         }
 
         /// <summary>

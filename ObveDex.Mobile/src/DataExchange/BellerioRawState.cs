@@ -2076,10 +2076,10 @@ namespace ObveDex.Mobile.DataExchange
             DateTime time = ConvertToDateTime(reader, AtrNo.TSRaw_OT);
 
             // The time is printed in local form, taken from the log.
-            string tele = StringFormat(AddCOHead_CRLF("BSchk HA={0:s} Reset to HA={1:s} {2:s}")
+            string bsCheckRecord = StringFormat(AddCOHead_CRLF("BSchk HA={0:s} Reset to HA={1:s} {2:s}")
                                          ,oldha, ha, time.ToString("HH:mm:ss") );
 
-            stringList.Add(tele);
+            stringList.Add(bsCheckRecord);
             return 0;
         }
 
