@@ -649,7 +649,7 @@ namespace ObveDex.Mobile.App
             {
                 foreach (DbBenchMark coord in coordList)
                 {
-                    AddToListAll(coord, (int)PointType.BenchMark, ref data);
+                    AddToListAll(coord, PointType.BenchMark, ref data);
                 }
             }
         }
@@ -665,7 +665,7 @@ namespace ObveDex.Mobile.App
             {
                 for (int i = 0; i < coordList.Count; i++)
                 {
-                    AddToListAll(coordList[i], (int)PointType.ElementPoint, ref data);
+                    AddToListAll(coordList[i], PointType.ElementPoint, ref data);
                     // This relies on AddToListAll having just appended this element's entry as the
                     // last item, so the cumulative distance lands on the matching entry.
                     data[data.Count - 1].CumulativeDist = coordList[i]._CumulativeDist;
@@ -684,7 +684,7 @@ namespace ObveDex.Mobile.App
             {
                 for (int i = 0; i < coordList.Count; i++)
                 {
-                    AddToListAll(coordList[i], (int)PointType.Intermediate, ref data);
+                    AddToListAll(coordList[i], PointType.Intermediate, ref data);
                     // This relies on AddToListAll having just appended this element's entry as the
                     // last item, so the cumulative distance lands on the matching entry.
                     data[data.Count - 1].CumulativeDist = coordList[i].CumulativeDist;
@@ -722,7 +722,7 @@ namespace ObveDex.Mobile.App
             {
                 foreach (DbPI coord in coordList)
                 {
-                    AddToListAll(coord, (int)PointType.IntersectionPoint, ref data);
+                    AddToListAll(coord, PointType.IntersectionPoint, ref data);
                 }
             }
         }
@@ -1182,44 +1182,44 @@ namespace ObveDex.Mobile.App
 
             switch (coord.PointType)
             {
-                case (int)PointType.ControlPoint:            // 0x00000001:単一地圏
+                case PointType.ControlPoint:            // 0x00000001:単一地圏
                     {
                         return Properties.Resources.CommonCoordType_CP;
                     }
 
-                case (int)PointType.BenchMark:                // 0x00000002:単一地図(水準)
+                case PointType.BenchMark:                // 0x00000002:単一地図(水準)
                     {
                         return Properties.Resources.CommonCoordType_BM;
                     }
 
                 // Element points and intermediate points share the EM label.
-                case (int)PointType.ElementPoint:            // 0x00000004:要素地図
-                case (int)PointType.Intermediate:            // 0x00000010:要素地図中途点
+                case PointType.ElementPoint:            // 0x00000004:要素地図
+                case PointType.Intermediate:            // 0x00000010:要素地図中途点
                     {
                         return Properties.Resources.CommonCoordType_EM;
                     }
 
-                case (int)PointType.IntersectionPoint:        // 0x00000008:交差点地図
+                case PointType.IntersectionPoint:        // 0x00000008:交差点地図
                     {
                         return Properties.Resources.JobManagerPointPrefix_IP;
                     }
 
-                case (int)PointType.TotalSurveyStation:        // 0x00000020:Total Station
+                case PointType.TotalSurveyStation:        // 0x00000020:Total Station
                     {
                         return CoordDetailTool.GetPointTypeString(Properties.Resources.CommonCoordType_SS, coord.DataSource);
                     }
 
-                case (int)PointType.Gnss:                    // 0x00000040:GNSS
+                case PointType.Gnss:                    // 0x00000040:GNSS
                     {
                         return CoordDetailTool.GetPointTypeString(Properties.Resources.CommonCoordType_SO, coord.DataSource);
                     }
 
-                case (int)PointType.ComputationalCoordinate:// 0x00000100:計算座標
+                case PointType.ComputationalCoordinate:// 0x00000100:計算座標
                     {
                         return Properties.Resources.CommonCoordType_CC;
                     }
 
-                case (int)PointType.UnknownPoint:            // 0x00000000:未知
+                case PointType.UnknownPoint:            // 0x00000000:未知
                     {
                         return Properties.Resources.CommonCoordType_UDF;
                     }

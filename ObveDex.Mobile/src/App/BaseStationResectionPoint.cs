@@ -126,9 +126,9 @@ namespace ObveDex.Mobile.App
                 {
                     // The residuals are added in HA, HD, VD order, which differs from the order
                     // given in the remarks.
-                    ListTool.AddList(Properties.Resources.StationDetail_ErrorHA, AppResources.ToString((Angle)pt.ResectionResidual.haGap), ref list);
-                    ListTool.AddList(Properties.Resources.StationDetail_ErrorHD, AppResources.ToString((Distance)pt.ResectionResidual.hdGap), ref list);
-                    ListTool.AddList(Properties.Resources.StationDetail_ErrorVD, AppResources.ToString((Distance)pt.ResectionResidual.vdgap), ref list);
+                    ListTool.AddList(Properties.Resources.StationDetail_ErrorHA, AppResources.ToString(pt.ResectionResidual.haGap), ref list);
+                    ListTool.AddList(Properties.Resources.StationDetail_ErrorHD, AppResources.ToString(pt.ResectionResidual.hdGap), ref list);
+                    ListTool.AddList(Properties.Resources.StationDetail_ErrorVD, AppResources.ToString(pt.ResectionResidual.vdgap), ref list);
                 }
 
                 return true;
@@ -534,8 +534,8 @@ namespace ObveDex.Mobile.App
         {
             var dist = station.GetTargetHorizontalDistance(pt.TSRawData);
 
-            var hdGap = (Distance)pt.ResectionResidual.hdGap;
-            var haGap = (Angle)pt.ResectionResidual.haGap;
+            var hdGap = pt.ResectionResidual.hdGap;
+            var haGap = pt.ResectionResidual.haGap;
             // The angle residual is normalised before its sine and cosine are taken.
             haGap = haGap.Normalization();
 

@@ -347,7 +347,7 @@ namespace ObveDex.Mobile.App
             // X is inverted so the bubble moves opposite to the tilt; Y is not inverted here,
             // unlike MoveXY_Tab.
             x = ((int)(move * x) * -1) + pointXY.Left;
-            y = (int)((int)(move * y)) + pointXY.Top - yOffset;
+            y = (int)(move * y) + pointXY.Top - yOffset;
 
             return new Android.Graphics.Point(x, y);
         }
@@ -370,7 +370,7 @@ namespace ObveDex.Mobile.App
             bool isMaxLimitY = false;
             
             x = (int)(move * x) * -1;
-            y = (int)((int)(move * y)) * -1;
+            y = (int)(move * y) * -1;
 
             // These flags are never set, so the clamp to ±200 always runs.
             if (!isMaxLimitX)

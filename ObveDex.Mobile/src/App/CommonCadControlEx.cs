@@ -219,7 +219,7 @@ namespace ObveDex.Mobile.App
                 }
                 else if ((pvi[i].VCR.HasValue &&
                           (0 !=
-                           RoundCalc.Compare((Distance)pvi[i].VCR, 0)))
+                           RoundCalc.Compare(pvi[i].VCR, 0)))
                          ||
                           (pvi[i].VCL.HasValue &&
                            !double.IsNaN((double)pvi[i].VCL)))

@@ -566,7 +566,7 @@ namespace ObveDex.Mobile.App
             {
                 // Only the first matching class is added; a point with both flags shows just the
                 // control point class if one is stored.
-                if (CoordinateControl.CheckPointTypeT(pointType, (int)CoordinateControl.PointType.ControlPoint))
+                if (CoordinateControl.CheckPointTypeT(pointType, CoordinateControl.PointType.ControlPoint))
                 {
                     // 既知点クラス
                     DbControlPoint dbControlPoint = DbControlPoint.SearchDB(dataCenter.DBConnection, coordID);
@@ -576,7 +576,7 @@ namespace ObveDex.Mobile.App
                         return true;
                     }
                 }
-                if (CoordinateControl.CheckPointTypeT(pointType, (int)CoordinateControl.PointType.BenchMarkPoint))
+                if (CoordinateControl.CheckPointTypeT(pointType, CoordinateControl.PointType.BenchMarkPoint))
                 {
                     // 後視点クラス
                     DbBenchMark dbBenchMark = DbBenchMark.SearchDB(dataCenter.DBConnection, coordID);

@@ -254,7 +254,7 @@ namespace ObveDex.Mobile.App
                         DbPointNameControl origin = null;
                         if (station.StnPointID != null)
                         {
-                            origin = DbPointNameControl.SearchDB(dataCenter.DBConnection, (int)station.StnPointID.Value);
+                            origin = DbPointNameControl.SearchDB(dataCenter.DBConnection, station.StnPointID.Value);
                         }
                         // A local-coordinate station with no raw data and no named origin is
                         // deleted together with its backsight and hidden from the list.

@@ -685,7 +685,7 @@ namespace ObveDex.Mobile.App
                 {
                     DbTSRawData tsRawData = DbTSRawData.SearchDB(DataCenter.DBConnection, (int)originalPoint.DbFormControlMeasurePnt.TSRawID);
                     DbPointNameControl dbPointName = new DbPointNameControl();
-                    dbPointName.ReadFromDB(DataCenter.DBConnection, (int)tsRawData.PointID);
+                    dbPointName.ReadFromDB(DataCenter.DBConnection, tsRawData.PointID);
                     dbPointName.PointName = pointName;
                     dbPointName.UpdateToDB(DataCenter.DBConnection);
                 }
@@ -693,7 +693,7 @@ namespace ObveDex.Mobile.App
                 {
                     DbImpRawData impRawData = DbImpRawData.SearchDB(DataCenter.DBConnection, (int)originalPoint.DbFormControlMeasurePnt.ImpRawID);
                     DbPointNameControl dbPointName = new DbPointNameControl();
-                    dbPointName.ReadFromDB(DataCenter.DBConnection, (int)impRawData.PointID);
+                    dbPointName.ReadFromDB(DataCenter.DBConnection, impRawData.PointID);
                     dbPointName.PointName = pointName;
                     dbPointName.UpdateToDB(DataCenter.DBConnection);
                 }
@@ -701,7 +701,7 @@ namespace ObveDex.Mobile.App
                 {
                     DbGPSRawData gpsRawData = DbGPSRawData.SearchDB(DataCenter.DBConnection, (int)originalPoint.DbFormControlMeasurePnt.GPSRawID);
                     DbPointNameControl dbPointName = new DbPointNameControl();
-                    dbPointName.ReadFromDB(DataCenter.DBConnection, (int)gpsRawData.PointID);
+                    dbPointName.ReadFromDB(DataCenter.DBConnection, gpsRawData.PointID);
                     dbPointName.PointName = pointName;
                     dbPointName.UpdateToDB(DataCenter.DBConnection);
                 }

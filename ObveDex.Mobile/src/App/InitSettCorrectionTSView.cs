@@ -150,7 +150,7 @@ namespace ObveDex.Mobile.App
                     // value.
                     if (TSControl != null)
                         TSControl.PPM = 0;
-                    ViewPPM.Item = (Distance)Distance.DataEmpty;
+                    ViewPPM.Item = Distance.DataEmpty;
                 }
             }
             catch (Exception e1)
@@ -222,7 +222,7 @@ namespace ObveDex.Mobile.App
                 if (tsControl != null)
                     return (Distance)TSControl.GetDistPPM();
             }
-            return (Distance)Distance.DataEmpty;
+            return Distance.DataEmpty;
         }
         #endregion
         #endregion

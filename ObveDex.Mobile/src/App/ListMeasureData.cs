@@ -278,7 +278,7 @@ namespace ObveDex.Mobile.App
                 // x|dms.ššßč·épXCbV
                 case AngleUnit.sexagesimal:
                     // Sexagesimal uses all four F2 slots: degrees, minutes and two seconds parts.
-                    AppResources.ToStringDMSViewNoUnit((Angle)input, out degStr, out minStr, out secString1, out secString2);
+                    AppResources.ToStringDMSViewNoUnit(input, out degStr, out minStr, out secString1, out secString2);
                     ListMsrF2Data[item].Clear();
                     ListMsrF2Data[item].ListF2Data[0] = degStr;
                     ListMsrF2Data[item].ListF2Data[1] = minStr;

@@ -312,11 +312,11 @@ namespace ObveDex.Mobile.App
         /// </summary>
         public string GetPointName()
         {
-            string pointName = ((int)1).ToString();
+            string pointName = 1.ToString();
 
             while (ComparePointName(pointName))
             {
-                pointName = ((int)(int.Parse(pointName) + 1)).ToString();
+                pointName = (int.Parse(pointName) + 1).ToString();
             }
 
             return pointName;

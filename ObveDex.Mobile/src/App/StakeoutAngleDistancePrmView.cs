@@ -156,7 +156,7 @@ namespace ObveDex.Mobile.App
         private static bool CheckInputData( Distance data )
         {
             // Zero counts as no input, matching the 0.01 minimum set on the distance field.
-            if( data == (Distance)Distance.DataEmpty || data == (Distance)0.0 )
+            if( data == Distance.DataEmpty || data == (Distance)0.0 )
             {
                 // 入力データが無い時
                 MesBox.ShowWarning( Resources.CommonMessage_InputData );

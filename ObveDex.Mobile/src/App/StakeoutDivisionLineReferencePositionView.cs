@@ -485,7 +485,7 @@ namespace ObveDex.Mobile.App
 				for (int i = 0; i < list.Count; i++)
 				{
 					// 配列のカウント番号に置き換える
-					Common.Coordinate coord = Common.Util.Find(list, (int)i);
+					Common.Coordinate coord = Common.Util.Find(list, i);
 
 					// データ格納
 					StakeoutInfo tmp = new StakeoutInfo(coord, CoordinateControl.StakeoutType.StakeoutDivision);

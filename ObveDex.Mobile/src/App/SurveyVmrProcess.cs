@@ -766,7 +766,7 @@ namespace ObveDex.Mobile.App
             if (coordID > 0)
             {
                 DbCoordinate workCoord;
-                workCoord = (DbCoordinate)dataCenter.CoordinateControlList.ListXSecRoad.Find(new Predicate<DbCoordinate>((input) => input.CoordID == coordID));
+                workCoord = dataCenter.CoordinateControlList.ListXSecRoad.Find(new Predicate<DbCoordinate>((input) => input.CoordID == coordID));
                 if (workCoord != null)
                 {
                     return CoordinateControl.ConvertToSurveyCoordinate(workCoord);

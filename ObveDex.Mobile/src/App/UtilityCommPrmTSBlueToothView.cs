@@ -489,7 +489,7 @@ namespace ObveDex.Mobile.App
             /// <returns>A string that represents the current object.</returns>
             public override string ToString()
             {
-                return (string)this.SelectItemData.Text;
+                return this.SelectItemData.Text;
             }
 
             /// <summary>
@@ -585,7 +585,7 @@ namespace ObveDex.Mobile.App
             /// <returns>A string that represents the current object.</returns>
             public override string ToString()
             {
-                return (string)this.SelectItemData.Text;
+                return this.SelectItemData.Text;
             }
 
             /// <summary>
@@ -665,7 +665,7 @@ namespace ObveDex.Mobile.App
             /// <returns>A string that represents the current object.</returns>
             public override string ToString()
             {
-                return (string)this.SelectItemData.Text;
+                return this.SelectItemData.Text;
             }
 
             /// <summary>

@@ -423,7 +423,7 @@ namespace ObveDex.Mobile.App
             lParam = input & 0xffff;
             // Subtraction binds tighter than shift, so this shifts by 16. Example: 0x00050003
             // gives lParam 3 and hParam 5. The mask drops sign bits for negative input.
-            int tempNum = (int)(input >> 32 - 16);
+            int tempNum = input >> 32 - 16;
             hParam = tempNum & 0xffff;
         }
 
