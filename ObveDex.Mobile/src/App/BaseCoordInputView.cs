@@ -529,8 +529,7 @@ namespace ObveDex.Mobile.App
         #region 入力データ確認
         protected bool CheckInputCoordData(Common.Coordinate coord)
         {
-            bool result = CheckInputCoordDataMain(ViewPointName, coord);
-            return result;
+            return CheckInputCoordDataMain(ViewPointName, coord);
         }
 
         // --- Rev1.50 ここから ---
@@ -568,8 +567,7 @@ namespace ObveDex.Mobile.App
         #region 点種類によって判定
         protected bool CheckInputCoordDataWithPointType(Common.Coordinate coord)
         {
-            bool result = CheckInputCoordDataWithPointTypeMain(coord, this.ViewClass.Item, true, true);
-            return result;
+            return CheckInputCoordDataWithPointTypeMain(coord, this.ViewClass.Item, true, true);
         }
         /// <summary>
         /// Control classes reject input holding only Z. Benchmark classes accept input with all of
@@ -633,8 +631,7 @@ namespace ObveDex.Mobile.App
         #region 点名の重複確認
         protected bool CheckSameNameNotExist(SurveyCoordinate coordinate)
         {
-            bool result = CheckSameNameNotExistMain(DataCenter, coordinate);
-            return result;
+            return CheckSameNameNotExistMain(DataCenter, coordinate);
         }
         /// <summary>
         /// With a null DataCenter or coordinate the check returns false, which blocks the record
@@ -677,8 +674,7 @@ namespace ObveDex.Mobile.App
         /// <returns>記録可能な場合はtrue</returns>
         protected bool CheckSameNameNotExistBM_CP(SurveyCoordinate coord)
         {
-            bool result = CheckSameNameNotExistBM_CPMain(this.DataCenter, coord, this.ViewClass.Item);
-            return result;
+            return CheckSameNameNotExistBM_CPMain(this.DataCenter, coord, this.ViewClass.Item);
         }
         /// <summary>
         /// Class None, any class outside the two lists, and null inputs all pass without a lookup.

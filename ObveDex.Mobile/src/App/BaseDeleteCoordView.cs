@@ -71,8 +71,7 @@ namespace ObveDex.Mobile.App
             get
             {
                 // オプションメニュー無し
-                List<SelectItemData> optionMenuDatas = new List<SelectItemData>();
-                return optionMenuDatas;
+                return new List<SelectItemData>();
             }
         }
         #endregion

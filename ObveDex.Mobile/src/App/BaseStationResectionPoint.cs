@@ -420,8 +420,7 @@ namespace ObveDex.Mobile.App
                 {
                     // The match is made on reference here, unlike Delete, which matches on
                     // CoordID. The result is -1 when the item is no longer in the list.
-                    var index = ResectionPointData.ResectionArray.FindIndex(input => (object)input == (object)resectionItem);
-                    return index;
+                    return ResectionPointData.ResectionArray.FindIndex(input => (object)input == (object)resectionItem);
                 }
             }
 

@@ -167,8 +167,7 @@ namespace ObveDex.Mobile.App
                     }
 
                     // 取得できた場合
-                    bool flag_4 = CalcRoadPosition(dataCenter, first.CumulativeDist, message, out point);
-                    return flag_4;
+                    return CalcRoadPosition(dataCenter, first.CumulativeDist, message, out point);
                 }
                 else
                 {

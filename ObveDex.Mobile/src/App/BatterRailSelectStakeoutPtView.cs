@@ -352,8 +352,7 @@ namespace ObveDex.Mobile.App
                 else
                     datumPt = targetPoint.Coordinate;
 
-                SurveyCoordinate coord = new SurveyCoordinate() { Coordinate = datumPt, PointName = targetPoint.Code };
-                return coord;
+                return new SurveyCoordinate() { Coordinate = datumPt, PointName = targetPoint.Code };
             }
 
             return null;

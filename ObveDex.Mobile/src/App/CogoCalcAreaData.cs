@@ -167,8 +167,7 @@ namespace ObveDex.Mobile.App
                 List<TrianglePoint> outSankaku = FindAreaPoint(cmp);
                 if (outSankaku != null)
                 {
-                    List<TrianglePoint> listSankaku = GetAreaData(measurePointList, outSankaku);
-                    return listSankaku;
+                    return GetAreaData(measurePointList, outSankaku);
                 }
             }
 

@@ -22,8 +22,7 @@ namespace ObveDex.Mobile.App
             // view.
             get
             {
-                var ret = new List<SelectItemData>();
-                return ret;
+                return new List<SelectItemData>();
             }
         }
     }

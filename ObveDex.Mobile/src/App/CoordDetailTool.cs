@@ -495,8 +495,7 @@ namespace ObveDex.Mobile.App
                 AddListClasName(dataCenter, coordID, pointType, ref listViewDetail);
 
                 // 計測情報
-                bool retResult = AddListMeasureData(dataCenter, coordID, ref listViewDetail);
-                return retResult;
+                return AddListMeasureData(dataCenter, coordID, ref listViewDetail);
             }
             return false;
         }

@@ -589,13 +589,11 @@ namespace ObveDex.Mobile.App
         {
             try
             {
-                AntennaVM antenna = new AntennaVM((AntennaVM.Antenna_ID)antennaID);
-                return antenna;
+                return new AntennaVM((AntennaVM.Antenna_ID)antennaID);
             }
             catch
             {// default SP80
-                AntennaVM antenna = new AntennaVM(AntennaVM.Antenna_ID.SP80);
-                return antenna;
+                return new AntennaVM(AntennaVM.Antenna_ID.SP80);
             }
         }
 

@@ -341,8 +341,7 @@ namespace ObveDex.Mobile.App
             public bool SetImportFileType(DataCenter dataCenter)
             {
                 List<SelectItemData> list = this.StackList;
-                bool ret = SetImportFileType(dataCenter.JobInfo, ref list);
-                return ret;
+                return SetImportFileType(dataCenter.JobInfo, ref list);
             }
 
             private static bool SetImportFileType(JobInfo jobInfo, ref List<SelectItemData> stackList)

@@ -746,8 +746,7 @@ namespace ObveDex.Mobile.App
                     // are not tied to a design point, so only the name and work data decide the
                     // overwrite.
                     cmpPoint = (formCtrlData.WorkerType == FormControlMeasurePoint.MeasureSectionType.ExtraFormControl) ? null : cmpPoint;
-                    FormCtrlRecordStatus ret = items.CheckOverWrite(workInfo, cmpPoint, measurePoint, prm.SaveCoordinate);
-                    return ret;
+                    return items.CheckOverWrite(workInfo, cmpPoint, measurePoint, prm.SaveCoordinate);
                 }
             }
             // A null FormCtrlData, a missing measure point or missing control data is reported as
@@ -806,8 +805,7 @@ namespace ObveDex.Mobile.App
                 // falls through to ERROR_USEDIN_OTHERFUNCTION.
                 if (rawData is TSRawData)
                 {
-                    FormCtrlRecordStatus ret = items.RecordUpdateData(workInfo, cmpPoint, measurePoint, (TSRawData)rawData);
-                    return ret;
+                    return items.RecordUpdateData(workInfo, cmpPoint, measurePoint, (TSRawData)rawData);
                 }
             }
             return FormCtrlRecordStatus.ERROR_USEDIN_OTHERFUNCTION;
@@ -968,8 +966,7 @@ namespace ObveDex.Mobile.App
             {
                 FormCtrlControl.WorkInfo workInfo = formCtrlData.WorkInfo;
                 FormControlMeasurePoint measurePoint = formCtrlData.FormControlMeasurePoint;
-                FormCtrlRecordStatus ret = formCtrlData.FormCtrlControl.EditUpdateData(workInfo, measurePoint);
-                return ret;
+                return formCtrlData.FormCtrlControl.EditUpdateData(workInfo, measurePoint);
             }
             return FormCtrlRecordStatus.ERROR_USEDIN_OTHERFUNCTION;
         }

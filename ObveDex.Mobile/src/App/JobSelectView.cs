@@ -1235,8 +1235,7 @@ namespace ObveDex.Mobile.App
         {
             // The d2 format pads the index to two digits, e.g. 7 becomes App.Stack07, so key names
             // sort and substring-match consistently.
-            string path = string.Format(@"Project\App.Stack{0:d2}", index);
-            return path;
+            return string.Format(@"Project\App.Stack{0:d2}", index);
 
         }
 

@@ -144,8 +144,7 @@ namespace ObveDex.Mobile.App
                 get
                 {
                     // Assumes the stored data is a RateType; any other value throws on the cast.
-                    var value = (RateType)SelectItemData.Data;
-                    return value;
+                    return (RateType)SelectItemData.Data;
                 }
                 set
                 {

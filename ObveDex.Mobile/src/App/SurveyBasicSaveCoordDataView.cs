@@ -58,11 +58,9 @@ namespace ObveDex.Mobile.App
           case PointNameStatus.ExsitSamePointName:
             return false;
           case PointNameStatus.OverWrite:
-            var dbAdddOverWrite = this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, this.ViewNote.Item, true);
-            return dbAdddOverWrite;
+            return this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, this.ViewNote.Item, true);
           case PointNameStatus.UniquePointName:
-            var dbAddd = this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, this.ViewNote.Item, false);
-            return dbAddd;
+            return this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, this.ViewNote.Item, false);
         }
         #endregion
       }
@@ -140,11 +138,9 @@ namespace ObveDex.Mobile.App
           case PointNameStatus.ExsitSamePointName:
             return false;
           case PointNameStatus.OverWrite:
-            var dbAdddOverWrite = this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, string.Empty, true);
-            return dbAdddOverWrite;
+            return this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, string.Empty, true);
           case PointNameStatus.UniquePointName:
-            var dbAddd = this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, string.Empty, false);
-            return dbAddd;
+            return this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, string.Empty, false);
         }
         #endregion
       }

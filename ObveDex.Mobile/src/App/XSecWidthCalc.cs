@@ -608,8 +608,7 @@ namespace ObveDex.Mobile.App
         internal static List<XMeasurePnt> GetXMeasurePnt(DataCenter dc, XMeasurePnts input)
         {
             var control = new XMeasureControl(dc);
-            var list = control.SearchDbByParentID(input.XMeasurePntsID);
-            return list;
+            return control.SearchDbByParentID(input.XMeasurePntsID);
         }
     }
 }
