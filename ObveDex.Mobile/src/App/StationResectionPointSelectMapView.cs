@@ -660,7 +660,7 @@ namespace ObveDex.Mobile.App
                 if (i == 0)
                 {
                     // 半径最小値
-                    dispRadius = (Distance)30;
+                    dispRadius = (Distance)MinRadius;
 
                     // 半径30pixに対応する実スケールを取得する
                     maxErrLength = data.ErrorLength;
@@ -670,13 +670,13 @@ namespace ObveDex.Mobile.App
                     // Radius grows in proportion to the error. Example: smallest 0.010, this one
                     // 0.050, so 30 * 0.050 / 0.010 = 150 px. An error of 0.200 would give 600 px
                     // and be capped to 400.
-                    dispRadius = (Distance)30 * data.ErrorLength / maxErrLength;
+                    dispRadius = (Distance)MinRadius * data.ErrorLength / maxErrLength;
                 }
 
                 // 最大半径値を設定
-                if ((double)dispRadius >= 400)
+                if ((double)dispRadius >= MaxRadius)
                 {
-                    dispRadius = (Distance)400;
+                    dispRadius = (Distance)MaxRadius;
                 }
 
                 // エラー範囲を描画する
