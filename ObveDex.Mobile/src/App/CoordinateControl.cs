@@ -500,7 +500,7 @@ namespace ObveDex.Mobile.App
 				bool flag = false;
 				// Measured points (32) lose their raw-data chain. All others go through stakeout
 				// cleanup, which also deletes the coordinate row itself.
-				if (CoordinateControl.CheckPointTypeT(dbCoordinate, 32))
+				if (CoordinateControl.CheckPointTypeT(dbCoordinate, PointType.MeasurePoint))
 				{
 					CoordinateControl.RemoveSurveyData(instance, coordID, dbCoordinate);
 					flag = true;
@@ -851,7 +851,7 @@ namespace ObveDex.Mobile.App
 					type = NotRemovableType.Design;
 					return false;
 				}
-				if (CoordinateControl.CheckPointTypeT(dbCoordinate, 4) || CoordinateControl.CheckPointTypeT(dbCoordinate, 16) || CoordinateControl.CheckPointTypeT(dbCoordinate, 8))
+				if (CoordinateControl.CheckPointTypeT(dbCoordinate, PointType.ElementPoint) || CoordinateControl.CheckPointTypeT(dbCoordinate, PointType.Intermediate) || CoordinateControl.CheckPointTypeT(dbCoordinate, PointType.IntersectionPoint))
 				{
 					type = NotRemovableType.Road;
 					return false;
@@ -1278,7 +1278,7 @@ namespace ObveDex.Mobile.App
 				// Otherwise their bits go on to the generic type query.
 				if (horizontalID != 0)
 				{
-					if (CoordinateControl.CheckPointTypeT(pointType, 4))
+					if (CoordinateControl.CheckPointTypeT(pointType, PointType.ElementPoint))
 					{
 						List<DbElementPnt> list3 = DbElementPnt.SearchDbByName(dbConnection, horizontalID, name);
 						if (list3 != null)
@@ -1289,7 +1289,7 @@ namespace ObveDex.Mobile.App
 							}
 						}
 					}
-					if (CoordinateControl.CheckPointTypeT(pointType, 8))
+					if (CoordinateControl.CheckPointTypeT(pointType, PointType.IntersectionPoint))
 					{
 						List<DbPI> list4 = DbPI.SearchDbByName(dbConnection, horizontalID, name);
 						if (list4 != null)
@@ -1300,7 +1300,7 @@ namespace ObveDex.Mobile.App
 							}
 						}
 					}
-					if (CoordinateControl.CheckPointTypeT(pointType, 16))
+					if (CoordinateControl.CheckPointTypeT(pointType, PointType.Intermediate))
 					{
 						List<DbIntermediatePnt> list5 = DbIntermediatePnt.SearchDbByName(dbConnection, horizontalID, name);
 						if (list5 != null)
@@ -1869,7 +1869,7 @@ namespace ObveDex.Mobile.App
 			// Flag 128 wins over every other bit: an invisible point goes only to the list for its
 			// RecordedFunction, other functions go to no list, and the early return skips drawing
 			// it on the map.
-			if (CoordinateControl.CheckPointTypeT(coord, 128))
+			if (CoordinateControl.CheckPointTypeT(coord, PointType.INVISIBLEPOINT))
 			{
 				switch (coord.RecordedFunction)
 				{
@@ -1885,7 +1885,7 @@ namespace ObveDex.Mobile.App
 				}
 				return;
 			}
-			else if (CoordinateControl.CheckPointTypeT(coord, 256))
+			else if (CoordinateControl.CheckPointTypeT(coord, PointType.CalculatedPoint))
 			{
 				instance.CoordinateControlList.ListCC.Add(coord);
 			}
@@ -1951,7 +1951,7 @@ namespace ObveDex.Mobile.App
 
 		public static void RemoveFromGlobalList(DataCenter instance, DbCoordBase coord)
 		{
-			if (CoordinateControl.CheckPointTypeT(coord, 256))
+			if (CoordinateControl.CheckPointTypeT(coord, PointType.CalculatedPoint))
 			{
 				// Flags 1632 are 1024|512|64|32, so stakeout (64) and measured (32) points are
 				// searched in all four survey lists, because AddToGlobalList may have put an
@@ -1993,7 +1993,7 @@ namespace ObveDex.Mobile.App
 					instance.CoordinateControlList.ListUDF.RemoveAt(num3);
 				}
 			}
-			if (CoordinateControl.CheckPointTypeT(coord, 1))
+			if (CoordinateControl.CheckPointTypeT(coord, PointType.ControlPoint))
 			{
 				int num4 = instance.CoordinateControlList.ListCP.FindIndex((DbControlPoint cd) => cd.CoordID == coord.CoordID);
 				if (num4 >= 0)
@@ -2001,7 +2001,7 @@ namespace ObveDex.Mobile.App
 					instance.CoordinateControlList.ListCP.RemoveAt(num4);
 				}
 			}
-			if (CoordinateControl.CheckPointTypeT(coord, 2))
+			if (CoordinateControl.CheckPointTypeT(coord, PointType.BenchMarkPoint))
 			{
 				int num5 = instance.CoordinateControlList.ListBM.FindIndex((DbBenchMark cd) => cd.CoordID == coord.CoordID);
 				if (num5 >= 0)
@@ -2009,7 +2009,7 @@ namespace ObveDex.Mobile.App
 					instance.CoordinateControlList.ListBM.RemoveAt(num5);
 				}
 			}
-			if (CoordinateControl.CheckPointTypeT(coord, 4))
+			if (CoordinateControl.CheckPointTypeT(coord, PointType.ElementPoint))
 			{
 				int num6 = instance.CoordinateControlList.ListEM.FindIndex((DbElementPnt cd) => cd.CoordID == coord.CoordID);
 				if (num6 >= 0)
@@ -2017,7 +2017,7 @@ namespace ObveDex.Mobile.App
 					instance.CoordinateControlList.ListEM.RemoveAt(num6);
 				}
 			}
-			if (CoordinateControl.CheckPointTypeT(coord, 16))
+			if (CoordinateControl.CheckPointTypeT(coord, PointType.Intermediate))
 			{
 				int num7 = instance.CoordinateControlList.ListMid.FindIndex((DbIntermediatePnt cd) => cd.CoordID == coord.CoordID);
 				if (num7 >= 0)
