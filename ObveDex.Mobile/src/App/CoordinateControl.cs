@@ -415,10 +415,10 @@ namespace ObveDex.Mobile.App
 			List<CoordSOInfo> list = new List<CoordSOInfo>();
 			if (dbConnection != null)
 			{
-				List<DbSoCoordItemInfo> list2 = DbSoCoordItemInfo.SearchDB(dbConnection, (string)null);
-				if (list2 != null)
+				List<DbSoCoordItemInfo> soCoordItemInfoList = DbSoCoordItemInfo.SearchDB(dbConnection, (string)null);
+				if (soCoordItemInfoList != null)
 				{
-					foreach (DbSoCoordItemInfo current in list2)
+					foreach (DbSoCoordItemInfo current in soCoordItemInfoList)
 					{
 						list.Add(new CoordSOInfo(current));
 					}
@@ -1246,15 +1246,15 @@ namespace ObveDex.Mobile.App
 			List<DbCoordinate> list = new List<DbCoordinate>();
 			if (instance.IsSettedControlJob)
 			{
-				List<DbCoordinate> list2 = DbCoordinate.SearchDbByType(instance.ControlJobDBConnection, pointType);
-				if (list2 != null)
+				List<DbCoordinate> coordList = DbCoordinate.SearchDbByType(instance.ControlJobDBConnection, pointType);
+				if (coordList != null)
 				{
-					list.AddRange(list2);
+					list.AddRange(coordList);
 				}
-				list2 = DbCoordinate.SearchDbByType(instance.ControlJobDBConnection, 0);
-				if (list2 != null)
+				coordList = DbCoordinate.SearchDbByType(instance.ControlJobDBConnection, 0);
+				if (coordList != null)
 				{
-					list.AddRange(list2);
+					list.AddRange(coordList);
 				}
 			}
 			return list;
@@ -1266,10 +1266,10 @@ namespace ObveDex.Mobile.App
 			// Type 0 means an exact search for untyped points and ignores horizontalID.
 			if (pointType == 0)
 			{
-				List<DbCoordinate> list2 = DbCoordinate.SearchDbByNameAndType(dbConnection, name, pointType);
-				if (list2 != null)
+				List<DbCoordinate> coordList = DbCoordinate.SearchDbByNameAndType(dbConnection, name, pointType);
+				if (coordList != null)
 				{
-					list.AddRange(CoordinateControl.ConvertToSurveyCoordinate(list2));
+					list.AddRange(CoordinateControl.ConvertToSurveyCoordinate(coordList));
 				}
 			}
 			else
@@ -1280,34 +1280,34 @@ namespace ObveDex.Mobile.App
 				{
 					if (CoordinateControl.CheckPointTypeT(pointType, PointType.ElementPoint))
 					{
-						List<DbElementPnt> list3 = DbElementPnt.SearchDbByName(dbConnection, horizontalID, name);
-						if (list3 != null)
+						List<DbElementPnt> elementPntList = DbElementPnt.SearchDbByName(dbConnection, horizontalID, name);
+						if (elementPntList != null)
 						{
-							foreach (DbElementPnt current in list3)
+							foreach (DbElementPnt elementPnt in elementPntList)
 							{
-								list.Add(CoordinateControl.ConvertToSurveyCoordinate(current));
+								list.Add(CoordinateControl.ConvertToSurveyCoordinate(elementPnt));
 							}
 						}
 					}
 					if (CoordinateControl.CheckPointTypeT(pointType, PointType.IntersectionPoint))
 					{
-						List<DbPI> list4 = DbPI.SearchDbByName(dbConnection, horizontalID, name);
-						if (list4 != null)
+						List<DbPI> piList = DbPI.SearchDbByName(dbConnection, horizontalID, name);
+						if (piList != null)
 						{
-							foreach (DbPI current2 in list4)
+							foreach (DbPI pi in piList)
 							{
-								list.Add(CoordinateControl.ConvertToSurveyCoordinate(current2));
+								list.Add(CoordinateControl.ConvertToSurveyCoordinate(pi));
 							}
 						}
 					}
 					if (CoordinateControl.CheckPointTypeT(pointType, PointType.Intermediate))
 					{
-						List<DbIntermediatePnt> list5 = DbIntermediatePnt.SearchDbByName(dbConnection, horizontalID, name);
-						if (list5 != null)
+						List<DbIntermediatePnt> intermediatePntList = DbIntermediatePnt.SearchDbByName(dbConnection, horizontalID, name);
+						if (intermediatePntList != null)
 						{
-							foreach (DbIntermediatePnt current3 in list5)
+							foreach (DbIntermediatePnt intermediatePnt in intermediatePntList)
 							{
-								list.Add(CoordinateControl.ConvertToSurveyCoordinate(current3));
+								list.Add(CoordinateControl.ConvertToSurveyCoordinate(intermediatePnt));
 							}
 						}
 					}
@@ -1318,10 +1318,10 @@ namespace ObveDex.Mobile.App
 				}
 				if (pointType > 0)
 				{
-					List<DbCoordinate> list6 = DbCoordinate.SearchDbByNameAndType(dbConnection, name, pointType);
-					if (list6 != null)
+					List<DbCoordinate> coordList = DbCoordinate.SearchDbByNameAndType(dbConnection, name, pointType);
+					if (coordList != null)
 					{
-						list.AddRange(CoordinateControl.ConvertToSurveyCoordinate(list6));
+						list.AddRange(CoordinateControl.ConvertToSurveyCoordinate(coordList));
 					}
 				}
 			}
@@ -1956,73 +1956,73 @@ namespace ObveDex.Mobile.App
 				// Flags 1632 are 1024|512|64|32, so stakeout (64) and measured (32) points are
 				// searched in all four survey lists, because AddToGlobalList may have put an
 				// invisible (128) point in a list chosen by RecordedFunction.
-				int num = instance.CoordinateControlList.ListCC.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
-				if (num >= 0)
+				int index = instance.CoordinateControlList.ListCC.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListCC.RemoveAt(num);
+					instance.CoordinateControlList.ListCC.RemoveAt(index);
 				}
 			}
 			else if (CoordinateControl.CheckPointTypeT(coord, 1632))
 			{
-				int num2 = instance.CoordinateControlList.ListSS.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
-				if (num2 >= 0)
+				int index = instance.CoordinateControlList.ListSS.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListSS.RemoveAt(num2);
+					instance.CoordinateControlList.ListSS.RemoveAt(index);
 				}
-				num2 = instance.CoordinateControlList.ListUVSS.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
-				if (num2 >= 0)
+				index = instance.CoordinateControlList.ListUVSS.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListUVSS.RemoveAt(num2);
+					instance.CoordinateControlList.ListUVSS.RemoveAt(index);
 				}
-				num2 = instance.CoordinateControlList.ListXSec.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
-				if (num2 >= 0)
+				index = instance.CoordinateControlList.ListXSec.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListXSec.RemoveAt(num2);
+					instance.CoordinateControlList.ListXSec.RemoveAt(index);
 				}
-				num2 = instance.CoordinateControlList.ListXSecRoad.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
-				if (num2 >= 0)
+				index = instance.CoordinateControlList.ListXSecRoad.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListXSecRoad.RemoveAt(num2);
+					instance.CoordinateControlList.ListXSecRoad.RemoveAt(index);
 				}
 			}
 			else if (coord.PointType == 0)
 			{
-				int num3 = instance.CoordinateControlList.ListUDF.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
-				if (num3 >= 0)
+				int index = instance.CoordinateControlList.ListUDF.FindIndex((DbCoordinate cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListUDF.RemoveAt(num3);
+					instance.CoordinateControlList.ListUDF.RemoveAt(index);
 				}
 			}
 			if (CoordinateControl.CheckPointTypeT(coord, PointType.ControlPoint))
 			{
-				int num4 = instance.CoordinateControlList.ListCP.FindIndex((DbControlPoint cd) => cd.CoordID == coord.CoordID);
-				if (num4 >= 0)
+				int index = instance.CoordinateControlList.ListCP.FindIndex((DbControlPoint cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListCP.RemoveAt(num4);
+					instance.CoordinateControlList.ListCP.RemoveAt(index);
 				}
 			}
 			if (CoordinateControl.CheckPointTypeT(coord, PointType.BenchMarkPoint))
 			{
-				int num5 = instance.CoordinateControlList.ListBM.FindIndex((DbBenchMark cd) => cd.CoordID == coord.CoordID);
-				if (num5 >= 0)
+				int index = instance.CoordinateControlList.ListBM.FindIndex((DbBenchMark cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListBM.RemoveAt(num5);
+					instance.CoordinateControlList.ListBM.RemoveAt(index);
 				}
 			}
 			if (CoordinateControl.CheckPointTypeT(coord, PointType.ElementPoint))
 			{
-				int num6 = instance.CoordinateControlList.ListEM.FindIndex((DbElementPnt cd) => cd.CoordID == coord.CoordID);
-				if (num6 >= 0)
+				int index = instance.CoordinateControlList.ListEM.FindIndex((DbElementPnt cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListEM.RemoveAt(num6);
+					instance.CoordinateControlList.ListEM.RemoveAt(index);
 				}
 			}
 			if (CoordinateControl.CheckPointTypeT(coord, PointType.Intermediate))
 			{
-				int num7 = instance.CoordinateControlList.ListMid.FindIndex((DbIntermediatePnt cd) => cd.CoordID == coord.CoordID);
-				if (num7 >= 0)
+				int index = instance.CoordinateControlList.ListMid.FindIndex((DbIntermediatePnt cd) => cd.CoordID == coord.CoordID);
+				if (index >= 0)
 				{
-					instance.CoordinateControlList.ListMid.RemoveAt(num7);
+					instance.CoordinateControlList.ListMid.RemoveAt(index);
 				}
 			}
 			List<ObveDex.Mobile.Cad.CadEntity> cadEntities = instance.CoordinateControlList.CadEntities;
@@ -2030,11 +2030,11 @@ namespace ObveDex.Mobile.App
 			// also guards against DeleteCoordinate changing the list during the loop.
 			for (int i = cadEntities.Count; i > 0; i--)
 			{
-				int num8 = i - 1;
-				if (0 <= num8 && num8 < cadEntities.Count && cadEntities[num8].Type == 0 && cadEntities[num8].DataHandle == coord.CoordID)
+				int index = i - 1;
+				if (0 <= index && index < cadEntities.Count && cadEntities[index].Type == 0 && cadEntities[index].DataHandle == coord.CoordID)
 				{
-					instance.CoordinateControlList.DeleteCoordinate(cadEntities[num8]);
-					cadEntities.RemoveAt(num8);
+					instance.CoordinateControlList.DeleteCoordinate(cadEntities[index]);
+					cadEntities.RemoveAt(index);
 				}
 			}
 		}

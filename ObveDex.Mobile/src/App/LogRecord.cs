@@ -583,10 +583,10 @@ namespace ObveDex.Mobile.App
             string SpTime;
             DateTime dt = xMPnts.CreateDate;
             dt = dt.ToLocalTime();
-            string temp1 = dt.ToString();
+            string dateText = dt.ToString();
 
-            SpCount = temp1.IndexOf(' ');
-            SpTime = temp1.Substring(0, SpCount + 1);
+            SpCount = dateText.IndexOf(' ');
+            SpTime = dateText.Substring(0, SpCount + 1);
 
             this.LogOutValue(AtrNo.SvXSec_XSectionName, xMPnts.Name);
             LogOutValue(AtrNo.SvXSec_Cumulative, xMPnts.CumulativeDist);

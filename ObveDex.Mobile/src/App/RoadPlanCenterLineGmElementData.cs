@@ -251,7 +251,7 @@ namespace ObveDex.Mobile.App
         /// <returns>道路要素リスト</returns>
         internal static List<DbGmElement> GetGmElementList(DataCenter dataCenter)
         {
-            List<DbGmElement> ret2 = null;
+            List<DbGmElement> gmElementList = null;
 
             if (dataCenter != null && dataCenter.Horizontal != null)
             {
@@ -271,15 +271,15 @@ namespace ObveDex.Mobile.App
                         }
                         // The result stays null when no row is found or every element is zero
                         // length, and callers then see no list at all.
-                        if (ret2 == null)
+                        if (gmElementList == null)
                         {
-                            ret2 = new List<DbGmElement>();
+                            gmElementList = new List<DbGmElement>();
                         }
-                        ret2.Add(item);
+                        gmElementList.Add(item);
                     }
                 }
             }
-            return ret2;
+            return gmElementList;
         }
 
         /// <summary>

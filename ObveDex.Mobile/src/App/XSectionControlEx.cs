@@ -1509,8 +1509,8 @@ namespace ObveDex.Mobile.App
                 {
                     // A build form is added only if its ID is not already present, so repeated
                     // calls do not duplicate forms.
-                    List<DbBuildForm> work1 = xSection.BuildForm.FindAll(bf => bf.BuildFormID == buildForm.BuildFormID);
-                    if (work1 == null || work1.Count == 0)
+                    List<DbBuildForm> sameIdForms = xSection.BuildForm.FindAll(bf => bf.BuildFormID == buildForm.BuildFormID);
+                    if (sameIdForms == null || sameIdForms.Count == 0)
                     {
                         // 既存工種区分にないものを新規工種区分とする
                         xSection.BuildForm.Add(buildForm);
