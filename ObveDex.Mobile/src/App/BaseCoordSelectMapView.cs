@@ -248,7 +248,7 @@ namespace ObveDex.Mobile.App
 
         private void DrawCircleFromInstrument(SurveyCoordinate coordCenterPoint, Distance radius, RoadCadControl roadCadControl)
         {
-            // p18000434 : Instrument Setup側で Optionsの切替画面での半径が適用できない不具合修正の為、引数を受ける
+            // Instrument Setup側で Optionsの切替画面での半径が適用できない不具合修正の為、引数を受ける
             if (coordCenterPoint != null
                 && radius != Distance.DataEmpty
                 && roadCadControl != null
@@ -263,8 +263,8 @@ namespace ObveDex.Mobile.App
                 var wins1 = roadCadControl.GetCurrentViewport();
                 InstCircleEntity = CadDraw.DrawCircle(coordCenterPoint, radius,
                     CadDraw.CadDrawColor.Blue,
-                    CadEntity.LineStyle.DOT);// p18000386/p18000382 Cad画面の赤い円が表示された為作成。
-                InstIconEntity = CadDraw.DrawIcon(Resource.Drawable.TS, coordCenterPoint); // p18000386/p18000382 Instrumentアイコンを表示
+                    CadEntity.LineStyle.DOT);// Cad画面の赤い円が表示された為作成。
+                InstIconEntity = CadDraw.DrawIcon(Resource.Drawable.TS, coordCenterPoint); // Instrumentアイコンを表示
                 roadCadControl.ZoomWindow(wins1);
             }
         }
@@ -488,7 +488,7 @@ namespace ObveDex.Mobile.App
                 {
                     // When the uncalculated-before-Axis-Perp bit is set, nothing is drawn and the
                     // coordinate stays empty, but the call still reports success.
-                    if ((coord.Type & SurveyCoordinate.CoordAttributes.CoordTypeUncalcBeforeAxisPerp) <= 0)// p18000335 Axis Perpで アイコン重なり発生のため追加。
+                    if ((coord.Type & SurveyCoordinate.CoordAttributes.CoordTypeUncalcBeforeAxisPerp) <= 0)// Axis Perpで アイコン重なり発生のため追加。
                     {
                         coordSelect.CadPointEntity = cadDraw.DrawPoint(coord);
                         coordSelect.CadIconEntity = cadDraw.DrawIcon(Resource.Drawable.Targetpo, coord);
@@ -498,7 +498,7 @@ namespace ObveDex.Mobile.App
                 else
                 {
                     //ペイント Axis Perpで 表示非表示の状態でアイコン重なりが発生するため修正。不具合：◆アイコン表示中◆ に 現在地アイコンが重なる。
-                    if ((coord.Type & SurveyCoordinate.CoordAttributes.CoordTypeUncalcBeforeAxisPerp) <= 0)// p18000335 Axis Perpで アイコン重なり発生のため追加。
+                    if ((coord.Type & SurveyCoordinate.CoordAttributes.CoordTypeUncalcBeforeAxisPerp) <= 0)// Axis Perpで アイコン重なり発生のため追加。
                     {
                         coordSelect.CadIconEntity = cadDraw.DrawIcon(Resource.Drawable.Targetpo, coord);
                         coordSelect.SurveyCoordinate = coord;
@@ -706,7 +706,7 @@ namespace ObveDex.Mobile.App
                 // Returns null for layer types that are not coordinate layers.
                 if (dataCenter != null && dataCenter.CoordinateControlList != null && data != null)
                 {
-                    switch (RoadCadControl.GetLayerTypeFromString(data.Layer))// p18000233 GNSS SSがINVALIDEになったままの不具合のため追加。
+                    switch (RoadCadControl.GetLayerTypeFromString(data.Layer))// GNSS SSがINVALIDEになったままの不具合のため追加。
                     {
                         case RoadCadControl.LayerType.CoordinateCC:
                             return FindCoordinate(data, dataCenter.CoordinateControlList.ListCC);

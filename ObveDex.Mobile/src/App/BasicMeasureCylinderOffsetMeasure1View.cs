@@ -16,7 +16,6 @@ namespace ObveDex.Mobile.App
   /// </summary>
   public class BasicMeasureCylinderOffsetMeasure1View : BaseMeasureTSView
   {
-    #region [2016.01.26 残留課題No.45対応]
     public BasicMeasureCylinderOffsetMeasure1View(DataCenter dataCenter, TSControl tsControl, TargetSetData targetSet,
       BasicMeasureOffsetLogic.OffsetType type) 
       : base(dataCenter, tsControl, targetSet)
@@ -37,7 +36,6 @@ namespace ObveDex.Mobile.App
       this.PointName.StackPath = StackTool.GetStackPath(dataCenter, "BasicMeasure\\PointName");
     }
 
-    #endregion
 
     public override Dimention Dimention
     {

@@ -9,7 +9,6 @@ namespace ObveDex.Mobile.App
   /// </summary>
   public class BasicMeasureCylinderOffsetMeasure2View : BaseMeasureTSView
   {
-    #region [2016.01.26 残留課題No.45対応]
     public BasicMeasureCylinderOffsetMeasure2View(DataCenter dataCenter, TSControl tsControl, TargetSetData targetSet)
       : base(dataCenter, tsControl, targetSet)
     {
@@ -17,7 +16,6 @@ namespace ObveDex.Mobile.App
       this.TitleMessage.TextMain = BaseMeasure.MeasureMessage(Properties.Resources.BasicMeasureOffsetTargetPointMessage_CylinderEdge2);
       this.PointName.StackPath = StackTool.GetStackPath(dataCenter, "BasicMeasure\\PointName");
     }
-    #endregion
 
     public override Dimention Dimention
     {

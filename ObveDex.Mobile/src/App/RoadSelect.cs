@@ -256,7 +256,7 @@ namespace ObveDex.Mobile.App
 
         /// <summary>
         /// 要素点の格納順番を整列する
-        /// #3279 Direct1へ反映
+        /// Direct1へ反映
         /// </summary>
         /// <param name="dc"></param>
         private static void SortListEM(DataCenter dc)
@@ -476,7 +476,6 @@ namespace ObveDex.Mobile.App
                     UpdateXSection(dc);
                 }
 
-                //* #3293 : #3920
                 foreach (DbElementPnt dbElem in listEM)
                 {
                     List<DbIntermediatePnt> dbMidList = dc.CoordinateControlList.ListMid;
@@ -555,7 +554,7 @@ namespace ObveDex.Mobile.App
             // that lengthens the numbering still lets the loop reach the last stake.
             endCumulativeDist = GetEndCumulativeDist(dc.Horizontal, brakeList);
 
-            for (int dNum = (int)(double)iLoop; (double)calclmt <= (double)endCumulativeDist; dNum = dNum + 1)//#5540:MP880を使用時、作成中の線形が実線形より長くなる障害の対応
+            for (int dNum = (int)(double)iLoop; (double)calclmt <= (double)endCumulativeDist; dNum = dNum + 1)//MP880を使用時、作成中の線形が実線形より長くなる障害の対応
             {
                 DbIntermediatePnt mid = null;
 
@@ -979,7 +978,7 @@ namespace ObveDex.Mobile.App
             {
                 // 横断構築化列に追加する
                 List<DbXSection> dbxsecList = XSectionControl.GetDbXSectionList(dc);
-                List<XSection> xsecs = XSectionControl.GetXSectionListByXSectType(dc, dbxsecList, dc.XSectType);	//#2401:横断形状とキャリブレーションセクションがダブル検出される
+                List<XSection> xsecs = XSectionControl.GetXSectionListByXSectType(dc, dbxsecList, dc.XSectType);	//横断形状とキャリブレーションセクションがダブル検出される
                 if (xsecs != null &&
                     xsecs.Count > 0)
                 {
@@ -1001,7 +1000,7 @@ namespace ObveDex.Mobile.App
                     {
                         foreach (XSection xsec in xsecs)
                         {
-                            if ((xsec.Attributes & XSection.ATR_CALIBRATE) == 0)//#2401:MIL2&MIL8キャリブレーション区画を削除しない）
+                            if ((xsec.Attributes & XSection.ATR_CALIBRATE) == 0)//MIL2&MIL8キャリブレーション区画を削除しない）
                             {
                                 // Sections without form data are deleted entirely; otherwise only
                                 // their build forms for this type are removed.
@@ -1081,7 +1080,7 @@ namespace ObveDex.Mobile.App
 
                                 if (bSw == true)
                                 {
-                                    if ((xsec.Attributes & XSection.ATR_CALIBRATE) == 0)//#2401:MIL2&MIL8キャリブレーション区画を削除しない）
+                                    if ((xsec.Attributes & XSection.ATR_CALIBRATE) == 0)//MIL2&MIL8キャリブレーション区画を削除しない）
                                     {
                                         if (dbChgs.Find(chg1 => chg1.XSectionID == xsec.DbXSection.XSectionID) == null)
                                         {

@@ -6,7 +6,6 @@ namespace ObveDex.Mobile.App
 {
   public class SurveyBasicSaveCoordDataView : BaseCoordInputView
   {
-    #region [2016.01.26 残留課題No.45対応]
     public SurveyBasicSaveCoordDataView(DataCenter dataCenter) : base(dataCenter)
     {
       this.ViewTitle = Properties.Resources.ViewTitle_SaveCoord;
@@ -15,7 +14,6 @@ namespace ObveDex.Mobile.App
       this.ViewCoordZ.ReadOnly = true;
       this.LayoutType = LayoutType.Normal;
     }
-    #endregion
 
     private BasicMsrRecordCoordTool BasicMsrRecord
     {
@@ -49,7 +47,6 @@ namespace ObveDex.Mobile.App
         this.ViewPointCode.Item, this.ViewNote.Item);
       if (CheckInputCoordData(coordinate.Coordinate))
       {
-        #region [2016.01.21 残留課題対応]
         // ExsitSamePointName means the user declined or the name is taken, so nothing is saved.
         // OverWrite replaces the existing point.
         var overWriteData = await CheckSameNameOverWriteEx(this.DataCenter, coordinate);
@@ -62,12 +59,10 @@ namespace ObveDex.Mobile.App
           case PointNameStatus.UniquePointName:
             return this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, this.ViewNote.Item, false);
         }
-        #endregion
       }
       return false;
     }
 
-    #region [2016.01.21 残留課題対応]
     /// <summary>
     /// Point names must be unique against stored points and also against the current instrument
     /// station name. The station check runs only when the database check found the name unique.
@@ -116,7 +111,6 @@ namespace ObveDex.Mobile.App
       }
       return false;
     }
-    #endregion
 
     public async Task<bool> BasicMsrAddToDB()
     {
@@ -131,7 +125,6 @@ namespace ObveDex.Mobile.App
       var coordinate = this.BasicMsrRecord.GetCoordinate(this.ViewPointName.Item, string.Empty, string.Empty);
       if (CheckInputCoordData(coordinate.Coordinate))
       {
-        #region [2016.01.21 残留課題対応]
         var overWriteData = await CheckSameNameOverWriteEx(this.DataCenter, coordinate);
         switch (overWriteData.Result)
         {
@@ -142,7 +135,6 @@ namespace ObveDex.Mobile.App
           case PointNameStatus.UniquePointName:
             return this.BasicMsrRecord.AddToDB(overWriteData.Coordinate, string.Empty, false);
         }
-        #endregion
       }
       return false;
     }

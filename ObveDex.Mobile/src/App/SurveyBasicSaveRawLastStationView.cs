@@ -6,14 +6,12 @@ namespace ObveDex.Mobile.App
 {
   public class SurveyBasicSaveRawLastStationView : BaseSurveyBasicSaveRawStationView
   {
-    #region [2016.01.26 残留課題No.45対応]
     public SurveyBasicSaveRawLastStationView(DataCenter dataCenter, TSRawData tsRawData)
       : base(dataCenter, tsRawData)
     {
       this.ViewTitle = Properties.Resources.ViewTitle_LastStation;
     }
 
-    #endregion
 
     public bool DoWork(TSRawData tsRawData, TSControl tsControl)
     {
@@ -83,9 +81,7 @@ namespace ObveDex.Mobile.App
             ha = ha.Normalization();
             tsRawData.SetAngle(ha, tsRawData.VerticalAngle);
 
-            #region [2016.06.24 Issue Tracker No.0419]
             tsControl.SetHAngle(lastStation.BackSightAngle);
-            #endregion
             break;
         }
         return true;

@@ -205,7 +205,7 @@ namespace ObveDex.Mobile.App
             {
                 foreach (ComposedPoint composed in xSection.ComposedPoints)
                 {
-                    // NO_68099 横断と柱状図の計測点が入り組む不具合対応
+                    // 横断と柱状図の計測点が入り組む不具合対応
                     composed.MeasuredFormCtrl = FindMeasurePointControlByComposedPoint(composed.ComposedPntID, listMsrPnt);
                 }
 
@@ -811,7 +811,7 @@ namespace ObveDex.Mobile.App
 
 
 
-                    // 中心構成点をともに求める  NO_65931 発注図や入力横断の属性で選択された定規などで、中心補正値がnullと
+                    // 中心構成点をともに求める  発注図や入力横断の属性で選択された定規などで、中心補正値がnullと
                     // なることがある
                     // null参照のチェック
                     if (comCntr0 == null)
