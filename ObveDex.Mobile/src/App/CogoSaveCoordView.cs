@@ -382,12 +382,12 @@ namespace ObveDex.Mobile.App
             return null;
         }
 
-        private static SurveyCoordinate GetDivisionTempCoordinate(SurveyCoordinate coordinate, string head, string ususerInputerName, string sgn, int count)
+        private static SurveyCoordinate GetDivisionTempCoordinate(SurveyCoordinate coordinate, string head, string userInputName, string sgn, int count)
         {
             var newCoordinate = new SurveyCoordinate(coordinate);
             // Builds "head:user sign count", so the user text takes the place of the group number.
             // Head "H", input "abc", sign '-' and count 5 give "H:abc-5".
-            newCoordinate.PointName = string.Format("{0}:{1}{2}{3}", head, ususerInputerName, sgn, count);
+            newCoordinate.PointName = string.Format("{0}:{1}{2}{3}", head, userInputName, sgn, count);
 
             return newCoordinate;
         }

@@ -655,10 +655,10 @@ namespace ObveDex.Mobile.App
             {
                 if (dataCenter.Horizontal != null)
                 {
-                    var alig = DBManager.DbAlignment.SearchDB(dataCenter.DBConnection, dataCenter.Horizontal.HorizontalID);
-                    if (alig != null)
+                    var alignment = DBManager.DbAlignment.SearchDB(dataCenter.DBConnection, dataCenter.Horizontal.HorizontalID);
+                    if (alignment != null)
                     {
-                        RoadSelect.SetSelectRoad(ref dataCenter, alig, dataCenter.Horizontal, dataCenter.XSectType);
+                        RoadSelect.SetSelectRoad(ref dataCenter, alignment, dataCenter.Horizontal, dataCenter.XSectType);
                     }
                     RoadSelect.SetupCadRoadData(dataCenter);
                 }
