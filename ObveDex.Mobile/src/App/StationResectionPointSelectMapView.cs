@@ -15,7 +15,7 @@ namespace ObveDex.Mobile.App
     {
         private const string m_LayerName = "ResectionDetail";
         /// <summary>
-        /// Size in pixels of the check icons and the radius of the largest error circle. The same
+        /// Size in pixels of the check icons and the radius of the smallest error circle. The same
         /// value is passed as the extent margin so icons at the edge of the zoom window stay
         /// visible.
         /// </summary>
@@ -648,7 +648,7 @@ namespace ObveDex.Mobile.App
             // and is the scale for the rest.
             SortErrorLength(listErrLength);
 
-            Distance maxErrLength = Distance.DataEmpty;
+            Distance minErrLength = Distance.DataEmpty;
 
             for (int i = 0; i < listErrLength.Count; i++)
             {
@@ -663,14 +663,14 @@ namespace ObveDex.Mobile.App
                     dispRadius = (Distance)MinRadius;
 
                     // 半径30pixに対応する実スケールを取得する
-                    maxErrLength = data.ErrorLength;
+                    minErrLength = data.ErrorLength;
                 }
                 else
                 {
                     // Radius grows in proportion to the error. Example: smallest 0.010, this one
                     // 0.050, so 30 * 0.050 / 0.010 = 150 px. An error of 0.200 would give 600 px
                     // and be capped to 400.
-                    dispRadius = (Distance)MinRadius * data.ErrorLength / maxErrLength;
+                    dispRadius = (Distance)MinRadius * data.ErrorLength / minErrLength;
                 }
 
                 // 最大半径値を設定
