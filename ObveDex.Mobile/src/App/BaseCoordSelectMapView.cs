@@ -356,8 +356,8 @@ namespace ObveDex.Mobile.App
                 }
                 else if (IsUseLayer(RoadCadControl.GetLayerTypeFromString(pt.Layer), sortItemData))
                 {
-                    var securch = new FindSurveyCoordinate(dataCenter);
-                    var acquiredCoordinate = securch.Find(pt);
+                    var finder = new FindSurveyCoordinate(dataCenter);
+                    var acquiredCoordinate = finder.Find(pt);
                     if (acquiredCoordinate != null)
                     {
                         // Hidden points are found but rejected, so points on a layer switched off

@@ -160,7 +160,7 @@ namespace ObveDex.Mobile.App
             {
                 // The spread check only sets overRange. The resection is still computed when the
                 // spread is out of range.
-                bool checkOk = CheckDelataAngle(list, JobType.TSForm2006, haMin, haMax);
+                bool checkOk = CheckDeltaAngle(list, JobType.TSForm2006, haMin, haMax);
                 overRange = !checkOk;
                 data = CalcMain(mode, list, heightInstrument, dimention);
                 if (data != null)
@@ -201,21 +201,21 @@ namespace ObveDex.Mobile.App
             }
             return false;
         }
-        private static bool CheckDelataAngle(List<ResectionArray> list, JobType jobType, Angle haMin, Angle haMax)
+        private static bool CheckDeltaAngle(List<ResectionArray> list, JobType jobType, Angle haMin, Angle haMax)
         {
             Angle[] angs = new Angle[0];
             if (GetHorizontalList(list, out angs))
             {
                 if (jobType == JobType.TSForm2006)
                 {
-                    return CheckDelataAngle(angs, haMin, haMax);
+                    return CheckDeltaAngle(angs, haMin, haMax);
                 }
                 return true;
             }
             return false;
         }
 
-        private static bool CheckDelataAngle(Angle[] input, Angle haMin, Angle haMax)
+        private static bool CheckDeltaAngle(Angle[] input, Angle haMin, Angle haMax)
         {
             int count = input.Length;
             Angle delataAngle;
