@@ -260,12 +260,12 @@ namespace ObveDex.Mobile.App
                 // Zooms to extents before drawing, then restores the saved viewport, so the user's
                 // view does not change after the circle is added.
                 roadCadControl.ZoomExtent();
-                var wins1 = roadCadControl.GetCurrentViewport();
+                var savedViewport = roadCadControl.GetCurrentViewport();
                 InstCircleEntity = CadDraw.DrawCircle(coordCenterPoint, radius,
                     CadDraw.CadDrawColor.Blue,
                     CadEntity.LineStyle.DOT);// Cad画面の赤い円が表示された為作成。
                 InstIconEntity = CadDraw.DrawIcon(Resource.Drawable.TS, coordCenterPoint); // Instrumentアイコンを表示
-                roadCadControl.ZoomWindow(wins1);
+                roadCadControl.ZoomWindow(savedViewport);
             }
         }
 

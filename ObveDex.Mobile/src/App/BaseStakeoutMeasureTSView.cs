@@ -477,7 +477,7 @@ namespace ObveDex.Mobile.App
         /// True only while a start command has succeeded, so a stop command is sent only in that
         /// case.
         /// </summary>
-        private bool m_StakCmdResult;
+        private bool m_StakeoutCmdResult;
 
         /// <summary>
         /// 杭打ち開始解除コマンドをトータルステーションに送信。
@@ -509,7 +509,7 @@ namespace ObveDex.Mobile.App
                                 coordStakeout = coordStakeout.Rotate(Station.InstrumentCoordinate, -Station.BackSightAngle);
                             }
 
-                            this.m_StakCmdResult = TSControl.StakeoutStartDist(
+                            this.m_StakeoutCmdResult = TSControl.StakeoutStartDist(
                                 Station.InstrumentCoordinate,
                                 Station.InstrumentHeight,
                                 coordStakeout,
@@ -532,10 +532,10 @@ namespace ObveDex.Mobile.App
         {
             // Stop is sent only after a successful start, and the flag is cleared so repeated
             // calls send it once.
-            if (m_StakCmdResult)
+            if (m_StakeoutCmdResult)
             {
                 TSControl.StakeoutStopDist();
-                m_StakCmdResult = false;
+                m_StakeoutCmdResult = false;
             }
         }
     }

@@ -682,9 +682,9 @@ namespace ObveDex.Mobile.App
         /// <param name="clothoidParam1"></param>
         /// <param name="clothoidParam2"></param>
         /// <returns></returns>
-        private async static Task<SsyncData1> CalcLb(DataCenter dataCenter, List<DbPI> ipList, DbPI prevIP, DbPI ip, ClothoidParameter clothoidParam1, ClothoidParameter clothoidParam2)
+        private async static Task<AsyncData1> CalcLb(DataCenter dataCenter, List<DbPI> ipList, DbPI prevIP, DbPI ip, ClothoidParameter clothoidParam1, ClothoidParameter clothoidParam2)
         {
-            var retData = new SsyncData1();
+            var retData = new AsyncData1();
             double Lb = 0;
 
             var neima = new ClothoidParameter();
@@ -1457,12 +1457,12 @@ namespace ObveDex.Mobile.App
             //角度法
             else
             {
-                var ssncTmp1 = await CalcLb(data.DataCenter, data.IPList, prevIP, prdIP, clothoidParam1, clothoidParam2);
-                if (!ssncTmp1.Result)
+                var lbData = await CalcLb(data.DataCenter, data.IPList, prevIP, prdIP, clothoidParam1, clothoidParam2);
+                if (!lbData.Result)
                 {
                     return false;
                 }
-                result.Lb = ssncTmp1.Lb;
+                result.Lb = lbData.Lb;
                 result.Ii = (double)prdIP.IA;
             }
 
@@ -2289,9 +2289,9 @@ namespace ObveDex.Mobile.App
         /// <summary>
         /// lbを返す
         /// </summary>
-        private class SsyncData1 : BaseAsyncData
+        private class AsyncData1 : BaseAsyncData
         {
-            public SsyncData1()
+            public AsyncData1()
             {
                 Lb = 0;
             }
@@ -2301,7 +2301,7 @@ namespace ObveDex.Mobile.App
         /// <summary>
         /// lbとIiを返す
         /// </summary>
-        private class AsyncData2 : SsyncData1
+        private class AsyncData2 : AsyncData1
         {
             public AsyncData2()
             {

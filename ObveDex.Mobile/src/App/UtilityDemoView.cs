@@ -159,11 +159,11 @@ namespace ObveDex.Mobile.App
             {
                 if (listString != null)
                 {
-                    // For an endless run roopNum is 1 and i never advances, so only a stop ends
+                    // For an endless run loopCount is 1 and i never advances, so only a stop ends
                     // the loop.
                     bool isEndless = (ViewCount.Item == 0) ? true : false;
-                    int roopNum = (isEndless == true) ? 1 : ViewCount.Item;
-                    for (int i = 0; i < roopNum; )
+                    int loopCount = (isEndless == true) ? 1 : ViewCount.Item;
+                    for (int i = 0; i < loopCount; )
                     {
                         if (ProcCommandLoop(listString) == true)
                         {
