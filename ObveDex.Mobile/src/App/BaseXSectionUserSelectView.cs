@@ -142,8 +142,8 @@ namespace ObveDex.Mobile.App
             if (first == null)
             {
                 // 取得できなかった場合は不正なデータなので
-                bool flag_2 = CheckCenterName(dataCenter, centerName);
-                if (flag_2 == false)
+                bool centerNameOk = CheckCenterName(dataCenter, centerName);
+                if (centerNameOk == false)
                 {
                     return false;
                 }
@@ -160,8 +160,8 @@ namespace ObveDex.Mobile.App
                 // to disambiguate.
                 if (list.Count == 1)
                 {
-                    bool flag_3 = CheckCenterNameCumulativeDist(dataCenter, first.CumulativeDist);
-                    if (flag_3 == false)
+                    bool inRange = CheckCenterNameCumulativeDist(dataCenter, first.CumulativeDist);
+                    if (inRange == false)
                     {
                         return false;
                     }

@@ -232,11 +232,11 @@ namespace ObveDex.Mobile.App
 				}
 				// An ID not in the list gives index -1, so no parent point is found and false is
 				// returned.
-				int num2 = FindXRadialMeasurePoleIndex(listData, editPointID);
-				XRadialMeasurePnt xradialMeasurePnt2 = FindXRadialMeasurePnt(listData, num2);
+				int poleIndex = FindXRadialMeasurePoleIndex(listData, editPointID);
+				XRadialMeasurePnt xradialMeasurePnt2 = FindXRadialMeasurePnt(listData, poleIndex);
 				if (xradialMeasurePnt2 != null)
 				{
-					EditPoleData(dataCenter, listData, num2, roadPosition, xradialMeasurePnt2, clLengthReal, height);
+					EditPoleData(dataCenter, listData, poleIndex, roadPosition, xradialMeasurePnt2, clLengthReal, height);
 					MesBox.ShowRecordMessage();
 					return true;
 				}

@@ -1208,10 +1208,10 @@ namespace ObveDex.Mobile.App
                             {
                                 //レジストリのキーの数上限が最大値を超えているため、日付の最も古いレジストリを削除し
                                 //新しく追加する
-                                int index2 = GetOldestIndex(listCreateDates);
-                                RegistryMgr.DeleteKeys(GetSystemKeyPath(index2));
-                                SetValue(dbConnection, index2);
-                                return GetSystemKeyPath(index2);
+                                int oldestIndex = GetOldestIndex(listCreateDates);
+                                RegistryMgr.DeleteKeys(GetSystemKeyPath(oldestIndex));
+                                SetValue(dbConnection, oldestIndex);
+                                return GetSystemKeyPath(oldestIndex);
                             }
                         }
                         else

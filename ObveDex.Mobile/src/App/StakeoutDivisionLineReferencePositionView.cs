@@ -337,16 +337,16 @@ namespace ObveDex.Mobile.App
 			else
 			{
 				// コンバート
-				List<StakeoutInfo> ret2 = Convert(list, mode);
+				List<StakeoutInfo> stakeoutInfos = Convert(list, mode);
 
 				// コンバートできたら
-				if (ret2 != null)
+				if (stakeoutInfos != null)
 				{ 
 					// 結果格納
-					this.Data.StakeoutInfos = ret2;
+					this.Data.StakeoutInfos = stakeoutInfos;
 
 					// 100以下
-					if (ret2.Count > 100)
+					if (stakeoutInfos.Count > 100)
 					{
 						Common.MesBox.ShowWarning(Properties.Resources.CommonMessage_CalcPointOver100Points);
 						return false;
