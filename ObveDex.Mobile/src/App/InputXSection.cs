@@ -58,7 +58,7 @@ namespace ObveDex.Mobile.App
                         }
                     }
 
-                    if ((xsectData.XSection.Attributes & 0x100) != 0)
+                    if ((xsectData.XSection.Attributes & XSection.ATR_CALIBRATE) != 0)
                     {
                         return false;
                     }

@@ -173,7 +173,7 @@ namespace ObveDex.Mobile.App
                 {
                     List<XSectionData> ret = xSecDataList.FindAll(xsec =>
                             RoundCalc.Compare(xsec.CumulativeDist, plusList[i].CumulativeDist) == 0
-                            && (xsec.XSection.Attributes & 1073741824) == 0
+                            && (xsec.XSection.Attributes & (int)XSectionAttribute.DesignChange) == 0
                             && (xsec.XSection.Attributes & (int)AttributeData.PlusStake) != 0);
                     foreach (XSectionData xSecData in ret)
                     {
@@ -241,7 +241,7 @@ namespace ObveDex.Mobile.App
                     {
                         bool del = false;
                         if (!mode)
-                            del = ((dbxsec.Attributes & 1073741824) == 0
+                            del = ((dbxsec.Attributes & (int)XSectionAttribute.DesignChange) == 0
                                     && (dbxsec.Attributes & (int)AttributeData.PlusStake) != 0);
                         else
                             del = (dbxsec.Attributes == 0);

@@ -77,7 +77,7 @@ namespace ObveDex.Mobile.App
                             return RoundCalc.Compare(inpt.CumulativeDist, elem.CumulativeDist) == 0;
                         });
 
-                        if (find == null && (inpt.Attributes & 2) == 0)
+                        if (find == null && (inpt.Attributes & DbIntermediatePnt.ATR_NO_NUMBER) == 0)
                         {
                             result.Add(inpt);
                         }
@@ -115,7 +115,7 @@ namespace ObveDex.Mobile.App
             // Drops the entries with bit 0x2 set, which are the points listed by the plus view.
             result.RemoveAll(mid =>
             {
-                return ((mid.Attributes & 2) != 0);
+                return ((mid.Attributes & DbIntermediatePnt.ATR_NO_NUMBER) != 0);
             });
 
 

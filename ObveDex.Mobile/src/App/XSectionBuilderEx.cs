@@ -52,7 +52,7 @@ namespace ObveDex.Mobile.App
                 {
                     // A section with bit 0x40000000 set is left unchanged. The empty transaction
                     // is committed before returning so that it does not stay open.
-                    if ((dbXSection.Attributes & 0x40000000) != 0)
+                    if ((dbXSection.Attributes & (int)XSectionAttribute.DesignChange) != 0)
                     {
                         dbConnection.CommitTransaction();
                         return false;
