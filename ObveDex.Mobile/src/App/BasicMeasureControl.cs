@@ -550,7 +550,7 @@ namespace  ObveDex.Mobile.App
                 coordinate.TimeStamp = tsRawData.TimeStamp;
                 // Bit 0 of Type marks a control point. Such a point is registered together with
                 // its class.
-                if ((coordinate.Type & 1) > 0)
+                if ((coordinate.Type & SurveyCoordinate.PointType.ControlPoint) > 0)
                 {
                     CoordinateControl.AddToDB_ControlPoint(instance, coordinate, coordinate.Class);
                 }
@@ -621,7 +621,7 @@ namespace  ObveDex.Mobile.App
                 coordinate.TimeStamp = gnssRawData.TimeStamp;
 
                 // 座標登録
-                if ((coordinate.Type & 1) > 0)
+                if ((coordinate.Type & SurveyCoordinate.PointType.ControlPoint) > 0)
                 {
                     CoordinateControl.AddToDB_ControlPoint(instance, coordinate, coordinate.Class);
                 }
@@ -926,7 +926,7 @@ namespace  ObveDex.Mobile.App
                 if (coord != null)
                 {
                     // 制御点クラスの場合
-                    if ((coord.PointType & 1) > 0)
+                    if ((coord.PointType & SurveyCoordinate.PointType.ControlPoint) > 0)
                     {
                         DbControlPoint.DeleteFromDB(instance.DBConnection, coordID.Value, true);
                     }

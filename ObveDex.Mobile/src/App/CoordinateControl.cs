@@ -523,7 +523,7 @@ namespace ObveDex.Mobile.App
 			// Only the first matching type bit is handled, in the order control, benchmark,
 			// element, intermediate. Control and benchmark rows are deleted by their own
 			// DeleteFromDB, and the base coordinate row is not removed here.
-			if ((cd.PointType & 1) > 0)
+			if ((cd.PointType & PointType.ControlPoint) > 0)
 			{
 				DbControlPoint dbControlPoint = DbControlPoint.SearchDB(instance.DBConnection, coordID);
 				if (dbControlPoint != null)
@@ -533,7 +533,7 @@ namespace ObveDex.Mobile.App
 				CoordinateControl.RemoveFromGlobalList(instance, dbControlPoint);
 				return;
 			}
-			if ((cd.PointType & 2) > 0)
+			if ((cd.PointType & PointType.BenchMarkPoint) > 0)
 			{
 				DbBenchMark dbBenchMark = DbBenchMark.SearchDB(instance.DBConnection, coordID);
 				if (dbBenchMark != null)
@@ -543,7 +543,7 @@ namespace ObveDex.Mobile.App
 				CoordinateControl.RemoveFromGlobalList(instance, dbBenchMark);
 				return;
 			}
-			if ((cd.PointType & 4) > 0)
+			if ((cd.PointType & PointType.ElementPoint) > 0)
 			{
 				DbElementPnt dbElementPnt = DbElementPnt.SearchDB(instance.DBConnection, coordID);
 				if (dbElementPnt != null)
@@ -554,7 +554,7 @@ namespace ObveDex.Mobile.App
 				CoordinateControl.DbCoordinateDeleteFromDB(instance, cd);
 				return;
 			}
-			if ((cd.PointType & 16) > 0)
+			if ((cd.PointType & PointType.Intermediate) > 0)
 			{
 				DbIntermediatePnt dbIntermediatePnt = DbIntermediatePnt.SearchDB(instance.DBConnection, coordID);
 				if (dbIntermediatePnt != null)
@@ -1822,7 +1822,7 @@ namespace ObveDex.Mobile.App
 			}
 			if (dbCoordinate != null)
 			{
-				if ((dbCoordinate.PointType & 4) > 0)
+				if ((dbCoordinate.PointType & PointType.ElementPoint) > 0)
 				{
 					dbElementPnt = DbElementPnt.SearchDB(instance.DBConnection, SurveyCoordID);
 					// This assumes an element row exists for the CoordID. If it is tied to another
