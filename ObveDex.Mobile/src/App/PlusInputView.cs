@@ -266,7 +266,7 @@ namespace ObveDex.Mobile.App
                     else
                     {
                         // 重複の場合、Stake点種かどうかで警告を切り替えてNGとする
-                        if ((ret.Attributes & 2) != 0)
+                        if ((ret.Attributes & DbIntermediatePnt.ATR_NO_NUMBER) != 0)
                         {
                             MesBox.ShowWarning(Resources.RoadPlanMessage_AlreadyExistPlusStake);
                             return false;

@@ -59,7 +59,7 @@ namespace ObveDex.Mobile.App
             {
                 // Keeps only entries with bit 0x2 set in Attributes. RoadPlanCenterLinePrimeData
                 // removes these same entries, so plus points and main points never overlap.
-                if ((middlePointData.Attributes & 0x00000002) != 0)
+                if ((middlePointData.Attributes & DbIntermediatePnt.ATR_NO_NUMBER) != 0)
                 {
                     // The list is created only on the first match, so when nothing matches the
                     // result is null and not an empty list.

@@ -73,7 +73,7 @@ namespace ObveDex.Mobile.App
               {
                 // Sections that already have bit 0x40000000 set are left untouched. No form or
                 // points are written for them.
-                if ((xSection.Attributes & 0x40000000) != 0)
+                if ((xSection.Attributes & (int)XSectionAttribute.DesignChange) != 0)
                 {
                   continue;
                 }
