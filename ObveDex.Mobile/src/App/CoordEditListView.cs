@@ -103,9 +103,7 @@ namespace ObveDex.Mobile.App
         public async Task<bool?> DeleteData(SurveyCoordinate coordInput)
         {
             bool? flag = await DeleteDataModule(DataCenter, coordInput);
-            bool? flag2 = flag;
-            bool flag3 = true;
-            if (flag2.GetValueOrDefault() == flag3 & flag2.HasValue)
+            if (flag.GetValueOrDefault() == true & flag.HasValue)
             {
                 // Removing a transformed point changes the data the transform uses, so it is
                 // reloaded from the database and its parameters recalculated.
