@@ -881,7 +881,7 @@ namespace MelteRex.Droid
                 // The transaction tag is the full type name of the new fragment. The back stack
                 // entry is named after this fragment's type, so BackToFragment pops by the name of
                 // the screen being returned to.
-                ft.Replace(Resource.Id.Module_Content_Fragment, (Android.Support.V4.App.Fragment)fragment, fragmentType.ToString());
+                ft.Replace(Resource.Id.Module_Content_Fragment, fragment, fragmentType.ToString());
 
                 if (addToBackStack == true)
                 {
@@ -1880,11 +1880,11 @@ namespace MelteRex.Droid
                 m_DirectionControl.Visibility = ViewStates.Visible;
             }
 
-            using (var nW = BitmapFactory.DecodeResource(this.Resources, Resource.Drawable.StationMap_DirectionArrow))
+            using (var arrowBitmap = BitmapFactory.DecodeResource(this.Resources, Resource.Drawable.StationMap_DirectionArrow))
             {
                 Matrix matrix = new Matrix();
-                int nWidth = nW.Width / 2;
-                int nHeight = nW.Height / 2;
+                int nWidth = arrowBitmap.Width / 2;
+                int nHeight = arrowBitmap.Height / 2;
 
                 switch (input)
                 {

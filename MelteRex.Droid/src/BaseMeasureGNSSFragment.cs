@@ -353,7 +353,7 @@ namespace MelteRex.Droid
                         List<BaseMeasurePage> measurePageList = ConvertListType<BaseMeasurePage>(input.MeasurePageList);
                         viewViewPager.Adapter = new MeasurePagerAdapter(Activity, measurePageList);
                         ViewPager = viewViewPager;
-                        ViewPager.SetOnPageChangeListener((ViewPager.IOnPageChangeListener)this);
+                        ViewPager.SetOnPageChangeListener(this);
                         // The pager opens on the bubble page when the view has one. -1 means there
                         // is no such page, and the default page is kept.
                         int index = input.GetPageIndexFromPageType(MeasureDataTool.MeasurePageIndexType.GNSSBubblePage);
@@ -700,7 +700,7 @@ namespace MelteRex.Droid
             prmIO.Read();
             // The elevation mask angle comes from the stored vertical limit. L2C is always on, and
             // the other signal and constellation flags come from the settings.
-            mask.MinimumAngle = (Angle)(double)prmIO.LimitVerticalMask;
+            mask.MinimumAngle = (Angle)prmIO.LimitVerticalMask;
             mask.L2C = true;
             mask.L5 = prmIO.SatelliteGPSL5;
             mask.Glonass = prmIO.SatelliteGLONASS;
@@ -852,9 +852,9 @@ namespace MelteRex.Droid
                 {
                     // 戻ってきたデータの取得
                     ParcelableData resultExtra = GetResultExtraEx(data);
-                    // ID 128 marks a return from ManualMeasureGNSSFragment, which OnButtonMsrClick
+                    // ManualMeasureID marks a return from ManualMeasureGNSSFragment, which OnButtonMsrClick
                     // starts with the same ID. Only that return loads the manually measured data.
-                    if (resultExtra != null && resultExtra.ID == 128)
+                    if (resultExtra != null && resultExtra.ID == ManualMeasureID)
                     {
                         OnManualMeasureCompleted(GlobalData.SelectData.GNSSRawData);
                         input.ButtonOK.Enabled = input.MeasureOK || input.InitialButtonOKEnabled;
@@ -989,7 +989,7 @@ namespace MelteRex.Droid
                         ParcelableData parcelableData = new ParcelableData();
                         // This ID is matched in OnActivityResult, so the two values must stay the
                         // same.
-                        parcelableData.ID = 128;
+                        parcelableData.ID = ManualMeasureID;
 
                         StartFragment(typeof(ManualMeasureGNSSFragment), parcelableData);
                     }

@@ -2,7 +2,6 @@ using System;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Android.Widget.Ext;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.App;
 
@@ -23,7 +22,6 @@ namespace MelteRex.Droid
 		/// </summary>
 		protected override BaseView OnCreateInstance(DataCenter dataCenter)
 		{
-			var logic = GlobalData.DataEditLogic;
 			return GlobalData.DataEditLogic.GetDataEditFormCtrlUserXSectionView();
 		}
 

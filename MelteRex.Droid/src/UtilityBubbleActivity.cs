@@ -61,7 +61,7 @@ namespace MelteRex.Droid
         private ImageView m_ImageBubbleY = null;          //Y軸上のマーカー
         private TextView m_TextX = null;                  //X軸傾き角
         private TextView m_TextY = null;                  //Y軸傾き軸
-        private Switch m_SwitchCorrption = null;          //補正ON/OFF
+        private Switch m_SwitchCorrection = null;          //補正ON/OFF
 
         private Button m_ButtonOK = null;                 //OKボタン(Fragment終了)
 
@@ -152,7 +152,7 @@ namespace MelteRex.Droid
         {
             try
             {
-                ((Android.App.Activity)base.Activity).RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
+                base.Activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
 
                 this.BackKeyMode = BaseDependOnOSFragment.BackKeyType.None;
 
@@ -182,7 +182,7 @@ namespace MelteRex.Droid
 
                 if (base.Activity != null)
                 {
-                    ((Android.App.Activity)base.Activity).InvalidateOptionsMenu();
+                    base.Activity.InvalidateOptionsMenu();
                 }
                 return m_View;
             }
@@ -215,11 +215,11 @@ namespace MelteRex.Droid
             m_ImageBubbleY = m_View.FindViewById<ImageView>(Resource.Id.ImageBubbleY);
             m_TextX = m_View.FindViewById<TextView>(Resource.Id.textBubbleX);
             m_TextY = m_View.FindViewById<TextView>(Resource.Id.textBubbleY);
-            m_SwitchCorrption = m_View.FindViewById<Switch>(Resource.Id.switchTilt);
+            m_SwitchCorrection = m_View.FindViewById<Switch>(Resource.Id.switchTilt);
             // Subscribed before Checked is set below, so the initial state also runs
             // OnCheckedChange.
-            m_SwitchCorrption.CheckedChange -= OnCheckedChange;
-            m_SwitchCorrption.CheckedChange += OnCheckedChange;
+            m_SwitchCorrection.CheckedChange -= OnCheckedChange;
+            m_SwitchCorrection.CheckedChange += OnCheckedChange;
 
             //補正大正の取得
             m_prm = new CorrectionPrmIO();
@@ -230,15 +230,15 @@ namespace MelteRex.Droid
             {
                 m_TextX.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
                 m_TextY.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
-                m_SwitchCorrption.Checked = true;
+                m_SwitchCorrection.Checked = true;
             }
             else
             {
                 m_TextX.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
                 m_TextY.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
-                m_SwitchCorrption.Checked = false;
+                m_SwitchCorrection.Checked = false;
             }
-            m_Option = m_SwitchCorrption.Checked ? String.Empty : "(OFF)";
+            m_Option = m_SwitchCorrection.Checked ? String.Empty : "(OFF)";
 
             //OKボタンの取得
             m_ButtonOK = m_View.FindViewById<Button>(Resource.Id.buttonOk);
@@ -254,7 +254,7 @@ namespace MelteRex.Droid
                 {
                     //オフセット値をもとめる
                     Rect rect = new Rect();
-                    ((Android.App.Activity)Activity).Window.DecorView.GetWindowVisibleDisplayFrame(rect);
+                    Activity.Window.DecorView.GetWindowVisibleDisplayFrame(rect);
                     m_YOffset = rect.Top + 115;
 
                     //座標を算出する
@@ -314,7 +314,7 @@ namespace MelteRex.Droid
             {
                 if (Activity != null)
                 {
-                    ((Android.App.Activity)Activity).RunOnUiThread(() =>
+                    Activity.RunOnUiThread(() =>
                     {
                         m_TextX.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
                         m_TextY.SetTypeface(Typeface.Default, TypefaceStyle.Bold);
@@ -325,7 +325,7 @@ namespace MelteRex.Droid
             {
                 if (Activity != null) 
                 {
-                    ((Android.App.Activity)Activity).RunOnUiThread(() =>
+                    Activity.RunOnUiThread(() =>
                     {
                         m_TextX.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
                         m_TextY.SetTypeface(Typeface.Default, TypefaceStyle.Normal);
@@ -353,7 +353,7 @@ namespace MelteRex.Droid
             // display unchanged.
             if (TSControl.ConnectionState == TSControl.TConnectionState.Connected)
             {
-                m_Option = m_SwitchCorrption.Checked ? String.Empty : "(OFF)";
+                m_Option = m_SwitchCorrection.Checked ? String.Empty : "(OFF)";
 
                 int tiltX = AngleToSec(TSControl.MeasureTiltData.X);
                 int tiltY = AngleToSec(TSControl.MeasureTiltData.Y);
@@ -481,10 +481,10 @@ namespace MelteRex.Droid
                 m_TextY.Dispose();
                 m_TextY = null;
             }
-            if (m_SwitchCorrption != null)
+            if (m_SwitchCorrection != null)
             {
-                m_SwitchCorrption.Dispose();
-                m_SwitchCorrption = null;
+                m_SwitchCorrection.Dispose();
+                m_SwitchCorrection = null;
             }
             if (m_ButtonOK != null)
             {
@@ -492,7 +492,7 @@ namespace MelteRex.Droid
                 m_ButtonOK = null;
             }
 
-            ((Android.App.Activity)base.Activity).RequestedOrientation = Android.Content.PM.ScreenOrientation.Unspecified;
+            base.Activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Unspecified;
 
             base.OnDestroy();		// 親クラスにイベントを発生させる
         }
@@ -517,7 +517,7 @@ namespace MelteRex.Droid
                 TSControl.LaserPlummet = TSControl.LaserPlummetSwitch.OFF;
             }
 
-            if (m_SwitchCorrption.Checked)
+            if (m_SwitchCorrection.Checked)
             {
                 m_prm.CorrectionTilt = CorrectionPrmIO.TypeTiltCorrection.Auto;
             }
@@ -540,7 +540,7 @@ namespace MelteRex.Droid
             // Also pushes the correction mode to the instrument as a side effect. With correction
             // off the check always passes; with it on, it needs a controller and both axes within
             // ±360".
-            if (m_SwitchCorrption.Checked)
+            if (m_SwitchCorrection.Checked)
             {
                 if (TSControl == null)
                 {
@@ -581,7 +581,7 @@ namespace MelteRex.Droid
             // 36.5 → 36, and -0.0002° → -0.72 → -1.22 → -1.
             double rtn = input.ToDegree();
             // 秒に変換
-            rtn *= (double)3600;
+            rtn *= 3600;
             if (rtn >= 0.0)
             {
                 rtn += 0.5;
@@ -637,7 +637,7 @@ namespace MelteRex.Droid
             // Worked example with max 180: scale is 215/180 ≈ 1.194. A tilt of 90" gives -107 px
             // from the marker origin. The tilt is clamped to ±180, so the shift never exceeds 215
             // px before the bounds clamp.
-            double scale = (double)215 / max;
+            double scale = (double)CenterTiltX / max;
 
             int tiltT = Max(tilt, max);
 
@@ -665,7 +665,7 @@ namespace MelteRex.Droid
         {
             // Same mapping as MoveX with a 220 px half range. The result is shifted by m_YOffset
             // into the Y coordinates passed to Animate.
-            double scale = (double)220 / max;
+            double scale = (double)CenterTiltY / max;
 
             int tiltT = Max(tilt, max);
 
@@ -695,7 +695,7 @@ namespace MelteRex.Droid
         /// <param name="max">Max.</param>
         private Point MoveXY(int tiltX, int tiltY, int radius, int max)
         {
-            double scale = (double)radius / (double)max;
+            double scale = (double)radius / max;
 
             int tiltXT = Max(tiltX, max);
             int tiltYT = Max(tiltY, max);
@@ -719,7 +719,7 @@ namespace MelteRex.Droid
 
             //Ｙは上下に水泡移動
             int rtnY = (int)(scale * tiltYT) * -1;
-            rtnY = (int)(rtnY + m_PointXY.Top) - (int)m_YOffset;
+            rtnY = (rtnY + m_PointXY.Top) - m_YOffset;
 
 
 

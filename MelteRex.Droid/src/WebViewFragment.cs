@@ -15,7 +15,7 @@ namespace MelteRex.Droid
         /// Holds the action bar title from before the help page took it over, so OnDestroy can put
         /// it back.
         /// </summary>
-        private string m_orititle = string.Empty;
+        private string m_OriginalTitle = string.Empty;
 
         private View m_View;
         private WebView m_Webview;
@@ -48,7 +48,7 @@ namespace MelteRex.Droid
                 this.OptionMenuDatas = null;
                 // Rebuilds the action bar menu so items from the previous screen do not stay
                 // visible on the help page.
-                if (this.Activity != null) ((Android.App.Activity)this.Activity).InvalidateOptionsMenu();
+                if (this.Activity != null) this.Activity.InvalidateOptionsMenu();
 
                 return m_View;
             }
@@ -69,7 +69,7 @@ namespace MelteRex.Droid
 
             // The title is saved before it is replaced, and OnDestroy restores it, so the two must
             // stay paired.
-            m_orititle = ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title;
+            m_OriginalTitle = ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title;
             ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title = "ヘルプ";
 
             if (OutputFile != null)
@@ -92,7 +92,7 @@ namespace MelteRex.Droid
                 m_Webview = null;
             }
 
-            ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title = m_orititle;
+            ((Android.Support.V7.App.AppCompatActivity)this.Activity).SupportActionBar.Title = m_OriginalTitle;
 
 
             base.OnDestroy();

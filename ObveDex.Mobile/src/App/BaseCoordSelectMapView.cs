@@ -248,7 +248,7 @@ namespace ObveDex.Mobile.App
 
         private void DrawCircleFromInstrument(SurveyCoordinate coordCenterPoint, Distance radius, RoadCadControl roadCadControl)
         {
-            // p18000434 : Instrument Setup側で Optionsの切替画面での半径が適用できない不具合修正の為、引数を受ける
+            // Instrument Setup側で Optionsの切替画面での半径が適用できない不具合修正の為、引数を受ける
             if (coordCenterPoint != null
                 && radius != Distance.DataEmpty
                 && roadCadControl != null
@@ -260,12 +260,12 @@ namespace ObveDex.Mobile.App
                 // Zooms to extents before drawing, then restores the saved viewport, so the user's
                 // view does not change after the circle is added.
                 roadCadControl.ZoomExtent();
-                var wins1 = roadCadControl.GetCurrentViewport();
+                var savedViewport = roadCadControl.GetCurrentViewport();
                 InstCircleEntity = CadDraw.DrawCircle(coordCenterPoint, radius,
                     CadDraw.CadDrawColor.Blue,
-                    CadEntity.LineStyle.DOT);// p18000386/p18000382 Cad画面の赤い円が表示された為作成。
-                InstIconEntity = CadDraw.DrawIcon(Resource.Drawable.TS, coordCenterPoint); // p18000386/p18000382 Instrumentアイコンを表示
-                roadCadControl.ZoomWindow(wins1);
+                    CadEntity.LineStyle.DOT);// Cad画面の赤い円が表示された為作成。
+                InstIconEntity = CadDraw.DrawIcon(Resource.Drawable.TS, coordCenterPoint); // Instrumentアイコンを表示
+                roadCadControl.ZoomWindow(savedViewport);
             }
         }
 
@@ -356,8 +356,8 @@ namespace ObveDex.Mobile.App
                 }
                 else if (IsUseLayer(RoadCadControl.GetLayerTypeFromString(pt.Layer), sortItemData))
                 {
-                    var securch = new FindSurveyCoordinate(dataCenter);
-                    var acquiredCoordinate = securch.Find(pt);
+                    var finder = new FindSurveyCoordinate(dataCenter);
+                    var acquiredCoordinate = finder.Find(pt);
                     if (acquiredCoordinate != null)
                     {
                         // Hidden points are found but rejected, so points on a layer switched off
@@ -488,7 +488,7 @@ namespace ObveDex.Mobile.App
                 {
                     // When the uncalculated-before-Axis-Perp bit is set, nothing is drawn and the
                     // coordinate stays empty, but the call still reports success.
-                    if ((coord.Type & SurveyCoordinate.CoordAttributes.CoordTypeUncalcBeforeAxisPerp) <= 0)// p18000335 Axis Perpで アイコン重なり発生のため追加。
+                    if ((coord.Type & SurveyCoordinate.CoordAttributes.CoordTypeUncalcBeforeAxisPerp) <= 0)// Axis Perpで アイコン重なり発生のため追加。
                     {
                         coordSelect.CadPointEntity = cadDraw.DrawPoint(coord);
                         coordSelect.CadIconEntity = cadDraw.DrawIcon(Resource.Drawable.Targetpo, coord);
@@ -498,7 +498,7 @@ namespace ObveDex.Mobile.App
                 else
                 {
                     //ペイント Axis Perpで 表示非表示の状態でアイコン重なりが発生するため修正。不具合：◆アイコン表示中◆ に 現在地アイコンが重なる。
-                    if ((coord.Type & SurveyCoordinate.CoordAttributes.CoordTypeUncalcBeforeAxisPerp) <= 0)// p18000335 Axis Perpで アイコン重なり発生のため追加。
+                    if ((coord.Type & SurveyCoordinate.CoordAttributes.CoordTypeUncalcBeforeAxisPerp) <= 0)// Axis Perpで アイコン重なり発生のため追加。
                     {
                         coordSelect.CadIconEntity = cadDraw.DrawIcon(Resource.Drawable.Targetpo, coord);
                         coordSelect.SurveyCoordinate = coord;
@@ -706,7 +706,7 @@ namespace ObveDex.Mobile.App
                 // Returns null for layer types that are not coordinate layers.
                 if (dataCenter != null && dataCenter.CoordinateControlList != null && data != null)
                 {
-                    switch (RoadCadControl.GetLayerTypeFromString(data.Layer))// p18000233 GNSS SSがINVALIDEになったままの不具合のため追加。
+                    switch (RoadCadControl.GetLayerTypeFromString(data.Layer))// GNSS SSがINVALIDEになったままの不具合のため追加。
                     {
                         case RoadCadControl.LayerType.CoordinateCC:
                             return FindCoordinate(data, dataCenter.CoordinateControlList.ListCC);

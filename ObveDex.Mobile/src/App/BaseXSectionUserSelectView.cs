@@ -142,8 +142,8 @@ namespace ObveDex.Mobile.App
             if (first == null)
             {
                 // 取得できなかった場合は不正なデータなので
-                bool flag_2 = CheckCenterName(dataCenter, centerName);
-                if (flag_2 == false)
+                bool centerNameOk = CheckCenterName(dataCenter, centerName);
+                if (centerNameOk == false)
                 {
                     return false;
                 }
@@ -160,15 +160,14 @@ namespace ObveDex.Mobile.App
                 // to disambiguate.
                 if (list.Count == 1)
                 {
-                    bool flag_3 = CheckCenterNameCumulativeDist(dataCenter, first.CumulativeDist);
-                    if (flag_3 == false)
+                    bool inRange = CheckCenterNameCumulativeDist(dataCenter, first.CumulativeDist);
+                    if (inRange == false)
                     {
                         return false;
                     }
 
                     // 取得できた場合
-                    bool flag_4 = CalcRoadPosition(dataCenter, first.CumulativeDist, message, out point);
-                    return flag_4;
+                    return CalcRoadPosition(dataCenter, first.CumulativeDist, message, out point);
                 }
                 else
                 {

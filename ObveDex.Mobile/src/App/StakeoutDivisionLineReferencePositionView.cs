@@ -337,16 +337,16 @@ namespace ObveDex.Mobile.App
 			else
 			{
 				// コンバート
-				List<StakeoutInfo> ret2 = Convert(list, mode);
+				List<StakeoutInfo> stakeoutInfos = Convert(list, mode);
 
 				// コンバートできたら
-				if (ret2 != null)
+				if (stakeoutInfos != null)
 				{ 
 					// 結果格納
-					this.Data.StakeoutInfos = ret2;
+					this.Data.StakeoutInfos = stakeoutInfos;
 
 					// 100以下
-					if (ret2.Count > 100)
+					if (stakeoutInfos.Count > 100)
 					{
 						Common.MesBox.ShowWarning(Properties.Resources.CommonMessage_CalcPointOver100Points);
 						return false;
@@ -485,7 +485,7 @@ namespace ObveDex.Mobile.App
 				for (int i = 0; i < list.Count; i++)
 				{
 					// 配列のカウント番号に置き換える
-					Common.Coordinate coord = Common.Util.Find(list, (int)i);
+					Common.Coordinate coord = Common.Util.Find(list, i);
 
 					// データ格納
 					StakeoutInfo tmp = new StakeoutInfo(coord, CoordinateControl.StakeoutType.StakeoutDivision);

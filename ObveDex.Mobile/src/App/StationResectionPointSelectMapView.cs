@@ -15,7 +15,7 @@ namespace ObveDex.Mobile.App
     {
         private const string m_LayerName = "ResectionDetail";
         /// <summary>
-        /// Size in pixels of the check icons and the radius of the largest error circle. The same
+        /// Size in pixels of the check icons and the radius of the smallest error circle. The same
         /// value is passed as the extent margin so icons at the edge of the zoom window stay
         /// visible.
         /// </summary>
@@ -648,7 +648,7 @@ namespace ObveDex.Mobile.App
             // and is the scale for the rest.
             SortErrorLength(listErrLength);
 
-            Distance maxErrLength = Distance.DataEmpty;
+            Distance minErrLength = Distance.DataEmpty;
 
             for (int i = 0; i < listErrLength.Count; i++)
             {
@@ -660,23 +660,23 @@ namespace ObveDex.Mobile.App
                 if (i == 0)
                 {
                     // 半径最小値
-                    dispRadius = (Distance)30;
+                    dispRadius = (Distance)MinRadius;
 
                     // 半径30pixに対応する実スケールを取得する
-                    maxErrLength = data.ErrorLength;
+                    minErrLength = data.ErrorLength;
                 }
                 else
                 {
                     // Radius grows in proportion to the error. Example: smallest 0.010, this one
                     // 0.050, so 30 * 0.050 / 0.010 = 150 px. An error of 0.200 would give 600 px
                     // and be capped to 400.
-                    dispRadius = (Distance)30 * data.ErrorLength / maxErrLength;
+                    dispRadius = (Distance)MinRadius * data.ErrorLength / minErrLength;
                 }
 
                 // 最大半径値を設定
-                if ((double)dispRadius >= 400)
+                if ((double)dispRadius >= MaxRadius)
                 {
-                    dispRadius = (Distance)400;
+                    dispRadius = (Distance)MaxRadius;
                 }
 
                 // エラー範囲を描画する

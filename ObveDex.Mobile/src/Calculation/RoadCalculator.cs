@@ -185,7 +185,7 @@ namespace ObveDex.Mobile.Calculation
                             ClothoidCurveLine clothoidCurveLine = (ClothoidCurveLine)line;
 
                             Coordinate first;
-                            double fistR;
+                            double firstR;
                             Coordinate second;
                             double secondR;
                             DirectionType dirType;
@@ -198,7 +198,7 @@ namespace ObveDex.Mobile.Calculation
                                 || ((clothoidCurveLine.EndRadius != 0) && (clothoidCurveLine.StartRadius > clothoidCurveLine.EndRadius)))
                             {
                                 first = startElem.CoordValue;
-                                fistR = clothoidCurveLine.StartRadius;
+                                firstR = clothoidCurveLine.StartRadius;
                                 second = endElem.CoordValue;
                                 secondR = clothoidCurveLine.EndRadius;
                                 dirType = clothoidCurveLine.Direction;
@@ -211,7 +211,7 @@ namespace ObveDex.Mobile.Calculation
                                 // does the offset sign. The offset is flipped back further down
                                 // where minFlag is checked.
                                 first = endElem.CoordValue;
-                                fistR = clothoidCurveLine.EndRadius;
+                                firstR = clothoidCurveLine.EndRadius;
                                 second = startElem.CoordValue;
                                 secondR = clothoidCurveLine.StartRadius;
                                 dirType = clothoidCurveLine.Direction == DirectionType.Left ? DirectionType.Right : DirectionType.Left;
@@ -231,14 +231,14 @@ namespace ObveDex.Mobile.Calculation
 
                             // If the chosen end has a finite radius, the spiral is only part of a
                             // full clothoid. The calculation moves to the clothoid origin, where
-                            // the radius is infinite, and adds the missing length, a2 / fistR.
-                            if (fistR != 0)
+                            // the radius is infinite, and adds the missing length, a2 / firstR.
+                            if (firstR != 0)
                             {
-                                first = ClothoidCurveLine.CalcOrigin(first, fistR,
+                                first = ClothoidCurveLine.CalcOrigin(first, firstR,
                                                 second, secondR, clothoidCurveLine.A, dirType);
 
                                 //中心座標に作成するため累積距離を修正する
-                                elementCompDist += a2 / fistR;
+                                elementCompDist += a2 / firstR;
                             }
 
                             double dirCenter = first.CalcDirectionAngle(second);
@@ -356,10 +356,10 @@ namespace ObveDex.Mobile.Calculation
             roadPosition.CenterCoord = new Coordinate(newN, newE, elementZ);
 
             //オフセット座標
-            double newNOfste = (Distance)newN + (Distance)(offset * Math.Cos(angleOfst + Math.PI / 2));
+            double newNOfste = (Distance)newN + (offset * Math.Cos(angleOfst + Math.PI / 2));
             // The offset is laid perpendicular, at the tangent plus 90 degrees. A positive offset
             // therefore lies on the side that angle rotation points to.
-            double newEOfste = (Distance)newE + (Distance)(offset * Math.Sin(angleOfst + Math.PI / 2));
+            double newEOfste = (Distance)newE + (offset * Math.Sin(angleOfst + Math.PI / 2));
             roadPosition.OffsetCoord = new Coordinate(newNOfste, newEOfste);
 
             return roadPosition;
@@ -602,7 +602,7 @@ namespace ObveDex.Mobile.Calculation
                 slopeV = ((pviList[j].PH - pviList[j - 1].PH) / (pviList[j].CumulativeDist - pviList[j - 1].CumulativeDist));
             }
 
-            Distance newHeight = pviList[j - 1].PH + (cumulativeDist - (Distance)pviList[j - 1].CumulativeDist) * (Distance)slopeV;
+            Distance newHeight = pviList[j - 1].PH + (cumulativeDist - pviList[j - 1].CumulativeDist) * (Distance)slopeV;
 
             // A symmetric vertical curve starts half its length before the PVI.
             Distance vclStart = pviList[j].CumulativeDist - vcL / 2;
@@ -614,7 +614,7 @@ namespace ObveDex.Mobile.Calculation
                 double slopeV2 = 0;
                 if (pviList[j + 1].CumulativeDist - pviList[j].CumulativeDist != 0)
                 {
-                    slopeV2 = ((pviList[j + 1].PH - ((Distance)pviList[j].PH)) / (pviList[j + 1].CumulativeDist - pviList[j].CumulativeDist));
+                    slopeV2 = ((pviList[j + 1].PH - pviList[j].PH) / (pviList[j + 1].CumulativeDist - pviList[j].CumulativeDist));
                 }
                 Distance len = cumulativeDist - vclStart;
                 // This is the parabolic correction (g2 - g1) * x squared / (2L). For example,

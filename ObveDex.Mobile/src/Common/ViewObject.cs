@@ -1,436 +1,221 @@
-using System;
 using System.Collections.Generic;
-using ObveDex.Mobile.App;
 
 namespace ObveDex.Mobile.Common
 {
-	/// <summary>
-	/// Two-choice selector: "記録する" for Recored, "記録しない" for any other value.
-	/// </summary>
-	public class ViewRecordType : ViewObject
-	{
-		public RecordType Item {
-			get {
-				return (RecordType)SelectItemData.Data;
-			}
-			set {
-				SetData (value, ToString (value));
-			}
-		}
+    public class ViewObject : BaseViewObject
+    {
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public ViewObject()
+        {
+            // Every item starts with an empty pick list and a history store of the default data
+            // type.
+            this.StackList = new List<SelectItemData>();
+            this.AcceptEmpty = false;
+            this.StackTool = new StackTool(StackDataType.Nomal);
+        }
 
-		public ViewRecordType ()
-		{
-			StackList.Add (new SelectItemData (RecordType.None, ToString (RecordType.None)));
-			StackList.Add (new SelectItemData (RecordType.Recored, ToString (RecordType.Recored)));
-			this.ViewControlType = ViewControlType.Select;
-		}
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="dataType">
+        /// データタイプ
+        /// </param>
+        public ViewObject(StackDataType dataType)
+        {
+            this.StackList = new List<SelectItemData>();
+            this.AcceptEmpty = false;
 
-		public override string ToString ()
-		{
-			return SelectItemData.Text;
-		}
+            this.StackTool = new StackTool(dataType);
+        }
 
-		static string ToString (RecordType type)
-		{
-			if (type == RecordType.Recored) {
-				return "記録する";
-			}
-			return "記録しない";
-		}
-	}
+        /// <summary>
+        /// スタックリスト
+        /// </summary>
+        public List<SelectItemData> StackList { get; set; }
 
-	public class ViewTitle : BaseViewObject
-	{
-		public ViewTitle ()
-		{
-			Initialize ();
-		}
+        /// <summary>
+        /// <para>空を許容するか否か</para>
+        /// </summary>
+        public bool AcceptEmpty { get; set; }
 
-		private void Initialize ()
-		{
-			this.ViewControlType = ViewControlType.Title;
-		}
-	}
+        /// <summary>
+        /// <para>スタックリストをクリアします。</para>
+        /// </summary>
+        public void Clear()
+        {
+            if (null != this.StackList) { this.StackList.Clear(); }
+        }
 
-	public class ViewDetail : BaseViewObject
-	{
-		public bool TripleColumn { get; set; }
+        /// <summary>
+        /// リストを追加します。
+        /// </summary>
+        /// <typeparam name="T">
+        /// 型
+        /// </typeparam>
+        /// <param name="list">
+        /// リスト
+        /// </param>
+        /// <returns>
+        /// 成功した場合は true。それ以外は false。
+        /// </returns>
+        public bool AddRange<T>(List<T> list)
+        {
+            // This always clears the list first, even when list is null, in which case the pick
+            // list ends up empty and false is returned.
+            if (null != this.StackList) { this.StackList.Clear(); }
 
-		public ViewDetail ()
-		{
-			Initialize ();
-		}
+            if (null != list)
+            {
+                foreach (T item in list)
+                {
+                    this.OnStackListAdd<T>(item);
+                }
 
-		void Initialize ()
-		{
-			TextSub = string.Empty;
-			this.ViewControlType = ViewControlType.Detail;
-			TripleColumn = false;
-		}
+                return true;
+            }
 
-		public ViewDetail (Android.Graphics.Drawables.Drawable image, string item)
-		{
-			Initialize ();
-			this.Image = image;
-			TextMain = item;
-		}
+            return false;
+        }
 
-		public ViewDetail (Android.Graphics.Drawables.Drawable image, string item, EventHandler function)
-		{
-			Initialize ();
-			this.Image = image;
-			TextMain = item;
-			this.SelectedChanged += new EventHandler (function);
-		}
+        /// <summary>
+        /// スタックリストに項目を追加時に発生します。
+        /// </summary>
+        /// <typeparam name="T">
+        /// 型
+        /// </typeparam>
+        /// <param name="item">
+        /// 項目
+        /// </param>
+        protected virtual void OnStackListAdd<T>(T item)
+        {
+            // item.ToString() throws if an entry is null.
+            SelectItemData selectItemData
+                = new SelectItemData((object)item, item.ToString());
+            this.StackList.Add(selectItemData);
+        }
 
-		public ViewDetail (string titleText, string item)
-		{
-			Initialize ();
-			TextMain = titleText;
-			TextData = item;
-		}
+        /// <summary>
+        /// スタックリストの一層目を選択状態にします。
+        /// </summary>
+        /// <returns>
+        /// 成功した場合は true。それ以外は false。
+        /// </returns>
+        public bool SelectFirstStackList()
+        {
+            // Util.Find is expected to give null for an index out of range, so an empty list
+            // returns false.
+            SelectItemData firstItem = Common.Util.Find(this.StackList, 0);
+            if (null != firstItem)
+            {
+                this.SetData(firstItem.Data, firstItem.Text);
+                return true;
+            }
+            return false;
+        }
 
-		public ViewDetail (string titleText, bool item)
-		{
-			Initialize ();
-			TextMain = titleText;
-			TextData = ViewBool.ToString (item);
-		}
+        /// <summary>
+        /// スタックリストの二層目を選択状態にします。
+        /// </summary>
+        /// <returns>
+        /// 成功した場合は true。それ以外は false。
+        /// </returns>
+        public bool SelectSecondStackList()
+        {
+            SelectItemData firstItem = Common.Util.Find(this.StackList, 1);
+            if (null != firstItem)
+            {
+                this.SetData(firstItem.Data, firstItem.Text);
+                return true;
+            }
+            return false;
+        }
 
-		public ViewDetail (string titleText, Distance item)
-		{
-			Initialize ();
-			TextMain = titleText;
-			TextData = AppResources.ToString (item);
-		}
+        /// <summary>
+        /// スタックリストの最終層を選択状態にします。
+        /// </summary>
+        /// <returns>
+        /// 成功した場合は true。それ以外は false。
+        /// </returns>
+        public bool SelectLastStackList()
+        {
+            // On an empty list the index is -1, which relies on Find returning null.
+            SelectItemData firstItem = Common.Util.Find(this.StackList, this.StackList.Count - 1);
+            if (null != firstItem)
+            {
+                this.SetData(firstItem.Data, firstItem.Text);
+                return true;
+            }
+            return false;
+        }
 
-		public ViewDetail (string titleText, double item)
-		{
-			Initialize ();
-			TextMain = titleText;
-			TextData = item.ToString ("F3");
-		}
+        /// <summary>
+        /// スタックツール
+        /// </summary>
+        protected StackTool StackTool { get; set; }
+        /// <summary>
+        /// スタックを読み込むパス
+        /// </summary>
+        public virtual string StackPath { get { return this.StackTool.StackPath; }
+            set
+            {
+                this.StackTool.StackPath = value;
+                // Setting the path reloads the history right away and replaces the current pick
+                // list.
+                this.ReadStack();
+            }
+        }
 
-		public ViewDetail (string titleText, Angle item)
-		{
-			Initialize ();
-			TextMain = titleText;
-			TextData = AppResources.ToString (item);
-		}
+        /// <summary>
+        /// <para>データタイプ</para>
+        /// </summary>
+        public StackDataType DataType { get { return this.StackTool.DataType; } }
 
-		public ViewDetail (string titleText, DateTime item)
-		{
-			Initialize ();
-			TextMain = titleText;
-			TextData = item.ToLocalTime ().ToString ();
-		}
-	}
+        /// <summary>
+        /// <para>スタックリストを表示するか否か</para>
+        /// </summary>
+        public bool IsShowStackList { get; set; }
 
-	public class ViewGNSSCoordinate : ViewSurveyCoordinate
-	{
-		public CoordInputType InputType { get; set; }
+        /// <summary>
+        /// スタックを再構築します。
+        /// </summary>
+        public void ReadStack()
+        {
+            // The pick list is rebuilt only from the saved history; fixed entries added in
+            // constructors are lost.
+            this.StackList.Clear();
 
-		public ViewGNSSCoordinate ()
-		{
-			InputType = CoordInputType.Coordinate;
-		}
-	}
+            this.StackTool.ReadStack();
+            if (null != this.StackTool.StackList)
+            {
+                foreach (string item in this.StackTool.StackList)
+                {
+                    SelectItemData selectItemData
+                        = OnGetStackItem(item);
+                    // Lines that the subclass cannot parse are left out.
+                    if (null != selectItemData)
+                    {
+                        this.StackList.Add(selectItemData);
+                    }
+                }
+            }
+        }
 
-	/// <summary>
-	/// Coordinate selector whose history stores coordinate IDs, not names.
-	/// </summary>
-	public class ViewSurveyCoordinate : ViewObject
-	{
-		private StackTool m_StackTool;
+        /// <summary>
+        /// 設定をスタックに書き込みます。
+        /// </summary>
+        public virtual void WriteStack() { }
 
-		public SurveyCoordinate Item {
-			get {
-				return SelectItemData.Data as SurveyCoordinate;
-			}
-			set {
-				SetData (value);
-			}
-		}
-
-		public CoordSelectModule.Type SearchPointType { get; set; }
-
-		public Dimention Dimention { get; set; }
-
-		public CoordSelectModule.PopupMenuItem PopupMenuItem { get; set; }
-
-		public DataCenter DataCenter { get; set; }
-
-		/// <summary>
-		/// After a path is set, a first list entry with a non-zero CoordID causes an empty
-		/// coordinate to be placed at the head.
-		/// </summary>
-		public override string StackPath {
-			get {
-				return base.StackPath;
-			}
-			set {
-				base.StackPath = value;
-				SelectItemData stoneItem = Util.Find<SelectItemData> (StackList, 0);
-				if (stoneItem != null) {
-					SurveyCoordinate targetCoord = stoneItem.Data as SurveyCoordinate;
-					if (targetCoord != null) {
-						if (targetCoord.CoordID != 0) {
-							SetData (new SurveyCoordinate ());
-						}
-					}
-				}
-			}
-		}
-
-		public ViewSurveyCoordinate ()
-		{
-			Initialize ();
-		}
-
-		public ViewSurveyCoordinate (DataCenter dataCenter)
-		{
-			Initialize ();
-			DataCenter = dataCenter;
-		}
-
-		void Initialize ()
-		{
-			this.Min = 1;
-			this.Max = 32;
-			Item = new SurveyCoordinate (Distance.DataEmpty, Distance.DataEmpty, Distance.DataEmpty);
-			this.ViewControlType = ViewControlType.Coordinate;
-            this.ImageItemMenu = AppResources.GetImage (global::ObveDex.Mobile.App.Resource.Drawable.Icon_More);
-			this.SearchPointType = CoordSelectModule.Type.AllPoint;
-			this.PopupMenuItem = CoordSelectModule.PopupMenuItem.New | CoordSelectModule.PopupMenuItem.Select;
-			this.Dimention = Dimention.Dimention_3D;
-			this.m_StackTool = new StackTool (StackDataType.Nomal);
-		}
-
-		public ViewSurveyCoordinate (List<SurveyCoordinate> list)
-		{
-			Initialize ();
-			AddRange (list);
-		}
-
-		/// <summary>
-		/// Moves coord into the list: removes the "&lt;未選択&gt;" placeholder and any entry with the
-		/// same CoordID, inserts coord before the first entry with no Click handler, then moves any
-		/// fully empty coordinate to the head.
-		/// </summary>
-		public void SetData (SurveyCoordinate coord)
-		{
-			if (coord != null) {
-				SetData (coord, coord.PointName);
-
-				int baseIndex = StackList.FindIndex ((SelectItemData input) => {
-					return input.Text == "<未選択>";
-				});
-
-				if (0 <= baseIndex && baseIndex < StackList.Count) {
-					StackList.RemoveAt (baseIndex);
-				}
-
-				baseIndex = StackList.FindIndex ((SelectItemData input) => {
-					SurveyCoordinate item = input.Data as SurveyCoordinate;
-					if (item == null) {
-						return false;
-					}
-					return item.CoordID == coord.CoordID;
-				});
-
-				if (0 <= baseIndex && baseIndex < StackList.Count) {
-					StackList.RemoveAt (baseIndex);
-				}
-
-				if (0 < StackList.Count) {
-					baseIndex = StackList.FindIndex ((SelectItemData input) => {
-						return input.Click == null;
-					});
-				} else {
-					// With an empty list the new entry goes at index 0.
-					baseIndex = 0;
-				}
-
-				if (0 <= baseIndex) {
-					SelectItemData data = new SelectItemData (coord, coord.PointName);
-					StackList.Insert (baseIndex, data);
-
-					baseIndex = StackList.FindIndex ((SelectItemData input) => {
-						SurveyCoordinate item = input.Data as SurveyCoordinate;
-						if (item == null) {
-							return false;
-						}
-						if (!item.Coordinate.N.HasValue && !item.Coordinate.E.HasValue && !item.Coordinate.Z.HasValue) {
-							return true;
-						}
-						return false;
-					});
-
-					// An empty-coordinate entry already at index 0 stays where it is.
-					if (1 <= baseIndex && baseIndex < StackList.Count) {
-						StackList.RemoveAt (baseIndex);
-						data = new SelectItemData (new SurveyCoordinate (
-							Distance.DataEmpty, Distance.DataEmpty, Distance.DataEmpty),
-							                     string.Empty);
-						StackList.Insert (0, data);
-					}
-				}
-			}
-		}
-
-		/// <summary>
-		/// Only saved coordinates (ID &gt; 0) go into the history.
-		/// </summary>
-		public override void WriteStack ()
-		{
-			if (Item.CoordID > 0) {
-				StackTool.AddStack (Item.CoordID.ToString ());
-				StackTool.WriteStack ();
-			}
-		}
-
-		/// <summary>
-		/// Returns null when the text is not an integer or no coordinate has that ID.
-		/// </summary>
-		public override SelectItemData OnGetStackItem (string item)
-		{
-			try {
-				int id = int.Parse (item);
-
-				SurveyCoordinate coord = CoordinateControl.SearchCoordinateByID (DataCenter, id);
-				if (coord != null) {
-					return new SelectItemData (coord, coord.PointName);
-				}
-			} catch {
-			}
-
-			return null;
-		}
-	}
-
-	public class ViewDistance : ViewObject
-	{
-		bool m_IsDspMilli;
-
-		/// <summary>
-		/// In millimetre mode the stored value is in mm and converted here. Example: 1500 stored
-		/// returns 1.5 m.
-		/// </summary>
-		public Distance Item {
-			get {
-				double temp = System.Convert.ToDouble (SelectItemData.Data);
-				if (IsDspMilli) {
-					return temp / 1000;
-				}
-				return temp;
-			}
-			set {
-				Distance temp = value;
-				if (IsDspMilli) {
-					temp = value * 1000;
-				}
-
-				SetData (temp, AppResources.ToString (temp, IsAddUnit, UnitString, Round));
-			}
-		}
-
-		public Distance Min {
-			get {
-				return (Distance)base.Min;
-			}
-			set {
-				base.Min = value;
-			}
-		}
-
-		public Distance Max {
-			get {
-				return (Distance)base.Max;
-			}
-			set {
-				base.Max = value;
-			}
-		}
-
-		public bool IsAddUnit { get; set; }
-
-		public double Round { get; set; }
-
-		public bool IsDspMilli {
-			get {
-				return m_IsDspMilli;
-			}
-			set {
-				m_IsDspMilli = value;
-				if (m_IsDspMilli) {
-					UnitString = "mm";
-				} else {
-					UnitString = "m";
-				}
-			}
-		}
-
-		/// <summary>
-		/// Item is set before Initialize, so the first display text uses default IsAddUnit and
-		/// Round; Initialize then resets Min and Max.
-		/// </summary>
-		public ViewDistance ()
-		{
-			Item = Distance.DataEmpty;
-			Initialize ();
-		}
-
-		public ViewDistance (Distance item)
-		{
-			Item = item;
-			Initialize ();
-		}
-
-		public ViewDistance (Distance item, List<Distance> list)
-		{
-			Item = item;
-			AddRange (list);
-			Initialize ();
-		}
-
-		public ViewDistance (List<Distance> list)
-		{
-			AddRange (list);
-			Initialize ();
-		}
-
-		void Initialize ()
-		{
-			Min = -9999999.99;
-			Max = 9999999.99;
-			this.ViewControlType = ViewControlType.Edit;
-			IsAddUnit = true;
-			Round = -1;
-		}
-
-		public override void WriteStack ()
-		{
-			// Uses Item, so the history always stores metres even in millimetre mode.
-			StackTool.AddStack (Item.ToString ("M8"));
-			StackTool.WriteStack ();
-		}
-
-		public override SelectItemData OnGetStackItem (string item)
-		{
-			try {
-				Distance data = Distance.Parse (item);
-				string temp = string.Empty;
-				if (!IsDspMilli) {
-					temp = RoundEx.ToString (data, ConstantData.DistanceUnit, ConstantData.DistanceMeasureRound, false);
-				} else {
-					// Millimetre text is truncated to an integer, e.g. 1.2345 m gives "1234".
-					temp = ((int)(data * 1000)).ToString ();
-					data = data * 1000;
-				}
-				return new SelectItemData (data, temp);
-			} catch {
-			}
-			return null;
-		}
-	}
+        /// <summary>
+        /// スタックに書き込まれた結果を取得します。
+        /// </summary>
+        /// <param name="item">
+        /// 入力文字列
+        /// </param>
+        /// <returns>
+        /// 情報
+        /// </returns>
+        public virtual SelectItemData OnGetStackItem(string item) { return null; }
+    }
 }

@@ -309,7 +309,7 @@ namespace ObveDex.Mobile.Communications
             }
             public Parity Parity { get; set; }
             public StopBits StopBits { get; set; }
-            public int Baudrate { get; set; } = 38400;
+            public int Baudrate { get; set; } = DefaultBaudrate;
 
             public EventHandler ByteReceived { get; set; }
 
@@ -358,7 +358,7 @@ namespace ObveDex.Mobile.Communications
             private int _readBufferReadCursor;
             private int _readBufferWriteCursor;
 
-            private int _dataBits = 8;
+            private int _dataBits = DefaultDataBits;
 
             public UsbSerialCommunicator(UsbManager usbManager, UsbDevice usbDevice)
             {
@@ -787,7 +787,7 @@ namespace ObveDex.Mobile.Communications
 
                 for (var i = 0; i < 2; i++)
                 {
-                    int tryDivisor = (int)divisor + i;
+                    int tryDivisor = divisor + i;
                     int baudEstimate;
                     int baudDiff;
 
@@ -833,7 +833,7 @@ namespace ObveDex.Mobile.Communications
                         }
                     }
                 }
-                var value = (int)(bestDivisor >> 3);
+                var value = bestDivisor >> 3;
                 value |= fracCode[bestDivisor & 7] << 14;
                 // Divisors 8 and 12 pack to 0x0001 and 0x4001. They are replaced by the special
                 // values 0 and 1.

@@ -117,8 +117,8 @@ namespace ObveDex.Mobile.DBManager
             {
                 return string.Format("{0}-{1:d2}", temp, byou);
             }
-            string wolt = str.Substring(tenn + 1, str.Length - (tenn + 1));
-            return string.Format("{0}-{1:d2}.{2}", temp, byou, wolt);
+            string fractionDigits = str.Substring(tenn + 1, str.Length - (tenn + 1));
+            return string.Format("{0}-{1:d2}.{2}", temp, byou, fractionDigits);
         }
 
         /// <summary>
@@ -986,8 +986,7 @@ namespace ObveDex.Mobile.DBManager
 				var controlPointList = conv.ConvertControlPoints(false);
 				if (importParam != null && importParam.IsCalcScaleFactor == true && controlPointList != null)
 				{
-					Distance scale = (Distance)XmlImport.GetScaleFactor(dbConnection, controlPointList);
-					importParam.SetCalcScaleFactor(scale);
+					importParam.SetCalcScaleFactor((Distance)XmlImport.GetScaleFactor(dbConnection, controlPointList));
 
 					if (importParam.CalcScaleFactor == 0)
 					{
@@ -1130,16 +1129,14 @@ namespace ObveDex.Mobile.DBManager
             {
                 // Reuses the current job's database path and its JobInfo and PointPrefixInfo
                 // objects, so the import updates the open job's settings.
-                var result = new XmlImportParam(dataCenter.DBConnection.DBPath, DBConnection.DataBaseType.SQLight,
-                                                xmlPath, schemaPath,
-                                                dataCenter.JobInfo, dataCenter.PointPrefixInfo)
-                                                {
-                                                    ImportMeasurePnt = false,                   // 測量データは取り込まない
-                                                    IsCalcScaleFactor = false,                  // スケールファクターの算出は行わない
-                                                    IsVer4 = false,
-                                                };
-
-                return result;
+                return new XmlImportParam(dataCenter.DBConnection.DBPath, DBConnection.DataBaseType.SQLight,
+                                          xmlPath, schemaPath,
+                                          dataCenter.JobInfo, dataCenter.PointPrefixInfo)
+                                          {
+                                              ImportMeasurePnt = false,                   // 測量データは取り込まない
+                                              IsCalcScaleFactor = false,                  // スケールファクターの算出は行わない
+                                              IsVer4 = false,
+                                          };
             }
 
             return null;

@@ -1,390 +1,676 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
+using System.Linq;
 using System.Text.RegularExpressions;
 using ObveDex.Mobile.App;
+#if __IOS__
+using Foundation;
+using UIKit;
+#endif
+#if __ANDROID__
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.OS;
+using Android.Graphics;
 using ObveDex.Mobile.Common;
-using ObveDex.Mobile.App.Properties;
-using ObveDex.Mobile.DBManager;
-
+#endif
 namespace ObveDex.Mobile.DataExchange
 {
-    /// <summary>
-    /// Runs the block protocol: an A header block, then coordinate blocks, over a file or a serial
-    /// link.
-    /// </summary>
-    class APACoordContext : Context
-    {
-        #region Constant
+	class APACoordState : State
+	{
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		public APACoordState()
+		{
+			Type = StateType.APA_COORD;
+		}
 
-        /// <summary>
-        /// タイムアウト値
-        /// </summary>
-        private const int TIMEOUT = 15000;
+		/// <summary>
+		/// 閉局計算結果取込の状態処理
+		/// </summary>
+		/// <param name="context">コンテキスト</param>
+		/// <param name="param">閉局計算結果取込パラメータクラスのインスタンス</param>
+		/// <param name="strLine">取込ファイルの読み込み行文字</param>
+		/// <returns></returns>
+		public override State ImportExecute(Context context,DataExchangeParam param,string strLine)
+		{
+			if((context != null) && (param != null) && !string.IsNullOrEmpty(strLine))
+			{
+				string strBlock = strLine;
+				Match match = new Regex(RESTR_APA_GBLOCK).Match(strLine);
+				if(match.Success && param.FilePath == string.Empty)
+				{
+					RemoveCRLF(ref strBlock);
+				}
 
-        /// <summary>
-        /// 受信待ち時間
-        /// </summary>
-        private const int RESPONSE_TIMEOUT = 1000;
+				match = new Regex(@"(^(?:\s*(?<block>G)\s*,(?<pt>[^,]*),(?<x>[^,]*),(?<y>[^,]*),(?<z>[^,]*),(?<code>[^,]*),?))|(^(?:\s*(?<block>G)\s*,(?<pt>[^,]*),(?<x>[^,]*),(?<y>[^,]*),(?<z>[^,]*),))").Match(strBlock);
+				if(match.Success)
+				{
+					DBManager.DbCoordinate coordinate = CreateDbCoordinate(match, param.Settings.DspCode);
+					CoordinateAddToDB(param.DataCenter, context, coordinate, ref param);
+					return this;
+				}
 
-        #endregion
+				match = new Regex(RESTR_APA_BLOCK_Z).Match(strLine);	
+				if(match.Success)
+				{
+					return new APACoordEndState().ImportExecute(context,param,strLine);
+				}
+				throw new DataExchangeException(DataExchangeException.DeExceptionID.ERR_FORMAT);
+			}
+			return null;
+		}
+		private static bool RemoveCRLF(ref string inputStr)
+		{
+			string strCks = inputStr.Substring(inputStr.Length - 4, 1);
+			inputStr = inputStr.Remove(inputStr.Length - 4, 4);//Crc(16bit) + CrLF の取り除き
+			if (State.CalcCkS(inputStr) != strCks)
+			{
+				throw new DataExchangeException(DataExchangeException.DeExceptionID.APA_ERR_CKSILLEGAL);
+			}
+			inputStr.Remove(inputStr.Length - 1, 1);
+			return true;
+		}
 
-        #region Constructor
-        public APACoordContext()
-        {
-            this.m_State = new APACoordStartState();
-            Initialize();
-        }
-        #endregion
+		/// <summary>
+		/// DbCoordinateオブジェクトを作成
+		/// </summary>
+		/// <param name="match">Dataにマッチしたデータ</param>
+		/// <param name="dspCode"></param>
+		/// <returns>処理結果</returns>
+		private static DBManager.DbCoordinate CreateDbCoordinate(Match match, bool dspCode)
+		{
+			if (match != null)
+			{
+				string pt = match.Groups["pt"].Value;
+				string x = match.Groups["x"].Value;
+				string y = match.Groups["y"].Value;
+				string z = match.Groups["z"].Value;
+				string code = match.Groups["code"].Value;
 
-        #region Properties/Variables
-        private State m_State { get; set; }
+				string strPT = pt.Trim();
+				string strX = x.Trim();
+				string strY = y.Trim();
+				string strZ = z.Trim();
+				string strCode = code.Trim();
 
-        #endregion
+				strCode = dspCode ? strCode : string.Empty;
 
-        #region Methods
+				return CreateDbCoordinate(strPT, strX, strY, strZ, strCode, string.Empty);
 
-        /// <summary>
-        /// インポート処理
-        /// </summary>
-        /// <param name="param"></param>
-        /// <param name="stream"></param>
-        public override void Import(DataExchangeParam param, DataStream stream)
-        {
-            if (param == null || stream == null)
-            {
-                // 終了
-                return;
-            }
+			}
+			return null;
+		}
 
-            FileSize = stream.FileSize;
+		/// <summary>
+		/// 閉局計算結果エクスポート
+		/// </summary>
+		/// <param name="context">コンテキスト</param>
+		/// <param name="param">基準点成果エクスポートパラメータクラスのインスタンス</param>
+		/// <param name="stringList">出力文字列一覧</param>
+		/// <returns>処理結果</returns>
+		public override State ExportExecute(Context context,DataExchangeParam param,out List<string> stringList )
+		{
+			stringList = new List<string>();
+			List<DBManager.DbCoordinate> coordinateList = GetCoordinateList(param.DataCenter, param.ExportFilter);
+			GetGBlockStringList(coordinateList,param.Settings.DspCode,ref stringList);
+			if (Common.Util.Find(coordinateList, 0) == null)
+			{
+				throw new DataExchangeException(DataExchangeException.DeExceptionID.ERR_NODATA);
+			}
+			return new APACoordEndState();
+		}
 
-            string stringLine = string.Empty;
-            string nextStringLine = string.Empty;
-            nextStringLine = Stream_ReadLine(stream);
+		/// <summary>
+		/// 基準点(GBlock)リストを取得
+		/// </summary>
+		/// <param name="coordinateList">座標リスト</param>
+		/// <param name="dspCode">地物コード/点名表示</param>
+		/// <param name="stringList">出力文字列一覧</param>
+		private static bool GetGBlockStringList(List<DBManager.DbCoordinate> coordinateList, bool dspCode, ref List<string> stringList)
+		{
+			if (coordinateList != null && stringList != null)
+			{
+				for (int idx = 0; idx < coordinateList.Count; idx++)
+				{
+					DBManager.DbCoordinate coordinate = Util.Find(coordinateList, idx);
+					if (coordinate != null)
+					{
+						string gBlock = string.Empty;
+						gBlock = GetGBlockString(coordinate,dspCode);
+						if (CheckPacketSizeToName(gBlock, dspCode, ref coordinate))
+						{
+							gBlock = GetGBlockString(coordinate, dspCode);
+						}
+						gBlock = AddEnd(gBlock);
+						stringList.Add(gBlock);
+					}
+				}
+				return true;
+			}
+			return false;
+		}
 
-            // An empty line ends the import, whether it is end of file or read back after the
-            // state has become null.
-            while (nextStringLine != string.Empty)
-            {
-                try
-                {
-                    var errorInfoList = ErrorInfoList;
-                    InportAPA(param, stream, ref errorInfoList, ref stringLine, ref nextStringLine);
-                    ErrorInfoList = errorInfoList;
-                }
-                catch (DataExchangeException e)
-                {
-                    // The serial end code is a normal way to finish and is swallowed; the loop
-                    // then stops only when the next line is empty.
-                    if (e.Id != DataExchangeException.DeExceptionID.ERR_SERIAL_END_CODE)
-                    {
-                        throw e;
-                    }
-                }
-                catch (TimeoutException e)
-                {
-                    throw e;
-                }
-            }
-        }
+		/// <summary>
+		/// 基準点(Gブロック)文字列を取得
+		/// </summary>
+		/// <param name="coordinate">座標</param>
+		/// <param name="dspCode">地物コード/点名表示</param>
+		private static string GetGBlockString(DBManager.DbCoordinate coordinate, bool dspCode)
+		{
+			if (coordinate != null )
+			{
+				string strName = coordinate.PointCtrl.PointName;
+				Distance distN = coordinate.CoordValue.N;
+				Distance distE = coordinate.CoordValue.E;
+				Distance distZ = coordinate.CoordValue.Z;
+				string strFcode = coordinate.PointCtrl.FCode;
+				string str;
+				if (dspCode)
+				{
+					str = string.Format("G,{0},{1},{2},{3},{4},", strName, ToStringCoordOutput(distN), ToStringCoordOutput(distE), ToStringCoordOutput(distZ), strFcode);
+				}
+				else
+				{
+					str = string.Format("G,{0},{1},{2},{3},", strName, ToStringCoordOutput(distN), ToStringCoordOutput(distE), ToStringCoordOutput(distZ));
+				}
+				return str;
+			}
+			return string.Empty;
+		}
+		private static bool CheckPacketSizeToName(string gBlock, bool dspCode, ref DBManager.DbCoordinate coordinate)
+		{
+			if (coordinate != null)
+			{
+				int diffCount = CheckPacketSize(gBlock);
+				if (diffCount > 0)
+				{
+					string name = coordinate.PointCtrl.PointName;
+					string code = coordinate.PointCtrl.FCode;
+					if (dspCode)
+					{
+						if (name.Length > code.Length)
+						{
+							coordinate.PointCtrl.PointName = name.Remove(name.Length - diffCount, diffCount);
+						}
+						else
+						{
+							coordinate.PointCtrl.FCode = code.Remove(code.Length - diffCount, diffCount);
+						}
+					}
+					else
+					{
+						coordinate.PointCtrl.PointName = name.Remove(name.Length - diffCount, diffCount);
+					}
+					return true;
+				}
+			}
+			return false;
+		}
 
-        /// <summary>
-        /// APAフォーマットからデータを入力
-        /// </summary>
-        private void InportAPA(DataExchangeParam param, DataStream stream, ref List<ErrorInfo> errorInfoList, ref string stringLine, ref string nextStringLine)
-        {
-            bool isErr = false;
+		/// <summary>
+		/// 座標リスト取得
+		/// </summary>
+		/// <param name="dataCenter">データセンター</param>
+		/// <param name="filter">フィルタ条件</param>
+		/// <returns>座標リスト</returns>
+		internal static List<DBManager.DbCoordinate> GetCoordinateList(App.DataCenter dataCenter, DataExchangeParam.Export_Filter filter)
+		{
+			if ((dataCenter != null) && (dataCenter.DBConnection != null))
+			{
+				DBManager.DBConnection dbConnection = dataCenter.DBConnection;
 
-            // Lines of 128 characters or more are rejected before parsing.
-            if (nextStringLine.ToCharArray().Length >= 128)
-            {
-                throw new DataExchangeException(DataExchangeException.DeExceptionID.ERR_FORMAT);
-            }
+				List<DBManager.DbCoordinate> definedcoordList = null;
+				int targetPointType = GetPointTypeT(filter);
+				if (targetPointType != 0)
+				{
+					definedcoordList = DBManager.DbCoordinate.SearchDbByType(dbConnection, targetPointType);
+					FilterControlPoints(filter, ref definedcoordList);
+				}
+				List<DBManager.DbCoordinate> measureCoordList = null;
+				if (IsUse(filter, PointType.Measure))
+				{
+					measureCoordList = GetMeasurePointList(dbConnection, filter);
+				}
 
-            try
-            {
-                this.m_State = this.m_State.ImportExecute(this, param, nextStringLine);
-            }
-            catch (DataExchangeException e)
-            {
-                if (e.Id == DataExchangeException.DeExceptionID.APA_ERR_CKSILLEGAL)
-                {
-                    // File input recovers by restarting at the coordinate state; serial input
-                    // keeps the current state and answers NCK so the sender can resend the block.
-                    if (stream.Type == StreamType.File)
-                    {
-                        // ファイル入出力の場合は、CHKサムエラーであっても読み続ける。
-                        this.State = new APACoordState();
-                    }
-                    else
-                    {
-                        // シリアル通信入力の場合は、NCKを返して読み続ける。
-                        isErr = true;
-                    }
-                }
+				if (measureCoordList != null)
+				{
+					if (definedcoordList == null)
+					{
+						definedcoordList  = new List<DBManager.DbCoordinate>();
+					}
+					definedcoordList.AddRange(measureCoordList);
+				}
 
-                // ログ出力をする
-                string pointname = this.m_State.GetPointName(nextStringLine, param);
-                // The exception is rethrown only when AddErrorInfoList declines to record it.
-                if (!this.AddErrorInfoList(pointname, e, ref errorInfoList))
-                {
-                    throw e;
-                }
-            }
+				List<DBManager.DbCoordinate> undefinedcoordList = null;
 
-            // 進捗状況を報告する
-            this.ImportProgressReport(stream, ref stringLine, ref nextStringLine);
+				if (IsUse(filter, PointType.Undefined))
+				{
+					undefinedcoordList = DBManager.DbCoordinate.SearchDbByType(dbConnection, 0);
+				}
 
-            // ACK、NCKを返す
-            if (stream.Type == StreamType.Serial)
-            {
-                // Every serial line is answered with ACK or NCK before the next one is read.
-                if (isErr)
-                {
-                    this.Stream_WriteLine(stream, NCKCode);
-                }
-                else
-                {
-                    this.Stream_WriteLine(stream, ACKCode);
-                }
-            }
+				if ((definedcoordList != null) && (undefinedcoordList != null))
+				{
+					foreach (DBManager.DbCoordinate undefinedcoord in undefinedcoordList)
+					{
+						definedcoordList.RemoveAll(coordinate => undefinedcoord.PointCtrl.PointName == coordinate.PointCtrl.PointName && RoundCalc.Equals(undefinedcoord.CoordValue, coordinate.CoordValue));
+					}
+				}
 
-            // 1行読み込み
-            if (this.m_State != null)
-            {
-                nextStringLine = this.StreamReadLine(stream, TIMEOUT);
-            }
-        }
+				List<DBManager.DbCoordinate> coordinateList = new List<DBManager.DbCoordinate>();
+				if(definedcoordList != null)
+				{
+					coordinateList.AddRange(definedcoordList);
+				}
+				if(undefinedcoordList != null)
+				{
+					coordinateList.AddRange(undefinedcoordList);
+				}
 
-        /// <summary>
-        /// エクスポート処理
-        /// </summary>
-        /// <param name="param"></param>
-        /// <param name="stream"></param>
-        public override void Export(DataExchangeParam param, DataStream stream)
-        {
-            if (param == null || stream == null)
-            {
-                return;
-            }
+				// マーク中心点は、固定で除く
+				coordinateList.RemoveAll(coordinate => (coordinate.PointType & (int)DBManager.DbCoordinate.PointTypes.MarkCenter) != 0);
+				
+				coordinateList.Sort(ComparisonByCoordID);
 
-            StateMessage = App.Properties.Resources.DataExchangeMessage_ExportCreateData;
-            this.ProgressReport(0, 10);
+				return coordinateList;
+			}
+			return null;
+		}
 
-            var stringList = new List<string>();
+		private static List<DBManager.DbCoordinate> GetMeasurePointList(DBManager.DBConnection dbConnection, DataExchangeParam.Export_Filter filter)
+		{
+			if (dbConnection != null)
+			{
+				// Measured points are those with the measure-point bit; their data sources (TS or GNSS) are told apart below.
+				int pointTypeT = App.SurveyCoordinate.PointType.MeasurePoint;
+				List<DBManager.DbCoordinate> measureCoordList = DBManager.DbCoordinate.SearchDbByType(dbConnection, pointTypeT);
+                FilterMeasurePoints(filter, ref measureCoordList);
 
-            var state = (State)new APACoordStartState();
-            while (state != null)
-            {
-                List<string> list;
-                state = state.ExportExecute(this, param, out list);
-                stringList.AddRange(list);
-                this.CheckCancel();
-            }
 
-            this.ProgressReport(10, 99);
+				if (filter != null)
+				{
+					List<DBManager.DbCoordinate> dateTimeCoordinates = GetMeasurePointList(measureCoordList, filter.DateTimes);
 
-            var fromProgress = 10.0;
-            // Spreads the 10–99 progress range over the lines, for example 89 lines give 1.0 per
-            // line; with no lines it falls back to 99.
-            var onePitchProgress = stringList.Count != 0 ? (99 - fromProgress) / stringList.Count : 99;
-            switch (stream.Type)
-            {
-                case StreamType.File:
-                    this.ExportFileMain(stream, stringList, fromProgress, onePitchProgress);
-                    break;
-                case StreamType.Serial:
-                    this.ExportSerialMain(stream, stringList, fromProgress, onePitchProgress, RESPONSE_TIMEOUT);
-                    break;
-                default:
-                    break;
-            }
-        }
-        #endregion
-    }
-    class APACoordStartState : State
-    {
-        #region Constructor
-        public APACoordStartState()
-        {
-            Type = StateType.APA_START;
-        }
-        #endregion
+					List<StationItem> stationIDStateItems = GetStationItemList(dbConnection, filter.StationIDs);
 
-        #region Methods
-        /// <summary>
-        /// 入力処理
-        /// </summary>
-        /// <param name="context"></param>
-        /// <param name="strLine"></param>
-        /// <returns></returns>
-        public override State ImportExecute(Context context, DataExchangeParam param, string strLine)
-        {
-            if (context == null || param == null)
-            {
-                throw new DataExchangeException(DataExchangeException.DeExceptionID.ERR_FORMAT);
-            }
 
-            var match = new Regex(RESTR_APA_BLOCK).Match(strLine);
-            if (!match.Success)
-            {
-                // Lines that are not blocks are skipped and leave the state unchanged, so leading
-                // noise before the header is tolerated.
-                return this;
-            }
-            else if (match.Groups["block"].Value == "A")
-            {
-                return InportExecute_BlockA(strLine);
-            }
-            else if (match.Groups["block"].Value == "G")
-            {
-                // A G block with no A header is still accepted and handed to the coordinate state.
-                var nextState = new APACoordState();
-                return nextState.ImportExecute(context, param, strLine);
-            }
+					List<DBManager.DbCoordinate> stationIDCoordinates = null;
 
-            // 想定外のフォーマットエラー
-            throw new DataExchangeException(DataExchangeException.DeExceptionID.ERR_FORMAT);
-        }
+					if (AppPackageTool.CheckPackage(App.AppPackage.TSBasic) && AppPackageTool.CheckPackage(App.AppPackage.GNSSBasic))
+					{
+						if (filter.Attribs != null && filter.Attribs.IsSS == true)
+						{
+							stationIDCoordinates = GetMeasurePointList(measureCoordList, stationIDStateItems);
+						}
+						if (filter.Attribs != null && filter.Attribs.IsSS_GNSS == true)
+						{
+							if(measureCoordList != null)
+							{
+								var results = measureCoordList.Where(x => x.DataSource == DBManager.DataSource.Gnss);
+								if (stationIDCoordinates == null)
+								{
+									stationIDCoordinates = new List<DBManager.DbCoordinate>();
+								}
 
-        /// <summary>
-        /// 入力処理_Aブロック部
-        /// </summary>
-        /// <param name="strLine"></param>
-        /// <returns></returns>
-        private static State InportExecute_BlockA(string strLine)
-        {
-            // The first alternative matches the v02 header with name and software version; the
-            // second matches the short v01 header. The checksum field is optional in both.
-            var match = new Regex(
-                "^(?:\\s*(?<block>A)\\s*,\\s*(?<ver>[0-9][1-9])\\s*,\\s*(?<name>[^,]*)\\s*,\\s*(?<soft_ver>[0-9.]*)\\s*,(\\s*(?<cks>.[^,]{0,1})\\s*,)?)" +
-                "|^(?:\\s*(?<block>A)\\s*,\\s*(?<ver>[0-9][1-9])\\s*,(\\s*(?<cks>.[^,]{0,1}),)?)")
-                .Match(strLine);
+								if (results.Any())
+								{
+									stationIDCoordinates.AddRange(results);
+								}
+							}
+						}
+					}
+					else if (AppPackageTool.CheckPackage(App.AppPackage.TSBasic))
+					{
+						stationIDCoordinates = GetMeasurePointList(measureCoordList, stationIDStateItems);
+					}
+					else
+					{
+						stationIDCoordinates = measureCoordList;
+					}
+					
+					return FindCoordinate(dateTimeCoordinates, stationIDCoordinates);
+				}
+				else
+				{
+					return measureCoordList;
+				}
 
-            if (match.Success)
-            {
-                // バージョンを取得
-                if (match.Groups["ver"].Value == "01")
-                {
-                    var ver = match.Groups["ver"].Value;
-                    var cks = match.Groups["cks"].Value;
+			}
+			return null;
+		}
 
-                    ver = ver.Trim();
-                    cks = cks.Trim();
+		/// <summary>
+		/// 標高付き座標リストを指定日付の標高付き座標リストに変換
+		/// </summary>
+		/// <param name="coordinateList">座標リスト</param>
+		/// <param name="dateTimes">日付リスト</param>
+		/// <returns>指定日付の座標リスト</returns>
+		private static List<DBManager.DbCoordinate> GetMeasurePointList(List<DBManager.DbCoordinate> coordinateList, List<DateTime> dateTimes)
+		{
+			if(coordinateList != null)
+			{
+				if (dateTimes != null)
+				{
+					List<DBManager.DbCoordinate> measureCoordList = null;
+					foreach (DateTime item in dateTimes)
+					{
+						List<DBManager.DbCoordinate> findcoord = coordinateList.FindAll(coordinate => FindDateTime(coordinate, item));
+						if (measureCoordList == null)
+						{
+							measureCoordList = new List<DBManager.DbCoordinate>();
+						}
+						measureCoordList.AddRange(findcoord);
+					}
+					return measureCoordList;
+				}
+				return coordinateList;
+			}
+			return null;
+		}
 
-                    // The v01 checksum covers only "A,", the version, and a comma, rebuilt here
-                    // without the spaces the regex allowed.
-                    if (!CheckBcc("A," + ver + ",", cks))
-                    {
-                        // チェックサムが不正
-                        throw new DataExchangeException(DataExchangeException.DeExceptionID.APA_ERR_CKSILLEGAL);
-                    }
+		private static bool FindDateTime(DBManager.DbCoordinate item, DateTime dateTime)
+		{
+			if (item.RecDate.HasValue == true)
+			{
+				return (item.RecDate.Value.ToLocalTime().Date == dateTime.ToLocalTime().Date);
+			}
+			return false;
+		}
+		/// <summary>
+		/// 標高付き座標リストを指定観測セット座標リストに変換
+		/// </summary>
+		/// <param name="coordinateList">座標リスト</param>
+		/// <param name="stationItemList">観測セットIDリスト</param>
+		/// <returns>指定観測セット座標リスト</returns>
+		private static List<DBManager.DbCoordinate> GetMeasurePointList(List<DBManager.DbCoordinate> coordinateList, List<StationItem> stationItemList)
+		{
+			if(coordinateList != null)
+			{
+				if (stationItemList != null)
+				{
+					List<DBManager.DbCoordinate> measureCoordList = null;
+					foreach (StationItem item in stationItemList)
+					{
+						List<DBManager.DbCoordinate> furindCoord = coordinateList.FindAll(coordinate => FindCoordID(coordinate, item));
+						if (measureCoordList == null)
+						{
+							measureCoordList = new List<DBManager.DbCoordinate>();
+						}
+						measureCoordList.AddRange(furindCoord);
+					}
+					return measureCoordList;
+				}
+				return (coordinateList.Where(x => x.DataSource == DBManager.DataSource.Measure).ToList());
+			}
+			return null;
+		}
 
-                    return new APACoordState();
-                }
-                else if (match.Groups["ver"].Value == "02")
-                {
-                    var ver = match.Groups["ver"].Value;
-                    var soft_ver = match.Groups["soft_ver"].Value;
-                    var name = match.Groups["name"].Value;
-                    var cks = match.Groups["cks"].Value;
+		private static bool FindCoordID(DBManager.DbCoordinate item, StationItem stationItem)
+		{
+			// 観測セットに属する座標IDリストが存在しない場合
+			if (stationItem.CoordIDs == null)
+			{
+				return false;
+			}
+			return (stationItem.CoordIDs.Find(input => input == item.CoordID)) != 0;
+		}
 
-                    // The v02 checksum covers the untrimmed name and version text, so spacing
-                    // around the fields changes the sum.
-                    if (!CheckBcc("A," + ver + "," + name + "," + soft_ver + ",", cks))
-                    {
-                        // チェックサムが不正
-                        throw new DataExchangeException(DataExchangeException.DeExceptionID.APA_ERR_CKSILLEGAL);
-                    }
+		/// <summary>
+		/// 観測セットIDから座標IDを求め観測セット情報に組込み返却
+		/// </summary>
+		/// <param name="dbConnection">DBコネクション</param>
+		/// <param name="stationIDs">観測セットIDリスト</param>
+		private static List<StationItem> GetStationItemList(DBManager.DBConnection dbConnection,List<int> stationIDs)
+		{
+			List<StationItem> stationItemList = null;
+			if (stationIDs != null)
+			{
+				foreach (int stationID in stationIDs)
+				{
+					List<int> coordIdList = GetCoordIDList(dbConnection,stationID);
+					if (stationItemList == null)
+					{
+						stationItemList = new List<StationItem>();
+					}
+					StationItem stationItem = new StationItem(stationID,coordIdList);
+					stationItemList.Add(stationItem);
+				}
+			}
+			return stationItemList;
+		}
 
-                    return new APACoordState();
-                }
-            }
+		/// <summary>
+		/// 観測セット１つに属する座標ID群
+		/// </summary>
+		/// <param name="dbConnection">データベースコネクション</param>
+		/// <param name="stationID">観測セットID</param>
+		private static List<int> GetCoordIDList(DBManager.DBConnection dbConnection, int stationID)
+		{
+			List<int> coordinateIDList = null;
+			List<DBManager.DbTSRawData> tsrawList = DBManager.DbTSRawData.SearchDbByStationID(dbConnection, stationID);
+			if (tsrawList != null)
+			{
+				foreach (DBManager.DbTSRawData tsraw in tsrawList)
+				{
+					if (tsraw.CoordID.HasValue == true)
+					{
+						if (coordinateIDList == null)
+						{
+							coordinateIDList = new List<int>();
+						}
 
-            // 想定外のフォーマットエラー
-            throw new DataExchangeException(DataExchangeException.DeExceptionID.ERR_FORMAT);
-        }
+						coordinateIDList.Add(tsraw.CoordID.Value);
+					}
+				}
+			}
+			return coordinateIDList;
+		}
 
-        /// <summary>
-        /// チェックサムを検証する
-        /// </summary>
-        /// <param name="block"></param>
-        /// <param name="cks"></param>
-        /// <returns></returns>
-        private static bool CheckBcc(string block, string cks)
-        {
-            var bytes = Encoding.GetEncoding("shift_jis").GetBytes(block);
+		/// <summary>
+		/// 指定観測セット座標リストを指定日付描画観測セット座標リストに変換
+		/// </summary>
+		/// <param name="listDateTime">指定日付の座標リスト</param>
+		/// <param name="listStation">指定観測セットの座標リスト</param>
+		/// <returns>指定観測セット座標リスト</returns>
+		private static List<DBManager.DbCoordinate> FindCoordinate(List<DBManager.DbCoordinate> listDateTime, List<DBManager.DbCoordinate> listStation)
+		{
+			if (listStation == null)
+			{
+				return listDateTime;
+			}
+			List<DBManager.DbCoordinate> measureCoordList = null;
+			if ((listDateTime != null) & (listStation != null))
+			{
+				foreach (DBManager.DbCoordinate item in listDateTime)
+				{
+					DBManager.DbCoordinate findcoord = listStation.Find(input => input.CoordID == item.CoordID);
+					if (findcoord != null)
+					{
+						if (measureCoordList == null)
+						{
+							measureCoordList = new List<DBManager.DbCoordinate>();
+						}
+						measureCoordList.Add(findcoord);
+					}
+				}
+			}
+			return measureCoordList;
+		}
 
-            // ACK、NCKはチェック不要
-            if (bytes[0] == 6 || bytes[0] == 21)
-            {
-                return true;
-            }
+		/// <summary>
+		/// フィルタで指定された座標種類情報からデータ取得時用に座標種類を計算
+		/// </summary>
+		/// <param name="filter">フィルタ情報</param>
+		/// <returns>ビットで計算した座標種類</returns>
+		private static int GetPointTypeT(DataExchangeParam.Export_Filter filter)
+		{
+			int targetPointType = 0;
+			if (filter.Attribs == null)
+			{
+				// ANY：全て
+				targetPointType = (int)(DBManager.DbCoordinate.PointTypes.Adjusted | DBManager.DbCoordinate.PointTypes.CalcResult | DBManager.DbCoordinate.PointTypes.PtOff | DBManager.DbCoordinate.PointTypes.BMLink | DBManager.DbCoordinate.PointTypes.FixPlanPoint | DBManager.DbCoordinate.PointTypes.FixHeightPoint | DBManager.DbCoordinate.PointTypes.FixedControlPoint);
+			}
+			else
+			{
+				if (filter.Attribs.IsBM == true)
+				{
+					targetPointType |= (int)(DBManager.DbCoordinate.PointTypes.BMLink);
+				}
+				if (filter.Attribs.IsCC == true)
+				{
+					targetPointType |= (int)(DBManager.DbCoordinate.PointTypes.CalcResult);
+				}
+				if (filter.Attribs.IsCP == true)
+				{
+					targetPointType |= (int)(DBManager.DbCoordinate.PointTypes.Control);
+				}
+				if (filter.Attribs.IsCP_GNSS == true)
+				{
+					targetPointType |= (int)(DBManager.DbCoordinate.PointTypes.Control);
+				}
+				if (filter.Attribs.IsEM == true)
+				{
+					targetPointType |= (int)(DBManager.DbCoordinate.PointTypes.FixPlanPoint | DBManager.DbCoordinate.PointTypes.PtOff | DBManager.DbCoordinate.PointTypes.Adjusted);
+				}
+			}
 
-            // A missing checksum counts as a mismatch.
-            if (cks == "")
-            {
-                return false;
-            }
+			return targetPointType;
+		}
+		private enum PointType
+		{
+			Measure,
+			Undefined,
+		}
 
-            byte sum = 0;
-            byte expected = (byte)cks[0];
-            for (var i = 0; i < bytes.Length; i++)
-            {
-                // The sum is a byte, so it wraps modulo 256 before the modulo 64. Example: "A," is
-                // 65+44=109, and 109%64+32=77, the character 'M'.
-                sum += bytes[i];
-            }
-            // Mapping the sum into 32–95 keeps the checksum a printable ASCII character.
-            sum = (byte)(sum % 64 + 32);
+		/// <summary>
+		/// フィルタで指定された座標種類情報から処理対象を使用するかの判断
+		/// </summary>
+		/// <param name="filter">フィルタ情報</param>
+		/// <param name="type">座標種類</param>
+		/// <returns>処理対象を使用するならTrueを返す</returns>
+		private static bool IsUse(DataExchangeParam.Export_Filter filter, PointType type)
+		{
+			if (filter.Attribs == null)
+			{
+				return true;
+			}
 
-            return expected == sum;
-        }
+			bool result = false;
+			switch (type)
+			{
+				case PointType.Measure:
+					if (AppPackageTool.CheckPackage(App.AppPackage.TSBasic) && AppPackageTool.CheckPackage(App.AppPackage.GNSSBasic))
+					{
+						result = filter.Attribs.IsSS || filter.Attribs.IsSS_GNSS;
+					}
+					else
+					{
+						result = filter.Attribs.IsSS;
+					}
+					break;
+				case PointType.Undefined:
+					result = filter.Attribs.IsUDF;
+					break;
+				default:
+					break;
+			}
+			return result;
+		}
 
-        /// <summary>
-        /// 出力処理
-        /// </summary>
-        /// <param name="context"></param>
-        /// <param name="param"></param>
-        /// <returns></returns>
-        public override State ExportExecute(Context context, DataExchangeParam param, out List<string> stringList)
-        {
-            stringList = new List<string>();
-            
-            if (context == null || param == null)
-            {
-                return null;
-            }
+		/// <summary>
+		/// GNSS台帳機能がON時、RTK網型解析点とGNSS台帳で測定された座標で点が競合する場合のRTK網型解析点を除くためのフィルター
+		/// </summary>
+		/// <param name="filter">絞込条件</param>
+		/// <param name="definedcoordList">既知点座標リスト</param>
+		private static void FilterControlPoints(DataExchangeParam.Export_Filter filter, ref List<DBManager.DbCoordinate> definedcoordList)
+		{
+			if (definedcoordList != null)
+			{
+				List<DBManager.DbCoordinate> dbcoordinateList = new List<DBManager.DbCoordinate>();
+				dbcoordinateList.AddRange(definedcoordList);
+				if (filter != null && filter.Attribs != null && AppPackageTool.CheckPackage(App.AppPackage.GNSS_Ledger))
+				{
+					// GNSS台帳点起工ON
+					if (filter.Attribs.IsCP == true && filter.Attribs.IsCP_GNSS == false)
+					{
+						// RTK網型解析点のみ
+						definedcoordList = dbcoordinateList.FindAll(input => input.PointType == (int)DBManager.DbCoordinate.PointTypes.Control);
+					}
+					else if (filter.Attribs.IsCP == false && filter.Attribs.IsCP_GNSS == true)
+					{
+						// GNSS台帳点のみ
+						definedcoordList = dbcoordinateList.FindAll(input => input.PointType == (int)(DBManager.DbCoordinate.PointTypes.GnssLedger | DBManager.DbCoordinate.PointTypes.Control));
+					}
+				}
+			}
+		}
 
-            string str = string.Empty;
-            // DspCode chooses the header: the short v01 header when it is off, and the v02 header
-            // with software name and version when it is on.
-            if (!param.Settings.DspCode)
-            {
-                str = "A,01,";
+		/// <summary>
+		/// GNSS台帳機能がON時、TS観測とGNSS台帳で測定された座標で点が競合する場合のTS観測点を除くためのフィルター
+		/// </summary>
+		/// <param name="filter">絞込条件</param>
+		/// <param name="definedcoordList">既知点座標リスト</param>
+		private static void FilterMeasurePoints(DataExchangeParam.Export_Filter filter, ref List<DBManager.DbCoordinate> definedcoordList)
+		{
+			if (definedcoordList != null)
+			{
+				List<DBManager.DbCoordinate> dbcoordinateList = new List<DBManager.DbCoordinate>();
+				dbcoordinateList.AddRange(definedcoordList);
+				if (filter != null && filter.Attribs != null && AppPackageTool.CheckPackage(App.AppPackage.TSBasic) && AppPackageTool.CheckPackage(App.AppPackage.GNSSBasic))
+				{
+					// GNSS台帳点起工ON
+					if (filter.Attribs.IsSS == true && filter.Attribs.IsSS_GNSS == false)
+					{
+						// TS観測点のみ
+						definedcoordList = dbcoordinateList.FindAll(input => input.DataSource == DBManager.DataSource.Measure);
+					}
+					else if (filter.Attribs.IsSS == false && filter.Attribs.IsSS_GNSS == true)
+					{
+						// GNSS台帳点のみ
+						definedcoordList = dbcoordinateList.FindAll(input => input.DataSource == DBManager.DataSource.Gnss);
+					}
+				}
+			}
+		}
 
-                str = AddEnd(str);
+		public override string GetPointName(string strLine, DataExchangeParam param)
+		{
+			if(!string.IsNullOrEmpty(strLine) && param != null)
+			{
+				Match match = new Regex(@"(^(?:\s*(?<block>G)\s*,(?<pt>[^,]*),(?<x>[^,]*),(?<y>[^,]*),(?<z>[^,]*),(?<code>[^,]*),?))|(^(?:\s*(?<block>G)\s*,(?<pt>[^,]*),(?<x>[^,]*),(?<y>[^,]*),(?<z>[^,]*),))").Match(strLine);
+				if(match.Success)
+				{
+					return match.Groups["pt"].Value.Trim();
+				}
+			}
+			return string.Empty;
+		}
 
-                // "A****"を登録
-                stringList.Add(str);
+#region 観測セットアイテム
+		private class StationItem
+		{
+			public int StationID
+			{
+				get;
+				private set;
+			}
 
-                // 次の状態へ
-                return new APACoordState();
-            }
-            else
-            {
-                str = string.Format("A,02,{0:s},{1:s},", param.Const.SoftName, param.Const.SoftVersion);
-
-                str = AddEnd(str);
-
-                // "A****"を登録
-                stringList.Add(str);
-
-                return new APACoordState();
-            }
-        }
-        #endregion
-    }
-
+			public List<int> CoordIDs
+			{
+				get;
+				private set;
+			}
+			private StationItem() { }
+			public StationItem(int stationID, List<int> coordIDs)
+			{
+				StationID = stationID;
+				CoordIDs = coordIDs;
+			}
+		}
+#endregion
+	}
 }

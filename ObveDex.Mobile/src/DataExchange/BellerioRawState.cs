@@ -1535,8 +1535,7 @@ namespace ObveDex.Mobile.DataExchange
                 // length so that the distance unit conversion can be applied before squaring back.
                 // Text that is empty or null returns -1, and the original area string is then
                 // kept.
-                double result = System.Math.Sqrt(double.Parse(NumberDecimalSeparator.Replace(input)));
-                return result;
+                return System.Math.Sqrt(double.Parse(NumberDecimalSeparator.Replace(input)));
 
             }
             return -1;
@@ -1898,16 +1897,13 @@ namespace ObveDex.Mobile.DataExchange
                 
                 // The ST record names the backsight from the database, then comes the F1 for that
                 // backsight. The target record is written ahead of both.
-                string koData = m_Instance.CreateSTRecordString(stationPoint, az, bs, bpName);
-                stringListX.Add(koData);
+                stringListX.Add(m_Instance.CreateSTRecordString(stationPoint, az, bs, bpName));
 
-                string rData = m_Instance.CreateF1RecordString(reader, bpName, false);
-
-                stringListX.Add(rData);
+                stringListX.Add(m_Instance.CreateF1RecordString(reader, bpName, false));
 
                 //RE Record.
-                string wylei = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
                 stringList.AddRange(stringListX);
             }
             return r;
@@ -1969,8 +1965,7 @@ namespace ObveDex.Mobile.DataExchange
                 Distance dhd = DistanceParse (reader, AtrNo.StnRsct_dHD);
 
                 //F1レコード出力.
-                string stringF1 = m_Instance.CreateF1RecordString(reader, kpt, false);
-                stringListF1.Add(stringF1);
+                stringListF1.Add(m_Instance.CreateF1RecordString(reader, kpt, false));
 
                 //Co[値]の出力.
                 string siten = StringFormat(AddCOHead_CRLF("{0:s}:dHA={1:s} dVD={2:s} dHD={3:s}")
@@ -2019,16 +2014,16 @@ namespace ObveDex.Mobile.DataExchange
                 }
 
                 // 標準偏差値.
-                string syuCo = StringFormat(AddCOHead_CRLF ("Std Dev of Coords: X:{0:s} Y:{1:s} Z:{2:s}"),
+                string stdDevRecord = StringFormat(AddCOHead_CRLF ("Std Dev of Coords: X:{0:s} Y:{1:s} Z:{2:s}"),
                                                   stdN, stdE, stdZ);
-                stringList.Add(syuCo);
+                stringList.Add(stdDevRecord);
 
                 // RE Record.
-                string wylei3 = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei3);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
 
-                string str3 = m_Instance.CreateSTRecordString(stationPoint, az, bs, prism);
-                stringList.Add(str3);
+                string stRecord = m_Instance.CreateSTRecordString(stationPoint, az, bs, prism);
+                stringList.Add(stRecord);
             }
             
             return r;
@@ -2081,10 +2076,10 @@ namespace ObveDex.Mobile.DataExchange
             DateTime time = ConvertToDateTime(reader, AtrNo.TSRaw_OT);
 
             // The time is printed in local form, taken from the log.
-            string tele = StringFormat(AddCOHead_CRLF("BSchk HA={0:s} Reset to HA={1:s} {2:s}")
+            string bsCheckRecord = StringFormat(AddCOHead_CRLF("BSchk HA={0:s} Reset to HA={1:s} {2:s}")
                                          ,oldha, ha, time.ToString("HH:mm:ss") );
 
-            stringList.Add(tele);
+            stringList.Add(bsCheckRecord);
             return 0;
         }
 
@@ -2153,23 +2148,23 @@ namespace ObveDex.Mobile.DataExchange
                 reader.Read();
                 r++;
  
-                string data3 = string.Empty;
+                string p1P2Record = string.Empty;
                 // The COD method writes coordinate differences. Every other method writes the
                 // measured HD and VD.
                 if (std == "COD")
                 {
-                    data3 = StringFormat(AddCOHead_CRLF("P1-P2 dHD={0:s} dZ={1:s}"), dN, dE);
+                    p1P2Record = StringFormat(AddCOHead_CRLF("P1-P2 dHD={0:s} dZ={1:s}"), dN, dE);
                 }
                 else
                 {
-                    data3 = StringFormat(AddCOHead_CRLF("P1-P2 HD={0:s} VD={1:s}"), hd, vd);
+                    p1P2Record = StringFormat(AddCOHead_CRLF("P1-P2 HD={0:s} VD={1:s}"), hd, vd);
                 }
-                stringList.Add(data3);
-                string data4 = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(data4);
+                stringList.Add(p1P2Record);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
 
-                string data5 = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
-                stringList.Add(data5);
+                string stRecord = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
+                stringList.Add(stRecord);
             }
 
             return r;
@@ -2217,17 +2212,17 @@ namespace ObveDex.Mobile.DataExchange
                 // DateTime.Now serves as the default when F2 is absent, so F1 is always treated as
                 // earlier.
                 DateTime time2 = DateTime.Now;
-                string data5;
-                data5 = CreateStnSetKlnF2RecordString(reader, pn, ref time2);
+                string f2Record;
+                f2Record = CreateStnSetKlnF2RecordString(reader, pn, ref time2);
 
                 // F1の方が古い場合は後ろに付ける
                 if (DateTime.Compare(time, time2) < 0)
                 {
-                    result2 = result + data5;
+                    result2 = result + f2Record;
                 }
                 else
                 {
-                    result2 = data5 + result;
+                    result2 = f2Record + result;
                 }
             }
 
@@ -2255,9 +2250,7 @@ namespace ObveDex.Mobile.DataExchange
             string prism = CreatePrisimConstString(reader);
             string tmp = m_Instance.CreateF1F2RecordString(face, null, pn, ht, sd, ha, va, time);
 
-            string result = prism + tmp;
-
-            return result;
+            return prism + tmp;
         }
 
 
@@ -2275,14 +2268,14 @@ namespace ObveDex.Mobile.DataExchange
 
             if (stationPoint != null)
             {
-                string wylei = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
                 
-                string syu = AddCOHead_CRLF("HA set in Quick Station");
-                stringList.Add(syu);
+                string haSetRecord = AddCOHead_CRLF("HA set in Quick Station");
+                stringList.Add(haSetRecord);
                 
-                string str3 = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
-                stringList.Add(str3);
+                string stRecord = m_Instance.CreateSTRecordString(stationPoint, az, bs, null);
+                stringList.Add(stRecord);
             }
 
             return r;
@@ -2303,8 +2296,8 @@ namespace ObveDex.Mobile.DataExchange
             if (stationPoint2 != null)
             {
                 // RE Record.
-                string wylei = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
 
                 Distance dN = stationPoint2.Ni;
                 Distance dE = stationPoint2.Ei;
@@ -2335,14 +2328,14 @@ namespace ObveDex.Mobile.DataExchange
             if (stationPoint2 != null)
             {
                 // RE Record.
-                string wylei = ReadTargetSet_CreateTargetRecordString(reader, ref r);
-                stringList.Add(wylei);
+                string targetRecord = ReadTargetSet_CreateTargetRecordString(reader, ref r);
+                stringList.Add(targetRecord);
 
-                string kaj = AddCOHead_CRLF("HA set in AngleDistance Station");
-                stringList.Add(kaj);
+                string haSetRecord = AddCOHead_CRLF("HA set in AngleDistance Station");
+                stringList.Add(haSetRecord);
 
-                string tem = m_Instance.CreateSTRecordString(stationPoint2, az, bs, null );
-                stringList.Add(tem);
+                string stRecord = m_Instance.CreateSTRecordString(stationPoint2, az, bs, null );
+                stringList.Add(stRecord);
             }
             
 
@@ -2382,23 +2375,17 @@ namespace ObveDex.Mobile.DataExchange
         #region プロテクト
         protected static string CreateHeaderDescriptionRecordString()
         {
-            string co;
-            co = StringFormat(AddCOHead_CRLF("Description:{0:s}"), string.Empty);
-            return co;
+            return StringFormat(AddCOHead_CRLF("Description:{0:s}"), string.Empty);
         }
 
         protected static string CreateHeaderClientRecordString()
         {
-            string co;
-            co = StringFormat(AddCOHead_CRLF("Client:{0:s}"), string.Empty);
-            return co;
+            return StringFormat(AddCOHead_CRLF("Client:{0:s}"), string.Empty);
         }
 
         private static string CreateHeaderCommentsRecordString()
         {
-            string co;
-            co = StringFormat(AddCOHead_CRLF("Comments:{0:s}"), string.Empty);
-            return co;
+            return StringFormat(AddCOHead_CRLF("Comments:{0:s}"), string.Empty);
         }
 
         protected static string CreateHeaderDownloadedRecordString()
@@ -2509,9 +2496,7 @@ namespace ObveDex.Mobile.DataExchange
         protected static string CreateHeaderTiltRecordString(string tilt)
         {
             string tiltCO = AddCOHead_CRLF("Tilt Correction:  {0:s}");
-            string tiltString;
-            tiltString = StringFormat(tiltCO, tilt);
-            return tiltString;
+            return StringFormat(tiltCO, tilt);
         }
 
         protected static string CreateHeaderJobCreatedRecordString(string date, string spn)
@@ -2520,10 +2505,7 @@ namespace ObveDex.Mobile.DataExchange
             DateTime time = (date != null) ? ConvertToDateTime(date) : DateTime.Now;
 
             string jcCO = AddCOHead_CRLF (" {0:s} <JOB> Created {1:s} {2:s}");
-            string jobCreatedRecordString;
-            jobCreatedRecordString = StringFormat(jcCO, spn, ConvertToDateString(time), time.ToString("HH:mm:ss"));
-
-            return jobCreatedRecordString;
+            return StringFormat(jcCO, spn, ConvertToDateString(time), time.ToString("HH:mm:ss"));
         }
 
         protected static string CreatePrisimConstString(XmlReader reader)
@@ -2553,17 +2535,15 @@ namespace ObveDex.Mobile.DataExchange
 
         private static string CreatePrisimConstString(Temperature tmp, Pressure prs, string pc, DateTime time)
         {
-            string co;
-            co = StringFormat (AddCOHead_CRLF ("Temp:{0:s} Press:{1:s} Prism:{2:s} {3:s} {4:s}"),
-                               tmp, prs, pc, ConvertToDateString (time), time.ToString ("HH:mm:ss"));
-            return co;
+            return StringFormat (AddCOHead_CRLF ("Temp:{0:s} Press:{1:s} Prism:{2:s} {3:s} {4:s}"),
+                                 tmp, prs, pc, ConvertToDateString (time), time.ToString ("HH:mm:ss"));
         }
 
         protected virtual string CreateCCRecordString(DbCoordBase dbCoord)
         {
             string cd2 = dbCoord.PointCtrl.PointName;
 
-            int pointType = (int)dbCoord.PointType;
+            int pointType = dbCoord.PointType;
             DataSource dataSource = dbCoord.DataSource;
             Distance n = dbCoord.CoordValue.N;
             Distance e = dbCoord.CoordValue.E;
@@ -2621,7 +2601,7 @@ namespace ObveDex.Mobile.DataExchange
             IsExsitData = true;
 
             string pointName = dbCoord.PointCtrl.PointName;
-            int pointType = (int)dbCoord.PointType;
+            int pointType = dbCoord.PointType;
             DataSource dataSource = dbCoord.DataSource;
             Distance dn = dbCoord.CoordValue.N;
             Distance de = dbCoord.CoordValue.E;
@@ -2651,9 +2631,7 @@ namespace ObveDex.Mobile.DataExchange
             DbTSRawData tsraw = FindDbTSRawDataFromRecordTime(time);
             if (tsraw != null)
             {
-                string s;
-                s = m_Instance.CreateSSRecordString (reader, ref pn, time, tsraw);
-                return s;
+                return m_Instance.CreateSSRecordString (reader, ref pn, time, tsraw);
             }
             return string.Empty;
         }
@@ -2704,12 +2682,10 @@ namespace ObveDex.Mobile.DataExchange
             Angle va = ConvertVAToView(dbTSRawData.VA, m_param.Settings.V0Direction);
 
             string co = CreatePrisimConstString(reader);
-            string data2 = co + StringFormat(siten2,
-                                   pn, pName,
-                                   dbTSRawData.Ht, dbTSRawData.SD, ha, va,
-                                   time.ToString("HH:mm:ss"), null);
-
-            return data2;
+            return co + StringFormat(siten2,
+                           pn, pName,
+                           dbTSRawData.Ht, dbTSRawData.SD, ha, va,
+                           time.ToString("HH:mm:ss"), null);
         }
 
         protected virtual string CreateF1RecordString(XmlReader reader, string pn, bool ss)
@@ -2759,17 +2735,17 @@ namespace ObveDex.Mobile.DataExchange
                 // DateTime.Now serves as the default when F2 is absent, so F1 is always treated as
                 // earlier.
                 DateTime time2 = DateTime.Now;
-                string data5;
-                data5 = CreateF2RecordString(reader, pn, ref time2);
+                string f2Record;
+                f2Record = CreateF2RecordString(reader, pn, ref time2);
 
                 // F1の方が古い場合は後ろに付ける
                 if (DateTime.Compare(time, time2) < 0)
                 {
-                    result2 = result + data5;
+                    result2 = result + f2Record;
                 }
                 else
                 {
-                    result2 = data5 + result;
+                    result2 = f2Record + result;
                 }
             }
 
@@ -2799,9 +2775,7 @@ namespace ObveDex.Mobile.DataExchange
             string prism = CreatePrisimConstString(reader);
             string tmp = m_Instance.CreateF1F2RecordString(face, null, pn, ht, sd, ha, va, time);
 
-            string result = prism + tmp;
-
-            return result;
+            return prism + tmp;
         }
 
         protected virtual string CreateF1F2RecordString(string face, string st, string pn,
@@ -2903,10 +2877,8 @@ namespace ObveDex.Mobile.DataExchange
 
         private static string CreateOSMsrRecordString(string pointName, Distance coht, Distance cosd, Angle coha, Angle cova)
         {
-            string str = StringFormat(AddCOHead_CRLF("O/S Msr:{0:s} {1:s} {2:s} {3:s} {4:s}"),
-                                                        pointName, coht, cosd, coha, cova);
-
-            return str;
+            return StringFormat(AddCOHead_CRLF("O/S Msr:{0:s} {1:s} {2:s} {3:s} {4:s}"),
+                                                  pointName, coht, cosd, coha, cova);
         }
 
         #endregion
@@ -2939,8 +2911,7 @@ namespace ObveDex.Mobile.DataExchange
 
             // Distances are read in the log's own unit, taken from the latest header; the log
             // writes the unit after the number ("1.600 m"), which is dropped here.
-            Distance result = Distance.Parse(NumberDecimalSeparator.Replace(input.Split(' ')[0]), XMLDistanceUnit);
-            return result;
+            return Distance.Parse(NumberDecimalSeparator.Replace(input.Split(' ')[0]), XMLDistanceUnit);
         }
 
         protected static Angle AngleParse(XmlReader reader, AtrNo atrNo)
@@ -2955,8 +2926,7 @@ namespace ObveDex.Mobile.DataExchange
             {
                 return Angle.DataEmpty;
             }
-            Angle result = Angle.Parse(NumberDecimalSeparator.Replace(ConvertToAngleString(input)), XMLAngleUnit);
-            return result;
+            return Angle.Parse(NumberDecimalSeparator.Replace(ConvertToAngleString(input)), XMLAngleUnit);
         }
 
         private static string ConvertToAngleString (string angle)
@@ -2986,9 +2956,8 @@ namespace ObveDex.Mobile.DataExchange
                 // DMS angles in the log look like "67-07-45". They are repacked into the dotted
                 // form "67.0745" before Angle.Parse is called with the DMS unit. A leading minus
                 // sign is kept with the degrees.
-                string partial_seconds = string.Format("{0}.{1}{2}", 
-                                                         deg, min, sec);
-                return partial_seconds;
+                return string.Format("{0}.{1}{2}", 
+                                       deg, min, sec);
             }
 
             // If a DMS value does not match the d-m-s pattern, an empty string is returned and is
@@ -3098,8 +3067,7 @@ namespace ObveDex.Mobile.DataExchange
                 input = input.Remove(input.Length - 1, 1);
             }
 
-            Temperature result = Temperature.Parse(NumberDecimalSeparator.Replace(input), XMLTemperatureUnit);
-            return result;
+            return Temperature.Parse(NumberDecimalSeparator.Replace(input), XMLTemperatureUnit);
         }
 
         protected static Pressure PressureParse(XmlReader reader, AtrNo atrNo)
@@ -3129,9 +3097,7 @@ namespace ObveDex.Mobile.DataExchange
             swap = StringToolDivide.StrRev(swap);
 
 
-            Pressure result = Pressure.Parse(NumberDecimalSeparator.Replace(swap), XMLPressureUnit);
-
-            return result;
+            return Pressure.Parse(NumberDecimalSeparator.Replace(swap), XMLPressureUnit);
         }
 
         protected static DateTime ConvertToDateTime(XmlReader reader, AtrNo atrNo)
@@ -3832,22 +3798,22 @@ namespace ObveDex.Mobile.DataExchange
                 if ((listDbStation.Ni != Distance.DataEmpty) &&
                     (listDbStation.Ei != Distance.DataEmpty))
                 {
-                    DbCoordinate koo = null;
+                    DbCoordinate stationCoord = null;
 
                     // When a station's coordinate ID is set but not found, the station is skipped.
                     // Without an ID, a new coordinate with no ID is made, and CompareStationCoord
                     // never matches it.
                     if (listDbStation.CoordID != null)
                     {
-                        koo = DbCoordinate.SearchDB(m_param.DataCenter.DBConnection, listDbStation.CoordID.Value);
-                        if (koo == null)
+                        stationCoord = DbCoordinate.SearchDB(m_param.DataCenter.DBConnection, listDbStation.CoordID.Value);
+                        if (stationCoord == null)
                         {
                             continue;
                         }
                     }
                     else
                     {
-                        koo = new DbCoordinate();
+                        stationCoord = new DbCoordinate();
                     }
 
                     if (ListCoordStation == null)
@@ -3855,12 +3821,12 @@ namespace ObveDex.Mobile.DataExchange
                         ListCoordStation = new List<DbCoordinate>();
                     }
 
-                    koo.PointCtrl.PointName = GetPointName(listDbStation.StnPointID);
+                    stationCoord.PointCtrl.PointName = GetPointName(listDbStation.StnPointID);
                     // The station's setup values replace the stored coordinate values in the entry
                     // used for export.
-                    koo.CoordValue = new Coordinate((double)listDbStation.Ni, (double)listDbStation.Ei, (double)listDbStation.Zi);
+                    stationCoord.CoordValue = new Coordinate((double)listDbStation.Ni, (double)listDbStation.Ei, (double)listDbStation.Zi);
 
-                    ListCoordStation.Add(koo);
+                    ListCoordStation.Add(stationCoord);
                 }
             }
         }

@@ -280,13 +280,13 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
             //task HA offset for station azimuth
             lock(fieldSycObject) {
                 if(this.haOffsetStationField.HasValue) { //feature offset
-                    ha = (ha - (Angle)this.haOffsetStationField).Normalization();
+                    ha = (ha - this.haOffsetStationField).Normalization();
                 }
             }
 
             string  sSetAngleCmd;
             // Seven-digit DMS string with no vertical origin conversion, since HA is horizontal.
-            sSetAngleCmd = "!HAN" + ToAngleString((Angle)ha, AngleUnit.DMS, 7, false);
+            sSetAngleCmd = "!HAN" + ToAngleString(ha, AngleUnit.DMS, 7, false);
             return this.SendRecvCommand_TryCatch(sSetAngleCmd, false);
         }
 
@@ -322,7 +322,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                     }
                 }
                 // The two-digit count also sets the mode. "!AVE00" selects continuous tracking.
-                sCmds.Add("!AVE" + ((int)currentAveCountField).ToString("D2"));
+                sCmds.Add("!AVE" + currentAveCountField.ToString("D2"));
                 sCmds.Add("$DNX");
                 sCmds.Add(((msrMode == TsMsrMode.MSR_ACCURATE) ? "$MSR" : "$TRK"));
 
@@ -672,16 +672,15 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                 byte[] buf = System.Text.Encoding.ASCII.GetBytes(str);
                 // Index 2 is the receiver byte, so only packets addressed to the host with 'R' are
                 // considered.
-                if(buf.Length >= 4 && buf[2] == (byte)'R') {
-                    if(buf[3] == ACK || buf[3] == NACK) {
-                        return (buf[3] == ACK) ? true : false;
+                if(buf.Length >= 4 && buf[IndexOfReceiver] == (byte)'R') {
+                    if(buf[IndexOfACKNACK] == ACK || buf[IndexOfACKNACK] == NACK) {
+                        return (buf[IndexOfACKNACK] == ACK) ? true : false;
                     }
-                    if(buf.Length >= MinCommandLen && (buf[3] == STX)) {
+                    if(buf.Length >= MinCommandLen && (buf[IndexOfSTX] == STX)) {
                         byte bcc = this.CalcBcc(buf, IndexOfSOH + 1, IndexOfBCC(buf.Length));
                         if(buf[IndexOfBCC(buf.Length)] == bcc
                             && System.Text.Encoding.ASCII.GetString(buf, IndexOfCommand, 3) == " PN") {
-                            string sCommand = System.Text.Encoding.ASCII.GetString(buf, IndexOfCommand, IndexOfETX(buf.Length) - IndexOfCommand);
-                            this.ProcAnglePacket(sCommand);
+                            this.ProcAnglePacket(System.Text.Encoding.ASCII.GetString(buf, IndexOfCommand, IndexOfETX(buf.Length) - IndexOfCommand));
                         }
                     }
                 }
@@ -704,7 +703,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
             for(int retryCount = 0; retryCount < 3; retryCount++) {
                 string str = ReadLine(strSOH, strCRLF, timeout);
                 byte[] buf = System.Text.Encoding.ASCII.GetBytes(str);
-                if(buf.Length >= MinCommandLen && buf[2] == (byte)'R' && (buf[3] == STX)) {
+                if(buf.Length >= MinCommandLen && buf[IndexOfReceiver] == (byte)'R' && (buf[IndexOfSTX] == STX)) {
                     byte bcc = this.CalcBcc(buf, IndexOfSOH + 1, IndexOfBCC(buf.Length));
                     if(buf[IndexOfBCC(buf.Length)] == bcc) {
                         // The payload runs from the command index up to ETX.
@@ -739,7 +738,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                 //task HA offset for station azimuth
                 if(this.haOffsetStationField.HasValue) { //feature offset
                     // Raw HA is shifted by the station offset and wrapped back into range.
-                    dHA = (dHA + (Angle)this.haOffsetStationField).Normalization();
+                    dHA = (dHA + this.haOffsetStationField).Normalization();
                 }
 
                 if((this.measureAngleDataField.HA != dHA) || (this.measureAngleDataField.VA != dVA)) {
@@ -777,7 +776,7 @@ namespace ObveDex.Mobile.Communications.TSControlDR {
                 //task HA offset for station azimuth
 
                 if(this.haOffsetStationField.HasValue) { //feature offset
-                    dHA = (dHA + (Angle)this.haOffsetStationField).Normalization();
+                    dHA = (dHA + this.haOffsetStationField).Normalization();
                 }
 
                 if((this.measureAngleDataField.HA != dHA) || (this.measureAngleDataField.VA != dVA)) {

@@ -203,14 +203,11 @@ namespace GARTEBEX.DataExchange.Devices
                 foreach (var item in fileInfos)
                 {
                     var command = new BTCommand(isFile ? item.RelativePath : item.FileName, item.ModifiedOnLocal, item.Size);
-                    string str = command.SendInfo();
-
-                    ret.Add(str);
+                    ret.Add(command.SendInfo());
                 }
             }
-            var cmmmand = new BTCommand();
-            string str2 = cmmmand.EOF();
-            ret.Add(str2);
+            var eofCommand = new BTCommand();
+            ret.Add(eofCommand.EOF());
 
             return ret;
         }
@@ -281,7 +278,7 @@ namespace GARTEBEX.DataExchange.Devices
                 var date = DateTime.Parse(data[1]);
                 var size = long.Parse(data[2]);
 
-                var proj = new SyncFileInfo
+                return new SyncFileInfo
                 {
                     FileName = Path.GetFileName(data[0]),
                     ModifiedOnRemote = date,
@@ -291,8 +288,6 @@ namespace GARTEBEX.DataExchange.Devices
                     Size = size,
                     SyncDate = date
                 };
-
-                return proj;
             }
             catch (Exception)
             {

@@ -1,4 +1,3 @@
-using Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
@@ -62,7 +61,7 @@ public class ISsiFaceProxy : ISsiInterfaceProxy {
       else
       {
           ISsiFaceProxy p = obj as ISsiFaceProxy;
-          if ((object)p == null)
+          if (p == null)
               retVal = false;
           else
               retVal = this.swigCPtr.Handle.ToInt64() == p.swigCPtr.Handle.ToInt64();

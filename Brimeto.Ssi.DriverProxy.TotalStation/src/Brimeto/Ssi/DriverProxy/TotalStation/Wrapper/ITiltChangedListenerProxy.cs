@@ -2,7 +2,6 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
     using System;
     using System.Runtime.InteropServices;
     using System.Collections.Generic;
-    using Calibration;
     
     public partial class ITiltChangedListenerProxy : IDisposable {
         /// <summary>
@@ -91,7 +90,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
             // code keys the lookup by the native pointer and passes it back as intPtr.
             if (flag0) {
                 lock(swigDelegateLookup) {
-                    swigDelegateLookup.Add((System.IntPtr)swigCPtr.Handle, swigGCHandle);
+                    swigDelegateLookup.Add(swigCPtr.Handle, swigGCHandle);
                 }
                 NativeBindings.ITiltChangedListenerProxy_director_connect(swigCPtr, swigDelegate0);
             }
@@ -99,7 +98,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         
         private void SwigTargetTiltChangedHandler() {
             lock(swigDelegateLookup) {
-                swigDelegateLookup.Remove((System.IntPtr)swigCPtr.Handle);
+                swigDelegateLookup.Remove(swigCPtr.Handle);
                 if (swigGCHandle.IsAllocated) {
                     swigGCHandle.Free();
                 }
