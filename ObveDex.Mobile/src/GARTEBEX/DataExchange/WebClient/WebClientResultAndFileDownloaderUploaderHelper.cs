@@ -227,7 +227,6 @@ namespace GARTEBEX.DataExchange.WebClient
                 }
 
                 this.WebClient.CancelAsync();
-                this.WebClient = null;
                 EndMonitoring();
             }
             catch (Exception)
