@@ -397,8 +397,8 @@ namespace ObveDex.Mobile.App
                             return mode ? Properties.Resources.CommonCoordinate_dN : Properties.Resources.CommonCoordinate_N;
                      }
                     break;
-                // Descending swaps X and Y for XYZ and YXZ. An unknown label type in this branch
-                // returns Y rather than the X default.
+                // Descending swaps X and Y for XYZ and YXZ, and N and E for NEH. An unknown label
+                // type in this branch returns Y rather than the X default.
                 case CoordinatePrmIO.TypeCoordNEOrder.Descending:
                     switch (dspLabel)
                     {
@@ -407,7 +407,7 @@ namespace ObveDex.Mobile.App
                         case CoordinatePrmIO.TypeLabel.YXZ:
                             return mode ? Properties.Resources.CommonCoordinate_dX : Properties.Resources.CommonCoordinate_X;
                         case CoordinatePrmIO.TypeLabel.NEH:
-                            return mode ? Properties.Resources.CommonCoordinate_dN : Properties.Resources.CommonCoordinate_N;
+                            return mode ? Properties.Resources.CommonCoordinate_dE : Properties.Resources.CommonCoordinate_E;
                     }
                     return mode ? Properties.Resources.CommonCoordinate_dY : Properties.Resources.CommonCoordinate_Y;
             }
@@ -448,7 +448,7 @@ namespace ObveDex.Mobile.App
                         case CoordinatePrmIO.TypeLabel.YXZ:
                             return mode ? Properties.Resources.CommonCoordinate_dY : Properties.Resources.CommonCoordinate_Y;
                         case CoordinatePrmIO.TypeLabel.NEH:
-                            return mode ? Properties.Resources.CommonCoordinate_dE : Properties.Resources.CommonCoordinate_E;
+                            return mode ? Properties.Resources.CommonCoordinate_dN : Properties.Resources.CommonCoordinate_N;
                     }
                     break;
             }

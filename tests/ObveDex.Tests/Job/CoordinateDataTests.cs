@@ -102,6 +102,25 @@ namespace ObveDex.Tests.Job
         }
 
         [Fact]
+        public void EditScreen_WithNEHLabelsAndEastFirst_LabelsTheFieldsByTheAxisTheyShow()
+        {
+            job.Save("P1", 10, 20, 30);
+            var prm = new CoordinatePrmIO { DspLabel = CoordinatePrmIO.TypeLabel.NEH, Order = CoordinatePrmIO.TypeCoordNEOrder.Descending };
+            prm.Write();
+            try
+            {
+                var edit = new CoordInputEditView(job.DataCenter, job.Load("P1"));
+                edit.OnInitialzeView();
+                Assert.Equal(20.0, (double)edit.ViewCoordN.Item);
+                Assert.Equal(new[] { "E", "N" }, new[] { edit.ViewCoordN.TextMain, edit.ViewCoordE.TextMain });
+            }
+            finally
+            {
+                new CoordinatePrmIO().Write();
+            }
+        }
+
+        [Fact]
         public void EditAndDelete_RenameAndReclassAPoint_ThenDeleteOneAndATickedPair()
         {
             job.Save("P1", 10, 20, 30);
