@@ -679,7 +679,7 @@ namespace ObveDex.Mobile.App
 				return true;
 			}
 			// The user pattern is passed as the prefix and the stored name as the value.
-			return CheckUsePointName(data.PointCtrl.PointName, name);
+			return CheckUsePointName(name, data.PointCtrl.PointName);
 		}
 
 		private static bool CheckUseCode(DBManager.DbCheckCoordinate data, SortItemData sortItem)
@@ -719,8 +719,8 @@ namespace ObveDex.Mobile.App
 						Cad.CadPointEntity pEntity = (Cad.CadPointEntity)entity;
 						try
 						{
-							// Here the argument order of the name and code checks differs from
-							// CheckUsePointName and CheckUseCode used for the delete list.
+							// The name check takes the pattern first, as for the delete list; the code
+							// check is an exact match, so its argument order does not matter.
 							if (!String.IsNullOrEmpty(name) && !CheckUsePointName(name, pEntity.Name))
 							{
 								entity.Vsible = false;

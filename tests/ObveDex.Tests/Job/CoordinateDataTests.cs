@@ -121,6 +121,26 @@ namespace ObveDex.Tests.Job
         }
 
         [Fact]
+        public void BulkDelete_WithAPointNameFilter_OffersThePointsWhoseNameBeginsWithIt()
+        {
+            job.Save("P10", 0, 0, 0);
+            job.Save("AP1", 30, 40, 0);
+
+            var filter = new CoordSelectSortTypeView(job.DataCenter);
+            filter.OnInitialzeView();
+            filter.ViewPointName.Item = "P1";
+            Assert.True(filter.WriteParameter(true));
+            Assert.True(filter.DoWork());
+
+            var list = new CoordEditListView(job.DataCenter);
+            list.OnInitialzeView();
+            Assert.True(list.CheckDeletableCoordinate());
+            var bulk = new CoordDeleteListView(job.DataCenter);
+            bulk.OnInitialzeView();
+            Assert.Equal(new[] { "P10" }, bulk.ViewList.Cast<ViewObject>().Select(r => r.TextMain));
+        }
+
+        [Fact]
         public void EditAndDelete_RenameAndReclassAPoint_ThenDeleteOneAndATickedPair()
         {
             job.Save("P1", 10, 20, 30);
