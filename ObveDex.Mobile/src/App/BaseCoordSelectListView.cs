@@ -529,9 +529,8 @@ namespace ObveDex.Mobile.App
                     if (sortItem.UseCP || sortItem.UseCP_GNSS)
                     {
                         AddAllList_ControlPoint(coordinateControlList.ListCP, ref listAll);
-                        // The filter runs over every entry gathered so far, so when only the GNSS
-                        // option is on, every entry whose PointTypeT is not 8193 is removed,
-                        // including CC, SS, UDF and BM entries added above.
+                        // The filter runs over every entry gathered so far; with only the GNSS
+                        // option on it removes just the known points whose PointTypeT is not 8193.
                         FilterListCP(sortItem.UseCP, sortItem.UseCP_GNSS, ref listAll);
                     }
                 }
@@ -1081,7 +1080,7 @@ namespace ObveDex.Mobile.App
             if (useCP_GNSS)
             {
                 // 8193のみが対象
-                coordList.RemoveAll(input => input.PointTypeT != 8193);
+                coordList.RemoveAll(input => (input.CoordBase is DbControlPoint) && (input.PointTypeT != 8193));
             }
         }
 

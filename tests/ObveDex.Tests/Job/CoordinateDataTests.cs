@@ -141,6 +141,28 @@ namespace ObveDex.Tests.Job
         }
 
         [Fact]
+        public void AttributeTab_WithOnlyTheGnssKnownPointsOfTheKnownPoints_KeepsTheOtherTickedKinds()
+        {
+            uint package = AppPackageTool.Package;
+            AuthCheck.UpdateRegistry((int)(package | (uint)AppPackage.GNSS_Ledger));
+            job.Save("P10", 0, 0, 0);
+            var attribute = new CoordSelectSortAttributeView(job.DataCenter) { SearchPointType = CoordSelectModule.Type.AllPoint };
+            try
+            {
+                attribute.OnInitialzeView();
+                attribute.ViewUseCP.Item = false;
+                Assert.True(attribute.WriteParameter());
+                Assert.Equal(new[] { "P10" }, Listed());
+            }
+            finally
+            {
+                attribute.ViewUseCP.Item = true;
+                attribute.WriteParameter();
+                AuthCheck.UpdateRegistry((int)package);
+            }
+        }
+
+        [Fact]
         public void EditAndDelete_RenameAndReclassAPoint_ThenDeleteOneAndATickedPair()
         {
             job.Save("P1", 10, 20, 30);
