@@ -369,6 +369,9 @@ namespace ObveDex.Mobile.App
 					// The running tangent angle overwrites any stored value, so every element
 					// continues from where the previous one ended.
 					gmElem.TangentAngle = tangentAngle;
+					// Here every length follows from the points, so a stored one is cleared for
+					// SetupGmElem to work out the curve's length again.
+					gmElem.Length = Distance.DataEmpty;
 
 					DbElementPnt startElem = elemPntList.Find(i);
 					// Element i runs from point i to point i+1, so elemPntList must hold one more

@@ -110,6 +110,32 @@ namespace ObveDex.Tests.Road
         }
 
         [Fact]
+        public void ElementMethod_ACurveEditedToANewRadius_TakesItsNewLength()
+        {
+            NewRoad("E3", HorizontalMethod.Element);
+            var start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            Assert.True(Element("BC", 100, 0, CenterLineTool.InputElementType.Line, 0));
+            Assert.True(Element("EC", 150, 50, CenterLineTool.InputElementType.CurveRight, 50));
+            Assert.True(Element("EP", 150, 150, CenterLineTool.InputElementType.Line, 0));
+
+            // Edit on the curve: the same end point, with R 100 the chord of 50√2 spans 2·asin(√2/4)
+            int curveID = DbGmElement.GetGmElementListFromDB(DataCenter.DBConnection, DataCenter.Horizontal.HorizontalID)[1].GmElementID;
+            var edit = new RoadCenterLineInputElementView(DataCenter) { ID = curveID, Index = -1 };
+            edit.OnInitialzeView();
+            edit.ViewR1.Item = (Distance)100.0;
+            Assert.True(AppJob.Done(edit.OnDoWork()));
+
+            Pick("E3");
+            double arc = 200 * Math.Asin(Math.Sqrt(2) / 4);
+            Assert.Equal(arc, (double)DataCenter.CoordinateControlList.ListGM[1].Length, 4);
+            Assert.Equal(200 + arc, (double)DataCenter.Horizontal.Length, 4);
+        }
+
+        [Fact]
         public void ElementMethod_EndStationCountsOnFromTheStartsAddedDistance()
         {
             // BP at 125.3 m is No.6 + 5.3 m (20 m pitch); 250 m of straight ends at 375.3 m, No.18 + 15.3 m.
