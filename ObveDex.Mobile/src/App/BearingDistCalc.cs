@@ -287,14 +287,13 @@ namespace ObveDex.Mobile.App
                     {
                         ElementCalc.SetGmElementName(ref gmElem, totalDist, idx + 1);
                         gmElem.CumulativeDist = totalDist;
-                        gmElem.UpdateToDB(dataCenter.DBConnection);
-                        // The total is advanced with the length stored before CalcCoordinate runs.
-                        // For curves the length is then rewritten (a clothoid's becomes A²/R), and
-                        // that new value reaches the DB only when this element is next saved.
-                        totalDist += gmElem.Length;
 
                         //座標値計算
                         RoadPositionInfo info = CalcCoordinate(elemPntList[idx], gmElem);
+                        // CalcCoordinate rewrites the length (a clothoid's becomes A²/R), so the
+                        // element is saved and the total advanced only after it.
+                        gmElem.UpdateToDB(dataCenter.DBConnection);
+                        totalDist += gmElem.Length;
                         if (info != null)
                         {
                             //計算した座標値を終点の要素点に設定する

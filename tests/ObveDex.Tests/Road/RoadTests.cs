@@ -135,6 +135,45 @@ namespace ObveDex.Tests.Road
             Assert.Equal(200 + arc, (double)DataCenter.Horizontal.Length, 4);
         }
 
+        private bool Bearing(string name, CenterLineTool.InputElementType type, double length, double a, double r2)
+        {
+            var view = new RoadCenterLineInputBearingView(DataCenter) { ID = 0, Index = -1 };
+            view.OnInitialzeView();
+            view.ViewLineElementTypeType.Item = type;
+            view.ViewLength.Item = (Distance)length;
+            view.ViewA.Item = (Distance)a;
+            view.ViewR2.Item = (Distance)r2;
+            return view.CalcEndCoord(-1) && view.DoWork(0, -1, new SurveyCoordinate(view.RoadPosition.CenterCoord) { PointName = name });
+        }
+
+        [Fact]
+        public void BearingMethod_AClothoidStoredWithAnotherLength_IsCountedAtAAOverR()
+        {
+            NewRoad("B1", HorizontalMethod.BearingDist);
+            var start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            // 100 m north, a clothoid of A 100 into R 200 (50 m), then 50 m on
+            Assert.True(Bearing("KA", CenterLineTool.InputElementType.Line, 100, 0, 0));
+            Assert.True(Bearing("KE", CenterLineTool.InputElementType.ClothoidRight, 0, 100, 200));
+            Assert.True(Bearing("EP", CenterLineTool.InputElementType.Line, 50, 0, 0));
+
+            // a job file whose clothoid holds another length; saving the start point again recalculates the line
+            DbGmElement clothoid = DbGmElement.GetGmElementListFromDB(DataCenter.DBConnection, DataCenter.Horizontal.HorizontalID)[1];
+            clothoid.Length = (Distance)40.0;
+            clothoid.UpdateToDB(DataCenter.DBConnection);
+            start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            Assert.True(AppJob.Done(start.OnDoWork()));
+
+            Pick("B1");
+            Assert.Equal(new[] { 0.0, 100, 150 }, DataCenter.CoordinateControlList.ListGM.Select(g => Math.Round((double)g.CumulativeDist, 4)));
+            Assert.Equal(50.0, (double)DataCenter.CoordinateControlList.ListGM[1].Length, 4);
+            Assert.Equal(200.0, (double)DataCenter.Horizontal.Length, 4);
+        }
+
         [Fact]
         public void ElementMethod_EndStationCountsOnFromTheStartsAddedDistance()
         {
