@@ -1056,11 +1056,16 @@ namespace ObveDex.Mobile.App
                     return 103;
                 case MeasureDataTool.MeasureViewItemsType.GeoidH:
                     return 104;
-                // PDOP has no code here, so it is stored as -1 and reads back as None.
                 case MeasureDataTool.MeasureViewItemsType.VDOP:
                     return 105;
                 case MeasureDataTool.MeasureViewItemsType.HDOP:
                     return 106;
+                case MeasureDataTool.MeasureViewItemsType.h:
+                    return 107;
+                case MeasureDataTool.MeasureViewItemsType.H:
+                    return 108;
+                case MeasureDataTool.MeasureViewItemsType.PDOP:
+                    return 109;
 
                 case MeasureDataTool.MeasureViewItemsType.None:
                 default:
@@ -1126,6 +1131,12 @@ namespace ObveDex.Mobile.App
                     return MeasureDataTool.MeasureViewItemsType.VDOP;
                 case 106:
                     return MeasureDataTool.MeasureViewItemsType.HDOP;
+                case 107:
+                    return MeasureDataTool.MeasureViewItemsType.h;
+                case 108:
+                    return MeasureDataTool.MeasureViewItemsType.H;
+                case 109:
+                    return MeasureDataTool.MeasureViewItemsType.PDOP;
 
                 default:
                     return MeasureDataTool.MeasureViewItemsType.None;

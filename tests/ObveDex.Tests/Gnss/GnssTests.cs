@@ -141,5 +141,14 @@ namespace ObveDex.Tests.Gnss
                 rtk.Write();
             }
         }
+
+        [Fact]
+        public void MeasureItems_ByDefault_ShowTheHeightOnTheCoordinatePage()
+        {
+            // As the GNSS measuring screen reads its display items with no geoid in the job:
+            // the coordinate page holds X, Y and the height h.
+            var items = new MeasureItemGNSSPrmIO(false).ReadPrm(1, BaseMeasureItemPrmIO.ModeType.NormalGNSS);
+            Assert.Equal(MeasureDataTool.MeasureViewItemsType.h, items.ListItem[2]);
+        }
     }
 }
