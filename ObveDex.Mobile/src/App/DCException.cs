@@ -59,9 +59,8 @@ namespace ObveDex.Mobile.App
                 case IDType.UserAbort:
                     this.Message = Resources.DCExceptionMessage_UserAbort;
                     break;
-                // ErrorInputEggShape sets no message here, so whatever the base constructor gave
-                // is left as it is. Any ID with no case here is left the same way.
                 case IDType.ErrorInputEggShape:
+                    this.Message = Resources.RoadPlanMessage_CannotCalcEggClothoid;
                     break;
             }
         }
