@@ -334,8 +334,8 @@ namespace ObveDex.Mobile.Common
                     //累加距離はメートル単位で計算する
                     Distance cdA = (Distance)stationNO * pitch;
                     cumulativeDist = RoadPointName.AddDistance(cdA, addDist);
+                    return true;
                 }
-                return true;
             }
             return false;
         }

@@ -192,6 +192,26 @@ namespace ObveDex.Tests.Road
         }
 
         [Fact]
+        public void StationName_WithTextLeftOver_IsNoStation()
+        {
+            // As the road screens read a typed station on a 20 m pitch road: No.6 + 5.3 m is
+            // 125.3 m along it, while a name with text after the station is not a station at all.
+            NewRoad("E3", HorizontalMethod.Element);
+            var start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            Assert.True(Element("EP", 250, 0, CenterLineTool.InputElementType.Line, 0));
+            Pick("E3");
+
+            var name = new RoadPointName(DataCenter);
+            Assert.Equal("NO.6+5.300", name.ToString("NO.6+5.3"));
+            Assert.Equal(125.3, (double)name.CumulativeDist, 6);
+            Assert.Equal(string.Empty, name.ToString("NO.6+5.3B"));
+        }
+
+        [Fact]
         public void IPAngleMethod_PlacesEachIPByDeflectionAndDistance()
         {
             NewRoad("A1", HorizontalMethod.IPAngDist);
