@@ -194,11 +194,11 @@ namespace ObveDex.Mobile.Communications
         {
             if (this.ISsiSearch != null)
             {
-                // Any SearchState other than Ongoing yields true. The result does not tell how the
-                // search ended.
+                // SearchState does not tell how the search ended, so once it is no longer Ongoing
+                // the target counts as found only while the instrument is locked on it.
                 if (ISsiSearch.SearchState != Brimeto.Ssi.Interfaces.TotalStation.Search.SearchState.Ongoing)
                 {
-                    return true;
+                    return ConstApiTS.GetTargetState(this.Sensor) == Brimeto.Ssi.Interfaces.TotalStation.Targets.TargetState.LockedOnTarget;
                 }
                 return false;
             }

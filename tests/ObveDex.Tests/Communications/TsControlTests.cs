@@ -33,5 +33,23 @@ namespace ObveDex.Tests.Communications
             Assert.True(ts.MeasureDistData.HA.HasValue && ts.MeasureDistData.VA.HasValue);
             Assert.True(ts.Disconnect());
         }
+
+        [Fact]
+        public void TsSearchOperation_SearchEndingWithoutATarget_ReportsNoTargetFound()
+        {
+            var activity = MockInstruments.Start();
+            MockInstruments.Offer(typeof(SensorManagerTS), typeof(Brimeto.Ssi.Driver.MockTotalStation.MockDriver));
+            var ts = new TSControl(TSControl.TotalStationID.TR_MOCK);
+            ts.SetTotalStationID(TSControl.TotalStationID.TR_MOCK);
+            ts.Activity = activity;
+            Assert.True(MockInstruments.Pump(ts.AutoConnect(new TSControl.TInitializeOrionInfo { bEnableInternal = true })));
+
+            // In direct-reflex mode the instrument cannot search, so the search ends at once with no target.
+            ts.TargetType = TSControl.MsrTarget.TARGET_DR;
+            var search = ts.Search(0.1, 0.1);
+            Assert.True(Host.RunUntil(() => search.IsFinished(), 20000));
+            Assert.False(search.WasTargetFound());
+            Assert.True(ts.Disconnect());
+        }
     }
 }
