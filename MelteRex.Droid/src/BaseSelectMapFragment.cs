@@ -439,12 +439,12 @@ namespace MelteRex.Droid
 
                     case CadControl.Rotation.RIGHT:
                         rotation = CadControl.Rotation.REVERSED;
-                        direction = MapInfo.Direction.WEST;
+                        direction = MapInfo.Direction.SOUTH;
                         break;
 
                     case CadControl.Rotation.REVERSED:
                         rotation = CadControl.Rotation.LEFT;
-                        direction = MapInfo.Direction.SOUTH;
+                        direction = MapInfo.Direction.WEST;
                         break;
 
                     case CadControl.Rotation.LEFT:

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.Content;
+using Android.Graphics;
 using Android.Widget;
 using MelteRex.Droid;
 using ObveDex.Mobile.App;
@@ -55,6 +58,37 @@ namespace ObveDex.Tests.Job
                 Assert.True(Host.AnswerDialog(Host.Dialogs.Last(d => Host.DialogButtons(d).Count > 0), DialogButtonType.Positive));
                 Assert.True(Host.RunUntil(() => coords.SearchCoordinateByName(names[0]).Count + coords.SearchCoordinateByName(names[1]).Count == 0, 5000));
                 Assert.Single(coords.SearchCoordinateByName(names[2]));
+            }
+            finally
+            {
+                Host.Exit();
+            }
+        }
+
+        [Fact]
+        public void MapRotation_TurnsTheNorthArrowWithTheMap()
+        {
+            StartApp();
+            try
+            {
+                NewJob();
+                Open(typeof(CoordEditActivity));
+                Assert.True(Host.Click(Host.Views(Host.TopWindowView).OfType<TextView>().First(t => t.Text == AppResources.CommonItem_Map)));
+                Assert.True(Host.RunUntil(() => Host.Find("Frag_BaseDependOS_MAP_ImageView_MapProperty") != null, 5000));
+                // the arrow bitmap points left; turned by 180 it points right, by 270 down, by 90 up
+                var turns = new List<double>();
+                for (int i = 0; i < 4; i++)
+                {
+                    Assert.True(Host.Click(Host.Find("Frag_BaseDependOS_MAP_ImageView_MapProperty")));
+                    Assert.True(Host.ChoosePopupItem(ObveDex.Mobile.App.Properties.Resources.CadControl_Rotation));
+                    Host.Run(300);
+                    Matrix arrow = ((ImageView)Host.Find("Frag_BaseDependOS_MAP_DirectionImageView_Direction")).ImageMatrix;
+                    double cos = (double)typeof(Matrix).GetField("m_A", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(arrow);
+                    double sin = (double)typeof(Matrix).GetField("m_B", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(arrow);
+                    turns.Add((Math.Round(Math.Atan2(sin, cos) * 180 / Math.PI) + 360) % 360);
+                }
+                // north to the right, down, left, then up again
+                Assert.Equal(new double[] { 180, 270, 0, 90 }, turns);
             }
             finally
             {
