@@ -1006,8 +1006,9 @@ namespace MelteRex.Droid
 					break;
 
 				case CalibrationState.Succeeded:
-					// Both Succeeded and Exit close the progress dialog and stop listening, so a
-					// second reset can subscribe afresh.
+					// Both Succeeded and Exit end the wait that Executing began, close the progress
+					// dialog and stop listening, so a second reset can subscribe afresh.
+					m_IsWaitForConfirm = false;
 					if (Progress.IsShowing)
 					{
 						Progress.Dismiss();
@@ -1016,6 +1017,7 @@ namespace MelteRex.Droid
 					break;
 
 				case CalibrationState.Exit:
+					m_IsWaitForConfirm = false;
 					if (Progress.IsShowing)
 					{
 						Progress.Dismiss();
