@@ -20,6 +20,11 @@ namespace ObveDex.Mobile.App
         /// イベントオブジェクト
         /// </summary>
         public event IsExistSameNameDelegate IsExistSameName;
+
+        /// <summary>
+        /// 挿入する座標
+        /// </summary>
+        public SurveyCoordinate InputCoord { get; private set; }
         #endregion
 
         #region コンストラクタ
@@ -56,6 +61,7 @@ namespace ObveDex.Mobile.App
             {
                 //同一点名存在イベント
                 if (IsExistSameName != null && IsExistSameName(coordinate)) { return false; }
+                this.InputCoord = coordinate;
                 return true;
             }
 

@@ -163,6 +163,19 @@ namespace ObveDex.Tests.Job
         }
 
         [Fact]
+        public void RoadInput_HandsBackThePointToInsert()
+        {
+            var view = new CoordInputRoadView(job.DataCenter);
+            view.OnInitialzeView();
+            view.ViewPointName.Item = "BM1";
+            view.ViewCoordN.Item = (Distance)100.5;
+            view.ViewCoordE.Item = (Distance)(-20.25);
+            Assert.True(view.DoWork());
+            Assert.Equal("BM1", view.InputCoord.PointName);
+            Assert.Equal(new[] { 100.5, -20.25 }, new[] { (double)view.InputCoord.Coordinate.N, (double)view.InputCoord.Coordinate.E });
+        }
+
+        [Fact]
         public void EditAndDelete_RenameAndReclassAPoint_ThenDeleteOneAndATickedPair()
         {
             job.Save("P1", 10, 20, 30);
