@@ -133,6 +133,7 @@ namespace ObveDex.Mobile.App
             // Records the state that CompareData later checks: the dimension, the centre
             // coordinate, and the width and slope from CalcWidthSlope.
             Dimention = data.Dimention;
+            CoordCenter = new SurveyCoordinate();
             if (data.XSection != null)
             {
                 CoordCenter = new SurveyCoordinate(data.XSection.CenterCoordinate);
@@ -145,7 +146,6 @@ namespace ObveDex.Mobile.App
             Width = width;
             Slope = slope;
             BPEPWrite = true;
-            CoordCenter = new SurveyCoordinate();
         }
         /// <summary>
         /// Dimention

@@ -318,5 +318,57 @@ namespace ObveDex.Tests.Survey
             Assert.Equal(new[] { "0.000 m", "0.200 m Right", "0.000 m" },
                 resultView.ViewList.Skip(1).Take(3).Select(row => row.TextData.Trim()));
         }
+
+        [Fact]
+        public void AsBuiltWidthStake_LogsANewDesignBlockForAnotherSection()
+        {
+            // The same design point, 5.000 m right and 1.000 m up, at chainage 30, again at 30,
+            // then at 60: the second section is another design line, so it opens a new block.
+            NewRoad(("BP", 1000.0, 2010.0), ("EP", 1100.0, 2010.0));
+            DataCenter dataCenter = job.DataCenter;
+            var logic = new StakeoutRoadPointLogic(dataCenter, CoordinateControl.StakeoutType.AsBuilt);
+            var saved = new StakeoutRoadPointPrmIO();
+            saved.Read();
+            try
+            {
+                foreach (double chainage in new[] { 30.0, 30.0, 60.0 })
+                {
+                    var sectionView = new BaseXSectionUserSelectView(dataCenter);
+                    sectionView.OnInitialzeView();
+                    Assert.NotNull(sectionView.GetXSectionUserFromCumulativeDist((Distance)chainage));
+                    logic.SetupUserXSection(sectionView.UserXSection);
+                    var pointView = new StakeoutRoadSelectPointView(dataCenter, logic);
+                    pointView.SetInitialIndex(0);
+                    pointView.OnInitialzeView();
+                    logic.XSection = pointView.XSection;
+                    pointView.SetupData();
+                    pointView.SetStakeoutPoint(pointView.XSection);
+                    pointView.SetStakeoutType(logic.XSection);
+                    pointView.ViewStakeoutType.Item = RoadPlanXSectionInputPrmView.InputTypeT.W_H;
+                    pointView.ViewRightLeft.Item = RightLeft.Right;
+                    pointView.ViewWidth.Item = (Distance)5.0;
+                    pointView.ViewCenterHeight.Item = (Distance)50.0;
+                    pointView.ViewDiffHeight.Item = (Distance)1.0;
+                    Assert.True(pointView.DoWork());
+
+                    var measureView = new SurveyAsBuiltMeasureTSView(dataCenter, null, SurveyTests.Target(1.6), logic);
+                    measureView.OnInitialzeView();
+                    measureView.OnManualMeasureCompleted(AppJob.Shot(Math.Atan2(15.0, chainage) * 180.0 / Math.PI, Math.Sqrt(chainage * chainage + 225.0), 1.1, 1.6));
+                    Assert.True(measureView.DoWork());
+                    Assert.True(new SurveyAsBuiltResultView(logic).DoWork());
+                }
+            }
+            finally
+            {
+                saved.Write();
+            }
+
+            SurveyAsBuiltLogRecordTool.LogEnd(logic);
+            string log = System.IO.Path.ChangeExtension(dataCenter.DBConnection.DBPath, ".log");
+            using (var stream = new System.IO.FileStream(log, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+            {
+                Assert.Equal(new[] { 2, 1 }, System.Xml.Linq.XDocument.Load(stream).Root.Elements("SvyAsBuiltCalc").Select(block => block.Elements().Count()));
+            }
+        }
     }
 }
