@@ -64,7 +64,7 @@ namespace ObveDex.Mobile.App
 
             #region 高さ
             viewDetail = new ViewDetail();
-            viewDetail.TextMain = AddBrakets(Properties.Resources.DataEditFormCtrlLabel_XSectionLength);
+            viewDetail.TextMain = AddBrakets(Properties.Resources.DataEditFormCtrlList_Height);
             viewDetail.TextData = string.Empty;
             viewDetail.TextSub = string.Empty;
             listView.Add(viewDetail);

@@ -143,5 +143,22 @@ namespace ObveDex.Tests.Survey
             Assert.Equal(new[] { "C" }, control.GetRecordMeasurePointList(FormControlMeasurePoint.MeasureSectionType.BySupervisor).Select(p => p.TargetPointCode));
             Assert.Equal(new[] { "U1", "C" }, control.GetRecordMeasurePointList(FormControlMeasurePoint.MeasureSectionType.ExtraFormControl).Select(p => p.TargetPointCode));
         }
+
+        [Fact]
+        public void WidthDetail_HeadsTheCrossSectionLinesHeightAsAHeight()
+        {
+            // A width between C (centre line, height 10) and L (3 m left, height 10.5): the
+            // detail list shows the line's length, then its height, each with plan and measured.
+            var data = new FormCtrlData(job.DataCenter) { XSectionType = FormCtrlSetup.FormCtrlXSectionType.Control, WorkerType = FormControlMeasurePoint.MeasureSectionType.Controled, ItemType = FormCtrlItemType.Width };
+            data.ComposedPoint.SetComposedPoint(new ComposedPoint((DbComposedPnt)null, new Coordinate(10.0, 0.0, 10.0)) { CLLength = (Distance)0.0, Height = (Distance)10.0 });
+            data.ComposedPointRef.SetComposedPoint(new ComposedPoint((DbComposedPnt)null, new Coordinate(10.0, -3.0, 10.5)) { CLLength = (Distance)(-3.0), Height = (Distance)10.5 });
+            var view = new FormCtrlView(data);
+            view.CalcFormCtrl(data);
+            var list = new System.Collections.Generic.List<BaseViewObject>();
+            view.AddListForDataEdit(ref list);
+
+            int length = list.FindIndex(row => row.TextMain == FormCtrlView.AddBrakets("Cross-section length"));
+            Assert.Equal(FormCtrlView.AddBrakets("Height"), list[length + 4].TextMain);
+        }
     }
 }
