@@ -38,6 +38,7 @@ namespace MelteRex.Droid
                 {
                     if (view.DoWork())
                     {
+                        SetSurveyCoordinateToGlobalData(view.InputCoord);
                         FinishFragment();
                     }
                 }
