@@ -102,6 +102,80 @@ namespace ObveDex.Tests.Job
         }
 
         [Fact]
+        public void EditScreen_WithNEHLabelsAndEastFirst_LabelsTheFieldsByTheAxisTheyShow()
+        {
+            job.Save("P1", 10, 20, 30);
+            var prm = new CoordinatePrmIO { DspLabel = CoordinatePrmIO.TypeLabel.NEH, Order = CoordinatePrmIO.TypeCoordNEOrder.Descending };
+            prm.Write();
+            try
+            {
+                var edit = new CoordInputEditView(job.DataCenter, job.Load("P1"));
+                edit.OnInitialzeView();
+                Assert.Equal(20.0, (double)edit.ViewCoordN.Item);
+                Assert.Equal(new[] { "E", "N" }, new[] { edit.ViewCoordN.TextMain, edit.ViewCoordE.TextMain });
+            }
+            finally
+            {
+                new CoordinatePrmIO().Write();
+            }
+        }
+
+        [Fact]
+        public void BulkDelete_WithAPointNameFilter_OffersThePointsWhoseNameBeginsWithIt()
+        {
+            job.Save("P10", 0, 0, 0);
+            job.Save("AP1", 30, 40, 0);
+
+            var filter = new CoordSelectSortTypeView(job.DataCenter);
+            filter.OnInitialzeView();
+            filter.ViewPointName.Item = "P1";
+            Assert.True(filter.WriteParameter(true));
+            Assert.True(filter.DoWork());
+
+            var list = new CoordEditListView(job.DataCenter);
+            list.OnInitialzeView();
+            Assert.True(list.CheckDeletableCoordinate());
+            var bulk = new CoordDeleteListView(job.DataCenter);
+            bulk.OnInitialzeView();
+            Assert.Equal(new[] { "P10" }, bulk.ViewList.Cast<ViewObject>().Select(r => r.TextMain));
+        }
+
+        [Fact]
+        public void AttributeTab_WithOnlyTheGnssKnownPointsOfTheKnownPoints_KeepsTheOtherTickedKinds()
+        {
+            uint package = AppPackageTool.Package;
+            AuthCheck.UpdateRegistry((int)(package | (uint)AppPackage.GNSS_Ledger));
+            job.Save("P10", 0, 0, 0);
+            var attribute = new CoordSelectSortAttributeView(job.DataCenter) { SearchPointType = CoordSelectModule.Type.AllPoint };
+            try
+            {
+                attribute.OnInitialzeView();
+                attribute.ViewUseCP.Item = false;
+                Assert.True(attribute.WriteParameter());
+                Assert.Equal(new[] { "P10" }, Listed());
+            }
+            finally
+            {
+                attribute.ViewUseCP.Item = true;
+                attribute.WriteParameter();
+                AuthCheck.UpdateRegistry((int)package);
+            }
+        }
+
+        [Fact]
+        public void RoadInput_HandsBackThePointToInsert()
+        {
+            var view = new CoordInputRoadView(job.DataCenter);
+            view.OnInitialzeView();
+            view.ViewPointName.Item = "BM1";
+            view.ViewCoordN.Item = (Distance)100.5;
+            view.ViewCoordE.Item = (Distance)(-20.25);
+            Assert.True(view.DoWork());
+            Assert.Equal("BM1", view.InputCoord.PointName);
+            Assert.Equal(new[] { 100.5, -20.25 }, new[] { (double)view.InputCoord.Coordinate.N, (double)view.InputCoord.Coordinate.E });
+        }
+
+        [Fact]
         public void EditAndDelete_RenameAndReclassAPoint_ThenDeleteOneAndATickedPair()
         {
             job.Save("P1", 10, 20, 30);

@@ -110,6 +110,71 @@ namespace ObveDex.Tests.Road
         }
 
         [Fact]
+        public void ElementMethod_ACurveEditedToANewRadius_TakesItsNewLength()
+        {
+            NewRoad("E3", HorizontalMethod.Element);
+            var start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            Assert.True(Element("BC", 100, 0, CenterLineTool.InputElementType.Line, 0));
+            Assert.True(Element("EC", 150, 50, CenterLineTool.InputElementType.CurveRight, 50));
+            Assert.True(Element("EP", 150, 150, CenterLineTool.InputElementType.Line, 0));
+
+            // Edit on the curve: the same end point, with R 100 the chord of 50√2 spans 2·asin(√2/4)
+            int curveID = DbGmElement.GetGmElementListFromDB(DataCenter.DBConnection, DataCenter.Horizontal.HorizontalID)[1].GmElementID;
+            var edit = new RoadCenterLineInputElementView(DataCenter) { ID = curveID, Index = -1 };
+            edit.OnInitialzeView();
+            edit.ViewR1.Item = (Distance)100.0;
+            Assert.True(AppJob.Done(edit.OnDoWork()));
+
+            Pick("E3");
+            double arc = 200 * Math.Asin(Math.Sqrt(2) / 4);
+            Assert.Equal(arc, (double)DataCenter.CoordinateControlList.ListGM[1].Length, 4);
+            Assert.Equal(200 + arc, (double)DataCenter.Horizontal.Length, 4);
+        }
+
+        private bool Bearing(string name, CenterLineTool.InputElementType type, double length, double a, double r2)
+        {
+            var view = new RoadCenterLineInputBearingView(DataCenter) { ID = 0, Index = -1 };
+            view.OnInitialzeView();
+            view.ViewLineElementTypeType.Item = type;
+            view.ViewLength.Item = (Distance)length;
+            view.ViewA.Item = (Distance)a;
+            view.ViewR2.Item = (Distance)r2;
+            return view.CalcEndCoord(-1) && view.DoWork(0, -1, new SurveyCoordinate(view.RoadPosition.CenterCoord) { PointName = name });
+        }
+
+        [Fact]
+        public void BearingMethod_AClothoidStoredWithAnotherLength_IsCountedAtAAOverR()
+        {
+            NewRoad("B1", HorizontalMethod.BearingDist);
+            var start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            // 100 m north, a clothoid of A 100 into R 200 (50 m), then 50 m on
+            Assert.True(Bearing("KA", CenterLineTool.InputElementType.Line, 100, 0, 0));
+            Assert.True(Bearing("KE", CenterLineTool.InputElementType.ClothoidRight, 0, 100, 200));
+            Assert.True(Bearing("EP", CenterLineTool.InputElementType.Line, 50, 0, 0));
+
+            // a job file whose clothoid holds another length; saving the start point again recalculates the line
+            DbGmElement clothoid = DbGmElement.GetGmElementListFromDB(DataCenter.DBConnection, DataCenter.Horizontal.HorizontalID)[1];
+            clothoid.Length = (Distance)40.0;
+            clothoid.UpdateToDB(DataCenter.DBConnection);
+            start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            Assert.True(AppJob.Done(start.OnDoWork()));
+
+            Pick("B1");
+            Assert.Equal(new[] { 0.0, 100, 150 }, DataCenter.CoordinateControlList.ListGM.Select(g => Math.Round((double)g.CumulativeDist, 4)));
+            Assert.Equal(50.0, (double)DataCenter.CoordinateControlList.ListGM[1].Length, 4);
+            Assert.Equal(200.0, (double)DataCenter.Horizontal.Length, 4);
+        }
+
+        [Fact]
         public void ElementMethod_EndStationCountsOnFromTheStartsAddedDistance()
         {
             // BP at 125.3 m is No.6 + 5.3 m (20 m pitch); 250 m of straight ends at 375.3 m, No.18 + 15.3 m.
@@ -124,6 +189,26 @@ namespace ObveDex.Tests.Road
             Pick("E2");
             Assert.Equal(18, DataCenter.Horizontal.EndStationNO);
             Assert.Equal(15.3, (double)DataCenter.Horizontal.EndAddDist, 6);
+        }
+
+        [Fact]
+        public void StationName_WithTextLeftOver_IsNoStation()
+        {
+            // As the road screens read a typed station on a 20 m pitch road: No.6 + 5.3 m is
+            // 125.3 m along it, while a name with text after the station is not a station at all.
+            NewRoad("E3", HorizontalMethod.Element);
+            var start = new RoadCenterLineInputBPElemView(DataCenter) { ID = 0, Index = -1 };
+            start.OnInitialzeView();
+            start.ViewCoordBP.Item = new SurveyCoordinate(0, 0, 0, "BP");
+            start.ViewCumulativeDist.Item = (Distance)0.0;
+            Assert.True(AppJob.Done(start.OnDoWork()));
+            Assert.True(Element("EP", 250, 0, CenterLineTool.InputElementType.Line, 0));
+            Pick("E3");
+
+            var name = new RoadPointName(DataCenter);
+            Assert.Equal("NO.6+5.300", name.ToString("NO.6+5.3"));
+            Assert.Equal(125.3, (double)name.CumulativeDist, 6);
+            Assert.Equal(string.Empty, name.ToString("NO.6+5.3B"));
         }
 
         [Fact]
