@@ -155,9 +155,8 @@ namespace ObveDex.Mobile.App
                     if ((horizontal.IntervalMain == 1.0) &&
                         (horizontal.Length > 20.0))
                     {
-                        // The main interval is changed as well, so the stake numbering in CalcMid
-                        // uses the same 20.0 pitch.
-                        horizontal.IntervalMain = 20.0;
+                        // Only the stakes go every 20.0; the main interval stays the road's
+                        // station pitch, which its station numbers are counted in.
                         interval = 20.0;
                     }
                     else

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using ObveDex.Mobile.App;
+using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Tests.Harness;
 using Xunit;
@@ -86,6 +87,27 @@ namespace ObveDex.Tests.Job
             Assert.Equal(new[] { 10.0, 30.0 }, DbXSection.SearchDB(db, null).Select(s => (double)s.CumulativeDist).OrderBy(d => d));
             Assert.Equal(new[] { "L", "L", "R", "R" },
                 DbComposedPnt.SearchDB(db, null).Where(p => p.Controled == true).Select(p => p.CPCode).OrderBy(c => c));
+        }
+
+        [Fact]
+        public async Task RoadSelect_ADesignRoadOnAOneMetrePitchWithNoSubInterval_KeepsItsPitch()
+        {
+            // The road of a design XML on a 1 m pitch (NO.5 at 5 m) with no sub interval, picked
+            // on Job > Road select: its stakes go every 20 m, while its stations stay on its pitch.
+            Utility.InitAssertFile();
+            Assert.True(await Create("Pitch1", Design.Replace("Main='20'", "Main='1'")));
+            DataCenter dataCenter = jobLogic.DataCenter;
+            var roads = new RoadSelectView(new JobLogic(), dataCenter);
+            roads.OnInitialzeView();
+            roads.ViewRoadSelect = roads.ViewRoadList.Single();
+            roads.ViewXSectType.Item = roads.ViewRoadSelect.ListXSectType.Single();
+            Assert.True(roads.DoWork());
+
+            Assert.Equal(20.0, (double)dataCenter.Horizontal.IntervalSub);
+            var name = new RoadPointName(dataCenter);
+            name.ToString("NO.5");
+            Assert.Equal(5.0, (double)name.CumulativeDist, 6);
+            Assert.Equal(1.0, (double)DbHorizontal.SearchDB(dataCenter.DBConnection, dataCenter.Horizontal.HorizontalID).IntervalMain);
         }
     }
 }
