@@ -583,8 +583,9 @@ namespace ObveDex.Mobile.App
 				pole.OffsetH = (double)poleHeight;
 				pole.CLLength = (double)fromXSectionResult.FromCenterLine;
 				pole.Height = (double)coordinate.Z;
-				DbTSRawData dbTSRawData = DbTSRawData.SearchDB(dataCenter.DBConnection, pole.TSRawID.Value);
-				TSRawData data = RawDataControl.ConvertToDc(dataCenter, dbTSRawData);
+				// A pole measured by GNSS has no TS raw data to carry over.
+				DbTSRawData dbTSRawData = pole.TSRawID.HasValue ? DbTSRawData.SearchDB(dataCenter.DBConnection, pole.TSRawID.Value) : null;
+				TSRawData data = pole.TSRawID.HasValue ? RawDataControl.ConvertToDc(dataCenter, dbTSRawData) : null;
 				SurveyCoordinate record = XRadialTool.SearchSurveyCoordinateFromRawID(dataCenter, pole.TSRawID, pole.GPSRawID);
 				record.Coordinate = coordinate;
 				XRadialMeasureControl.OverwriteToDB_XRadialMeasurePole(dataCenter, pole, record, data);

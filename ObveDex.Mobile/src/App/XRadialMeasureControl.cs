@@ -725,17 +725,21 @@ namespace ObveDex.Mobile.App
 				xmeasurePnt.DbXRadialMeasurePole.UpdateToDB(instance.DBConnection);
 
 				//Update RawData
-				DbTSRawData dbTSRawData = DbTSRawData.SearchDB(instance.DBConnection, (int)xmeasurePnt.TSRawID);
-
-				if (dbTSRawData == null)
+				// A pole measured by GNSS has no TS raw data.
+				if (xmeasurePnt.TSRawID != null)
 				{
-					throw new DCException(DCException.IDType.ErrorUpdateToDB);
-				}
+					DbTSRawData dbTSRawData = DbTSRawData.SearchDB(instance.DBConnection, (int)xmeasurePnt.TSRawID);
 
-				tsRawData.CoordID = dbTSRawData.CoordID.Value;
-				tsRawData.PointID = dbTSRawData.PointID;
-				RawDataControl.ConvertDcToDb(tsRawData, dbTSRawData);
-				dbTSRawData.UpdateToDB(instance.DBConnection);
+					if (dbTSRawData == null)
+					{
+						throw new DCException(DCException.IDType.ErrorUpdateToDB);
+					}
+
+					tsRawData.CoordID = dbTSRawData.CoordID.Value;
+					tsRawData.PointID = dbTSRawData.PointID;
+					RawDataControl.ConvertDcToDb(tsRawData, dbTSRawData);
+					dbTSRawData.UpdateToDB(instance.DBConnection);
+				}
 
 				//Update Coordinate
 				CoordinateControl.UpdateToDB_Coordinate(instance, coordinate);

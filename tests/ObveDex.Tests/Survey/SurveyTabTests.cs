@@ -235,6 +235,41 @@ namespace ObveDex.Tests.Survey
         }
 
         [Fact]
+        public void RoadCrossSection_APoleOnAGnssShotCanBeEdited()
+        {
+            // As above, with the point at (1030, 2015, 51.000) stored as the GNSS screen stores a
+            // fix (no TS raw ID), so the pole on it is a GNSS one: edited to 2.000 m, it lies
+            // 7.000 m from the centre line.
+            NewRoad(("BP", 1000.0, 2010.0), ("EP", 1100.0, 2010.0));
+            DataCenter dataCenter = job.DataCenter;
+            var sectionView = new DataEditXSecRoadXSecManagerEditView(dataCenter) { XRadialMeasurePntsID = -1 };
+            sectionView.OnInitialzeView();
+            sectionView.ViewXSectionName.Item = "S30";
+            sectionView.ViewAddDist.Item = (Distance)30.0;
+            Assert.True(sectionView.DoWork());
+            var section = new XSecRoadData(dataCenter);
+            section.SetupUserXSection(sectionView.XSection);
+            XRadialMeasurePnts sectionPoints = Assert.Single(XRadialMeasureControl.GetXRadialMeasurePntsListFromDB(dataCenter));
+            var point = new XRadialMeasurePnt { CLLength = 5.0, Height = 51.0, XRadialMeasurePntsID = sectionPoints.XRadialMeasurePntsID };
+            XRadialMeasureControl.AddToDBXRadialMeasurePnt(dataCenter, dataCenter.CurrentStation, point, new SurveyCoordinate(1030.0, 2015.0, 51.0, "G1"), new GNSSRawData());
+
+            foreach (double width in new[] { 1.0, 2.0 })
+            {
+                var poleView = new DataEditXSecRoadDataEditPoleView(dataCenter, section);
+                poleView.EditPointID = XRadialMeasureControl.GetXRadialMeasurePoleListFromDB(dataCenter, point.XRadialMeasurePntID)?.Single().XRadialMeasurePoleID ?? 0;
+                poleView.OnInitialzeView();
+                poleView.ViewRightLeft.Item = StakeoutRoadSelectPointView.GetRealRightLeft(dataCenter, (Distance)1.0);
+                poleView.ViewWidth.Item = (Distance)width;
+                poleView.ViewHeight.Item = (Distance)0.0;
+                Assert.True(poleView.DoWork());
+            }
+            XRadialMeasurePole pole = Assert.Single(XRadialMeasureControl.GetXRadialMeasurePoleListFromDB(dataCenter, point.XRadialMeasurePntID));
+            Assert.Null(pole.TSRawID);
+            Assert.Equal(2.0, pole.OffsetW, 6);
+            Assert.Equal(7.0, pole.CLLength, 6);
+        }
+
+        [Fact]
         public void RoadCrossSection_OffersTheNextNameAfterEachShot_AndLogsEachPoint()
         {
             // Two shots on one section are stored under consecutive names, and the log
