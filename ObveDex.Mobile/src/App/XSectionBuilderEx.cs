@@ -12,8 +12,8 @@ namespace ObveDex.Mobile.App
     public static class XSectionBuilderEx
     {
         /// <summary>
-        /// Returns false when nothing can be calculated or the section carries bit 0x40000000, and
-        /// true otherwise, even when the transaction was rolled back.
+        /// Returns false when nothing can be calculated, the section carries bit 0x40000000 or the
+        /// transaction was rolled back, and true otherwise.
         /// </summary>
         public static bool MakeupXSection(DataCenter instance, Distance cumulativeDist, int addAttributes, int deleteAttributes)
         {
@@ -130,9 +130,9 @@ namespace ObveDex.Mobile.App
             }
             catch
             {
-                // The exception is swallowed here, so a rollback still leads to the true returned
-                // below.
+                // The exception is swallowed here; the rollback is reported by returning false.
                 dbConnection.RollBackTransaction();
+                return false;
             }
 
             return true;

@@ -109,5 +109,22 @@ namespace ObveDex.Tests.Job
             Assert.Equal(5.0, (double)name.CumulativeDist, 6);
             Assert.Equal(1.0, (double)DbHorizontal.SearchDB(dataCenter.DBConnection, dataCenter.Horizontal.HorizontalID).IntervalMain);
         }
+
+        [Fact]
+        public async Task PlusSection_ThatCannotBeStored_IsNotReportedAsMade()
+        {
+            // A section row already at 20 m with no forms: rebuilding it there fails inside the
+            // transaction, which is rolled back, so the section is not reported as made.
+            Utility.InitAssertFile();
+            Assert.True(await Create("Plus", Design));
+            DataCenter dataCenter = jobLogic.DataCenter;
+            var roads = new RoadSelectView(new JobLogic(), dataCenter);
+            roads.OnInitialzeView();
+            roads.ViewRoadSelect = roads.ViewRoadList.Single();
+            roads.ViewXSectType.Item = roads.ViewRoadSelect.ListXSectType.Single();
+            Assert.True(roads.DoWork());
+            new DbXSection { XSectionsID = dataCenter.XSections.XSectionsID, CumulativeDist = (Distance)20.0, ControlSect = false }.AddToDB(dataCenter.DBConnection);
+            Assert.False(XSectionBuilderEx.MakeupXSection(dataCenter, (Distance)20.0, 2, 0));
+        }
     }
 }
