@@ -42,7 +42,7 @@ namespace ObveDex.Mobile.DataExchange
                 // Every state's records are collected before anything is written. A cancel raised
                 // by CheckCancel therefore leaves the stream untouched.
                 List<string> stringList = new List<string>();
-                State state = new APARawState();
+                State state = new SDRRawState();
                 while (state != null)
                 {
                     List<string> tmpStringList;

@@ -96,6 +96,17 @@ namespace ObveDex.Tests.DataExchange
         }
 
         [Fact]
+        public void SdrRaw_FramesTheSdrRecordsOfTheStation()
+        {
+            // the start code, the SDR33 header, the station record of P1 (N, E, Z, HI) and the end code
+            string[] lines = Export(ExportFormat.SDR33_Raw);
+            Assert.Equal("\u0002", lines[0]);
+            Assert.StartsWith("00NMSDR33V04-01", lines[1]);
+            Assert.Contains(lines, l => l.StartsWith("02KI              P11000.000        2000.000        50.000          1.500"));
+            Assert.Equal("\u00030000", lines[lines.Length - 1]);
+        }
+
+        [Fact]
         public void SimaCrossSectionCoordinates_TakeOnlyThePointsOfTheCrossSectionSurvey()
         {
             // Survey > Cross-section > by coordinates: shots 10 m due east and 10 m due south, each
