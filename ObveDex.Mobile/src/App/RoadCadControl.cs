@@ -1806,9 +1806,9 @@ namespace ObveDex.Mobile.App
 			foreach (var item in e.EntityList) {					
 				if (item.Type == CadEntity.EntityType.Point && item.Layer == layer) {					
 					entity = (CadPointEntity)item;
-					// Points with no name are skipped. Control-layer composed points are created
-					// with empty names.
-					if (entity.Name == string.Empty) {
+					// Named points are skipped. Control-layer composed points are created with
+					// empty names.
+					if (entity.Name != string.Empty) {
 						continue;
 					}
 					//構成点から判断するとき

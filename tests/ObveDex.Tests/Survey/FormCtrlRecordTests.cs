@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using ObveDex.Mobile.App;
+using ObveDex.Mobile.Cad;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
 using ObveDex.Tests.Harness;
@@ -142,6 +143,34 @@ namespace ObveDex.Tests.Survey
             FormCtrlControl control = new FormCtrlControl(job.DataCenter);
             Assert.Equal(new[] { "C" }, control.GetRecordMeasurePointList(FormControlMeasurePoint.MeasureSectionType.BySupervisor).Select(p => p.TargetPointCode));
             Assert.Equal(new[] { "U1", "C" }, control.GetRecordMeasurePointList(FormControlMeasurePoint.MeasureSectionType.ExtraFormControl).Select(p => p.TargetPointCode));
+        }
+
+        [Fact]
+        public void ControlMapPick_GivesTheRecordOfTheTappedPoint()
+        {
+            // User: a free point's height U1, recorded as an extra form control point
+            DataCenter dataCenter = job.DataCenter;
+            var logic = new SurveyFormCtrlLogic(dataCenter) { XSectionType = FormCtrlSetup.FormCtrlXSectionType.PoleBase, WorkerType = FormControlMeasurePoint.MeasureSectionType.ExtraFormControl };
+            SurveyFormCtrlUserInputView input = logic.GetSurveyFormCtrlUserInputView();
+            input.OnInitialzeView();
+            input.ViewCtlTarget.Item = FormCtrlItemUserType.Height;
+            input.DoWork();
+            SurveyFormCtrlUserMeasureTSView measure = logic.GetSurveyFormCtrlUserMeasureTSView(dataCenter, null, TargetSetReg.ReadCurrent());
+            measure.OnInitialzeView();
+            measure.OnManualMeasureCompleted(AppJob.Shot(Math.Atan2(20.0, 10.0) * 180.0 / Math.PI, Math.Sqrt(500.0), 0.0, 0.0));
+            Assert.True(measure.DoWork());
+            logic.FormCtrlData.RawData = RawDataTool.GetNewInstance(measure.TSRawDataMeasured);
+            SurveyFormCtrlUserRecordView record = logic.GetSurveyFormCtrlUserRecordView();
+            record.OnInitialzeView();
+            record.ViewPointCode.Item = "U1";
+            Assert.True(Answered(record.DoWork(record.ViewPointName.Item, logic.TargetDataList)).Result);
+
+            // the road map's control layer: its unnamed point with the first record's handle (-1)
+            var map = new RoadCadControl();
+            map.SetupRoadData(dataCenter);
+            var point = new CadPointEntity(new Coordinate(20.0, 0.0, 10.0), string.Empty, string.Empty) { Layer = "ComposedPntsPointCtrl", DataHandle = -1 };
+            var tap = new CadControl.SelectEntityEventArgs(new System.Collections.Generic.List<CadEntity> { point }, null);
+            Assert.Equal("U1", map.SelectedFormControlData(tap, null)?.TargetPointCode);
         }
 
         [Fact]
