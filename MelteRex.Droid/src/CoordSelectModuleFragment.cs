@@ -50,6 +50,11 @@ namespace MelteRex.Droid
                 case CoordSelectModule.Type.ControlPoint:
                 case CoordSelectModule.Type.DataFilePoint:
                 case CoordSelectModule.Type.CenterLineSurveyPoint:
+                case CoordSelectModule.Type.SurveyPoint:
+                case CoordSelectModule.Type.SurveyPointHeight:
+                case CoordSelectModule.Type.CenterLine_Orientation:
+                case CoordSelectModule.Type.Pillar:
+                case CoordSelectModule.Type.CenterLine:
                     fragment.StartFragment(typeof(CoordSelectTabFragment), sendData);
                     break;
                 default:

@@ -8,6 +8,7 @@ using MelteRex.Droid;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Tests.Harness;
+using ObveDex.Tests.Job;
 using Xunit;
 
 namespace ObveDex.Tests.Cogo
@@ -81,6 +82,28 @@ namespace ObveDex.Tests.Cogo
                 Host.ExternalStorageDirectory = saved[0];
                 Host.FilesDirectory = saved[1];
                 Environment.SetEnvironmentVariable("HOME", saved[2]);
+            }
+        }
+
+        [Fact]
+        public void CoordSelectForAPillar_OpensTheListAndMapTabs()
+        {
+            JobManagerScreenTests.StartApp();
+            try
+            {
+                // from the Job manager's screen, which has no tabs
+                JobManagerScreenTests.NewJob();
+                Assert.Null(Host.Find("BaseViewPager"));
+                var fragment = (BaseDependOnOSFragment)((BaseActivity)Host.CurrentActivity).SupportFragmentManager.Fragments.Last();
+                var field = new ViewSurveyCoordinate { SearchPointType = CoordSelectModule.Type.Pillar };
+                Assert.True(CoordSelectModuleFragment.ShowCoordSelectFragment(field, fragment));
+                Assert.True(Host.RunUntil(() => Host.Find("BaseViewPager") != null, 5000));
+                Assert.Contains(AppResources.CommonItem_List, Texts());
+                Assert.Contains(AppResources.CommonItem_Map, Texts());
+            }
+            finally
+            {
+                Host.Exit();
             }
         }
 
