@@ -447,14 +447,14 @@ namespace Brimeto.Ssi.Driver.MockGnss
             trackQZSS = m_EnableQZSS;
         }
 
-        internal void ResumeSatellites()
+        internal void PauseSatellites()
         {
             //stop
             WaitTimeOut(200);
             m_SatelliteUpdateIsEnabled = false;
         }
         
-        internal void PauseSatellites()
+        internal void ResumeSatellites()
         {
             m_SatelliteUpdateIsEnabled = true;
             //start

@@ -177,7 +177,7 @@ namespace Brimeto.Ssi.Driver.MockGnss.Features
             // If the simulator call below throws, the state stays Starting, and
             // OnNewSatelliteValues keeps dropping updates.
             this.CurrentStreamingState = StreamingState.Starting;
-            this.sensor.Simulator.PauseSatellites();
+            this.sensor.Simulator.ResumeSatellites();
             this.CurrentStreamingState = StreamingState.Streaming;
         }
 
@@ -187,7 +187,7 @@ namespace Brimeto.Ssi.Driver.MockGnss.Features
             // If the simulator call below throws, the state stays Stopping rather than returning
             // to Streaming.
             this.CurrentStreamingState = StreamingState.Stopping;
-            this.sensor.Simulator.ResumeSatellites();
+            this.sensor.Simulator.PauseSatellites();
             this.CurrentStreamingState = StreamingState.NotStreaming;
         }
 
