@@ -74,11 +74,11 @@ namespace Brimeto.Ssi.Driver.MockGnss.Features
 			// written only for external antennas, which requires the cast to AntennaExternal.
 			if (antenna.Type != AntennaType.ExternalProtocol)
 			{
-				this.sensor.Simulator.SetAntennaHeight(antenna.HeightConfiguration);
+				this.sensor.Simulator.SetInternalAntennaHeight(antenna.HeightConfiguration);
 				return;
 			}
 			this.sensor.Simulator.SetAntennaInfo(((AntennaExternal)antenna).ID, ((AntennaExternal)antenna).SerialNumber);
-			this.sensor.Simulator.SetInternalAntennaHeight(antenna.HeightConfiguration);
+			this.sensor.Simulator.SetAntennaHeight(antenna.HeightConfiguration);
 		}
 	}
 }
