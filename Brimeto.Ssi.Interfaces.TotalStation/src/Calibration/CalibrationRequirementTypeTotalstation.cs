@@ -11,11 +11,11 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Calibration
         private readonly string _name;
 
         /// <summary>
-        /// The base gets a fixed name, so ToString returns the name kept here and not the one held
-        /// by the base.
+        /// The base gets the same name, so its name and equality tell instances apart; ToString
+        /// returns the name kept here.
         /// </summary>
         public CalibrationRequirementTypeTotalstation(string name)
-            :base("name")
+            :base(name)
         {
             _name = name;
         }
