@@ -4,6 +4,7 @@ using Brimeto.Ssi;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.Interfaces.Servo;
 using Brimeto.Ssi.Interfaces.TotalStation.Observations;
+using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 using Xunit;
 
 namespace ObveDex.Tests.Mocks
@@ -40,6 +41,25 @@ namespace ObveDex.Tests.Mocks
                 IObservationContainer idle = measurement.Measure(new MeasurementSettings(MeasurementType.IdleMeasurement));
                 Assert.True(idle.HasObservation<IAngleObservation>());
                 Assert.False(idle.HasObservation<IDistanceObservation>());
+            }
+        }
+
+        [Fact]
+        public void SetTarget_TargetChangedHandler_GetsTheNewTargetFromGetTarget()
+        {
+            IDriver driver = MockDrivers.Create(typeof(Brimeto.Ssi.Driver.MockTotalStation.MockDriver));
+
+            using (ISensor sensor = driver.CreateSensor())
+            {
+                sensor.Connect(new ConnectionSettings(ConnectionType.SsiProtocol));
+                var targets = sensor.GetInterface<ISsiTargets>();
+                ITarget seen = null;
+                targets.TargetChanged += (s, e) => seen = targets.GetTarget();
+
+                ITarget reflex = targets.CreateTarget(TargetType.DirectReflex);
+                targets.SetTarget(reflex);
+
+                Assert.Same(reflex, seen);
             }
         }
     }

@@ -86,10 +86,10 @@ namespace Brimeto.Ssi.Driver.MockTotalStation.Features
             // Resetting here restarts the simulated search delay for every new target, including
             // the re-report made when a lock is applied.
             counter = 0;
-            base.OnTargetChanged(newTarget);
-            // The stored target is replaced after the base notification, so handlers of that
-            // notification still see the previous target through GetTarget.
+            // The stored target is replaced before the base notification, so handlers of that
+            // notification see the new target through GetTarget.
             _target = newTarget;
+            base.OnTargetChanged(newTarget);
         }
 
         /// <summary>
