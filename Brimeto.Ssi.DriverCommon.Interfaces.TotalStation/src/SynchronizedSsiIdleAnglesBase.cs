@@ -72,11 +72,15 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation
         /// <inheritdoc />
         public sealed override IAsyncResult BeginStartStreamingIdleAngles(AsyncCallback? asyncCallback, object? state)
         {
-            // A handle left from an earlier start is closed before it is replaced, so handles do
-            // not pile up.
-            if (_streamIdleAnglesCompleted != null)
+            // A handle left from an earlier start is waited on and then closed before it is
+            // replaced, so handles do not pile up, a stop waiting on it is released first and an
+            // earlier start still pending cannot signal the new handle. It is held in a local, as
+            // the released stop clears the field.
+            var earlier = _streamIdleAnglesCompleted;
+            if (earlier != null)
             {
-                _streamIdleAnglesCompleted.Close();
+                earlier.WaitOne();
+                earlier.Close();
             }
 
             // Created unsignalled before the work is queued, so a stop issued right after Begin
