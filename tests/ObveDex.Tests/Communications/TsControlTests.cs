@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using Android.App;
+using Brimeto.Ssi.Connection;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
 using Xunit;
@@ -50,6 +55,35 @@ namespace ObveDex.Tests.Communications
             Assert.True(Host.RunUntil(() => search.IsFinished(), 20000));
             Assert.False(search.WasTargetFound());
             Assert.True(ts.Disconnect());
+        }
+
+        /// <summary>The camera's video link: a message pushed after a datagram came in goes back to its sender.</summary>
+        [Fact]
+        public void UdpCommunicator_PushMessage_ReachesThePeerThatSentTheLastDatagram()
+        {
+            int port;
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            }
+            var type = typeof(Brimeto.Ssi.DriverProxy.Vision.Bridge.Features.Vision.SsiVision).Assembly
+                .GetType("Brimeto.Ssi.DriverProxy.Vision.Bridge.Features.Vision.UdpCommunicator");
+            var communicator = (ICommunicator)Activator.CreateInstance(type, true);
+            type.GetProperty("Port").SetValue(communicator, port);
+            var received = new System.Threading.ManualResetEventSlim();
+            communicator.MessageReceived = (sender, e) => received.Set();
+            Assert.True(communicator.Connect());
+            using (var peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                peer.Client.ReceiveTimeout = 2000;
+                peer.Send(new byte[] { 1 }, 1, new IPEndPoint(IPAddress.Loopback, port));
+                Assert.True(received.Wait(2000));
+
+                communicator.PushMessage(new byte[] { 7, 8 });
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                Assert.Equal(new byte[] { 7, 8 }, peer.Receive(ref from));
+            }
+            Assert.True(communicator.Disconnect());
         }
     }
 }

@@ -51,6 +51,7 @@ internal class UdpCommunicator : ICommunicator
 
     private UdpClient _client;
     private Task _readingTask;
+    private IPEndPoint _remoteEndPoint;
 
     public bool Connect()
     {
@@ -131,9 +132,9 @@ internal class UdpCommunicator : ICommunicator
 
         try
         {
-            // The socket is never connected to a remote endpoint, so this send carries no
-            // destination.
-            _client.Send(message, message.Length);
+            // The socket is never connected to a remote endpoint, so the message goes to the
+            // sender of the last datagram received; before one has arrived the send fails.
+            _client.Send(message, message.Length, _remoteEndPoint);
         }
         catch (Exception)
         {
@@ -148,6 +149,7 @@ internal class UdpCommunicator : ICommunicator
         {
             // Blocks until a datagram arrives; endPoint is overwritten with the sender's address.
             var bytes = _client.Receive(ref endPoint);
+            _remoteEndPoint = endPoint;
 
             if (MessageReceived != null)
             {
