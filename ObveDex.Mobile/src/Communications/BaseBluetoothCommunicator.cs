@@ -199,9 +199,11 @@ namespace ObveDex.Mobile.Communications
 
             // 接続終了フラグに変更
             IsConnectFinshed = true;
-            // This event is raised whether or not the fallback connected; the returned value
-            // carries the actual result.
-            SetConnectionEvent(ConnectionEventType.Connected);
+            // The event is raised only when the fallback connected, as on the insecure path.
+            if (isSuccess)
+            {
+                SetConnectionEvent(ConnectionEventType.Connected);
+            }
             return isSuccess;
         }
 

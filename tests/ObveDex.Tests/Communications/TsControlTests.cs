@@ -57,6 +57,18 @@ namespace ObveDex.Tests.Communications
             Assert.True(ts.Disconnect());
         }
 
+        /// <summary>No device answers (the stand-in has none), so every attempt and the fallback fail.</summary>
+        [Fact]
+        public void BluetoothCommunicator_ConnectFailingEveryAttempt_RaisesNoConnectedEvent()
+        {
+            var communicator = new BaseBluetoothCommunicator("00:11:22:33:44:55");
+            var events = new List<ConnectionEventType>();
+            communicator.ConnectionChanged += (sender, e) => events.Add(e.EventType);
+
+            Assert.False(communicator.Connect());
+            Assert.DoesNotContain(ConnectionEventType.Connected, events);
+        }
+
         /// <summary>The camera's video link: a message pushed after a datagram came in goes back to its sender.</summary>
         [Fact]
         public void UdpCommunicator_PushMessage_ReachesThePeerThatSentTheLastDatagram()
