@@ -916,7 +916,7 @@ namespace MelteRex.Droid
 			else
 			{
 				yaw += _diffRotate;
-				Task.Run(() =>
+				Activity.RunOnUiThread(() =>
 				{
 					ImageRotate((float)yaw);
 				});
