@@ -238,9 +238,10 @@ namespace ObveDex.Mobile.App
 
             tmp_sec = Math.Round(tmp_sec, 2);
 
-            // The decimal point is removed so seconds become digits only, e.g. 5.25 gives "525". A
-            // single digit gets a trailing zero, so 5 gives "50".
-            string[] sArry = tmp_sec.ToString().Split('.');
+            // The seconds are written as two digits each side of the decimal point, which is then
+            // removed, so 5.25 gives "0525" and 12.5 gives "1250"; no single digit is left for
+            // the trailing zero below.
+            string[] sArry = tmp_sec.ToString("00.00").Split('.');
             string num = string.Empty;
             foreach (string i in sArry)
             {

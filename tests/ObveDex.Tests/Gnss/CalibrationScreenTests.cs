@@ -41,5 +41,15 @@ namespace ObveDex.Tests.Gnss
                 Host.Exit();
             }
         }
+
+        [Fact]
+        public void TiltText_ShowsTheSecondsToTheHundredth()
+        {
+            // The tilt boxes of the calibration screens show the seconds as four digits, hundredths
+            // last: 12.5" reads 1250 and 1.25" reads 0125.
+            double second = System.Math.PI / 180 / 3600;
+            Assert.Equal("00′1250″", ObveDex.Mobile.App.BubbleUtility.TiltStringGNSS((ObveDex.Mobile.Common.Angle)(12.5 * second)));
+            Assert.Equal("00′0125″", ObveDex.Mobile.App.BubbleUtility.TiltStringGNSS((ObveDex.Mobile.Common.Angle)(1.25 * second)));
+        }
     }
 }
