@@ -12,8 +12,8 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.ServoFocusAdvanced
         /// and one handler cannot change what later handlers see.
         /// </summary>
         private ServoFocusState _servoFocusState;
-        private double _positionSteps;
-        private int _distanceMeters;
+        private int _positionSteps;
+        private double _distanceMeters;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ServoFocusStateChangedEventArgs"/> class.
@@ -45,7 +45,7 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.ServoFocusAdvanced
         /// <summary>
         /// Gets the count of the current position of the servo focus lens system relative to the start position.
         /// </summary>
-        public double PositionSteps
+        public int PositionSteps
         {
             get
             {
@@ -61,7 +61,7 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.ServoFocusAdvanced
         /// <summary>
         /// Gets the distance setting value
         /// </summary>
-        public int DistanceMeters
+        public double DistanceMeters
         {
             get
             {
