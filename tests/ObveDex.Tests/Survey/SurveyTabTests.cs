@@ -90,7 +90,9 @@ namespace ObveDex.Tests.Survey
                 Assert.True(ts.TurnTo(ts.MeasureAngleData.HA, (Angle)1.2));
                 Assert.True(Host.RunUntil(() => Math.Abs((double)ts.MeasureAngleData.VA - 1.2) < 1e-5, 5000));
                 view.OnAngleChanged();
-                double height = Math.Tan(Math.PI / 2 - 1.2) * sd * Math.Sin(va) - sd * Math.Cos(va) + 1.6;
+                // The streamed angle is only near 1.2 (the mock jitters it), so the one the view read is used.
+                double zenith = (double)view.TSRawData.VerticalAngle;
+                double height = Math.Tan(Math.PI / 2 - zenith) * sd * Math.Sin(va) - sd * Math.Cos(va) + 1.6;
                 int page = view.GetPageIndexFromPageType(MeasureDataTool.MeasurePageIndexType.PageAdd0);
                 Assert.Equal(height.ToString("0.000") + " m", view.MeasurePageList[page].DataList[1].TextData);
                 Assert.True(view.ButtonOK.Enabled);
