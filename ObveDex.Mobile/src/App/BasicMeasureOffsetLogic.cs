@@ -22,7 +22,7 @@ namespace ObveDex.Mobile.App
       CylinderDetail,
       Tape,
       Target,
-      FarPointBase,
+      FarPointBase = None,
       CylinderVertical = CylinderNormal,
       CylinderRadius = CylinderDetail,
       Cylinder_ReferencePoint_SD = CylinderDetail,

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Common;
 using ObveDex.Mobile.DBManager;
@@ -51,6 +53,27 @@ namespace ObveDex.Tests.Survey
             Assert.Equal(1000.0, (double)a1.Coordinate.N, 6);
             Assert.Equal(2040.0, (double)a1.Coordinate.E, 6);
             Assert.Equal(51.0, (double)a1.Coordinate.Z, 6);
+        }
+
+        [Fact]
+        public void BasicMeasure_WritesTheSavedShotToTheJobLog()
+        {
+            // a plain shot (no offset) saved on the save screen: the log holds the observation
+            // (FobsBase, which the raw exports read) and the new coordinate (CdtCreate)
+            var measureView = new SurveyBasicMeasureView(job.DataCenter, null, TargetSetReg.ReadCurrent());
+            measureView.OnInitialzeView();
+            measureView.PointName.Item = "A1";
+            measureView.HeightTarget.Item = (Distance)1.6;
+            measureView.OnManualMeasureCompleted(AppJob.Shot(90.0, 40.0, 1.1, 1.6));
+            Assert.Equal(SurveyBasicRecordFlow.NextPage.SaveCoord, MockInstruments.Pump(measureView.RecordModule()));
+            SaveCoordinate(measureView.TSRawDataMeasured, "A1");
+
+            using (var stream = new FileStream(job.DataCenter.JobInfo.LogFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                XElement log = XDocument.Load(stream).Root;
+                Assert.Equal("40.015 m", log.Elements("FobsBase").Single(e => (string)e.Attribute("PN") == "A1").Attribute("SD").Value);
+                Assert.Equal("2040.000 m", log.Elements("CdtCreate").Single(e => (string)e.Attribute("PN") == "A1").Attribute("E").Value);
+            }
         }
 
         /// <summary>The target settings as the target screen leaves them, with this target height.</summary>
