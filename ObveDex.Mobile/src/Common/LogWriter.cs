@@ -435,8 +435,8 @@ namespace ObveDex.Mobile.Common
 
             // 復旧できない場合は元のログを退避して、ログを新規作成する。
             string tmpPath = Path.Combine(Path.GetDirectoryName(logPath), Path.GetFileNameWithoutExtension(logPath)) + ".tmp";
-            // When no root element can be recovered, the damaged file is kept as .bak and a fresh
-            // empty log replaces it; any earlier .bak is lost.
+            // When no root element or no complete entry can be recovered, the damaged file is kept
+            // as .bak and a fresh empty log replaces it; any earlier .bak is lost.
             string bakPath = Path.Combine(Path.GetDirectoryName(logPath), Path.GetFileNameWithoutExtension(logPath)) + ".bak";
             File.Delete(tmpPath);
             File.Delete(bakPath);
@@ -552,6 +552,10 @@ namespace ObveDex.Mobile.Common
                 }
 
                 //終わっていないエレメント
+                // With no complete entry copied there is nothing to keep, and cutting at 0 would
+                // also drop the declaration and the root start tag: the caller makes a new log.
+                if (endTagPosition == 0L)
+                    return false;
                 tmpFile.SetLength(endTagPosition);
                 tmpFile.Seek(0L, SeekOrigin.End);
                 tmpFile.Write(NewLineChars, 0, NewLineChars.Length);

@@ -79,6 +79,23 @@ namespace ObveDex.Tests.Job
         }
 
         [Fact]
+        public void TappingAJob_WhoseLogStopsInItsFirstEntry_RepairsTheLogIntoAReadableOne()
+        {
+            // the app stopped while it wrote the first entry of Alpha's log
+            string log = Path.Combine(folder, "Alpha.log");
+            File.WriteAllText(log, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<log>\r\n<JobOpen T=\"2026-");
+            JobSelectView view = List();
+
+            Assert.True(Screens.Answer(view.SelectJob(Row(view, "Alpha"), JobSelectView.Type.CurrentJob), true));
+
+            // the log screen and the exports read it as XML
+            using (var stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                Assert.Equal("log", System.Xml.Linq.XDocument.Load(stream).Root.Name.LocalName);
+            }
+        }
+
+        [Fact]
         public void ItemMenu_ShowsDetail_RenamesAndDeletesOtherJobs_ButNeverTheOpenOne()
         {
             JobSelectView view = List();
