@@ -179,13 +179,13 @@ namespace MelteRex.Droid
         {
             try
             {
-                // base.OnStart runs only when the instance is a BaseMeasureView. For any other
-                // instance the base start is skipped.
+                base.OnStart();
+
+                // The pager is refilled only when the instance is a BaseMeasureView.
                 BaseMeasureView instance = Instance as BaseMeasureView;
                 if (instance != null)
                 {
                     ReinitializeViewPager(instance.MeasurePageList);
-                    base.OnStart();
                 }
             }
             catch (Exception ex)
