@@ -258,7 +258,7 @@ namespace MelteRex.Droid
                     //試行処理
                     await JoystickTurn(e.Event);
                 }
-                else if (e.Event.Action == MotionEventActions.Up)
+                else if (e.Event.Action == MotionEventActions.Up || e.Event.Action == MotionEventActions.Cancel)
                 {
                     // 回転中でもない場合は 「back」キーを操作できるようにする。
                     m_Buttonback.Enabled = true;
