@@ -443,11 +443,12 @@ namespace Brimeto.Ssi.Driver.MockBase
         }
 
         /// <summary>
-        /// Only the disposing path does work, because no finalizer calls it with false.
+        /// Only the disposing path does work, because no finalizer calls it with false, and only
+        /// once: a later call would wait for a timer thread that has already ended.
         /// </summary>
         private void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && !this.endOfLife)
             {
                 // Waits up to 20 seconds for a running turn to finish before stopping the timer
                 // thread; a turn still running after that makes Dispose throw and leaves the

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Brimeto.Ssi;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.Interfaces.Servo;
@@ -61,6 +62,17 @@ namespace ObveDex.Tests.Mocks
 
                 Assert.Same(reflex, seen);
             }
+        }
+
+        [Fact]
+        public void Dispose_CalledTwice_ReturnsTheSecondTimeToo()
+        {
+            IDriver driver = MockDrivers.Create(typeof(Brimeto.Ssi.Driver.MockTotalStation.MockDriver));
+            ISensor sensor = driver.CreateSensor();
+            sensor.Dispose();
+
+            // The second call disposes the same simulator again.
+            Assert.True(Task.Run(() => sensor.Dispose()).Wait(10000), "the second Dispose did not return");
         }
     }
 }
