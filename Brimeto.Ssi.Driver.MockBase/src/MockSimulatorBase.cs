@@ -276,7 +276,7 @@ namespace Brimeto.Ssi.Driver.MockBase
                 horizontalMultiplier = -1;
                 // On face 2 the telescope is flipped, so the vertical direction for the same stick
                 // movement is inverted.
-                verticalMultiplier = face1 ? 1 : -1;
+                verticalMultiplier = face1 ? -1 : 1;
             }
             else if (turn == DirectionPreset.Left)
             {
@@ -288,7 +288,7 @@ namespace Brimeto.Ssi.Driver.MockBase
             {
                 // Down left.
                 horizontalMultiplier = -1;
-                verticalMultiplier = face1 ? -1 : 1;
+                verticalMultiplier = face1 ? 1 : -1;
             }
             else if (turn == DirectionPreset.Down)
             {
@@ -302,7 +302,7 @@ namespace Brimeto.Ssi.Driver.MockBase
             {
                 // Up right.
                 horizontalMultiplier = 1;
-                verticalMultiplier = face1 ? 1 : -1;
+                verticalMultiplier = face1 ? -1 : 1;
             }
             else if (turn == DirectionPreset.Right)
             {
@@ -313,7 +313,7 @@ namespace Brimeto.Ssi.Driver.MockBase
             {
                 // Down right.
                 horizontalMultiplier = 1;
-                verticalMultiplier = face1 ? -1 : 1;
+                verticalMultiplier = face1 ? 1 : -1;
             }
             else if (turn == DirectionPreset.Up)
             {

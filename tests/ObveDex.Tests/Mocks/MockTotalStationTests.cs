@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using Brimeto.Ssi;
 using Brimeto.Ssi.Connection;
+using Brimeto.Ssi.Interfaces.Joystick;
 using Brimeto.Ssi.Interfaces.Servo;
 using Brimeto.Ssi.Interfaces.TotalStation.Observations;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
@@ -61,6 +63,38 @@ namespace ObveDex.Tests.Mocks
                 targets.SetTarget(reflex);
 
                 Assert.Same(reflex, seen);
+            }
+        }
+
+        [Fact]
+        public void JoystickUpLeftOnFace1_TurnsTheTelescopeUp_TheVerticalAngleFalls()
+        {
+            IDriver driver = MockDrivers.Create(typeof(Brimeto.Ssi.Driver.MockTotalStation.MockDriver));
+
+            using (ISensor sensor = driver.CreateSensor())
+            {
+                sensor.Connect(new ConnectionSettings(ConnectionType.SsiProtocol));
+                var measurement = sensor.GetInterface<ISsiMeasurement>();
+                var idle = new MeasurementSettings(MeasurementType.IdleMeasurement);
+                // The mock starts near a vertical angle of 90 degrees, on face 1.
+                double before = measurement.Measure(idle).GetObservation<IAngleObservation>().Angles.VerticalAngle;
+
+                var joystick = sensor.GetInterface<ISsiJoystick>();
+                var turn = (IJoystickTurnPresetDirection)joystick.CreateTurn(JoystickTurnType.PresetDirection);
+                turn.Preset = DirectionPreset.UpLeft;
+                joystick.StartJoystick(turn);
+
+                // Each timer tick moves the pointing a whole step; wait for the first one.
+                double after = before;
+                for (int i = 0; i < 200 && Math.Abs(after - before) < 0.05; i++)
+                {
+                    Thread.Sleep(50);
+                    after = measurement.Measure(idle).GetObservation<IAngleObservation>().Angles.VerticalAngle;
+                }
+                joystick.StopJoystick();
+
+                // The vertical angle is measured down from the zenith, so up makes it smaller.
+                Assert.True(after < before - 0.05, $"vertical angle went from {before} to {after}");
             }
         }
 
