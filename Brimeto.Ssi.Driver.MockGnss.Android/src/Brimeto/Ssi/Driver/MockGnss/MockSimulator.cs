@@ -144,7 +144,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
                             if (sat.Elevation >= (elevationAngle * Math.PI / 180.0) &&
                                 (sat.SatelliteType == SatelliteType.Galileo && m_EnableGalieo || sat.SatelliteType == SatelliteType.Glonass && m_EnableGLONASS || sat.SatelliteType == SatelliteType.GPS && m_EnableGPS ||
                                  (sat.SatelliteType == SatelliteType.QZSS && m_EnableQZSS) || (sat.SatelliteType == SatelliteType.BeiDou && m_EnableBEIDOU) ||
-                                 (sat.SatelliteType == SatelliteType.GPS || sat.SatelliteType == SatelliteType.Omnistar || sat.SatelliteType == SatelliteType.SBAS)))
+                                 (sat.SatelliteType == SatelliteType.Omnistar || sat.SatelliteType == SatelliteType.SBAS)))
                             {
                                 container.Add(sat);
                             }
