@@ -261,6 +261,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
 
         internal void CalibrateTilt(int hoursLimit)
         {
+            m_CancelTilt = false;
             WaitTimeOut(200);
             // The cancel flag is checked only after the 200 ms delay, so a cancel requested during
             // that delay still aborts the calibration.
