@@ -2,8 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading;
 using Android.App;
 using Brimeto.Ssi.Connection;
+using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
 using Xunit;
@@ -96,6 +101,50 @@ namespace ObveDex.Tests.Communications
                 Assert.Equal(new byte[] { 7, 8 }, peer.Receive(ref from));
             }
             Assert.True(communicator.Disconnect());
+        }
+
+        /// <summary>A button handler waits for another thread that releases a listener; the native library isn't here,
+        /// so the listener is entered in the button table as its connect does, and the other thread runs the managed
+        /// half of Dispose. The callback must not hold the table's lock while the handler runs.</summary>
+        [Fact]
+        public void ButtonListenerProxy_HandlerWaitingForAListenerReleasedOnAnotherThread_DoesNotDeadlock()
+        {
+            var flags = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+            var table = (Dictionary<IntPtr, GCHandle>)typeof(IButtonListenerProxy).GetField("OnButtonDown_GCHandleCache", flags).GetValue(null);
+            var onButtonDown = (IButtonListenerProxy.ButtonDownCallback)typeof(IButtonListenerProxy).GetField("OnButtonDownDelegate", flags).GetValue(null);
+            var disconnect = typeof(IButtonListenerProxy).GetMethod("swigDirectorDisconnect", flags);
+            var listener = (WaitingButtonListener)RuntimeHelpers.GetUninitializedObject(typeof(WaitingButtonListener));
+            var other = RuntimeHelpers.GetUninitializedObject(typeof(WaitingButtonListener));
+            bool released = false;
+            listener.Pressed = () =>
+            {
+                var thread = new Thread(() => disconnect.Invoke(other, null));
+                thread.Start();
+                released = thread.Join(5000);
+            };
+            var native = new IntPtr(0x6459);
+            var handle = GCHandle.Alloc(listener);
+            lock (table) table.Add(native, handle);
+            try
+            {
+                onButtonDown(native, (int)ButtonTypeProxy.BT_Enter);
+            }
+            finally
+            {
+                lock (table) table.Remove(native);
+                handle.Free();
+            }
+            Assert.True(released);
+        }
+
+        private class WaitingButtonListener : IButtonListenerProxy
+        {
+            public Action Pressed;
+
+            public override void onButtonDown(ButtonTypeProxy type)
+            {
+                Pressed();
+            }
         }
     }
 }

@@ -96,13 +96,12 @@ public partial class IScanDataListenerProxy : global::System.IDisposable {
 
   private static void SwigDirectorIScanDataListenerProxy_onScanDataUpdate(global::System.IntPtr intPtr, global::System.IntPtr scanDataUpdate) {
         GCHandle gch;
+        IScanDataListenerProxy target;
         lock (_swigDirectorManager) {
-            // The callback runs under the registry lock, so disposing on another thread waits
-            // until the handler returns.
             gch = _swigDirectorManager[intPtr];
-            IScanDataListenerProxy target = gch.Target as IScanDataListenerProxy;
-            if (target != null) target.onScanDataUpdate(new ScanDataUpdateProxy(scanDataUpdate, false));
+            target = gch.Target as IScanDataListenerProxy;
         }
+        if (target != null) target.onScanDataUpdate(new ScanDataUpdateProxy(scanDataUpdate, false));
   }
     
   private static ScanDataUpdateCallback swigDelegate0 = new ScanDataUpdateCallback(SwigDirectorIScanDataListenerProxy_onScanDataUpdate);

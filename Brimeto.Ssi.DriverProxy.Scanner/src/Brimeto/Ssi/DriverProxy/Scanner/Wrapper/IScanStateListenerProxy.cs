@@ -133,14 +133,13 @@ public class IScanStateListenerProxy : IDisposable {
   private static Dictionary<IntPtr, GCHandle> handleMap = new Dictionary<IntPtr, GCHandle>();
 
   private static void SwigDirectorScanStateChange(IntPtr intPtr, IntPtr scanStateUpdate) {
+    IScanStateListenerProxy target;
     lock (handleMap) {
-      // The lock is held across the managed call, so a listener that disposes itself or registers
-      // another listener from inside the callback runs on the same thread and re-enters it without
-      // blocking.
       GCHandle gch;
       if (!handleMap.TryGetValue(intPtr, out gch)) return;
-      ((IScanStateListenerProxy)(gch.Target)).onScanStateChange(new ScanStateUpdateProxy(scanStateUpdate, false));
+      target = (IScanStateListenerProxy)(gch.Target);
     }
+    target.onScanStateChange(new ScanStateUpdateProxy(scanStateUpdate, false));
   }
 }
 

@@ -166,28 +166,32 @@ if (NativeBindings.ExceptionState.HasPendingException) throw NativeBindings.Exce
 	/// </summary>
 	private static void OnButtonDown(IntPtr intPtr, int type) {
 		GCHandle gch = new GCHandle(); 
+		IButtonListenerProxy target;
 		lock(OnButtonDown_GCHandleCache) {
-			// The dispatch runs inside the lock, so a Dispose on another thread waits until the
-			// handler returns.
 			gch = OnButtonDown_GCHandleCache[intPtr];
-			((IButtonListenerProxy)gch.Target).onButtonDown((ButtonTypeProxy)type);
+			target = (IButtonListenerProxy)gch.Target;
 		}
+		target.onButtonDown((ButtonTypeProxy)type);
 	}
 
 	private static void OnButtonLongPressed(IntPtr intPtr, int type) {
 		GCHandle gch = new GCHandle(); 
+		IButtonListenerProxy target;
 		lock(OnButtonLongPressed_GCHandleCache) {
 			gch = OnButtonLongPressed_GCHandleCache[intPtr];
-			((IButtonListenerProxy)gch.Target).onButtonLongPressed((ButtonTypeProxy)type);
+			target = (IButtonListenerProxy)gch.Target;
 		}
+		target.onButtonLongPressed((ButtonTypeProxy)type);
 	}
 
 	private static void OnButtonUp(IntPtr intPtr, int type) {
 		GCHandle gch = new GCHandle(); 
+		IButtonListenerProxy target;
 		lock(OnButtonUp_GCHandleCache) {
 			gch = OnButtonUp_GCHandleCache[intPtr];
-			((IButtonListenerProxy)gch.Target).onButtonUp((ButtonTypeProxy)type);
+			target = (IButtonListenerProxy)gch.Target;
 		}
+		target.onButtonUp((ButtonTypeProxy)type);
 	}
 
 }

@@ -118,11 +118,13 @@ public class IDataListenerProxy : IDisposable {
   /// </summary>
   private static void SwigDirectorOnDataUpdate(IntPtr intPtr, IntPtr dataUpdate) {
     GCHandle thisHandle;
+    IDataListenerProxy target;
     lock (swigMethodCallDictionary) {
       // An unregistered pointer is ignored, and so is a collected target, whose Target is null.
       if (!swigMethodCallDictionary.TryGetValue(intPtr, out thisHandle)) return;
-      (thisHandle.Target as IDataListenerProxy)?.onDataUpdate(new DataUpdateProxy(dataUpdate, false));
+      target = thisHandle.Target as IDataListenerProxy;
     }
+    target?.onDataUpdate(new DataUpdateProxy(dataUpdate, false));
   }
 
   public delegate void SwigDelegateIDataListenerProxy_0(IntPtr intPtr, IntPtr dataUpdate);

@@ -123,11 +123,13 @@ public class ILinkQualityListenerProxy : IDisposable {
 
   private static void SwigDirectorlinkQuality(IntPtr intPtr, IntPtr arg0) {
     GCHandle gcHandle;
+    ILinkQualityListenerProxy target;
     lock(swigGCHandleMap) {
       // Ignores the event if the pointer was never registered or already released.
       if (!swigGCHandleMap.TryGetValue(intPtr, out gcHandle)) return;
-      (gcHandle.Target as ILinkQualityListenerProxy)?.linkQuality(new LinkQualityEventProxy(arg0, false));
+      target = gcHandle.Target as ILinkQualityListenerProxy;
     }
+    target?.linkQuality(new LinkQualityEventProxy(arg0, false));
   }
 
   public delegate void SwigDelegateILinkQualityListenerProxy_0(IntPtr intPtr, IntPtr arg0);

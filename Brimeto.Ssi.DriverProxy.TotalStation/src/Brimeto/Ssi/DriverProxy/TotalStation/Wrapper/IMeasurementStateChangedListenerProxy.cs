@@ -126,11 +126,13 @@ public class IMeasurementStateChangedListenerProxy : IDisposable {
 
   private static void SwigDirectorMeasurementStateChanged(IntPtr intPtr, IntPtr arg0) {
     GCHandle gch = new GCHandle();
+    IMeasurementStateChangedListenerProxy target;
     lock (DirectorMethods) {
       // Ignores a native call back for an unregistered handle.
       if (!DirectorMethods.TryGetValue(intPtr, out gch)) return;
-      (((IMeasurementStateChangedListenerProxy)gch.Target)).measurementStateChanged(new MeasurementStateChangedEventProxy(arg0, false));
+      target = ((IMeasurementStateChangedListenerProxy)gch.Target);
     }
+    target.measurementStateChanged(new MeasurementStateChangedEventProxy(arg0, false));
   }
 
   // Define the type for the director method: must pass back array of args

@@ -138,10 +138,10 @@ public class ISearchObservationsListenerProxy : IDisposable {
       GCHandle handle;
       if (!swigDelegateMapping.TryGetValue(intPtr, out handle)) return;
       obj = (ISearchObservationsListenerProxy)handle.Target;
-      // The event wrapper is built as non-owning, so disposing it leaves the native event alone.
-      // The handler runs while the mapping lock is held.
-      obj.observationSearch(new SearchObservationsEventProxy(arg0, false));
     }
+    // The event wrapper is built as non-owning, so disposing it leaves the native event alone.
+    // The handler runs after the mapping lock is released.
+    obj.observationSearch(new SearchObservationsEventProxy(arg0, false));
   }
 
 }

@@ -128,12 +128,14 @@ public class ISearchProgressListenerProxy : IDisposable {
 
   private static void SwigDirectorsearchProgressChanged(IntPtr intPtr, IntPtr arg0) {
     GCHandle swigGCHandle;
+    ISearchProgressListenerProxy target;
     lock(swigDelegates) {
       // Ignores a native call back for a listener that was never registered or was already
       // disposed.
       if (!swigDelegates.TryGetValue(intPtr, out swigGCHandle)) return;
-      (swigGCHandle.Target as ISearchProgressListenerProxy)?.searchProgressChanged(new SearchProgressEventProxy(arg0, false));
+      target = swigGCHandle.Target as ISearchProgressListenerProxy;
     }
+    target?.searchProgressChanged(new SearchProgressEventProxy(arg0, false));
   }
 
   /// <summary>

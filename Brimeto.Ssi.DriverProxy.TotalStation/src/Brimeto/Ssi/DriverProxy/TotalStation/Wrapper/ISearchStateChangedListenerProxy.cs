@@ -127,11 +127,13 @@ public class ISearchStateChangedListenerProxy : IDisposable {
 
   private static void SwigDirectorsearchStateChanged(IntPtr intPtr, IntPtr arg0) {
     GCHandle swigGCHandle;
+    ISearchStateChangedListenerProxy target;
     lock(swigDelegates) {
       // Ignores a native call back for an unregistered or disposed listener.
       if (!swigDelegates.TryGetValue(intPtr, out swigGCHandle)) return;
-      (swigGCHandle.Target as ISearchStateChangedListenerProxy)?.searchStateChanged(new SearchStateChangedEventProxy(arg0, false));
+      target = swigGCHandle.Target as ISearchStateChangedListenerProxy;
     }
+    target?.searchStateChanged(new SearchStateChangedEventProxy(arg0, false));
   }
 
   /// <summary>

@@ -120,12 +120,14 @@ public class ITiltStateChangedListenerProxy : IDisposable {
 
   private static void SwigDirectorInvokeITiltStateChangedListenerProxy_tiltStateChanged(IntPtr intPtr, IntPtr tiltStateChangedEvent) {
     GCHandle gch = new GCHandle();
+    ITiltStateChangedListenerProxy target;
     lock(cachedCallbackMethodsDictionary) {
       // A missing entry is ignored, for example after RemoveCallbacks or when no override was
-      // found. The callback runs while holding the global lock.
+      // found. The callback runs after the global lock is released.
       if (!cachedCallbackMethodsDictionary.TryGetValue(intPtr, out gch)) return;
-      ((ITiltStateChangedListenerProxy)gch.Target).tiltStateChanged(new Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.TiltStateChangedEventProxy(tiltStateChangedEvent, false));
+      target = (ITiltStateChangedListenerProxy)gch.Target;
     }
+    target.tiltStateChanged(new Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.TiltStateChangedEventProxy(tiltStateChangedEvent, false));
   }
 
   public delegate void SwigDelegateITiltStateChangedListenerProxy_0(IntPtr intPtr, IntPtr tiltStateChangedEvent);
