@@ -6,11 +6,13 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using ObveDex.Mobile.App;
 using ObveDex.Mobile.Communications;
+using ObveDex.Mobile.Communications.TSControlDR;
 using Xunit;
 
 namespace ObveDex.Tests.Communications
@@ -145,6 +147,15 @@ namespace ObveDex.Tests.Communications
             {
                 Pressed();
             }
+        }
+
+        /// <summary>A data-recorder link whose instrument sends no angle: GetHAngle gives up after the link's timeout.</summary>
+        [Fact]
+        public void TSRemoteBase_GetHAngleWithNoAngleArriving_ReturnsAfterTheLinkTimeout()
+        {
+            var remote = new TSRemoteDortator();
+            var call = Task.Run(() => remote.GetHAngle());
+            Assert.True(call.Wait(20000));
         }
     }
 }

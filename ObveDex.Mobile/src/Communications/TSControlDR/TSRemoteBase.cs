@@ -57,10 +57,10 @@ namespace ObveDex.Mobile.Communications.TSControlDR
         protected BaseBluetooth commObjectField;
         protected bool angleUpdateEnabledField = false;
         /// <summary>
-        /// Set once a VA value has been stored. GetHAngle spins until this turns true, so the
-        /// reading side must set it.
+        /// Set once a VA value has been stored. GetHAngle waits until this turns true or its
+        /// timeout passes, so the reading side must set it.
         /// </summary>
-        protected bool angleGetField = false;	// true:VAの値が格納されたことを示す。
+        protected volatile bool angleGetField = false;	// true:VAの値が格納されたことを示す。
         protected int angleUpdateIntervalField = DefaultAngleUpdateInterval;
         protected TsAngleData measureAngleDataField;
         /// <summary>
@@ -666,18 +666,16 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 		}
 
 		/// <summary>
-		/// Busy-waits on the calling thread until another thread sets angleGetField, with no
-		/// timeout. The previous update flag is restored afterwards.
+		/// Waits on the calling thread until another thread sets angleGetField, for at most
+		/// baseTimeoutField; on a timeout the cached angle stays as it was. The previous update
+		/// flag is restored afterwards.
 		/// </summary>
 		public virtual void GetHAngle()
 		{
 			bool prevValue = angleUpdateEnabledField;
 			angleUpdateEnabledField = true;
 			angleGetField = false;
-			while (!angleGetField)
-			{
-				;
-			}
+			SpinWait.SpinUntil(() => angleGetField, baseTimeoutField);
 			angleUpdateEnabledField = prevValue;
 		}
 
