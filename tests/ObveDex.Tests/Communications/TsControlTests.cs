@@ -6,8 +6,10 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Text;
 using System.Threading.Tasks;
 using Android.App;
+using Android.Bluetooth;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using ObveDex.Mobile.App;
@@ -156,6 +158,55 @@ namespace ObveDex.Tests.Communications
             var remote = new TSRemoteDortator();
             var call = Task.Run(() => remote.GetHAngle());
             Assert.True(call.Wait(20000));
+        }
+
+        /// <summary>The Dortator link over a Bluetooth port whose instrument keeps the target code it is sent.</summary>
+        [Fact]
+        public void TSRemoteDortator_SettingNonPrism_ReadsBackAsNonPrism()
+        {
+            const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+            var communicator = new BaseBluetoothCommunicator("00:11:22:33:44:55");
+            var socket = Activator.CreateInstance(typeof(BluetoothSocket), hidden, null,
+                new object[] { BluetoothAdapter.DefaultAdapter.GetRemoteDevice("00:11:22:33:44:55") }, null);
+            typeof(BaseBluetoothCommunicator).GetProperty("BluetoothSocket", hidden).SetValue(communicator, socket);
+            typeof(BaseBluetoothCommunicator).GetProperty("OutputStream", hidden).SetValue(communicator, new TargetInstrument(communicator));
+            typeof(BaseBluetoothCommunicator).GetProperty("IsConnected").SetValue(communicator, true);
+            var port = new BaseBluetooth("");
+            typeof(BaseBluetooth).GetField("m_BaseBluetoothCommunicator", hidden).SetValue(port, communicator);
+            var remote = new TSRemoteDortator();
+            typeof(TSRemoteBase).GetField("commObjectField", hidden).SetValue(remote, port);
+
+            Assert.True((bool)typeof(TSRemoteDortator).GetMethod("SetTargetType", hidden).Invoke(remote, new object[] { TsMsrTargetType.TARGET_NONPRISM }));
+            Assert.Equal(TsMsrTargetType.TARGET_NONPRISM, typeof(TSRemoteDortator).GetMethod("GetTargetType", hidden).Invoke(remote, null));
+        }
+
+        /// <summary>Answers "/C n" with an ACK and "C" with "C n", the target code last set.</summary>
+        private sealed class TargetInstrument : System.IO.MemoryStream
+        {
+            private readonly BaseBluetoothCommunicator communicator;
+            private string target = "0";
+
+            public TargetInstrument(BaseBluetoothCommunicator communicator)
+            {
+                this.communicator = communicator;
+            }
+
+            public override void Write(byte[] buffer, int offset, int count)
+            {
+                string command = Encoding.ASCII.GetString(buffer, offset, count);
+                if (command.StartsWith("/C "))
+                {
+                    target = command.Substring(3, 1);
+                    communicator.ReceivrBytes.Enqueue(0x06);
+                }
+                else if (command == "C\r\n")
+                {
+                    foreach (byte b in Encoding.ASCII.GetBytes("C " + target + "\r\n"))
+                    {
+                        communicator.ReceivrBytes.Enqueue(b);
+                    }
+                }
+            }
         }
     }
 }

@@ -1539,8 +1539,9 @@ namespace ObveDex.Mobile.Communications.TSControlDR
 					// バッファを破棄する。
 					DiscardInBuffer();
 
-					// Every type other than prism, including non-prism, is sent as "2".
-					string target = (targetType == TsMsrTargetType.TARGET_PR ? "0" : "2");
+					// Prism is sent as "0" and non-prism as "1", the codes GetTargetType reads back
+					// as those types; every other type is sent as "2".
+					string target = (targetType == TsMsrTargetType.TARGET_PR ? "0" : (targetType == TsMsrTargetType.TARGET_NONPRISM ? "1" : "2"));
 					string sendData = SetTargetCmd + " " + target;
 
 					string ssendData = CreateSendMessage(sendData);
