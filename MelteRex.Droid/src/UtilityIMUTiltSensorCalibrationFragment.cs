@@ -528,9 +528,9 @@ namespace MelteRex.Droid
         private async void OnButtonOK(object sender, EventArgs e)
         {
             m_ButtonOK.Enabled = false;
-            // When the receiver is not connected, the screen is reset instead of starting the
-            // calibration.
-            if (GNSSControl.ConnectionState != TSControl.TConnectionState.Connected)
+            // When there is no receiver or it is not connected, the screen is reset instead of
+            // starting the calibration.
+            if (GNSSControl?.ConnectionState != TSControl.TConnectionState.Connected)
             {
                 InitDisplay();
                 return;
@@ -616,7 +616,10 @@ namespace MelteRex.Droid
 
             // Removing a handler that is not attached has no effect, so this is also safe on the
             // first call from OnStart.
-            GNSSControl.TiltSensorCalibrationStateChanged -= CalibrationStateChanged;
+            if (GNSSControl != null)
+            {
+                GNSSControl.TiltSensorCalibrationStateChanged -= CalibrationStateChanged;
+            }
             BackKeyMode = BackKeyType.Back;
         }
 

@@ -124,6 +124,38 @@ namespace ObveDex.Tests.Utilities
             }
         }
 
+        /// <summary>
+        /// The IMU tilt sensor calibration screen opened while no receiver is connected (as when
+        /// Android brings it back after the app was closed): OK is offered, and a press finds no
+        /// receiver, so the screen only stays at its first step.
+        /// </summary>
+        [Fact]
+        public void IMUCalibration_WithoutReceiver_OKLeavesTheScreenAtItsFirstStep()
+        {
+            StartApp();
+            try
+            {
+                OpenIMUCalibration();
+                var ok = Host.Find("btnUtilityMiddle");
+                Assert.True(Host.Click(ok));
+                Host.Run(500);
+                Assert.True(ok.Enabled);
+                Assert.False(Host.Find("btnUtilityRange").Enabled);
+            }
+            finally
+            {
+                StopApp();
+            }
+        }
+
+        private static void OpenIMUCalibration()
+        {
+            var intent = new Intent(Host.Application, typeof(UtilityIMUTiltSensorCalibrationActivity));
+            intent.AddFlags(ActivityFlags.NewTask);
+            Host.Application.StartActivity(intent);
+            Wait(() => Host.CurrentActivity is UtilityIMUTiltSensorCalibrationActivity && Host.Find("btnUtilityMiddle") != null);
+        }
+
         private static void SetField(object target, string name, object value)
         {
             typeof(MockSimulatorBase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
