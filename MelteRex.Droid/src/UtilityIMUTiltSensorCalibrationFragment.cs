@@ -193,9 +193,11 @@ namespace MelteRex.Droid
                 m_TextState.Text = string.Empty;
                 m_ButtonOK = m_View.FindViewById<Button>(Resource.Id.btnUtilityMiddle);
                 m_ButtonOK.Enabled = false;
+                m_ButtonOK.Click -= OnButtonOK;
                 m_ButtonOK.Click += OnButtonOK;
                 m_ButtonCancel = m_View.FindViewById<Button>(Resource.Id.btnUtilityRange);
                 m_ButtonCancel.Enabled = false;
+                m_ButtonCancel.Click -= OnButtonCancel;
                 m_ButtonCancel.Click += OnButtonCancel;
                 m_ProgressBar = m_View.FindViewById<ProgressBar>(Resource.Id.pbMeasureTitle);
 

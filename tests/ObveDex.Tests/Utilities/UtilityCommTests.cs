@@ -148,6 +148,59 @@ namespace ObveDex.Tests.Utilities
             }
         }
 
+        /// <summary>
+        /// The IMU tilt sensor calibration screen comes back to the front (another screen was
+        /// over it): one press of OK starts one calibration, with one state handler.
+        /// </summary>
+        [Fact]
+        public void IMUCalibration_AfterComingBack_OKStartsOneCalibration()
+        {
+            StartApp();
+            try
+            {
+                GNSSControl gnss = ConnectMockGNSSAtFineAlignment();
+                OpenIMUCalibration();
+                var other = new Intent(Host.Application, typeof(UtilityCommunicationGNSSActivity));
+                other.AddFlags(ActivityFlags.NewTask);
+                Host.Application.StartActivity(other);
+                Wait(() => Host.CurrentActivity is UtilityCommunicationGNSSActivity);
+                Host.PressBack();
+                Wait(() => Host.Activities.Last() is UtilityIMUTiltSensorCalibrationActivity);
+
+                var ok = Host.Find("btnUtilityMiddle");
+                Assert.True(Host.RunUntil(() => ok.Enabled, 10000));
+                Assert.True(Host.Click(ok));
+                var handlers = (Delegate)typeof(GNSSControl).GetField("TiltSensorCalibrationStateChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gnss);
+                Assert.Single(handlers.GetInvocationList());
+                // The run ends its wait for the confirm request, as the test leaves.
+                RaiseConfirmRequired(gnss);
+                Assert.True(Host.RunUntil(() => Host.Find("btnUtilityRange").Enabled, 10000));
+            }
+            finally
+            {
+                StopApp();
+            }
+        }
+
+        /// <summary>Connects the mock receiver and has it report the IMU at Fine alignment.</summary>
+        private static GNSSControl ConnectMockGNSSAtFineAlignment()
+        {
+            MockInstruments.Offer(typeof(SensorManagerGNSS), typeof(Brimeto.Ssi.Driver.MockGnss.MockDriver));
+            PickMock(typeof(UtilityCommunicationGNSSActivity));
+            var app = (BaseApplication)Host.Application;
+            Wait(() => app.GNSSControl != null);
+            var sensorData = (SensorDataGNSS)typeof(GNSSControl).GetProperty("SensorData", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).GetValue(app.GNSSControl);
+            sensorData.GNSSRawData.AlignmentStatus = GNSSRawData.IMUAlignmentStatus.Fine;
+            return app.GNSSControl;
+        }
+
+        /// <summary>The mock offers no calibration: its confirm request is raised as the driver would.</summary>
+        private static void RaiseConfirmRequired(GNSSControl gnss)
+        {
+            typeof(GNSSControl).GetMethod("sensorDataField_TiltSensorCalibrationStateChanged", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(gnss, new object[] { gnss, new CalibrationEventArgs(GNSSControl.CalibrationState.ConfirmRequired, 0) });
+        }
+
         private static void OpenIMUCalibration()
         {
             var intent = new Intent(Host.Application, typeof(UtilityIMUTiltSensorCalibrationActivity));
