@@ -75,6 +75,11 @@ namespace MelteRex.Droid
         /// </summary>
         private IMUAlignmentStatus m_AlignmentStatus;
         /// <summary>
+        /// Whether the last tilt update had the pole within the bubble limit; a position update
+        /// at Fine alignment enables OK only while this is set.
+        /// </summary>
+        private bool m_IsInBubbleLimit;
+        /// <summary>
         /// 気泡許容値[mm]
         /// </summary>
         private double m_BubbleLimit;
@@ -310,6 +315,7 @@ namespace MelteRex.Droid
                         strvalue = $"{slope * 1000.0,3:F0}";
                     }
                     m_TextBubbleLimit.Text = strvalue;
+                    m_IsInBubbleLimit = (slope <= bubbleLimit);
 
                     int res = ((slope > bubbleLimit)
                             ? Resource.Drawable.bubblecircle_TiltAdjust_NG1
@@ -685,7 +691,8 @@ namespace MelteRex.Droid
         /// <param name="e"></param>
         private void gnssControl_PositionChanged(object sender, EventArgs e)
         {
-            // Enables OK only at Fine alignment; without raw data the last known status is kept.
+            // Enables OK only at Fine alignment with the pole within the limit and no calibration
+            // running; without raw data the last known status is kept.
             if (GNSSControl.GNSSRawData != null)
             {
                 m_AlignmentStatus = GNSSControl.GNSSRawData.AlignmentStatus;
@@ -704,7 +711,7 @@ namespace MelteRex.Droid
                         m_TextStep.Text = AppResources.UtilityIMUTiltSensorCalibration_Coarse;
                         break;
                     case IMUAlignmentStatus.Fine:
-                        m_ButtonOK.Enabled = true;
+                        m_ButtonOK.Enabled = (!m_IsWaitForConfirm && m_IsInBubbleLimit);
                         m_TextStep.Text = AppResources.UtilityIMUTiltSensorCalibration_Fine;
                         break;
                     default:

@@ -182,6 +182,36 @@ namespace ObveDex.Tests.Utilities
             }
         }
 
+        /// <summary>
+        /// While the IMU tilt sensor calibration runs (the receiver asked to confirm and was
+        /// answered), a position at Fine alignment leaves OK disabled, so the run can't be started
+        /// a second time.
+        /// </summary>
+        [Fact]
+        public void IMUCalibration_WhileRunning_APositionAtFineAlignmentLeavesOKDisabled()
+        {
+            StartApp();
+            try
+            {
+                GNSSControl gnss = ConnectMockGNSSAtFineAlignment();
+                OpenIMUCalibration();
+                var ok = Host.Find("btnUtilityMiddle");
+                Assert.True(Host.RunUntil(() => ok.Enabled, 10000));
+                Assert.True(Host.Click(ok));
+                RaiseConfirmRequired(gnss);
+                Assert.True(Host.RunUntil(() => Host.Find("btnUtilityRange").Enabled, 10000));
+
+                int positions = 0;
+                gnss.PositionChanged += (s, e) => positions++;
+                Assert.True(Host.RunUntil(() => positions >= 2, 10000));
+                Assert.False(ok.Enabled);
+            }
+            finally
+            {
+                StopApp();
+            }
+        }
+
         /// <summary>Connects the mock receiver and has it report the IMU at Fine alignment.</summary>
         private static GNSSControl ConnectMockGNSSAtFineAlignment()
         {
