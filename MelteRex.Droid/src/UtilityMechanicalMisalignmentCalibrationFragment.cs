@@ -972,8 +972,10 @@ namespace MelteRex.Droid
  
 			// Confirm is only sent after CalibrationResetStateChanged sets m_IsWaitForConfirm on
 			// Executing; the flag is cleared just above so a value left over from a calibration
-			// does not let the confirm go out early.
-			while (!m_IsWaitForConfirm)
+			// does not let the confirm go out early. The wait ends, with no confirm, once the
+			// progress dialog is closed (cancelled, or the reset ended before Executing), so a
+			// later calibration that sets the flag cannot confirm a reset that is over.
+			while (!m_IsWaitForConfirm && Progress?.IsShowing == true)
 			{
 				await Task.Run(() =>
 				{
@@ -981,7 +983,7 @@ namespace MelteRex.Droid
 				});
 			}
 
-			if (GNSSControl.ConnectionState == TSControl.TConnectionState.Connected)
+			if (Progress?.IsShowing == true && GNSSControl.ConnectionState == TSControl.TConnectionState.Connected)
 			{
 				GNSSControl.ConfirmMechanicalMisalignmentCalibrationReset();
 			}
