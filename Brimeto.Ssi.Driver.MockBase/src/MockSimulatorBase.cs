@@ -276,7 +276,7 @@ namespace Brimeto.Ssi.Driver.MockBase
                 horizontalMultiplier = -1;
                 // On face 2 the telescope is flipped, so the vertical direction for the same stick
                 // movement is inverted.
-                verticalMultiplier = face1 ? 1 : -1;
+                verticalMultiplier = face1 ? -1 : 1;
             }
             else if (turn == DirectionPreset.Left)
             {
@@ -288,7 +288,7 @@ namespace Brimeto.Ssi.Driver.MockBase
             {
                 // Down left.
                 horizontalMultiplier = -1;
-                verticalMultiplier = face1 ? -1 : 1;
+                verticalMultiplier = face1 ? 1 : -1;
             }
             else if (turn == DirectionPreset.Down)
             {
@@ -302,7 +302,7 @@ namespace Brimeto.Ssi.Driver.MockBase
             {
                 // Up right.
                 horizontalMultiplier = 1;
-                verticalMultiplier = face1 ? 1 : -1;
+                verticalMultiplier = face1 ? -1 : 1;
             }
             else if (turn == DirectionPreset.Right)
             {
@@ -313,7 +313,7 @@ namespace Brimeto.Ssi.Driver.MockBase
             {
                 // Down right.
                 horizontalMultiplier = 1;
-                verticalMultiplier = face1 ? -1 : 1;
+                verticalMultiplier = face1 ? 1 : -1;
             }
             else if (turn == DirectionPreset.Up)
             {
@@ -443,11 +443,12 @@ namespace Brimeto.Ssi.Driver.MockBase
         }
 
         /// <summary>
-        /// Only the disposing path does work, because no finalizer calls it with false.
+        /// Only the disposing path does work, because no finalizer calls it with false, and only
+        /// once: a later call would wait for a timer thread that has already ended.
         /// </summary>
         private void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && !this.endOfLife)
             {
                 // Waits up to 20 seconds for a running turn to finish before stopping the timer
                 // thread; a turn still running after that makes Dispose throw and leaves the
