@@ -4753,9 +4753,9 @@ namespace ObveDex.Mobile.DataExchange
         {
             if((dataCenter == null) || (horizontal == null)) return false;
 
-            // The current horizontal is swapped in for the calculation, and its ID is set back
-            // afterwards.
-            int horizontalID = dataCenter.Horizontal.HorizontalID;
+            // The imported horizontal is swapped in for the calculation, and the current one is
+            // set back afterwards.
+            DbHorizontal current = dataCenter.Horizontal;
             dataCenter.Horizontal = horizontal;
             CenterLineTool tool = new CenterLineTool(dataCenter);
             switch(horizontal.Method)
@@ -4775,7 +4775,7 @@ namespace ObveDex.Mobile.DataExchange
                     break;
             }
 
-            dataCenter.Horizontal.HorizontalID = horizontalID;
+            dataCenter.Horizontal = current;
             return true;
         }
         #endregion

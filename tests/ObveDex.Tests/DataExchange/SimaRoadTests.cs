@@ -133,6 +133,50 @@ namespace ObveDex.Tests.DataExchange
             }
         }
 
+        [Fact]
+        public void SimaRoad_ImportedWhileARoadIsPicked_LeavesThePickedRoadForTheExport()
+        {
+            string exchange = JobLogic.GetFolderPath(ConstantData.AppPath);
+            string file = Path.Combine(exchange, "road" + Guid.NewGuid().ToString("N") + ".sim");
+            string other = Path.Combine(exchange, "road" + Guid.NewGuid().ToString("N") + ".sim");
+            string path = Path.ChangeExtension(file, ".out.sim");
+            File.WriteAllBytes(file, Encoding.GetEncoding("shift_jis").GetBytes(
+                "A00,\r\nA01,1,BP,0,0,0,\r\nA01,2,EP,100,0,0,\r\nA99,\r\n" +
+                "F00,1,1,ROAD,3,\r\nF03,0,20,0,\r\nB01,1,BP,\r\nB01,2,EP,\r\nF99,\r\n"));
+            File.WriteAllBytes(other, Encoding.GetEncoding("shift_jis").GetBytes(
+                "A00,\r\nA01,1,S1,0,500,0,\r\nA01,2,S2,0,540,0,\r\nA99,\r\n" +
+                "F00,1,1,SIDE,3,\r\nF03,0,50,0,\r\nB01,1,S1,\r\nB01,2,S2,\r\nF99,\r\n"));
+            try
+            {
+                Assert.True(Import(file));
+                RoadSelectView roads = jobLogic.CreateRoadSelectView();
+                roads.OnInitialzeView();
+                roads.ViewRoadSelect = roads.ViewRoadList.Single(r => r.TextMain == "ROAD");
+                Assert.True(roads.DoWork());
+
+                string before = Export(Path.ChangeExtension(file, ".before.sim"));
+
+                // a second road is read in while ROAD is the job's road: ROAD's export stays as it was
+                Assert.True(Import(other));
+                Assert.Equal(before, Export(path));
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(other);
+                File.Delete(path);
+                File.Delete(Path.ChangeExtension(file, ".before.sim"));
+            }
+        }
+
+        private string Export(string path)
+        {
+            DataExchangeParam param = new DataExchangeParam(jobLogic.DataCenter, path);
+            DataExchangeExportView.SetDataExchangeParam(ref param);
+            new ExportHandler(StreamType.File, path, ExportFormat.SIMA_Road).Export(param);
+            return Encoding.GetEncoding("shift_jis").GetString(File.ReadAllBytes(path));
+        }
+
         private static double Number(string text)
         {
             return double.Parse(text, CultureInfo.InvariantCulture);
