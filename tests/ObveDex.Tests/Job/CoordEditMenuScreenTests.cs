@@ -58,6 +58,8 @@ namespace ObveDex.Tests.Job
                 Assert.True(Host.AnswerDialog(Host.Dialogs.Last(d => Host.DialogButtons(d).Count > 0), DialogButtonType.Positive));
                 Assert.True(Host.RunUntil(() => coords.SearchCoordinateByName(names[0]).Count + coords.SearchCoordinateByName(names[1]).Count == 0, 5000));
                 Assert.Single(coords.SearchCoordinateByName(names[2]));
+                // the delete ends when its progress dialog closes; exiting before that destroys the screen under it
+                Assert.True(Host.RunUntil(() => !Host.Dialogs.Any(d => Host.DialogMessage(d) == AppResources.CommonMessage_ProgressDeleting), 5000));
             }
             finally
             {
